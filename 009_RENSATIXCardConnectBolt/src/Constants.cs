@@ -1,0 +1,14 @@
+namespace RENSATIX.CardConnect.Bolt
+{
+    internal class Constants
+    {
+        protected internal static readonly string BOLT_SITENAME_TEST = "bolt-uat";
+        protected internal static readonly int BOLT_PORT_TEST = 6443;
+        protected internal static readonly string BOLT_API_KEY_TEST = "YOUR_BOLT_TEST_API_KEY";
+
+        protected internal static readonly string BOLT_API_KEY_PROD = "YOUR_BOLT_PROD_API_KEY";
+        protected internal static readonly int BOLT_PORT_PROD = 443;
+        protected internal static readonly string BOLT_SITENAME_PROD = "bolt";
+        protected internal static readonly int BOLT_API_VERSION = 3;
+    }
+}

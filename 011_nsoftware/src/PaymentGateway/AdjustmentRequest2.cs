@@ -1,0 +1,179 @@
+using System;
+namespace PaymentGateway
+{
+	   internal sealed class AdjustmentRequest2 : PaymentTransaction
+	   {
+		     IHostComponent component;
+		    public AdjustmentRequest2 (object owner, object app) : base(owner, app)
+		    {    
+			    try {         
+				    ResetTransaction();         
+			    }      catch (EngineException) {}
+			    if (owner is IHostComponent) {
+			    this.component = (IHostComponent) owner;
+			    }
+		    }
+
+		    public override void ReportError(int errorcode, string description)
+		 	{
+				    if (this.component != null) this.component.FireError(errorcode, description);
+		 	}
+
+		    public override void OnRequestBytes(byte[] buf)
+		 	{
+				    if (this.component != null) this.component.FireDataPacketIn(buf);
+		 	}
+
+		    public override void OnResponseBytes(byte[] buf)
+		 	{
+				    if (this.component != null) this.component.FireDataPacketOut(buf);
+		 	}
+
+		    public HotelInfo LodgingInfo(){
+			    return HotelProperty;
+		    }
+		    public void SetLodgingInfo(HotelInfo value){
+			    this.HotelProperty = value;
+		    }
+
+		    public override int ResetTransaction()
+		    {
+			    base.ResetTransaction();
+			    SetIndustryType(4);
+			    SetDuplicateIndicator(0);
+			    SetSettlementMode(1);
+			    return 0;
+		    }
+
+		    private int PrepareAdjustment(string approval_code){
+			    SetIndustryType(4);
+			    SetDuplicateIndicator(0);
+			    SetSettlementMode(1);
+			    if (((IEngineAccess)this).D(approval_code) == 0) {
+				    throw new EngineException(593, "You must pass the approval code from the original transaction to be incremented or reversed.");
+			    }
+
+			    SetApprovalCode(approval_code);
+			    if (!Card.p() && ((IEngineAccess)this).D(Card.Q()) > 0) {
+				    SettlementEngine.W(Card.Q());
+				    SettlementEngine.nF();
+				    Card.X(SettlementEngine.O());
+				    Card.h(SettlementEngine.J());
+				    Card.r(SettlementEngine.u());
+				    Card.D(4);
+			    }
+			    return 0;
+		    }
+
+		    public int Increment(string approval_code){
+			    PrepareAdjustment(approval_code);
+			    int type= CardBrand.O(Card.g());
+			    if (type != 1 && type != 7 && type != 2) {
+				    throw new EngineException(593, "You may only increment ChaseNet, Mastercard, and Visa transactions.");
+			    }
+			    TransactionTypeCode=23;
+			    return base.SubmitTransaction();
+		    }
+
+		    public int SetPostalCode(string approval_code){
+			    PrepareAdjustment(approval_code);
+			    int type= CardBrand.O(Card.g());
+			    if (type == 3 || type == 10 || type == 8) {
+				    throw new EngineException(593, "You may only reverse ChaseNet, Discover/JCB/Diners, Mastercard, and Visa transactions.");
+			    }
+			    TransactionTypeCode=24;
+			    return base.SubmitTransaction();
+		    }
+
+		    public override int WriteEmvData(RecordWriter node)
+		    {
+			    if (TransactionTypeCode == 23 || TransactionTypeCode == 24) {
+				    node.Z(Convert.ToByte(0x1c));
+				    node.k(ApprovalCode(), 6);
+				    node.Z(Convert.ToByte(0x1c));
+				    node.Z(Convert.ToByte(0x1c));
+				    return 0;
+			    }
+			    return base.WriteEmvData(node);
+		    }
+
+		    public override string TransactionCode()
+		    {
+			    if (TransactionTypeCode == 23) return "08"; // increment
+			    if (TransactionTypeCode == 24) return "09"; // reverse
+			    return base.TransactionCode();
+		    }
+
+		    public ChargeResponseData AvsFlag()
+		    {
+			    ChargeResponseData temp = new ChargeResponseData();
+			    temp.I((this.ResponseDate()));
+			    temp.bC((this.ResponseAvsData()));
+			    temp.g((this.BatchTransactionCount()));
+			    temp.r((this.ResponseType()));
+			    temp.N((this.ResponseTime()));
+			    temp.bN((this.ResponseCavvCode()));
+			    temp.p((this.CvvResponseCode()));
+			    temp.S((this.BatchDetail()));
+			    temp.bI((this.BatchHeader()));
+			    temp.bb((this.ResponseCardCode()));
+			    temp.M((this.ResponseStatus()));
+			    temp.J((this.ResponseMessage()));
+			    temp.W((this.AuthorizedAmount()));
+			    temp.Q((this.ResponseAuthCode()));
+			    temp.bF((this.ResponseVelocityCode()));
+			    temp.bd((this.AvsResponseCodeValue()));
+			    temp.bo((this.responseBalanceAmount1.S()));
+			    temp.bH((this.responseBalanceCurrency1.S()));
+			    temp.bT((this.responseBalanceAmount2.S()));
+			    temp.bU((this.responseBalanceCurrency2.S()));
+			    return temp;
+		    }
+
+		    public int WriteTrailerFields(RecordWriter node) {
+			    RequireCard();	
+			    if (this.Card.p()) {
+				    int cc = ((IEngineAccess)this).D(this.Card.I());
+				    if(cc > 0 || this.Card.N() == 9 || this.Card.N() == 2) {
+					    ((RecordWriter2)node).r("CV");
+					    ((RecordWriter2)node).r("PI");
+					    node.Z(Convert.ToByte(this.Card.N() + '0'));
+					    if (cc > 0 && this.Card.N() == 1) {
+						    ((RecordWriter2)node).r("VF");
+						    node.a(cc);
+						    ((RecordWriter2)node).r(this.Card.I());
+					    }
+					    node.Z(Convert.ToByte(0x1c));
+				    }
+			    }else node.Z(Convert.ToByte(0x1c));
+			    if (TransactionTypeCode != 24) {
+				    ((RecordWriter2)node).r("P8");
+				    node.f(this.AllowPartialAuths ? '1' : '0');
+				    node.f(this.RequestBalanceInfo ? '1' : '0');
+				    node.Z(Convert.ToByte(0x1c));
+			    }
+
+			    if (this.customerDefinedData.v() > 0) {
+				    ((RecordWriter2)node).r("CD");
+				    ((RecordWriter2)node).r(this.customerDefinedData.S());
+				    node.Z(Convert.ToByte(0x1c));
+			    }
+			    if (TransactionTypeCode != 23) {
+				    if (((IEngineAccess)this).D(RecordNumber()) > 0) {
+					    ((RecordWriter2)node).r("RN");
+					    node.I(RecordNumber(), 12, ' ');
+					    node.Z(Convert.ToByte(0x1c));
+				    }
+			    }
+			    this.WriteEmvTagData(node);
+			    return 0;
+		    }
+		    public override int ValidateRequiredFields()
+		    {
+			    if (((IEngineAccess)this).D(TransactionAmount()) == 0 && TransactionType() != 4) throw new EngineException(593, "You must set the TransactionAmount before attempting this transaction.");
+			    if (SequenceNumber() == 0) throw new EngineException(593, "When SettlementMode is set to Terminal Capture, the SequenceNumber property is required. (It cannot be zero).");
+			    return base.ValidateRequiredFields();
+		    }
+
+	}
+}

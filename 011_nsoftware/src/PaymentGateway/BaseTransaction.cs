@@ -1,0 +1,267 @@
+namespace PaymentGateway
+{
+    using System;
+
+    internal class BaseTransaction : TransactionBase2
+    {
+        protected internal TextBuffer cashBack = new TextBuffer();
+        protected internal TextBuffer debitKsn = new TextBuffer();
+        protected internal TextBuffer encryptedPin = new TextBuffer();
+        protected internal TextBuffer transactionAmount = new TextBuffer();
+        protected internal TextBuffer receiptNumber = new TextBuffer();
+        protected internal TextBuffer authorizationCode = new TextBuffer();
+        protected internal TextBuffer responseText = new TextBuffer();
+        protected internal TextBuffer traceNumber = new TextBuffer();
+        protected internal TextBuffer localDate = new TextBuffer();
+        protected internal TextBuffer localTime = new TextBuffer();
+
+        public BaseTransaction(object owner, object state) : base(owner, state)
+        {
+        }
+
+        /// <summary>
+        /// Empty or null clears the value. Otherwise it must be at most 5 characters and pass the
+        /// numeric check, with implied decimals, so "1000" means 10.00.
+        /// </summary>
+        public int SetCashBack(string value)
+        {
+            if ((value == null) || (((IEngineAccess) this).GetLength(value) == 0))
+            {
+                return this.cashBack.SetValue("");
+            }
+            if (((IEngineAccess) this).GetLength(value) > 5)
+            {
+                throw new EngineException(0x251, "CashBack cannot exceed 5 digits in length.");
+            }
+            if (!this.IsValidAccountNumber(value))
+            {
+                throw new EngineException(0x251, "CashBack must be numeric. Amounts are specified with an implied decimal.");
+            }
+            return this.cashBack.SetValue(value);
+        }
+
+        public int SetDebitKsn(string value)
+        {
+            if ((value == null) || (((IEngineAccess) this).GetLength(value) == 0))
+            {
+                return this.debitKsn.SetValue("");
+            }
+            if (((IEngineAccess) this).GetLength(value) > 20)
+            {
+                throw new EngineException(0x251, "DebitKSN must be less than 20 characters in length.");
+            }
+            return this.debitKsn.SetValue(value);
+        }
+
+        public int SetEncryptedPin(string value)
+        {
+            if ((value == null) || (((IEngineAccess) this).GetLength(value) == 0))
+            {
+                return this.encryptedPin.SetValue("");
+            }
+            // 0x10 is 16, the only length accepted apart from empty.
+            if (((IEngineAccess) this).GetLength(value) != 0x10)
+            {
+                throw new EngineException(0x251, "EncryptedPIN must be exactly 16 characters in length.");
+            }
+            return this.encryptedPin.SetValue(value);
+        }
+
+        /// <summary>
+        /// Unlike the other setters this one has no null branch and stores into transactionAmount.
+        /// Empty input is stored without checking.
+        /// </summary>
+        public int SetVoucherNumber(string value)
+        {
+            if ((((IEngineAccess) this).GetLength(value) == 0) || this.IsValidAccountNumber(value))
+            {
+                return this.transactionAmount.SetValue(value);
+            }
+            throw new EngineException(0x251, "TransactionAmount must be formatted as a positive integer with an implied decimal point.");
+        }
+
+        public int SetReceiptNumber(string value)
+        {
+            if ((value == null) || (((IEngineAccess) this).GetLength(value) == 0))
+            {
+                return this.receiptNumber.SetValue("");
+            }
+            if (((IEngineAccess) this).GetLength(value) > 6)
+            {
+                throw new EngineException(0x251, "ReceiptNumber may be a maximum of 6 digits in length.");
+            }
+            if (!this.IsValidAccountNumber(value))
+            {
+                throw new EngineException(0x251, "ReceiptNumber must be numeric.");
+            }
+            return this.receiptNumber.SetValue(value);
+        }
+
+        public string SendRequest()
+        {
+            return this.transactionAmount.GetValue();
+        }
+
+        public string GetCashBack()
+        {
+            return this.cashBack.GetValue();
+        }
+
+        public string Reverse()
+        {
+            return this.debitKsn.GetValue();
+        }
+
+        public string GetEncryptedPin()
+        {
+            return this.encryptedPin.GetValue();
+        }
+
+        public string GetVoucherAuthCode()
+        {
+            return this.receiptNumber.GetValue();
+        }
+
+        /// <summary>
+        /// Debit always goes back to entry type 1 and industry type 1. transactionAmount and
+        /// receiptNumber are not cleared here.
+        /// </summary>
+        public override int ResetState()
+        {
+            base.ResetState();
+            this.card.SetEntryType(1);
+            this.SetIndustryType(1);
+            this.cashBack.Clear();
+            this.debitKsn.Clear();
+            this.encryptedPin.Clear();
+            this.authorizationCode.Clear();
+            this.responseText.Clear();
+            this.traceNumber.Clear();
+            this.localDate.Clear();
+            this.localTime.Clear();
+            return 0;
+        }
+
+        public virtual int PrepareDebitData()
+        {
+            return 0;
+        }
+
+        public override int ValidateTransactionNumber()
+        {
+            if (this.card.HasTrack1())
+            {
+                throw new EngineException(0x251, "Track1 magnetic stripe data is not allowed for debit or EBT transactions. Use Track2 data instead.");
+            }
+            return base.ValidateTransactionNumber();
+        }
+
+        /// <summary>
+        /// Stamps local date and time from the same DateTime.Now reading, so the two cannot
+        /// disagree across midnight. Example: 2:05:09 pm on 3 Mar 2024 gives "240303" and "140509".
+        /// </summary>
+        protected internal int Reset()
+        {
+            DateTime now = DateTime.Now;
+            string date = now.ToString("yyMMdd");
+            string time = now.ToString("HHmmss");
+            this.localDate.SetLeft(date, 6);
+            this.localTime.SetLeft(time, 6);
+            return 0;
+        }
+
+        /// <summary>
+        /// Accepts track 2 only, with at most 40 characters after trimming. Start and end sentinels
+        /// are removed, the PAN is the text before '=', and the expiry is YYMM right after '='. A
+        /// ToInt failure leaves the expiry unset without raising an error.
+        /// </summary>
+        protected internal int ParseTrack2()
+        {
+            int result = 0;
+            if (this.card == null)
+            {
+                throw new EngineException(0x251, "Card cannot be null.");
+            }
+            TextBuffer track = new TextBuffer();
+            int entryType = this.card.GetEntryType();
+            track.SetValue(this.card.GetMagneticStripe());
+            track.Trim();
+            if (track.GetLength() == 0)
+            {
+                throw new EngineException(0x251, "Card magnetic stripe is empty.");
+            }
+            if (track.GetLength() > 40)
+            {
+                throw new EngineException(0x1f5, "Track 2 data cannot exceed 40 characters in length.");
+            }
+            // '%' at the start or a '^' anywhere are Track 1 markers, and both are rejected.
+            if (track.CharAt(0) == '%')
+            {
+                throw new EngineException(0x1f5, "The Card magnetic stripe appears to contain Track 1 data. Only track 2 data is supported for debit and EBT transactions.");
+            }
+            if (track.IndexOf('^') != -1)
+            {
+                throw new EngineException(0x1f5, "The Card magnetic stripe appears to contain Track 1 data. Only track 2 data is supported for debit and EBT transactions.");
+            }
+            if (track.CharAt(0) == ';')
+            {
+                track.RemoveFirst(1);
+            }
+            if (track.IndexOf('?') != -1)
+            {
+                track.Truncate(track.IndexOf('?'));
+            }
+            TextBuffer number = new TextBuffer();
+            TextBuffer month = new TextBuffer();
+            TextBuffer year = new TextBuffer();
+            int separator = track.IndexOf('=');
+            if (separator == -1)
+            {
+                throw new EngineException(0x251, "Magnetic stripe format is invalid. Delimiter is missing.");
+            }
+            // At least four characters must follow '=' to hold YYMM. For example, "4111=2512" has
+            // separator 4 and length 9, which is at least 8.
+            if (track.GetLength() < (separator + 4))
+            {
+                throw new EngineException(0x1f5, "Magnetic stripe format is invalid. Expiration date is missing.");
+            }
+            number.SetLeft(track.GetValue(), separator);
+            year.SetLeft(track.SubstringFrom(separator + 1), 2);
+            month.SetLeft(track.SubstringFrom(separator + 3), 2);
+            this.card.SetNumber(number.GetValue());
+            // The stored stripe becomes the cleaned text, without sentinels, and the entry type
+            // read earlier is restored after the number is set.
+            this.card.SetMagneticStripe(track.GetValue());
+            this.card.SetEntryType(entryType);
+            try
+            {
+                this.card.SetExpYear(year.ToInt());
+                this.card.SetExpMonth(month.ToInt());
+            }
+            catch (EngineException)
+            {
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Only 4-character values get the two-digit current year added, with a leading zero if
+        /// needed. For example, "0315" in 2007 becomes "031507". Other lengths are copied as they
+        /// are.
+        /// </summary>
+        protected internal int AppendCurrentYear(string value, TextBuffer target)
+        {
+            int year = DateTime.Now.Year % 100;
+            target.SetValue(value);
+            if (target.GetLength() == 4)
+            {
+                if (year < 10)
+                {
+                    target.AppendChar('0');
+                }
+                target.AppendInt(year);
+            }
+            return 0;
+        }
+    }
+}

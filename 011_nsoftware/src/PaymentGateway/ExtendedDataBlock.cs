@@ -1,0 +1,8 @@
+namespace PaymentGateway {
+    /// <summary>
+    /// Holds extended reply fields that PrepareRequest copies in.
+    /// </summary>
+    internal sealed class ExtendedDataBlock : BlockBase {
+        public ExtendedDataBlock() {}
+    }
+}

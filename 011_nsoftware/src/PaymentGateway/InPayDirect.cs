@@ -1,0 +1,1776 @@
+using System;
+
+namespace PaymentGateway
+{
+	internal sealed class AdjustTransaction : GatewayClient2
+	{
+		public AdjustTransaction(object owner, object context) : base(owner, context)
+		{
+			if (owner is IPaymentClient)
+			{
+				this.client = (IPaymentClient) owner;
+			}
+			try
+			{
+				this.Reset();
+			}
+			catch (EngineException)
+			{
+			}
+		}
+
+		public override void RaiseError(int code, string description)
+		{
+			if (this.client != null) this.client.FireError(code, description);
+		}
+
+		public new string GetRoutingId()
+		{
+			return this.level3.GetAlternateTaxAmount();
+		}
+
+		public new string AuthorizationCode()
+		{
+			return this.level3.GetAlternateTaxId();
+		}
+
+		public new int GetRawRequest()
+		{
+			return this.cardType;
+		}
+
+		public new string CustomerName()
+		{
+			return this.level3.GetCommodityCode();
+		}
+
+		public new string GetTerminalId()
+		{
+			return this.level3.GetCustomerTaxId();
+		}
+
+		public new string MerchantCity()
+		{
+			return this.level3.GetDestinationCountry();
+		}
+
+		public new string MerchantName()
+		{
+			return this.level3.GetDestinationZip();
+		}
+
+		public new string MerchantState()
+		{
+			return this.level3.GetDiscountAmount();
+		}
+
+		public new string MerchantZip()
+		{
+			return this.level3.GetFreightAmount();
+		}
+
+		public new string EncodeTimestamp()
+		{
+			return this.level3.GetFreightTaxAmount();
+		}
+
+		public new string GetOrderId()
+		{
+			return this.level3.GetFreightTaxRate();
+		}
+
+		public new string GetRawResponse()
+		{
+			return this.level3.GetMerchantTaxId();
+		}
+
+		public new string Signature()
+		{
+			return this.level3.GetNationalTax();
+		}
+
+		public new string GetMerchantId()
+		{
+			return this.level3.GetOrderDate();
+		}
+
+		public new string RetrievalNumber()
+		{
+			return this.retrievalNumber.GetText();
+		}
+
+		public new string Email()
+		{
+			return this.level3.GetShipFromZip();
+		}
+
+		public new string Entitlement()
+		{
+			return this.level3.GetTaxInvoiceNumber();
+		}
+
+		public new string OriginalAmount()
+		{
+			return this.level3.GetTotalAuthorizedAmount();
+		}
+
+		public new string Currency()
+		{
+			return this.level3.GetDutyAmount();
+		}
+
+		public new int LineItemCount()
+		{
+			return this.level3.GetLineItemCount();
+		}
+
+		public string LineItemName(int index)
+		{
+			return this.level3.GetLineItemCommodityCode(index);
+		}
+
+		public string LineItemDescription(int index)
+		{
+			return this.level3.GetLineItemDescription(index);
+		}
+
+		public string LineItemCode(int index)
+		{
+			return this.level3.GetLineItemProductCode(index);
+		}
+
+		public int LineItemQuantity(int index)
+		{
+			return this.level3.GetLineItemQuantity(index);
+		}
+
+		public string LineItemUnitCost(int index)
+		{
+			return this.level3.GetLineItemUnits(index);
+		}
+
+		public string LineItemTax(int index)
+		{
+			return this.level3.GetLineItemUnitCost(index);
+		}
+
+		public string LineItemDiscount(int index)
+		{
+			return this.level3.GetLineItemTaxAmount(index);
+		}
+
+		public string LineItemCommodity(int index)
+		{
+			return this.level3.GetLineItemTaxRate(index);
+		}
+
+		public string LineItemUnit(int index)
+		{
+			return this.level3.GetLineItemDiscountAmount(index);
+		}
+
+		public string LineItemTaxRate(int index)
+		{
+			return this.level3.GetLineItemTotal(index);
+		}
+
+		public string LineItemTotal(int index)
+		{
+			return this.level3.GetLineItemTaxType(index);
+		}
+
+		public bool HasLineItemTax(int index)
+		{
+			return this.level3.IsLineItemTaxIncluded(index);
+		}
+
+		public string LineItemNote(int index)
+		{
+			return this.level3.GetLineItemDiscountRate(index);
+		}
+
+		public ExtendedDataBlock GetLineItems()
+		{
+			return this.extendedData;
+		}
+
+		public ObjectList GetAddenda()
+		{
+			return this.level3.GetLineItemList();
+		}
+
+		public int SetMerchantId(string value)
+		{
+			return this.level3.SetAlternateTaxAmount(value);
+		}
+
+		public int SetCustomerCode(string value)
+		{
+			return this.level3.SetAlternateTaxId(value);
+		}
+
+		/// <summary>
+		/// Accepts only 0 to 2, and any other value throws 503.
+		/// </summary>
+		public int SetCardType(int value)
+		{
+			if (!(value < 0 ? false : value < 3)) throw new EngineException(503, "Invalid CardType.");
+			this.cardType = value;
+			return 0;
+		}
+
+		public int SetAuthCode(string value)
+		{
+			return this.level3.SetCommodityCode(value);
+		}
+
+		public int SetBillingName(string value)
+		{
+			return this.level3.SetCustomerTaxId(value);
+		}
+
+		public int SetZipCode(string value)
+		{
+			return this.level3.SetDestinationCountry(value);
+		}
+
+		public int SetCity(string value)
+		{
+			return this.level3.SetDestinationZip(value);
+		}
+
+		public int SetState(string value)
+		{
+			return this.level3.SetDiscountAmount(value);
+		}
+
+		public int SetPhone(string value)
+		{
+			return this.level3.SetFreightAmount(value);
+		}
+
+		public int SetEmail(string value)
+		{
+			return this.level3.SetFreightTaxAmount(value);
+		}
+
+		public int SetComment(string value)
+		{
+			return this.level3.SetFreightTaxRate(value);
+		}
+
+		public int SetTokenValue(string value)
+		{
+			return this.level3.SetTaxInvoiceNumber(value);
+		}
+
+		public int SetDescription(string value)
+		{
+			return this.level3.SetMerchantTaxId(value);
+		}
+
+		public int SetReferenceNumber(string value)
+		{
+			return this.level3.SetNationalTax(value);
+		}
+
+		public int SetSignature(string value)
+		{
+			return this.level3.SetOrderDate(value);
+		}
+
+		public int SetExtraField(string value)
+		{
+			return this.retrievalNumber.SetText(value);
+		}
+
+		public int SetCurrency(string value)
+		{
+			return this.level3.SetShipFromZip(value);
+		}
+
+		public int SetSubtype(string value)
+		{
+			return this.level3.SetTotalAuthorizedAmount(value);
+		}
+
+		public int SetCustomerId(string value)
+		{
+			return this.level3.SetDutyAmount(value);
+		}
+
+		/// <summary>
+		/// Each line item is sent as its own request and must return "200" before the next one is
+		/// sent. The enhanced data block is sent last. The first failure throws 610 with the item
+		/// index, the remaining items are not sent, and the raw request and response logs are left
+		/// unset.
+		/// </summary>
+		public int ApplyAdjustment()
+		{
+			int result = 0;
+			TextBuffer requestLog;
+			TextBuffer responseLog;
+			int index;
+			TextBuffer message;
+			// The retrieval number and original amount are both required, because every request in
+			// this sequence carries them.
+			if (this.TextLength(this.RetrievalNumber()) == 0) throw new EngineException(593, "You must specify the RetrievalNumber of the transaction you want to adjust.");
+			if (this.TextLength(this.OriginalAmount()) == 0) throw new EngineException(593, "You must specify the OriginalAmount of the transaction you want to adjust.");
+			requestLog = new TextBuffer();
+			responseLog = new TextBuffer();
+			for (index = 0; index < this.LineItemCount(); index++)
+			{
+				// extendedData is cleared before each send, so the response check reads only the
+				// reply to that send.
+				this.extendedData.Clear();
+				this.SendLineItem(index);
+				requestLog.Append("====================================================\r\n");
+				requestLog.Append("Line Item ");
+				requestLog.AppendNumber(index);
+				requestLog.Append("\r\n");
+				requestLog.Append("====================================================\r\n");
+				requestLog.Append(base.GetRawRequest());
+				requestLog.Append("\r\n\r\n");
+				responseLog.Append("====================================================\r\n");
+				responseLog.Append("Line Item ");
+				responseLog.AppendNumber(index);
+				responseLog.Append("\r\n");
+				responseLog.Append("====================================================\r\n");
+				responseLog.Append(base.GetRawResponse());
+				responseLog.Append("\r\n\r\n");
+				if (this.CompareText(this.extendedData.ResponseCode(), "200") != 0)
+				{
+					message = new TextBuffer();
+					message.SetText("LineItem Index: ");
+					message.AppendNumber(index);
+					message.Append(". Check ResponseCode and ResponseText for further details.");
+					throw new EngineException(610, message.GetText());
+				}
+			}
+			this.extendedData.Clear();
+			this.SendEnhancedData();
+			requestLog.Append("====================================================\r\n");
+			requestLog.Append("Enhanced Data\r\n");
+			requestLog.Append("====================================================\r\n");
+			requestLog.Append(base.GetRawRequest());
+			responseLog.Append("====================================================\r\n");
+			responseLog.Append("Enhanced Data\r\n");
+			responseLog.Append("====================================================\r\n");
+			responseLog.Append(base.GetRawResponse());
+			// On success the raw request and response are replaced with the combined logs of every
+			// send, with the enhanced data block last.
+			this.SetRawRequest(requestLog.GetText());
+			this.SetRawResponse(responseLog.GetText());
+			return result;
+		}
+
+		/// <summary>
+		/// Clears the level-3 data, retrieval number and response block before the base reset.
+		/// </summary>
+		public override int Reset()
+		{
+			this.level3.Reset();
+			this.state = 0;
+			this.retrievalNumber.Clear();
+			this.extendedData.Clear();
+			return base.Reset();
+		}
+
+		/// <summary>
+		/// This reads the status, text, codes and numbers of the host reply into extendedData,
+		/// which is what ApplyAdjustment checks after each send.
+		/// </summary>
+		protected internal override int PrepareRequest()
+		{
+			int result = 0;
+			this.extendedData.SetStatus(this.ParseInt(this.GetResponseValue("A80")));
+			this.extendedData.SetResponseText(this.GetResponseValue("A81"));
+			this.extendedData.SetResponseCode(this.GetResponseValue("A82"));
+			this.extendedData.SetRetrievalNumber(this.GetResponseValue("A86"));
+			this.extendedData.SetTransactionNumber(this.GetResponseValue("A17"));
+			this.extendedData.SetMessageText(this.GetResponseValue("A83"));
+			this.extendedData.SetMessageCode(this.GetResponseValue("A85"));
+			return result;
+		}
+
+		private int SendLineItem(int index)
+		{
+			int result = 0;
+			TextBuffer request = new TextBuffer();
+			TextBuffer discountFlag;
+			// Only card types 0 and 1 can send line items. SetCardType also allows 2, which is
+			// rejected here with 605.
+			if (!(this.GetRawRequest() == 0 || this.GetRawRequest() == 1)) throw new EngineException(605, "Invalid CardType.");
+			FieldWriter2.WriteField(request, "A1", this.GetUserName());
+			FieldWriter2.WriteField(request, "A3", base.GetMerchantId());
+			FieldWriter2.WriteField(request, "A10", "105");
+			FieldWriter2.WriteField(request, "A15", this.OriginalAmount());
+			FieldWriter2.WriteField(request, "A19", this.GetLanguage());
+			FieldWriter2.WriteField(request, "A86", this.RetrievalNumber());
+			discountFlag = new TextBuffer();
+			// The discount flag is "Y" only when the value written as B7 is non-empty and not "0".
+			if (!(this.TextLength(this.LineItemUnit(index)) != 0 && this.CompareStrings(this.LineItemUnit(index), "0") != 0))
+			{
+				discountFlag.SetText("N");
+			}
+			else
+			{
+				discountFlag.SetText("Y");
+			}
+			request.AppendChar('<');
+			request.Append("A105");
+			request.AppendChar('>');
+			FieldWriter2.WriteField(request, "B1", this.LineItemName(index));
+			FieldWriter2.WriteField(request, "B2", this.LineItemDescription(index));
+			FieldWriter2.WriteField(request, "B3", this.LineItemCode(index));
+			FieldWriter2.WriteNumberField(request, "B4", this.LineItemQuantity(index));
+			FieldWriter2.WriteField(request, "B5", this.LineItemUnitCost(index));
+			FieldWriter2.WriteField(request, "B6", this.LineItemTax(index));
+			FieldWriter2.WriteField(request, "B7", this.LineItemUnit(index));
+			FieldWriter2.WriteField(request, "B8", this.LineItemTaxRate(index));
+			FieldWriter2.WriteField(request, "B9", this.AuthorizationCode());
+			FieldWriter2.WriteField(request, "B10", this.LineItemCommodity(index));
+			FieldWriter2.WriteField(request, "B11", this.LineItemTotal(index));
+			FieldWriter2.WriteField(request, "B12", this.LineItemDiscount(index));
+			FieldWriter2.WriteField(request, "B13", this.HasLineItemTax(index) ? "Y" : "N");
+			FieldWriter2.WriteField(request, "B14", this.LineItemTaxRate(index));
+			// B15 is "D" when the value sent as B8 and B14 parses as negative, and "C" otherwise.
+			FieldWriter2.WriteField(request, "B15", this.ParseInt(this.LineItemTaxRate(index)) < 0 ? "D" : "C");
+			FieldWriter2.WriteField(request, "B16", discountFlag.GetText());
+			FieldWriter2.WriteField(request, "B17", this.LineItemNote(index));
+			request.Append("</");
+			request.Append("A105");
+			request.AppendChar('>');
+			this.SendRequest(request);
+			return result;
+		}
+
+		private int SendEnhancedData()
+		{
+			int result = 0;
+			TextBuffer request = new TextBuffer();
+			FieldWriter2.WriteField(request, "A1", this.GetUserName());
+			FieldWriter2.WriteField(request, "A3", base.GetMerchantId());
+			FieldWriter2.WriteField(request, "A10", "104");
+			FieldWriter2.WriteField(request, "A15", this.OriginalAmount());
+			FieldWriter2.WriteField(request, "A19", this.GetLanguage());
+			FieldWriter2.WriteField(request, "A86", this.RetrievalNumber());
+			request.AppendChar('<');
+			request.Append("A104");
+			request.AppendChar('>');
+			FieldWriter2.WriteField(request, "B1", this.Signature());
+			FieldWriter2.WriteField(request, "B2", this.MerchantZip());
+			FieldWriter2.WriteField(request, "B3", this.Currency());
+			FieldWriter2.WriteField(request, "B4", this.Email());
+			FieldWriter2.WriteField(request, "B5", this.MerchantName());
+			FieldWriter2.WriteField(request, "B6", this.MerchantCity());
+			FieldWriter2.WriteNumberField(request, "B7", this.LineItemCount());
+			FieldWriter2.WriteField(request, "B8", this.GetRawResponse());
+			FieldWriter2.WriteField(request, "B9", this.GetTerminalId());
+			FieldWriter2.WriteField(request, "B10", this.CustomerName());
+			FieldWriter2.WriteField(request, "B11", this.MerchantState());
+			FieldWriter2.WriteField(request, "B12", this.Entitlement());
+			FieldWriter2.WriteField(request, "B13", this.GetMerchantId());
+			FieldWriter2.WriteField(request, "B14", this.EncodeTimestamp());
+			FieldWriter2.WriteField(request, "B15", this.GetOrderId());
+			FieldWriter2.WriteField(request, "B16", this.GetRoutingId());
+			request.Append("</");
+			request.Append("A104");
+			request.AppendChar('>');
+			this.SendRequest(request);
+			return result;
+		}
+
+		private IPaymentClient client;
+		private int state;
+		private int cardType;
+		private Level3Data level3 = new Level3Data();
+		private ExtendedDataBlock extendedData = new ExtendedDataBlock();
+		private TextBuffer retrievalNumber = new TextBuffer();
+	}
+
+	internal sealed class ReversalTransaction2 : TransactionRequest
+	{
+		public ReversalTransaction2(object owner, object context) : base(owner, context)
+		{
+			if (owner is ReversalListener)
+			{
+				this.listener = (ReversalListener) owner;
+			}
+			try
+			{
+				this.Reset();
+			}
+			catch (EngineException)
+			{
+			}
+		}
+
+		public override void RaiseError(int code, string description)
+		{
+			if (this.listener != null) this.listener.FireError(code, description);
+		}
+
+		public new int GetIsRepeat()
+		{
+			return this.transactionType;
+		}
+
+		public new string ResponseText()
+		{
+			return this.retrievalNumber.GetText();
+		}
+
+		public ExtendedDataBlock GetDeveloperId()
+		{
+			return this.GetExtendedData();
+		}
+
+		/// <summary>
+		/// Accepts only 0 to 3, and any other value throws 503.
+		/// </summary>
+		public int SetTransactionType(int value)
+		{
+			if (!(value < 0 ? false : value < 4)) throw new EngineException(503, "Invalid TransactionType.");
+			this.transactionType = value;
+			return 0;
+		}
+
+		public int SetOrderId(string value)
+		{
+			return this.retrievalNumber.SetText(value);
+		}
+
+		public override int Reset()
+		{
+			this.transactionType = 0;
+			this.retrievalNumber.Clear();
+			return base.Reset();
+		}
+
+		/// <summary>
+		/// A GenKey, either a retrieval number or a transaction number, and a positive amount are
+		/// all required. When both identifiers are set, only the retrieval number (A86) is sent.
+		/// </summary>
+		public int GetMerchantNumber()
+		{
+			TextBuffer request = new TextBuffer();
+			if (((IEngineAccess) (this)).TextLength(base.GetMerchantId()) == 0) throw new EngineException(593, "A GenKey value must be specified.");
+			if (!(((IEngineAccess) (this)).TextLength(this.ResponseText()) != 0 || this.GetTransactionNumber() != 0)) throw new EngineException(593, "You must specify either a RetrievalNumber or TransactionNumber.");
+			if (!(this.DeveloperId.GetValue() > 0)) throw new EngineException(593, "You must send a TransactionAmount that is greater than 0.");
+			FieldWriter2.WriteField(request, "A1", this.GetUserName());
+			FieldWriter2.WriteField(request, "A3", base.GetMerchantId());
+			FieldWriter2.WriteField(request, "A10", this.GetTransactionSubcode());
+			FieldWriter2.WriteField(request, "A12", this.GetMerchantId());
+			FieldWriter2.WriteField(request, "A13", "RVR");
+			FieldWriter2.WriteField(request, "A15", base.GetDeveloperId());
+			FieldWriter2.WriteField(request, "A16", this.GetOrderId());
+			FieldWriter2.WriteField(request, "A19", ((GatewayClient2) (this)).GetLanguage());
+			if (!(((IEngineAccess) (this)).TextLength(this.ResponseText()) <= 0))
+			{
+				FieldWriter2.WriteField(request, "A86", this.ResponseText());
+			}
+			else if (!(this.GetTransactionNumber() <= 0))
+			{
+				FieldWriter2.WriteNumberField(request, "A17", this.GetTransactionNumber());
+			}
+			FieldWriter2.WriteField(request, "A41", this.GetPurchaseOrder());
+			FieldWriter2.WriteField(request, "A42", this.GetShipToPostalCode());
+			FieldWriter2.WriteField(request, "A67", this.GetCustomerReference());
+			FieldWriter2.WriteField(request, "A69", this.GetSurchargeAmount());
+			this.SendRequest(request);
+			return 0;
+		}
+
+		/// <summary>
+		/// Types 1 and 2 map to "D", type 3 maps to "G", and 0 and any other value map to "C".
+		/// </summary>
+		protected internal new string GetMerchantId()
+		{
+			switch (this.GetIsRepeat())
+			{
+				case 1:
+				case 2:
+					return "D";
+				case 3:
+					return "G";
+				case 0:
+					break;
+			}
+			return "C";
+		}
+
+		/// <summary>
+		/// Type 2 sends subcode "13", and every other type sends "10".
+		/// </summary>
+		protected internal string GetTransactionSubcode()
+		{
+			switch (this.GetIsRepeat())
+			{
+				case 2:
+					return "13";
+				case 0:
+					break;
+				case 1:
+					break;
+				case 3:
+					break;
+			}
+			return "10";
+		}
+
+		private ReversalListener listener;
+		private int transactionType;
+		private TextBuffer retrievalNumber = new TextBuffer();
+	}
+
+	internal sealed class DeviceActivation : GatewayClient2
+	{
+		public DeviceActivation(object owner, object context) : base(owner, context)
+		{
+			if (owner is ITerminalComponent)
+			{
+				this.listener = (ITerminalComponent) owner;
+			}
+			try
+			{
+				this.Reset();
+			}
+			catch (EngineException)
+			{
+			}
+		}
+
+		public override void RaiseError(int code, string description)
+		{
+			if (this.listener != null) this.listener.FireError(code, description);
+		}
+
+		public new string GetRoutingId()
+		{
+			return this.authenticationCode.GetText();
+		}
+
+		public new string GenKeyValue()
+		{
+			return this.merchantPhone.GetText();
+		}
+
+		public new string GetTerminalId()
+		{
+			return this.merchantZip.GetText();
+		}
+
+		public new DeviceFields GetFields()
+		{
+			return this.fields;
+		}
+
+		public int SetTerminalId(string value)
+		{
+			return this.merchantPhone.SetText(value);
+		}
+
+		public int SetMerchantZip(string value)
+		{
+			return this.merchantZip.SetText(value);
+		}
+
+		public int SetAuthCodeValue(string value)
+		{
+			return this.authenticationCode.SetText(value);
+		}
+
+		/// <summary>
+		/// Requires an authentication code and either a merchant zip or a merchant phone. The A10
+		/// code "1" marks activation.
+		/// </summary>
+		public int ActivateDevice()
+		{
+			int result = 0;
+			TextBuffer request = new TextBuffer();
+			if (this.TextLength(this.GetRoutingId()) == 0) throw new EngineException(593, "You must specify an AuthenticationCode.");
+			FieldWriter2.WriteField(request, "A1", this.GetUserName());
+			FieldWriter2.WriteField(request, "A2", this.GetRoutingId());
+			this.WriteMerchantInfo(request);
+			FieldWriter2.WriteField(request, "A10", "1");
+			this.SendRequest(request);
+			return result;
+		}
+
+		/// <summary>
+		/// The genKey is passed as an argument rather than taken from state, and A10 "2" marks
+		/// deactivation.
+		/// </summary>
+		public int DeactivateDevice(string genKey)
+		{
+			int result = 0;
+			TextBuffer request = new TextBuffer();
+			if (this.TextLength(genKey) == 0) throw new EngineException(593, "You must specify the genKey parameter in order to deactivate a device.");
+			FieldWriter2.WriteField(request, "A1", this.GetUserName());
+			FieldWriter2.WriteField(request, "A3", genKey);
+			FieldWriter2.WriteField(request, "A10", "2");
+			this.SendRequest(request);
+			return result;
+		}
+
+		public override int Reset()
+		{
+			this.fields.Reset();
+			this.merchantPhone.Clear();
+			this.merchantZip.Clear();
+			return base.Reset();
+		}
+
+		/// <summary>
+		/// The A3 value returned by the host is kept as the device content.
+		/// </summary>
+		protected internal override int PrepareRequest()
+		{
+			int result = 0;
+			this.fields.SetMessageText(this.GetResponseValue("A83"));
+			this.fields.SetMessageCode(this.GetResponseValue("A85"));
+			this.fields.SetStatus(base.ParseInt(this.GetResponseValue("A80")));
+			this.fields.AddField(this.GetResponseValue("A3"));
+			return result;
+		}
+
+		private int WriteMerchantInfo(TextBuffer request)
+		{
+			int result = 0;
+			// At least one of zip or phone must be set. Both are written, and an empty one is
+			// written as it stands.
+			if (!(this.TextLength(this.GetTerminalId()) != 0 ? true : !(this.TextLength(this.GenKeyValue()) == 0))) throw new EngineException(593, "You must specify a MerchantZip or MerchantPhone.");
+			request.AppendChar('<');
+			request.Append("A4");
+			request.AppendChar('>');
+			FieldWriter2.WriteField(request, "B1", this.GetTerminalId());
+			FieldWriter2.WriteField(request, "B2", this.GenKeyValue());
+			request.Append("</");
+			request.Append("A4");
+			request.AppendChar('>');
+			return result;
+		}
+
+		private ITerminalComponent listener;
+		private TextBuffer merchantPhone = new TextBuffer();
+		private TextBuffer merchantZip = new TextBuffer();
+		private TextBuffer authenticationCode = new TextBuffer();
+		private DeviceFields fields = new DeviceFields();
+	}
+
+	internal sealed class DeviceFields : ResponseData
+	{
+		public DeviceFields()
+		{
+			this.Reset();
+		}
+
+		public string Content()
+		{
+			return this.content.GetText();
+		}
+
+		public int AddField(string value)
+		{
+			return this.content.SetText(value);
+		}
+
+		public int Reset()
+		{
+			this.content.Clear();
+			return this.Clear();
+		}
+
+		private TextBuffer content = new TextBuffer();
+	}
+
+	internal sealed class CommercialAdjustment : GatewayClient2
+	{
+		public CommercialAdjustment(object owner, object context) : base(owner, context)
+		{
+			if (owner is CommercialListener)
+			{
+				this.listener = (CommercialListener) owner;
+			}
+			try
+			{
+				this.Reset();
+			}
+			catch (EngineException)
+			{
+			}
+		}
+
+		public override void RaiseError(int code, string description)
+		{
+			if (this.listener != null) this.listener.FireError(code, description);
+		}
+
+		public int SetTerminalId(string value)
+		{
+			return this.retrievalNumber.SetText(value);
+		}
+
+		public int SetTransactionNumber(int value)
+		{
+			this.transactionNumber = value;
+			return 0;
+		}
+
+		public new string GetRawRequest()
+		{
+			return this.retrievalNumber.GetText();
+		}
+
+		public int GetTransactionNumber()
+		{
+			return this.transactionNumber;
+		}
+
+		public ExtendedResponseFields EncodeTimestamp()
+		{
+			return this.responseFields;
+		}
+
+		public override int Reset()
+		{
+			this.responseFields.Reset();
+			this.transactionNumber = 0;
+			this.retrievalNumber.Clear();
+			return base.Reset();
+		}
+
+		/// <summary>
+		/// A GenKey and either a retrieval number or a transaction number are required, and the
+		/// retrieval number wins when both are set. A10 "204" marks this request.
+		/// </summary>
+		public int BuildAdjustment()
+		{
+			TextBuffer request = new TextBuffer();
+			if (this.TextLength(this.GetMerchantId()) == 0) throw new EngineException(593, "A GenKey value must be specified.");
+			if (!(this.TextLength(this.GetRawRequest()) != 0 || this.GetTransactionNumber() != 0)) throw new EngineException(593, "You must specify the RetrievalNumber or TransactionNumber of the transaction you want to adjust.");
+			FieldWriter2.WriteField(request, "A1", this.GetUserName());
+			FieldWriter2.WriteField(request, "A3", this.GetMerchantId());
+			FieldWriter2.WriteField(request, "A10", "204");
+			FieldWriter2.WriteField(request, "A19", this.GetLanguage());
+			if (!(this.TextLength(this.GetRawRequest()) <= 0))
+			{
+				FieldWriter2.WriteField(request, "A86", this.GetRawRequest());
+			}
+			else if (!(this.GetTransactionNumber() <= 0))
+			{
+				FieldWriter2.WriteNumberField(request, "A17", this.GetTransactionNumber());
+			}
+			this.SendRequest(request);
+			return 0;
+		}
+
+		protected internal override int PrepareRequest()
+		{
+			int result = 0;
+			this.responseFields.SetInvoiceNumber(this.GetResponseValue("A84"));
+			this.responseFields.SetPurchaseOrder(this.GetResponseValue("A97"));
+			this.responseFields.SetFreightAmount(this.ParseInt(this.GetResponseValue("A80")));
+			this.responseFields.SetCustomerCode(this.GetResponseValue("A302"));
+			this.responseFields.SetDestinationZip(this.GetResponseValue("A303"));
+			this.responseFields.SetDestinationCountry(this.GetResponseValue("A301"));
+			this.responseFields.SetShipToName(this.GetResponseValue("A92"));
+			((BatchDetailResultCore) (this.responseFields)).SetDetailValue(this.GetResponseValue("A93"));
+			this.responseFields.SetShipToAddress(this.GetResponseValue("A83"));
+			this.responseFields.SetShipToCity(this.GetResponseValue("A88"));
+			this.responseFields.SetShipToState(this.GetResponseValue("A32"));
+			this.responseFields.SetDutyAmount(this.ParseInt(this.GetResponseValue("A64")));
+			this.responseFields.SetShipToCountry(this.GetResponseValue("A60"));
+			this.responseFields.SetCommercialTaxAmount(this.ParseInt(this.GetResponseValue("A91")));
+			this.responseFields.SetOrderDate(this.GetResponseValue("A66"));
+			this.responseFields.SetCardholderName(this.GetResponseValue("A96"));
+			// Discounted is true only for "Y", and TaxExempt is true only for "2". Any other
+			// value, including an empty one, gives false.
+			if (this.CompareText(this.GetResponseValue("A65"), "Y") == 0)
+			{
+				this.responseFields.SetDiscounted(true);
+			}
+			else
+			{
+				this.responseFields.SetDiscounted(false);
+			}
+			this.responseFields.SetProductCode(this.GetResponseValue("A63"));
+			this.responseFields.SetUnitOfMeasure(this.GetResponseValue("A94"));
+			this.responseFields.SetUnitPrice(this.GetResponseValue("A95"));
+			((BatchDetailResultCore) (this.responseFields)).SetDetailCode(this.GetResponseValue("A68"));
+			this.responseFields.SetDiscountAmount(this.GetResponseValue("A61"));
+			this.responseFields.SetTaxExempt(this.CompareText(this.GetResponseValue("A62"), "2") == 0 ? true : false);
+			this.responseFields.SetTaxDescription(this.GetResponseValue("A89"));
+			this.responseFields.SetTaxRate(this.GetResponseValue("A81"));
+			this.responseFields.SetMerchantVat(this.GetResponseValue("A69"));
+			this.responseFields.SetMerchantRef(this.GetResponseValue("A82"));
+			// The item fields are read from within A330 through "A330/Bn" paths, and B3 is not
+			// read.
+			TextBuffer path = new TextBuffer();
+			path.SetText("A330");
+			path.Append("/");
+			path.Append("B1");
+			this.responseFields.SetItemAmount(this.ParseInt(this.GetResponseValue(path.GetText())));
+			path.SetText("A330");
+			path.Append("/");
+			path.Append("B2");
+			this.responseFields.SetItemCode(this.GetResponseValue(path.GetText()));
+			path.SetText("A330");
+			path.Append("/");
+			path.Append("B4");
+			this.responseFields.SetItemDescription(this.GetResponseValue(path.GetText()));
+			path.SetText("A330");
+			path.Append("/");
+			path.Append("B5");
+			this.responseFields.SetItemCardType(this.GetCardTypeCode(this.GetResponseValue(path.GetText())));
+			path.SetText("A330");
+			path.Append("/");
+			path.Append("B6");
+			this.responseFields.SetItemReference(this.GetResponseValue(path.GetText()));
+			return result;
+		}
+
+		private CommercialListener listener;
+		private ExtendedResponseFields responseFields = new ExtendedResponseFields();
+		private int transactionNumber;
+		private TextBuffer retrievalNumber = new TextBuffer();
+	}
+
+	internal sealed class ExtendedResponseFields : BatchDetailResultCore
+	{
+		public ExtendedResponseFields()
+		{
+			this.Reset();
+		}
+
+		public new string InvoiceNumber()
+		{
+			return this.invoiceNumber.GetText();
+		}
+
+		public new string PurchaseOrder()
+		{
+			return this.purchaseOrder.GetText();
+		}
+
+		public new string CustomerCode()
+		{
+			return this.customerCode.GetText();
+		}
+
+		public new string DestinationZip()
+		{
+			return this.destinationZip.GetText();
+		}
+
+		public new string DestinationCountry()
+		{
+			return this.destinationCountry.GetText();
+		}
+
+		public new string ShipToName()
+		{
+			return this.shipToName.GetText();
+		}
+
+		public new string ShipToAddress()
+		{
+			return this.shipToAddress.GetText();
+		}
+
+		public new string ShipToCity()
+		{
+			return this.shipToCity.GetText();
+		}
+
+		public new string ShipToState()
+		{
+			return this.shipToState.GetText();
+		}
+
+		public new string ShipToCountry()
+		{
+			return this.shipToCountry.GetText();
+		}
+
+		public new string OrderDate()
+		{
+			return this.orderDate.GetText();
+		}
+
+		public new string CardholderName()
+		{
+			return this.cardholderName.GetText();
+		}
+
+		public new string ProductCode()
+		{
+			return this.productCode.GetText();
+		}
+
+		public new string UnitOfMeasure()
+		{
+			return this.unitOfMeasure.GetText();
+		}
+
+		public new string UnitPrice()
+		{
+			return this.unitPrice.GetText();
+		}
+
+		public new string DiscountAmount()
+		{
+			return this.discountAmount.GetText();
+		}
+
+		public new string TaxDescription()
+		{
+			return this.taxDescription.GetText();
+		}
+
+		public new string TaxRate()
+		{
+			return this.taxRate.GetText();
+		}
+
+		public new string MerchantVat()
+		{
+			return this.merchantVat.GetText();
+		}
+
+		public new string MerchantRef()
+		{
+			return this.merchantRef.GetText();
+		}
+
+		public int CommercialTaxAmount()
+		{
+			return this.commercialTaxAmount;
+		}
+
+		public int FreightAmount()
+		{
+			return this.freightAmount;
+		}
+
+		public int DutyAmount()
+		{
+			return this.dutyAmount;
+		}
+
+		public bool IsTaxExempt()
+		{
+			return this.taxExempt;
+		}
+
+		public bool IsDiscounted()
+		{
+			return this.discounted;
+		}
+
+		public int SetInvoiceNumber(string value)
+		{
+			return this.invoiceNumber.SetText(value);
+		}
+
+		public int SetPurchaseOrder(string value)
+		{
+			return this.purchaseOrder.SetText(value);
+		}
+
+		public int SetCustomerCode(string value)
+		{
+			return this.customerCode.SetText(value);
+		}
+
+		public int SetDestinationZip(string value)
+		{
+			return this.destinationZip.SetText(value);
+		}
+
+		public int SetDestinationCountry(string value)
+		{
+			return this.destinationCountry.SetText(value);
+		}
+
+		public int SetShipToName(string value)
+		{
+			return this.shipToName.SetText(value);
+		}
+
+		public int SetShipToAddress(string value)
+		{
+			return this.shipToAddress.SetText(value);
+		}
+
+		public int SetShipToCity(string value)
+		{
+			return this.shipToCity.SetText(value);
+		}
+
+		public int SetShipToState(string value)
+		{
+			return this.shipToState.SetText(value);
+		}
+
+		public int SetShipToCountry(string value)
+		{
+			return this.shipToCountry.SetText(value);
+		}
+
+		public int SetOrderDate(string value)
+		{
+			return this.orderDate.SetText(value);
+		}
+
+		public int SetCardholderName(string value)
+		{
+			return this.cardholderName.SetText(value);
+		}
+
+		public int SetProductCode(string value)
+		{
+			return this.productCode.SetText(value);
+		}
+
+		public int SetUnitOfMeasure(string value)
+		{
+			return this.unitOfMeasure.SetText(value);
+		}
+
+		public int SetUnitPrice(string value)
+		{
+			return this.unitPrice.SetText(value);
+		}
+
+		public int SetDiscountAmount(string value)
+		{
+			return this.discountAmount.SetText(value);
+		}
+
+		public int SetTaxDescription(string value)
+		{
+			return this.taxDescription.SetText(value);
+		}
+
+		public int SetTaxRate(string value)
+		{
+			return this.taxRate.SetText(value);
+		}
+
+		public int SetMerchantVat(string value)
+		{
+			return this.merchantVat.SetText(value);
+		}
+
+		public int SetMerchantRef(string value)
+		{
+			return this.merchantRef.SetText(value);
+		}
+
+		public int SetCommercialTaxAmount(int value)
+		{
+			this.commercialTaxAmount = value;
+			return 0;
+		}
+
+		public int SetFreightAmount(int value)
+		{
+			this.freightAmount = value;
+			return 0;
+		}
+
+		public int SetDutyAmount(int value)
+		{
+			this.dutyAmount = value;
+			return 0;
+		}
+
+		public int SetTaxExempt(bool value)
+		{
+			this.taxExempt = value;
+			return 0;
+		}
+
+		public int SetDiscounted(bool value)
+		{
+			this.discounted = value;
+			return 0;
+		}
+
+		/// <summary>
+		/// Clears every field before the base detail reset, so that values from a previous response
+		/// cannot carry into the next one.
+		/// </summary>
+		public int Reset()
+		{
+			this.invoiceNumber.Clear();
+			this.purchaseOrder.Clear();
+			this.customerCode.Clear();
+			this.destinationZip.Clear();
+			this.destinationCountry.Clear();
+			this.shipToName.Clear();
+			this.shipToAddress.Clear();
+			this.shipToCity.Clear();
+			this.shipToState.Clear();
+			this.shipToCountry.Clear();
+			this.orderDate.Clear();
+			this.cardholderName.Clear();
+			this.productCode.Clear();
+			this.unitOfMeasure.Clear();
+			this.unitPrice.Clear();
+			this.discountAmount.Clear();
+			this.taxDescription.Clear();
+			this.taxRate.Clear();
+			this.merchantVat.Clear();
+			this.merchantRef.Clear();
+			this.commercialTaxAmount = 0;
+			this.freightAmount = 0;
+			this.dutyAmount = 0;
+			this.taxExempt = false;
+			this.discounted = false;
+			return base.ResetDetail();
+		}
+
+		private TextBuffer invoiceNumber = new TextBuffer();
+		private TextBuffer purchaseOrder = new TextBuffer();
+		private TextBuffer customerCode = new TextBuffer();
+		private TextBuffer destinationZip = new TextBuffer();
+		private TextBuffer destinationCountry = new TextBuffer();
+		private TextBuffer shipToName = new TextBuffer();
+		private TextBuffer shipToAddress = new TextBuffer();
+		private TextBuffer shipToCity = new TextBuffer();
+		private TextBuffer shipToState = new TextBuffer();
+		private TextBuffer shipToCountry = new TextBuffer();
+		private TextBuffer orderDate = new TextBuffer();
+		private TextBuffer cardholderName = new TextBuffer();
+		private TextBuffer productCode = new TextBuffer();
+		private TextBuffer unitOfMeasure = new TextBuffer();
+		private TextBuffer unitPrice = new TextBuffer();
+		private TextBuffer discountAmount = new TextBuffer();
+		private TextBuffer taxDescription = new TextBuffer();
+		private TextBuffer taxRate = new TextBuffer();
+		private TextBuffer merchantVat = new TextBuffer();
+		private TextBuffer merchantRef = new TextBuffer();
+		private int commercialTaxAmount;
+		private int freightAmount;
+		private int dutyAmount;
+		private bool taxExempt;
+		private bool discounted;
+
+		/// <summary>Creates And Returns A Copy Of This Object.</summary>
+		/// <returns>A Copy Of This Object.</returns>
+		public object Clone()
+		{
+			// The text buffers are not duplicated by this copy, so the clone and the original
+			// share the same buffers.
+			return this.MemberwiseClone();
+		}
+	}
+
+	internal sealed class RetailTransaction : TransactionClient
+	{
+		public RetailTransaction(object owner, object context) : base(owner, context)
+		{
+			if (owner is RetailListener)
+			{
+				this.listener = (RetailListener) owner;
+			}
+			try
+			{
+				this.Reset();
+			}
+			catch (EngineException)
+			{
+			}
+		}
+
+		/// <summary>
+		/// This copies the twenty result fields from the base aggregate and adds NationalCode,
+		/// which is the additionalAmount parsed from the host response.
+		/// </summary>
+		public TransactionResult BuildResult()
+		{
+			DebitResponseData aggregate = this.BuildAggregate();
+			TransactionResult result = new TransactionResult();
+			result.SetResultField01(((ResponseData2) (aggregate)).ResultField01());
+			result.SetResultField02(aggregate.ResultField02());
+			result.SetResultField03(aggregate.ResultField03());
+			result.SetResultField04(aggregate.ResultField04());
+			result.SetResultField05(aggregate.ResultField05());
+			result.SetResultField06(aggregate.ResultField06());
+			((ResponseData2) (result)).SetResultField07(((ResponseData2) (aggregate)).ResultField07());
+			result.SetResultField08(aggregate.ResultField08());
+			result.SetResultField09(aggregate.ResultField09());
+			result.SetResultField10(aggregate.ResultField10());
+			result.SetResultField11(aggregate.ResultField11());
+			result.SetResultField12(aggregate.ResultField12());
+			result.SetResultField13(aggregate.ResultField13());
+			((ResponseData2) (result)).SetResultField14(aggregate.ResultField14());
+			result.SetResultField15(aggregate.ResultField15());
+			result.SetResultField16(aggregate.ResultField16());
+			result.SetResultField17(aggregate.ResultField17());
+			result.SetResultField18(aggregate.ResultField18());
+			result.SetResultField19(aggregate.ResultField19());
+			result.SetResultField20(aggregate.ResultField20());
+			result.SetNationalCode(this.NationalCode());
+			return result;
+		}
+
+		/// <summary>
+		/// The sent and received callbacks raise the listener's in and out events in the reverse
+		/// pairing.
+		/// </summary>
+		public override void OnDataSent(byte[] data)
+		{
+			if (this.listener != null) this.listener.FireDataPacketIn(data);
+		}
+
+		public override void OnDataReceived(byte[] data)
+		{
+			if (this.listener != null) this.listener.FireDataPacketOut(data);
+		}
+
+		public override void OnConnected(int code, string description)
+		{
+			base.OnConnected(code, description);
+			if (this.listener != null) this.listener.FireConnected(code, description);
+		}
+
+		public override void OnDisconnected(int code, string description)
+		{
+			base.OnDisconnected(code, description);
+			if (this.listener != null) this.listener.FireDisconnected(code, description);
+		}
+
+		/// <summary>
+		/// Only industry type 1 is accepted. Any other value throws 502 before anything is set.
+		/// </summary>
+		public int CheckIndustryType(int industryType)
+		{
+			int requested = industryType;
+			if (requested != 1)
+			{
+			}
+			else return this.SetIndustryType(industryType);
+			throw new EngineException(502, "Invalid IndustryType.");
+		}
+
+		/// <summary>
+		/// The base is reset first, and the defaults below are then applied over it.
+		/// CheckIndustryType is called with 1 and later with 0, and 0 throws 502, which the
+		/// constructor catches. Because of that, the calls that follow the first one run only when
+		/// Reset is not stopped earlier.
+		/// </summary>
+		public override void Reset()
+		{
+			base.Reset();
+			this.SetDeviceCode("Q");
+			this.CheckIndustryType(1);
+			base.SetSharingGroup("Y");
+			this.SetBatchNumber(1);
+			this.MerchantCity("@");
+			this.SetApprovalCode("");
+			this.SetXid("");
+			base.SetCavv("");
+			this.cardData.Clear();
+			this.SetCustomerAddress("");
+			this.SetCustomerZip("");
+			this.SetGenKey("0");
+			this.SetTransactionNumber(0);
+			this.CheckIndustryType(0);
+		}
+
+		public override int SubmitTransaction()
+		{
+			this.MerchantCity("@");
+			// A retry sends batch number 3, and an ordinary submission sends 1. The flag is
+			// cleared in both cases so that only a single submission is marked as a retry.
+			if (this.Retry)
+			{
+				this.SetBatchNumber(3);
+				this.Retry = false;
+			}
+			else this.SetBatchNumber(1);
+			if (this.cardData.IsKeyed())
+			{
+				// A keyed card that has a cash-back amount or a snapshot is sent with "M" instead
+				// of "@".
+				if (!(this.TextLength(this.GetCashBackAmount()) <= 0 && !(this.TextLength(this.GetSnapshot()) > 0))) this.MerchantCity("M");
+			}
+			this.Retry = false;
+			// Validation runs after these fields are set and before the base class builds and
+			// sends the request.
+			this.ValidateTransaction();
+			return base.SubmitTransaction();
+		}
+
+		public override string BuildDetailAggregate()
+		{
+			DetailAggregate detail = new DetailAggregate();
+			string xml = base.BuildDetailAggregate();
+			detail.ParseXml(xml);
+			// The authorized, settlement and total amounts are all overwritten with the
+			// transaction amount, but only when one is set.
+			if (this.TextLength(this.GetTransactionAmount()) > 0)
+			{
+				detail.SetAuthorizedAmount(this.GetTransactionAmount());
+				detail.SetSettlementAmount(this.GetTransactionAmount());
+				detail.SetTotalAuthorizedAmount(this.GetTransactionAmount());
+			}
+			detail.SetMsdi("M");
+			detail.SetSubstantiated(this.IsAttended());
+			detail.WriteXml(this.detailAggregate);
+			return this.detailAggregate.GetText();
+		}
+
+		public new string Prescription()
+		{
+			return this.prescriptionAmount.GetText();
+		}
+
+		public new string GetRentalDuration()
+		{
+			return this.visionAmount.GetText();
+		}
+
+		public new string GetCardData()
+		{
+			return this.dentalAmount.GetText();
+		}
+
+		public new string Clinic()
+		{
+			return this.clinicAmount.GetText();
+		}
+
+		public new string TotalMedical()
+		{
+			return this.totalMedicalAmount.GetText();
+		}
+
+		public new bool IsCardPresent()
+		{
+			return this.cardPresent;
+		}
+
+		public new string NationalCode()
+		{
+			return this.additionalAmount.GetText();
+		}
+
+		public new bool IsAttended()
+		{
+			return this.attended;
+		}
+
+		public new string IncrementalTransId()
+		{
+			return this.hostName.GetText();
+		}
+
+		/// <summary>
+		/// The five healthcare amounts all go through SetFieldValue with 12 and 2, and the host
+		/// name uses 10 and 1.
+		/// </summary>
+		public int SetPrescriptionAmount(string value)
+		{
+			return this.SetFieldValue(this.prescriptionAmount, value, 12, 2);
+		}
+
+		public int SetVisionAmount(string value)
+		{
+			return this.SetFieldValue(this.visionAmount, value, 12, 2);
+		}
+
+		public int SetCavv(string value)
+		{
+			return this.SetFieldValue(this.dentalAmount, value, 12, 2);
+		}
+
+		public int SetSharingGroup(string value)
+		{
+			return this.SetFieldValue(this.clinicAmount, value, 12, 2);
+		}
+
+		public int SetTotalMedicalAmount(string value)
+		{
+			return this.SetFieldValue(this.totalMedicalAmount, value, 12, 2);
+		}
+
+		public int SetCardPresent(bool value)
+		{
+			this.cardPresent = value;
+			return 0;
+		}
+
+		public int SetAttended(bool value)
+		{
+			this.attended = value;
+			return 0;
+		}
+
+		public int SetHostName(string value)
+		{
+			return this.SetFieldValue(this.hostName, value, 10, 1);
+		}
+
+		/// <summary>
+		/// The parsed additional amount is cleared along with the base transaction state, so a
+		/// value from an earlier response cannot carry over.
+		/// </summary>
+		public override int ClearTransactionState()
+		{
+			this.additionalAmount.Clear();
+			return base.ClearTransactionState();
+		}
+
+		private int ValidateTransaction()
+		{
+			this.ValidateMerchantInfo();
+			// This switch reads only the first character of the ACI. 'I' also requires an
+			// incremental transaction id, and any character not listed is rejected.
+			switch (base.aciCode.CharAt(0))
+			{
+				case 'N':
+				case 'P':
+				case 'R':
+				case 'Y':
+					break;
+				case 'I':
+					if (this.incrementalTransId.Length() == 0) throw new EngineException(593, "You must set the IncrementalTransId configuration setting with the transaction id of the authorization you wish to increment.");
+					break;
+				default:
+					throw new EngineException(593, "Invalid ACI.");
+			}
+			if (this.cardData.AccountDataSource() == 4) throw new EngineException(593, "Specified Account Data Source is not valid for Retail transactions.");
+			if (this.TextLength(this.cardData.TrackData()) == 0 && this.TextLength(this.cardData.Number()) == 0) throw new EngineException(593, "You must specify track data or a card number to authorize a transaction.");
+			if (this.cardNumber.GetValue() == 0) throw new EngineException(593, "You must send a non-zero TransactionAmount.");
+			// The three merchant fields must all be set or all be empty, and a field that is set
+			// may not start with a space.
+			if (this.TextLength(this.GetMerchantSiteId()) > 0 && this.TextLength(this.GetMerchantName()) > 0 && this.TextLength(this.GetMerchantChannel()) > 0)
+			{
+				if (this.GetMerchantSiteId()[0] == ' ') throw new EngineException(593, "Merchant.Name cannot start with a space.");
+				if (this.GetMerchantName()[0] == ' ') throw new EngineException(593, "Merchant.City cannot start with a space.");
+				if (this.GetMerchantChannel()[0] == ' ') throw new EngineException(593, "Merchant.State cannot start with a space.");
+			}
+			else
+			{
+				if (!(this.TextLength(this.GetMerchantSiteId()) == 0 && this.TextLength(this.GetMerchantName()) == 0 && this.TextLength(this.GetMerchantChannel()) == 0)) throw new EngineException(593, "Merchant Name, City, and State must ALL be specified, or ALL be empty.");
+			}
+			// Validation fails when TransactionNumber is zero or when TotalMedicalAmount is unset.
+			if (this.GetTransactionNumber() == 0) throw new EngineException(593, "The TransactionNumber cannot be 0.");
+			if (this.totalMedicalAmount.Length() == 0) throw new EngineException(593, "You must set the TotalMedicalAmount for HealthCare transactions.");
+			// At most three of the four optional healthcare amounts may be set at once. Any three
+			// are accepted, and so is none.
+			if (this.clinicAmount.Length() > 0 && this.dentalAmount.Length() > 0 && this.prescriptionAmount.Length() > 0 && this.visionAmount.Length() > 0) throw new EngineException(593, "You may set up to three additional amounts Currently all four (Prescription, Vision, Dental, and Clinic) amounts are specified.");
+			// TotalMedicalAmount must not be greater than the transaction amount held in
+			// cardNumber. Equal values pass.
+			if (this.totalMedicalAmount.GetValue() > this.cardNumber.GetValue()) throw new EngineException(593, "The TotalMedicalAmount cannot exceed the TransactionAmount.");
+			// The four optional healthcare amounts together may not exceed TotalMedicalAmount, for
+			// example 30.00 dental plus 20.00 vision fails against a total of 40.00. Amounts left
+			// empty are included in the sum through GetValue.
+			if (this.dentalAmount.GetValue() + this.prescriptionAmount.GetValue() + this.visionAmount.GetValue() + this.clinicAmount.GetValue() > this.totalMedicalAmount.GetValue()) throw new EngineException(593, "The sum of all additional healthcare amounts cannot exceed the TotalMedicalAmount.");
+			return 0;
+		}
+
+		public override int BuildTransactionType()
+		{
+			this.BuildEntryDataSource("54");
+			this.requestBuffer.AppendByte(28);
+			base.Formatter.WritePadded(this.requestBuffer, this.GetCashBackAmount(), 19, '\0', 0);
+			// A single space separates the cash-back amount from the snapshot only when both are
+			// present.
+			if (!(this.TextLength(this.GetCashBackAmount()) == 0 || this.TextLength(this.GetSnapshot()) == 0))
+			{
+				this.requestBuffer.AppendChar(' ');
+			}
+			base.Formatter.WritePadded(this.requestBuffer, this.GetSnapshot(), 9, '\0', 0);
+			this.requestBuffer.AppendByte(28);
+			this.requestBuffer.AppendByte(28);
+			base.Formatter.WriteText(this.requestBuffer, this.GetEntryData());
+			this.requestBuffer.AppendByte(28);
+			this.requestBuffer.AppendByte(28);
+			this.requestBuffer.AppendText(" M00");
+			this.requestBuffer.AppendByte(28);
+			// Industry type 4 sends the merchant region in the 13-character slot, and every other
+			// type sends the merchant name there. The 25/13/2 widths are fixed, and the block is
+			// skipped when all three fields are empty.
+			if (this.GetIndustryType() == 4)
+			{
+				if (!(this.TextLength(this.GetMerchantSiteId()) <= 0 && this.TextLength(this.GetMerchantRegion()) <= 0 && !(this.TextLength(this.GetMerchantChannel()) > 0)))
+				{
+					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantSiteId(), 25);
+					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantRegion(), 13);
+					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantChannel(), 2);
+				}
+			}
+			else
+			{
+				if (!(this.TextLength(this.GetMerchantSiteId()) <= 0 && this.TextLength(this.GetMerchantName()) <= 0 && !(this.TextLength(this.GetMerchantChannel()) > 0)))
+				{
+					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantSiteId(), 25);
+					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantName(), 13);
+					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantChannel(), 2);
+				}
+			}
+			this.requestBuffer.AppendByte(28);
+			this.requestBuffer.AppendByte(28);
+			this.requestBuffer.AppendByte(28);
+			int brand = 0;
+			// A keyed card takes its brand from the card number and a swiped card takes it from
+			// the track. A failed track parse is swallowed, and the finally block then reads
+			// whatever brand the parser holds.
+			if (this.cardData.IsKeyed()) brand = CardBrand.FromCardNumber(this.cardData.Number()); else
+			{
+				CardBrand parser = new CardBrand();
+				try
+				{
+					parser.ParseTrack(this.cardData.TrackData());
+					parser.Decode();
+					brand = parser.GetBrand();
+				}
+				catch (System.Exception)
+				{
+				}
+				finally
+				{
+					brand = parser.GetBrand();
+				}
+			}
+			this.requestBuffer.AppendText("022");
+			this.BuildGroup00(this.requestBuffer, "4S", this.TotalMedical());
+			this.BuildGroup00(this.requestBuffer, "4U", this.GetCardData());
+			this.BuildGroup00(this.requestBuffer, "4V", this.Clinic());
+			this.BuildGroup00(this.requestBuffer, "4W", this.Prescription());
+			this.BuildGroup00(this.requestBuffer, "4X", this.GetRentalDuration());
+			// The count starts at 1 because the 4S total is always counted, even when it is empty.
+			int amountCount = 1;
+			if (this.TextLength(this.GetCardData()) > 0) amountCount = amountCount + 1;
+			if (this.TextLength(this.Clinic()) > 0) amountCount = amountCount + 1;
+			if (this.TextLength(this.Prescription()) > 0) amountCount = amountCount + 1;
+			if (this.TextLength(this.GetRentalDuration()) > 0) amountCount = amountCount + 1;
+			int index;
+			// Each amount group not sent is padded with five separator bytes, so the group keeps
+			// four slots. With the total plus one other amount, amountCount is 2 and two pads of
+			// five bytes are written.
+			for (index = amountCount; index < 4; index++)
+			{
+				this.requestBuffer.AppendRepeat(5, 28);
+			}
+			this.requestBuffer.AppendByte(29);
+			// Group 026 is added only when the card is present and the brand is 1 or 2. Brand 1
+			// adds 034, and brand 2 adds 037 with the attended flag as '1' or '0'.
+			if (this.IsCardPresent() && (brand == 1 || brand == 2))
+			{
+				this.requestBuffer.AppendText("026");
+				this.requestBuffer.AppendChar('A');
+				this.requestBuffer.AppendByte(28);
+				this.requestBuffer.AppendByte(29);
+			}
+			if (brand == 1)
+			{
+				this.requestBuffer.AppendText("034");
+				this.requestBuffer.AppendByte(29);
+			}
+			if (brand == 2)
+			{
+				this.requestBuffer.AppendText("037");
+				this.requestBuffer.AppendChar(this.IsAttended() ? '1' : '0');
+				this.requestBuffer.AppendByte(29);
+			}
+			this.BuildGroup020(this.requestBuffer);
+			// Group 049 is written only when a GenKey is set. Reset sets the GenKey to "0", so it
+			// is sent by default.
+			if (this.TextLength(this.GetGenKey()) > 0)
+			{
+				this.requestBuffer.AppendByte(29);
+				this.requestBuffer.AppendText("049");
+				base.Formatter.WriteText(this.requestBuffer, this.GetGenKey());
+				base.Formatter.WriteByte(this.requestBuffer, 28);
+			}
+			// Byte 3 ends the message before the formatter finishes the buffer.
+			base.Formatter.WriteByte(this.requestBuffer, 3);
+			return base.Formatter.Finish(this.requestBuffer);
+		}
+
+		public override int ParseHostResponse(RecordWriter2 response)
+		{
+			base.ParseHostResponse(response);
+			RecordWriter2 field = new RecordWriter2();
+			CsvSplitter splitter = new CsvSplitter();
+			byte[] delimiters;
+			TextBuffer amount;
+			TextBuffer amountType;
+			int index;
+			byte[] separators = new byte[2];
+			separators[0] = (byte) 28;
+			separators[1] = (byte) 29;
+			delimiters = separators;
+			splitter.Load(response.GetBytes(), delimiters);
+			// Empty tokens are kept because adjacent separators mark positions in the response.
+			// Dropping them would shift every field after them.
+			splitter.SetSkipEmpty(false);
+			// The first two tokens of the response are skipped before the search for a 022 group
+			// begins.
+			splitter.Next();
+			splitter.Next();
+			while (splitter.HasMore())
+			{
+				field.SetText(splitter.Next());
+				if (field.Matches("022"))
+				{
+					amount = new TextBuffer();
+					amountType = new TextBuffer();
+					// Each of the four amount groups in a 022 response is read as four tokens: the
+					// amount type, a skipped token, a sign token where 'D' makes the amount
+					// negative, and the digits. The loop always reads four groups, whatever the
+					// host sent.
+					for (index = 0; index < 4; index++)
+					{
+						amount.Clear();
+						amountType.SetText(splitter.Next());
+						splitter.Next();
+						try
+						{
+							// An empty sign token makes the index throw, and the catch treats that
+							// as a positive amount.
+							if (splitter.Next()[0] == 'D') amount.SetText("-");
+						}
+						catch (System.Exception)
+						{
+						}
+						amount.Append(splitter.Next());
+						// Type "10" goes to primaryAccountData, and types "01" and "02" go to
+						// additionalAmount. Other types are read and then discarded.
+						if (amountType.EqualsText("10"))
+						{
+							this.primaryAccountData.SetText(amount.GetText());
+						}
+						else if (amountType.EqualsText("01") || amountType.EqualsText("02"))
+						{
+							this.additionalAmount.SetText(amount.GetText());
+						}
+					}
+				}
+			}
+			return 0;
+		}
+
+		private RetailListener listener;
+		private TextBuffer prescriptionAmount = new TextBuffer();
+		private TextBuffer visionAmount = new TextBuffer();
+		private TextBuffer dentalAmount = new TextBuffer();
+		private TextBuffer clinicAmount = new TextBuffer();
+		private TextBuffer totalMedicalAmount = new TextBuffer();
+		private TextBuffer additionalAmount = new TextBuffer();
+		private TextBuffer hostName = new TextBuffer();
+		private bool cardPresent;
+		private bool attended;
+	}
+
+	internal sealed class TransactionResult : DebitResponseData
+	{
+	}
+}

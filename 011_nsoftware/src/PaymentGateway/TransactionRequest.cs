@@ -1,0 +1,939 @@
+using System;
+namespace PaymentGateway {
+    /// <summary>
+    /// Request type that holds the card, point-of-sale, merchant and tax settings for one gateway
+    /// call. It also carries values read back from the last reply. Most text settings are stored
+    /// unchecked, and Reset restores the defaults.
+    /// </summary>
+    internal class TransactionRequest : GatewayClient2 {
+        protected internal int TransactionNumber;
+        protected internal int CaptureMode;
+        protected internal bool IsRepeat;
+        private int responseNumber;
+        private int processingCode;
+        private int goodsIndicator;
+        protected internal bool RequestToken;
+        protected internal bool IsClosed;
+        protected internal CardData2 CardData = new CardData2();
+        protected internal Level2Data2 AccountData = new Level2Data2();
+        protected internal TextBuffer TerminalNumber = new TextBuffer();
+        protected internal TextBuffer MerchantNumber = new TextBuffer();
+        protected internal TextBuffer DeveloperId = new TextBuffer();
+        protected internal ExtendedDataBlock ExtendedData = new ExtendedDataBlock();
+        protected internal TextBuffer InvoiceNumber = new TextBuffer();
+        protected internal TextBuffer CustomerReference = new TextBuffer();
+        protected internal TextBuffer PurchaseOrder = new TextBuffer();
+        protected internal TextBuffer ShipToPostalCode = new TextBuffer();
+        protected internal TextBuffer CardholderPresent = new TextBuffer();
+        protected internal TextBuffer CardPresent = new TextBuffer();
+        protected internal TextBuffer CardInputMode = new TextBuffer();
+        protected internal TextBuffer CardholderAuthMethod = new TextBuffer();
+        protected internal TextBuffer AuthEntity = new TextBuffer();
+        protected internal TextBuffer CardInputCapability = new TextBuffer();
+        protected internal TextBuffer CardholderAuthCapability = new TextBuffer();
+        protected internal TextBuffer CardCaptureCapability = new TextBuffer();
+        protected internal TextBuffer OperatingEnvironment = new TextBuffer();
+        protected internal TextBuffer CardOutputCapability = new TextBuffer();
+        protected internal TextBuffer TerminalOutputCapability = new TextBuffer();
+        protected internal TextBuffer PinCaptureCapability = new TextBuffer();
+        protected internal TextBuffer ChipConditionCode = new TextBuffer();
+        protected internal TextBuffer RequestedAci = new TextBuffer();
+        protected internal TextBuffer SurchargeAmount = new TextBuffer();
+        protected internal TextBuffer EmvData = new TextBuffer();
+        protected internal TextBuffer ResponseEmvData = new TextBuffer();
+        protected internal TextBuffer SecondaryData = new TextBuffer();
+        protected internal TextBuffer ExtraData = new TextBuffer();
+        TextBuffer shipToName = new TextBuffer();
+        protected internal TextBuffer AlternateMerchantName = new TextBuffer();
+        TextBuffer tsysEtb = new TextBuffer();
+        protected internal TextBuffer Token = new TextBuffer();
+        protected internal TextBuffer AuxiliaryData = new TextBuffer();
+        public TransactionRequest(Object owner, Object host) : base(owner, host) {
+        }
+        public string GetLanguage() {
+            return TerminalNumber.GetText();
+        }
+        public string GetMerchantNumber() {
+            return MerchantNumber.GetText();
+        }
+        public string GetDeveloperId() {
+            return DeveloperId.GetText();
+        }
+        public int GetTransactionNumber() {
+            return TransactionNumber;
+        }
+        public int GetCaptureMode() {
+            return CaptureMode;
+        }
+        public string GetOrderId() {
+            return InvoiceNumber.GetText();
+        }
+        public bool GetIsRepeat() {
+            return IsRepeat;
+        }
+        public string GetCustomerReference() {
+            return CustomerReference.GetText();
+        }
+        public int GetResponseNumber() {
+            return responseNumber;
+        }
+        public int GetProcessingCode() {
+            return processingCode;
+        }
+        public int GetGoodsIndicator() {
+            return goodsIndicator;
+        }
+        public string GetShipToName() {
+            return shipToName.GetText();
+        }
+        public string GetAlternateMerchantName() {
+            return AlternateMerchantName.GetText();
+        }
+        public string GetPurchaseOrder() {
+            return PurchaseOrder.GetText();
+        }
+        public string GetShipToPostalCode() {
+            return ShipToPostalCode.GetText();
+        }
+        public string GetCardholderPresent() {
+            return CardholderPresent.GetText();
+        }
+        public string GetCardPresent() {
+            return CardPresent.GetText();
+        }
+        public string GetCardInputMode() {
+            return CardInputMode.GetText();
+        }
+        public string GetCardholderAuthMethod() {
+            return CardholderAuthMethod.GetText();
+        }
+        public string GetAuthEntity() {
+            return AuthEntity.GetText();
+        }
+        public string GetCardInputCapability() {
+            return CardInputCapability.GetText();
+        }
+        public string GetCardholderAuthCapability() {
+            return CardholderAuthCapability.GetText();
+        }
+        public string GetCardCaptureCapability() {
+            return CardCaptureCapability.GetText();
+        }
+        public string GetOperatingEnvironment() {
+            return OperatingEnvironment.GetText();
+        }
+        public string GetCardOutputCapability() {
+            return CardOutputCapability.GetText();
+        }
+        public string GetTerminalOutputCapability() {
+            return TerminalOutputCapability.GetText();
+        }
+        public string GetPinCaptureCapability() {
+            return PinCaptureCapability.GetText();
+        }
+        public string GetChipConditionCode() {
+            return ChipConditionCode.GetText();
+        }
+        public string GetRequestedAci() {
+            return RequestedAci.GetText();
+        }
+        public string GetSurchargeAmount() {
+            return SurchargeAmount.GetText();
+        }
+        public string GetEmvData() {
+            return EmvData.GetText();
+        }
+        public string GetResponseEmvData() {
+            return ResponseEmvData.GetText();
+        }
+        public string GetSecondaryData() {
+            return SecondaryData.GetText();
+        }
+        public string GetExtraData() {
+            return ExtraData.GetText();
+        }
+        public string GetTsysEtb() {
+            return tsysEtb.GetText();
+        }
+        public bool GetRequestToken() {
+            return RequestToken;
+        }
+        public string GetToken() {
+            return Token.GetText();
+        }
+        public CardData2 GetCardData() {
+            return CardData;
+        }
+        public Level2Data2 GetAccountData() {
+            return AccountData;
+        }
+        public ExtendedDataBlock GetExtendedData() {
+            return ExtendedData;
+        }
+        public int SetUserName(string value) {
+            return TerminalNumber.SetText(value);
+        }
+        public int SetRawRequest(string value) {
+            return MerchantNumber.SetText(value);
+        }
+        public int SetDeveloperId(string value) {
+            return DeveloperId.SetText(value);
+        }
+        /// <summary>
+        /// A negative TransactionNumber is rejected with code 502. Zero is allowed, and BuildHeader
+        /// and Adjust both read zero as "not set".
+        /// </summary>
+        public int SetTransactionNumber(int value) {
+            if (value < 0) throw new EngineException(502, "TransactionNumber cannot be less than zero.");
+            TransactionNumber = value;
+            return 0;
+        }
+        public int SetCaptureMode(int value) {
+            // Only 0 to 3 are accepted. Adjust reads 3 as a capture and writes A73 as "CAPTURE".
+            if (!(value < 0 ? false : value < 4)) throw new EngineException(503, "Invalid CaptureMode.");
+            CaptureMode = value;
+            return 0;
+        }
+        public int SetInvoiceNumber(string value) {
+            return InvoiceNumber.SetText(value);
+        }
+        public int SetIsRepeat(bool value) {
+            IsRepeat = value;
+            return 0;
+        }
+        /// <summary>
+        /// The value is limited to 25 characters through FieldFormatter before it is stored in
+        /// CustomerReference.
+        /// </summary>
+        public int SetRawResponse(string value) {
+            return FieldFormatter.SetLimited(CustomerReference, value, 25);
+        }
+        public int SetResponseNumber(int value) {
+            responseNumber = value;
+            return 0;
+        }
+        public int SetProcessingCode(int value) {
+            processingCode = value;
+            return 0;
+        }
+        /// <summary>
+        /// Only 0, 1 and 2 are accepted. MapGoodsIndicator turns 1 into "D" and 2 into "P", and 0
+        /// adds no A64 field.
+        /// </summary>
+        public int SetGoodsIndicator(int value) {
+            switch (value) {
+            case 0:
+            case 1:
+            case 2:
+                goodsIndicator = value;
+                return 0;
+            default:
+                throw new EngineException(503, "Invalid GoodsIndicator.");
+            }
+        }
+        public int SetShipToName(string value) {
+            return shipToName.SetText(value);
+        }
+        public int SetAlternateMerchantName(string value) {
+            return AlternateMerchantName.SetText(value);
+        }
+        public int SetPurchaseOrder(string value) {
+            return PurchaseOrder.SetText(value);
+        }
+        public int SetShipToPostalCode(string value) {
+            return ShipToPostalCode.SetText(value);
+        }
+        public int SetCardholderPresent(string value) {
+            return CardholderPresent.SetText(value);
+        }
+        public int SetCardPresent(string value) {
+            return CardPresent.SetText(value);
+        }
+        public int SetCardInputMode(string value) {
+            return CardInputMode.SetText(value);
+        }
+        public int SetCardholderAuthMethod(string value) {
+            return CardholderAuthMethod.SetText(value);
+        }
+        public int SetAuthEntity(string value) {
+            return AuthEntity.SetText(value);
+        }
+        public int SetCardInputCapability(string value) {
+            return CardInputCapability.SetText(value);
+        }
+        public int SetCardholderAuthCapability(string value) {
+            return CardholderAuthCapability.SetText(value);
+        }
+        public int SetCardCaptureCapability(string value) {
+            return CardCaptureCapability.SetText(value);
+        }
+        public int SetOperatingEnvironment(string value) {
+            return OperatingEnvironment.SetText(value);
+        }
+        public int SetCardOutputCapability(string value) {
+            return CardOutputCapability.SetText(value);
+        }
+        public int SetTerminalOutputCapability(string value) {
+            return TerminalOutputCapability.SetText(value);
+        }
+        public int SetPinCaptureCapability(string value) {
+            return PinCaptureCapability.SetText(value);
+        }
+        public int SetChipConditionCode(string value) {
+            return ChipConditionCode.SetText(value);
+        }
+        public int SetRequestedAci(string value) {
+            return RequestedAci.SetText(value);
+        }
+        /// <summary>
+        /// Formatted into the 9-character form kept by FormatSurchargeAmount, so GetSurchargeAmount
+        /// may return a different string than the one given.
+        /// </summary>
+        public int SetSurchargeAmount(string value) {
+            return FormatSurchargeAmount(SurchargeAmount, value);
+        }
+        public int SetEmvData(string value) {
+            return EmvData.SetText(value);
+        }
+        public int SetResponseEmvData(string value) {
+            return ResponseEmvData.SetText(value);
+        }
+        public int SetSecondaryData(string value) {
+            return SecondaryData.SetText(value);
+        }
+        public int SetExtraData(string value) {
+            return ExtraData.SetText(value);
+        }
+        public int SetTsysEtb(string value) {
+            return tsysEtb.SetText(value);
+        }
+        public int SetRequestToken(bool value) {
+            RequestToken = value;
+            return 0;
+        }
+        public int SetToken(string value) {
+            return Token.SetText(value);
+        }
+        /// <summary>
+        /// Stores the given instance itself, so changes the caller makes later show up here, and
+        /// Reset clears that shared object.
+        /// </summary>
+        public void SetCardData(CardData2 value) {
+            CardData = value;
+        }
+        public void SetAccountData(Level2Data2 value) {
+            AccountData = value;
+        }
+        /// <summary>
+        /// The value must pass KeyValidator; otherwise code 502 is thrown and nothing is changed.
+        /// On success the two parts are written to PurchaseOrder and ShipToPostalCode.
+        /// </summary>
+        public void SetDeveloperInfo(string value) {
+            TextBuffer developerId = new TextBuffer();
+            TextBuffer version = new TextBuffer();
+            if (!KeyValidator.ValidateKeyCheck(value, developerId, version)) {
+                throw new EngineException(502, "Invalid DeveloperInfo.");
+            }
+            SetPurchaseOrder(developerId.GetText());
+            SetShipToPostalCode(version.GetText());
+        }
+        /// <summary>
+        /// Restores every request setting to its default before the base class resets. Most text
+        /// becomes empty. RequestedAci becomes "Y", and PurchaseOrder and ShipToPostalCode get
+        /// their placeholder names. ShipToName and AccountData are not touched here.
+        /// </summary>
+        public override int Reset() {
+            SetUserName("");
+            SetRawRequest("");
+            SetDeveloperId("");
+            SetTransactionNumber(0);
+            SetCaptureMode(0);
+            SetInvoiceNumber("");
+            SetIsRepeat(false);
+            SetRawResponse("");
+            SetAlternateMerchantName("");
+            SetPurchaseOrder("DEVELOPER_ID");
+            SetShipToPostalCode("DEVELOPER_VERSION");
+            SetCardholderPresent("");
+            SetCardPresent("");
+            SetCardInputMode("");
+            SetCardholderAuthMethod("");
+            SetAuthEntity("");
+            SetCardInputCapability("");
+            SetCardholderAuthCapability("");
+            SetCardCaptureCapability("");
+            SetOperatingEnvironment("");
+            SetCardOutputCapability("");
+            SetTerminalOutputCapability("");
+            SetPinCaptureCapability("");
+            SetChipConditionCode("");
+            SetRequestedAci("Y");
+            SetSurchargeAmount("");
+            // CardData is cleared in place rather than replaced, so any outside reference to it is
+            // cleared too.
+            CardData.Clear();
+            SetEmvData("");
+            SetResponseEmvData("");
+            SecondaryData.Clear();
+            ExtraData.Clear();
+            tsysEtb.Clear();
+            RequestToken = false;
+            Token.Clear();
+            IsClosed = false;
+            return base.Reset();
+        }
+        /// <summary>
+        /// Dispatches a named setting. A query returns the current value as text; an assignment
+        /// stores the value and returns "". Names not matched here fall through to the base class.
+        /// </summary>
+        protected internal override string GetFieldValue(FieldReader field) {
+            bool skip = !field.IsName("AlternateMerchantName");
+            if (!skip) {
+                skip = !field.IsQuery();
+                if (!skip) return GetAlternateMerchantName(); else {
+                    SetAlternateMerchantName(field.GetValue());
+                    return "";
+                }
+            } else {
+                // DeveloperInfo can only be written. A query for it fails this test and is passed
+                // on to the base class.
+                skip = !field.IsName("DeveloperInfo") || field.IsQuery();
+                if (!skip) {
+                    SetDeveloperInfo(field.GetValue());
+                    return "";
+                } else {
+                    skip = !field.IsName("POSCardholderPresent");
+                    if (!skip) {
+                        skip = !field.IsQuery();
+                        if (!skip) return GetCardholderPresent(); else {
+                            SetCardholderPresent(field.GetValue());
+                            return "";
+                        }
+                    } else {
+                        skip = !field.IsName("POSCardPresent");
+                        if (!skip) {
+                            skip = !field.IsQuery();
+                            if (!skip) return GetCardPresent(); else {
+                                SetCardPresent(field.GetValue());
+                                return "";
+                            }
+                        } else {
+                            skip = !field.IsName("POSCardInputMode");
+                            if (!skip) {
+                                skip = !field.IsQuery();
+                                if (!skip) return GetCardInputMode(); else {
+                                    SetCardInputMode(field.GetValue());
+                                    return "";
+                                }
+                            } else {
+                                skip = !field.IsName("POSCardholderAuthMethod");
+                                if (!skip) {
+                                    skip = !field.IsQuery();
+                                    if (!skip) return GetCardholderAuthMethod(); else {
+                                        SetCardholderAuthMethod(field.GetValue());
+                                        return "";
+                                    }
+                                } else {
+                                    skip = !field.IsName("POSAuthEntity");
+                                    if (!skip) {
+                                        skip = !field.IsQuery();
+                                        if (!skip) return GetAuthEntity(); else {
+                                            SetAuthEntity(field.GetValue());
+                                            return "";
+                                        }
+                                    } else {
+                                        skip = !field.IsName("POSCardInputCapability");
+                                        if (!skip) {
+                                            skip = !field.IsQuery();
+                                            if (!skip) return GetCardInputCapability(); else {
+                                                SetCardInputCapability(field.GetValue());
+                                                return "";
+                                            }
+                                        } else {
+                                            skip = !field.IsName("POSCardholderAuthCapability");
+                                            if (!skip) {
+                                                skip = !field.IsQuery();
+                                                if (!skip) return GetCardholderAuthCapability(); else {
+                                                    SetCardholderAuthCapability(field.GetValue());
+                                                    return "";
+                                                }
+                                            } else {
+                                                skip = !field.IsName("POSCardCaptureCapability");
+                                                if (!skip) {
+                                                    skip = !field.IsQuery();
+                                                    if (!skip) return GetCardCaptureCapability(); else {
+                                                        SetCardCaptureCapability(field.GetValue());
+                                                        return "";
+                                                    }
+                                                } else {
+                                                    skip = !field.IsName("POSOperatingEnvironment");
+                                                    if (!skip) {
+                                                        skip = !field.IsQuery();
+                                                        if (!skip) return GetOperatingEnvironment(); else {
+                                                            SetOperatingEnvironment(field.GetValue());
+                                                            return "";
+                                                        }
+                                                    } else {
+                                                        skip = !field.IsName("POSCardOutputCapability");
+                                                        if (!skip) {
+                                                            skip = !field.IsQuery();
+                                                            if (!skip) return GetCardOutputCapability(); else {
+                                                                SetCardOutputCapability(field.GetValue());
+                                                                return "";
+                                                            }
+                                                        } else {
+                                                            skip = !field.IsName("POSTerminalOutputCapability");
+                                                            if (!skip) {
+                                                                skip = !field.IsQuery();
+                                                                if (!skip) return GetTerminalOutputCapability(); else {
+                                                                    SetTerminalOutputCapability(field.GetValue());
+                                                                    return "";
+                                                                }
+                                                            } else {
+                                                                skip = !field.IsName("POSPINCaptureCapability");
+                                                                if (!skip) {
+                                                                    skip = !field.IsQuery();
+                                                                    if (!skip) return GetPinCaptureCapability(); else {
+                                                                        SetPinCaptureCapability(field.GetValue());
+                                                                        return "";
+                                                                    }
+                                                                } else {
+                                                                    skip = !field.IsName("POSChipConditionCode");
+                                                                    if (!skip) {
+                                                                        skip = !field.IsQuery();
+                                                                        if (!skip) return GetChipConditionCode(); else {
+                                                                            SetChipConditionCode(field.GetValue());
+                                                                            return "";
+                                                                        }
+                                                                    } else {
+                                                                        skip = !field.IsName("RequestedACI");
+                                                                        if (!skip) {
+                                                                            skip = !field.IsQuery();
+                                                                            if (!skip) return GetRequestedAci(); else {
+                                                                                SetRequestedAci(field.GetValue());
+                                                                                return "";
+                                                                            }
+                                                                        } else {
+                                                                            skip = !field.IsName("SurchargeAmount");
+                                                                            if (!skip) {
+                                                                                skip = !field.IsQuery();
+                                                                                if (!skip) return GetSurchargeAmount(); else {
+                                                                                    SetSurchargeAmount(field.GetValue());
+                                                                                    return "";
+                                                                                }
+                                                                            } else {
+                                                                                skip = !field.IsName("EMVData");
+                                                                                if (!skip) {
+                                                                                    skip = !field.IsQuery();
+                                                                                    if (!skip) return GetEmvData(); else {
+                                                                                        SetEmvData(field.GetValue());
+                                                                                        return "";
+                                                                                    }
+                                                                                } else {
+                                                                                    skip = !field.IsName("ResponseEMVData");
+                                                                                    if (!skip) {
+                                                                                        skip = !field.IsQuery();
+                                                                                        if (!skip) return GetResponseEmvData(); else {
+                                                                                            SetResponseEmvData(field.GetValue());
+                                                                                            return "";
+                                                                                        }
+                                                                                    } else {
+                                                                                        skip = !field.IsName("TsysETB");
+                                                                                        if (!skip) {
+                                                                                            skip = !field.IsQuery();
+                                                                                            // TsysETB is stored from the raw value rather than
+                                                                                            // the processed one, so its text reaches the buffer
+                                                                                            // as supplied.
+                                                                                            if (!skip) return "" + GetTsysEtb(); else {
+                                                                                                SetTsysEtb(field.GetRawValue());
+                                                                                                return "";
+                                                                                            }
+                                                                                        } else {
+                                                                                            skip = !field.IsName("RequestToken");
+                                                                                            if (!skip) {
+                                                                                                skip = !field.IsQuery();
+                                                                                                // Boolean settings are reported as "True" or "False"
+                                                                                                // and are parsed through GetBool when set.
+                                                                                                if (!skip) return GetRequestToken() ? "True" : "False"; else {
+                                                                                                    SetRequestToken(field.GetBool());
+                                                                                                    return "";
+                                                                                                }
+                                                                                            } else {
+                                                                                                skip = !field.IsName("Token");
+                                                                                                if (!skip) {
+                                                                                                    skip = !field.IsQuery();
+                                                                                                    if (!skip) return GetToken(); else {
+                                                                                                        SetToken(field.GetValue());
+                                                                                                        return "";
+                                                                                                    }
+                                                                                                } else {
+                                                                                                    return base.GetFieldValue(field);
+                                                                                                }
+                                                                                            }
+                                                                                        }
+                                                                                    }
+                                                                                }
+                                                                            }
+                                                                        }
+                                                                    }
+                                                                }
+                                                            }
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Copies reply fields into ExtendedData and onto this request. A80 and A91 are turned into
+        /// numbers and A87 is mapped to a card-type code. The A79 reply becomes the stored Token,
+        /// and A111 becomes ResponseEmvData.
+        /// </summary>
+        protected internal override int PrepareRequest() {
+            int result = 0;
+            ExtendedData.SetFieldA83(GetResponseValue("A83"));
+            ExtendedData.SetFieldA85(GetResponseValue("A85"));
+            ExtendedData.SetFieldA80(ToNumber(GetResponseValue("A80")));
+            ExtendedData.SetFieldA81(GetResponseValue("A81"));
+            ExtendedData.SetFieldA82(GetResponseValue("A82"));
+            ExtendedData.SetFieldA84(GetResponseValue("A84"));
+            ExtendedData.SetFieldA86(GetResponseValue("A86"));
+            ExtendedData.SetFieldA87(MapCardTypeCode(GetResponseValue("A87")));
+            ExtendedData.SetFieldA88(GetResponseValue("A88"));
+            ExtendedData.SetFieldA91(ToNumber(GetResponseValue("A91")));
+            ExtendedData.SetFieldA93(GetResponseValue("A93"));
+            ExtendedData.SetFieldA95(GetResponseValue("A95"));
+            ExtendedData.SetFieldA97(GetResponseValue("A97"));
+            ExtendedData.SetFieldA17(GetResponseValue("A17"));
+            ExtendedData.SetFieldA15(GetResponseValue("A15"));
+            // Token is overwritten by the reply each time. An empty A79 clears a token that was
+            // set before.
+            SetToken(GetResponseValue("A79"));
+            ExtendedData.SetFieldA96(GetResponseValue("A96"));
+            ResponseEmvData.SetText(GetResponseValue("A111"));
+            // A43 gets the amount found by AddDefaults, or an empty string when no matching group
+            // exists in the reply.
+            TextBuffer amounts = new TextBuffer();
+            AddDefaults(amounts);
+            ExtendedData.SetFieldA43(amounts.GetText());
+            return result;
+        }
+        /// <summary>
+        /// Subclasses may override this to pick a different amount group. By default it looks for
+        /// type "40", sub-code "01".
+        /// </summary>
+        protected internal virtual int AddDefaults(TextBuffer buffer) {
+            int result = 0;
+            WriteRepeatingGroup(buffer, "40", "01");
+            return result;
+        }
+        /// <summary>
+        /// Writes the common header fields. When no retrieval number is given, A17 carries
+        /// TransactionNumber; otherwise A86 carries the retrieval number. A token adds A32 "1" and
+        /// is sent in A79. With no token, A79 is "TKR" if one is requested and empty if not.
+        /// </summary>
+        protected internal int BuildHeader(TextBuffer buffer, string retrievalNumber, string amount) {
+            int result = 0;
+            FieldWriter2.WriteField(buffer, "A1", GetUserName());
+            FieldWriter2.WriteField(buffer, "A3", GetMerchantId());
+            FieldWriter2.WriteField(buffer, "A10", "103");
+            FieldWriter2.WriteField(buffer, "A14", GetIsRepeat() ? "RPT" : "");
+            FieldWriter2.WriteField(buffer, "A15", amount);
+            bool skip = !(base.TextLength(retrievalNumber) == 0);
+            if (!skip) {
+                FieldWriter2.WriteNumber(buffer, "A17", GetTransactionNumber());
+            } else {
+                FieldWriter2.WriteField(buffer, "A86", retrievalNumber);
+            }
+            skip = base.TextLength(GetToken()) <= 0;
+            if (!skip) FieldWriter2.WriteField(buffer, "A32", "1");
+            FieldWriter2.WriteField(buffer, "A18", GetTerminalId());
+            FieldWriter2.WriteField(buffer, "A19", base.GetLanguage());
+            FieldWriter2.WriteField(buffer, "A67", GetCustomerReference());
+            skip = base.TextLength(GetToken()) <= 0;
+            if (!skip) {
+                FieldWriter2.WriteField(buffer, "A79", GetToken());
+            } else {
+                FieldWriter2.WriteField(buffer, "A79", GetRequestToken() ? "TKR" : "");
+            }
+            return result;
+        }
+        /// <summary>
+        /// The A30 block is written only when at least one of its two buffers has text. With both
+        /// empty, nothing is appended.
+        /// </summary>
+        protected internal int WriteMerchantBlock(TextBuffer buffer) {
+            int result = 0;
+            if (!(TerminalNumber.Length() != 0 ? true : !(MerchantNumber.Length() == 0))) return 0; else {
+                buffer.AppendChar('<');
+                buffer.Append("A30");
+                buffer.AppendChar('>');
+                FieldWriter2.WriteField(buffer, "B1", GetMerchantNumber());
+                FieldWriter2.WriteField(buffer, "B2", GetLanguage());
+                buffer.Append("</");
+                buffer.Append("A30");
+                buffer.AppendChar('>');
+                return result;
+            }
+        }
+        /// <summary>
+        /// Brand 3 is found from the card number for entry sources 0 and 1, or from track data for
+        /// sources 2 and 3. For that brand, the A101 descriptor block is written when descriptor 1
+        /// or 2 is set. For every other brand, tax fields are written when a tax amount or customer
+        /// code is present.
+        /// </summary>
+        protected internal int WriteAccountBlock(TextBuffer buffer) {
+            int result = 0;
+            CardBrand brand = new CardBrand();
+            bool isSpecialBrand;
+            TextBuffer taxIndicator;
+            bool skip;
+            switch (CardData.GetEntryDataSource()) {
+            case 0:
+            case 1:
+                brand.SetNumber(CardData.GetNumber());
+                brand.Detect();
+                skip = !(brand.GetBrand() == 3);
+                if (!skip) isSpecialBrand = true; else isSpecialBrand = false;
+                break;
+            case 2:
+            case 3:
+                skip = !(CardBrand.FromTrack(CardData.GetTrackData()) == 3);
+                if (!skip) isSpecialBrand = true; else isSpecialBrand = false;
+                break;
+            default:
+                isSpecialBrand = false;
+                break;
+            }
+            skip = !isSpecialBrand;
+            if (!skip) {
+                skip = base.TextLength(AccountData.GetDescriptor1()) <= 0 && !(base.TextLength(AccountData.GetDescriptor2()) > 0);
+                if (!skip) {
+                    buffer.AppendChar('<');
+                    buffer.Append("A101");
+                    buffer.AppendChar('>');
+                    FieldWriter2.WriteField(buffer, "B1", AccountData.GetDescriptor1());
+                    FieldWriter2.WriteField(buffer, "B2", AccountData.GetDescriptor2());
+                    FieldWriter2.WriteField(buffer, "B3", AccountData.GetDescriptor3());
+                    buffer.Append("</");
+                    buffer.Append("A101");
+                    buffer.AppendChar('>');
+                }
+            } else {
+                skip = base.TextLength(AccountData.GetTaxAmount()) <= 0 && !(base.TextLength(AccountData.GetCustomerCode()) > 0);
+                if (!skip) {
+                    taxIndicator = new TextBuffer();
+                    skip = !AccountData.IsTaxExempt();
+                    // The tax indicator is "2" when the account is exempt, "0" when no tax amount
+                    // is given, and "1" otherwise. For example, a customer code with an empty tax
+                    // amount sends A62 "0".
+                    if (!skip) {
+                        taxIndicator.SetText("2");
+                    } else {
+                        skip = !(base.TextLength(AccountData.GetTaxAmount()) == 0);
+                        if (!skip) {
+                            taxIndicator.SetText("0");
+                        } else {
+                            taxIndicator.SetText("1");
+                        }
+                    }
+                    FieldWriter2.WriteField(buffer, "A61", AccountData.GetTaxAmount());
+                    FieldWriter2.WriteField(buffer, "A62", taxIndicator.GetText());
+                    FieldWriter2.WriteField(buffer, "A63", AccountData.GetCustomerCode());
+                }
+            }
+            return result;
+        }
+        /// <summary>
+        /// Card numbers are used when there is no track data. Any EngineException from detection
+        /// gives 0 instead of propagating.
+        /// </summary>
+        protected internal int DetermineCardType(CardData2 card) {
+            int result = 0;
+            try {
+                if (!card.HasTrackData()) {
+                    CardBrand brand = new CardBrand();
+                    brand.SetNumber(card.GetNumber());
+                    brand.Detect();
+                    result = brand.GetBrand();
+                } else {
+                    result = CardBrand.FromTrack(card.GetTrackData());
+                }
+            } catch (EngineException) {
+                result = 0;
+            }
+            return result;
+        }
+        /// <summary>
+        /// Maps B, D, R and S to 1 to 4. Any other code, including empty, gives 0.
+        /// </summary>
+        protected internal int MapCardTypeCode(string code) {
+            int result = 0;
+            bool skip = !(CompareText(code, "B") == 0);
+            if (!skip) {
+                result = 1;
+            } else {
+                skip = !(CompareText(code, "D") == 0);
+                if (!skip) {
+                    result = 2;
+                } else {
+                    skip = !(CompareText(code, "R") == 0);
+                    if (!skip) {
+                        result = 3;
+                    } else {
+                        skip = !(CompareText(code, "S") == 0);
+                        if (!skip) {
+                            result = 4;
+                        }
+                    }
+                }
+            }
+            return result;
+        }
+        /// <summary>
+        /// Replaces the whole buffer. It holds the data type digit, then "1", then the value padded
+        /// to 4 characters with spaces. The value is kept only when the data type is 1 and is
+        /// blanked otherwise.
+        /// </summary>
+        protected internal int WriteTerminalField(TextBuffer buffer, string value) {
+            buffer.SetText(StringHelper.FromInt(CardData.GetDataType()));
+            buffer.Append("1");
+            if (!(CardData.GetDataType() == 1)) value = "";
+            RecordWriter2 padded = new RecordWriter2();
+            FieldFormatter.PadInto(padded, value, 4, ' ', 2);
+            buffer.Append(padded.GetText());
+            return 0;
+        }
+        /// <summary>
+        /// Empty input leaves the target empty. A 9-character value starting with D or C is stored
+        /// as given. A shorter numeric value gets "D" and leading zeros to reach 9 characters, so
+        /// "1250" becomes "D00001250". Longer values and non-numeric short values throw 502.
+        /// </summary>
+        private int FormatSurchargeAmount(TextBuffer target, string value) {
+            int result = 0;
+            target.Clear();
+            bool skip = base.TextLength(value) <= 0;
+            if (!skip) {
+                skip = !(base.TextLength(value) == 9);
+                if (!skip) {
+                    skip = ComparePrefix(value, "D", 1) != 0 && ComparePrefix(value, "C", 1) != 0;
+                    if (!skip) {
+                        skip = base.TextLength(value) == 9;
+                        if (!skip) throw new EngineException(502, "SurchargeAmount must be 9 characters in length. See help for format information.");
+                        target.SetText(value);
+                    }
+                } else {
+                    skip = base.TextLength(value) >= 9;
+                    if (!skip) {
+                        target.Append("D");
+                        // The pad count is 8 minus the input length, so the "D" prefix plus the
+                        // digits always total 9 characters.
+                        for (int padding = 0; padding < 8 - base.TextLength(value); padding++) {
+                            target.Append("0");
+                        }
+                        skip = FieldFormatter.IsNumeric(value);
+                        if (!skip) throw new EngineException(502, "Invalid SurchargeAmount format. See help for format information.");
+                        target.Append(value);
+                    } else throw new EngineException(502, "Invalid SurchargeAmount format. See help for format information.");
+                }
+            }
+            return result;
+        }
+        protected internal string MapGoodsIndicator(int value) {
+            switch (value) {
+            case 1:
+                return "D";
+            case 2:
+                return "P";
+            case 0:
+                break;
+            }
+            return "";
+        }
+        /// <summary>
+        /// Walks A43[1], A43[2] and so on until a group is missing. The first group whose B1 and B2
+        /// match supplies B5 as the amount, with "-" prepended when B4 is "D". Only that first
+        /// match is appended.
+        /// </summary>
+        protected internal int WriteRepeatingGroup(TextBuffer buffer, string typeCode, string subCode) {
+            int result = 0;
+            int index = 1;
+            TextBuffer groupPath = new TextBuffer();
+            groupPath.SetText("A43");
+            groupPath.Append("[");
+            groupPath.AppendInt(index);
+            groupPath.Append("]");
+            // Group indexes start at 1. A reply with no A43[1] appends nothing.
+            while (HasResponseValue(groupPath.GetText())) {
+                TextBuffer path = new TextBuffer();
+                path.SetText(groupPath.GetText());
+                path.Append("/");
+                path.Append("B1");
+                TextBuffer amount;
+                bool skip = !(CompareText(GetResponseValue(path.GetText()), typeCode) == 0);
+                if (!skip) {
+                    path.SetText(groupPath.GetText());
+                    path.Append("/");
+                    path.Append("B2");
+                    skip = !(CompareText(GetResponseValue(path.GetText()), subCode) == 0);
+                    if (!skip) {
+                        amount = new TextBuffer();
+                        path.SetText(groupPath.GetText());
+                        path.Append("/");
+                        path.Append("B4");
+                        skip = !(CompareText(GetResponseValue(path.GetText()), "D") == 0);
+                        if (!skip) {
+                            amount.SetText("-");
+                        }
+                        path.SetText(groupPath.GetText());
+                        path.Append("/");
+                        path.Append("B5");
+                        amount.Append(GetResponseValue(path.GetText()));
+                        buffer.Append(amount.GetText());
+                        return result;
+                    }
+                }
+                index++;
+                groupPath.SetText("A43");
+                groupPath.Append("[");
+                groupPath.AppendInt(index);
+                groupPath.Append("]");
+            }
+            return result;
+        }
+        /// <summary>
+        /// Entry sources 0 to 7 are accepted. Any other value fails with 593 unless a token is set.
+        /// </summary>
+        protected internal int ValidateEntryDataSource() {
+            int result = 0;
+            switch (CardData.GetEntryDataSource()) {
+            case 0:
+            case 1:
+            case 2:
+            case 3:
+            case 4:
+            case 5:
+            case 6:
+            case 7:
+                break;
+            default:
+                if (base.TextLength(GetToken()) == 0) throw new EngineException(593, "Invalid EntryDataSource value specified.  Please see help file for valid values for TSYS.");
+                break;
+            }
+            return result;
+        }
+        /// <summary>
+        /// True when the input mode is "C", "F" or "M".
+        /// </summary>
+        protected internal bool IsCardInputValid() {
+            return !(!CardInputMode.EqualsText("C") && !CardInputMode.EqualsText("F")) || CardInputMode.EqualsText("M");
+        }
+    }
+}

@@ -1,0 +1,1222 @@
+using System;
+using PaymentGateway;
+
+namespace PaymentGateway
+{
+
+    #region INTERNAL Classes
+
+    internal sealed class TransactionProcessor : EbtTransaction4
+    {
+        #region Property Variables
+        private	int transactionType = 0;
+        #endregion
+
+        #region Public Events
+        private AuthEvents dbMgr = null;
+        public TransactionProcessor (Object cb, Object pd) : base (cb, pd) 
+        {
+            if (cb is AuthEvents)
+                dbMgr = (AuthEvents)cb;
+
+			try	{
+				ResetState();
+			} catch (GatewayException) { }
+        }
+
+        public override void OnError(int code, string description) {
+            if (dbMgr != null)
+                dbMgr.FireError(code, description);
+        }
+
+		#endregion
+
+		#region Public Properties
+
+		public string GetTerminalId()
+		{
+			return Transaction.cn();
+		}
+
+		public string GetUserName()
+		{
+			return Transaction.cc();
+		}
+
+		public string GetVersion()
+		{
+			return Transaction.cv();
+		}
+
+		public int GetMode()
+		{
+			return Transaction.I();
+		}
+
+		public string GetDateCode()
+		{
+			return Transaction.h();
+		}
+
+		public string GetFundingSource()
+		{
+			return Transaction.cI();
+		}
+
+		public int FinishReceive()
+		{
+			return transactionType;
+		}
+
+		public string GetOrderId()
+		{
+			return Transaction.cO();
+		}
+
+		public string GetCustomerCode2()
+		{
+			return Transaction.cM();
+		}
+
+		public string GetAccountId()
+		{
+			return Transaction.ck();
+		}
+		
+		public int SendAck()
+		{
+			return Transaction.ct();
+		}
+
+		#endregion
+
+		#region Public Methods
+
+		public int SetCardNumber(string value)
+		{
+			return Transaction.E(value);
+		}
+
+		public int SetDateCode(string value)
+		{
+			return Transaction.ma(value);
+		}
+
+		public int SetAmount(int value)
+		{
+			return Transaction.r(value);
+		}
+
+		public int SetTrackData2(string value)
+		{
+			return Transaction.Q(value);
+		}
+
+		public int SetCustomerCode2(string value)
+		{
+			return Transaction.mm(value);
+		}
+
+		public int SetTransactionType(int value)
+		{
+			if (!((value >= 0) && (value < 4))) 
+			{
+				throw new GatewayException(593,"Invalid TransactionType specified.");
+			}
+			this.transactionType = value;
+			return 0;
+		}
+
+		public int SetMerchantId(string value)
+		{
+			return Transaction.mB(value);
+		}
+
+		public int SetInvoiceNumber(string value)
+		{
+			return Transaction.mr(value);
+		}
+		
+		public int SetReference(string value)
+		{
+			return Transaction.mH(value);
+		}
+		
+		public int SetTimeout(int value)
+		{
+			return Transaction.mt(value);
+		}
+
+		public override int ResetState()
+		{
+			base.ResetState();
+			Transaction.w.D(4);
+			return 0;
+		}
+
+		public int SetAccountId(string value)
+		{
+			return Transaction.mc(value);
+		}
+
+		public string Process()
+		{
+			FieldBuffer result = new FieldBuffer();
+			this.ApplyRevisionNumber();
+			this.GetDebitPin();
+			if (this.GetMode() == 2) this.ResolveProcessingCode();
+			Transaction.md(result);
+			return result.S();
+		}
+	
+		public int GetDebitPin()
+		{
+			int result = 0;
+		
+			switch (this.FinishReceive())
+			{
+				// Refund.
+			case 1:
+
+				if (this.GetRevisionNumber() > 0)
+				{
+					throw new GatewayException(593,"RevisionNumber must be 0 when performing a Refund transaction.");
+				}
+			
+				break;
+
+				// Capture.
+			case 0:
+			
+				if ((((FieldLengthChecker)this).D(this.GetEntryMode()) > 0)&&(this.O(this.GetEntryMode(),"4") != 0))
+				{
+					throw new GatewayException(593,"Only AuthOnly transactions can be captured.");
+				}
+			
+				if (this.GetRevisionNumber() > 0)
+				{
+					throw new GatewayException(593,"RevisionNumber must be 0 when performing a Capture transaction.");
+				}
+
+				break;
+
+				// Void.
+			case 3:
+
+				if (this.O(this.GetEntryMode(),"4") == 0)
+				{
+					// AuthOnly transaction.  No revision number required.
+					this.SetCardType(0);
+				}
+				else if ((this.O(this.GetEntryMode(),"3") == 0)||(this.O(this.GetEntryMode(),"2") == 0)||(this.O(this.GetEntryMode(),"1") == 0))
+				{
+					// Sale, Refund, or Capture transaction.  Must have revision number.
+					if (this.GetRevisionNumber() == 0)
+					{
+						throw new GatewayException(593,"RevisionNumber must be greater than or equal to 1 when voiding a Sale, Refund, or Capture transaction.");
+					}
+
+					Transaction.mQ(Transaction.Y.S());
+					int revisionNum = Transaction.cP();
+					FieldBuffer transactCode = new FieldBuffer();
+					Transaction.t(transactCode,Transaction.Y.S(),"/OmahaDetailAggregate/TransactionCode");
+
+					if ((this.O(transactCode.S(),"4") == 0)&&(revisionNum > 0))
+					{
+						// AuthOnly was revised.  Need to account for this.
+						revisionNum -= 1;
+					}
+
+					if (this.GetRevisionNumber() != (revisionNum + 1))
+					{
+						throw new GatewayException(593,"Invalid RevisionNumber.  RevisionNumber must be 1 more than the previously specified RevisionNumber.");
+					}
+				}
+				else
+				{
+					throw new GatewayException(593,"You can only void Sale, Auth Only, Capture, and Refund transactions.");
+				}
+			
+				break;
+
+				// Revise.
+			case 2:
+
+				if (this.GetRevisionNumber() == 0)
+				{
+					throw new GatewayException(593,"RevisionNumber must be greater than or equal to 1 when revising a transaction.");
+				}
+			
+				if ((this.O(Transaction.cj(),"1") != 0)&&(this.O(Transaction.cj(),"2") != 0)&&(this.O(Transaction.cj(),"3") != 0))
+				{
+					throw new GatewayException(593,"Only Sale, Refund, and Capture transactions can be revised.");
+				}
+
+				Transaction.mQ(Transaction.Y.S());
+				if (this.GetRevisionNumber() != (Transaction.cP() + 1))
+				{
+					throw new GatewayException(593,"Invalid RevisionNumber.  RevisionNumber must be 1 more than the previously specified RevisionNumber.");
+				}
+
+				break;
+			}
+
+			switch (this.FinishReceive())
+			{
+			case 1:
+				this.SetEntryMode("2"); // Refund.
+				break;
+
+			case 0:
+				this.SetEntryMode("3"); // Capture.
+				break;
+
+			case 3:
+				if (this.O(this.GetEntryMode(),"1") == 0)
+				{
+					this.SetEntryMode("5"); // Void Sale.
+				}
+				else if (this.O(this.GetEntryMode(),"4") == 0)
+				{
+					this.SetEntryMode("8"); // Void AuthOnly.
+				}
+				else if (this.O(this.GetEntryMode(),"3") == 0)
+				{
+					this.SetEntryMode("7"); // Void Capture.
+				}
+				else if (this.O(this.GetEntryMode(),"2") == 0)
+				{
+					this.SetEntryMode("6"); // Void Refund.
+				}
+				break;
+			}
+
+			return result;
+		}
+
+		#endregion
+		
+		#region Internal Methods
+		protected internal int ApplyRevisionNumber()
+		{
+			int result = 0;
+			Transaction.mQ(Transaction.Y.S());
+			int revisionNum = Transaction.cP();
+			FieldBuffer transactCode = new FieldBuffer();
+			Transaction.t(transactCode,Transaction.Y.S(),"/OmahaDetailAggregate/TransactionCode");
+
+			if ((this.O(transactCode.S(),"4") == 0)&&(revisionNum > 0))
+			{
+				// AuthOnly was revised.  Need to account for this.
+				revisionNum -= 1;
+			}
+
+			switch (this.FinishReceive())
+			{
+			case 0: // Capture.
+			case 1: // Refund.
+				this.SetCardType(0);
+				break;
+			case 3: // Void.
+				if (this.O(this.GetEntryMode(),"4") == 0)
+				{
+					this.SetCardType(0);
+				}
+				else
+				{
+					this.SetCardType(revisionNum + 1);
+				}
+				break;
+			case 2: // Revise.
+				this.SetCardType(revisionNum + 1);
+				break;
+			}
+			
+			return result;
+		}
+
+		#endregion
+    }
+
+	#endregion
+
+}
+
+//----------------------------------------------------------------------------
+namespace PaymentGateway
+{
+
+	#region INTERNAL Classes
+
+    internal sealed class SecureCodeProcessor : PaymentTransaction2
+	{
+        private SecureEvents dbMgr = null;
+        public SecureCodeProcessor (Object cb, Object pd) : base (cb, pd) 
+        {
+            if (cb is SecureEvents)
+                dbMgr = (SecureEvents)cb;
+
+			try	{
+				ResetState();
+			} catch (GatewayException) { }
+		}
+
+		public override void OnError(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireError(code,description);
+		}
+
+		public override void OnSendBytes(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketIn(data);
+		}
+
+		public override void OnReceiveBytes(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketOut(data);
+		}
+
+		public override void OnStatusText(string text)
+		{
+			if (dbMgr != null)
+				dbMgr.FireStatus(text);
+		}
+
+		public override void RaiseConnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireConnected(code,description);
+		}
+
+		public override void RaiseDisconnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDisconnected(code,description);
+		}
+
+
+		#region Public Properties
+
+		public int FinishReceive()
+		{
+			return Transaction.ct();
+		}
+		
+		public string GetClientInfo()
+		{
+			return PriorApprovalCode.S();
+		}
+
+		public string GetServerInfo()
+		{
+			return PriorResponseCode.S();
+		}
+
+		#endregion
+
+		#region Public Methods
+
+		public int SetTimeout(int value)
+		{
+			return Transaction.mt(value);
+		}
+
+		public int SetCavv(string value)
+		{
+			return WriteField(PriorApprovalCode, value, 56);
+		}
+
+		public int SetMerchantId(string value)
+		{
+			return WriteField(PriorResponseCode, value, 40);
+		}
+
+		public override int ResetState()
+		{
+			base.ResetState();
+			return 0;
+		}
+
+		#endregion
+			
+		#region Internal Methods
+		protected internal override string GetSetting(FieldReader reader)
+		{
+			if (reader.c("CAVV"))
+			{
+				if (reader.y())
+				{
+					return this.GetClientInfo();
+				}
+				else
+				{
+					this.SetCavv(reader.c());
+				}
+			}
+			else if (reader.c("XID"))
+			{
+				if (reader.y())
+				{
+					return this.GetServerInfo();
+				}
+				else
+				{
+					this.SetMerchantId(reader.c());
+				}
+			}
+			else
+			{
+				return base.GetSetting(reader);
+			}
+			return "";
+		}
+
+
+		public int TerminalId()
+		{
+			int result = 0;
+			this.SetEntryMode("4"); // Card_Authorized.
+			this.SendTransaction();
+			return result;
+		}
+
+		public int GetCashierId()
+		{
+			int result = 0;
+			this.SetEntryMode("1"); // Sale.
+			this.SendTransaction();
+			return result;
+		}
+
+		#endregion
+
+		#region Private Methods
+		private int SendTransaction()
+		{
+			int result = 0;
+
+			if (this.Interrupted)
+				throw new GatewayException(143, "Busy performing current action.");
+
+			this.Interrupted = true;
+			
+			try 
+			{
+				Transaction.r(2);
+				Transaction.ml(this.GetTransactionTypeCode());
+
+				this.WriteAuthorizationMessage(this.Message);
+				this.Transmit(this.Message);
+				
+			} 
+			finally
+			{
+				this.Interrupted = false;
+			}	
+			return result;
+		}
+		#endregion
+	}
+
+	#endregion
+
+}
+
+//----------------------------------------------------------------------------
+namespace PaymentGateway
+{
+
+	#region INTERNAL Protocols
+
+    internal sealed class TransactionData2
+	{
+		#region Private Variables
+		private int revisionNumber = 0;
+		private FieldBuffer transactionCode = new FieldBuffer();
+		private FieldBuffer accountData = new FieldBuffer();
+		private FieldBuffer terminalData = new FieldBuffer();
+		private FieldBuffer merchantData = new FieldBuffer();
+		private int commercialCardType = 0;
+		private FieldBuffer orderData = new FieldBuffer();
+		private FieldBuffer customerData = new FieldBuffer();
+		private FieldBuffer cardData = new FieldBuffer();
+		private FieldBuffer authData = new FieldBuffer();
+		private FieldBuffer billingData = new FieldBuffer();
+		private FieldBuffer shippingData = new FieldBuffer();
+		private int tipAmount = 0;
+		private bool recurring = false;
+		private FieldBuffer payeeData = new FieldBuffer();
+		private FieldBuffer extraData = new FieldBuffer();
+		private int sequenceNumber = 0;
+		#endregion
+
+		public TransactionData2()
+		{
+			this.Reset();
+		}
+
+		#region Internal Methods
+	
+		protected internal int SetTransactionCode(string value)
+		{
+			return this.transactionCode.g(value);
+		}
+
+		protected internal int SetAccountData(string value)
+		{
+            return this.accountData.g(value);
+		}
+
+		protected internal int SetTerminalData(string value)
+		{
+            return this.terminalData.g(value);
+		}
+
+		protected internal int SetMerchantData(string value)
+		{
+            return this.merchantData.g(value);
+		}
+
+		protected internal int SetRevisionNumber(int value)
+		{
+			this.revisionNumber = value;
+			return 0;
+		}
+
+		protected internal int SetCommercialCardType(int value)
+		{
+			if (!((value >= 0) && (value < 5)))
+			{
+				throw new GatewayException(593, "Invalid CommercialCard value.");
+			}
+			this.commercialCardType = value;
+			return 0;
+		}
+
+		protected internal int SetOrderData(string value)
+		{
+            return this.orderData.g(value);
+		}
+
+		protected internal int SetCustomerData(string value)
+		{
+            return this.customerData.g(value);
+		}
+
+		protected internal int SetCardData(string value)
+		{
+            return this.cardData.g(value);
+		}
+
+		protected internal int SetAuthData(string value)
+		{
+            return this.authData.g(value);
+		}
+
+		protected internal int SetBillingData(string value)
+		{
+            return this.billingData.g(value);
+		}
+
+		protected internal int SetShippingData(string value)
+		{
+            return this.shippingData.g(value);
+		}
+
+		protected internal int SetTipAmount(int value)
+		{
+			this.tipAmount = value;
+			return 0;
+		}
+
+		protected internal int SetRecurring(bool value)
+		{
+			this.recurring = value;
+			return 0;
+		}
+
+		protected internal int SetPayeeData(string value)
+		{
+            return this.payeeData.g(value);
+		}
+
+		protected internal int SetExtraData(string value)
+		{
+            return this.extraData.g(value);
+		}
+
+		protected internal int SetSequenceNumber(int value)
+		{
+			this.sequenceNumber = value;
+			return 0;
+		}
+
+		#endregion
+		
+		#region Public Properties
+		public int RevisionNumber()
+		{
+			return this.revisionNumber;
+		}
+
+		public string GetTransactionCode()
+		{
+            return this.transactionCode.S();
+		}
+
+		public string GetAccountData()
+		{
+            return this.accountData.S();
+		}
+
+		public string GetTerminalData()
+		{
+            return this.terminalData.S();
+		}
+
+		public string GetMerchantData()
+		{
+            return this.merchantData.S();
+		}
+
+		public int CommercialCardType()
+		{
+			return this.commercialCardType;
+		}
+
+		public string GetOrderData()
+		{
+            return this.orderData.S();
+		}
+
+		public string GetCustomerData()
+		{
+            return this.customerData.S();
+		}
+
+		public string GetCardData()
+		{
+            return this.cardData.S();
+		}
+
+		public string GetAuthData()
+		{
+            return this.authData.S();
+		}
+
+		public string GetBillingData()
+		{
+            return this.billingData.S();
+		}
+
+		public string GetShippingData()
+		{
+            return this.shippingData.S();
+		}
+
+		public int TipAmount()
+		{
+			return this.tipAmount;
+		}
+
+		public bool IsRecurring()
+		{
+			return this.recurring;
+		}
+
+		public string GetPayeeData()
+		{
+            return this.payeeData.S();
+		}
+
+		public string GetExtraData()
+		{
+            return this.extraData.S();
+		}
+		
+		public int SequenceNumber()
+		{
+			return this.sequenceNumber;
+		}
+
+		#endregion
+
+		#region Public Methods
+		public int Reset()
+		{
+			this.transactionCode.q();
+			this.accountData.q();
+			this.terminalData.q();
+			this.merchantData.q();
+			
+			this.revisionNumber = 0;
+
+			this.commercialCardType = 0;
+			this.orderData.q();
+			this.customerData.q();
+			this.cardData.q();
+			this.authData.q();
+			this.billingData.q();
+			this.shippingData.q();
+
+			this.tipAmount = 0;
+			this.recurring = false;
+			this.payeeData.q();
+			this.extraData.q();
+			this.sequenceNumber = 0;
+
+			return 0;
+		}
+		public object Copy() 
+		{
+			return this.MemberwiseClone();
+		}
+		#endregion
+    }
+
+	#endregion
+}
+
+//----------------------------------------------------------------------------
+namespace PaymentGateway
+{
+
+	#region INTERNAL Classes
+
+    internal sealed class DebitTransaction2 : PaymentTransaction2
+	{
+        private DebitEvents dbMgr = null;
+        public DebitTransaction2 (Object cb, Object pd) : base (cb, pd) 
+        {
+            if (cb is DebitEvents)
+                dbMgr = (DebitEvents)cb;
+
+			try	{
+				ResetState();
+			} catch (GatewayException) { }
+		}
+
+		public override void OnError(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireError(code,description);
+		}
+
+		public override void OnSendBytes(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketIn(data);
+		}
+
+		public override void OnReceiveBytes(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketOut(data);
+		}
+
+		public override void OnStatusText(string text)
+		{
+			if (dbMgr != null)
+				dbMgr.FireStatus(text);
+		}
+
+		public override void RaiseConnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireConnected(code,description);
+		}
+
+		public override void RaiseDisconnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDisconnected(code,description);
+		}
+
+
+		#region Public Properties
+
+		public string ReadResponse()
+		{
+			return Transaction.cO();
+		}
+
+		public string GetDateCode()
+		{
+			return Transaction.cM();
+		}
+
+		public string GetTrackData()
+		{
+			return Transaction.ck();
+		}
+
+		#endregion
+
+		#region Public Methods
+
+		public int SetCardNumber(string value)
+		{
+			return Transaction.mB(value);
+		}
+
+		public int SetMerchantId(string value)
+		{
+			return Transaction.mr(value);
+		}
+
+		public int SetCustomerCode3(string value)
+		{
+			return Transaction.mH(value);
+		}
+
+		public override int ResetState()
+		{
+			return base.ResetState();
+		}
+
+		#endregion
+			
+		#region Internal Methods
+		protected internal override string GetSetting(FieldReader reader)
+		{
+			if (reader.c("DebitVoidTransaction"))
+			{
+				this.VoidSale(reader.c());
+			}
+			else
+			{
+				return base.GetSetting(reader);
+			}
+			return "";
+		}
+
+
+		public int SendData()
+		{
+			int result = 0;
+			if ((this.IsPinlessDebit())||(this.RequiresDebitPin()))
+			{
+				throw new GatewayException(593,"AuthOnly is not available for Debit and EBT Cards.");
+			}
+			this.SetEntryMode("4"); // Card_Authorized.
+			this.SendTransaction();
+			return result;
+		}
+
+		public int GetAddressValue()
+		{
+			int result = 0;
+
+			if (this.O(this.GetTransactionTypeCode(),"P") == 0)
+			{
+				this.SetEntryMode("V"); // Balance Inquiry.
+			}
+			else if ((this.O(this.GetTransactionTypeCode(),"B") == 0)||(this.O(this.GetTransactionTypeCode(),"F") == 0))
+			{
+				this.SetEntryMode("B"); // Balance Inquiry.
+			}
+			else
+			{
+				throw new GatewayException(593,"BalanceInquiry is only available for EBT and Pre-Paid cards.");
+			}
+
+			this.SendTransaction();
+			return result;
+		}
+
+		public int GetCashierId()
+		{
+			int result = 0;
+			if ((!this.IsPinlessDebit())&&(!this.RequiresDebitPin()))
+			{
+				throw new GatewayException(593,"Credit Card refunds must be performed offline using the OmahaDetailRecord component.");
+			}
+			this.SetEntryMode("2"); // Refund.
+			this.SendTransaction();
+			return result;
+		}
+
+		public int Sale()
+		{
+			int result = 0;
+			this.SetEntryMode("1"); // Sale.
+			Transaction.ml(this.GetTransactionTypeCode());
+			this.SendTransaction();
+			return result;
+		}
+
+		public int VoidSale(string value)
+		{
+			int r = 0;
+			CardData saveCtxt = new CardData();
+			FieldBuffer status = new FieldBuffer();
+			try
+			{
+				Transaction.mN(saveCtxt);
+				Transaction.md(status);
+				Transaction.mc(value);
+				if ((Transaction.cq() != "D")||(Transaction.cj() != "1"))
+				{
+					throw new GatewayException(593, "Only Debit Card Sale transactions can be voided!");
+				}
+				this.SetCardType(1);
+				this.SetEntryMode("5"); // Card_Void.
+				this.SendTransaction();
+			}
+			catch (GatewayException e)
+			{
+				Transaction.mK(saveCtxt);
+				Transaction.mc(status.S());
+				this.SetCardType(0);
+				throw new GatewayException(e.q(), e.y());
+			}
+			Transaction.mK(saveCtxt);
+			this.SetCardType(0);
+			return r;
+		}
+
+		public int Withdraw()
+		{
+			int result = 0;
+			if (this.O(this.GetTransactionTypeCode(),"B") != 0)
+			{
+				throw new GatewayException(593, "Withdraw is only available for EBT Cash Benefit cards.");
+			}
+			this.SetEntryMode("M"); // Cash_Withdrawal. 
+			this.SendTransaction();
+			return result;
+		}
+		#endregion
+
+		#region Private Methods
+		private int SendTransaction()
+		{
+			int result = 0;
+
+			if (this.Interrupted)
+				throw new GatewayException(143, "Busy performing current action.");
+
+			this.Interrupted = true;
+			
+			try 
+			{
+				Transaction.r(1);
+				Transaction.ml(this.GetTransactionTypeCode());
+
+				this.WriteCaptureMessage(this.Message);
+				this.Transmit(this.Message);
+				
+			} 
+			finally
+			{
+				this.Interrupted = false;
+			}	
+			return result;
+		}
+		#endregion
+	}
+
+	#endregion
+
+}
+
+//----------------------------------------------------------------------------
+namespace PaymentGateway
+{
+
+	#region INTERNAL Classes
+
+    internal sealed class EbtTransaction3 : PaymentTransaction2
+	{
+        private AuthEvents dbMgr = null;
+        public EbtTransaction3 (Object cb, Object pd) : base (cb, pd) 
+        {
+            if (cb is AuthEvents)
+                dbMgr = (AuthEvents)cb;
+
+			try	{
+				ResetState();
+			} catch (GatewayException) { }
+		}
+
+		public override void OnError(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireError(code,description);
+		}
+
+		public override void OnSendBytes(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketIn(data);
+		}
+
+		public override void OnReceiveBytes(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketOut(data);
+		}
+
+		public override void OnStatusText(string text)
+		{
+			if (dbMgr != null)
+				dbMgr.FireStatus(text);
+		}
+
+		public override void RaiseConnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireConnected(code,description);
+		}
+
+		public override void RaiseDisconnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDisconnected(code,description);
+		}
+
+
+		#region Public Methods
+
+		public override int ResetState()
+		{
+			return base.ResetState();
+		}
+
+		#endregion
+			
+		#region Internal Methods
+		public int GetAccountNumber()
+		{
+			int result = 0;
+			if ((this.IsPinlessDebit())||(this.RequiresDebitPin()))
+			{
+				throw new GatewayException(593,"AuthOnly is not available for Debit and EBT Cards.");
+			}
+			this.SetEntryMode("4"); // Card_Authorized.
+			this.SendTransaction();
+			return result;
+		}
+
+		public int GetZipValue()
+		{
+			int result = 0;
+
+			if (this.O(this.GetTransactionTypeCode(),"P") == 0)
+			{
+				this.SetEntryMode("V"); // Balance Inquiry.
+			}
+			else if ((this.O(this.GetTransactionTypeCode(),"B") == 0)||(this.O(this.GetTransactionTypeCode(),"F") == 0))
+			{
+				this.SetEntryMode("B"); // Balance Inquiry.
+			}
+			else
+			{
+				throw new GatewayException(593,"BalanceInquiry is only available for EBT and Pre-Paid cards.");
+			}
+
+			this.SendTransaction();
+			return result;
+		}
+
+		public int Refund()
+		{
+			int result = 0;
+			if (this.GetPaymentType() == 2)
+			{
+				throw new GatewayException(593, "Cash Benefit cards do not support Refund transactions.  Ensure that the EBTPaymentType property is set correctly.");
+			}
+			if ((!this.IsPinlessDebit())&&(!this.RequiresDebitPin()))
+			{
+				throw new GatewayException(593,"Credit Card refunds must be performed offline using the OmahaDetailRecord component.");
+			}
+			this.SetEntryMode("2"); // Refund.
+			this.SendTransaction();
+			return result;
+		}
+
+		public int Sale()
+		{
+			int result = 0;
+			this.SetEntryMode("1"); // Sale.
+			this.SendTransaction();
+			return result;
+		}
+
+		public int VoidSale(string value)
+		{
+			int r = 0;
+			CardData saveCtxt = new CardData();
+			FieldBuffer status = new FieldBuffer();
+			try
+			{
+				Transaction.mN(saveCtxt);
+				Transaction.md(status);
+				Transaction.mc(value);
+				if ((Transaction.cq() != "D")||(Transaction.cj() != "1"))
+				{
+					throw new GatewayException(593, "Only Debit Card Sale transactions can be voided!");
+				}
+
+				this.SetCardType(1);
+				this.SetEntryMode("5"); // Card_Void.
+				this.SendTransaction();
+			}
+			catch (GatewayException e)
+			{
+				Transaction.mK(saveCtxt);
+				Transaction.mc(status.S());
+				this.SetCardType(0);
+				throw new GatewayException(e.q(), e.y());
+			}
+			Transaction.mK(saveCtxt);
+			this.SetCardType(0);
+			return r;
+		}
+
+		public int Withdraw()
+		{
+			int result = 0;
+			if (this.O(this.GetTransactionTypeCode(),"B") != 0)
+			{
+				throw new GatewayException(593, "Withdraw is only available for EBT Cash Benefit cards.");
+			}
+			this.SetEntryMode("M"); // Cash_Withdrawal. 
+			this.SendTransaction();
+			return result;
+		}
+		#endregion
+
+		#region Private Methods
+		private int SendTransaction()
+		{
+			int result = 0;
+
+			if (this.Interrupted)
+				throw new GatewayException(143, "Busy performing current action.");
+
+			this.Interrupted = true;
+			
+			try 
+			{
+				Transaction.r(0);
+				Transaction.ml(this.GetTransactionTypeCode());
+
+				this.WriteAuthorizationMessage(this.Message);
+				this.Transmit(this.Message);
+				
+			} 
+			finally
+			{
+				this.Interrupted = false;
+			}	
+			return result;
+		}
+		#endregion
+	}
+
+	#endregion
+}

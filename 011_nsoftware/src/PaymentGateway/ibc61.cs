@@ -1,0 +1,703 @@
+using System;
+using PaymentGateway;
+
+namespace PaymentGateway
+{
+	#region INTERNAL Classes
+	//----------------------------------------------------------------------------
+	internal sealed class BillPaymentTransaction : GatewayTransaction
+	{
+		#region Property Variables
+		private int industryType = 0;
+		private FieldBuffer payeePhone = new FieldBuffer();
+		private FieldBuffer payeeAccount = new FieldBuffer();
+		private FieldBuffer payeeId = new FieldBuffer();
+		#endregion
+
+        #region Public Events
+        private BillPaymentEvents dbMgr = null;
+        public BillPaymentTransaction (Object cb, Object pd) : base (cb, pd) 
+        {
+            if (cb is BillPaymentEvents)
+                dbMgr = (BillPaymentEvents)cb;
+
+			try	{
+				ResetState();
+			} catch (GatewayException) {}
+
+			this.ResetFields();
+		}
+
+		#endregion
+
+		#region Public Properties
+
+		public int SetIndustryType(int value)
+		{
+			int result = 0;
+			if (value == 0)
+			{
+				base.SetIndustryType(1);
+			}
+			else if (value == 1)
+			{
+				base.SetIndustryType(2);
+			}
+			else
+			{
+				throw new GatewayException(593, "Invalid industry type.");
+			}
+			this.industryType = value;
+			return result;
+		}
+
+		/// <summary>
+		/// IndustryType
+		/// </summary>
+
+		public int GetIndustryType2()
+		{
+			return this.industryType;
+		}
+
+		/// <summary>
+		/// PayeePhoneNum
+		/// </summary>
+
+		public string GetPayeePhone()
+		{
+			return this.payeePhone.S();
+		}
+		public void IsValidAccountNumber(string value)
+		{
+            FieldWriter.B(this.payeePhone, value, 25, BAH.limit);
+		}
+		
+		/// <summary>
+		/// PayeeAcctNum
+		/// </summary>
+
+		public string GetPayeeAccount()
+		{
+			return this.payeeAccount.S();
+		}
+		public void SetPayeeAccount(string value)
+		{
+            FieldWriter.B(this.payeeAccount, value, 25, BAH.normal);
+		}
+		
+		/// <summary>
+		/// PayeeID
+		/// </summary>
+
+		public string GetCardData()
+		{
+			return this.payeeId.S();
+		}
+		public void SetPayeeId(string value)
+		{
+            FieldWriter.B(this.payeeId, value, 40, BAH.normal);
+		}
+		
+		#endregion
+		
+		#region Public Methods
+		public override int ResetState()
+		{
+			base.ResetState();
+			this.SetPaymentType("Debit");
+			this.CardData.D(1);
+			this.SetIndustryType(0);
+			return 0;
+		}
+		#endregion
+			
+		#region Internal Methods
+		public override int WriteRequestBody(MessageWriter2 writer)
+		{
+			FieldBuffer rec = new FieldBuffer();
+			
+			this.AddCommonGroup(rec);
+
+			this.AddBillPayGroup(rec);
+
+			this.AddPaymentGroup(rec);
+
+			this.AddCardGroup(rec);
+
+			this.AddReservedGroup(rec);
+			
+			this.AddAdditionalAmountGroup(rec);
+
+			this.AddEmvGroup(rec);
+
+			this.AddSecurityGroup(rec);
+
+			this.AddKeyGroup(rec);
+
+			this.AddPayeeGroup(rec);
+
+
+			this.AddOriginalAuthGroup(rec);
+
+			this.WriteGmfEnvelope(rec, writer);
+
+			return 0;
+		}
+
+		protected internal override string ReadFieldValue(FieldReader reader)
+		{
+			if (reader.c("PayeePhoneNum"))
+			{
+				if (reader.y())
+				{
+					return this.GetPayeePhone();
+				}
+				else
+				{
+					this.IsValidAccountNumber(reader.c());
+				}
+			}
+			else if (reader.c("PayeeAcctNum"))
+			{
+				if (reader.y())
+				{
+					return this.GetPayeeAccount();
+				}
+				else
+				{
+					this.SetPayeeAccount(reader.J());
+				}
+			}
+			else if (reader.c("PayeeID"))
+			{
+				if (reader.y())
+				{
+					return this.GetCardData();
+				}
+				else
+				{
+					this.SetPayeeId(reader.J());
+				}
+			}
+			else
+			{
+				return base.ReadFieldValue(reader);
+			}
+			return "";
+		}
+
+
+		public override int ValidateTransactionNumber()
+		{
+			if ((this.TransactionCode == 2)||((this.TransactionCode == 7)&&(this.GetIndustryType() == 0)))
+			{
+				// PIN and KSN not required for these transactions.
+			}
+			else
+			{
+				if (((FieldLengthChecker)this).D(this.GetCustomerReference()) <= 0)
+				{
+					throw new GatewayException(593, "PIN must be specified.");
+				}
+				if (((FieldLengthChecker)this).D(this.GetDebitKsn()) <= 0)
+				{
+					throw new GatewayException(593, "KSN must be specified.");
+				}
+			}
+
+			return base.ValidateTransactionNumber();
+		}
+
+		protected internal void AddPaymentGroup(FieldBuffer buffer)
+		{
+			if ((this.TransactionCode == 3)||(this.TransactionCode == 5)||(this.TransactionCode == 7))
+			{
+				this.AddAltMerchantGroup(buffer);
+			}
+		}
+
+		protected internal override void AddReservedGroup(FieldBuffer buffer)
+		{
+			if ((this.TransactionCode == 1)||(this.TransactionCode == 3)||(this.TransactionCode == 5)||(this.TransactionCode == 6)||((this.TransactionCode == 7)&&(this.GetIndustryType() == 1)))
+			{
+				buffer.f("<PINGrp>");
+				FieldWriter.p(buffer, "PINData", this.GetCustomerReference());
+				FieldWriter.p(buffer, "KeySerialNumData", this.GetDebitKsn());
+				buffer.f("</PINGrp>");
+			}
+		}
+
+		protected internal void AddKeyGroup(FieldBuffer buffer)
+		{
+		}
+
+		protected internal void AddPayeeGroup(FieldBuffer buffer)
+		{
+			if ((this.TransactionCode == 3)||(this.TransactionCode == 5)||(this.TransactionCode == 7))
+			{
+                FieldBuffer h = new FieldBuffer();
+                h.f("<DebitGrp>");
+                FieldWriter.p(h, "PayeePhoneNum", this.payeePhone.S());
+                FieldWriter.p(h, "PayeeAcctNum", this.payeeAccount.S());
+                FieldWriter.p(h, "PayeeID", this.payeeId.S());
+                h.f("</DebitGrp>");
+                this.AppendGroup(buffer, h, "<DebitGrp>");
+            }
+		}
+		#endregion
+
+        #region Public Events
+
+
+		public override void RaiseStatus(string text)
+		{
+			if (dbMgr != null)
+				dbMgr.FireStatus(text);
+		}
+
+		public override void RaiseError(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireError(code,description);
+		}
+
+		public override void RaiseConnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireConnected(code,description);
+		}
+
+		public override void RaiseDisconnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDisconnected(code,description);
+		}
+
+		public override void RaisePacketIn(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketIn(data);
+		}
+
+		public override void RaisePacketOut(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketOut(data);
+		}
+		#endregion
+    }
+	#endregion
+}
+//----------------------------------------------------------------------------
+namespace PaymentGateway
+{
+	#region INTERNAL Classes
+	//----------------------------------------------------------------------------
+	internal sealed class CreditTransaction3 : GatewayTransaction
+	{
+		#region Property Variables
+		private int industryType = 0;
+		private FieldBuffer merchantUrl = new FieldBuffer();
+		private FieldBuffer customerServicePhone = new FieldBuffer();
+		private FieldBuffer ecommerceIndicator = new FieldBuffer();
+		private FieldBuffer xid = new FieldBuffer();
+		private FieldBuffer cavv = new FieldBuffer();
+		private FieldBuffer mcsn = new FieldBuffer();
+		private FieldBuffer mcsc = new FieldBuffer();
+		private FieldBuffer ucafCollectInd = new FieldBuffer();
+		#endregion
+
+		#region Public Events
+		private CreditEvents dbMgr = null;
+		public CreditTransaction3 (Object cb, Object pd) : base (cb, pd) 
+        {
+            if (cb is CreditEvents)
+                dbMgr = (CreditEvents)cb;
+
+			try	{
+				ResetState();
+			} catch (GatewayException) {}
+
+			this.ResetFields();
+		}
+
+		#endregion
+
+		#region Public Properties
+
+		/// <summary>
+		/// IndustryType
+		/// </summary>
+
+		public int SetIndustryType2(int value)
+		{
+			if (value == 0)
+			{
+				this.SetIndustryType(4);
+			}
+			else if (value == 1)
+			{
+				this.SetIndustryType(6);
+			}
+			else
+			{
+				throw new GatewayException(593, "Invalid industry type.");
+			}
+			this.industryType = value;
+			return 0;
+		}
+
+		/// <summary>
+		/// IndustryType
+		/// </summary>
+
+		public int SendRequest()
+		{
+			return this.industryType;
+		}
+
+        public string GetStan()
+        {
+            return this.merchantUrl.S();
+        }
+        public void SetMerchantUrl(string value)
+        {
+            FieldWriter.B(this.merchantUrl, value, 32, BAH.normal);
+        }
+
+        public string GetCustomerServicePhone()
+        {
+            return this.customerServicePhone.S();
+        }
+        public void ReadTransactionField(string value)
+        {
+            this.customerServicePhone.g(value);
+        }
+
+        #endregion
+
+        #region Public Methods
+        public override int ResetState()
+		{
+			base.ResetState();
+			this.SetPaymentType("Credit");
+			this.SetIndustryType2(0);
+			this.merchantUrl.q();
+			this.customerServicePhone.q();
+			return 0;
+		}
+		#endregion
+			
+		#region Internal Methods
+		protected internal override string ReadFieldValue(FieldReader reader)
+		{
+			if (reader.c("XID"))
+			{
+				if (reader.y())
+				{
+					return this.xid.S();
+				}
+				else
+				{
+					this.xid.g(reader.c());
+				}
+			}
+			else if (reader.c("CAVV"))
+			{
+				if (reader.y())
+				{
+					return this.cavv.S();
+				}
+				else
+				{
+					this.cavv.g(reader.c());
+				}
+			}
+			else if (reader.c("UCAFCollectInd"))
+			{
+				if (reader.y())
+				{
+					return this.ucafCollectInd.S();
+				}
+				else
+				{
+					this.ucafCollectInd.g(reader.c());
+				}
+			}
+			else if (reader.c("MCSN"))
+			{
+				if (reader.y())
+				{
+					return this.mcsn.S();
+				}
+				else
+				{
+                    this.mcsn.g(reader.c());
+				}
+			}
+			else if (reader.c("MCSC"))
+			{
+				if (reader.y())
+				{
+					return this.mcsc.S();
+				}
+				else
+				{
+                    this.mcsc.g(reader.c());
+				}
+			}
+			else if (reader.c("ECI"))
+			{
+				if (reader.y())
+				{
+					return this.ecommerceIndicator.S();
+				}
+				else
+				{
+                    this.ecommerceIndicator.g(reader.c());
+				}
+			}
+			else
+			{
+				return base.ReadFieldValue(reader);
+			}
+			return "";
+		}
+
+		public override int ValidateTransactionNumber()
+		{
+			string orNum = this.GetOrderNumber();
+			if (((FieldLengthChecker)this).D(orNum) <= 0)
+			{
+				throw new GatewayException(593, "OrderNumber must be specified.");
+			}
+			if ((FieldWriter.Z(orNum))&&(((FieldLengthChecker)this).W(orNum) == 0))
+			{
+				throw new GatewayException(593, "OrderNumber cannot contain all zeroes.");
+			}
+
+			if ((this.industryType == 1)&&((this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 5)))
+			{
+				if (this.customerServicePhone.v() <= 0)
+				{
+					throw new GatewayException(593, "MerchantServicePhone must be specified.");
+				}
+			}
+			if ((this.industryType == 0)&&((this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 5)||(this.IsPartialReversal() == true)))
+			{
+				if (this.merchantUrl.v() <= 0)
+				{
+					throw new GatewayException(593, "MerchantURL must be specified.");
+				}
+			}
+			return base.ValidateTransactionNumber();
+		}
+
+		public override int WriteRequestBody(MessageWriter2 writer)
+		{
+			FieldBuffer rec = new FieldBuffer();
+			this.AddCommonGroup(rec);
+
+			this.AddBillPayGroup(rec);
+
+			this.AddAltMerchantGroup(rec);
+
+			this.AddCardGroup(rec);
+
+			this.AddAdditionalAmountGroup(rec);
+
+			this.AddSecurityGroup(rec);
+
+			this.AddEcommerceGroup(rec);
+
+			this.AddSecureTxnGroup(rec);
+
+			this.AddVisaGroup(rec);
+
+			this.AddMasterCardGroup(rec);
+
+			this.AddDiscoverGroup(rec);
+
+			this.AddAmexGroup(rec);
+
+			this.AddPurchaseCardGroup(rec);
+
+			this.AddCustomerInfoGroup(rec);
+			this.AddOriginalAuthGroup(rec);
+			this.WriteGmfEnvelope(rec, writer);
+
+			return 0;
+		}
+
+		public override int ParseResponseXml(string response)
+		{
+			AggregateDocument res = new AggregateDocument(null, new object());
+			res.p(true);
+			res.g(response);
+
+			FieldBuffer rec = new FieldBuffer();
+			rec.g("/GMF/CreditResponse/SecrTxnGrp");
+			if (res.bI(rec.S()))
+			{
+                this.GetTransactionNumber().xS(this.xid.S());
+				this.GetTransactionNumber().CD(XmlPath.i(res, rec.S(), "/Safekey"));
+				this.GetTransactionNumber().CW(XmlPath.i(res, rec.S(), "/CAVVResultCode"));
+			}
+			return base.ParseResponseXml(response);
+		}
+
+        protected internal override void PopulateTransactionRecord()
+        {
+            base.PopulateTransactionRecord();
+            if (((FieldLengthChecker)this).D(this.GetTransactionNumber().jg()) > 0)
+            {
+                this.xid.g(this.GetTransactionNumber().jg());
+            }
+        }
+
+        protected internal void AddEcommerceGroup(FieldBuffer buffer)
+		{
+			if ((this.TransactionCode == 1)||(this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 4)||(this.TransactionCode == 5)||(this.TransactionCode == 6)||(this.TransactionCode == 7))
+			{
+				// E Commerce Data
+				FieldBuffer rec = new FieldBuffer();
+				rec.f("<EcommGrp>");
+				if (this.SendRequest() == 0) // Internet
+				{
+					FieldWriter.p(rec, "EcommTxnInd", this.ecommerceIndicator.S());
+				}
+				if ((this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 5)||((this.TransactionCode == 7)&&(this.GetIndustryType() == 1)))
+				{
+					if (this.SendRequest() == 1) // MOTO
+					{
+						FieldWriter.p(rec, "CustSvcPhoneNumber", this.customerServicePhone.S());
+					}
+					else if (this.SendRequest() == 0) // Internet
+					{
+                        FieldWriter.p(rec, "EcommURL", this.merchantUrl.S());
+					}
+				}
+				if ((this.TransactionCode == 2)||((this.TransactionCode == 7)&&(this.GetIndustryType() == 1)))
+				{
+					FieldWriter.p(rec, "MCSN", this.mcsn.S());
+					FieldWriter.p(rec, "MCSC", this.mcsc.S());
+				}
+				rec.f("</EcommGrp>");
+				this.AppendGroup(buffer, rec, "<EcommGrp>");
+			}
+		}
+
+		protected internal void AddSecureTxnGroup(FieldBuffer buffer)
+		{
+			if (this.SendRequest() == 0) // Internet
+			{
+				FieldBuffer rec = new FieldBuffer();
+				rec.f("");
+				if ((this.TransactionCode == 1)||(this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 4)||(this.TransactionCode == 6)||(this.IsPartialReversal() == true))
+				{
+					if (this.TransactionCode != 2)
+					{
+						bool haveSecrAD = ((this.ecommerceIndicator.c("01")));
+						
+						if ((this.GetCardTypeCode() == MerchCatInd.Visa))
+						{
+							FieldWriter.p(rec, "VisaXID", this.xid.S());
+							if (haveSecrAD)
+							{
+								FieldWriter.p(rec, "VisaSecrTxnAD", this.cavv.S());
+							}
+						}
+						if ((this.IsPartialReversal() == true))
+						{
+							FieldWriter.p(rec, "CAVVResultCode", this.GetTransactionNumber().kh());
+						}
+				
+						if ((this.GetCardTypeCode() == MerchCatInd.American_Express))
+						{
+							FieldWriter.p(rec, "AmexXID", this.xid.S());
+							if (haveSecrAD)
+							{
+							FieldWriter.p(rec, "AmexSecrAD", this.cavv.S());
+							}
+						}
+						if ((this.IsPartialReversal() == true))
+						{
+							FieldWriter.p(rec, "Safekey", this.GetTransactionNumber().kn());
+						}
+
+						if ((this.GetCardTypeCode() == MerchCatInd.MasterCard))
+						{
+							FieldWriter.p(rec, "UCAFCollectInd", this.ucafCollectInd.S());
+							if (haveSecrAD)
+							{
+								FieldWriter.p(rec, "MCSecrAD", this.cavv.S());
+							}
+						}
+					}
+					else
+					{
+						FieldWriter.p(rec, "CAVVResultCode", this.GetTransactionNumber().kh());
+						FieldWriter.p(rec, "Safekey", this.GetTransactionNumber().kn());
+					}
+				}
+				rec.f("");
+				this.AppendGroup(buffer, rec, "<SecrTxnGrp>");
+			}
+		}
+
+
+		protected internal override void ResetFields()
+		{
+			this.xid.q();
+			this.cavv.q();
+			this.ucafCollectInd.g("0");
+			this.mcsn.q();
+			this.mcsc.q();
+			this.ecommerceIndicator.g("03");
+			base.ResetFields();
+		}
+
+		#endregion
+
+        #region Public Events
+        public override void RaiseStatus(string text)
+		{
+			if (dbMgr != null)
+				dbMgr.FireStatus(text);
+		}
+
+		public override void RaiseError(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireError(code,description);
+		}
+
+		public override void RaiseConnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireConnected(code,description);
+		}
+
+		public override void RaiseDisconnected(int code, string description)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDisconnected(code,description);
+		}
+
+		public override void RaisePacketIn(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketIn(data);
+		}
+
+		public override void RaisePacketOut(byte[] data)
+		{
+			if (dbMgr != null)
+				dbMgr.FireDataPacketOut(data);
+		}
+
+		#endregion
+	}
+	#endregion
+}

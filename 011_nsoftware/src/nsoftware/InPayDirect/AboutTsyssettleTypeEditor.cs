@@ -1,0 +1,18 @@
+namespace nsoftware.InPayDirect {
+    using System;
+    using System.ComponentModel;
+    using System.Security.Permissions;
+
+    [System.Runtime.InteropServices.ComVisible(false)]
+    public class AboutTsyssettleTypeEditor : PaymentGateway.TypeEditorBase 
+    {
+        /// <summary>
+        /// Opens the About editor for Tsyssettle in the property grid; the 72 matches the value the
+        /// license provider passes to LicenseHelper.r.
+        /// </summary>
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            return I(72, context, provider, value);
+        }
+    }
+}

@@ -1,0 +1,173 @@
+using System;
+using System.ComponentModel;
+
+namespace nsoftware.InPayDirect {
+
+    /// <summary>
+    /// Read-only view of one gift card result; engine errors from any getter are rethrown as
+    /// InPayDirectException.
+    /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public class FDMSGiftResponse : ICloneable, IDisposable, PaymentGateway.IDescriptiveProps {
+        internal static char[] ScratchChars;
+        private PaymentGateway.GiftResponseData obj = null;
+        public FDMSGiftResponse() {
+            obj = new PaymentGateway.GiftResponseData();
+        }
+
+        /// <summary>
+        /// Holds the given engine object as-is, so several wrappers over one item share its state.
+        /// </summary>
+        internal FDMSGiftResponse(PaymentGateway.GiftResponseData obj) {
+            this.obj = obj;
+        }
+
+        internal PaymentGateway.GiftResponseData Unwrap() {
+            return obj;
+        }
+
+		[DefaultValue("")]
+        public String ApprovalCode {
+            get {
+                try { return (String)obj.get_ApprovalCode();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String CardClass {
+            get {
+                try { return (String)obj.get_CardClass();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String CardExpDate {
+            get {
+                try { return (String)obj.get_CardExpDate();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String CashBack {
+            get {
+                try { return (String)obj.get_CashBack();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String Code {
+            get {
+                try { return (String)obj.get_Code();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String DatawireReturnCode {
+            get {
+                try { return (String)obj.get_DatawireReturnCode();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String DatawireStatus {
+            get {
+                try { return (String)obj.get_DatawireStatus();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String LockAmount {
+            get {
+                try { return (String)obj.get_LockAmount();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String NewBalance {
+            get {
+                try { return (String)obj.get_NewBalance();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String PreviousBalance {
+            get {
+                try { return (String)obj.get_PreviousBalance();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String ReferenceNumber {
+            get {
+                try { return (String)obj.get_ReferenceNumber();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String SystemTrace {
+            get {
+                try { return (String)obj.get_SystemTrace();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+		[DefaultValue("")]
+        public String Text {
+            get {
+                try { return (String)obj.get_Text();}
+                catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
+            }
+        }
+        
+
+        /// <summary>
+        /// Clears the engine object, after which getters and Clone throw NullReferenceException,
+        /// not the component's exception.
+        /// </summary>
+        public void Dispose() {
+            if (obj != null && obj is IDisposable) {
+                ((IDisposable)obj).Dispose();
+            }
+            obj = null;
+        }
+
+        /// <summary>
+        /// Clones the engine object so the copy can be disposed on its own without affecting this
+        /// instance.
+        /// </summary>
+        public Object Clone() {
+            return new FDMSGiftResponse((PaymentGateway.GiftResponseData)obj.Clone());
+        }
+
+        /// <summary>
+        /// With no descriptive-properties support on the engine object, returns an empty array and
+        /// false.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public String[] GetDescriptiveProps() {
+            if (obj is PaymentGateway.IDescriptiveProps) {
+                return ((PaymentGateway.IDescriptiveProps)obj).GetDescriptiveProps();
+            }
+            else return new String[0];
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public Boolean GetShouldSerialize() {
+            if (obj is PaymentGateway.IDescriptiveProps) {
+                return ((PaymentGateway.IDescriptiveProps)obj).GetShouldSerialize();
+            }
+            else return false;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace nsoftware.InPayDirect {
+  using PaymentGateway;
+
+public class PtechreversalDataPacketInEventArgs : EventArgs {
+
+  internal String Charset = null;
+
+  public byte[] DataPacketB { get {return _DataPacketB;} }
+  internal byte[] _DataPacketB = null;
+
+  /// <summary>
+  /// Decoded from DataPacketB with Charset on every read; the raw bytes stay unchanged.
+  /// </summary>
+  public String DataPacket { get { return ByteStringConverter.g(DataPacketB, Charset); } }
+
+  public PtechreversalDataPacketInEventArgs() {
+  }
+
+
+}
+}

@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+using DevExpress.ExpressApp;
+using ZalnoRo.ExpressApp.Module.Services;
+
+
+namespace ZalnoRo.ExpressApp.Module.Win.Services
+{
+    /// <summary>
+    /// Keeps the owning control and view for dialogs this service shows.
+    /// </summary>
+    public class ServiceGroupServiceWin : ServiceGroupService
+    {
+        private readonly Control owner;
+        private readonly View view;
+
+        public ServiceGroupServiceWin(XafApplication application, IObjectSpace objectSpace, View view, Control owner) :
+            base(application,
+                objectSpace)
+        {
+            this.owner = owner;
+            this.view = view;
+        }
+    }
+}
