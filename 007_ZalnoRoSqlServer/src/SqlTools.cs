@@ -2,6 +2,7 @@ using Microsoft.Data.SqlClient;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
 using Microsoft.SqlServer.Management.Smo.Wmi;
+using ServiceStartMode = Microsoft.SqlServer.Management.Smo.Wmi.ServiceStartMode;
 using System;
 using System.IO;
 using System.Linq;
@@ -487,7 +488,7 @@ namespace ZalnoRo.SqlServer
         /// Returns the service name, not the bare instance; for example, "PC1\SQLEXPRESS" gives
         /// "MSSQL$SQLEXPRESS".
         /// </summary>
-        public static string GetSqlServerInstanceNameFromConnectionString(string connectionString)
+        public static string GetSqlServerInstanceNameFromConnectionString(this string connectionString)
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(connectionString);
             var instanceName = builder.DataSource.Contains("\\") ? builder.DataSource.Substring(builder.DataSource.IndexOf('\\') + 1) : "MSSQLSERVER";
@@ -524,7 +525,7 @@ namespace ZalnoRo.SqlServer
         /// comma. For example, "PC1\SQLEXPRESS,1433" gives "PC1". It returns null when the string
         /// cannot be parsed.
         /// </summary>
-        public static string GetDataSourceName(string connectionString)
+        public static string GetDataSourceName(this string connectionString)
         {
             Regex regex = new Regex(@"^[^\\,]+");
 
@@ -545,7 +546,7 @@ namespace ZalnoRo.SqlServer
         /// A DataSource beginning with ".", containing "local" or containing this machine's name
         /// counts as local. Matching is case-sensitive. Empty or unparsable input gives false.
         /// </summary>
-        public static bool IsCurrentMachineServer(string connectionString)
+        public static bool IsCurrentMachineServer(this string connectionString)
         {
             if (string.IsNullOrEmpty(connectionString))
             {
@@ -588,7 +589,7 @@ namespace ZalnoRo.SqlServer
         /// Returns true only when Open succeeds. A failure propagates as an exception rather than
         /// returning false.
         /// </summary>
-        public static bool CanOpenConnection(string connectionString)
+        public static bool CanOpenConnection(this string connectionString)
         {
             using (var conn = new SqlConnection(connectionString))
             {
@@ -611,7 +612,7 @@ namespace ZalnoRo.SqlServer
             }
         }
 
-        public static bool DoesDatabaseExist(string connectionString, string databaseName)
+        public static bool DoesDatabaseExist(this string connectionString, string databaseName)
         {
             var builder = new SqlConnectionStringBuilder(connectionString);
             // The name is passed as a parameter, and a null name is sent as an empty string.
@@ -646,7 +647,7 @@ namespace ZalnoRo.SqlServer
         /// True only when the Normal status flag is set. currentStatus is "Unknown" when no
         /// database matches the name case-insensitively.
         /// </summary>
-        public static bool IsDatabaseOnline(string connectionString, string databaseName, out string currentStatus)
+        public static bool IsDatabaseOnline(this string connectionString, string databaseName, out string currentStatus)
         {
             var sqlServer = GetSqlServerFromConnectionString(connectionString);
             var builder = new SqlConnectionStringBuilder(connectionString);
@@ -671,7 +672,7 @@ namespace ZalnoRo.SqlServer
         /// Suspect, emergency mode and recovery pending all count. currentStatus is "Unknown" when
         /// the database is not found.
         /// </summary>
-        public static bool IsDatabaseSuspect(string connectionString, string databaseName, out string currentStatus)
+        public static bool IsDatabaseSuspect(this string connectionString, string databaseName, out string currentStatus)
         {
             var sqlServer = GetSqlServerFromConnectionString(connectionString);
             var builder = new SqlConnectionStringBuilder(connectionString);
@@ -696,7 +697,7 @@ namespace ZalnoRo.SqlServer
         /// Returns false when no database matches the name, and true once SetOnline has been
         /// called.
         /// </summary>
-        public static bool SetDatabaseOnline(string connectionString, string databaseName)
+        public static bool SetDatabaseOnline(this string connectionString, string databaseName)
         {
             var sqlServer = GetSqlServerFromConnectionString(connectionString);
             try
@@ -719,7 +720,7 @@ namespace ZalnoRo.SqlServer
         /// The command text runs as given, with no parameters, and returns the first column of the
         /// first row.
         /// </summary>
-        public static object ExecuteScalar(string connectionString, string sqlCommandText)
+        public static object ExecuteScalar(this string connectionString, string sqlCommandText)
         {
             var connection = new SqlConnection(connectionString);
             try
@@ -747,20 +748,20 @@ namespace ZalnoRo.SqlServer
         /// <summary>
         /// Only the connect timeout is changed. The builder keeps all other keys.
         /// </summary>
-        public static string EnsureConnectionStringTimeout(string connectionString, int connectTimeout = 15)
+        public static string EnsureConnectionStringTimeout(this string connectionString, int connectTimeout = 15)
         {
             var builder = new SqlConnectionStringBuilder(connectionString);
             builder.ConnectTimeout = connectTimeout;
             return builder.ConnectionString;
         }
 
-        public static bool IsConnectionStringIntegratedSecurity(string connectionString)
+        public static bool IsConnectionStringIntegratedSecurity(this string connectionString)
         {
             var builder = new SqlConnectionStringBuilder(connectionString);
             return builder.IntegratedSecurity;
         }
 
-        public static string GetConnectionStringDatabaseName(string connectionString)
+        public static string GetConnectionStringDatabaseName(this string connectionString)
         {
             var builder = new SqlConnectionStringBuilder(connectionString);
             return builder.InitialCatalog;
@@ -790,7 +791,7 @@ namespace ZalnoRo.SqlServer
         /// Redirects to master so server-level objects can be read even when the target catalog
         /// does not exist yet.
         /// </summary>
-        public static string GetMasterConnectionString(string connectionString, int connectTimeout = 15)
+        public static string GetMasterConnectionString(this string connectionString, int connectTimeout = 15)
         {
             var builder = new SqlConnectionStringBuilder(connectionString);
             builder.InitialCatalog = "master";
@@ -798,7 +799,7 @@ namespace ZalnoRo.SqlServer
             return builder.ConnectionString;
         }
 
-        public static string GetMasterSaConnectionString(string connectionString, string saPassword, int connectTimeout = 15)
+        public static string GetMasterSaConnectionString(this string connectionString, string saPassword, int connectTimeout = 15)
         {
             var builder = new SqlConnectionStringBuilder(connectionString);
             builder.InitialCatalog = "master";
