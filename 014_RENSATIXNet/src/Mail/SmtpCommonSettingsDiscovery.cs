@@ -27,6 +27,16 @@ namespace RENSATIX.Net.Mail
         public bool Cancelled { get; set; }
 
         /// <summary>
+        ///     When set, every permutation is tried on this host instead of prefix.domain.
+        /// </summary>
+        public string Host { get; set; }
+
+        /// <summary>
+        ///     When set, every permutation is tried on this port instead of its own.
+        /// </summary>
+        public int? Port { get; set; }
+
+        /// <summary>
         ///     Initializes a new instance of the SmtpCommonSettingsDiscovery class
         /// </summary>
         /// <param name="emailAddress">The email address to use for probing those settings</param>
@@ -284,8 +294,8 @@ namespace RENSATIX.Net.Mail
             // resulting settings.
             return new SmtpCommonSettingsClientSettings
             {
-                Host = GetHostFromPermutation(permutation),
-                Port = permutation.Port,
+                Host = Host ?? GetHostFromPermutation(permutation),
+                Port = Port ?? permutation.Port,
                 UseDefaultCredentials = permutation.Anonymous,
                 UserName = GetUserNameFromPermutaion(permutation),
                 Password = permutation.Anonymous ? null : password,
