@@ -35,13 +35,14 @@ namespace RENSATIX.CardConnect.Bolt
 		/// <summary>
 		/// Create a new instance of this <see cref="BoltClient"/> configured to connect to
 		/// either the Test or Production API (as specified by <see cref="CardConnectManager.UseTest"/>).
-		/// You can override these based on the <see cref="CardConnectManager.OverrideBolt"/> object.
+		/// You can override these based on the <see cref="CardConnectManager.OverrideBolt"/> object, and the
+		/// host with <see cref="CardConnectManager.BoltBaseAddress"/>.
 		/// </summary>
 		public BoltClient()
 		{
 			var (Sitename, Port, Version, ApiKey) = GetConnection();
 
-            _baseAddress = $@"https://{Sitename}.cardpointe.com:{Port}/api/v{Version}/";
+            _baseAddress = $@"{CardConnectManager.BoltBaseAddress?.TrimEnd('/') ?? $@"https://{Sitename}.cardpointe.com:{Port}"}/api/v{Version}/";
             _client.BaseAddress = new Uri(_baseAddress);
             _client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", ApiKey);
             _client.Timeout = new TimeSpan(0, 5, 0);

@@ -10,5 +10,11 @@ namespace RENSATIX.CardConnect.Bolt
         protected internal static readonly int BOLT_PORT_PROD = 443;
         protected internal static readonly string BOLT_SITENAME_PROD = "bolt";
         protected internal static readonly int BOLT_API_VERSION = 3;
+
+        protected internal static readonly string CARDPOINTE_SITENAME_TEST = "fts-uat";
+        protected internal static readonly string CARDPOINTE_AUTHORIZATION_TEST = "Basic YOUR_CARDPOINTE_TEST_CREDENTIALS";
+
+        protected internal static readonly string CARDPOINTE_SITENAME_PROD = "fts";
+        protected internal static readonly string CARDPOINTE_AUTHORIZATION_PROD = "Basic YOUR_CARDPOINTE_PROD_CREDENTIALS";
     }
 }

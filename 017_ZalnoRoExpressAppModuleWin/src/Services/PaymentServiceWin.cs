@@ -296,7 +296,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
         /// </summary>
         public async override Task<BoltTerminal> GetBoltTerminal()
         {
-            ReadCardMethod readCardMethod = ReadCardMethod.Swiped;
+            ReadCardMethod readCardMethod = ReadCardMethod.EmvSwipe;
             string hsn = null;
 
             try
@@ -311,8 +311,8 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                     {
                         switch (form.P2PEDeviceReadCardMethod)
                         {
-                            case Common.Win.Forms.P2PEDeviceReadCardMethod.Swiped:
-                                readCardMethod = ReadCardMethod.Swiped;
+                            case Common.Win.Forms.P2PEDeviceReadCardMethod.EmvSwipe:
+                                readCardMethod = ReadCardMethod.EmvSwipe;
                                 break;
                             case Common.Win.Forms.P2PEDeviceReadCardMethod.Manual:
                                 readCardMethod = ReadCardMethod.Manual;
@@ -649,7 +649,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                 // that is null.
                 if (employeeContributions != null)
                 {
-                    options.TipSplittingMode = TipSplittingMode.Manual;
+                    options.TipSplittingMode = TipSplittingMode.PerPerson;
 
                     foreach (var item in employeeContributions)
                     {
@@ -975,7 +975,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                             IncludeAmountDisplay = false,
                             IncludeExpirationDate = true,
                             IncludePIN = false,
-                            IncludeSignature = boltTerminal.ReadCardMethod == ReadCardMethod.Swiped
+                            IncludeSignature = boltTerminal.ReadCardMethod == ReadCardMethod.EmvSwipe
                         };
 
                         var readActivity = new ReadActivity(boltTerminal, readOptions, 0);

@@ -1,0 +1,8 @@
+using Newtonsoft.Json;
+
+namespace RENSATIX.CardConnect.Bolt
+{
+    public class BoltReadManualResponse : BaseBoltReadResponse
+    {
+    }
+}
