@@ -212,7 +212,7 @@ namespace ZalnoRo.Services.Backup
                     }
                     
                     // RunWorkerCompleted reads index 1 as the backup path.
-                    e.Result = new object[] { true, backupInfo.FileName}; // Success
+                    e.Result = new object[] { true, expectedBackup}; // Success
                     return;
                 }
                 catch (Exception ex)
@@ -283,7 +283,8 @@ namespace ZalnoRo.Services.Backup
         private bool IsPathPrimaryDrive(string path)
         {
             var drive1 = Path.GetPathRoot(path);
-            var drive2 = Path.GetPathRoot(System.Environment.SystemDirectory);
+            // Mono has no system directory; there the settings folder's root stands for the system drive.
+            var drive2 = Path.GetPathRoot(System.Environment.SystemDirectory.Length > 0 ? System.Environment.SystemDirectory : _configDirectory);
             return string.Equals(drive1, drive2, StringComparison.InvariantCultureIgnoreCase);
         }
         

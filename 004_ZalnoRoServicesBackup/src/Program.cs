@@ -16,13 +16,15 @@ namespace ZalnoRo.Services.Backup
 
         /// <summary>
         /// UserInteractive is false when the service control manager starts the process, which
-        /// selects service mode.
+        /// selects service mode. Mono reports it false for every process, so there service mode is
+        /// taken only under its service host, mono-service, which runs Main in a domain of its own.
         /// </summary>
         private static bool IsServiceMode
         {
             get
             {
-                return !System.Environment.UserInteractive;
+                return !System.Environment.UserInteractive
+                    && (Type.GetType("Mono.Runtime") == null || !AppDomain.CurrentDomain.IsDefaultAppDomain());
             }
         }
 
