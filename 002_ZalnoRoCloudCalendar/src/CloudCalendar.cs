@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net;
 using System.Net.Http;
 using System.Runtime.Serialization;
@@ -18,8 +19,9 @@ namespace ZalnoRo.Cloud.Calendar
         /// <summary>
         /// The endpoint names are joined relative to this URI. Its trailing slash keeps
         /// "api/calendar/" in the result; without it, the last segment would be replaced.
+        /// The host program's appSettings key "CloudCalendarBaseUri" overrides the default.
         /// </summary>
-        public static Uri BASEURI = new Uri("https://webapi.studio-sync.example/api/calendar/");
+        public static Uri BASEURI = new Uri(ConfigurationManager.AppSettings["CloudCalendarBaseUri"] ?? "https://webapi.studio-sync.example/api/calendar/");
 
         public static async Task<bool> SendCloudCalendarEmail(System.Collections.Generic.Dictionary<string, string> studios, string email)
         {

@@ -1,0 +1,18 @@
+// Stand-in for DevExpress.XtraSplashForm (DevExpress is served by no registry): the base of
+// splash and wait forms, a borderless System.Windows.Forms form.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraSplashForm
+{
+	public class SplashFormBase : XtraEditors.XtraForm
+	{
+		public SplashFormBase()
+		{
+			FormBorderStyle = FormBorderStyle.None;
+			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.CenterParent;
+		}
+		public bool ShowOnTopMode { get; set; }
+		public virtual void ProcessCommand(System.Enum cmd, object arg) { }
+	}
+}
