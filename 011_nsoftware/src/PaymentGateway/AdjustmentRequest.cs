@@ -22,29 +22,29 @@ namespace PaymentGateway {
             } catch (EngineException) {
             }
         }
-        public override void ReportError(int code, string message) {
+        public override void OnError(int code, string message) {
             if (errorNotifier != null) errorNotifier.FireError(code, message);
         }
         public string GetOriginalAmount() {
-            return originalAmount.GetText();
+            return originalAmount.S();
         }
         public string GetOrderId() {
-            return orderId.GetText();
+            return orderId.S();
         }
         public string GetTransactionNumber() {
-            return retrievalNumber.GetText();
+            return retrievalNumber.S();
         }
         public ExtendedDataBlock GetUserName() {
             return GetExtendedData();
         }
         public int SetInvoiceNumber(string value) {
-            return originalAmount.SetText(value);
+            return originalAmount.g(value);
         }
         public int SetRetrievalNumber(string value) {
-            return orderId.SetText(value);
+            return orderId.g(value);
         }
         public int SetMerchantId(string value) {
-            return retrievalNumber.SetText(value);
+            return retrievalNumber.g(value);
         }
         /// <summary>
         /// Needs a retrieval number or a non-zero base TransactionNumber, plus an original amount;
@@ -57,40 +57,40 @@ namespace PaymentGateway {
             if (!skip) throw new EngineException(593, "You must specify the RetrievalNumber or TransactionNumber of the transaction you want to adjust.");
             skip = !(base.TextLength(GetOriginalAmount()) == 0);
             if (!skip) throw new EngineException(593, "You must specify the OriginalAmount of the transaction you want to adjust.");
-            FieldWriter2.WriteField(request, "A1", base.GetUserName());
-            FieldWriter2.WriteField(request, "A3", GetMerchantId());
-            FieldWriter2.WriteField(request, "A10", "101");
-            FieldWriter2.WriteField(request, "A15", GetOriginalAmount());
-            FieldWriter2.WriteField(request, "A19", ((GatewayClient2)this).GetLanguage());
+            FieldWriter2.f(request, "A1", base.GetUserName());
+            FieldWriter2.f(request, "A3", GetMerchantId());
+            FieldWriter2.f(request, "A10", "101");
+            FieldWriter2.f(request, "A15", GetOriginalAmount());
+            FieldWriter2.f(request, "A19", ((GatewayClient2)this).GetLanguage());
             skip = base.TextLength(GetTransactionNumber()) <= 0;
             if (!skip) {
-                FieldWriter2.WriteField(request, "A86", GetTransactionNumber());
+                FieldWriter2.f(request, "A86", GetTransactionNumber());
             } else {
                 skip = base.GetTransactionNumber() <= 0;
                 if (!skip) {
-                    FieldWriter2.WriteNumber(request, "A17", base.GetTransactionNumber());
+                    FieldWriter2.u(request, "A17", base.GetTransactionNumber());
                 }
             }
             WriteAccountBlock(request);
             // A goods indicator of 0 writes no A64 field.
             skip = GetGoodsIndicator() <= 0;
             if (!skip) {
-                FieldWriter2.WriteField(request, "A64", MapGoodsIndicator(GetGoodsIndicator()));
+                FieldWriter2.f(request, "A64", MapGoodsIndicator(GetGoodsIndicator()));
             }
-            FieldWriter2.WriteField(request, "A66", GetShipToName());
-            FieldWriter2.WriteField(request, "A67", GetCustomerReference());
-            FieldWriter2.WriteField(request, "A68", GetOrderId());
+            FieldWriter2.f(request, "A66", GetShipToName());
+            FieldWriter2.f(request, "A67", GetCustomerReference());
+            FieldWriter2.f(request, "A68", GetOrderId());
             skip = !(GetCaptureMode() == 3);
             if (!skip) {
-                FieldWriter2.WriteField(request, "A73", "CAPTURE");
+                FieldWriter2.f(request, "A73", "CAPTURE");
             }
             skip = GetProcessingCode() <= 0;
             if (!skip) {
-                FieldWriter2.WriteNumber(request, "A99", GetProcessingCode());
+                FieldWriter2.u(request, "A99", GetProcessingCode());
             }
             skip = GetResponseNumber() <= 0;
             if (!skip) {
-                FieldWriter2.WriteNumber(request, "A100", GetResponseNumber());
+                FieldWriter2.u(request, "A100", GetResponseNumber());
             }
             SendRequest(request);
             return 0;
@@ -99,9 +99,9 @@ namespace PaymentGateway {
         /// Clears the adjustment-only buffers and ExtendedData, then runs the base reset.
         /// </summary>
         public override int Reset() {
-            originalAmount.Clear();
-            orderId.Clear();
-            retrievalNumber.Clear();
+            originalAmount.q();
+            orderId.q();
+            retrievalNumber.q();
             ExtendedData.Clear();
             return base.Reset();
         }

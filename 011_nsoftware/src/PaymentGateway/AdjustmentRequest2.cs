@@ -14,7 +14,7 @@ namespace PaymentGateway
 			    }
 		    }
 
-		    public override void ReportError(int errorcode, string description)
+		    public override void OnError(int errorcode, string description)
 		 	{
 				    if (this.component != null) this.component.FireError(errorcode, description);
 		 	}
@@ -85,7 +85,7 @@ namespace PaymentGateway
 			    return base.SubmitTransaction();
 		    }
 
-		    public override int WriteEmvData(RecordWriter node)
+		    public override int WriteEmvData(RecordWriter2 node)
 		    {
 			    if (TransactionTypeCode == 23 || TransactionTypeCode == 24) {
 				    node.Z(Convert.ToByte(0x1c));
@@ -130,7 +130,7 @@ namespace PaymentGateway
 			    return temp;
 		    }
 
-		    public int WriteTrailerFields(RecordWriter node) {
+		    public int WriteTrailerFields(RecordWriter2 node) {
 			    RequireCard();	
 			    if (this.Card.p()) {
 				    int cc = ((IEngineAccess)this).D(this.Card.I());

@@ -94,24 +94,24 @@ namespace PaymentGateway
 		{
 			TextBuffer buffer=new TextBuffer();
 			data.WriteLevel2Xml(buffer);
-			return buffer.GetValue();
+			return buffer.S();
 		}
-		protected internal override string ResolveValue(FieldReader field)
+		protected internal override string ReadSetting(FieldReader field)
 		{
 			// The Processor setting is handled here rather than by the base class; every other
 			// name falls through to base.ResolveValue.
-			bool flag=!field.IsName("Processor");
+			bool flag=!field.c("Processor");
 			if(!flag)
 			{
-				flag=!field.IsGet();
+				flag=!field.y();
 			    // The processor number is returned as text; a set goes through SetProcessor, so
 			    // only 0 or 1 is accepted and anything else throws 502.
 			    if(!flag)return string.Concat("",data.GetProcessor());else {
-				data.SetProcessor(field.GetInt());
+				data.SetProcessor(field.Q());
 				return "";
 				}
 			}
-			else return base.ResolveValue(field);
+			else return base.ReadSetting(field);
 		}
 	}
 	/// <summary>
@@ -152,23 +152,23 @@ namespace PaymentGateway
 		}
 		public string GetChargeDescriptor()
 		{
-			return chargeDescriptor.GetValue();
+			return chargeDescriptor.S();
 		}
 		public string GetCardholderReference()
 		{
-			return cardholderReference.GetValue();
+			return cardholderReference.S();
 		}
 		public string GetSalesTax()
 		{
-			return salesTax.GetValue();
+			return salesTax.S();
 		}
 		public string GetShippedToZip()
 		{
-			return this.shippedToZip.GetValue();
+			return this.shippedToZip.S();
 		}
 		public string GetSupplierNumber()
 		{
-			return supplierNumber.GetValue();
+			return supplierNumber.S();
 		}
 		public int GetCardType()
 		{
@@ -180,11 +180,11 @@ namespace PaymentGateway
 		}
 		public string GetLocalSalesTax()
 		{
-			return localSalesTax.GetValue();
+			return localSalesTax.S();
 		}
 		public string GetPurchaseOrderNumber()
 		{
-			return this.purchaseOrderNumber.GetValue();
+			return this.purchaseOrderNumber.S();
 		}
 		public int GetProcessor()
 		{
@@ -246,15 +246,15 @@ namespace PaymentGateway
 		/// </summary>
 		public int Reset()
 		{
-			chargeDescriptor.Clear();
-			cardholderReference.Clear();
-			salesTax.Clear();
-			this.shippedToZip.Clear();
-			supplierNumber.Clear();
+			chargeDescriptor.q();
+			cardholderReference.q();
+			salesTax.q();
+			this.shippedToZip.q();
+			supplierNumber.q();
 			this.cardType=0;
 			isTaxExempt=false;
-			localSalesTax.Clear();
-			this.purchaseOrderNumber.Clear();
+			localSalesTax.q();
+			this.purchaseOrderNumber.q();
 			processor=0;
 			return 0;
 		}
@@ -264,8 +264,8 @@ namespace PaymentGateway
 		/// </summary>
 		public int WriteLevel2Xml(TextBuffer buffer)
 		{
-			buffer.Clear();
-			buffer.Append("<VitalModuleAggregate>\n<Level2Addendum>\n");
+			buffer.q();
+			buffer.f("<VitalModuleAggregate>\n<Level2Addendum>\n");
 			base.Formatter.WriteXmlNumber(buffer,"CardType",GetCardType());
 			switch(GetCardType())
 			{
@@ -294,7 +294,7 @@ namespace PaymentGateway
 			}
 			break;
 			}
-			buffer.Append("</Level2Addendum>\n</VitalModuleAggregate>\n");
+			buffer.f("</Level2Addendum>\n</VitalModuleAggregate>\n");
 			return 0;
 		}
 		/// <summary>
@@ -307,13 +307,13 @@ namespace PaymentGateway
 			this.Reset();
 			SetProcessor(savedProcessor);
 			XmlDocumentReader reader=new XmlDocumentReader(this,new object());
-			reader.SetBuildDom(true);
-			reader.Parse(xml);
+			reader.p(true);
+			reader.g(xml);
 			// Each missing level gets its own error 592 message, so the caller can tell a foreign
 			// document from one without Level 2 data.
 			try
 			{
-				reader.SelectNode("/VitalModuleAggregate");
+				reader.bN("/VitalModuleAggregate");
 			}
 		catch(EngineException)
 		{
@@ -321,7 +321,7 @@ namespace PaymentGateway
 		}
 		try
 			{
-				reader.SelectNode("/VitalModuleAggregate/Level2Addendum");
+				reader.bN("/VitalModuleAggregate/Level2Addendum");
 			}
 		catch(EngineException)
 		{
@@ -330,17 +330,17 @@ namespace PaymentGateway
 		// All fields are read whatever the card type, so elements absent for that type are passed
 		// on to the setters as the reader returns them.
 		XmlFieldReader fields=new XmlFieldReader();
-		SetChargeDescriptor(fields.ReadValue(reader,"/VitalModuleAggregate/Level2Addendum/AmexChargeDescriptor"));
-		SetCardholderReference(fields.ReadValue(reader,"/VitalModuleAggregate/Level2Addendum/AmexCardholderReference"));
-		this.SetSalesTax(fields.ReadValue(reader,"/VitalModuleAggregate/Level2Addendum/AmexSalesTax"));
-		SetShippedToZip(fields.ReadValue(reader,"/VitalModuleAggregate/Level2Addendum/AmexShippedToZip"));
-		this.SetSupplierNumber(fields.ReadValue(reader,"/VitalModuleAggregate/Level2Addendum/AmexSupplierNumber"));
+		SetChargeDescriptor(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/AmexChargeDescriptor"));
+		SetCardholderReference(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/AmexCardholderReference"));
+		this.SetSalesTax(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/AmexSalesTax"));
+		SetShippedToZip(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/AmexShippedToZip"));
+		this.SetSupplierNumber(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/AmexSupplierNumber"));
 		// SetCardType throws 605 if the stored CardType is outside 0..2.
-		SetCardType(ParseInt(fields.ReadValue(reader,"/VitalModuleAggregate/Level2Addendum/CardType")));
+		SetCardType(ParseInt(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/CardType")));
 		// Only the value 1 counts as tax exempt; any other value gives false.
-		this.SetIsTaxExempt(ParseInt(fields.ReadValue(reader,"/VitalModuleAggregate/Level2Addendum/IsTaxExempt"))==1);
-		this.SetLocalSalesTax(fields.ReadValue(reader,"/VitalModuleAggregate/Level2Addendum/LocalSalesTax"));
-		SetPurchaseOrderNumber(fields.ReadValue(reader,"/VitalModuleAggregate/Level2Addendum/PurchaseOrderNumber"));
+		this.SetIsTaxExempt(ParseInt(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/IsTaxExempt"))==1);
+		this.SetLocalSalesTax(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/LocalSalesTax"));
+		SetPurchaseOrderNumber(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/PurchaseOrderNumber"));
 		return 0;
 		}
 		/// <summary>
@@ -384,7 +384,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-			flag=!(localSalesTax.GetLength()==0);
+			flag=!(localSalesTax.v()==0);
 			if(!flag)
 			{
 			base.Formatter.WriteChar(writer,'0');

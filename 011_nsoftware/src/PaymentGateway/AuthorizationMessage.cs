@@ -273,16 +273,16 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
 
     #region OnConnected
 
-    public override void K(int errorCode, string errorDescription) {
-      base.K(errorCode, errorDescription);
+    public override void OnConnected(int errorCode, string errorDescription) {
+      base.OnConnected(errorCode, errorDescription);
       if (events != null) events.FireConnected(errorCode, errorDescription);
     }
     #endregion
 
     #region OnDisconnected
 
-    public override void C(int errorCode, string errorDescription) {
-      base.C(errorCode, errorDescription);
+    public override void OnDisconnected(int errorCode, string errorDescription) {
+      base.OnDisconnected(errorCode, errorDescription);
       if (events != null) events.FireDisconnected(errorCode, errorDescription);
     }
     #endregion
@@ -302,7 +302,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
     /// Reads or writes the named configuration settings. Reads return the value and writes return
     /// ""; unknown names and ResponseEMVData writes fall through to the base class.
     /// </summary>
-    protected internal override string ConfigureSetting(FieldReader setting) {
+    protected internal override string ReadSetting(FieldReader setting) {
         if (setting.c("AuthenticateCard")) {
             if (setting.y()) {
                 return "" + GetPrestigiousIndicator();
@@ -376,7 +376,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
             }
         }
 
-        return base.ConfigureSetting(setting);
+        return base.ReadSetting(setting);
     }
     #endregion
 

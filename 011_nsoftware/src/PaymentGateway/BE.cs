@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace PaymentGateway
 {
-  internal sealed class MimeMessage : ConfiguredObject
+  internal sealed class MimeMessage : ITimeoutSettings
   {
     WriteContext context = new WriteContext(null, new object());
     int currentAction = 0;
@@ -82,7 +82,7 @@ namespace PaymentGateway
       sanitizeFilename = value;
     }
 
-    protected internal override string GetSetting(FieldReader reader) {
+    protected internal override string ReadSetting(FieldReader reader) {
       if (reader.c("TempFilePath")) 
       {
         if (reader.y()) 
@@ -216,7 +216,7 @@ namespace PaymentGateway
       }
       else 
       {
-        return base.GetSetting(reader);
+        return base.ReadSetting(reader);
       }
 
       return "";
@@ -245,7 +245,7 @@ namespace PaymentGateway
 
     public void SetTempFilePath(string path)
     {
-      tempFilePath = CryptoUtil.k(path);
+      tempFilePath = KeyEncoding.k(path);
     }
 
     public string GetTempFilePath()
@@ -279,7 +279,7 @@ namespace PaymentGateway
         SavePart(mainPart, false);
         return (mainPart.K);
       }
-      catch (GatewayException) 
+      catch (EngineException) 
       {
         return FieldLengthChecker.S;
       }
@@ -319,7 +319,7 @@ namespace PaymentGateway
     {
       if ((index < 0) || (index >= parts.l())) 
       {
-        throw (new GatewayException(202, "MIMEPart index was outside the bounds of the array."));
+        throw (new EngineException(202, "MIMEPart index was outside the bounds of the array."));
       }
 
       return ((MimePart)parts.a(index));
@@ -342,11 +342,11 @@ namespace PaymentGateway
           case 1:
             try 
             {
-              input = new ReadBufferStream(new FileReadStream(CryptoUtil.kH(source)));
+              input = new ReadBufferStream(new FileReadStream(KeyEncoding.kH(source)));
             }
             catch (System.IO.IOException) 
             {
-              throw (new GatewayException(303, "Could not open file \"" + CryptoUtil.kH(mainPart.K) + "\"."));
+              throw (new EngineException(303, "Could not open file \"" + KeyEncoding.kH(mainPart.K) + "\"."));
             }
 
             break;
@@ -382,7 +382,7 @@ namespace PaymentGateway
           }
           catch (System.IO.IOException) 
           {
-            throw (new GatewayException(306, "Could not create temporary file."));
+            throw (new EngineException(306, "Could not create temporary file."));
           }
         }
         else 
@@ -415,7 +415,7 @@ namespace PaymentGateway
         }
         catch (System.IO.IOException) 
         {
-          throw (new GatewayException(304, "Could not write to file."));
+          throw (new EngineException(304, "Could not write to file."));
         }
 
         if (toTempFile) 
@@ -521,7 +521,7 @@ namespace PaymentGateway
 
         if (!version.Equals("1.0")) 
         {
-          throw (new GatewayException(281, "Unknown MIME Version."));
+          throw (new EngineException(281, "Unknown MIME Version."));
         }
       }
 
@@ -534,7 +534,7 @@ namespace PaymentGateway
       else 
       {
         reader.SetRequireDelimiter(true);
-        reader.ResetBoundary(CryptoUtil.kt("--" + GetBoundary()));
+        reader.ResetBoundary(KeyEncoding.kt("--" + GetBoundary()));
 
         reader.ReadText(HeaderEncoder);
 
@@ -557,7 +557,7 @@ namespace PaymentGateway
           {
             partHeader = reader.ReadAll();
 
-            if (((partHeader.Length > 0) && !ByteBuilder.B(partHeader, CryptoUtil.kt("--")))) 
+            if (((partHeader.Length > 0) && !ByteBuilder.B(partHeader, KeyEncoding.kt("--")))) 
             {
               if (!ByteBuilder.B(partHeader, FieldLengthChecker.C)) 
               {
@@ -569,7 +569,7 @@ namespace PaymentGateway
           }
 
           // Header text starting with "--" means the closing delimiter "--boundary--" was reached.
-          if (ByteBuilder.B(partHeader, CryptoUtil.kt("--")))
+          if (ByteBuilder.B(partHeader, KeyEncoding.kt("--")))
           {
             break;
           }
@@ -592,7 +592,7 @@ namespace PaymentGateway
           part.aqc = reader.GetPosition();
           reader.SetRequireDelimiter(true);
 
-          reader.ResetBoundary(CryptoUtil.kF(delimiter));
+          reader.ResetBoundary(KeyEncoding.kt(delimiter));
 
           // A last part with no closing delimiter is kept up to end of data only when
           // AllowMissingBoundary is set. Otherwise parsing fails with error 282.
@@ -605,7 +605,7 @@ namespace PaymentGateway
               break;
             }
 
-            throw (new GatewayException(282, "No MIME-boundary found."));
+            throw (new EngineException(282, "No MIME-boundary found."));
           }
 
           // Body length excludes the trailing delimiter. For boundary "abc", delimiterLength is 3
@@ -623,7 +623,7 @@ namespace PaymentGateway
       }
       catch (System.IO.IOException e) 
       {
-        throw (new GatewayException(e));
+        throw (new EngineException(e));
       }
     }
 
@@ -648,7 +648,7 @@ namespace PaymentGateway
       {
         if (GetBoundary().Length == 0) 
         {
-          this.SetBoundary(boundaryPrefix + CryptoUtil.kq(CryptoUtil.P(1, CryptoUtil.kx(random.Next()))));
+          this.SetBoundary(boundaryPrefix + KeyEncoding.kH(KeyEncoding.P(1, KeyEncoding.kx(random.Next()))));
         }
       }
 
@@ -716,7 +716,7 @@ namespace PaymentGateway
       while (i < (int) headers.l()) 
       {
         MimeHeader header = (MimeHeader) headers.E(i);
-        NotifyPartSaved(index, header.z(), CryptoUtil.kt(header.VR()));
+        NotifyPartSaved(index, header.z(), KeyEncoding.kt(header.VR()));
         i++;
       }
       }
@@ -748,7 +748,7 @@ namespace PaymentGateway
             }
             catch (System.IO.IOException) 
             {
-              throw (new GatewayException(4, "Could not open file \"" + part.rq() + "\" for read."));
+              throw (new EngineException(4, "Could not open file \"" + part.rq() + "\" for read."));
             }
           }
           else 
@@ -795,7 +795,7 @@ namespace PaymentGateway
         }
         catch (System.IO.IOException) 
         {
-          throw (new GatewayException(304, "Could not write to file."));
+          throw (new EngineException(304, "Could not write to file."));
         }
       }
       finally 
@@ -829,7 +829,7 @@ namespace PaymentGateway
       }
       catch (System.Exception e)
       {
-        throw new GatewayException(e, 304, "Could not write to file.");
+        throw new EngineException(e, 304, "Could not write to file.");
       }
     }
 
@@ -839,7 +839,7 @@ namespace PaymentGateway
 
       if (includeHeaders) 
       {
-        WriteBytes(output, CryptoUtil.kF(headers));
+        WriteBytes(output, KeyEncoding.kt(headers));
       }
 
       if (parts.l() > 0) 
@@ -849,7 +849,7 @@ namespace PaymentGateway
           WriteBytes(output, FieldLengthChecker.C);
         }
 
-        byte[] delimiter = CryptoUtil.kF("--" + GetBoundary());
+        byte[] delimiter = KeyEncoding.kt("--" + GetBoundary());
         WriteBytes(output, delimiter);
 
         // Progress shares accumulate from 0 across parts in order.
@@ -868,7 +868,7 @@ namespace PaymentGateway
         {
           MimePart part = GetPart(i);
           WriteBytes(output, FieldLengthChecker.C);
-          WriteBytes(output, CryptoUtil.kF(BuildHeaders(part)));
+          WriteBytes(output, KeyEncoding.kt(BuildHeaders(part)));
           WriteBytes(output, FieldLengthChecker.C);
 
           WritePart(output, i);
@@ -879,7 +879,7 @@ namespace PaymentGateway
         }
         }
 
-        WriteBytes(output, CryptoUtil.kF("--\r\n"));
+        WriteBytes(output, KeyEncoding.kt("--\r\n"));
       }
     }
 
@@ -898,7 +898,7 @@ namespace PaymentGateway
       {
         if (currentAction != 0) 
         {
-          throw (new GatewayException(284, "Busy performing current action."));
+          throw (new EngineException(284, "Busy performing current action."));
         }
 
         currentAction = action;
@@ -918,14 +918,14 @@ namespace PaymentGateway
 
             if (HeaderEncoder.Q().Length > 0) 
             {
-              headerBytes = CryptoUtil.I(GetPartName(), HeaderEncoder.Q());
+              headerBytes = KeyEncoding.I(GetPartName(), HeaderEncoder.Q());
             }
             else 
             {
-              headerBytes = CryptoUtil.kt(GetPartName());
+              headerBytes = KeyEncoding.kt(GetPartName());
             }
 
-            System.String fileName = CryptoUtil.kH(source);
+            System.String fileName = KeyEncoding.kH(source);
 
             input = new ReadBufferStream(new FileReadStream(fileName));
 
@@ -942,11 +942,11 @@ namespace PaymentGateway
 
             if (HeaderEncoder.Q().Length > 0) 
             {
-              headerBytes = CryptoUtil.I(GetPartName(), HeaderEncoder.Q());
+              headerBytes = KeyEncoding.I(GetPartName(), HeaderEncoder.Q());
             }
             else 
             {
-              headerBytes = CryptoUtil.kt(GetPartName());
+              headerBytes = KeyEncoding.kt(GetPartName());
             }
 
             input = new MemoryReadStream(mainPart.K);
@@ -964,11 +964,11 @@ namespace PaymentGateway
 
             if (HeaderEncoder.Q().Length > 0) 
             {
-              headerBytes = CryptoUtil.I(GetPartName(), HeaderEncoder.Q());
+              headerBytes = KeyEncoding.I(GetPartName(), HeaderEncoder.Q());
             }
             else 
             {
-              headerBytes = CryptoUtil.kt(GetPartName());
+              headerBytes = KeyEncoding.kt(GetPartName());
             }
 
             input = inputStream;
@@ -982,7 +982,7 @@ namespace PaymentGateway
             break;
 
           case 3:
-            output = new WriteBufferStream(new FileWriteStream(CryptoUtil.kH(mainPart.K)));
+            output = new WriteBufferStream(new FileWriteStream(KeyEncoding.kH(mainPart.K)));
 
             WriteMessage(output);
 
@@ -1012,7 +1012,7 @@ namespace PaymentGateway
       }
       catch (System.IO.IOException) 
       {
-        throw (new GatewayException(303, "Could not open file."));
+        throw (new EngineException(303, "Could not open file."));
       }
       finally 
       {
@@ -1436,7 +1436,7 @@ namespace PaymentGateway
       }
       catch (System.IO.IOException e) 
       {
-        throw (new GatewayException(e));
+        throw (new EngineException(e));
       }
     }
 
@@ -1456,7 +1456,7 @@ namespace PaymentGateway
       }
       catch (System.IO.IOException e) 
       {
-        throw (new GatewayException(e));
+        throw (new EngineException(e));
       }
     }
 
@@ -1497,7 +1497,7 @@ namespace PaymentGateway
       }
       catch (System.IO.IOException) 
       {
-        throw (new GatewayException(305, "Could not read file."));
+        throw (new EngineException(305, "Could not read file."));
       }
     }
 

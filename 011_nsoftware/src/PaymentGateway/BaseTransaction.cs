@@ -25,11 +25,11 @@ namespace PaymentGateway
         /// </summary>
         public int SetCashBack(string value)
         {
-            if ((value == null) || (((IEngineAccess) this).GetLength(value) == 0))
+            if ((value == null) || (((IEngineAccess) this).D(value) == 0))
             {
-                return this.cashBack.SetValue("");
+                return this.cashBack.g("");
             }
-            if (((IEngineAccess) this).GetLength(value) > 5)
+            if (((IEngineAccess) this).D(value) > 5)
             {
                 throw new EngineException(0x251, "CashBack cannot exceed 5 digits in length.");
             }
@@ -37,34 +37,34 @@ namespace PaymentGateway
             {
                 throw new EngineException(0x251, "CashBack must be numeric. Amounts are specified with an implied decimal.");
             }
-            return this.cashBack.SetValue(value);
+            return this.cashBack.g(value);
         }
 
         public int SetDebitKsn(string value)
         {
-            if ((value == null) || (((IEngineAccess) this).GetLength(value) == 0))
+            if ((value == null) || (((IEngineAccess) this).D(value) == 0))
             {
-                return this.debitKsn.SetValue("");
+                return this.debitKsn.g("");
             }
-            if (((IEngineAccess) this).GetLength(value) > 20)
+            if (((IEngineAccess) this).D(value) > 20)
             {
                 throw new EngineException(0x251, "DebitKSN must be less than 20 characters in length.");
             }
-            return this.debitKsn.SetValue(value);
+            return this.debitKsn.g(value);
         }
 
         public int SetEncryptedPin(string value)
         {
-            if ((value == null) || (((IEngineAccess) this).GetLength(value) == 0))
+            if ((value == null) || (((IEngineAccess) this).D(value) == 0))
             {
-                return this.encryptedPin.SetValue("");
+                return this.encryptedPin.g("");
             }
             // 0x10 is 16, the only length accepted apart from empty.
-            if (((IEngineAccess) this).GetLength(value) != 0x10)
+            if (((IEngineAccess) this).D(value) != 0x10)
             {
                 throw new EngineException(0x251, "EncryptedPIN must be exactly 16 characters in length.");
             }
-            return this.encryptedPin.SetValue(value);
+            return this.encryptedPin.g(value);
         }
 
         /// <summary>
@@ -73,20 +73,20 @@ namespace PaymentGateway
         /// </summary>
         public int SetVoucherNumber(string value)
         {
-            if ((((IEngineAccess) this).GetLength(value) == 0) || this.IsValidAccountNumber(value))
+            if ((((IEngineAccess) this).D(value) == 0) || this.IsValidAccountNumber(value))
             {
-                return this.transactionAmount.SetValue(value);
+                return this.transactionAmount.g(value);
             }
             throw new EngineException(0x251, "TransactionAmount must be formatted as a positive integer with an implied decimal point.");
         }
 
         public int SetReceiptNumber(string value)
         {
-            if ((value == null) || (((IEngineAccess) this).GetLength(value) == 0))
+            if ((value == null) || (((IEngineAccess) this).D(value) == 0))
             {
-                return this.receiptNumber.SetValue("");
+                return this.receiptNumber.g("");
             }
-            if (((IEngineAccess) this).GetLength(value) > 6)
+            if (((IEngineAccess) this).D(value) > 6)
             {
                 throw new EngineException(0x251, "ReceiptNumber may be a maximum of 6 digits in length.");
             }
@@ -94,32 +94,32 @@ namespace PaymentGateway
             {
                 throw new EngineException(0x251, "ReceiptNumber must be numeric.");
             }
-            return this.receiptNumber.SetValue(value);
+            return this.receiptNumber.g(value);
         }
 
         public string SendRequest()
         {
-            return this.transactionAmount.GetValue();
+            return this.transactionAmount.S();
         }
 
         public string GetCashBack()
         {
-            return this.cashBack.GetValue();
+            return this.cashBack.S();
         }
 
         public string Reverse()
         {
-            return this.debitKsn.GetValue();
+            return this.debitKsn.S();
         }
 
         public string GetEncryptedPin()
         {
-            return this.encryptedPin.GetValue();
+            return this.encryptedPin.S();
         }
 
         public string GetVoucherAuthCode()
         {
-            return this.receiptNumber.GetValue();
+            return this.receiptNumber.S();
         }
 
         /// <summary>
@@ -131,14 +131,14 @@ namespace PaymentGateway
             base.ResetState();
             this.card.SetEntryType(1);
             this.SetIndustryType(1);
-            this.cashBack.Clear();
-            this.debitKsn.Clear();
-            this.encryptedPin.Clear();
-            this.authorizationCode.Clear();
-            this.responseText.Clear();
-            this.traceNumber.Clear();
-            this.localDate.Clear();
-            this.localTime.Clear();
+            this.cashBack.q();
+            this.debitKsn.q();
+            this.encryptedPin.q();
+            this.authorizationCode.q();
+            this.responseText.q();
+            this.traceNumber.q();
+            this.localDate.q();
+            this.localTime.q();
             return 0;
         }
 
@@ -147,13 +147,13 @@ namespace PaymentGateway
             return 0;
         }
 
-        public override int ValidateTransactionNumber()
+        public override int ValidateRequiredFields()
         {
             if (this.card.HasTrack1())
             {
                 throw new EngineException(0x251, "Track1 magnetic stripe data is not allowed for debit or EBT transactions. Use Track2 data instead.");
             }
-            return base.ValidateTransactionNumber();
+            return base.ValidateRequiredFields();
         }
 
         /// <summary>
@@ -165,8 +165,8 @@ namespace PaymentGateway
             DateTime now = DateTime.Now;
             string date = now.ToString("yyMMdd");
             string time = now.ToString("HHmmss");
-            this.localDate.SetLeft(date, 6);
-            this.localTime.SetLeft(time, 6);
+            this.localDate.v(date, 6);
+            this.localTime.v(time, 6);
             return 0;
         }
 
@@ -184,59 +184,59 @@ namespace PaymentGateway
             }
             TextBuffer track = new TextBuffer();
             int entryType = this.card.GetEntryType();
-            track.SetValue(this.card.GetMagneticStripe());
-            track.Trim();
-            if (track.GetLength() == 0)
+            track.g(this.card.GetMagneticStripe());
+            track.t();
+            if (track.v() == 0)
             {
                 throw new EngineException(0x251, "Card magnetic stripe is empty.");
             }
-            if (track.GetLength() > 40)
+            if (track.v() > 40)
             {
                 throw new EngineException(0x1f5, "Track 2 data cannot exceed 40 characters in length.");
             }
             // '%' at the start or a '^' anywhere are Track 1 markers, and both are rejected.
-            if (track.CharAt(0) == '%')
+            if (track.tm(0) == '%')
             {
                 throw new EngineException(0x1f5, "The Card magnetic stripe appears to contain Track 1 data. Only track 2 data is supported for debit and EBT transactions.");
             }
-            if (track.IndexOf('^') != -1)
+            if (track.b('^') != -1)
             {
                 throw new EngineException(0x1f5, "The Card magnetic stripe appears to contain Track 1 data. Only track 2 data is supported for debit and EBT transactions.");
             }
-            if (track.CharAt(0) == ';')
+            if (track.tm(0) == ';')
             {
-                track.RemoveFirst(1);
+                track.tU(1);
             }
-            if (track.IndexOf('?') != -1)
+            if (track.b('?') != -1)
             {
-                track.Truncate(track.IndexOf('?'));
+                track.ta(track.b('?'));
             }
             TextBuffer number = new TextBuffer();
             TextBuffer month = new TextBuffer();
             TextBuffer year = new TextBuffer();
-            int separator = track.IndexOf('=');
+            int separator = track.b('=');
             if (separator == -1)
             {
                 throw new EngineException(0x251, "Magnetic stripe format is invalid. Delimiter is missing.");
             }
             // At least four characters must follow '=' to hold YYMM. For example, "4111=2512" has
             // separator 4 and length 9, which is at least 8.
-            if (track.GetLength() < (separator + 4))
+            if (track.v() < (separator + 4))
             {
                 throw new EngineException(0x1f5, "Magnetic stripe format is invalid. Expiration date is missing.");
             }
-            number.SetLeft(track.GetValue(), separator);
-            year.SetLeft(track.SubstringFrom(separator + 1), 2);
-            month.SetLeft(track.SubstringFrom(separator + 3), 2);
-            this.card.SetNumber(number.GetValue());
+            number.v(track.S(), separator);
+            year.v(track.tV(separator + 1), 2);
+            month.v(track.tV(separator + 3), 2);
+            this.card.SetNumber(number.S());
             // The stored stripe becomes the cleaned text, without sentinels, and the entry type
             // read earlier is restored after the number is set.
-            this.card.SetMagneticStripe(track.GetValue());
+            this.card.SetMagneticStripe(track.S());
             this.card.SetEntryType(entryType);
             try
             {
-                this.card.SetExpYear(year.ToInt());
-                this.card.SetExpMonth(month.ToInt());
+                this.card.SetExpYear(year.h());
+                this.card.SetExpMonth(month.h());
             }
             catch (EngineException)
             {
@@ -252,14 +252,14 @@ namespace PaymentGateway
         protected internal int AppendCurrentYear(string value, TextBuffer target)
         {
             int year = DateTime.Now.Year % 100;
-            target.SetValue(value);
-            if (target.GetLength() == 4)
+            target.g(value);
+            if (target.v() == 4)
             {
                 if (year < 10)
                 {
-                    target.AppendChar('0');
+                    target.D('0');
                 }
-                target.AppendInt(year);
+                target.y(year);
             }
             return 0;
         }

@@ -14,7 +14,7 @@ namespace PaymentGateway
 		    }
 		    }
 
-		    public override void ReportError(int errorcode, string description)
+		    public override void OnError(int errorcode, string description)
 		 	{
 				    if (this.component != null) this.component.FireError(errorcode, description);
 		 	}

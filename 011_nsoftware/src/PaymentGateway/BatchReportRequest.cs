@@ -113,13 +113,13 @@ namespace PaymentGateway
         /// Intercepts only the "RequestedTransactionCount" field: a set stores it in the trailer
         /// buffer, a get returns the trailer. Every other field goes to the base class.
         /// </summary>
-        protected internal override string GetFieldValue(FieldReader fieldReader)
+        protected internal override string ReadSetting(FieldReader fieldReader)
         {
             bool flag = !fieldReader.c("RequestedTransactionCount");
             string result;
             if (flag)
             {
-                result = base.GetFieldValue(fieldReader);
+                result = base.ReadSetting(fieldReader);
             }
             else
             {

@@ -136,7 +136,7 @@ namespace PaymentGateway {
         /// A getter call returns the current text. A setter call stores the value and returns an
         /// empty string. Names not handled here go to the base class.
         /// </summary>
-        protected internal override string GetSetting(FieldReader setting) {
+        protected internal override string ReadSetting(FieldReader setting) {
             if (setting.c("CreditBatchAmount")) {
                 if (setting.y()) return "" + SendData();
                 SetCreditAmount(setting.c());
@@ -152,7 +152,7 @@ namespace PaymentGateway {
                 SetDebitAmount(setting.c());
                 return "";
             }
-            return base.GetSetting(setting);
+            return base.ReadSetting(setting);
         }
         /// <summary>
         /// When either amount is given, the caller's totals and debit count are used and follow-up
@@ -271,7 +271,7 @@ namespace PaymentGateway {
             sentRecordCount = 0;
             for (int recordIndex = 0; recordIndex < detailRecords.l(); recordIndex++) {
                 RecordWriter2 writer = new RecordWriter2();
-                DetailRecord2 record = (DetailRecord2)detailRecords.a(recordIndex);
+                DetailRecord2 record = (DetailRecord2)detailRecords.Get(recordIndex);
                 Transaction.mQ(record.l());
                 TextBuffer previousAmount = new TextBuffer();
                 // Revisions run from 0 to cP inclusive, so a record with no revisions still sends
@@ -373,7 +373,7 @@ namespace PaymentGateway {
             }
             Message.y();
             if (number <= recordIndexes.r() - 1 && number >= 1) {
-                DetailRecord2 record = (DetailRecord2)detailRecords.a(recordIndexes.r(number));
+                DetailRecord2 record = (DetailRecord2)detailRecords.Get(recordIndexes.h(number));
                 SendRecord(number, code, record.l());
             } else {
                 SendRecord(number, code, "");
@@ -586,7 +586,7 @@ namespace PaymentGateway {
         /// response code. Field 2 holds the close text, field 3 the deposit text and field 4 the
         /// debit text.
         /// </summary>
-        public override int ParseResponse(string response) {
+        public override int OnTransactionResult(string response) {
             CsvSplitter splitter = new CsvSplitter();
             splitter.b(response, new byte[] { 28 });
             splitter.J(false);
@@ -602,7 +602,7 @@ namespace PaymentGateway {
                 // From text such as "CLOSE 12.34-" the amount after the first space is kept. A
                 // trailing minus is moved to the front, so that text gives "-12.34".
                 if (Totals.IsClosed() && (field.e("CLOSE") || field.e("DEP"))) {
-                    field.W(field.b(" "));
+                    field.tU(field.b(" "));
                     field.t();
                     if (field.q("-")) {
                         TextBuffer signed = new TextBuffer();
@@ -624,7 +624,7 @@ namespace PaymentGateway {
                 Totals.AddDebitText(ReadField(field.S(), 16));
                 field.g(Totals.GetDebitText());
                 if (Totals.IsClosed() && field.e("DEBIT")) {
-                    field.W(field.b(" "));
+                    field.tU(field.b(" "));
                     field.t();
                     if (field.q("-")) {
                         TextBuffer signed = new TextBuffer();
@@ -690,7 +690,7 @@ namespace PaymentGateway {
             target.o(0, target.b("."));
             TextBuffer fraction = new TextBuffer();
             fraction.g(amount);
-            fraction.W(fraction.b(".") + 1);
+            fraction.tU(fraction.b(".") + 1);
             target.f(fraction.S());
             return 0;
         }
@@ -713,7 +713,7 @@ namespace PaymentGateway {
             digits.g(target.S());
             target.o(0, target.v() - 2);
             target.f(".");
-            digits.W(digits.v() - 2);
+            digits.tU(digits.v() - 2);
             target.f(digits.S());
             return 0;
         }
@@ -735,7 +735,7 @@ namespace PaymentGateway {
                 // and returns the number at this index for the next check.
                 CheckDuplicateNumber(recordNumber.S(), index, recordNumber);
                 TextBuffer cardType = new TextBuffer();
-                DetailRecord2 record = (DetailRecord2)detailRecords.a(index);
+                DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
                 Transaction.t(cardType, record.l(), "/OmahaDetailAggregate/CardType");
                 if (cardType.c("F") || cardType.c("B") || cardType.c("D")) {
                     if (recordNumber.h() <= GetCustomerName()) {
@@ -774,7 +774,7 @@ namespace PaymentGateway {
                 ReadTransactionNumber(number, index);
                 if (O(previousNumber, number.S()) == 0) {
                     TextBuffer code = new TextBuffer();
-                    DetailRecord2 record = (DetailRecord2)detailRecords.a(index);
+                    DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
                     Transaction.t(code, record.l(), "/OmahaDetailAggregate/Revisions/Revision/TransactionCode");
                     if (code.v() == 0) {
                         Transaction.t(code, record.l(), "/OmahaDetailAggregate/TransactionCode");
@@ -795,10 +795,10 @@ namespace PaymentGateway {
             return 0;
         }
         private int ReadTransactionNumber(TextBuffer target, int index) {
-            DetailRecord2 record = (DetailRecord2)detailRecords.a(index);
+            DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
             TextBuffer xml = new TextBuffer();
             xml.g(record.l());
-            int start = xml.tt("<TransactionNumber>");
+            int start = xml.b("<TransactionNumber>");
             // A tag at position 0 is treated as missing, the same as one that is not found.
             if (start <= 0) {
                 TextBuffer error = new TextBuffer();
@@ -807,7 +807,7 @@ namespace PaymentGateway {
                 error.f(" does not contain an TransactionNumber.");
                 throw new EngineException(593, error.S());
             }
-            xml.o(start + 19, xml.tt("</TransactionNumber>"));
+            xml.o(start + 19, xml.b("</TransactionNumber>"));
             target.g(xml.S());
             return 0;
         }
@@ -828,7 +828,7 @@ namespace PaymentGateway {
                 ReadTransactionNumber(number, index);
                 if (number.h() > 0) {
                     recordIndexes.A(number.h(), index);
-                    DetailRecord2 record = (DetailRecord2)detailRecords.a(index);
+                    DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
                     Transaction.cA();
                     Transaction.mQ(record.l());
                     int revisionCount = Transaction.cP();
@@ -848,7 +848,7 @@ namespace PaymentGateway {
             for (int index = 0; index < detailRecords.l(); index++) {
                 TextBuffer code = new TextBuffer();
                 TextBuffer cardType = new TextBuffer();
-                DetailRecord2 record = (DetailRecord2)detailRecords.a(index);
+                DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
                 Transaction.t(code, record.l(), "/OmahaDetailAggregate/Revisions/Revision/TransactionCode");
                 if (code.v() == 0) {
                     Transaction.t(code, record.l(), "/OmahaDetailAggregate/TransactionCode");

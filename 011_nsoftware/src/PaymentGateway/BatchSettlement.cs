@@ -22,7 +22,7 @@ namespace PaymentGateway {
 			pendingFlag = true;
 		}
 		
-		public override void ReportError(int errorCode, string message) {
+		public override void OnError(int errorCode, string message) {
 			if (eventSink != null) eventSink.FireError(errorCode, message);
 		}
 		
@@ -35,8 +35,8 @@ namespace PaymentGateway {
 		}
 		
 		public override void RecordMessages(string name, string value, string description, string category, string tag, bool enabled) {
-			messages.Append(name);
-			this.details.Append(value);
+			messages.l(name);
+			this.details.l(value);
 		}
 		
 		public ObjectList GetBatchRecords() {
@@ -44,7 +44,7 @@ namespace PaymentGateway {
 		}
 		
 		private int GetDetailCount() {
-			return batchRecords.Count();
+			return batchRecords.l();
 		}
 		
 		private string GetDetailRecord(int index) {
@@ -69,27 +69,27 @@ namespace PaymentGateway {
 		/// The total amount of all detail records in the batch.
 		/// </summary>
 		public string DebitPin() {
-			recordBuilder.Clear();
+			recordBuilder.q();
 			TextBuffer ap = new TextBuffer();
 			long ag = 0L;
 			AggregateData af = new AggregateData();
 			int ah = 0;
 			while (ah < this.GetDetailCount()) {
 				af.ParseAggregate(GetDetailRecord(ah));
-				ap.Assign(af.GetSettlementAmount());
-				int ai = ap.ToInt() * 100;
-				ap.TrimTo(ap.IndexOf('.') + 1);
-				ai += ap.ToInt();
+				ap.g(af.GetSettlementAmount());
+				int ai = ap.h() * 100;
+				ap.ta(ap.b('.') + 1);
+				ai += ap.h();
 				if (af.GetTransactionType() == 6) ag -= ai; else ag += ai;
 				ah++;
 			}
-			if (ag < 0 && (ag / 100) == 0) recordBuilder.Assign("-0"); else recordBuilder.AppendLong(ag / 100);
-			recordBuilder.AppendChar('.');
+			if (ag < 0 && (ag / 100) == 0) recordBuilder.g("-0"); else recordBuilder.p(ag / 100);
+			recordBuilder.D('.');
 			int cents = (int) ag % 100;
 			if (cents < 0) cents *= -1;
-			if (cents < 10) recordBuilder.AppendChar('0');
-			recordBuilder.AppendInt(cents);
-			return recordBuilder.Text();
+			if (cents < 10) recordBuilder.D('0');
+			recordBuilder.y(cents);
+			return recordBuilder.S();
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace PaymentGateway {
 		/// <returns> 0 if successful, or if failed.</returns>
 		public override int ResetTransaction() {
 			this.batchNumber = 1;
-			recordBuilder.Clear();
+			recordBuilder.q();
 			batchRecords.Clear();
 			return base.ResetTransaction();
 		}
@@ -108,10 +108,10 @@ namespace PaymentGateway {
 		/// </summary>
 		/// <returns> 0 if successful, or if failed.</returns>
 		public override int ValidateRequiredFields() {
-			if (((IEngineAccess) this).SafeLength(MerchantNumber()) == 0) throw new EngineException(593, "You must set a MerchantNumber.");
-			if (((IEngineAccess) this).SafeLength(TerminalNumber()) == 0) throw new EngineException(593, "You must set a TerminalNumber.");
-			if (((IEngineAccess) this).SafeLength(UserId()) == 0) throw new EngineException(593, "You must set a UserId.");
-			if (((IEngineAccess) this).SafeLength(Password()) == 0) throw new EngineException(593, "You must set a Password.");
+			if (((IEngineAccess) this).D(MerchantNumber()) == 0) throw new EngineException(593, "You must set a MerchantNumber.");
+			if (((IEngineAccess) this).D(TerminalNumber()) == 0) throw new EngineException(593, "You must set a TerminalNumber.");
+			if (((IEngineAccess) this).D(UserId()) == 0) throw new EngineException(593, "You must set a UserId.");
+			if (((IEngineAccess) this).D(Password()) == 0) throw new EngineException(593, "You must set a Password.");
 			return 0;
 		}
 		
@@ -143,37 +143,37 @@ namespace PaymentGateway {
 			
 			SetVersion("1.1");
 			SetHeaderFlag(true);
-			SendRecord(wi.GetElement(0), wi.GetElementLength(0), true);
-			for (int wj=1; wj<wi.GetCount(); wj++) {
-				SendRecord(wi.GetElement(wj), wi.GetElementLength(wj), false);
+			SendRecord(wi.k(0), wi.GetElementLength(0), true);
+			for (int wj=1; wj<wi.r(); wj++) {
+				SendRecord(wi.k(wj), wi.GetElementLength(wj), false);
 			}
 			return ParseBatchResponse();
 		}
 
 		public int SendRecord(string record, int length, bool first) {
 			BuildAuthHeader(false, first);
-			if (messages.GetCount() > 0) {
-				for (int lp=0; lp<messages.GetCount(); lp++) {
-					AddHeader(messages.GetElement(lp), details.GetElement(lp));
+			if (messages.r() > 0) {
+				for (int lp=0; lp<messages.r(); lp++) {
+					AddHeader(messages.k(lp), details.k(lp));
 				}
 			}
 			SetRawField(record, length);
-			RecordWriter request = new RecordWriter();
-			request.LoadText(record);
-			if (FriendlyEvents) EscapeRequestBytes(request); else ProcessResponse(request.GetBytes(), request.GetCount());
+			RecordWriter2 request = new RecordWriter2();
+			request.h(record);
+			if (FriendlyEvents) EscapeRequestBytes(request); else ProcessResponse(request.h(), request.J());
 			
 			lock (syncRoot) {
 				try {
 					((IProxyHost) this).Post(ServiceUrl());
 				} catch (EngineException e) {
 					if (DecodedResponse().Length > 0) {
-						throw new EngineException(e.GetError(), e.GetMessage() + " - " + DecodedResponse() + "\n\nResponse Headers:\n" + GetResponseHeaders());
+						throw new EngineException(e.GetCode(), e.GetDescription() + " - " + DecodedResponse() + "\n\nResponse Headers:\n" + GetResponseHeaders());
 					} else {
 						throw new EngineException((Exception) e);
 					}
 				} finally {
-					responsePayload.LoadText(DecodedResponse());
-					if (FriendlyEvents) EscapeResponseBytes(responsePayload.GetBytes(), responsePayload.GetCount()); else ProcessRequest(responsePayload.GetBytes(), responsePayload.GetCount());
+					responsePayload.h(DecodedResponse());
+					if (FriendlyEvents) EscapeResponseBytes(responsePayload.h(), responsePayload.J()); else ProcessRequest(responsePayload.h(), responsePayload.J());
 				}
 			}
 			return CheckBatchResponse(first);
@@ -182,81 +182,81 @@ namespace PaymentGateway {
 		private int AddHeaderRecord(FieldList wk, string gq, int ah) {
 			TransactionTypeCode = ah;
 			SetSettlementMode(1);
-			RecordWriter bbe = new RecordWriter();
+			RecordWriter2 bbe = new RecordWriter2();
 			WriteHeaderRecord(bbe);
-			bbe.AppendNumber(GetBatchNumber(), 6, '0');
-			bbe.AppendText("000");
-			bbe.AppendChar('0');
-			bbe.AppendNumber(GetDetailCount(), 6, '0');
-			bbe.AppendText(gq);
-			bbe.AppendByte(28);
-			bbe.AppendFixed(SystemInformation(), 23, ' ');
-			bbe.AppendByte(28);
-			bbe.AppendText("00000000");
+			bbe.b(GetBatchNumber(), 6, '0');
+			bbe.r("000");
+			bbe.f('0');
+			bbe.b(GetDetailCount(), 6, '0');
+			bbe.r(gq);
+			bbe.Z(28);
+			bbe.N(SystemInformation(), 23, ' ');
+			bbe.Z(28);
+			bbe.r("00000000");
 			WriteRecordEnd(bbe);
-			return wk.AddElement(bbe.GetText(), bbe.GetCount());
+			return wk.h(bbe.c(), bbe.J());
 		}
 		
 		private int AddDetailRecords(FieldList wk) {
 			int wl = 0;
-			RecordWriter bbe = new RecordWriter();
+			RecordWriter2 bbe = new RecordWriter2();
 			AggregateData aggregate = new AggregateData();
 			for (int index = 0; index < GetDetailCount(); index++) {
 				string record = GetDetailRecord(index);
 				if (record == null) throw new EngineException(593, "The detail record aggregate at index " + index + " is null.");
-				if (((IEngineAccess) this).SafeLength(record) == 0) {
+				if (((IEngineAccess) this).D(record) == 0) {
 					TextBuffer message = new TextBuffer();
-					message.Assign("The detail record aggregate at index ");
-					message.AppendInt(index);
-					message.Append(" is empty.");
-					throw new EngineException(593, message.Text());
+					message.g("The detail record aggregate at index ");
+					message.y(index);
+					message.f(" is empty.");
+					throw new EngineException(593, message.S());
 				}
-				bbe.Clear();
+				bbe.y();
 				aggregate.ParseAggregate(record);
 				aggregate.BuildRecord(bbe);
-				wk.AddElement(bbe.GetText(), bbe.GetCount());
+				wk.h(bbe.c(), bbe.J());
 			}
 			return wl;
 		}
 		
 		private int AddTrailerRecord(FieldList wk) {
-			RecordWriter bbe = new RecordWriter();
-			bbe.AppendByte(2);
-			bbe.AppendText("000");
-			bbe.AppendText("000");
-			bbe.AppendChar('F');
-			bbe.AppendText("00000000");
-			bbe.AppendText("55");
-			bbe.AppendByte(3);
-			return wk.AddElement(bbe.GetText(), bbe.GetCount());
+			RecordWriter2 bbe = new RecordWriter2();
+			bbe.Z(2);
+			bbe.r("000");
+			bbe.r("000");
+			bbe.f('F');
+			bbe.r("00000000");
+			bbe.r("55");
+			bbe.Z(3);
+			return wk.h(bbe.c(), bbe.J());
 		}
 		
 		internal int CheckBatchResponse(bool multipleReferences) {
-			if (responsePayload.ByteAt(0) == 6) return 0; // Success
+			if (responsePayload.Vf(0) == 6) return 0; // Success
 		
 			ReadResponseFields(responsePayload);
 
 			TextBuffer errMsg = new TextBuffer();
 			
-			errMsg.Assign("Error received from Paymentech server: [");
-			errMsg.Append(responseDate.Text());
-			errMsg.Append("] ");
-			errMsg.Append(responseMessage.Text());
-			errMsg.Append(".");
+			errMsg.g("Error received from Paymentech server: [");
+			errMsg.f(responseDate.S());
+			errMsg.f("] ");
+			errMsg.f(responseMessage.S());
+			errMsg.f(".");
 
-			if (responseStatus.Matches("E")) {
-				throw new EngineException(601, errMsg.Text());
+			if (responseStatus.c("E")) {
+				throw new EngineException(601, errMsg.S());
 			}
-			if (responseStatus.Matches("A")) {
-				if (responseDate.IsEqual("000")) {
+			if (responseStatus.c("A")) {
+				if (responseDate.c("000")) {
 					if (multipleReferences) {
 						throw new EngineException(602, "You already submitted this batch settlement. The information relevant to the previously settled batch has been returned in the Response.");
 					} else {
 						return 0;
 					}
 				} else
-				if (responseDate.IsEqual("901")) {
-					if (multipleReferences && (responseMessage.IsEqual("DUP BATCH NUM") || responseMessage.IsEqual("DUPLICATE BATCH ERROR"))) {
+				if (responseDate.c("901")) {
+					if (multipleReferences && (responseMessage.c("DUP BATCH NUM") || responseMessage.c("DUPLICATE BATCH ERROR"))) {
 						throw new EngineException(602, "You already submitted this batch settlement. The information relevant to the previously settled batch has been returned in the Response.");
 					}
 				}

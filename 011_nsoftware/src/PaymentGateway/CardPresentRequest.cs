@@ -35,7 +35,7 @@ namespace PaymentGateway
 		}
 		
 		// Event handlers
-		public override void RaiseError(int ae, string ag)
+		public override void OnError(int ae, string ag)
 		{
 			if (errorReceiver != null)
 				errorReceiver.FireError(ae, ag);
@@ -94,7 +94,7 @@ namespace PaymentGateway
 			return base.Reset();
 		}
 		
-		protected internal override System.String GetFieldValue(FieldReader ae)
+		protected internal override System.String ReadSetting(FieldReader ae)
 		{
 			if (ae.c("CashOverAmount"))
 			{
@@ -108,7 +108,7 @@ namespace PaymentGateway
 					return GetResponseCashOverAmount();
 				// ResponseCashOverAmount cannot be set here; a write is passed on to the base
 				// class, which decides what happens with it.
-				return base.GetFieldValue(ae);
+				return base.ReadSetting(ae);
 			}
 			else if (ae.c("CashOverCurrency"))
 			{
@@ -141,7 +141,7 @@ namespace PaymentGateway
 				GetRoutingId();
 			}
 			else
-				return base.GetFieldValue(ae);
+				return base.ReadSetting(ae);
 			return "";
 		}
 		

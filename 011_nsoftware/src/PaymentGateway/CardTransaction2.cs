@@ -35,7 +35,7 @@ namespace PaymentGateway
         protected internal TextBuffer roomRate = new TextBuffer();
         protected internal TextBuffer healthCareIndicator = new TextBuffer();
         public CardTransaction2(object owner, object context) : base(owner, context) { if (owner is IPaymentComponent8) eventSink = (IPaymentComponent8)owner; try { ResetState(); } catch (EngineException _) { } }
-        public override void OnStatus(string message) { if (eventSink != null) eventSink.FireStatus(message); }
+        public override void LogMessage(string message) { if (eventSink != null) eventSink.FireStatus(message); }
         public override void OnError(int code, string description) { if (eventSink != null) eventSink.FireError(code, description); }
         public override void OnConnected(int code, string description) { if (eventSink != null) eventSink.FireConnected(code, description); }
         public override void OnDisconnected(int code, string description) { if (eventSink != null) eventSink.FireDisconnected(code, description); }
@@ -51,13 +51,13 @@ namespace PaymentGateway
         public string GetAvsResult() { return avsResult.S(); }
         public string GetEci() { return eci.S(); }
 
-        public override int ValidateFdmsPlatform(int platform)
+        public override int SetPlatform(int platform)
         {
             if (platform == 1)
                 SetVnbCodes("VNB004");
             else
                 SetVnbCodes("VNB003");
-            return base.ValidateFdmsPlatform(platform);
+            return base.SetPlatform(platform);
         }
         public int IsValidAccountNumber(string value) { return approvalCode.g(value); }
         public int SetAuthorizedAmount(string value) { return authorizedAmount.g(value); }
@@ -104,9 +104,9 @@ namespace PaymentGateway
             stayDuration = 0;
             return 0;
         }
-        public override int ValidateTransactionNumber()
+        public override int ValidateRequiredFields()
         {
-            return base.ValidateTransactionNumber();
+            return base.ValidateRequiredFields();
         }
         public int WriteHeaderFlags(RecordWriter2 writer) { byte flags1 = 64; byte flags2 = 64; byte flags3 = 64; byte flags4 = 64; flags1 |= 32; if (base.transArmor.W() == 0) { flags1 |= 8; flags1 |= 4; } flags3 |= 4; flags3 |= 8; flags4 |= 8; flags4 |= 4; flags4 |= 2; int result = 0; writer.Z(flags1); writer.Z(flags2); writer.Z(flags3); writer.Z(flags4); return result; }
         public override int WriteRequestBody(RecordWriter2 writer)
@@ -134,7 +134,7 @@ namespace PaymentGateway
                     case 3: FieldWriter.B(writer, "S"); break;
                     case 0: default: FieldWriter.B(writer, " "); break;
                 }
-                skip = Reverse() != 1 && !(Reverse() == 7); if (!skip) { FieldWriter.f(writer, extraCharges, 6, ' ', 1); FieldWriter.O(writer, noShow ? 1 : 0, 1); } else { FieldWriter.L(writer, "", 6, '0', 1); FieldWriter.O(writer, 0, 1); } }
+                skip = Reverse() != 1 && !(Reverse() == 7); if (!skip) { FieldWriter.L(writer, extraCharges, 6, ' ', 1); FieldWriter.O(writer, noShow ? 1 : 0, 1); } else { FieldWriter.L(writer, "", 6, '0', 1); FieldWriter.O(writer, 0, 1); } }
             skip = !approvalCode.e("AL"); if (!skip) { writer.r("R053"); FieldWriter.a(writer, GetAuthorizedAmount(), 12); }
             skip = base.transArmor.W() != 1 && !(base.transArmor.W() == 2); if (!skip) { base.transArmor.LL(writer); } writer.Z(28); approval = new TextBuffer(); approval.g(approvalCode.S()); skip = !approval.e("AP") && !approval.e("AL"); if (!skip) { approval.tU(2); }
             skip = !(approval.v() == 0); if (!skip) throw new EngineException(501, "You must supply an ApprovalCode for reversal transactions.");
@@ -158,8 +158,8 @@ namespace PaymentGateway
             FieldWriter.B(writer, conditionCode);
             skip = currencyCode.v() <= 0; if (!skip) { writer.Z(28); FieldWriter.Y(writer, currencyCode.S(), 3); }
             return result; }
-        public override int FinishResponse() { responseFields.KU(); return base.FinishResponse(); }
-        public override int ParseResponseLines(string response)
+        public override int ParseTransactionResponse() { responseFields.KU(); return base.ParseTransactionResponse(); }
+        public override int OnTransactionResult(string response)
         {
             byte[] separators = new byte[] {28,27};
             int result = 0;
@@ -174,7 +174,7 @@ namespace PaymentGateway
             line = new TextBuffer();
             while (splitter.u())
             {
-                line.g(splitter.X());
+                line.g(splitter.O());
                 bool notVisaData = !line.e("A014") && !line.e("R014");
                 if (!notVisaData)
                 {
@@ -224,11 +224,11 @@ namespace PaymentGateway
             catch (EngineException _) { throw new EngineException(592, "Error parsing detail aggregate. Aggregate is empty or missing elements."); }
             return result;
         }
-        protected internal override string ReadFieldValue(FieldReader reader)
+        protected internal override string ReadSetting(FieldReader reader)
         {
             bool other = !reader.c("CurrencyCode");
             if (!other) { other = !reader.y(); if (!other) return currencyCode.S(); else { currencyCode.g(reader.c()); return ""; } }
-            else { other = !reader.c("HealthCare"); if (!other) { other = !reader.y(); if (!other) return healthCareIndicator.c("M")?"True":"False"; else { other = !reader.I(); if (!other) healthCareIndicator.g("M"); else healthCareIndicator.g(" "); return ""; } } else { other = !reader.c("TotalAuthorizedAmount"); if (!other) { other = !reader.y(); if (!other) return totalAuthorizedAmount.S(); else { totalAuthorizedAmount.g(reader.c()); return ""; } } else { other = !reader.c("AVSResult"); if (!other) { other = !reader.y(); if (!other) return avsResult.S(); else { avsResult.g(reader.c()); return ""; } } else { other = !reader.c("ECI"); if (!other) { other = !reader.y(); if (!other) return GetEci(); else { SetEci(reader.c()); return ""; } } else { other = !reader.c("PINCapability"); if (!other) { other = !reader.y(); if (!other) return pinCapability.S(); else { pinCapability.g(reader.J()); return ""; } } else { other = !reader.c("HotelDataAggregate"); if (!other) { ParseHotelDataAggregate(reader.J()); return ""; } else return base.ReadFieldValue(reader); } } } } } }
+            else { other = !reader.c("HealthCare"); if (!other) { other = !reader.y(); if (!other) return healthCareIndicator.c("M")?"True":"False"; else { other = !reader.I(); if (!other) healthCareIndicator.g("M"); else healthCareIndicator.g(" "); return ""; } } else { other = !reader.c("TotalAuthorizedAmount"); if (!other) { other = !reader.y(); if (!other) return totalAuthorizedAmount.S(); else { totalAuthorizedAmount.g(reader.c()); return ""; } } else { other = !reader.c("AVSResult"); if (!other) { other = !reader.y(); if (!other) return avsResult.S(); else { avsResult.g(reader.c()); return ""; } } else { other = !reader.c("ECI"); if (!other) { other = !reader.y(); if (!other) return GetEci(); else { SetEci(reader.c()); return ""; } } else { other = !reader.c("PINCapability"); if (!other) { other = !reader.y(); if (!other) return pinCapability.S(); else { pinCapability.g(reader.c()); return ""; } } else { other = !reader.c("HotelDataAggregate"); if (!other) { ParseHotelDataAggregate(reader.c()); return ""; } else return base.ReadSetting(reader); } } } } } }
         }
     }
 }

@@ -123,11 +123,11 @@ namespace PaymentGateway {
         return tagBuffer.S();
       }
 
-      public override int ValidateFdmsPlatform(int platform) {
+      public override int SetPlatform(int platform) {
         // Platform 1 uses its own default third-party id. This replaces any ids the caller set
         // earlier.
         if (platform == 1) SetThirdPartyIds("VNB004"); else SetThirdPartyIds("VNB003");
-        return base.ValidateFdmsPlatform(platform);
+        return base.SetPlatform(platform);
       }
 
       public int SetReference(string value) {
@@ -213,7 +213,7 @@ namespace PaymentGateway {
       public int SetTrack2Data(string value) {
         TextBuffer digits = new TextBuffer();
         // Spaces and dashes are removed before the value is stored.
-        StringHelper.D(digits, value, " -");
+        FieldWriter.D(digits, value, " -");
         return FieldWriter.B(track2Data, digits.S(), 9, 1);
       }
 
@@ -371,15 +371,15 @@ namespace PaymentGateway {
       /********************************************************************
        * overriden protected functions
        */
-      protected internal override string ReadFieldValue(FieldReader field) {
+      protected internal override string ReadSetting(FieldReader field) {
         if (field.c("ECI")) {
           if (field.y()) return GetServiceCode();
-          SetServiceCode(field.J());
+          SetServiceCode(field.c());
           return "";
         }
         if (field.c("ACI")) {
           if (field.y()) return GetModeIndicator();
-          SetModeIndicator(field.J());
+          SetModeIndicator(field.c());
           return "";
         }
         if (field.c("CashOverAmount")) {
@@ -428,7 +428,7 @@ namespace PaymentGateway {
           if (field.y()) return responseA0ds.S();
         } else if (field.c("PINCapability")) {
           if (field.y()) return PinCapability.S();
-          PinCapability.g(field.J());
+          PinCapability.g(field.c());
           return "";
         } else if (field.c("TerminalLaneNumber")) {
           if (field.y()) return TerminalLaneNumber.S();
@@ -438,13 +438,13 @@ namespace PaymentGateway {
           TerminalLaneNumber.g(field.c());
           return "";
         }
-        return base.ReadFieldValue(field);
+        return base.ReadSetting(field);
       }
 
       public virtual string BuildDetailAggregate() {
         // Generating the record without capture raises only a warning and still continues.
         if (!IsCaptured()) {
-          a(new EngineException(593, "Warning: You are generating a detail aggregate for a transaction not marked for capture."));
+          ReportError(new EngineException(593, "Warning: You are generating a detail aggregate for a transaction not marked for capture."));
         }
         System.DateTime now = System.DateTime.Now;
         int year = now.Year%100;
@@ -544,7 +544,7 @@ namespace PaymentGateway {
         return 0;
       }
 
-      public override int ValidateTransactionNumber() {
+      public override int ValidateRequiredFields() {
         // An amount is required only for AuthorizationType 4 or 5, and type 4 additionally
         // requires it to be exactly zero (checked below).
         bool valid = !(AuthorizationType != 5 && AuthorizationType != 4) || TransactionAmount.h() != 0;
@@ -556,7 +556,7 @@ namespace PaymentGateway {
         if (!valid) throw new EngineException(593, "Card data for AVSAndCVVOnly transactions must be manually keyed.");
         valid = AuthorizationType != 4 || !(TransactionAmount.h() > 0);
         if (!valid) throw new EngineException(593, "AVSAndCVVOnly transactions require a TransactionAmount of 0.");
-        return base.ValidateTransactionNumber();
+        return base.ValidateRequiredFields();
       }
 
       public int WriteSecurityFlags(RecordWriter2 writer) {
@@ -665,9 +665,9 @@ namespace PaymentGateway {
             } else {
               FieldWriter.B(writer, "R014");
               FieldWriter.Y(writer, GetModeIndicator(), 1);
-              FieldWriter.u(writer, RequestField1, 15);
-              FieldWriter.u(writer, RequestField2, 4);
-              FieldWriter.u(writer, PaymentIndicator, 1);
+              FieldWriter.a(writer, RequestField1, 15);
+              FieldWriter.a(writer, RequestField2, 4);
+              FieldWriter.a(writer, PaymentIndicator, 1);
               writer.f(' ');
               if (GetCardEntryMode() == 2) {
                 FieldWriter.Y(writer, "", 12);
@@ -682,7 +682,7 @@ namespace PaymentGateway {
               FieldWriter.Y(writer, GetModeIndicator(), 1);
               FieldWriter.Y(writer, ItemIndicator.S(), 15);
               FieldWriter.Y(writer, ItemCode.S(), 4);
-              FieldWriter.u(writer, PaymentIndicator, 1);
+              FieldWriter.a(writer, PaymentIndicator, 1);
               writer.f(' ');
               FieldWriter.a(writer, "0", 12);
               FieldWriter.a(writer, "0", 12);
@@ -694,7 +694,7 @@ namespace PaymentGateway {
               FieldWriter.Y(writer, "I", 1);
               FieldWriter.Y(writer, ItemIndicator.S(), 15);
               FieldWriter.Y(writer, ItemCode.S(), 4);
-              FieldWriter.u(writer, PaymentIndicator, 1);
+              FieldWriter.a(writer, PaymentIndicator, 1);
               FieldWriter.a(writer, "0", 13);
               FieldWriter.a(writer, "0", 12);
             }
@@ -718,7 +718,7 @@ namespace PaymentGateway {
               }
               FieldWriter.Y(writer, "", 15);
               FieldWriter.Y(writer, "", 4);
-              FieldWriter.u(writer, PaymentIndicator, 1);
+              FieldWriter.a(writer, PaymentIndicator, 1);
               writer.f(' ');
               if (GetCardEntryMode() == 2 || GetCardEntryMode() == 3) {
                 FieldWriter.Y(writer, "", 12);
@@ -784,7 +784,7 @@ namespace PaymentGateway {
               break;
             }
             if (GetCardEntryMode() == 1 || GetCardEntryMode() == 7) {
-              FieldWriter.f(writer, ReferenceNumber, 6, ' ', 1);
+              FieldWriter.L(writer, ReferenceNumber, 6, ' ', 1);
               FieldWriter.O(writer, PinVerified ? 1 : 0, 1);
             } else {
               FieldWriter.L(writer, "", 6, '0', 1);
@@ -796,7 +796,7 @@ namespace PaymentGateway {
           }
           if (((Card.p() && ((IEngineAccess)this).D(Card.I()) > 0) || (GetIndustryType() == 4 && GetCardEntryMode() != 2 && GetCardEntryMode() != 3)) && !IsIncremental) {
             FieldWriter.B(writer, "A049");
-            writer.r(StringHelper.nm(Card.N()));
+            writer.r(FieldWriter.nm(Card.N()));
             FieldWriter.L(writer, Card.I(), 4, ' ', 2);
           }
           if (reversal && GetRequestType() == 2) {
@@ -877,7 +877,7 @@ namespace PaymentGateway {
                 amountType = "4X";
                 break;
               }
-              amount.A();
+              amount.t();
               if (amount.v() == 0 || ((IEngineAccess)this).D(amountType) == 0) continue;
               writer.r("00");
               writer.r(amountType);
@@ -956,7 +956,7 @@ namespace PaymentGateway {
             writer.Z(28);
           }
         }
-        FieldWriter.B(writer, StringHelper.nY(Card.M()));
+        FieldWriter.B(writer, FieldWriter.nY(Card.M()));
         FieldWriter.E(writer, 28);
         FieldWriter.B(writer, PinCapability.S());
         FieldWriter.E(writer, 28);
@@ -989,14 +989,14 @@ namespace PaymentGateway {
         return 0;
       }
 
-      public override int PrepareRequest() {
+      protected internal override int OnBeforeSend() {
         // Response fields are cleared before each request so values from a previous reply cannot
         // carry over.
         ClearResponseFields();
-        return base.PrepareRequest();
+        return base.OnBeforeSend();
       }
 
-      public override int ParseResponse(string response) {
+      public override int OnTransactionResult(string response) {
         ((IMerchantSettings)this).r.h(response);
         CsvSplitter splitter = new CsvSplitter();
         byte[] separators = new byte[2];
@@ -1018,7 +1018,7 @@ namespace PaymentGateway {
         TextBuffer tag = new TextBuffer();
         TextBuffer reportedTime = new TextBuffer();
         while (splitter.u()) {
-          tag.g(splitter.X());
+          tag.g(splitter.O());
           if (tag.e("A014") || tag.e("R014") || tag.e("I014")) {
             // A014, R014 and I014 share one layout: a 1-character code at 4, 15 characters at 5, 4
             // characters at 20 and a 1-character type at 24. For entry mode 3 they also carry 12
@@ -1050,7 +1050,7 @@ namespace PaymentGateway {
               commercialIndicator = 4;
               break;
             default:
-              a(new EngineException(519, "Invalid Commercial Card Indicator returned in response."));
+              ReportError(new EngineException(519, "Invalid Commercial Card Indicator returned in response."));
               // An unknown indicator is reported as a warning and then treated the same as 'T'
               // (value 4), so parsing continues.
               commercialIndicator = 4;
@@ -1105,7 +1105,7 @@ namespace PaymentGateway {
             tag.tU(3);
             subfields.b(responseA0ds.S(), subSeparators);
             while (subfields.u()) {
-              tag.g(subfields.X());
+              tag.g(subfields.O());
               if (tag.e("04")) {
                 reportedTime.g(tag.tV(2));
               }

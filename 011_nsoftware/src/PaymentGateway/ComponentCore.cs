@@ -50,12 +50,12 @@ namespace PaymentGateway
 
         public string GetBillingAddress()
         {
-            return this.fileCreationDate.GetValue();
+            return this.fileCreationDate.S();
         }
 
         public void SetFileCreationDate(string value)
         {
-            FieldWriter.SetFixedText(this.fileCreationDate, value, 14, 14, 2);
+            FieldWriter.D(this.fileCreationDate, value, 14, 14, 2);
         }
 
         public int GetFileSize()
@@ -70,12 +70,12 @@ namespace PaymentGateway
 
         public string GetStan()
         {
-            return this.fileCrc.GetValue();
+            return this.fileCrc.S();
         }
 
         public void SetFileCrc(string value)
         {
-            FieldWriter.SetFixedText(this.fileCrc, value, 4, 4, 0);
+            FieldWriter.D(this.fileCrc, value, 4, 4, 0);
         }
 
         public bool SubmitKeyUpdate()
@@ -95,7 +95,7 @@ namespace PaymentGateway
 
         public int GetSequenceNumber()
         {
-            return (this.sequenceNumber.GetLength() > 0) ? this.sequenceNumber.ToInt() : 0;
+            return (this.sequenceNumber.v() > 0) ? this.sequenceNumber.h() : 0;
         }
 
         public void SetSequenceNumber(int value)
@@ -105,32 +105,32 @@ namespace PaymentGateway
 
         public string GetClientNumber()
         {
-            return this.clientNumber.GetValue();
+            return this.clientNumber.S();
         }
 
         public void SetUtcTransactionDate(string value)
         {
-            FieldWriter.SetFixedText(this.clientNumber, value, 4, 4, 0);
+            FieldWriter.D(this.clientNumber, value, 4, 4, 0);
         }
 
         public string GetReferenceNumber()
         {
-            return this.referenceNumber.GetValue();
+            return this.referenceNumber.S();
         }
 
         public void SetReferenceNumber(string value)
         {
-            this.referenceNumber.SetValue(value);
+            this.referenceNumber.g(value);
         }
 
         public string GetEmvData()
         {
-            return this.emvData.GetValue();
+            return this.emvData.S();
         }
 
         public void SetEmvData(string value)
         {
-            this.emvData.SetValue(value);
+            this.emvData.g(value);
         }
 
         public ObjectList GetCaKeys()
@@ -145,17 +145,17 @@ namespace PaymentGateway
         public override int ResetState()
         {
             base.ResetState();
-            this.keyData.Clear();
-            this.fileCreationDate.Clear();
-            this.fileCrc.Clear();
-            this.clientNumber.Clear();
-            this.sequenceNumber.Clear();
-            this.pendingKeyText.Clear();
+            this.keyData.q();
+            this.fileCreationDate.q();
+            this.fileCrc.q();
+            this.clientNumber.q();
+            this.sequenceNumber.q();
+            this.pendingKeyText.q();
             // A new list is created rather than cleared, so a list handed out earlier by GetCaKeys
             // keeps the keys it already held.
             this.caKeys = new ObjectList();
-            this.referenceNumber.Clear();
-            this.emvData.Clear();
+            this.referenceNumber.q();
+            this.emvData.q();
             this.fileSize = 0;
             this.keySource = 0;
             // 0x11 is the only code for which AddFileDownloadGroup writes a FileDLGrp.
@@ -185,38 +185,38 @@ namespace PaymentGateway
 
         protected internal override void AddCommonGroup(TextBuffer buffer)
         {
-            buffer.Append("<CommonGrp>");
-            FieldWriter.AppendElement(buffer, "TxnType", this.GetTransactionTypeName());
-            FieldWriter.AppendElement(buffer, "LocalDateTime", this.GetLocalTransactionDate());
-            FieldWriter.AppendElement(buffer, "TrnmsnDateTime", this.GetUtcTransactionDate());
-            FieldWriter.AppendElement(buffer, "STAN", base.GetStan());
-            FieldWriter.AppendElement(buffer, "TPPID", this.GetTppId());
-            FieldWriter.AppendElement(buffer, "TermID", ((IMerchantSettings) this).GetTerminalId());
-            FieldWriter.AppendElement(buffer, "MerchID", this.GetMerchantId());
-            FieldWriter.AppendElement(buffer, "GroupID", ((IMerchantSettings) this).GetGroupId());
-            buffer.Append("</CommonGrp>");
+            buffer.f("<CommonGrp>");
+            FieldWriter.p(buffer, "TxnType", this.GetTransactionTypeName());
+            FieldWriter.p(buffer, "LocalDateTime", this.GetLocalTransactionDate());
+            FieldWriter.p(buffer, "TrnmsnDateTime", this.GetUtcTransactionDate());
+            FieldWriter.p(buffer, "STAN", base.GetStan());
+            FieldWriter.p(buffer, "TPPID", this.GetTppId());
+            FieldWriter.p(buffer, "TermID", ((IMerchantSettings) this).GetTerminalId());
+            FieldWriter.p(buffer, "MerchID", this.GetMerchantId());
+            FieldWriter.p(buffer, "GroupID", ((IMerchantSettings) this).GetGroupId());
+            buffer.f("</CommonGrp>");
         }
 
         /// <summary>
         /// "KeyBlockSize" can be both read and written. "KeyData" can only be read; a write falls
         /// through to the base class.
         /// </summary>
-        protected internal override string ReadFieldValue(FieldReader field)
+        protected internal override string ReadSetting(FieldReader field)
         {
-            if (field.IsNamed("KeyBlockSize"))
+            if (field.c("KeyBlockSize"))
             {
-                if (field.IsGet())
+                if (field.y())
                 {
                     return ("" + this.keyBlockSize);
                 }
-                this.keyBlockSize = field.GetIntValue();
+                this.keyBlockSize = field.Q();
                 return "";
             }
-            if (field.IsNamed("KeyData") && field.IsGet())
+            if (field.c("KeyData") && field.y())
             {
-                return ("" + this.keyData.GetValue());
+                return ("" + this.keyData.S());
             }
-            return base.ReadFieldValue(field);
+            return base.ReadSetting(field);
         }
 
         /// <summary>
@@ -224,42 +224,42 @@ namespace PaymentGateway
         /// pending key text. A response with neither group leaves responseCode unchanged, so the
         /// download loop keeps running.
         /// </summary>
-        public override int ParseResponseXml(string xml)
+        public override int OnTransactionResult(string xml)
         {
             XmlDocumentReader document = new XmlDocumentReader((object) null, new object());
-            document.SetBuildDom(true);
-            document.Parse(xml);
+            document.p(true);
+            document.g(xml);
             TextBuffer path = new TextBuffer();
-            path.SetValue("/GMF/AdminResponse/FileDLGrp");
-            if (document.Exists(path.GetValue()))
+            path.g("/GMF/AdminResponse/FileDLGrp");
+            if (document.bI(path.S()))
             {
-                this.functionCode.SetValue(ResponseXmlReader.GetText(document, path.GetValue(), "/FunCode"));
+                this.functionCode.g(ResponseXmlReader.i(document, path.S(), "/FunCode"));
                 // The host supplies the next offset, and that offset is sent back as ReqFileOffset
                 // on the next request.
-                this.fileOffset = ((IEngineAccess) this).ParseInt(ResponseXmlReader.GetText(document, path.GetValue(), "/NextFileDLOffset"));
-                if (this.functionCode.IsEqual("C") || this.functionCode.IsEqual("L"))
+                this.fileOffset = ((IEngineAccess) this).W(ResponseXmlReader.i(document, path.S(), "/NextFileDLOffset"));
+                if (this.functionCode.c("C") || this.functionCode.c("L"))
                 {
                     TextBuffer block = new TextBuffer();
-                    block.SetValue(ResponseXmlReader.GetText(document, path.GetValue(), "/FBData"));
+                    block.g(ResponseXmlReader.i(document, path.S(), "/FBData"));
                     // "C" means more blocks follow, so a partial last line is held back until the
                     // next block arrives.
-                    this.ParseKeyData(block.GetValue(), this.functionCode.IsEqual("C"));
-                    this.keyData.AppendBytes(block.ToBytes());
+                    this.ParseKeyData(block.S(), this.functionCode.c("C"));
+                    this.keyData.t(block.B());
                 }
                 // File metadata is only recorded on the last block ("L") or on an update notice
                 // ("U"). An "R" request then sends this metadata back to the host.
-                if (this.functionCode.IsEqualIgnoreCase("L") || this.functionCode.IsEqualIgnoreCase("U"))
+                if (this.functionCode.l("L") || this.functionCode.l("U"))
                 {
-                    this.fileCreationDate.SetValue(ResponseXmlReader.GetText(document, path.GetValue(), "/CurrFileCreationDt"));
-                    this.fileCrc.SetValue(ResponseXmlReader.GetText(document, path.GetValue(), "/FileCRC16"));
-                    this.fileSize = ((IEngineAccess) this).ParseInt(ResponseXmlReader.GetText(document, path.GetValue(), "/FileSize"));
+                    this.fileCreationDate.g(ResponseXmlReader.i(document, path.S(), "/CurrFileCreationDt"));
+                    this.fileCrc.g(ResponseXmlReader.i(document, path.S(), "/FileCRC16"));
+                    this.fileSize = ((IEngineAccess) this).W(ResponseXmlReader.i(document, path.S(), "/FileSize"));
                 }
             }
-            path.SetValue("/GMF/AdminResponse/RespGrp");
-            if (document.Exists(path.GetValue()))
+            path.g("/GMF/AdminResponse/RespGrp");
+            if (document.bI(path.S()))
             {
-                this.responseCode.SetValue(ResponseXmlReader.GetText(document, path.GetValue(), "/RespCode"));
-                this.errorData.SetValue(ResponseXmlReader.GetText(document, path.GetValue(), "/ErrorData"));
+                this.responseCode.g(ResponseXmlReader.i(document, path.S(), "/RespCode"));
+                this.errorData.g(ResponseXmlReader.i(document, path.S(), "/ErrorData"));
             }
             return 0;
         }
@@ -271,45 +271,45 @@ namespace PaymentGateway
             {
                 // Anything except "R" counts as a download request, including the "C" and "L"
                 // states left over from the previous response, and is sent as FunCode "D".
-                bool isDownload = !this.functionCode.IsEqualIgnoreCase("R");
+                bool isDownload = !this.functionCode.l("R");
                 bool isKeyed = this.IsKeyedIndustry();
                 TextBuffer group = new TextBuffer();
-                group.SetValue("<FileDLGrp>");
-                FieldWriter.AppendElement(group, "FileType", "EMV2KEY");
-                FieldWriter.AppendElement(group, "FunCode", this.functionCode.IsEqualIgnoreCase("R") ? "R" : "D");
+                group.g("<FileDLGrp>");
+                FieldWriter.p(group, "FileType", "EMV2KEY");
+                FieldWriter.p(group, "FunCode", this.functionCode.l("R") ? "R" : "D");
                 // Only an "R" check for a non-keyed industry sends the current file metadata.
                 // Without stored values, the defaults "01011900000000" and "0000" are sent.
                 if (!isKeyed && !isDownload)
                 {
                     TextBuffer size = new TextBuffer();
-                    size.AppendInt(this.fileSize);
-                    FieldWriter.AppendElement(group, "CurrFileCreationDt", (this.fileCreationDate.GetLength() > 0) ? this.fileCreationDate.GetValue() : "01011900000000");
-                    FieldWriter.AppendElement(group, "FileSize", size.GetValue(), true);
-                    FieldWriter.AppendElement(group, "FileCRC16", (this.fileCrc.GetLength() > 0) ? this.fileCrc.GetValue() : "0000");
+                    size.y(this.fileSize);
+                    FieldWriter.p(group, "CurrFileCreationDt", (this.fileCreationDate.v() > 0) ? this.fileCreationDate.S() : "01011900000000");
+                    FieldWriter.p(group, "FileSize", size.S(), true);
+                    FieldWriter.p(group, "FileCRC16", (this.fileCrc.v() > 0) ? this.fileCrc.S() : "0000");
                 }
                 if (isDownload)
                 {
-                    RecordWriter sequence = new RecordWriter();
+                    RecordWriter2 sequence = new RecordWriter2();
                     // Once "C" clears restartDownload, later requests number their blocks from
                     // blockSequence. The "0001" restart value is used only while the state is
                     // still "D".
-                    if (this.restartDownload && this.functionCode.IsEqualIgnoreCase("D"))
+                    if (this.restartDownload && this.functionCode.l("D"))
                     {
-                        ((RecordWriter2) sequence).AppendText("0001");
+                        ((RecordWriter2) sequence).r("0001");
                     }
                     else
                     {
-                        sequence.AppendPadded(this.blockSequence, 4, '0');
+                        sequence.N(this.blockSequence, 4, '0');
                     }
-                    FieldWriter.AppendElement(group, "FBSeq", sequence.GetValue());
+                    FieldWriter.p(group, "FBSeq", sequence.c());
                 }
                 // Industry types 4 and 6 send only the sequence number, with no size or offset.
                 if (!isKeyed && isDownload)
                 {
-                    FieldWriter.AppendNumberElement(group, "ReqFBMaxSize", this.keyBlockSize);
-                    FieldWriter.AppendNumberElement(group, "ReqFileOffset", this.fileOffset);
+                    FieldWriter.h(group, "ReqFBMaxSize", this.keyBlockSize);
+                    FieldWriter.h(group, "ReqFileOffset", this.fileOffset);
                 }
-                group.Append("</FileDLGrp>");
+                group.f("</FileDLGrp>");
                 this.AppendGroup(body, group, "<FileDLGrp>");
             }
         }
@@ -337,7 +337,7 @@ namespace PaymentGateway
                 downloader.SetClientNumber(this.GetClientNumber());
                 downloader.SetSequenceNumber(this.GetSequenceNumber());
                 downloader.Download();
-                this.keyData.SetValue(downloader.GetKeyData());
+                this.keyData.g(downloader.GetKeyData());
                 this.caKeys = downloader.GetKeys();
             }
             else
@@ -349,56 +349,56 @@ namespace PaymentGateway
                 this.TransactionCode = 0x11;
                 if (!download)
                 {
-                    this.functionCode.SetValue("R");
+                    this.functionCode.g("R");
                 }
                 else
                 {
-                    this.functionCode.SetValue("D");
+                    this.functionCode.g("D");
                     // Only a full download clears keyData and the offset. A check leaves the
                     // earlier key data in place.
-                    this.keyData.Clear();
+                    this.keyData.q();
                     this.fileOffset = 0;
                     this.blockSequence = 1;
                 }
                 // A responseCode of "000" left over from an earlier call means the loop body never
                 // runs.
-                while (!this.responseCode.IsEqualIgnoreCase("000"))
+                while (!this.responseCode.l("000"))
                 {
                     // When the host says "U", the download starts again from offset 0, but
                     // blockSequence keeps counting.
-                    if (this.functionCode.IsEqualIgnoreCase("U"))
+                    if (this.functionCode.l("U"))
                     {
                         this.restartDownload = true;
-                        this.functionCode.SetValue("D");
+                        this.functionCode.g("D");
                         this.fileOffset = 0;
                     }
-                    else if (this.functionCode.IsEqualIgnoreCase("N"))
+                    else if (this.functionCode.l("N"))
                     {
                         this.updateAvailable = false;
                         return;
                     }
-                    else if (this.functionCode.IsEqualIgnoreCase("C"))
+                    else if (this.functionCode.l("C"))
                     {
                         this.restartDownload = false;
                     }
-                    else if (this.functionCode.IsEqualIgnoreCase("L"))
+                    else if (this.functionCode.l("L"))
                     {
                         // "L" was the last block. Its data and file metadata were already stored
                         // by ParseResponseXml.
                         return;
                     }
-                    else if (this.functionCode.IsEqualIgnoreCase("E"))
+                    else if (this.functionCode.l("E"))
                     {
                         TextBuffer message = new TextBuffer();
-                        message.SetValue("Error while downloading the key. ");
-                        message.Append(this.errorData.GetValue());
-                        throw new EngineException(0x321, message.GetValue());
+                        message.g("Error while downloading the key. ");
+                        message.f(this.errorData.S());
+                        throw new EngineException(0x321, message.S());
                     }
-                    writer.Clear();
+                    writer.y();
                     this.ExecuteTransaction();
                     if (!download)
                     {
-                        this.updateAvailable = this.functionCode.IsEqualIgnoreCase("U");
+                        this.updateAvailable = this.functionCode.l("U");
                         return;
                     }
                     // The count increases after every round trip. A "D" request that is sent as
@@ -415,26 +415,26 @@ namespace PaymentGateway
         /// </summary>
         private void ParseKeyData(string text, bool moreBlocks)
         {
-            this.pendingKeyText.Append(text);
-            this.pendingKeyText.Replace("\r", "");
+            this.pendingKeyText.f(text);
+            this.pendingKeyText.k("\r", "");
             CsvSplitter lines = new CsvSplitter();
             CsvSplitter fields = new CsvSplitter();
-            lines.Split(this.pendingKeyText.GetValue(), "\n");
-            lines.SetIgnoreEmpty(true);
+            lines.D(this.pendingKeyText.S(), "\n");
+            lines.J(true);
             TextBuffer line = new TextBuffer();
             bool keepLine = true;
-            while (lines.HasNext())
+            while (lines.u())
             {
-                line.SetValue(lines.Next());
-                fields.Split(line.GetValue(), ",");
-                fields.SetIgnoreEmpty(true);
+                line.g(lines.O());
+                fields.D(line.S(), ",");
+                fields.J(true);
                 // Fields are counted as commas plus one, so empty fields count too. Example:
                 // "a,,b" gives 3 fields.
                 int position = 0;
                 int fieldCount = 1;
                 while (position >= 0)
                 {
-                    position = line.IndexOf(",", position);
+                    position = line.w(",", position);
                     if (position >= 0)
                     {
                         position++;
@@ -444,8 +444,8 @@ namespace PaymentGateway
                 if (fieldCount == 2)
                 {
                     TextBuffer header = new TextBuffer();
-                    header.SetValue(fields.Next());
-                    if (!header.IsEqualIgnoreCase("CA_KEYS"))
+                    header.g(fields.O());
+                    if (!header.l("CA_KEYS"))
                     {
                         keepLine = true;
                         break;
@@ -458,22 +458,22 @@ namespace PaymentGateway
                     // When more blocks follow and the text does not end in a newline, the last
                     // eight-field line may still be cut off, so it is kept for later instead of
                     // being parsed.
-                    if ((moreBlocks && !lines.HasNext()) && !this.pendingKeyText.EndsWith("\n"))
+                    if ((moreBlocks && !lines.u()) && !this.pendingKeyText.q("\n"))
                     {
                         keepLine = true;
                         break;
                     }
                     KeyDetailsCore key = new KeyDetailsCore();
-                    key.SetRid(fields.Next());
+                    key.SetRid(fields.O());
                     // Fields 2 and 3 are skipped, so the key gets the RID, key index, exponent,
                     // modulus, checksum and expiry from the other six fields.
-                    fields.Next();
-                    fields.Next();
-                    key.SetKeyIndex(fields.Next());
-                    key.SetExponent(fields.Next());
-                    key.SetModulus(fields.Next());
-                    key.SetChecksum(fields.Next());
-                    key.SetExpirationDate(fields.Next());
+                    fields.O();
+                    fields.O();
+                    key.SetKeyIndex(fields.O());
+                    key.SetExponent(fields.O());
+                    key.SetModulus(fields.O());
+                    key.SetChecksum(fields.O());
+                    key.SetExpirationDate(fields.O());
                     this.caKeys.Add(key);
                     keepLine = false;
                 }
@@ -482,7 +482,7 @@ namespace PaymentGateway
                     keepLine = true;
                     // A bad line is only allowed as the last line, where it may be half of a
                     // record split across blocks. Anywhere else it is a format error.
-                    if (lines.HasNext())
+                    if (lines.u())
                     {
                         throw new EngineException(0x321, "Invalid format of key data.");
                     }
@@ -493,11 +493,11 @@ namespace PaymentGateway
             {
                 // Keeps the current line. The break statements above leave `line` on that line, so
                 // this is the text carried into the next block.
-                this.pendingKeyText.SetLeft(line.GetValue(), line.GetLength());
+                this.pendingKeyText.v(line.S(), line.v());
             }
             else
             {
-                this.pendingKeyText.Clear();
+                this.pendingKeyText.q();
             }
         }
 
@@ -509,7 +509,7 @@ namespace PaymentGateway
             return ((((FdmsTransaction) this).GetIndustryType() == 6) || (((FdmsTransaction) this).GetIndustryType() == 4));
         }
 
-        public override void OnStatus(string message)
+        public override void LogMessage(string message)
         {
             if (this.keyManager != null)
             {
@@ -541,13 +541,13 @@ namespace PaymentGateway
             }
         }
 
-        public override void OnDataPacketIn(byte[] packet)
+        public override void OnResponseBytes(byte[] packet)
         {
             if (this.keyManager != null)
                 this.keyManager.FireDataPacketIn(packet);
         }
 
-        public override void OnDataPacketOut(byte[] packet)
+        public override void OnRequestBytes(byte[] packet)
         {
             if (this.keyManager != null)
                 this.keyManager.FireDataPacketOut(packet);

@@ -139,7 +139,7 @@ namespace PaymentGateway
 			}
 		}
 
-		protected internal override string ConfigureSetting(FieldReader setting)
+		protected internal override string ReadSetting(FieldReader setting)
 		{
 			if (setting.c("EMVData"))
 			{
@@ -176,7 +176,7 @@ namespace PaymentGateway
 				SetPrestigiousIndicator(setting.Q());
 				return "";
 			}
-			return base.ConfigureSetting(setting);
+			return base.ReadSetting(setting);
 		}
 	}
 }

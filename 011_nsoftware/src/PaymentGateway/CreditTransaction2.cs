@@ -26,7 +26,7 @@ namespace PaymentGateway {
       }
     }
 
-    public override void ReportError(int pValue, string pValue2) {
+    public override void OnError(int pValue, string pValue2) {
       if (this.host != null) this.host.FireError(pValue, pValue2);
     }
 
@@ -89,7 +89,7 @@ namespace PaymentGateway {
       base.Level2Info = pValue;
     }
 
-    protected internal override string ApplyRequestOption(FieldReader pValue) {
+    protected internal override string ReadSetting(FieldReader pValue) {
       // Each option returns its current value when y() is true and stores a new value otherwise.
       // Unknown names go to the base class.
       if (pValue.c("Healthcare") == true) {
@@ -131,7 +131,7 @@ namespace PaymentGateway {
         if (pValue.y()) return debugOverrideSettleModeCheck ? "True" : "False";
         debugOverrideSettleModeCheck = pValue.I();
       }
-      else return base.ApplyRequestOption(pValue);
+      else return base.ReadSetting(pValue);
       return "";
     }
 

@@ -178,7 +178,7 @@ namespace PaymentGateway
                 {
                     throw new EngineException(ex);
                 }
-                a(ex);
+                ReportError(ex);
             }
         }
 
@@ -282,13 +282,13 @@ namespace PaymentGateway
         public XmlFieldReader XmlReader = new XmlFieldReader();
         public IMerchantSettings(object owner, object settings) : base(owner, settings) {
         }
-        public virtual void LogMessage(string message)
+        public override void LogMessage(string message)
         {
         }
-        public virtual void OnResponseBytes(byte[] data)
+        public override void OnResponseBytes(byte[] data)
         {
         }
-        public virtual void OnRequestBytes(byte[] data)
+        public override void OnRequestBytes(byte[] data)
         {
         }
         public string GetAppId()
@@ -343,10 +343,10 @@ namespace PaymentGateway
         {
             return "";
         }
-        public override void SetClientTimeout(int timeout)
+        public override void SetTimeout(int timeout)
         {
             this.clientTimeout = timeout;
-            base.SetClientTimeout(timeout);
+            base.SetTimeout(timeout);
         }
         public int SetAppId(string value)
         {
@@ -408,7 +408,7 @@ namespace PaymentGateway
         {
             return this.GroupIdBuffer.g(value);
         }
-        public virtual int Reset()
+        public virtual int ResetState()
         {
             this.UseBase64 = false;
             this.debugTrace = false;
@@ -488,7 +488,7 @@ namespace PaymentGateway
                                     {
                                         return FirewallSettings.B();
                                     }
-                                    FirewallSettings.O(setting.J());
+                                    FirewallSettings.O(setting.c());
                                 }
                                 else
                                 {
@@ -518,7 +518,7 @@ namespace PaymentGateway
                                                 {
                                                     return FirewallSettings.l();
                                                 }
-                                                FirewallSettings.Q(setting.J());
+                                                FirewallSettings.Q(setting.c());
                                             }
                                             else
                                             {
@@ -528,7 +528,7 @@ namespace PaymentGateway
                                                     {
                                                         return FirewallSettings.r();
                                                     }
-                                                    FirewallSettings.D(setting.J());
+                                                    FirewallSettings.D(setting.c());
                                                 }
                                                 else
                                                 {
@@ -845,7 +845,7 @@ namespace PaymentGateway
             catch (EngineException ex)
             {
                 TextBuffer message = new TextBuffer();
-                message.g(ex.y());
+                message.g(ex.GetDescription());
                 throw new EngineException(530, message.S());
             }
             if (!this.ReturnCode.c("000"))

@@ -347,7 +347,7 @@ namespace PaymentGateway
 
 		private int AddendumType()
 		{
-			return a.D(mProcessingCode.S());
+			return Formatter.D(mProcessingCode.S());
 		}
 
 		private int CardBrandType()
@@ -377,7 +377,7 @@ namespace PaymentGateway
 			// that.
 			if(mAccountDataSource.v()<=0)
 			{
-				mAccountDataSource.g(StringHelper.ne(EntryDataSource()));
+				mAccountDataSource.g(FieldWriter.ne(EntryDataSource()));
 			}
 			return mAccountDataSource.S();
 		}
@@ -589,77 +589,77 @@ namespace PaymentGateway
 
 		public int SetDebitCashBack(string value)
 		{
-			return a.W(mDebitCashBack,value,12);
+			return Formatter.W(mDebitCashBack,value,12);
 		}
 
 		public int SetDebitTrace(string value)
 		{
-			return a.W(mDebitTrace,value,6);
+			return Formatter.W(mDebitTrace,value,6);
 		}
 
 		public int SetDebitNetworkId(string value)
 		{
-			return a.W(mDebitNetworkId,value,1);
+			return Formatter.W(mDebitNetworkId,value,1);
 		}
 
 		public int SetDebitSettleDate(string value)
 		{
-			return a.W(mDebitSettleDate,value,4);
+			return Formatter.W(mDebitSettleDate,value,4);
 		}
 
 		public int SetDebitRetrievalNumber(string value)
 		{
-			return a.W(mDebitRetrievalNumber,value,12);
+			return Formatter.W(mDebitRetrievalNumber,value,12);
 		}
 
 		public int SetOriginalPurchaseDate(string value)
 		{
-			return a.W(mOriginalPurchaseDate,value,8);
+			return Formatter.W(mOriginalPurchaseDate,value,8);
 		}
 
 		public int SetRentalReturnCity(string value)
 		{
-			return a.W(mRentalReturnCity,value,18);
+			return Formatter.W(mRentalReturnCity,value,18);
 		}
 
 		public int SetRentalCheckIn(string value)
 		{
-			return a.B(mRentalCheckIn,value,6,2);
+			return Formatter.B(mRentalCheckIn,value,6,2);
 		}
 
 		public int SetRentalNoShow(string value)
 		{
-			return a.W(mRentalNoShow,value,1);
+			return Formatter.W(mRentalNoShow,value,1);
 		}
 
 		public int SetRentalReturnState(string value)
 		{
-			return a.W(mRentalReturnState,value,3);
+			return Formatter.W(mRentalReturnState,value,3);
 		}
 
 		public int SetRentalReturnLocation(string value)
 		{
-			return a.W(mRentalReturnLocation,value,10);
+			return Formatter.W(mRentalReturnLocation,value,10);
 		}
 
 		public int SetRenterName(string value)
 		{
-			return a.W(mRenterName,value,20);
+			return Formatter.W(mRenterName,value,20);
 		}
 
 		public int SetRentalExtraCharges(string value)
 		{
-			return a.W(mRentalExtraCharges,value,6);
+			return Formatter.W(mRentalExtraCharges,value,6);
 		}
 
 		public int SetHotelRateAmount(string value)
 		{
-			return a.W(mHotelRateAmount,value,12);
+			return Formatter.W(mHotelRateAmount,value,12);
 		}
 
 		public int SetRetrievalNumber(string value)
 		{
-			return a.W(mRetrievalNumber,value,12);
+			return Formatter.W(mRetrievalNumber,value,12);
 		}
 
 		public int SetHotelChargeType(int value)
@@ -740,7 +740,7 @@ namespace PaymentGateway
 			{
 				throw new EngineException(503, "Out of range (cannot be negative).");
 			}
-			return a.B(mAuthorizedAmount,value,12,2);
+			return Formatter.B(mAuthorizedAmount,value,12,2);
 		}
 
 		public int SetCardNumber(string value)
@@ -749,12 +749,12 @@ namespace PaymentGateway
 			card.S(value);
 			if(HeartlandEncrypted())
 			{
-				return a.B(mCardNumber,card.O(),22,0);
+				return Formatter.B(mCardNumber,card.O(),22,0);
 			}
 			else
 			{
 				card.D();
-				return a.B(mCardNumber,card.O(),22,2);
+				return Formatter.B(mCardNumber,card.O(),22,2);
 			}
 		}
 
@@ -814,7 +814,7 @@ namespace PaymentGateway
 			{
 				throw new EngineException(503, "Settlement amount may not be negative.");
 			}
-			return a.B(mSettlementAmount,value,12,2);
+			return Formatter.B(mSettlementAmount,value,12,2);
 		}
 
 		public int SetTransactionNumber(int value)
@@ -829,87 +829,87 @@ namespace PaymentGateway
 
 		public int SetPurchaseIdentifier(string value)
 		{
-			return a.W(mPurchaseIdentifier,value,25);
+			return Formatter.W(mPurchaseIdentifier,value,25);
 		}
 
 		public int SetResponseAci(string value)
 		{
-			return a.W(mResponseAci,value,1);
+			return Formatter.W(mResponseAci,value,1);
 		}
 
 		public int SetResponseApprovalCode(string value)
 		{
-			return a.W(mResponseApprovalCode,value,6);
+			return Formatter.W(mResponseApprovalCode,value,6);
 		}
 
 		public int SetResponseAuthSource(string value)
 		{
-			return a.W(mResponseAuthSource,value,1);
+			return Formatter.W(mResponseAuthSource,value,1);
 		}
 
 		public int SetResponseAvs(string value)
 		{
-			return a.W(mResponseAvs,value,1);
+			return Formatter.W(mResponseAvs,value,1);
 		}
 
 		public int SetResponseCode(string value)
 		{
-			return a.W(mResponseCode,value,2);
+			return Formatter.W(mResponseCode,value,2);
 		}
 
 		public int SetTransactionDate(string value)
 		{
-			return a.B(mTransactionDate,value,6,2);
+			return Formatter.B(mTransactionDate,value,6,2);
 		}
 
 		public int SetTransactionId(string value)
 		{
-			return a.W(mTransactionId,value,15);
+			return Formatter.W(mTransactionId,value,15);
 		}
 
 		public int SetTransactionTime(string value)
 		{
-			return a.B(mTransactionTime,value,6,2);
+			return Formatter.B(mTransactionTime,value,6,2);
 		}
 
 		public int SetValidationCode(string value)
 		{
-			return a.W(mValidationCode,value,4);
+			return Formatter.W(mValidationCode,value,4);
 		}
 
 		public int SetRequestedAci(string value)
 		{
-			return a.W(mRequestedAci,value,1);
+			return Formatter.W(mRequestedAci,value,1);
 		}
 
 		public int SetCardholderId(string value)
 		{
-			return a.W(mCardholderId,value,1);
+			return Formatter.W(mCardholderId,value,1);
 		}
 
 		public int SetEci(string value)
 		{
-			return a.W(mEci,value,1);
+			return Formatter.W(mEci,value,1);
 		}
 
 		public int SetTotalAuthorizedAmount(string value)
 		{
-			return a.B(mTotalAuthorizedAmount,value,12,2);
+			return Formatter.B(mTotalAuthorizedAmount,value,12,2);
 		}
 
 		public int SetCashOverAmount(string value)
 		{
-			return a.W(mCashOverAmount,value,12);
+			return Formatter.W(mCashOverAmount,value,12);
 		}
 
 		public int SetSurchargeAmount(string value)
 		{
-			return a.W(mSurchargeAmount,value,9);
+			return Formatter.W(mSurchargeAmount,value,9);
 		}
 
 		public int SetAccountDataSource(string value)
 		{
-			return a.B(mAccountDataSource,value,1,0);
+			return Formatter.B(mAccountDataSource,value,1,0);
 		}
 
 		public int SetGratuity(string value)
@@ -918,7 +918,7 @@ namespace PaymentGateway
 			{
 				throw new EngineException(503, "Gratuity may not be negative.");
 			}
-			return a.B(mGratuity,value,12,2);
+			return Formatter.B(mGratuity,value,12,2);
 		}
 
 		public int SetGoodsIndicator(int value)
@@ -954,12 +954,12 @@ namespace PaymentGateway
 
 		public int SetMsdi(string value)
 		{
-			return a.B(mMsdi,value,1,0);
+			return Formatter.B(mMsdi,value,1,0);
 		}
 
 		public int SetVisaMvv(string value)
 		{
-			return a.B(mVisaMvv,value,10,1);
+			return Formatter.B(mVisaMvv,value,10,1);
 		}
 
 		public int SetPartiallyReversed(bool value)
@@ -1030,52 +1030,52 @@ namespace PaymentGateway
 
 		public int SetPosDataCode(string value)
 		{
-			return a.B(mPosDataCode,value,12,0);
+			return Formatter.B(mPosDataCode,value,12,0);
 		}
 
 		public int SetRetailDepartmentName(string value)
 		{
-			return a.B(mRetailDepartmentName,value,40,1);
+			return Formatter.B(mRetailDepartmentName,value,40,1);
 		}
 
 		public int SetLocationDetailName(string value)
 		{
-			return a.B(mLocationDetailName,value,38,1);
+			return Formatter.B(mLocationDetailName,value,38,1);
 		}
 
 		public int SetLocationDetailAddress(string value)
 		{
-			return a.B(mLocationDetailAddress,value,38,1);
+			return Formatter.B(mLocationDetailAddress,value,38,1);
 		}
 
 		public int SetLocationDetailCity(string value)
 		{
-			return a.B(mLocationDetailCity,value,21,1);
+			return Formatter.B(mLocationDetailCity,value,21,1);
 		}
 
 		public int SetLocationDetailRegion(string value)
 		{
-			return a.B(mLocationDetailRegion,value,3,1);
+			return Formatter.B(mLocationDetailRegion,value,3,1);
 		}
 
 		public int SetLocationDetailCountry(string value)
 		{
-			return a.B(mLocationDetailCountry,value,3,1);
+			return Formatter.B(mLocationDetailCountry,value,3,1);
 		}
 
 		public int SetLocationDetailPostal(string value)
 		{
-			return a.B(mLocationDetailPostal,value,15,1);
+			return Formatter.B(mLocationDetailPostal,value,15,1);
 		}
 
 		public int SetRequesterName(string value)
 		{
-			return a.B(mRequesterName,value,38,0);
+			return Formatter.B(mRequesterName,value,38,0);
 		}
 
 		public int SetTotalTaxAmount(string value)
 		{
-			return a.B(mTotalTaxAmount,value,12,2);
+			return Formatter.B(mTotalTaxAmount,value,12,2);
 		}
 
 		public int SetDetailExtension(string value)
@@ -1085,17 +1085,17 @@ namespace PaymentGateway
 
 		public int SetEmvTranType(string value)
 		{
-			return a.B(mEmvTranType,value,2,1);
+			return Formatter.B(mEmvTranType,value,2,1);
 		}
 
 		public int SetEmvTranDate(string value)
 		{
-			return a.B(mEmvTranDate,value,6,2);
+			return Formatter.B(mEmvTranDate,value,6,2);
 		}
 
 		public int SetEmvVerificationResult(string value)
 		{
-			return a.B(mEmvVerificationResult,value,10,1);
+			return Formatter.B(mEmvVerificationResult,value,10,1);
 		}
 
 		public int SetEmvCurrencyCode(string value)
@@ -1108,82 +1108,82 @@ namespace PaymentGateway
 			{
 				code.tU(1);
 			}
-			return a.B(mEmvCurrencyCode,code.S(),3,2);
+			return Formatter.B(mEmvCurrencyCode,code.S(),3,2);
 		}
 
 		public int SetEmvAppTranCounter(string value)
 		{
-			return a.B(mEmvAppTranCounter,value,4,1);
+			return Formatter.B(mEmvAppTranCounter,value,4,1);
 		}
 
 		public int SetEmvAppInterchangeProfile(string value)
 		{
-			return a.B(mEmvAppInterchangeProfile,value,4,1);
+			return Formatter.B(mEmvAppInterchangeProfile,value,4,1);
 		}
 
 		public int SetEmvAppCryptogram(string value)
 		{
-			return a.B(mEmvAppCryptogram,value,16,1);
+			return Formatter.B(mEmvAppCryptogram,value,16,1);
 		}
 
 		public int SetEmvUnpredictableNum(string value)
 		{
-			return a.B(mEmvUnpredictableNum,value,8,1);
+			return Formatter.B(mEmvUnpredictableNum,value,8,1);
 		}
 
 		public int SetEmvIssuerAppData(string value)
 		{
-			return a.B(mEmvIssuerAppData,value,64,1);
+			return Formatter.B(mEmvIssuerAppData,value,64,1);
 		}
 
 		public int SetEmvCryptogramInfoData(string value)
 		{
-			return a.B(mEmvCryptogramInfoData,value,2,1);
+			return Formatter.B(mEmvCryptogramInfoData,value,2,1);
 		}
 
 		public int SetEmvTerminalCapabilities(string value)
 		{
-			return a.B(mEmvTerminalCapabilities,value,6,1);
+			return Formatter.B(mEmvTerminalCapabilities,value,6,1);
 		}
 
 		public int SetEmvCardSeqNum(string value)
 		{
-			return a.B(mEmvCardSeqNum,value,3,2);
+			return Formatter.B(mEmvCardSeqNum,value,3,2);
 		}
 
 		public int SetEmvIssuerAuthData(string value)
 		{
-			return a.B(mEmvIssuerAuthData,value,32,1);
+			return Formatter.B(mEmvIssuerAuthData,value,32,1);
 		}
 
 		public int SetEmvCvmResults(string value)
 		{
-			return a.B(mEmvCvmResults,value,6,1);
+			return Formatter.B(mEmvCvmResults,value,6,1);
 		}
 
 		public int SetEmvIssuerScriptResults(string value)
 		{
-			return a.B(mEmvIssuerScriptResults,value,50,1);
+			return Formatter.B(mEmvIssuerScriptResults,value,50,1);
 		}
 
 		public int SetEmvFormFactorId(string value)
 		{
-			return a.B(mEmvFormFactorId,value,8,1);
+			return Formatter.B(mEmvFormFactorId,value,8,1);
 		}
 
 		public int SetEmvCryptogramAmount(string value)
 		{
-			return a.B(mEmvCryptogramAmount,value,12,1);
+			return Formatter.B(mEmvCryptogramAmount,value,12,1);
 		}
 
 		public int SetTsysEtb(string value)
 		{
-			return a.B(mTsysEtb,value,300,0);
+			return Formatter.B(mTsysEtb,value,300,0);
 		}
 
 		public int SetToken(string value)
 		{
-			return a.B(mToken,value,19,1);
+			return Formatter.B(mToken,value,19,1);
 		}
 
 		public int ResetFields()
@@ -1544,158 +1544,158 @@ namespace PaymentGateway
 
 		public int WriteXml(TextBuffer xml)
 		{
-			a.J(true);
+			Formatter.J(true);
 			xml.g("<VitalDetailAggregate>");
-			a.p(xml, "AccountDataSource", AccountDataSource());
-			a.h(xml,"EntryDataSource",EntryDataSource());
-			a.p(xml, "AuthorizedAmount", AuthorizedAmount());
-			a.p(xml, "CardholderId", CardholderId());
-			a.p(xml, "CardNumber", CardNumber());
-			a.h(xml,"CardExpMonth",CardExpMonth());
-			a.h(xml,"CardExpYear",CardExpYear());
-			a.p(xml, "CashOverAmount", CashOverAmount());
-			a.p(xml, "ECI", Eci());
-			a.h(xml,"GoodsIndicator",GoodsIndicator());
-			a.p(xml, "Gratuity", Gratuity());
-			a.h(xml,"IndustryType",IndustryType());
-			a.h(xml,"InstallmentCount",InstallmentCount());
-			a.h(xml,"InstallmentNumber",InstallmentNumber());
-			a.p(xml, "PurchaseIdentifier", PurchaseIdentifier());
-			a.p(xml, "RequestedACI", RequestedAci());
-			a.p(xml, "ResponseACI", ResponseAci());
-			a.p(xml, "ResponseApprovalCode", ResponseApprovalCode());
-			a.p(xml, "ResponseAuthSource", ResponseAuthSource());
-			a.p(xml, "ResponseAVS", ResponseAvs());
-			a.p(xml, "ResponseCode", ResponseCode());
-			a.p(xml, "SettlementAmount", SettlementAmount());
-			a.p(xml, "TotalAuthorizedAmount", TotalAuthorizedAmount());
-			a.p(xml, "TransactionDate", TransactionDate());
-			a.p(xml, "TransactionTime", TransactionTime());
-			a.p(xml, "TransactionId", TransactionId());
-			a.h(xml,"TransactionNumber",TransactionNumber());
-			a.h(xml,"TransactionType",TransactionType());
-			a.p(xml, "ValidationCode", ValidationCode());
-			a.h(xml,"VoidIndicator",VoidIndicator()? 1 : 0);
-			a.p(xml, "CardLevelResults", CardLevelResults());
-			a.h(xml,"HotelChargeType",HotelChargeType());
-			a.p(xml, "HotelRateAmount", HotelRateAmount());
-			a.p(xml, "RentalCheckIn", RentalCheckIn());
-			a.p(xml, "RentalExtraCharges", RentalExtraCharges());
-			a.p(xml, "RentalNoShow", RentalNoShow());
-			a.p(xml, "RentalReturnCity", RentalReturnCity());
-			a.p(xml, "RentalReturnState", RentalReturnState());
-			a.p(xml, "RentalReturnLocation", RentalReturnLocation());
-			a.p(xml, "RenterName", RenterName());
-			a.h(xml,"PrestigiousIndicator",PrestigiousIndicator());
-			a.h(xml,"RentalDuration",RentalDuration());
-			a.p(xml, "DebitTrace", DebitTrace());
-			a.p(xml, "DebitNetworkId", DebitNetworkId());
-			a.p(xml, "DebitSettleDate", DebitSettleDate());
-			a.h(xml,"DebitReimbursementAttribute",ReimbursementAttribute());
-			a.p(xml, "DebitRetrievalNumber", DebitRetrievalNumber());
-			a.p(xml, "DebitCashBack", DebitCashBack());
-			a.p(xml, "OriginalPurchaseDate", OriginalPurchaseDate());
-			a.p(xml, "RetrievalNumber", RetrievalNumber());
+			Formatter.p(xml, "AccountDataSource", AccountDataSource());
+			Formatter.h(xml,"EntryDataSource",EntryDataSource());
+			Formatter.p(xml, "AuthorizedAmount", AuthorizedAmount());
+			Formatter.p(xml, "CardholderId", CardholderId());
+			Formatter.p(xml, "CardNumber", CardNumber());
+			Formatter.h(xml,"CardExpMonth",CardExpMonth());
+			Formatter.h(xml,"CardExpYear",CardExpYear());
+			Formatter.p(xml, "CashOverAmount", CashOverAmount());
+			Formatter.p(xml, "ECI", Eci());
+			Formatter.h(xml,"GoodsIndicator",GoodsIndicator());
+			Formatter.p(xml, "Gratuity", Gratuity());
+			Formatter.h(xml,"IndustryType",IndustryType());
+			Formatter.h(xml,"InstallmentCount",InstallmentCount());
+			Formatter.h(xml,"InstallmentNumber",InstallmentNumber());
+			Formatter.p(xml, "PurchaseIdentifier", PurchaseIdentifier());
+			Formatter.p(xml, "RequestedACI", RequestedAci());
+			Formatter.p(xml, "ResponseACI", ResponseAci());
+			Formatter.p(xml, "ResponseApprovalCode", ResponseApprovalCode());
+			Formatter.p(xml, "ResponseAuthSource", ResponseAuthSource());
+			Formatter.p(xml, "ResponseAVS", ResponseAvs());
+			Formatter.p(xml, "ResponseCode", ResponseCode());
+			Formatter.p(xml, "SettlementAmount", SettlementAmount());
+			Formatter.p(xml, "TotalAuthorizedAmount", TotalAuthorizedAmount());
+			Formatter.p(xml, "TransactionDate", TransactionDate());
+			Formatter.p(xml, "TransactionTime", TransactionTime());
+			Formatter.p(xml, "TransactionId", TransactionId());
+			Formatter.h(xml,"TransactionNumber",TransactionNumber());
+			Formatter.h(xml,"TransactionType",TransactionType());
+			Formatter.p(xml, "ValidationCode", ValidationCode());
+			Formatter.h(xml,"VoidIndicator",VoidIndicator()? 1 : 0);
+			Formatter.p(xml, "CardLevelResults", CardLevelResults());
+			Formatter.h(xml,"HotelChargeType",HotelChargeType());
+			Formatter.p(xml, "HotelRateAmount", HotelRateAmount());
+			Formatter.p(xml, "RentalCheckIn", RentalCheckIn());
+			Formatter.p(xml, "RentalExtraCharges", RentalExtraCharges());
+			Formatter.p(xml, "RentalNoShow", RentalNoShow());
+			Formatter.p(xml, "RentalReturnCity", RentalReturnCity());
+			Formatter.p(xml, "RentalReturnState", RentalReturnState());
+			Formatter.p(xml, "RentalReturnLocation", RentalReturnLocation());
+			Formatter.p(xml, "RenterName", RenterName());
+			Formatter.h(xml,"PrestigiousIndicator",PrestigiousIndicator());
+			Formatter.h(xml,"RentalDuration",RentalDuration());
+			Formatter.p(xml, "DebitTrace", DebitTrace());
+			Formatter.p(xml, "DebitNetworkId", DebitNetworkId());
+			Formatter.p(xml, "DebitSettleDate", DebitSettleDate());
+			Formatter.h(xml,"DebitReimbursementAttribute",ReimbursementAttribute());
+			Formatter.p(xml, "DebitRetrievalNumber", DebitRetrievalNumber());
+			Formatter.p(xml, "DebitCashBack", DebitCashBack());
+			Formatter.p(xml, "OriginalPurchaseDate", OriginalPurchaseDate());
+			Formatter.p(xml, "RetrievalNumber", RetrievalNumber());
 			// MSDI, VisaMVV, Substantiated and PartiallyReversed are written only when they carry
 			// data. For VisaMVV and Substantiated the card brand must also match.
 			bool flag = (this.mMsdi.v()>0);
 			if(flag)
 			{
-				a.X(xml, "MSDI", mMsdi);
+				Formatter.X(xml, "MSDI", mMsdi);
 			}
 			flag = ((this.CardBrandType()==1) && (this.mVisaMvv.v()>0));
 			if(flag)
 			{
-				a.X(xml, "VisaMVV", mVisaMvv);
+				Formatter.X(xml, "VisaMVV", mVisaMvv);
 			}
 			flag = ((this.Substantiated()) && (this.CardBrandType()==2));
 			if(flag)
 			{
-				a.p(xml, "Substantiated", this.Substantiated()? "1" : "0");
+				Formatter.p(xml, "Substantiated", this.Substantiated()? "1" : "0");
 			}
 			flag = this.mPartiallyReversed;
 			if(flag)
 			{
-				a.p(xml, "PartiallyReversed", "1");
+				Formatter.p(xml, "PartiallyReversed", "1");
 			}
-			a.h(xml,"Processor",this.Processor());
+			Formatter.h(xml,"Processor",this.Processor());
 			flag = (this.Processor()==1);
 			if(flag)
 			{
-				a.h(xml,"HeartlandEncryptionMode",this.HeartlandEncryptionMode());
+				Formatter.h(xml,"HeartlandEncryptionMode",this.HeartlandEncryptionMode());
 			}
-			a.p(xml, "IsBillPayment", this.IsBillPayment()? "True" : "False");
+			Formatter.p(xml, "IsBillPayment", this.IsBillPayment()? "True" : "False");
 			flag = (base.D(this.PosDataCode())>0);
 			if(flag)
 			{
-				a.p(xml, "POSDataCode", this.PosDataCode());
+				Formatter.p(xml, "POSDataCode", this.PosDataCode());
 			}
 			flag = (mRetailDepartmentName.v()>0);
 			if(flag)
 			{
-				a.p(xml, "RetailDepartmentName", this.RetailDepartmentName());
+				Formatter.p(xml, "RetailDepartmentName", this.RetailDepartmentName());
 			}
 			flag = (mLocationDetailName.v()>0);
 			if(flag)
 			{
-				a.p(xml, "LocationDetailName", this.LocationDetailName());
+				Formatter.p(xml, "LocationDetailName", this.LocationDetailName());
 			}
 			flag = (mLocationDetailAddress.v()>0);
 			if(flag)
 			{
-				a.p(xml, "LocationDetailAddress", this.LocationDetailAddress());
+				Formatter.p(xml, "LocationDetailAddress", this.LocationDetailAddress());
 			}
 			flag = (mLocationDetailCity.v()>0);
 			if(flag)
 			{
-				a.p(xml, "LocationDetailCity", this.LocationDetailCity());
+				Formatter.p(xml, "LocationDetailCity", this.LocationDetailCity());
 			}
 			flag = (mLocationDetailRegion.v()>0);
 			if(flag)
 			{
-				a.p(xml, "LocationDetailRegion", this.LocationDetailRegion());
+				Formatter.p(xml, "LocationDetailRegion", this.LocationDetailRegion());
 			}
 			flag = (mLocationDetailCountry.v()>0);
 			if(flag)
 			{
-				a.p(xml, "LocationDetailCountry", this.LocationDetailCountry());
+				Formatter.p(xml, "LocationDetailCountry", this.LocationDetailCountry());
 			}
 			flag = (mLocationDetailPostal.v()>0);
 			if(flag)
 			{
-				a.p(xml, "LocationDetailPostal", this.LocationDetailPostal());
+				Formatter.p(xml, "LocationDetailPostal", this.LocationDetailPostal());
 			}
 			flag = (mRequesterName.v()>0);
 			if(flag)
 			{
-				a.p(xml, "RequesterName", this.RequesterName());
+				Formatter.p(xml, "RequesterName", this.RequesterName());
 			}
 			flag = (mTotalTaxAmount.v()>0);
 			if(flag)
 			{
-				a.p(xml, "TotalTaxAmount", this.TotalTaxAmount());
+				Formatter.p(xml, "TotalTaxAmount", this.TotalTaxAmount());
 			}
 			flag = (base.D(this.DetailExtension())>0);
 			if(flag)
 			{
-				a.p(xml, "DetailExtension", this.DetailExtension());
+				Formatter.p(xml, "DetailExtension", this.DetailExtension());
 			}
 			flag = (base.D(this.TsysEtb())>0);
 			if(flag)
 			{
-				a.p(xml, "TSYSETB", this.TsysEtb());
+				Formatter.p(xml, "TSYSETB", this.TsysEtb());
 			}
 			// The Token element is written only for processor 0, the same processor for which
 			// WriteDetailRecord sends the token in place of the card number.
 			flag = ((this.Processor()==0) && (base.D(this.Token())>0));
 			if(flag)
 			{
-				a.p(xml, "Token", this.Token());
+				Formatter.p(xml, "Token", this.Token());
 			}
 			flag = (base.D(this.SurchargeAmount())>0);
 			if(flag)
 			{
-				a.p(xml, "SurchargeAmount", this.SurchargeAmount());
+				Formatter.p(xml, "SurchargeAmount", this.SurchargeAmount());
 			}
 			this.WriteEmvXml(xml);
 			xml.f("</VitalDetailAggregate>");
@@ -1709,23 +1709,23 @@ namespace PaymentGateway
 			if(!flag)
 			{
 				xml.f("<EMVAggregate>");
-				a.p(xml, "TranType", this.EmvTranType());
-				a.p(xml, "TranDate", this.EmvTranDate());
-				a.p(xml, "VerificationResult", this.EmvVerificationResult());
-				a.p(xml, "CurrencyCode", this.EmvCurrencyCode());
-				a.p(xml, "AppTranCounter", this.EmvAppTranCounter());
-				a.p(xml, "AppInterchangeProfile", this.EmvAppInterchangeProfile());
-				a.p(xml, "AppCryptogram", this.EmvAppCryptogram());
-				a.p(xml, "UnpredictableNum", this.EmvUnpredictableNum());
-				a.p(xml, "IssuerAppData", this.EmvIssuerAppData());
-				a.p(xml, "CryptogramInfoData", this.EmvCryptogramInfoData());
-				a.p(xml, "TerminalCapabilities", this.EmvTerminalCapabilities());
-				a.p(xml, "CardSeqNum", this.EmvCardSeqNum());
-				a.p(xml, "IssuerAuthData", this.EmvIssuerAuthData());
-				a.p(xml, "CVMResults", this.EmvCvmResults());
-				a.p(xml, "IssuerScriptResults", this.EmvIssuerScriptResults());
-				a.p(xml, "FormFactorID", this.EmvFormFactorId());
-				a.p(xml, "CryptogramAmount", this.EmvCryptogramAmount());
+				Formatter.p(xml, "TranType", this.EmvTranType());
+				Formatter.p(xml, "TranDate", this.EmvTranDate());
+				Formatter.p(xml, "VerificationResult", this.EmvVerificationResult());
+				Formatter.p(xml, "CurrencyCode", this.EmvCurrencyCode());
+				Formatter.p(xml, "AppTranCounter", this.EmvAppTranCounter());
+				Formatter.p(xml, "AppInterchangeProfile", this.EmvAppInterchangeProfile());
+				Formatter.p(xml, "AppCryptogram", this.EmvAppCryptogram());
+				Formatter.p(xml, "UnpredictableNum", this.EmvUnpredictableNum());
+				Formatter.p(xml, "IssuerAppData", this.EmvIssuerAppData());
+				Formatter.p(xml, "CryptogramInfoData", this.EmvCryptogramInfoData());
+				Formatter.p(xml, "TerminalCapabilities", this.EmvTerminalCapabilities());
+				Formatter.p(xml, "CardSeqNum", this.EmvCardSeqNum());
+				Formatter.p(xml, "IssuerAuthData", this.EmvIssuerAuthData());
+				Formatter.p(xml, "CVMResults", this.EmvCvmResults());
+				Formatter.p(xml, "IssuerScriptResults", this.EmvIssuerScriptResults());
+				Formatter.p(xml, "FormFactorID", this.EmvFormFactorId());
+				Formatter.p(xml, "CryptogramAmount", this.EmvCryptogramAmount());
 				xml.f("</EMVAggregate>");
 			}
 			return result;
@@ -1882,55 +1882,55 @@ namespace PaymentGateway
 			record.f(this.GetIndustryFlagsChar());
 			record.f(this.GetMarketDataChar());
 			record.f(this.GetAmountFlagsChar());
-			a.Y(record, this.GetTransactionCode(), 2);
-			a.Y(record, CardholderId(), 1);
-			a.Y(record, AccountDataSource(), 1);
+			Formatter.Y(record, this.GetTransactionCode(), 2);
+			Formatter.Y(record, CardholderId(), 1);
+			Formatter.Y(record, AccountDataSource(), 1);
 			// With processor 1 and an encryption mode set, the card field is blanked. Otherwise a
 			// processor-0 token replaces the card number.
 			flag = ((this.Processor()==1) && (this.HeartlandEncryptionMode()>0));
 			if(flag)
 			{
-				a.Y(record, " ", 22);
+				Formatter.Y(record, " ", 22);
 			}
 			else
 			{
 				flag = ((this.Processor()==0) && (base.D(Token())>0));
 				if(flag)
 				{
-					a.Y(record, Token(), 22);
+					Formatter.Y(record, Token(), 22);
 				}
 				else
 				{
-					a.Y(record, CardNumber(), 22);
+					Formatter.Y(record, CardNumber(), 22);
 				}
 			}
-			a.Y(record, RequestedAci(), 1);
-			a.Y(record, ResponseAci(), 1);
-			a.Y(record, ResponseAuthSource(), 1);
-			a.O(record, TransactionNumber(), 4);
-			a.Y(record, ResponseCode(), 2);
-			a.Y(record, ResponseApprovalCode(), 6);
-			a.Y(record, TransactionDate(), 4);
-			a.Y(record, TransactionTime(), 6);
-			a.Y(record, ResponseAvs(), 1);
-			a.Y(record, TransactionId(), 15);
-			a.Y(record, ValidationCode(), 4);
+			Formatter.Y(record, RequestedAci(), 1);
+			Formatter.Y(record, ResponseAci(), 1);
+			Formatter.Y(record, ResponseAuthSource(), 1);
+			Formatter.O(record, TransactionNumber(), 4);
+			Formatter.Y(record, ResponseCode(), 2);
+			Formatter.Y(record, ResponseApprovalCode(), 6);
+			Formatter.Y(record, TransactionDate(), 4);
+			Formatter.Y(record, TransactionTime(), 6);
+			Formatter.Y(record, ResponseAvs(), 1);
+			Formatter.Y(record, TransactionId(), 15);
+			Formatter.Y(record, ValidationCode(), 4);
 
-			a.v(record, VoidIndicator()? 'V' : ' ');
-			a.v(record, mPartiallyReversed? '1' : '0');
-			a.v(record, '0');
+			Formatter.v(record, VoidIndicator()? 'V' : ' ');
+			Formatter.v(record, mPartiallyReversed? '1' : '0');
+			Formatter.v(record, '0');
 			// Transaction types 5 and above carry the reimbursement code. Lower types send '0'.
 			flag = (TransactionType()>=5);
 			if(flag)
 			{
-				a.Y(record, GetReimbursementCode(), 1);
+				Formatter.Y(record, GetReimbursementCode(), 1);
 			}
 			else
 			{
 				record.f('0');
 			}
-			a.a(record, SettlementAmount(), 12);
-			a.a(record, AuthorizedAmount(), 12);
+			Formatter.a(record, SettlementAmount(), 12);
+			Formatter.a(record, AuthorizedAmount(), 12);
 			flag = (this.IndustryType()==4);
 			if(flag)
 			{
@@ -1939,21 +1939,21 @@ namespace PaymentGateway
 				flag = (!(this.AddendumType()==2));
 				if(flag)
 				{
-					a.a(record, TotalAuthorizedAmount(), 12);
-					a.B(record, "1");
-					a.Y(record, PurchaseIdentifier(), 25);
+					Formatter.a(record, TotalAuthorizedAmount(), 12);
+					Formatter.B(record, "1");
+					Formatter.Y(record, PurchaseIdentifier(), 25);
 				}
-				a.O(record, this.InstallmentNumber(), 2);
-				a.O(record, this.InstallmentCount(), 2);
+				Formatter.O(record, this.InstallmentNumber(), 2);
+				Formatter.O(record, this.InstallmentCount(), 2);
 				// An empty ECI is sent as '7'.
 				flag = (base.D(Eci())==0);
 				if(flag)
 				{
-					a.v(record, '7');
+					Formatter.v(record, '7');
 				}
 				else
 				{
-					a.Y(record, this.Eci(), 1);
+					Formatter.Y(record, this.Eci(), 1);
 				}
 				// GoodsIndicator 0 writes nothing, which keeps this position in step with
 				// GetIndustryFlagsChar returning '@'.
@@ -1994,7 +1994,7 @@ namespace PaymentGateway
 							{
 								throw new EngineException(600, "CashOver is only allowed for Discover Cards.");
 							}
-							a.L(record, mCashOverAmount, 12);
+							Formatter.L(record, mCashOverAmount, 12);
 						}
 					}
 					flag = (this.TransactionType()>=5);
@@ -2008,7 +2008,7 @@ namespace PaymentGateway
 							{
 								throw new EngineException(600, "CashBack is not allowed for the Restaurant IndustryType.");
 							}
-							a.L(record, mDebitCashBack, 12);
+							Formatter.L(record, mDebitCashBack, 12);
 						}
 						// Gratuity is always sent for industry type 2. For types 1 and 3 it is
 						// sent only with processor 1 and a non-empty gratuity, matching bit 66 in
@@ -2016,19 +2016,19 @@ namespace PaymentGateway
 						flag = (this.IndustryType()==2) || ((this.Processor()==1) && (base.D(this.Gratuity())>0) && ((this.IndustryType()==1) || (this.IndustryType()==3)));
 						if(flag)
 						{
-							a.a(record, this.Gratuity(), 12);
+							Formatter.a(record, this.Gratuity(), 12);
 						}
-						a.Y(record, DebitRetrievalNumber(), 12);
-						a.Y(record, DebitTrace(), 6);
-						a.Y(record, DebitNetworkId(), 1);
-						a.Y(record, DebitSettleDate(), 4);
+						Formatter.Y(record, DebitRetrievalNumber(), 12);
+						Formatter.Y(record, DebitTrace(), 6);
+						Formatter.Y(record, DebitNetworkId(), 1);
+						Formatter.Y(record, DebitSettleDate(), 4);
 					}
 					else
 					{
 						flag = (this.IndustryType()==2) || ((this.Processor()==1) && (base.D(this.Gratuity())>0) && ((this.IndustryType()==1) || (this.IndustryType()==3)));
 						if(flag)
 						{
-							a.a(record, this.Gratuity(), 12);
+							Formatter.a(record, this.Gratuity(), 12);
 						}
 					}
 				}
@@ -2042,20 +2042,20 @@ namespace PaymentGateway
 						flag = ((this.Processor()==1) && (this.TransactionType()>=5) && (mDebitCashBack.v()>0));
 						if(flag)
 						{
-							a.L(record, mDebitCashBack, 12);
+							Formatter.L(record, mDebitCashBack, 12);
 						}
 						char marketIndicator = (this.IndustryType()==5)? '4' : '3';
 						char marketType = (this.IndustryType()==5)? 'H' : 'A';
-						a.a(record, TotalAuthorizedAmount(), 12);
+						Formatter.a(record, TotalAuthorizedAmount(), 12);
 						record.f(marketIndicator);
-						a.Y(record, PurchaseIdentifier(), 25);
+						Formatter.Y(record, PurchaseIdentifier(), 25);
 						record.f(marketType);
-						a.Y(record, RentalNoShow(), 1);
-						a.L(record, RentalExtraCharges(), 6, '0', 1);
+						Formatter.Y(record, RentalNoShow(), 1);
+						Formatter.L(record, RentalExtraCharges(), 6, '0', 1);
 						RecordWriter2 checkIn = new RecordWriter2();
 						RecordWriter2 checkOut = new RecordWriter2();
-						checkIn.Vr(this.mRentalCheckIn);
-						checkOut.Vr(this.mTransactionDate);
+						checkIn.h(this.mRentalCheckIn);
+						checkOut.h(this.mTransactionDate);
 						// Both dates must be exactly six characters even when HotelChargeType is
 						// non-zero and no day count is computed.
 						flag = (!(checkIn.J()==6));
@@ -2071,7 +2071,7 @@ namespace PaymentGateway
 						// This must run before check-in is written at 2005, because it reorders
 						// the check-in and check-out buffers in place.
 						int days = this.ComputeRentalDays(checkIn, checkOut);
-						a.I(record, checkIn, 6);
+						Formatter.I(record, checkIn, 6);
 						flag = (this.IndustryType()==5 && (this.CardBrandType()==3));
 						if(flag)
 						{
@@ -2102,21 +2102,21 @@ namespace PaymentGateway
 								throw new EngineException(593, "This RentalNoShow is not supported for American Express cards.");
 							}
 							// The charge type is written shifted by one, so 0..2 becomes 1..3.
-							a.O(record, this.HotelChargeType() + 1, 1);
+							Formatter.O(record, this.HotelChargeType() + 1, 1);
 							flag = (this.HotelChargeType()==0);
 							if(flag)
 							{
-								a.I(record, checkOut, 6);
-								a.O(record, days, 2);
-								a.a(record, this.HotelRateAmount(), 12);
+								Formatter.I(record, checkOut, 6);
+								Formatter.O(record, days, 2);
+								Formatter.a(record, this.HotelRateAmount(), 12);
 							}
 							else
 							{
 								// For non-zero charge types, zero-filled check-out, day and rate
 								// fields keep the record width fixed.
-								a.Y(record, "000000", 4);
-								a.a(record, "00", 2);
-								a.a(record, "0", 12);
+								Formatter.Y(record, "000000", 4);
+								Formatter.a(record, "00", 2);
+								Formatter.a(record, "0", 12);
 							}
 						}
 						else
@@ -2124,10 +2124,10 @@ namespace PaymentGateway
 							flag = (this.IndustryType()==6 && this.CardBrandType()==2);
 							if(flag)
 							{
-								a.Y(record, this.RenterName(), 20);
-								a.Y(record, this.RentalReturnCity(), 18);
-								a.Y(record, this.RentalReturnState(), 3);
-								a.Y(record, this.RentalReturnLocation(), 10);
+								Formatter.Y(record, this.RenterName(), 20);
+								Formatter.Y(record, this.RentalReturnCity(), 18);
+								Formatter.Y(record, this.RentalReturnState(), 3);
+								Formatter.Y(record, this.RentalReturnLocation(), 10);
 							}
 						}
 					}
@@ -2142,7 +2142,7 @@ namespace PaymentGateway
 				flag = ((this.mMsdi.c("M")) && (this.mVisaMvv.v()>0) && (this.CardBrandType()==1));
 				if(flag)
 				{
-					a.Y(record, this.mVisaMvv.S(), 10);
+					Formatter.Y(record, this.mVisaMvv.S(), 10);
 				}
 			}
 			RecordWriter2 emvRecord = new RecordWriter2();
@@ -2166,29 +2166,29 @@ namespace PaymentGateway
 				{
 					emvRecord.r("@@@@");
 				}
-				a.Y(emvRecord, this.EmvTranType(), 2);
-				a.a(emvRecord, this.EmvTranDate(), 6);
-				a.Y(emvRecord, this.EmvVerificationResult(), 10);
-				a.a(emvRecord, this.EmvCurrencyCode(), 3);
-				a.Y(emvRecord, this.EmvAppTranCounter(), 4);
-				a.Y(emvRecord, this.EmvAppInterchangeProfile(), 4);
-				a.Y(emvRecord, this.EmvAppCryptogram(), 16);
-				a.Y(emvRecord, this.EmvUnpredictableNum(), 8);
-				a.Y(emvRecord, this.EmvIssuerAppData(), 64);
-				a.Y(emvRecord, this.EmvCryptogramInfoData(), 2);
-				a.Y(emvRecord, this.EmvTerminalCapabilities(), 6);
-				a.a(emvRecord, this.EmvCardSeqNum(), 3);
-				a.a(emvRecord, this.EmvIssuerAuthData(), 32);
-				a.Y(emvRecord, this.EmvCvmResults(), 6);
-				a.Y(emvRecord, this.EmvIssuerScriptResults(), 50);
-				a.Y(emvRecord, this.EmvFormFactorId(), 8);
+				Formatter.Y(emvRecord, this.EmvTranType(), 2);
+				Formatter.a(emvRecord, this.EmvTranDate(), 6);
+				Formatter.Y(emvRecord, this.EmvVerificationResult(), 10);
+				Formatter.a(emvRecord, this.EmvCurrencyCode(), 3);
+				Formatter.Y(emvRecord, this.EmvAppTranCounter(), 4);
+				Formatter.Y(emvRecord, this.EmvAppInterchangeProfile(), 4);
+				Formatter.Y(emvRecord, this.EmvAppCryptogram(), 16);
+				Formatter.Y(emvRecord, this.EmvUnpredictableNum(), 8);
+				Formatter.Y(emvRecord, this.EmvIssuerAppData(), 64);
+				Formatter.Y(emvRecord, this.EmvCryptogramInfoData(), 2);
+				Formatter.Y(emvRecord, this.EmvTerminalCapabilities(), 6);
+				Formatter.a(emvRecord, this.EmvCardSeqNum(), 3);
+				Formatter.a(emvRecord, this.EmvIssuerAuthData(), 32);
+				Formatter.Y(emvRecord, this.EmvCvmResults(), 6);
+				Formatter.Y(emvRecord, this.EmvIssuerScriptResults(), 50);
+				Formatter.Y(emvRecord, this.EmvFormFactorId(), 8);
 				flag = (base.D(this.EmvCryptogramAmount())>0);
 				if(flag)
 				{
-					a.Y(emvRecord, this.EmvCryptogramAmount(), 12);
+					Formatter.Y(emvRecord, this.EmvCryptogramAmount(), 12);
 				}
 				emvRecord.Z(23);
-				a.g(emvRecord);
+				Formatter.g(emvRecord);
 			}
 			Level3Data level3 = new Level3Data();
 			Level2Data3 level2 = new Level2Data3();
@@ -2204,7 +2204,7 @@ namespace PaymentGateway
 			int fourth;
 			// The addendum kind is decided from ProcessingCode. Any value other than 1 to 4 aborts
 			// with error 600 after the EMV record has already been built.
-			switch(a.D(this.ProcessingCode()))
+			switch(Formatter.D(this.ProcessingCode()))
 			{
 			case 1:
 				flag = (base.D(this.TsysEtb())>0) || ((this.Processor()==0) && (base.D(this.Token())>0));
@@ -2309,7 +2309,7 @@ namespace PaymentGateway
 				}
 				if(hasDepartment)
 				{
-					a.Y(record, this.RetailDepartmentName(), 40);
+					Formatter.Y(record, this.RetailDepartmentName(), 40);
 				}
 				if(hasLocation)
 				{
@@ -2328,7 +2328,7 @@ namespace PaymentGateway
 					flag = (this.Processor()!=1) || (cardBrand==1);
 					if(flag)
 					{
-						a.Y(record, this.CardLevelResults(), 2);
+						Formatter.Y(record, this.CardLevelResults(), 2);
 					}
 				}
 				if(hasExtension)
@@ -2349,7 +2349,7 @@ namespace PaymentGateway
 					}
 				}
 				record.Z(23);
-				a.g(record);
+				Formatter.g(record);
 				// The main record goes into the list before its EMV addendum, so the addendum
 				// always follows the detail it belongs to.
 				records.h(record.c(), record.J());
@@ -2429,7 +2429,7 @@ namespace PaymentGateway
 				}
 				if(hasDepartment)
 				{
-					a.Y(record, this.RetailDepartmentName(), 40);
+					Formatter.Y(record, this.RetailDepartmentName(), 40);
 				}
 				if(hasLocation)
 				{
@@ -2441,20 +2441,20 @@ namespace PaymentGateway
 				if(flag)
 				{
 					record.r("001");
-					a.Y(record, this.CardLevelResults(), 2);
+					Formatter.Y(record, this.CardLevelResults(), 2);
 				}
 				if(hasRequester)
 				{
-					a.Y(record, this.RequesterName(), 38);
-					a.a(record, this.TotalTaxAmount(), 12);
-					a.Y(record, "056", 3);
+					Formatter.Y(record, this.RequesterName(), 38);
+					Formatter.a(record, this.TotalTaxAmount(), 12);
+					Formatter.Y(record, "056", 3);
 				}
 				if(hasExtension)
 				{
 					this.WriteDetailExtensions(cardBrand, record);
 				}
 				record.Z(23);
-				a.g(record);
+				Formatter.g(record);
 				records.h(record.c(), record.J());
 				// This checks emit length through the content string, while the case-1 branch
 				// checks J(). Both skip an empty EMV record.
@@ -2473,12 +2473,12 @@ namespace PaymentGateway
 		private int WriteLocationDetail(RecordWriter2 record)
 		{
 			int result = 0;
-			a.Y(record, this.LocationDetailName(), 38);
-			a.Y(record, this.LocationDetailAddress(), 38);
-			a.Y(record, this.LocationDetailCity(), 21);
-			a.Y(record, this.LocationDetailRegion(), 3);
-			a.Y(record, this.LocationDetailCountry(), 3);
-			a.Y(record, this.LocationDetailPostal(), 15);
+			Formatter.Y(record, this.LocationDetailName(), 38);
+			Formatter.Y(record, this.LocationDetailAddress(), 38);
+			Formatter.Y(record, this.LocationDetailCity(), 21);
+			Formatter.Y(record, this.LocationDetailRegion(), 3);
+			Formatter.Y(record, this.LocationDetailCountry(), 3);
+			Formatter.Y(record, this.LocationDetailPostal(), 15);
 			return result;
 		}
 
@@ -2629,7 +2629,7 @@ namespace PaymentGateway
 			{
 				// The four-digit length counts its own four characters. Nine bytes of extension
 				// data produce the prefix "0013".
-				a.O(record, extensions.J() + 4, 4);
+				Formatter.O(record, extensions.J() + 4, 4);
 				record.r(extensions.c());
 			}
 			return result;
@@ -2659,7 +2659,7 @@ namespace PaymentGateway
 				}
 				// The length is checked after the placeholder swap, so a placeholder always passes
 				// the length test.
-				flag = (valueLength<=maxLength) && ((!numeric) || (a.Z(value)));
+				flag = (valueLength<=maxLength) && ((!numeric) || (Formatter.Z(value)));
 				if(!flag)
 				{
 					TextBuffer message = new TextBuffer();
@@ -2676,11 +2676,11 @@ namespace PaymentGateway
 				{
 					record.f(' ');
 				}
-				a.O(record, valueLength, 2);
+				Formatter.O(record, valueLength, 2);
 				flag = (padToMax);
 				if(flag)
 				{
-					a.L(record, value, maxLength, ' ', 1);
+					Formatter.L(record, value, maxLength, ' ', 1);
 				}
 				else
 				{

@@ -357,7 +357,7 @@ namespace PaymentGateway
 			TextBuffer value = new TextBuffer();
 			XmlFieldReader fields = new XmlFieldReader();
 			try {
-				reader.I(true);
+				reader.p(true);
 				DetailXml.g(xml);
 				reader.p(true);
 				reader.g(xml);

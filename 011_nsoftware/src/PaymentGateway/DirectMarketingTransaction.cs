@@ -29,22 +29,22 @@ namespace PaymentGateway {
 
 		#region Overridden Events Management
 
-		public override void RaiseStatus(string message)
+		public override void LogMessage(string message)
 		{
 			if (component!=null) component.FireStatus(message);
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if (component!=null) component.FireError(code, description);
 		}
 
-		public override void RaiseConnected(int code, string description)
+		public override void OnConnected(int code, string description)
 		{
 			if (component!=null) component.FireConnected(code, description);
 		}
 
-		public override void RaiseDisconnected(int code, string description)
+		public override void OnDisconnected(int code, string description)
 		{
 			if (component!=null) component.FireDisconnected(code, description);
 		}
@@ -91,7 +91,7 @@ namespace PaymentGateway {
 			return res;
 		}
 
-		public override int ValidateTransactionNumber()
+		public override int ValidateRequiredFields()
 		{
 			// This component rejects IndustryType 4 outright.
 			if(GetIndustryType() == 4)
@@ -115,10 +115,10 @@ namespace PaymentGateway {
 				}
 			}
 
-			return base.ValidateTransactionNumber();
+			return base.ValidateRequiredFields();
 		}
 
-		protected internal override string ReadFieldValue(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
 			// The token request uses the keyed card fields or the stripe data, depending on
 			// Card.p(), and the read returns an empty string.
@@ -136,7 +136,7 @@ namespace PaymentGateway {
 				return "";
 			}
 	
-			return base.ReadFieldValue(reader);
+			return base.ReadSetting(reader);
 		}
 		#endregion Overridden Methods
 	}

@@ -39,7 +39,7 @@ namespace PaymentGateway {
       }
     }
 
-    public override void ReportError(int pValue, string pValue2) {
+    public override void OnError(int pValue, string pValue2) {
       if (host != null) host.FireError(pValue, pValue2);
     }
 
@@ -214,7 +214,7 @@ namespace PaymentGateway {
     }
 
     public int SendEbtTransaction() {
-      RecordWriter message;
+      RecordWriter2 message;
 
       ClearResponseFields();
       SetTransactionType(0);
@@ -225,7 +225,7 @@ namespace PaymentGateway {
 
       // Records are written in a fixed order; the host reads them by position, so reordering
       // shifts every field.
-      message = new RecordWriter();
+      message = new RecordWriter2();
       WriteHeaderRecord(message);
       WriteCardData(message);
       WriteReferenceData(message);
@@ -238,7 +238,7 @@ namespace PaymentGateway {
       return ParseEbtResponse();
     }
 
-    public override int WriteEmvData(RecordWriter pValue) {
+    public override int WriteEmvData(RecordWriter2 pValue) {
       pValue.Z(28);
       pValue.Z(28);
 
@@ -251,7 +251,7 @@ namespace PaymentGateway {
       return 0;
     }
 
-    public override int WriteTrailerFields(RecordWriter pValue) {
+    public override int WriteTrailerFields(RecordWriter2 pValue) {
       RequireCard();
 
       // A balance inquiry ends the trailer here, with none of the separators or optional tokens.
@@ -395,8 +395,8 @@ namespace PaymentGateway {
       return request;
     }
 
-    protected internal override string ApplyRequestOption(FieldReader pValue) {
-      return base.ApplyRequestOption(pValue);
+    protected internal override string ReadSetting(FieldReader pValue) {
+      return base.ReadSetting(pValue);
     }
 
     #endregion

@@ -420,7 +420,7 @@ namespace PaymentGateway
 		/// UseEncryptionChannel. A query returns the value, and a set returns an empty string. All
 		/// other keys go to the base class.
 		/// </summary>
-		protected internal override string GetSetting(FieldReader request)
+		protected internal override string ReadSetting(FieldReader request)
 		{
 			string result;
 			if (request.c("ACI"))
@@ -431,7 +431,7 @@ namespace PaymentGateway
 				}
 				else
 				{
-					this.SetAuthCharacteristicsIndicator(request.J());
+					this.SetAuthCharacteristicsIndicator(request.c());
 					result = "";
 				}
 			}
@@ -443,7 +443,7 @@ namespace PaymentGateway
 				}
 				else
 				{
-					this.SetEcommerceIndicator(request.J());
+					this.SetEcommerceIndicator(request.c());
 					result = "";
 				}
 			}
@@ -467,7 +467,7 @@ namespace PaymentGateway
 				}
 				else
 				{
-					this.SetTerminalCapabilities(request.J());
+					this.SetTerminalCapabilities(request.c());
 					result = "";
 				}
 			}
@@ -485,7 +485,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				result = base.GetSetting(request);
+				result = base.ReadSetting(request);
 			}
 			return result;
 		}

@@ -42,7 +42,7 @@ namespace PaymentGateway
 		}
 		
 		// Event handlers
-		public override void RaiseError(int ae, string ag)
+		public override void OnError(int ae, string ag)
 		{
 			if (errorSink != null)
 				errorSink.FireError(ae, ag);
@@ -124,7 +124,7 @@ namespace PaymentGateway
 		/// not handled here fall through to the base class. Writes and RetrieveToken return an
 		/// empty string.
 		/// </summary>
-		protected internal override System.String GetFieldValue(FieldReader ae)
+		protected internal override System.String ReadSetting(FieldReader ae)
 		{
 			if (ae.c("ECI"))
 			{
@@ -155,7 +155,7 @@ namespace PaymentGateway
 				GetMerchantNumber();
 			}
 			else
-				return base.GetFieldValue(ae);
+				return base.ReadSetting(ae);
 			return "";
 			
 		}

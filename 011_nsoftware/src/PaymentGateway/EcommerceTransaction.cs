@@ -88,7 +88,7 @@ namespace PaymentGateway
 			cardData.D(4);
 			transactionType = 0;
 		}
-		protected internal override string ConfigureSetting(FieldReader setting)
+		protected internal override string ReadSetting(FieldReader setting)
 		{
 			bool skip = !setting.c("IsBillPayment");
 			if (!skip)
@@ -101,7 +101,7 @@ namespace PaymentGateway
 				up(setting.I());
 				return "";
 			}
-			return base.ConfigureSetting(setting);
+			return base.ReadSetting(setting);
 		}
 		private int ValidateTransaction()
 		{

@@ -190,9 +190,9 @@ namespace PaymentGateway
         /// The base reset runs first, then the local balance buffers are reinitialised. This always
         /// returns 0.
         /// </summary>
-        public override int Reset()
+        public override int ResetAll()
         {
-            base.Reset();
+            base.ResetAll();
             this.InitBuffers();
             return 0;
         }
@@ -432,7 +432,7 @@ namespace PaymentGateway
         /// mr.y() is true, this returns the stored value. Otherwise it stores mr.c() and returns
         /// "". Every other name goes to the base class.
         /// </summary>
-        protected internal override string ReadFieldValue(FieldReader mr)
+        protected internal override string ReadSetting(FieldReader mr)
         {
             bool hH;
             hH = !mr.c("EMVOnlinePIN");
@@ -467,19 +467,19 @@ namespace PaymentGateway
                     return "";
                 }
                 else
-                    return base.ReadFieldValue(mr);
+                    return base.ReadSetting(mr);
             }
         }
 
-        public override int ValidateTransactionNumber()
+        public override int ValidateRequiredFields()
         {
-            return base.ValidateTransactionNumber();
+            return base.ValidateRequiredFields();
         }
 
         /// <summary>
         /// Each event is forwarded to the owner only when one was supplied at construction.
         /// </summary>
-        public override void OnStatus(string message)
+        public override void LogMessage(string message)
         {
             if (this._parent != null)
                 this._parent.FireStatus(message);
@@ -503,13 +503,13 @@ namespace PaymentGateway
                 this._parent.FireDisconnected(statusCode, description);
         }
 
-        public override void OnDataIn(byte[] dataBytes)
+        public override void OnResponseBytes(byte[] dataBytes)
         {
             if (this._parent != null)
                 this._parent.FireDataPacketIn(dataBytes);
         }
 
-        public override void OnDataOut(byte[] dataBytes)
+        public override void OnRequestBytes(byte[] dataBytes)
         {
             if (this._parent != null)
                 this._parent.FireDataPacketOut(dataBytes);

@@ -1679,7 +1679,7 @@ namespace PaymentGateway
 			dateStamp.g(GetTransactionDate());
 			yearPart.g(GetTransactionDate());
 			yearPart.o(0, 4);
-			dateStamp.W(4);
+			dateStamp.tU(4);
 			dateStamp.f(yearPart.S());
 			writer.r(dateStamp.S());
 			writer.r(GetTransactionTime());
@@ -2044,7 +2044,7 @@ namespace PaymentGateway
 				dateStamp.g(GetTransactionDate());
 				yearPart.g(GetTransactionDate());
 				yearPart.o(0, 4);
-				dateStamp.W(4);
+				dateStamp.tU(4);
 				dateStamp.f(yearPart.S());
 				writer.Z(28);
 				writer.r(dateStamp.S());

@@ -37,18 +37,18 @@ internal sealed class FdmsSettlement : FdmsTransaction
   }
 
   // Event Firing Methods
-  public override void ReportStatus(string ae) {
+  public override void LogMessage(string ae) {
     if (events != null) events.FireStatus(ae);
   }
-  public override void ReportError(int ae,
+  public override void OnError(int ae,
       string ag) {
     if (events != null) events.FireError(ae,ag);
   }
-  public override void ReportConnected(int ae,
+  public override void OnConnected(int ae,
       string ag) {
     if (events != null) events.FireConnected(ae,ag);
   }
-  public override void ReportDisconnected(int ae,
+  public override void OnDisconnected(int ae,
       string ag) {
     if (events != null) events.FireDisconnected(ae,ag);
   }
@@ -59,8 +59,8 @@ internal sealed class FdmsSettlement : FdmsTransaction
   public string GetTransactionNumber() {return GetResponseText();}
   public int GetRecordIndex() {return this.recordIndex;}
   public int GetDetailCount() {return detailRecords.l();}
-  public string SetIndustryType(int ae) {return ((DetailRecord)detailRecords.E(ae)).p();}
-  public string GetDetailCardNumber(int ae) {return ((DetailRecord)detailRecords.E(ae)).l();}
+  public string SetIndustryType(int ae) {return ((DetailRecord)detailRecords.Get(ae)).p();}
+  public string GetDetailCardNumber(int ae) {return ((DetailRecord)detailRecords.Get(ae)).l();}
   public string GetResponseText() {return responseText.S();}
   public int SendRequest() {return errorIndex;}
   public string GetStatusText() {return statusText.S();}
@@ -86,7 +86,7 @@ internal sealed class FdmsSettlement : FdmsTransaction
     rk("https://staging1.datawire.net/sd/");
     return 0;
   }
-  protected internal override string ReadFieldValue(FieldReader ae) {
+  protected internal override string ReadSetting(FieldReader ae) {
     if (ae.c("UseEnhancedSettlement")) {
       if (ae.y()) return (useEnhancedSettlement ? "True" : "False");
       useEnhancedSettlement = ae.I();
@@ -94,7 +94,7 @@ internal sealed class FdmsSettlement : FdmsTransaction
       if (ae.c("DetailErrorIndex")) {
         if (ae.y()) return string.Empty+SendRequest();
         return string.Empty;
-      } else return base.ReadFieldValue(ae);
+      } else return base.ReadSetting(ae);
     return string.Empty;
   }
   /// <summary>
@@ -113,7 +113,7 @@ an=0;
     // enhanced format; formats are never mixed within one batch.
     while (an<detailRecords.l()) {
       DetailRecord ap;
-ap=(DetailRecord)detailRecords.E(an);
+ap=(DetailRecord)detailRecords.Get(an);
       if (ap.l()!=null&&ap.l().Length>0) enhancedFormat=true;
 an++;
     }
@@ -148,7 +148,7 @@ sequenceNumber=0;
 );
 return ProcessResponse(((IMerchantSettings)this).r.c());
   }
-  public override int ValidateTransactionNumber() {
+  public override int ValidateRequiredFields() {
     if (GetDetailCount()==0) throw new EngineException(593,"No detail records to settle.");
     return 0;
   }
@@ -352,7 +352,7 @@ bn=0;
         // The same aggregate text is copied into two buffers so that the Level 2 and Level 3
         // sections can each be cut out independently.
         bo.g(GetDetailCardNumber(bd));
-        bo.A();
+        bo.t();
         bp.tH(bo);
 
 
@@ -439,13 +439,13 @@ bn=0;
     }
     catch (EngineException an) {
       errorIndex=ah;
-      int bg = an.q();
+      int bg = an.GetCode();
       object[] au = new object[4];
       au[0]="FDMS indicated error in record ";
       au[1]=ah;
       au[2]=": ";
-      au[3]=an.y();
-      a(new EngineException(bg,string.Concat(au)
+      au[3]=an.GetDescription();
+      ReportError(new EngineException(bg,string.Concat(au)
 ));
     }
 
@@ -471,7 +471,7 @@ ah=0;
 );
     }
 
-    ValidateTransactionNumber();
+    ValidateRequiredFields();
     FieldWriter.O(true);
 
     NextTransactionNumber();
@@ -482,7 +482,7 @@ ah=0;
   /// The response is split on byte 28 (field separator), and the second field is the status. An
   /// empty response counts as success.
   /// </summary>
-  public override int ProcessResponse(string ae) {
+  public override int OnTransactionResult(string ae) {
 
     if (((IEngineAccess)this).D(ae)==0) return 0;
 

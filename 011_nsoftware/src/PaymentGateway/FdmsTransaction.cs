@@ -32,13 +32,13 @@ namespace PaymentGateway
 		/// Only platforms 0, 1 and 3 pass; 2 and any other value throw 503 before the base check
 		/// runs.
 		/// </summary>
-		public override int ValidateFdmsPlatform(int platform)
+		public override int SetPlatform(int platform)
 		{
 			if ((platform != 0) && (platform != 1) && (platform != 3))
 			{
 				throw new EngineException(503, "Invalid FDMSPlatform");
 			}
-			return base.ValidateFdmsPlatform(platform);
+			return base.SetPlatform(platform);
 		}
 
 		public int ReadTransactionField(string value)
@@ -66,7 +66,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public override string GetSummary()
+		public override string GetClientRef()
 		{
 			return this.GetTransactionNumber();
 		}
@@ -82,7 +82,7 @@ namespace PaymentGateway
 			W("");
 			this.t("");
 			ReadTransactionField("");
-			this.ValidateFdmsPlatform(0);
+			this.SetPlatform(0);
 			this.rk("");
 			this.allowPartialAuths = false;
 			this.Lr(0);
@@ -97,7 +97,7 @@ namespace PaymentGateway
 		/// Each named field is read when field.y() is true and set otherwise; names not matched
 		/// here go to the base class.
 		/// </summary>
-		protected internal override string ReadFieldValue(FieldReader field)
+		protected internal override string ReadSetting(FieldReader field)
 		{
 			TextBuffer buffer;
 			if (field.c("RawRequest"))
@@ -213,7 +213,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				return base.ReadFieldValue(field);
+				return base.ReadSetting(field);
 			}
 			return "";
 		}
@@ -228,7 +228,7 @@ namespace PaymentGateway
 
 		public int SubmitTransaction(string request, int length)
 		{
-			ValidateTransactionNumber();
+			ValidateRequiredFields();
 			v(request, length);
 			// The transaction number is checked before the request is handed to v, so a missing
 			// number fails before anything is sent.
@@ -240,13 +240,13 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public override int ValidateTransactionNumber()
+		public override int ValidateRequiredFields()
 		{
 			if (this.transactionNumber.c(""))
 			{
 				throw new EngineException(593, "You must specify a unique TransactionNumber (ClientRef).");
 			}
-			return base.ValidateTransactionNumber();
+			return base.ValidateRequiredFields();
 		}
 
 		public bool IsValidAccountNumber(string accountNumber)
@@ -315,7 +315,7 @@ namespace PaymentGateway
 							field.J(5, ' ');
 							field.J(12, '0');
 						}
-						FieldWriter.u(writer, field, 19);
+						FieldWriter.a(writer, field, 19);
 						FieldWriter.Y(writer, providerIds.k(i), 6);
 					}
 				}
@@ -464,7 +464,7 @@ namespace PaymentGateway
 			return result;
 		}
 
-		protected internal override int ProcessTransactionResponse()
+		public override int ParseTransactionResponse()
 		{
 			XmlDocumentReader document = new XmlDocumentReader(null, new object());
 			document.p(true);
@@ -496,7 +496,7 @@ namespace PaymentGateway
 			TextBuffer field = new TextBuffer();
 			while (splitter.u())
 			{
-				field.g(splitter.X());
+				field.g(splitter.O());
 				// Only A0SP fields are passed to the TransArmor data; other fields are read and
 				// ignored.
 				if (field.e("A0SP"))

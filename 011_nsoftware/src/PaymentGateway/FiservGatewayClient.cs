@@ -56,28 +56,28 @@ namespace PaymentGateway {
 		}
 		///<summary>Fires a Status event.</summary>
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
-		public override void Gb(string message) {
+		public override void LogMessage(string message) {
 			if (this.componentEvents != null) {
 				this.componentEvents.FireStatus(message);
 			}
 		}
 		///<summary>Fires an Error event.</summary>
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
-		public override void G(int code, string description) {
+		public override void OnError(int code, string description) {
 			if (this.componentEvents != null) {
 				this.componentEvents.FireError(code, description);
 			}
 		}
 		///<summary>Fires a Connected event.</summary>
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
-		public override void K(int code, string description) {
+		public override void OnConnected(int code, string description) {
 			if (this.componentEvents != null) {
 				this.componentEvents.FireConnected(code, description);
 			}
 		}
 		///<summary>Fires a Disconnected event.</summary>
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
-		public override void C(int code, string description) {
+		public override void OnDisconnected(int code, string description) {
 			if (this.componentEvents != null) {
 				this.componentEvents.FireDisconnected(code, description);
 			}
@@ -430,7 +430,7 @@ namespace PaymentGateway {
 		}
 		///<summary>Handles reading properties from the control.</summary>
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
-		protected internal override string ReadFieldValue(PaymentGateway.FieldReader reader) {
+		protected internal override string ReadSetting(PaymentGateway.FieldReader reader) {
 			if (reader.c("CurrencyCode")) {
 				if (reader.y()) {
 					return this.currencyCode.S();
@@ -641,7 +641,7 @@ namespace PaymentGateway {
 																										}
 																									}
 																									else {
-																										return base.ReadFieldValue(reader);
+																										return base.ReadSetting(reader);
 																									}
 																								}
 																							}
@@ -686,7 +686,7 @@ namespace PaymentGateway {
 		}
 		///<summary>Checks request values.</summary>
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
-		public override int ValidateTransactionNumber() {
+		public override int ValidateRequiredFields() {
 			if (this.alternateMerchantId.c("")) {
 				throw new PaymentGateway.EngineException(593, "You must specify an AlternateMerchantId.");
 			}
@@ -731,7 +731,7 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		private static void DecodeKey(string text, PaymentGateway.TextBuffer output) {
-			output.t(PaymentGateway.KeyEncoding.O(8, PaymentGateway.KeyEncoding.kF(text)));
+			output.t(PaymentGateway.KeyEncoding.O(8, PaymentGateway.KeyEncoding.kt(text)));
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		private static void FillRandom(PaymentGateway.TextBuffer output, int count) {
@@ -996,12 +996,12 @@ namespace PaymentGateway {
 			return result;
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
-		public override int ClearSession() {
+		protected internal override int OnBeforeSend() {
 			this.response.LV();
-			return base.ClearSession();
+			return base.OnBeforeSend();
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
-		public override int ParseResponseFields(string responseText) {
+		public override int OnTransactionResult(string responseText) {
 			((PaymentGateway.IMerchantSettings)(this)).r.h(responseText);
 			PaymentGateway.CsvSplitter splitter = new PaymentGateway.CsvSplitter();
 			byte[] separators;
@@ -1020,7 +1020,7 @@ namespace PaymentGateway {
 				this.a(new PaymentGateway.EngineException(519, "Invalid Response Indicator returned in response."));
 			}
 			while (splitter.u()) {
-				field.g(splitter.X());
+				field.g(splitter.O());
 				if (field.e("11")) {
 					this.response.S(field.tV((int)((long)(2))));
 					continue;
@@ -1232,7 +1232,7 @@ namespace PaymentGateway {
 			return 'U';
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
-		public override string GetSummary() {
+		public override string GetClientRef() {
 			this.requestBuilder.y();
 			PaymentGateway.FieldWriter.a(this.requestBuilder, base.GetTransactionNumber(), ((int)((long)(7))));
 			this.requestBuilder.r("V006000");

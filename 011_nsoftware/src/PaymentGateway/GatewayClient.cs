@@ -1,5 +1,5 @@
 namespace PaymentGateway {
-	internal class GatewayClient : GatewayBase {
+	internal class GatewayClient : ClientBase {
 		private int transactionNumber;
 		public bool Interrupted;
 		public bool Retry;
@@ -280,7 +280,7 @@ namespace PaymentGateway {
 			this.SetDeveloperId("000000");
 			this.SetDeveloperVersion("0000");
 		}
-		public override void Interrupt() {
+		public override void ClearInterrupt() {
 			Interrupted = false;
 		}
 		/// <summary>
@@ -398,10 +398,10 @@ namespace PaymentGateway {
 		/// </summary>
 		protected internal int FinishExchange() {
 			int ae = 0;
-			int ag = OutBuffer.Kh(130);
+			int ag = OutBuffer.Kf(130);
 			bool ah = !Expect8BitResponse;
 			if (!ah)
-				ag = OutBuffer.Kh(2);
+				ag = OutBuffer.Kf(2);
 			ah = !(ag == -1);
 			if (!ah)
 				ag = 0;
@@ -432,7 +432,7 @@ namespace PaymentGateway {
 				SendAndAwait(ae, (byte)132);
 			}
 			catch (EngineException ag) {
-				this.OnError(ag.q(), "Timeout: EOT not received after transmitting ACK.");
+				this.OnError(ag.GetCode(), "Timeout: EOT not received after transmitting ACK.");
 			}
 			this.y(false, false);
 			Fq(false);
@@ -770,7 +770,7 @@ namespace PaymentGateway {
 		/// second name for Processor. DeveloperInfo can only be written; reading it, or any unknown
 		/// name, falls through to the base class.
 		/// </summary>
-		protected internal override string ConfigureSetting(FieldReader ae) {
+		protected internal override string ReadSetting(FieldReader ae) {
 			bool ag = !ae.c("Expect8BitResponse");
 			if (!ag) {
 				ag = !ae.y();
@@ -876,7 +876,7 @@ namespace PaymentGateway {
 													if (!ag)
 														return "" + this.GetKeyBlock();
 													else {
-														SetKeyBlock(ae.J());
+														SetKeyBlock(ae.c());
 														return "";
 													}
 												}
@@ -898,7 +898,7 @@ namespace PaymentGateway {
 															return "";
 														}
 														else
-															return base.ConfigureSetting(ae);
+															return base.ReadSetting(ae);
 													}
 												}
 											}

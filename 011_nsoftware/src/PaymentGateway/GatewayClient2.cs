@@ -135,7 +135,7 @@ namespace PaymentGateway
 		/// other name to the base class. ServerURL and Language can be read or written. RawRequest
 		/// and RawResponse only return their values, and a write to them is never stored.
 		/// </summary>
-		protected internal override string GetFieldValue(FieldReader setting)
+		protected internal override string ReadSetting(FieldReader setting)
 		{
 			bool skip = !setting.c("ServerURL");
 			if (!skip)
@@ -169,7 +169,7 @@ namespace PaymentGateway
 				SetLanguage(setting.c());
 				return "";
 			}
-			return base.GetFieldValue(setting);
+			return base.ReadSetting(setting);
 		}
 		protected internal virtual int PrepareRequest()
 		{
@@ -186,7 +186,7 @@ namespace PaymentGateway
 			RecordWriter2 writer = new RecordWriter2();
 			// The response reader is cleared first, so a failed send never leaves values from the
 			// previous exchange readable.
-			responseReader.I();
+			responseReader.g();
 			// A request with an empty userName or routingId throws 593 before anything is written
 			// or sent.
 			bool boolVal = !(userName.v() == 0);

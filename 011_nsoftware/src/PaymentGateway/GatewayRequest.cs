@@ -528,7 +528,7 @@ namespace PaymentGateway
 		/// and returns "". EMVData is write-only: reading it returns "" and leaves the data
 		/// unchanged. Unknown names go to the base class.
 		/// </summary>
-		protected internal override string GetFieldValue(FieldReader setting)
+		protected internal override string ReadSetting(FieldReader setting)
 		{
 			if (setting.c("RentalDuration"))
 			{
@@ -807,7 +807,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				return base.GetFieldValue(setting);
+				return base.ReadSetting(setting);
 			}
 			return "";
 		}

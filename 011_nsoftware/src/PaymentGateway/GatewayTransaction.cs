@@ -361,7 +361,7 @@ namespace PaymentGateway
         public void SetBillingPostalCode(string value)
         {
             TextBuffer digits = new TextBuffer();
-            StringHelper.D(digits, value, " -");
+            FieldWriter.D(digits, value, " -");
             FieldWriter.B(billingPostalCode, digits.S(), 9, 1);
         }
 
@@ -690,7 +690,7 @@ namespace PaymentGateway
             CardData.D(transactionData.kD());
         }
 
-        protected internal override string ReadFieldValue(FieldReader field)
+        protected internal override string ReadSetting(FieldReader field)
         {
             if (field.c("CurrencyCode"))
             {
@@ -710,7 +710,7 @@ namespace PaymentGateway
                     return merchantCategoryCode.S();
                 }
 
-                merchantCategoryCode.g(field.J());
+                merchantCategoryCode.g(field.c());
                 return "";
             }
 
@@ -721,7 +721,7 @@ namespace PaymentGateway
                     return altMerchantAddress.S();
                 }
 
-                altMerchantAddress.g(field.J());
+                altMerchantAddress.g(field.c());
                 return "";
             }
 
@@ -732,7 +732,7 @@ namespace PaymentGateway
                     return altMerchantCity.S();
                 }
 
-                altMerchantCity.g(field.J());
+                altMerchantCity.g(field.c());
                 return "";
             }
 
@@ -743,7 +743,7 @@ namespace PaymentGateway
                     return altMerchantCountryCode.S();
                 }
 
-                altMerchantCountryCode.g(field.J());
+                altMerchantCountryCode.g(field.c());
                 return "";
             }
 
@@ -754,7 +754,7 @@ namespace PaymentGateway
                     return altMerchantCounty.S();
                 }
 
-                altMerchantCounty.g(field.J());
+                altMerchantCounty.g(field.c());
                 return "";
             }
 
@@ -765,7 +765,7 @@ namespace PaymentGateway
                     return altMerchantName.S();
                 }
 
-                altMerchantName.g(field.J());
+                altMerchantName.g(field.c());
                 return "";
             }
 
@@ -776,7 +776,7 @@ namespace PaymentGateway
                     return altMerchantState.S();
                 }
 
-                altMerchantState.g(field.J());
+                altMerchantState.g(field.c());
                 return "";
             }
 
@@ -787,7 +787,7 @@ namespace PaymentGateway
                     return altMerchantZip.S();
                 }
 
-                altMerchantZip.g(field.J());
+                altMerchantZip.g(field.c());
                 return "";
             }
 
@@ -815,7 +815,7 @@ namespace PaymentGateway
                     return transArmorTokenType.S();
                 }
 
-                transArmorTokenType.g(field.J());
+                transArmorTokenType.g(field.c());
                 return "";
             }
 
@@ -826,7 +826,7 @@ namespace PaymentGateway
                     return aci.S();
                 }
 
-                aci.g(field.J());
+                aci.g(field.c());
                 return "";
             }
 
@@ -837,7 +837,7 @@ namespace PaymentGateway
                     return posConditionCode.S();
                 }
 
-                posConditionCode.g(field.J());
+                posConditionCode.g(field.c());
                 return "";
             }
 
@@ -848,7 +848,7 @@ namespace PaymentGateway
                     return posId.S();
                 }
 
-                posId.g(field.J());
+                posId.g(field.c());
                 return "";
             }
 
@@ -859,7 +859,7 @@ namespace PaymentGateway
                     return GetTerminalEntryCapability();
                 }
 
-                SetTerminalEntryCapability(field.J());
+                SetTerminalEntryCapability(field.c());
                 return "";
             }
 
@@ -881,7 +881,7 @@ namespace PaymentGateway
                     return "" + deviceTypeIndicator.S();
                 }
 
-                deviceTypeIndicator.g(field.J());
+                deviceTypeIndicator.g(field.c());
                 return "";
             }
 
@@ -911,7 +911,7 @@ namespace PaymentGateway
                     return transArmor.a();
                 }
 
-                transArmorToken.g(field.J());
+                transArmorToken.g(field.c());
                 transArmor.r(transArmorToken.S());
                 return "";
             }
@@ -934,7 +934,7 @@ namespace PaymentGateway
                     return voiceApprovalCode.S();
                 }
 
-                SetVoiceApprovalCode(field.J());
+                SetVoiceApprovalCode(field.c());
                 return "";
             }
 
@@ -994,7 +994,7 @@ namespace PaymentGateway
 
             if (!field.c("SupportPINLessDebit"))
             {
-                return base.ReadFieldValue(field);
+                return base.ReadSetting(field);
             }
 
             if (field.y())
@@ -1011,7 +1011,7 @@ namespace PaymentGateway
             return 0;
         }
 
-        public override int ValidateTransactionNumber()
+        public override int ValidateRequiredFields()
         {
             if (base.GetIndustryType() == 1 || base.GetIndustryType() == 2 || base.GetIndustryType() == 6 ||
                 base.GetIndustryType() == 4)
@@ -1113,7 +1113,7 @@ namespace PaymentGateway
                 throw new EngineException(593, "The TransArmorToken must be specified.");
             }
 
-            return base.ValidateTransactionNumber();
+            return base.ValidateRequiredFields();
         }
 
         protected internal virtual void AddCommonGroup(TextBuffer request)
@@ -1649,7 +1649,7 @@ namespace PaymentGateway
             writer.r("<");
             writer.r(requestName.S());
             writer.r(">\n");
-            writer.S(body.B(), body.v());
+            writer.p(body.B(), body.v());
             writer.r("</");
             writer.r(requestName.S());
             writer.r("></GMF>");
@@ -1789,7 +1789,7 @@ namespace PaymentGateway
             return ((entryMode.e("05") || entryMode.e("07")) || entryMode.e("91")) || entryMode.e("95");
         }
 
-        public override int ParseResponseXml(string response)
+        public override int OnTransactionResult(string response)
         {
             XmlDocumentReader document = new XmlDocumentReader(null, new object());
             document.p(true);
@@ -1910,7 +1910,7 @@ namespace PaymentGateway
                 {
                     if (commercialCard.v() > 0)
                     {
-                        a(new EngineException(519, "Invalid Commercial Card Indicator returned in response."));
+                        ReportError(new EngineException(519, "Invalid Commercial Card Indicator returned in response."));
                     }
 
                     responseData.y(4);
@@ -1991,7 +1991,7 @@ namespace PaymentGateway
             return 0;
         }
 
-        protected internal override int KR(RecordWriter2 writer)
+        protected internal override int ParseResponse(RecordWriter2 writer)
         {
             TextBuffer text = new TextBuffer();
             text.v(writer.c(), writer.J());
@@ -2003,7 +2003,7 @@ namespace PaymentGateway
             return writer.E(text.S(), text.v());
         }
 
-        protected internal override int Gz(RecordWriter2 writer)
+        protected internal override int PrepareRequest(RecordWriter2 writer)
         {
             if (!aqx)
             {
@@ -2013,7 +2013,7 @@ namespace PaymentGateway
             }
             else
             {
-                base.Gz(writer);
+                base.PrepareRequest(writer);
             }
 
             return 0;
@@ -2029,7 +2029,7 @@ namespace PaymentGateway
             output.k("'", "&apos;");
         }
 
-        public override int b(TextBuffer request, string action)
+        public override int BuildXmlHeader(TextBuffer request, string action)
         {
             rv("");
             rN("text/xml");
@@ -2262,7 +2262,7 @@ namespace PaymentGateway
             }
             else
             {
-                posEntryMode.g(StringHelper.nY(CardData.M()));
+                posEntryMode.g(FieldWriter.nY(CardData.M()));
             }
 
             posEntryMode.f(terminalPinCapability.S());
@@ -2360,11 +2360,11 @@ namespace PaymentGateway
 
             if (emvAccountNumber.v() > 0)
             {
-                block.Vr(emvAccountNumber);
+                block.h(emvAccountNumber);
             }
             else if (emvTrack2.v() > 0)
             {
-                block.Vr(emvTrack2);
+                block.h(emvTrack2);
             }
             else
             {

@@ -25,7 +25,7 @@ internal sealed class GlobalBatchComponent : GlobalPaymentsBase
   }
 
   // Event Firing Methods
-  public override void ReportError(int ae,
+  public override void OnError(int ae,
       string ag) {
     if (EventSink!=null) EventSink.FireError(ae,ag);
   }
@@ -319,7 +319,7 @@ ParseCommonResponse();
     int ae = 0;
 XmlReader.g();
     XmlReader.p(true);
-    XmlReader.S(ResponseXml.S());
+    XmlReader.g(ResponseXml.S());
     batchResponse.c(FieldExtractor.B(XmlReader,"/Response/Result"+string.Empty
 ));
     batchResponse.O(FieldExtractor.B(XmlReader,"/Response/RespMSG"+string.Empty
@@ -401,7 +401,7 @@ if (h("0",batchResponse.I())==0) return 0;
     return CheckResult()
 ;
   }
-  protected internal override string ReadProperty(FieldReader ae) {
+  protected internal override string ReadSetting(FieldReader ae) {
     if (ae.c("SetupResultMode")) {
       if (ae.y()) return advancedSetup ? "Advanced" : "Simple";
 
@@ -413,7 +413,7 @@ else throw new EngineException(-1,"SetupResultMode may be set to 'Advanced' or '
 );
 
       return (string.Empty);
-    } else return base.ReadProperty(ae
+    } else return base.ReadSetting(ae
 );
   }
 

@@ -5,7 +5,7 @@ namespace PaymentGateway {
 /// Shared transport for the Global Payments service: server URL, credentials, posting and parsing
 /// of SOAP or string-wrapped XML replies.
 /// </summary>
-internal class GlobalPaymentsBase : TransportBase {
+internal class GlobalPaymentsBase : ClientBase {
 
   protected internal bool IsOpen;
   protected internal TextBuffer ResponseXml = new TextBuffer();
@@ -85,7 +85,7 @@ IsOpen=false;
       ResponseXml.g(this.GetRawResponse()
 );
       CheckSoapFault();
-      if (an.q()==151&&ResponseXml.v()>0) {
+      if (an.GetCode()==151&&ResponseXml.v()>0) {
         ParseStringResponse();
       }
       throw an;
@@ -160,7 +160,7 @@ detail=this.FieldExtractor.B(ae,"/Envelope/Body/Fault/Detail/Text");
     TextBuffer ag=new TextBuffer();
     XmlReader.p(true);
     try {
-      XmlReader.S(ResponseXml.S());
+      XmlReader.g(ResponseXml.S());
     }
     catch (Exception) {
       return 0;
@@ -176,7 +176,7 @@ detail=this.FieldExtractor.B(ae,"/Envelope/Body/Fault/Detail/Text");
     XmlReader.g();
 
     XmlReader.p(true);
-    XmlReader.S(ag.S());
+    XmlReader.g(ag.S());
     if (XmlReader.bI("/ERROR"+string.Empty
 )) {
       XmlReader.bN("/ERROR"+string.Empty
@@ -200,7 +200,7 @@ detail=this.FieldExtractor.B(ae,"/Envelope/Body/Fault/Detail/Text");
     /* Function returns 0 */
     return ae;
   }
-  protected internal override string ReadProperty(FieldReader ae) {
+  protected internal override string ReadSetting(FieldReader ae) {
     if (ae.c("RawRequest")) return LE();
 else 
     if (ae.c("RawResponse")) return this.GetRawResponse();
@@ -209,7 +209,7 @@ else
       if (ae.y()) return string.Empty+GetTermType();
       this.FindTermType(ae.c());
       return (string.Empty);
-    } else return base.ReadProperty(ae
+    } else return base.ReadSetting(ae
 );
   }
 }

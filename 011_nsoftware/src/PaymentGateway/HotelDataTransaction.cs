@@ -363,7 +363,7 @@ namespace PaymentGateway
 		/// returned; otherwise the incoming value is stored and an empty string comes back. Names
 		/// not listed here fall through to the base class.
 		/// </summary>
-		protected internal override string ResolveRequestValue(FieldReader str)
+		protected internal override string ReadSetting(FieldReader str)
 		{ 
 			if (str.c("CurrencyCode"))
 			{ 
@@ -631,7 +631,7 @@ namespace PaymentGateway
 				return "";
 			}  
 
-			return base.ResolveRequestValue(str);
+			return base.ReadSetting(str);
 		}
 	}
 }

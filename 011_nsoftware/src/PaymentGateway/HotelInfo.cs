@@ -106,15 +106,15 @@ namespace PaymentGateway
 				    return 0;
 			    XmlDocumentReader xml = new XmlDocumentReader(this, new object());
 			    xml.p(true);
-			    xml.S(buffer);
+			    xml.g(buffer);
 			    XmlFieldReader helper = new XmlFieldReader();
-			    SetSaleCode(helper.D(xml,"/HotelInfo/SaleCode"));
-			    SetChargeDescriptor(helper.D(xml,"/HotelInfo/ChargeDescriptor"));
+			    SetSaleCode(helper.B(xml,"/HotelInfo/SaleCode"));
+			    SetChargeDescriptor(helper.B(xml,"/HotelInfo/ChargeDescriptor"));
 			    SetExtraChargeAmount(helper.B(xml,"/HotelInfo/ExtraChargeAmount"));
 			    SetExtraChargesCode(helper.B(xml,"/HotelInfo/ExtraChargesCode"));
 			    SetArrivalDate(helper.B(xml,"/HotelInfo/ArrivalDate"));
 			    SetDepartureDate(helper.B(xml,"/HotelInfo/DepartureDate"));
-			    SetDuration(helper.D(xml,"/HotelInfo/Duration"));
+			    SetDuration(helper.B(xml,"/HotelInfo/Duration"));
 			    SetPreferredCustomer(helper.t(xml,"/HotelInfo/PreferredCustomer"));
 			    return count;
 		    }

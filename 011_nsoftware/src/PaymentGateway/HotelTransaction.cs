@@ -17,9 +17,7 @@ namespace PaymentGateway {
 
 		public HotelTransaction (object owner, object host) : base(owner, host)
 		{
-			// The owner must be an IFdmsComponent to be kept, and it is then cast to
-			// IComponentHost; if it is not an IComponentHost, the cast throws here.
-			if (owner is IFdmsComponent) componentHost = (IComponentHost)owner;
+			if (owner is IComponentHost) componentHost = (IComponentHost)owner;
 			try
 			{
 				ResetState();
@@ -30,22 +28,22 @@ namespace PaymentGateway {
 	
 		#region Overridden Events Management
 
-		public override void RaiseStatus(string message)
+		public override void LogMessage(string message)
 		{
 			if (componentHost!=null) componentHost.FireStatus(message);
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if (componentHost!=null) componentHost.FireError(code, description);
 		}
 
-		public override void RaiseConnected(int code, string description)
+		public override void OnConnected(int code, string description)
 		{
 			if (componentHost!=null) componentHost.FireConnected(code, description);
 		}
 
-		public override void RaiseDisconnected(int code, string description)
+		public override void OnDisconnected(int code, string description)
 		{
 			if (componentHost!=null) componentHost.FireDisconnected(code, description);
 		}
@@ -352,7 +350,7 @@ namespace PaymentGateway {
 			return aggregateBuffer.S();
 		}
 
-		public override int ValidateTransactionNumber()
+		public override int ValidateRequiredFields()
 		{
 			if(GetCardEntryMode() == 1 || GetCardEntryMode() == 7 || GetCardEntryMode() == 2 || GetCardEntryMode() == 3)
 			{
@@ -364,12 +362,12 @@ namespace PaymentGateway {
 				}
 			}
 			
-			return base.ValidateTransactionNumber();
+			return base.ValidateRequiredFields();
 		}
 
-		protected internal override string ReadFieldValue(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
-			return base.ReadFieldValue(reader);
+			return base.ReadSetting(reader);
 		}
 	
 		#endregion Public Methods

@@ -173,7 +173,7 @@ namespace PaymentGateway {
 			aq.p(true);
 			NameValueList au = new NameValueList();
 			this.XmlReader.p(true);
-			this.XmlReader.S(((GlobalPaymentsBase)this).ResponseXml.S());
+			this.XmlReader.g(((GlobalPaymentsBase)this).ResponseXml.S());
 			ae.Lp(((GlobalPaymentsBase)this).ResponseXml.S());
 			ae.M(((GlobalPaymentsBase)this).FieldExtractor.B(this.XmlReader, "/Response/Result"));
 			ae.B(((GlobalPaymentsBase)this).FieldExtractor.B(this.XmlReader, "/Response/RespMSG"));
@@ -210,7 +210,7 @@ namespace PaymentGateway {
 		/// Each setting is read when ae.y() is true and written otherwise. A write returns an empty
 		/// string, and ResponseEMVData can only be read.
 		/// </summary>
-		protected internal override string ReadProperty(FieldReader ae) {
+		protected internal override string ReadSetting(FieldReader ae) {
 			if (ae.c("DuplicateChecking")) {
 				if (ae.y()) {
 					if (this.DuplicateChecking) {
@@ -298,7 +298,7 @@ namespace PaymentGateway {
 												return "";
 											}
 											else {
-												return base.ReadProperty(ae);
+												return base.ReadSetting(ae);
 											}
 										}
 									}

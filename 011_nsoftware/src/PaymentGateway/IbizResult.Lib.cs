@@ -15,7 +15,7 @@ namespace PaymentGateway {
 			this.Reset();
 		}
 	
-		public override void G(int ae, string ag) {
+		public override void OnError(int ae, string ag) {
 			if (this.component != null) {
 				this.component.FireError(ae, ag);
 			}
@@ -212,7 +212,7 @@ namespace PaymentGateway {
 					ag.o(an + 23, ap);
 				}
 				else {
-					ag.W(an + 23);
+					ag.tU(an + 23);
 				}
 				ag.t();
 			}
@@ -225,7 +225,7 @@ namespace PaymentGateway {
 					ah.o(ap + 25, an);
 				}
 				else {
-					ah.W(ap + 25);
+					ah.tU(ap + 25);
 				}
 				ah.t();
 			}

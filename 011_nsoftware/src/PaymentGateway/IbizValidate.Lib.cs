@@ -15,7 +15,7 @@ namespace PaymentGateway {
 			this.Reset();
 		}
 	
-		public override void G(int ae, string ag) {
+		public override void OnError(int ae, string ag) {
 			if (this.component != null) {
 				this.component.FireError(ae, ag);
 			}
@@ -31,7 +31,7 @@ namespace PaymentGateway {
 			return this.networkInfo;
 		}
 	
-		protected internal override string ReadProperty(FieldReader ae) {
+		protected internal override string ReadSetting(FieldReader ae) {
 			if (ae.c("ValidationMode")) {
 				if (ae.y()) {
 					// Mode 1 is LOCAL and mode 0 is GLOBAL. Reset sets GLOBAL, and any other
@@ -57,7 +57,7 @@ namespace PaymentGateway {
 				}
 			}
 			else {
-				return base.ReadProperty(ae);
+				return base.ReadSetting(ae);
 			}
 		}
 	
@@ -291,7 +291,7 @@ namespace PaymentGateway {
 			try {
 				this.XmlReader.g();
 				this.XmlReader.p(true);
-				this.XmlReader.S(((GlobalPaymentsBase)this).ResponseXml.S());
+				this.XmlReader.g(((GlobalPaymentsBase)this).ResponseXml.S());
 				this.XmlReader.bN("/");
 				return this.XmlReader.kw();
 			}
@@ -305,7 +305,7 @@ namespace PaymentGateway {
 			this.XmlReader.g();
 			this.PostRequest(ae);
 			this.XmlReader.p(true);
-			this.XmlReader.S(((GlobalPaymentsBase)this).ResponseXml.S());
+			this.XmlReader.g(((GlobalPaymentsBase)this).ResponseXml.S());
 			return ag;
 		}
 	

@@ -222,7 +222,7 @@ namespace PaymentGateway
 			TextBuffer stripped = new TextBuffer();
 			// Spaces and hyphens are removed before the 9-character limit applies, so "12345-6789"
 			// fits.
-			StringHelper.D(stripped, value, " -");
+			FieldWriter.D(stripped, value, " -");
 			return base.SetFieldValue(this.customerZip, stripped.S(), 9, 1);
 		}
 
@@ -714,15 +714,15 @@ namespace PaymentGateway
 			{
 				if (i == 6)
 				{
-					BufferWriter.L(this.scratchBuffer, this.amexCnpValues.k(i), 15, '0', 2);
+					FieldWriter.L(this.scratchBuffer, this.amexCnpValues.k(i), 15, '0', 2);
 				}
 				else if (i == 7)
 				{
-					BufferWriter.L(this.scratchBuffer, this.amexCnpValues.k(i), 10, '0', 2);
+					FieldWriter.L(this.scratchBuffer, this.amexCnpValues.k(i), 10, '0', 2);
 				}
 				else if (i == 8)
 				{
-					BufferWriter.L(this.scratchBuffer, this.amexCnpValues.k(i), 2, '0', 2);
+					FieldWriter.L(this.scratchBuffer, this.amexCnpValues.k(i), 2, '0', 2);
 				}
 				else
 				{
@@ -747,7 +747,7 @@ namespace PaymentGateway
 						this.scratchBuffer.r("MPS");
 						break;
 					}
-					BufferWriter.O(this.scratchBuffer, base.D(this.amexCnpValues.k(i)), 2);
+					FieldWriter.O(this.scratchBuffer, base.D(this.amexCnpValues.k(i)), 2);
 					this.scratchBuffer.r(this.amexCnpValues.k(i));
 				}
 			}
@@ -774,7 +774,7 @@ namespace PaymentGateway
 				if (i == 0)
 				{
 					this.scratchBuffer.r("GS ");
-					BufferWriter.O(this.scratchBuffer, base.D(this.amexCpValues.k(i)), 2);
+					FieldWriter.O(this.scratchBuffer, base.D(this.amexCpValues.k(i)), 2);
 					this.scratchBuffer.r(this.amexCpValues.k(i));
 				}
 			}
@@ -955,7 +955,7 @@ namespace PaymentGateway
 				int index = 0;
 				while (index < this.pendingResponses.l())
 				{
-					PendingResponse pending = (PendingResponse)this.pendingResponses.a(index);
+					PendingResponse pending = (PendingResponse)this.pendingResponses.Get(index);
 					if (this.responseTransactionNumber.h() == pending.l())
 					{
 						this.aggregateBuffer.g(pending.u());
@@ -1073,7 +1073,7 @@ namespace PaymentGateway
 				{
 				case 0:
 				{
-					BufferWriter.a(maskedNumber, this.cardData.Q());
+					FieldWriter.a(maskedNumber, this.cardData.Q());
 					int position = trackData.Z('^');
 					if (position != -1)
 					{
@@ -1091,7 +1091,7 @@ namespace PaymentGateway
 				case 1:
 				case 6:
 				{
-					BufferWriter.W(maskedNumber, this.cardData.Q());
+					FieldWriter.W(maskedNumber, this.cardData.Q());
 					int position = trackData.Z('=');
 					if (position != -1 && trackData.v() >= position + 4)
 					{
@@ -1374,18 +1374,18 @@ namespace PaymentGateway
 			try
 			{
 				this.BuildEntryDataSource("TA");
-				BufferWriter.B(this.requestBuffer, this.GetAuthenticationCode());
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.B(this.requestBuffer, this.GetMerchantTag());
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.B(this.requestBuffer, this.GetMerchantRegion());
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetAuthenticationCode());
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetMerchantTag());
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetMerchantRegion());
+				FieldWriter.E(this.requestBuffer, 28);
 				this.BuildGroup020(this.requestBuffer);
-				BufferWriter.E(this.requestBuffer, 29);
+				FieldWriter.E(this.requestBuffer, 29);
 				this.requestBuffer.r("049");
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 3);
-				BufferWriter.g(this.requestBuffer);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 3);
+				FieldWriter.g(this.requestBuffer);
 				this.ExecuteTransaction(this.requestBuffer);
 				this.ParseHostResponse(this.OutBuffer);
 			}
@@ -1408,14 +1408,14 @@ namespace PaymentGateway
 			try
 			{
 				this.BuildEntryDataSource("TD");
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
 				this.requestBuffer.r("049");
 				this.requestBuffer.r(this.GetGenKey());
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 3);
-				BufferWriter.g(this.requestBuffer);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 3);
+				FieldWriter.g(this.requestBuffer);
 				this.ExecuteTransaction(this.requestBuffer);
 				this.ParseHostResponse(this.OutBuffer);
 			}
@@ -2063,28 +2063,28 @@ namespace PaymentGateway
 			case 6:
 			case 7:
 				this.requestBuffer.y();
-				BufferWriter.E(this.requestBuffer, 2);
+				FieldWriter.E(this.requestBuffer, 2);
 				// Precedence on processor 0 is token ('Y'), then confirmation with ETB ('X'), then
 				// ETB ('W'). Otherwise it is 'T' for a confirmation and 'D' for a normal request.
 				if (this.GetProcessor() == 0 && base.D(this.GetToken()) > 0)
 				{
-					BufferWriter.v(this.requestBuffer, 'Y');
+					FieldWriter.v(this.requestBuffer, 'Y');
 				}
 				else if (this.GetProcessor() == 0 && confirmation && base.D(this.GetTsysEtb()) > 0)
 				{
-					BufferWriter.v(this.requestBuffer, 'X');
+					FieldWriter.v(this.requestBuffer, 'X');
 				}
 				else if (this.GetProcessor() == 0 && base.D(this.GetTsysEtb()) > 0)
 				{
-					BufferWriter.v(this.requestBuffer, 'W');
+					FieldWriter.v(this.requestBuffer, 'W');
 				}
 				else if (confirmation)
 				{
-					BufferWriter.v(this.requestBuffer, 'T');
+					FieldWriter.v(this.requestBuffer, 'T');
 				}
 				else
 				{
-					BufferWriter.v(this.requestBuffer, 'D');
+					FieldWriter.v(this.requestBuffer, 'D');
 				}
 				// Interleaved requests always send '4'. Confirmations send '4' only when
 				// UseConfirmationRequest is off.
@@ -2100,41 +2100,41 @@ namespace PaymentGateway
 				{
 					this.requestBuffer.f('0');
 				}
-				BufferWriter.v(this.requestBuffer, '.');
-				BufferWriter.a(this.requestBuffer, this.GetMerchantBankId(), 6);
-				BufferWriter.a(this.requestBuffer, this.GetMerchantNumber(), 12);
-				BufferWriter.a(this.requestBuffer, this.GetStoreNumber(), 4);
-				BufferWriter.a(this.requestBuffer, this.GetTerminalNumber(), 4);
+				FieldWriter.v(this.requestBuffer, '.');
+				FieldWriter.a(this.requestBuffer, this.GetMerchantBankId(), 6);
+				FieldWriter.a(this.requestBuffer, this.GetMerchantNumber(), 12);
+				FieldWriter.a(this.requestBuffer, this.GetStoreNumber(), 4);
+				FieldWriter.a(this.requestBuffer, this.GetTerminalNumber(), 4);
 				// EMV data forces device code "X", overriding the configured code.
 				if (base.D(this.GetEmvData()) > 0)
 				{
-					BufferWriter.Y(this.requestBuffer, "X", 1);
+					FieldWriter.Y(this.requestBuffer, "X", 1);
 				}
 				else
 				{
-					BufferWriter.Y(this.requestBuffer, this.GetDeviceCode(), 1);
+					FieldWriter.Y(this.requestBuffer, this.GetDeviceCode(), 1);
 				}
-				BufferWriter.Y(this.requestBuffer, this.GetIndustryFields(), 1);
-				BufferWriter.a(this.requestBuffer, this.GetCurrencyCode(), 3);
-				BufferWriter.a(this.requestBuffer, this.GetCountryCode(), 3);
-				BufferWriter.Y(this.requestBuffer, this.GetMerchantTag(), 9);
-				BufferWriter.a(this.requestBuffer, this.GetMerchantLanguage(), 2);
-				BufferWriter.a(this.requestBuffer, this.GetMerchantGroup(), 3);
-				BufferWriter.a(this.requestBuffer, this.GetMerchantCategoryCode(), 4);
-				BufferWriter.Y(this.requestBuffer, this.TerminalId(), 1);
-				BufferWriter.O(this.requestBuffer, this.GetTransactionNumber(), 4);
-				BufferWriter.Y(this.requestBuffer, transactionCode, 2);
-				BufferWriter.Y(this.requestBuffer, this.ProcessSale(), 1);
+				FieldWriter.Y(this.requestBuffer, this.GetIndustryFields(), 1);
+				FieldWriter.a(this.requestBuffer, this.GetCurrencyCode(), 3);
+				FieldWriter.a(this.requestBuffer, this.GetCountryCode(), 3);
+				FieldWriter.Y(this.requestBuffer, this.GetMerchantTag(), 9);
+				FieldWriter.a(this.requestBuffer, this.GetMerchantLanguage(), 2);
+				FieldWriter.a(this.requestBuffer, this.GetMerchantGroup(), 3);
+				FieldWriter.a(this.requestBuffer, this.GetMerchantCategoryCode(), 4);
+				FieldWriter.Y(this.requestBuffer, this.TerminalId(), 1);
+				FieldWriter.O(this.requestBuffer, this.GetTransactionNumber(), 4);
+				FieldWriter.Y(this.requestBuffer, transactionCode, 2);
+				FieldWriter.Y(this.requestBuffer, this.ProcessSale(), 1);
 				// Activation and deactivation carry no card data, so the account source is a fixed
 				// "X".
 				if (base.O(transactionCode, "TA") == 0 || base.O(transactionCode, "TD") == 0)
 				{
-					BufferWriter.Y(this.requestBuffer, "X", 1);
+					FieldWriter.Y(this.requestBuffer, "X", 1);
 				}
 				else
 				{
 					TextBuffer source = new TextBuffer();
-					source.g(StringHelper.ne(this.cardData.M()));
+					source.g(FieldWriter.ne(this.cardData.M()));
 					// Encrypted processor-1 requests map source "@" to "+". Any other source is
 					// replaced with the result of source.g().
 					if (this.GetProcessor() == 1 && this.GetEncryptionMode() > 0)
@@ -2157,22 +2157,22 @@ namespace PaymentGateway
 					this.accountDataSource.tH(source);
 					if (this.GetProcessor() == 0 && base.D(this.GetToken()) > 0)
 					{
-						BufferWriter.Y(this.requestBuffer, "@", 1);
+						FieldWriter.Y(this.requestBuffer, "@", 1);
 					}
 					else if (this.GetProcessor() == 0 && this.emvData.v() > 0)
 					{
-						BufferWriter.Y(this.requestBuffer, (base.D(this.GetAccountDataSource()) > 0) ? this.GetAccountDataSource() : "G", 1);
+						FieldWriter.Y(this.requestBuffer, (base.D(this.GetAccountDataSource()) > 0) ? this.GetAccountDataSource() : "G", 1);
 					}
 					else
 					{
-						BufferWriter.Y(this.requestBuffer, source.S(), 1);
+						FieldWriter.Y(this.requestBuffer, source.S(), 1);
 					}
 					if (this.GetProcessor() == 1 && this.GetEncryptionMode() > 0)
 					{
-						BufferWriter.Y(this.requestBuffer, "v", 1);
-						BufferWriter.c(this.requestBuffer, this.GetEncryptionMode(), 2, '0', 2);
-						BufferWriter.B(this.requestBuffer, this.GetKeyBlock());
-						BufferWriter.E(this.requestBuffer, 28);
+						FieldWriter.Y(this.requestBuffer, "v", 1);
+						FieldWriter.L(this.requestBuffer, this.GetEncryptionMode(), 2, '0', 2);
+						FieldWriter.B(this.requestBuffer, this.GetKeyBlock());
+						FieldWriter.E(this.requestBuffer, 28);
 					}
 					// A token without manual entry switches the entry source to 4. The card switch
 					// below then takes the keyed path and sends the token.
@@ -2195,7 +2195,7 @@ namespace PaymentGateway
 						{
 							throw new EngineException(544, "EntryDataSource indicates track data present, but MagneticStripe is empty.");
 						}
-						BufferWriter.B(this.requestBuffer, this.cardData.Q());
+						FieldWriter.B(this.requestBuffer, this.cardData.Q());
 						break;
 					default:
 						if (base.D(this.cardData.g()) == 0 && base.D(this.GetToken()) == 0)
@@ -2204,20 +2204,20 @@ namespace PaymentGateway
 						}
 						if (this.GetProcessor() == 0 && base.D(this.GetToken()) > 0)
 						{
-							BufferWriter.B(this.requestBuffer, this.GetToken());
+							FieldWriter.B(this.requestBuffer, this.GetToken());
 						}
 						else
 						{
 							// The keyed card number is padded to 22 characters with NUL fill.
-							BufferWriter.L(this.requestBuffer, this.cardData.g(), 22, '\0', 0);
+							FieldWriter.L(this.requestBuffer, this.cardData.g(), 22, '\0', 0);
 						}
-						BufferWriter.E(this.requestBuffer, 28);
-						BufferWriter.O(this.requestBuffer, this.cardData.J(), 2);
-						BufferWriter.O(this.requestBuffer, this.cardData.W(), 2);
-						BufferWriter.E(this.requestBuffer, 28);
+						FieldWriter.E(this.requestBuffer, 28);
+						FieldWriter.O(this.requestBuffer, this.cardData.J(), 2);
+						FieldWriter.O(this.requestBuffer, this.cardData.W(), 2);
+						FieldWriter.E(this.requestBuffer, 28);
 						if (this.GetProcessor() == 0 && base.D(this.GetTsysEtb()) > 0 && base.D(this.GetToken()) == 0)
 						{
-							BufferWriter.B(this.requestBuffer, this.cardData.I());
+							FieldWriter.B(this.requestBuffer, this.cardData.I());
 						}
 						break;
 					}
@@ -2307,38 +2307,38 @@ namespace PaymentGateway
 			{
 				if (!this.cardData.p() && this.GetSendExtendedAvs())
 				{
-					BufferWriter.E(this.requestBuffer, 28);
+					FieldWriter.E(this.requestBuffer, 28);
 				}
 				else
 				{
-					BufferWriter.E(this.requestBuffer, 28);
-					BufferWriter.L(this.requestBuffer, this.GetCashBackAmount(), 19, '\0', 0);
+					FieldWriter.E(this.requestBuffer, 28);
+					FieldWriter.L(this.requestBuffer, this.GetCashBackAmount(), 19, '\0', 0);
 					// A space separates address and ZIP only when both are present.
 					if (base.D(this.GetCashBackAmount()) != 0 && base.D(this.GetSnapshot()) != 0)
 					{
-						BufferWriter.v(this.requestBuffer, ' ');
+						FieldWriter.v(this.requestBuffer, ' ');
 					}
-					BufferWriter.L(this.requestBuffer, this.GetSnapshot(), 9, '\0', 0);
+					FieldWriter.L(this.requestBuffer, this.GetSnapshot(), 9, '\0', 0);
 				}
 			}
 			else
 			{
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.Y(this.requestBuffer, this.GetAdditionalData1(), 16);
-				BufferWriter.Y(this.requestBuffer, this.GetAdditionalData2(), 16);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.Y(this.requestBuffer, this.GetAdditionalData1(), 16);
+				FieldWriter.Y(this.requestBuffer, this.GetAdditionalData2(), 16);
 			}
-			BufferWriter.E(this.requestBuffer, 28);
-			BufferWriter.E(this.requestBuffer, 28);
-			BufferWriter.B(this.requestBuffer, this.GetCardNumber());
-			BufferWriter.E(this.requestBuffer, 28);
-			BufferWriter.E(this.requestBuffer, 28);
+			FieldWriter.E(this.requestBuffer, 28);
+			FieldWriter.E(this.requestBuffer, 28);
+			FieldWriter.B(this.requestBuffer, this.GetCardNumber());
+			FieldWriter.E(this.requestBuffer, 28);
+			FieldWriter.E(this.requestBuffer, 28);
 			if (this.GetIndustryType() == 6)
 			{
 				// Industry 6 sends " A" plus a 2-digit rental duration, for example " A07".
 				// Industry 5 sends the prestigious letter, 'H', and the duration, for example
 				// "DH03".
 				this.requestBuffer.r(" A");
-				BufferWriter.O(this.requestBuffer, this.GetRentalDuration(), 2);
+				FieldWriter.O(this.requestBuffer, this.GetRentalDuration(), 2);
 			}
 			else if (this.GetIndustryType() == 5)
 			{
@@ -2358,40 +2358,40 @@ namespace PaymentGateway
 					break;
 				}
 				this.requestBuffer.f('H');
-				BufferWriter.O(this.requestBuffer, this.GetRentalDuration(), 2);
+				FieldWriter.O(this.requestBuffer, this.GetRentalDuration(), 2);
 			}
 			else if (this.GetIsBillPayment())
 			{
 				this.requestBuffer.r(" B00");
 			}
-			BufferWriter.E(this.requestBuffer, 28);
+			FieldWriter.E(this.requestBuffer, 28);
 			if (this.GetIndustryType() == 4)
 			{
 				if (base.D(this.GetMerchantSiteId()) > 0 || base.D(this.GetMerchantRegion()) > 0 || base.D(this.GetMerchantChannel()) > 0)
 				{
-					BufferWriter.Y(this.requestBuffer, this.GetMerchantSiteId(), 25);
-					BufferWriter.Y(this.requestBuffer, this.GetMerchantRegion(), 13);
-					BufferWriter.Y(this.requestBuffer, this.GetMerchantChannel(), 2);
+					FieldWriter.Y(this.requestBuffer, this.GetMerchantSiteId(), 25);
+					FieldWriter.Y(this.requestBuffer, this.GetMerchantRegion(), 13);
+					FieldWriter.Y(this.requestBuffer, this.GetMerchantChannel(), 2);
 				}
 			}
 			else if (base.D(this.GetMerchantSiteId()) > 0 || base.D(this.GetMerchantName()) > 0 || base.D(this.GetMerchantChannel()) > 0)
 			{
-				BufferWriter.Y(this.requestBuffer, this.GetMerchantSiteId(), 25);
-				BufferWriter.Y(this.requestBuffer, this.GetMerchantName(), 13);
-				BufferWriter.Y(this.requestBuffer, this.GetMerchantChannel(), 2);
+				FieldWriter.Y(this.requestBuffer, this.GetMerchantSiteId(), 25);
+				FieldWriter.Y(this.requestBuffer, this.GetMerchantName(), 13);
+				FieldWriter.Y(this.requestBuffer, this.GetMerchantChannel(), 2);
 			}
-			BufferWriter.E(this.requestBuffer, 28);
+			FieldWriter.E(this.requestBuffer, 28);
 			if (this.aciCode.c("I") && this.incrementalTransId.v() > 0)
 			{
-				BufferWriter.f(this.requestBuffer, this.incrementalTransId, 15, ' ', 1);
+				FieldWriter.L(this.requestBuffer, this.incrementalTransId, 15, ' ', 1);
 			}
-			BufferWriter.E(this.requestBuffer, 28);
-			BufferWriter.E(this.requestBuffer, 28);
+			FieldWriter.E(this.requestBuffer, 28);
+			FieldWriter.E(this.requestBuffer, 28);
 			bool firstGroup = true;
 			if (this.sendCommCardInd)
 			{
-				BufferWriter.B(this.requestBuffer, "001");
-				BufferWriter.B(this.requestBuffer, "!010");
+				FieldWriter.B(this.requestBuffer, "001");
+				FieldWriter.B(this.requestBuffer, "!010");
 				firstGroup = false;
 			}
 			if (this.cardData.p())
@@ -2427,12 +2427,12 @@ namespace PaymentGateway
 					}
 					if (!firstGroup)
 					{
-						BufferWriter.E(this.requestBuffer, 29);
+						FieldWriter.E(this.requestBuffer, 29);
 					}
-					BufferWriter.B(this.requestBuffer, "007");
+					FieldWriter.B(this.requestBuffer, "007");
 					if (base.D(this.GetCvv2Option()) > 0)
 					{
-						BufferWriter.Y(this.requestBuffer, this.GetCvv2Option(), 2);
+						FieldWriter.Y(this.requestBuffer, this.GetCvv2Option(), 2);
 						// A 3-digit CVV after a 2-character option gets a trailing space so the
 						// field width matches a 4-digit value.
 						if (cvv.v() == 3)
@@ -2442,17 +2442,17 @@ namespace PaymentGateway
 					}
 					else
 					{
-						BufferWriter.B(this.requestBuffer, StringHelper.nJ(this.cardData.N()));
+						FieldWriter.B(this.requestBuffer, FieldWriter.nJ(this.cardData.N()));
 						if (cvv.v() == 4)
 						{
-							BufferWriter.v(this.requestBuffer, '1');
+							FieldWriter.v(this.requestBuffer, '1');
 						}
 						else
 						{
-							BufferWriter.B(this.requestBuffer, "1 ");
+							FieldWriter.B(this.requestBuffer, "1 ");
 						}
 					}
-					BufferWriter.g(this.requestBuffer, cvv);
+					FieldWriter.g(this.requestBuffer, cvv);
 					firstGroup = false;
 				}
 			}
@@ -2460,10 +2460,10 @@ namespace PaymentGateway
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
-				BufferWriter.B(this.requestBuffer, "011");
-				BufferWriter.Y(this.requestBuffer, this.GetChipConditionCode(), 1);
+				FieldWriter.B(this.requestBuffer, "011");
+				FieldWriter.Y(this.requestBuffer, this.GetChipConditionCode(), 1);
 				firstGroup = false;
 			}
 			// ECI group 014 is left out on processor 0 for transaction types 4 and 5.
@@ -2471,37 +2471,37 @@ namespace PaymentGateway
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
-				BufferWriter.B(this.requestBuffer, "014");
-				BufferWriter.Y(this.requestBuffer, this.GetEciCode(), 1);
+				FieldWriter.B(this.requestBuffer, "014");
+				FieldWriter.Y(this.requestBuffer, this.GetEciCode(), 1);
 				firstGroup = false;
 			}
 			if (this.cavv.v() > 0 || this.xid.v() > 0)
 			{
 				RecordWriter2 cavvData = new RecordWriter2();
 				RecordWriter2 xidData = new RecordWriter2();
-				cavvData.Vr(this.cavv);
+				cavvData.h(this.cavv);
 				// The CAVV and XID each go through the same buffer transforms before being written
 				// into 40-character fields.
 				cavvData.M();
 				cavvData.g();
-				xidData.Vr(this.xid);
+				xidData.h(this.xid);
 				xidData.g();
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
-				BufferWriter.B(this.requestBuffer, "017");
-				BufferWriter.Y(this.requestBuffer, xidData.c(), 40);
-				BufferWriter.Y(this.requestBuffer, cavvData.c(), 40);
+				FieldWriter.B(this.requestBuffer, "017");
+				FieldWriter.Y(this.requestBuffer, xidData.c(), 40);
+				FieldWriter.Y(this.requestBuffer, cavvData.c(), 40);
 				firstGroup = false;
 			}
 			if (this.DeveloperIdField.v() > 0 || this.DeveloperVersionField.v() > 0)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.BuildGroup020(this.requestBuffer);
 				firstGroup = false;
@@ -2510,9 +2510,9 @@ namespace PaymentGateway
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
-				BufferWriter.B(this.requestBuffer, "022");
+				FieldWriter.B(this.requestBuffer, "022");
 				// Cash-over inside group 022 is allowed only for card brand 4 and certain
 				// industries. Any other brand with cash-over throws.
 				if (cardBrand == 4 && base.D(this.GetCashOverAmount()) > 0)
@@ -2536,28 +2536,28 @@ namespace PaymentGateway
 				{
 					throw new EngineException(544, "CashOverAmount is only valid for Discover cards.");
 				}
-				BufferWriter.E(this.requestBuffer, 29);
-				BufferWriter.B(this.requestBuffer, "026");
+				FieldWriter.E(this.requestBuffer, 29);
+				FieldWriter.B(this.requestBuffer, "026");
 				if (base.D(this.GetCashOverAmount()) > 0 && this.GetProcessor() == 1)
 				{
-					BufferWriter.B(this.requestBuffer, "C");
+					FieldWriter.B(this.requestBuffer, "C");
 				}
 				else
 				{
-					BufferWriter.B(this.requestBuffer, "A");
+					FieldWriter.B(this.requestBuffer, "A");
 				}
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
 				firstGroup = false;
 			}
 			if (base.D(this.GetSurchargeAmount()) > 0)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("025");
 				this.requestBuffer.r(this.GetSurchargeAmount());
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
 				firstGroup = false;
 			}
 			// The POS data code is also sent whenever EMV data is present. Missing positions are
@@ -2566,63 +2566,63 @@ namespace PaymentGateway
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.ValidatePosDataCodes();
 				this.requestBuffer.r("027");
-				BufferWriter.Y(this.requestBuffer, this.BuildPosDataCode(), 12);
+				FieldWriter.Y(this.requestBuffer, this.BuildPosDataCode(), 12);
 			}
 			// Amex CNP data takes precedence over CP goods-sold data; both apply only to brand 3.
 			if (base.D(this.GetAmexCnpInternetPhoneData()) > 0 && cardBrand == 3)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.ValidateAmexCnpData();
 				this.requestBuffer.r("028");
 				this.requestBuffer.r(this.BuildAmexCnpData());
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
 			}
 			else if (base.D(this.GetAmexCpGoodsSoldData()) > 0 && cardBrand == 3)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.ValidateAmexCpData();
 				this.requestBuffer.r("028");
 				this.requestBuffer.r(this.BuildAmexCpData());
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
 			}
 			if (this.GetSendExtendedAvs() && (cardBrand == 3 || cardBrand == 4))
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("029");
-				BufferWriter.Y(this.requestBuffer, this.GetSnapshot(), 9);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.Y(this.requestBuffer, this.GetCashBackAmount(), 19);
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.Y(this.requestBuffer, this.GetSnapshot(), 9);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.Y(this.requestBuffer, this.GetCashBackAmount(), 19);
+				FieldWriter.E(this.requestBuffer, 28);
 				// Fifteen empty 0x1C slots fill the unused extended-AVS fields before group 048
 				// starts.
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.E(this.requestBuffer, 29);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 29);
 				this.requestBuffer.r("048");
 			}
 			if (this.GetProcessor() == 1 && base.D(this.GetHeartlandDeviceId()) > 0)
@@ -2634,34 +2634,34 @@ namespace PaymentGateway
 				// Heartland device ID group 062 is written with no leading 0x1D.
 				this.requestBuffer.r("062");
 				this.requestBuffer.r("002");
-				BufferWriter.Y(this.requestBuffer, this.GetHeartlandDeviceId(), 4);
+				FieldWriter.Y(this.requestBuffer, this.GetHeartlandDeviceId(), 4);
 			}
 			if (base.D(this.GetGenKey()) > 0)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("049");
-				BufferWriter.B(this.requestBuffer, this.GetGenKey());
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetGenKey());
+				FieldWriter.E(this.requestBuffer, 28);
 			}
 			if (this.GetProcessor() == 0 && base.D(this.GetTsysEtb()) > 0)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("052");
-				BufferWriter.B(this.requestBuffer, "V");
-				BufferWriter.B(this.requestBuffer, this.GetTsysEtb());
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, "V");
+				FieldWriter.B(this.requestBuffer, this.GetTsysEtb());
+				FieldWriter.E(this.requestBuffer, 28);
 			}
 			if (this.GetProcessor() == 0 && this.GetRequestToken() && base.D(this.GetToken()) == 0)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				// A token is requested only when none is already set.
 				this.requestBuffer.r("053");
@@ -2670,17 +2670,17 @@ namespace PaymentGateway
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("055");
-				BufferWriter.B(this.requestBuffer, this.GetEmvData());
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetEmvData());
+				FieldWriter.E(this.requestBuffer, 28);
 			}
 			if (cardBrand == 1 || cardBrand == 7)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("034");
 			}
@@ -2688,25 +2688,25 @@ namespace PaymentGateway
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("060");
 				if (base.D(this.GetDomainServer()) > 0)
 				{
-					BufferWriter.a(this.requestBuffer, this.GetDomainServer(), 1);
+					FieldWriter.a(this.requestBuffer, this.GetDomainServer(), 1);
 				}
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
 				if (base.D(this.GetMobileDeviceType()) > 0)
 				{
-					BufferWriter.B(this.requestBuffer, this.GetMobileDeviceType());
+					FieldWriter.B(this.requestBuffer, this.GetMobileDeviceType());
 				}
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.E(this.requestBuffer, 28);
 			}
 			if (this.GetProcessor() == 0 && cardBrand == 1)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("061");
 			}
@@ -2714,36 +2714,36 @@ namespace PaymentGateway
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("066");
-				BufferWriter.L(this.requestBuffer, this.GetPfIdentifier(), 11, '0', 2);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.B(this.requestBuffer, this.GetPfSubMerchantName());
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.L(this.requestBuffer, this.GetPfSubMerchantIdentifier(), 15, ' ', 1);
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.B(this.requestBuffer, this.GetPfSubMerchantCity());
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.B(this.requestBuffer, this.GetPfSubMerchantState());
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.B(this.requestBuffer, this.GetPfSubMerchantCountry());
-				BufferWriter.E(this.requestBuffer, 28);
-				BufferWriter.B(this.requestBuffer, this.GetPfSubMerchantPostalCode());
-				BufferWriter.E(this.requestBuffer, 28);
+				FieldWriter.L(this.requestBuffer, this.GetPfIdentifier(), 11, '0', 2);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetPfSubMerchantName());
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.L(this.requestBuffer, this.GetPfSubMerchantIdentifier(), 15, ' ', 1);
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetPfSubMerchantCity());
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetPfSubMerchantState());
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetPfSubMerchantCountry());
+				FieldWriter.E(this.requestBuffer, 28);
+				FieldWriter.B(this.requestBuffer, this.GetPfSubMerchantPostalCode());
+				FieldWriter.E(this.requestBuffer, 28);
 			}
 			if (this.GetProcessor() == 0 && cardBrand == 2 && base.D(this.GetAuthorizationIndicator()) > 0)
 			{
 				if (!firstGroup)
 				{
-					BufferWriter.E(this.requestBuffer, 29);
+					FieldWriter.E(this.requestBuffer, 29);
 				}
 				this.requestBuffer.r("067");
-				BufferWriter.B(this.requestBuffer, this.GetAuthorizationIndicator());
+				FieldWriter.B(this.requestBuffer, this.GetAuthorizationIndicator());
 			}
-			BufferWriter.E(this.requestBuffer, 3);
+			FieldWriter.E(this.requestBuffer, 3);
 			// The return value is the result of finishing the buffer, not the card brand.
-			cardBrand = BufferWriter.g(this.requestBuffer);
+			cardBrand = FieldWriter.g(this.requestBuffer);
 			return cardBrand;
 		}
 
@@ -2757,11 +2757,11 @@ namespace PaymentGateway
 			{
 				throw new EngineException(544, "Both a DeveloperId and a VersionId must be specified to build Group 020.");
 			}
-			BufferWriter.B(buffer, "020");
-			BufferWriter.Y(buffer, this.GetDeveloperId(), 6);
-			BufferWriter.Y(buffer, this.GetDeveloperVersion(), 4);
-			BufferWriter.E(buffer, 28);
-			BufferWriter.E(buffer, 28);
+			FieldWriter.B(buffer, "020");
+			FieldWriter.Y(buffer, this.GetDeveloperId(), 6);
+			FieldWriter.Y(buffer, this.GetDeveloperVersion(), 4);
+			FieldWriter.E(buffer, 28);
+			FieldWriter.E(buffer, 28);
 			return 0;
 		}
 
@@ -2784,7 +2784,7 @@ namespace PaymentGateway
 			buffer.Z(28);
 			buffer.r("C");
 			buffer.Z(28);
-			BufferWriter.a(buffer, amount, 12);
+			FieldWriter.a(buffer, amount, 12);
 			buffer.Z(28);
 			return result;
 		}
@@ -3090,7 +3090,7 @@ namespace PaymentGateway
 						target.f("0");
 						padding++;
 					}
-					if (!BufferWriter.Z(value))
+					if (!FieldWriter.Z(value))
 					{
 						throw new EngineException(502, "Invalid SurchargeAmount format. See help for format information.");
 					}
@@ -3157,7 +3157,7 @@ namespace PaymentGateway
 				{
 					while (this.pendingResponses.l() > 0)
 					{
-						PendingResponse pending = (PendingResponse)this.pendingResponses.a(0);
+						PendingResponse pending = (PendingResponse)this.pendingResponses.Get(0);
 						if (pending.O() > now)
 						{
 							break;
@@ -3171,7 +3171,7 @@ namespace PaymentGateway
 				{
 					return -1;
 				}
-				PendingResponse next = (PendingResponse)this.pendingResponses.a(0);
+				PendingResponse next = (PendingResponse)this.pendingResponses.Get(0);
 				return (int)(next.O() - this.GetUnixTimeMilliseconds());
 			}
 			return -1;
@@ -3184,7 +3184,7 @@ namespace PaymentGateway
 				int found = -1;
 				for (int i = 0; i < this.pendingResponses.l(); i++)
 				{
-					PendingResponse pending = (PendingResponse)this.pendingResponses.a(i);
+					PendingResponse pending = (PendingResponse)this.pendingResponses.Get(i);
 					if (transactionNumber == pending.l())
 					{
 						found = i;
@@ -3219,7 +3219,7 @@ namespace PaymentGateway
 				}
 				lock (this.pk)
 				{
-					int start = this.InBuffer.Kh(130);
+					int start = this.InBuffer.Kf(130);
 					int next = -1;
 					if (start < 0)
 					{
@@ -3242,7 +3242,7 @@ namespace PaymentGateway
 					if (next > 0)
 					{
 						this.OutBuffer.f(start, next);
-						this.InBuffer.Kr(next);
+						this.InBuffer.or(next);
 					}
 					else
 					{
@@ -3270,12 +3270,12 @@ namespace PaymentGateway
 				return;
 			}
 			RecordWriter2 message = new RecordWriter2();
-			message.S(GatewayClient.DleEotSequence, 2);
+			message.p(GatewayClient.DleEotSequence, 2);
 			this.SendBuffer(message);
 			this.FC(false);
 		}
 
-		protected internal override string ConfigureSetting(FieldReader setting)
+		protected internal override string ReadSetting(FieldReader setting)
 		{
 			if (setting.c("AccountDataSource"))
 			{
@@ -3545,7 +3545,7 @@ namespace PaymentGateway
 				{
 					return "" + this.GetTsysEtb();
 				}
-				this.SetTsysEtb(setting.J());
+				this.SetTsysEtb(setting.c());
 				return "";
 			}
 			else if (setting.c("RequestToken"))
@@ -3791,7 +3791,7 @@ namespace PaymentGateway
 				this.DoEvents();
 				return "";
 			}
-			return base.ConfigureSetting(setting);
+			return base.ReadSetting(setting);
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace PaymentGateway
 			}
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if (this.client != null) this.client.FireError(code, description);
 		}
@@ -96,7 +96,7 @@ namespace PaymentGateway
 
 		public new string RetrievalNumber()
 		{
-			return this.retrievalNumber.GetText();
+			return this.retrievalNumber.S();
 		}
 
 		public new string Email()
@@ -281,7 +281,7 @@ namespace PaymentGateway
 
 		public int SetExtraField(string value)
 		{
-			return this.retrievalNumber.SetText(value);
+			return this.retrievalNumber.g(value);
 		}
 
 		public int SetCurrency(string value)
@@ -324,43 +324,43 @@ namespace PaymentGateway
 				// reply to that send.
 				this.extendedData.Clear();
 				this.SendLineItem(index);
-				requestLog.Append("====================================================\r\n");
-				requestLog.Append("Line Item ");
-				requestLog.AppendNumber(index);
-				requestLog.Append("\r\n");
-				requestLog.Append("====================================================\r\n");
-				requestLog.Append(base.GetRawRequest());
-				requestLog.Append("\r\n\r\n");
-				responseLog.Append("====================================================\r\n");
-				responseLog.Append("Line Item ");
-				responseLog.AppendNumber(index);
-				responseLog.Append("\r\n");
-				responseLog.Append("====================================================\r\n");
-				responseLog.Append(base.GetRawResponse());
-				responseLog.Append("\r\n\r\n");
+				requestLog.f("====================================================\r\n");
+				requestLog.f("Line Item ");
+				requestLog.y(index);
+				requestLog.f("\r\n");
+				requestLog.f("====================================================\r\n");
+				requestLog.f(base.GetRawRequest());
+				requestLog.f("\r\n\r\n");
+				responseLog.f("====================================================\r\n");
+				responseLog.f("Line Item ");
+				responseLog.y(index);
+				responseLog.f("\r\n");
+				responseLog.f("====================================================\r\n");
+				responseLog.f(base.GetRawResponse());
+				responseLog.f("\r\n\r\n");
 				if (this.CompareText(this.extendedData.ResponseCode(), "200") != 0)
 				{
 					message = new TextBuffer();
-					message.SetText("LineItem Index: ");
-					message.AppendNumber(index);
-					message.Append(". Check ResponseCode and ResponseText for further details.");
-					throw new EngineException(610, message.GetText());
+					message.g("LineItem Index: ");
+					message.y(index);
+					message.f(". Check ResponseCode and ResponseText for further details.");
+					throw new EngineException(610, message.S());
 				}
 			}
 			this.extendedData.Clear();
 			this.SendEnhancedData();
-			requestLog.Append("====================================================\r\n");
-			requestLog.Append("Enhanced Data\r\n");
-			requestLog.Append("====================================================\r\n");
-			requestLog.Append(base.GetRawRequest());
-			responseLog.Append("====================================================\r\n");
-			responseLog.Append("Enhanced Data\r\n");
-			responseLog.Append("====================================================\r\n");
-			responseLog.Append(base.GetRawResponse());
+			requestLog.f("====================================================\r\n");
+			requestLog.f("Enhanced Data\r\n");
+			requestLog.f("====================================================\r\n");
+			requestLog.f(base.GetRawRequest());
+			responseLog.f("====================================================\r\n");
+			responseLog.f("Enhanced Data\r\n");
+			responseLog.f("====================================================\r\n");
+			responseLog.f(base.GetRawResponse());
 			// On success the raw request and response are replaced with the combined logs of every
 			// send, with the enhanced data block last.
-			this.SetRawRequest(requestLog.GetText());
-			this.SetRawResponse(responseLog.GetText());
+			this.SetRawRequest(requestLog.S());
+			this.SetRawResponse(responseLog.S());
 			return result;
 		}
 
@@ -371,7 +371,7 @@ namespace PaymentGateway
 		{
 			this.level3.Reset();
 			this.state = 0;
-			this.retrievalNumber.Clear();
+			this.retrievalNumber.q();
 			this.extendedData.Clear();
 			return base.Reset();
 		}
@@ -401,46 +401,46 @@ namespace PaymentGateway
 			// Only card types 0 and 1 can send line items. SetCardType also allows 2, which is
 			// rejected here with 605.
 			if (!(this.GetRawRequest() == 0 || this.GetRawRequest() == 1)) throw new EngineException(605, "Invalid CardType.");
-			FieldWriter2.WriteField(request, "A1", this.GetUserName());
-			FieldWriter2.WriteField(request, "A3", base.GetMerchantId());
-			FieldWriter2.WriteField(request, "A10", "105");
-			FieldWriter2.WriteField(request, "A15", this.OriginalAmount());
-			FieldWriter2.WriteField(request, "A19", this.GetLanguage());
-			FieldWriter2.WriteField(request, "A86", this.RetrievalNumber());
+			FieldWriter2.f(request, "A1", this.GetUserName());
+			FieldWriter2.f(request, "A3", base.GetMerchantId());
+			FieldWriter2.f(request, "A10", "105");
+			FieldWriter2.f(request, "A15", this.OriginalAmount());
+			FieldWriter2.f(request, "A19", this.GetLanguage());
+			FieldWriter2.f(request, "A86", this.RetrievalNumber());
 			discountFlag = new TextBuffer();
 			// The discount flag is "Y" only when the value written as B7 is non-empty and not "0".
 			if (!(this.TextLength(this.LineItemUnit(index)) != 0 && this.CompareStrings(this.LineItemUnit(index), "0") != 0))
 			{
-				discountFlag.SetText("N");
+				discountFlag.g("N");
 			}
 			else
 			{
-				discountFlag.SetText("Y");
+				discountFlag.g("Y");
 			}
-			request.AppendChar('<');
-			request.Append("A105");
-			request.AppendChar('>');
-			FieldWriter2.WriteField(request, "B1", this.LineItemName(index));
-			FieldWriter2.WriteField(request, "B2", this.LineItemDescription(index));
-			FieldWriter2.WriteField(request, "B3", this.LineItemCode(index));
-			FieldWriter2.WriteNumberField(request, "B4", this.LineItemQuantity(index));
-			FieldWriter2.WriteField(request, "B5", this.LineItemUnitCost(index));
-			FieldWriter2.WriteField(request, "B6", this.LineItemTax(index));
-			FieldWriter2.WriteField(request, "B7", this.LineItemUnit(index));
-			FieldWriter2.WriteField(request, "B8", this.LineItemTaxRate(index));
-			FieldWriter2.WriteField(request, "B9", this.AuthorizationCode());
-			FieldWriter2.WriteField(request, "B10", this.LineItemCommodity(index));
-			FieldWriter2.WriteField(request, "B11", this.LineItemTotal(index));
-			FieldWriter2.WriteField(request, "B12", this.LineItemDiscount(index));
-			FieldWriter2.WriteField(request, "B13", this.HasLineItemTax(index) ? "Y" : "N");
-			FieldWriter2.WriteField(request, "B14", this.LineItemTaxRate(index));
+			request.D('<');
+			request.f("A105");
+			request.D('>');
+			FieldWriter2.f(request, "B1", this.LineItemName(index));
+			FieldWriter2.f(request, "B2", this.LineItemDescription(index));
+			FieldWriter2.f(request, "B3", this.LineItemCode(index));
+			FieldWriter2.u(request, "B4", this.LineItemQuantity(index));
+			FieldWriter2.f(request, "B5", this.LineItemUnitCost(index));
+			FieldWriter2.f(request, "B6", this.LineItemTax(index));
+			FieldWriter2.f(request, "B7", this.LineItemUnit(index));
+			FieldWriter2.f(request, "B8", this.LineItemTaxRate(index));
+			FieldWriter2.f(request, "B9", this.AuthorizationCode());
+			FieldWriter2.f(request, "B10", this.LineItemCommodity(index));
+			FieldWriter2.f(request, "B11", this.LineItemTotal(index));
+			FieldWriter2.f(request, "B12", this.LineItemDiscount(index));
+			FieldWriter2.f(request, "B13", this.HasLineItemTax(index) ? "Y" : "N");
+			FieldWriter2.f(request, "B14", this.LineItemTaxRate(index));
 			// B15 is "D" when the value sent as B8 and B14 parses as negative, and "C" otherwise.
-			FieldWriter2.WriteField(request, "B15", this.ParseInt(this.LineItemTaxRate(index)) < 0 ? "D" : "C");
-			FieldWriter2.WriteField(request, "B16", discountFlag.GetText());
-			FieldWriter2.WriteField(request, "B17", this.LineItemNote(index));
-			request.Append("</");
-			request.Append("A105");
-			request.AppendChar('>');
+			FieldWriter2.f(request, "B15", this.ParseInt(this.LineItemTaxRate(index)) < 0 ? "D" : "C");
+			FieldWriter2.f(request, "B16", discountFlag.S());
+			FieldWriter2.f(request, "B17", this.LineItemNote(index));
+			request.f("</");
+			request.f("A105");
+			request.D('>');
 			this.SendRequest(request);
 			return result;
 		}
@@ -449,34 +449,34 @@ namespace PaymentGateway
 		{
 			int result = 0;
 			TextBuffer request = new TextBuffer();
-			FieldWriter2.WriteField(request, "A1", this.GetUserName());
-			FieldWriter2.WriteField(request, "A3", base.GetMerchantId());
-			FieldWriter2.WriteField(request, "A10", "104");
-			FieldWriter2.WriteField(request, "A15", this.OriginalAmount());
-			FieldWriter2.WriteField(request, "A19", this.GetLanguage());
-			FieldWriter2.WriteField(request, "A86", this.RetrievalNumber());
-			request.AppendChar('<');
-			request.Append("A104");
-			request.AppendChar('>');
-			FieldWriter2.WriteField(request, "B1", this.Signature());
-			FieldWriter2.WriteField(request, "B2", this.MerchantZip());
-			FieldWriter2.WriteField(request, "B3", this.Currency());
-			FieldWriter2.WriteField(request, "B4", this.Email());
-			FieldWriter2.WriteField(request, "B5", this.MerchantName());
-			FieldWriter2.WriteField(request, "B6", this.MerchantCity());
-			FieldWriter2.WriteNumberField(request, "B7", this.LineItemCount());
-			FieldWriter2.WriteField(request, "B8", this.GetRawResponse());
-			FieldWriter2.WriteField(request, "B9", this.GetTerminalId());
-			FieldWriter2.WriteField(request, "B10", this.CustomerName());
-			FieldWriter2.WriteField(request, "B11", this.MerchantState());
-			FieldWriter2.WriteField(request, "B12", this.Entitlement());
-			FieldWriter2.WriteField(request, "B13", this.GetMerchantId());
-			FieldWriter2.WriteField(request, "B14", this.EncodeTimestamp());
-			FieldWriter2.WriteField(request, "B15", this.GetOrderId());
-			FieldWriter2.WriteField(request, "B16", this.GetRoutingId());
-			request.Append("</");
-			request.Append("A104");
-			request.AppendChar('>');
+			FieldWriter2.f(request, "A1", this.GetUserName());
+			FieldWriter2.f(request, "A3", base.GetMerchantId());
+			FieldWriter2.f(request, "A10", "104");
+			FieldWriter2.f(request, "A15", this.OriginalAmount());
+			FieldWriter2.f(request, "A19", this.GetLanguage());
+			FieldWriter2.f(request, "A86", this.RetrievalNumber());
+			request.D('<');
+			request.f("A104");
+			request.D('>');
+			FieldWriter2.f(request, "B1", this.Signature());
+			FieldWriter2.f(request, "B2", this.MerchantZip());
+			FieldWriter2.f(request, "B3", this.Currency());
+			FieldWriter2.f(request, "B4", this.Email());
+			FieldWriter2.f(request, "B5", this.MerchantName());
+			FieldWriter2.f(request, "B6", this.MerchantCity());
+			FieldWriter2.u(request, "B7", this.LineItemCount());
+			FieldWriter2.f(request, "B8", this.GetRawResponse());
+			FieldWriter2.f(request, "B9", this.GetTerminalId());
+			FieldWriter2.f(request, "B10", this.CustomerName());
+			FieldWriter2.f(request, "B11", this.MerchantState());
+			FieldWriter2.f(request, "B12", this.Entitlement());
+			FieldWriter2.f(request, "B13", this.GetMerchantId());
+			FieldWriter2.f(request, "B14", this.EncodeTimestamp());
+			FieldWriter2.f(request, "B15", this.GetOrderId());
+			FieldWriter2.f(request, "B16", this.GetRoutingId());
+			request.f("</");
+			request.f("A104");
+			request.D('>');
 			this.SendRequest(request);
 			return result;
 		}
@@ -506,7 +506,7 @@ namespace PaymentGateway
 			}
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if (this.listener != null) this.listener.FireError(code, description);
 		}
@@ -518,7 +518,7 @@ namespace PaymentGateway
 
 		public new string ResponseText()
 		{
-			return this.retrievalNumber.GetText();
+			return this.retrievalNumber.S();
 		}
 
 		public ExtendedDataBlock GetDeveloperId()
@@ -538,13 +538,13 @@ namespace PaymentGateway
 
 		public int SetOrderId(string value)
 		{
-			return this.retrievalNumber.SetText(value);
+			return this.retrievalNumber.g(value);
 		}
 
 		public override int Reset()
 		{
 			this.transactionType = 0;
-			this.retrievalNumber.Clear();
+			this.retrievalNumber.q();
 			return base.Reset();
 		}
 
@@ -555,29 +555,29 @@ namespace PaymentGateway
 		public int GetMerchantNumber()
 		{
 			TextBuffer request = new TextBuffer();
-			if (((IEngineAccess) (this)).TextLength(base.GetMerchantId()) == 0) throw new EngineException(593, "A GenKey value must be specified.");
-			if (!(((IEngineAccess) (this)).TextLength(this.ResponseText()) != 0 || this.GetTransactionNumber() != 0)) throw new EngineException(593, "You must specify either a RetrievalNumber or TransactionNumber.");
-			if (!(this.DeveloperId.GetValue() > 0)) throw new EngineException(593, "You must send a TransactionAmount that is greater than 0.");
-			FieldWriter2.WriteField(request, "A1", this.GetUserName());
-			FieldWriter2.WriteField(request, "A3", base.GetMerchantId());
-			FieldWriter2.WriteField(request, "A10", this.GetTransactionSubcode());
-			FieldWriter2.WriteField(request, "A12", this.GetMerchantId());
-			FieldWriter2.WriteField(request, "A13", "RVR");
-			FieldWriter2.WriteField(request, "A15", base.GetDeveloperId());
-			FieldWriter2.WriteField(request, "A16", this.GetOrderId());
-			FieldWriter2.WriteField(request, "A19", ((GatewayClient2) (this)).GetLanguage());
-			if (!(((IEngineAccess) (this)).TextLength(this.ResponseText()) <= 0))
+			if (((IEngineAccess) (this)).D(base.GetMerchantId()) == 0) throw new EngineException(593, "A GenKey value must be specified.");
+			if (!(((IEngineAccess) (this)).D(this.ResponseText()) != 0 || this.GetTransactionNumber() != 0)) throw new EngineException(593, "You must specify either a RetrievalNumber or TransactionNumber.");
+			if (!(this.DeveloperId.S() > 0)) throw new EngineException(593, "You must send a TransactionAmount that is greater than 0.");
+			FieldWriter2.f(request, "A1", this.GetUserName());
+			FieldWriter2.f(request, "A3", base.GetMerchantId());
+			FieldWriter2.f(request, "A10", this.GetTransactionSubcode());
+			FieldWriter2.f(request, "A12", this.GetMerchantId());
+			FieldWriter2.f(request, "A13", "RVR");
+			FieldWriter2.f(request, "A15", base.GetDeveloperId());
+			FieldWriter2.f(request, "A16", this.GetOrderId());
+			FieldWriter2.f(request, "A19", ((GatewayClient2) (this)).GetLanguage());
+			if (!(((IEngineAccess) (this)).D(this.ResponseText()) <= 0))
 			{
-				FieldWriter2.WriteField(request, "A86", this.ResponseText());
+				FieldWriter2.f(request, "A86", this.ResponseText());
 			}
 			else if (!(this.GetTransactionNumber() <= 0))
 			{
-				FieldWriter2.WriteNumberField(request, "A17", this.GetTransactionNumber());
+				FieldWriter2.u(request, "A17", this.GetTransactionNumber());
 			}
-			FieldWriter2.WriteField(request, "A41", this.GetPurchaseOrder());
-			FieldWriter2.WriteField(request, "A42", this.GetShipToPostalCode());
-			FieldWriter2.WriteField(request, "A67", this.GetCustomerReference());
-			FieldWriter2.WriteField(request, "A69", this.GetSurchargeAmount());
+			FieldWriter2.f(request, "A41", this.GetPurchaseOrder());
+			FieldWriter2.f(request, "A42", this.GetShipToPostalCode());
+			FieldWriter2.f(request, "A67", this.GetCustomerReference());
+			FieldWriter2.f(request, "A69", this.GetSurchargeAmount());
 			this.SendRequest(request);
 			return 0;
 		}
@@ -641,24 +641,24 @@ namespace PaymentGateway
 			}
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if (this.listener != null) this.listener.FireError(code, description);
 		}
 
 		public new string GetRoutingId()
 		{
-			return this.authenticationCode.GetText();
+			return this.authenticationCode.S();
 		}
 
 		public new string GenKeyValue()
 		{
-			return this.merchantPhone.GetText();
+			return this.merchantPhone.S();
 		}
 
 		public new string GetTerminalId()
 		{
-			return this.merchantZip.GetText();
+			return this.merchantZip.S();
 		}
 
 		public new DeviceFields GetFields()
@@ -668,17 +668,17 @@ namespace PaymentGateway
 
 		public int SetTerminalId(string value)
 		{
-			return this.merchantPhone.SetText(value);
+			return this.merchantPhone.g(value);
 		}
 
 		public int SetMerchantZip(string value)
 		{
-			return this.merchantZip.SetText(value);
+			return this.merchantZip.g(value);
 		}
 
 		public int SetAuthCodeValue(string value)
 		{
-			return this.authenticationCode.SetText(value);
+			return this.authenticationCode.g(value);
 		}
 
 		/// <summary>
@@ -690,10 +690,10 @@ namespace PaymentGateway
 			int result = 0;
 			TextBuffer request = new TextBuffer();
 			if (this.TextLength(this.GetRoutingId()) == 0) throw new EngineException(593, "You must specify an AuthenticationCode.");
-			FieldWriter2.WriteField(request, "A1", this.GetUserName());
-			FieldWriter2.WriteField(request, "A2", this.GetRoutingId());
+			FieldWriter2.f(request, "A1", this.GetUserName());
+			FieldWriter2.f(request, "A2", this.GetRoutingId());
 			this.WriteMerchantInfo(request);
-			FieldWriter2.WriteField(request, "A10", "1");
+			FieldWriter2.f(request, "A10", "1");
 			this.SendRequest(request);
 			return result;
 		}
@@ -707,9 +707,9 @@ namespace PaymentGateway
 			int result = 0;
 			TextBuffer request = new TextBuffer();
 			if (this.TextLength(genKey) == 0) throw new EngineException(593, "You must specify the genKey parameter in order to deactivate a device.");
-			FieldWriter2.WriteField(request, "A1", this.GetUserName());
-			FieldWriter2.WriteField(request, "A3", genKey);
-			FieldWriter2.WriteField(request, "A10", "2");
+			FieldWriter2.f(request, "A1", this.GetUserName());
+			FieldWriter2.f(request, "A3", genKey);
+			FieldWriter2.f(request, "A10", "2");
 			this.SendRequest(request);
 			return result;
 		}
@@ -717,8 +717,8 @@ namespace PaymentGateway
 		public override int Reset()
 		{
 			this.fields.Reset();
-			this.merchantPhone.Clear();
-			this.merchantZip.Clear();
+			this.merchantPhone.q();
+			this.merchantZip.q();
 			return base.Reset();
 		}
 
@@ -741,14 +741,14 @@ namespace PaymentGateway
 			// At least one of zip or phone must be set. Both are written, and an empty one is
 			// written as it stands.
 			if (!(this.TextLength(this.GetTerminalId()) != 0 ? true : !(this.TextLength(this.GenKeyValue()) == 0))) throw new EngineException(593, "You must specify a MerchantZip or MerchantPhone.");
-			request.AppendChar('<');
-			request.Append("A4");
-			request.AppendChar('>');
-			FieldWriter2.WriteField(request, "B1", this.GetTerminalId());
-			FieldWriter2.WriteField(request, "B2", this.GenKeyValue());
-			request.Append("</");
-			request.Append("A4");
-			request.AppendChar('>');
+			request.D('<');
+			request.f("A4");
+			request.D('>');
+			FieldWriter2.f(request, "B1", this.GetTerminalId());
+			FieldWriter2.f(request, "B2", this.GenKeyValue());
+			request.f("</");
+			request.f("A4");
+			request.D('>');
 			return result;
 		}
 
@@ -768,17 +768,17 @@ namespace PaymentGateway
 
 		public string Content()
 		{
-			return this.content.GetText();
+			return this.content.S();
 		}
 
 		public int AddField(string value)
 		{
-			return this.content.SetText(value);
+			return this.content.g(value);
 		}
 
 		public int Reset()
 		{
-			this.content.Clear();
+			this.content.q();
 			return this.Clear();
 		}
 
@@ -802,14 +802,14 @@ namespace PaymentGateway
 			}
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if (this.listener != null) this.listener.FireError(code, description);
 		}
 
 		public int SetTerminalId(string value)
 		{
-			return this.retrievalNumber.SetText(value);
+			return this.retrievalNumber.g(value);
 		}
 
 		public int SetTransactionNumber(int value)
@@ -820,7 +820,7 @@ namespace PaymentGateway
 
 		public new string GetRawRequest()
 		{
-			return this.retrievalNumber.GetText();
+			return this.retrievalNumber.S();
 		}
 
 		public int GetTransactionNumber()
@@ -837,7 +837,7 @@ namespace PaymentGateway
 		{
 			this.responseFields.Reset();
 			this.transactionNumber = 0;
-			this.retrievalNumber.Clear();
+			this.retrievalNumber.q();
 			return base.Reset();
 		}
 
@@ -850,17 +850,17 @@ namespace PaymentGateway
 			TextBuffer request = new TextBuffer();
 			if (this.TextLength(this.GetMerchantId()) == 0) throw new EngineException(593, "A GenKey value must be specified.");
 			if (!(this.TextLength(this.GetRawRequest()) != 0 || this.GetTransactionNumber() != 0)) throw new EngineException(593, "You must specify the RetrievalNumber or TransactionNumber of the transaction you want to adjust.");
-			FieldWriter2.WriteField(request, "A1", this.GetUserName());
-			FieldWriter2.WriteField(request, "A3", this.GetMerchantId());
-			FieldWriter2.WriteField(request, "A10", "204");
-			FieldWriter2.WriteField(request, "A19", this.GetLanguage());
+			FieldWriter2.f(request, "A1", this.GetUserName());
+			FieldWriter2.f(request, "A3", this.GetMerchantId());
+			FieldWriter2.f(request, "A10", "204");
+			FieldWriter2.f(request, "A19", this.GetLanguage());
 			if (!(this.TextLength(this.GetRawRequest()) <= 0))
 			{
-				FieldWriter2.WriteField(request, "A86", this.GetRawRequest());
+				FieldWriter2.f(request, "A86", this.GetRawRequest());
 			}
 			else if (!(this.GetTransactionNumber() <= 0))
 			{
-				FieldWriter2.WriteNumberField(request, "A17", this.GetTransactionNumber());
+				FieldWriter2.u(request, "A17", this.GetTransactionNumber());
 			}
 			this.SendRequest(request);
 			return 0;
@@ -908,26 +908,26 @@ namespace PaymentGateway
 			// The item fields are read from within A330 through "A330/Bn" paths, and B3 is not
 			// read.
 			TextBuffer path = new TextBuffer();
-			path.SetText("A330");
-			path.Append("/");
-			path.Append("B1");
-			this.responseFields.SetItemAmount(this.ParseInt(this.GetResponseValue(path.GetText())));
-			path.SetText("A330");
-			path.Append("/");
-			path.Append("B2");
-			this.responseFields.SetItemCode(this.GetResponseValue(path.GetText()));
-			path.SetText("A330");
-			path.Append("/");
-			path.Append("B4");
-			this.responseFields.SetItemDescription(this.GetResponseValue(path.GetText()));
-			path.SetText("A330");
-			path.Append("/");
-			path.Append("B5");
-			this.responseFields.SetItemCardType(this.GetCardTypeCode(this.GetResponseValue(path.GetText())));
-			path.SetText("A330");
-			path.Append("/");
-			path.Append("B6");
-			this.responseFields.SetItemReference(this.GetResponseValue(path.GetText()));
+			path.g("A330");
+			path.f("/");
+			path.f("B1");
+			this.responseFields.SetItemAmount(this.ParseInt(this.GetResponseValue(path.S())));
+			path.g("A330");
+			path.f("/");
+			path.f("B2");
+			this.responseFields.SetItemCode(this.GetResponseValue(path.S()));
+			path.g("A330");
+			path.f("/");
+			path.f("B4");
+			this.responseFields.SetItemDescription(this.GetResponseValue(path.S()));
+			path.g("A330");
+			path.f("/");
+			path.f("B5");
+			this.responseFields.SetItemCardType(this.GetCardTypeCode(this.GetResponseValue(path.S())));
+			path.g("A330");
+			path.f("/");
+			path.f("B6");
+			this.responseFields.SetItemReference(this.GetResponseValue(path.S()));
 			return result;
 		}
 
@@ -946,102 +946,102 @@ namespace PaymentGateway
 
 		public new string InvoiceNumber()
 		{
-			return this.invoiceNumber.GetText();
+			return this.invoiceNumber.S();
 		}
 
 		public new string PurchaseOrder()
 		{
-			return this.purchaseOrder.GetText();
+			return this.purchaseOrder.S();
 		}
 
 		public new string CustomerCode()
 		{
-			return this.customerCode.GetText();
+			return this.customerCode.S();
 		}
 
 		public new string DestinationZip()
 		{
-			return this.destinationZip.GetText();
+			return this.destinationZip.S();
 		}
 
 		public new string DestinationCountry()
 		{
-			return this.destinationCountry.GetText();
+			return this.destinationCountry.S();
 		}
 
 		public new string ShipToName()
 		{
-			return this.shipToName.GetText();
+			return this.shipToName.S();
 		}
 
 		public new string ShipToAddress()
 		{
-			return this.shipToAddress.GetText();
+			return this.shipToAddress.S();
 		}
 
 		public new string ShipToCity()
 		{
-			return this.shipToCity.GetText();
+			return this.shipToCity.S();
 		}
 
 		public new string ShipToState()
 		{
-			return this.shipToState.GetText();
+			return this.shipToState.S();
 		}
 
 		public new string ShipToCountry()
 		{
-			return this.shipToCountry.GetText();
+			return this.shipToCountry.S();
 		}
 
 		public new string OrderDate()
 		{
-			return this.orderDate.GetText();
+			return this.orderDate.S();
 		}
 
 		public new string CardholderName()
 		{
-			return this.cardholderName.GetText();
+			return this.cardholderName.S();
 		}
 
 		public new string ProductCode()
 		{
-			return this.productCode.GetText();
+			return this.productCode.S();
 		}
 
 		public new string UnitOfMeasure()
 		{
-			return this.unitOfMeasure.GetText();
+			return this.unitOfMeasure.S();
 		}
 
 		public new string UnitPrice()
 		{
-			return this.unitPrice.GetText();
+			return this.unitPrice.S();
 		}
 
 		public new string DiscountAmount()
 		{
-			return this.discountAmount.GetText();
+			return this.discountAmount.S();
 		}
 
 		public new string TaxDescription()
 		{
-			return this.taxDescription.GetText();
+			return this.taxDescription.S();
 		}
 
 		public new string TaxRate()
 		{
-			return this.taxRate.GetText();
+			return this.taxRate.S();
 		}
 
 		public new string MerchantVat()
 		{
-			return this.merchantVat.GetText();
+			return this.merchantVat.S();
 		}
 
 		public new string MerchantRef()
 		{
-			return this.merchantRef.GetText();
+			return this.merchantRef.S();
 		}
 
 		public int CommercialTaxAmount()
@@ -1071,102 +1071,102 @@ namespace PaymentGateway
 
 		public int SetInvoiceNumber(string value)
 		{
-			return this.invoiceNumber.SetText(value);
+			return this.invoiceNumber.g(value);
 		}
 
 		public int SetPurchaseOrder(string value)
 		{
-			return this.purchaseOrder.SetText(value);
+			return this.purchaseOrder.g(value);
 		}
 
 		public int SetCustomerCode(string value)
 		{
-			return this.customerCode.SetText(value);
+			return this.customerCode.g(value);
 		}
 
 		public int SetDestinationZip(string value)
 		{
-			return this.destinationZip.SetText(value);
+			return this.destinationZip.g(value);
 		}
 
 		public int SetDestinationCountry(string value)
 		{
-			return this.destinationCountry.SetText(value);
+			return this.destinationCountry.g(value);
 		}
 
 		public int SetShipToName(string value)
 		{
-			return this.shipToName.SetText(value);
+			return this.shipToName.g(value);
 		}
 
 		public int SetShipToAddress(string value)
 		{
-			return this.shipToAddress.SetText(value);
+			return this.shipToAddress.g(value);
 		}
 
 		public int SetShipToCity(string value)
 		{
-			return this.shipToCity.SetText(value);
+			return this.shipToCity.g(value);
 		}
 
 		public int SetShipToState(string value)
 		{
-			return this.shipToState.SetText(value);
+			return this.shipToState.g(value);
 		}
 
 		public int SetShipToCountry(string value)
 		{
-			return this.shipToCountry.SetText(value);
+			return this.shipToCountry.g(value);
 		}
 
 		public int SetOrderDate(string value)
 		{
-			return this.orderDate.SetText(value);
+			return this.orderDate.g(value);
 		}
 
 		public int SetCardholderName(string value)
 		{
-			return this.cardholderName.SetText(value);
+			return this.cardholderName.g(value);
 		}
 
 		public int SetProductCode(string value)
 		{
-			return this.productCode.SetText(value);
+			return this.productCode.g(value);
 		}
 
 		public int SetUnitOfMeasure(string value)
 		{
-			return this.unitOfMeasure.SetText(value);
+			return this.unitOfMeasure.g(value);
 		}
 
 		public int SetUnitPrice(string value)
 		{
-			return this.unitPrice.SetText(value);
+			return this.unitPrice.g(value);
 		}
 
 		public int SetDiscountAmount(string value)
 		{
-			return this.discountAmount.SetText(value);
+			return this.discountAmount.g(value);
 		}
 
 		public int SetTaxDescription(string value)
 		{
-			return this.taxDescription.SetText(value);
+			return this.taxDescription.g(value);
 		}
 
 		public int SetTaxRate(string value)
 		{
-			return this.taxRate.SetText(value);
+			return this.taxRate.g(value);
 		}
 
 		public int SetMerchantVat(string value)
 		{
-			return this.merchantVat.SetText(value);
+			return this.merchantVat.g(value);
 		}
 
 		public int SetMerchantRef(string value)
 		{
-			return this.merchantRef.SetText(value);
+			return this.merchantRef.g(value);
 		}
 
 		public int SetCommercialTaxAmount(int value)
@@ -1205,26 +1205,26 @@ namespace PaymentGateway
 		/// </summary>
 		public int Reset()
 		{
-			this.invoiceNumber.Clear();
-			this.purchaseOrder.Clear();
-			this.customerCode.Clear();
-			this.destinationZip.Clear();
-			this.destinationCountry.Clear();
-			this.shipToName.Clear();
-			this.shipToAddress.Clear();
-			this.shipToCity.Clear();
-			this.shipToState.Clear();
-			this.shipToCountry.Clear();
-			this.orderDate.Clear();
-			this.cardholderName.Clear();
-			this.productCode.Clear();
-			this.unitOfMeasure.Clear();
-			this.unitPrice.Clear();
-			this.discountAmount.Clear();
-			this.taxDescription.Clear();
-			this.taxRate.Clear();
-			this.merchantVat.Clear();
-			this.merchantRef.Clear();
+			this.invoiceNumber.q();
+			this.purchaseOrder.q();
+			this.customerCode.q();
+			this.destinationZip.q();
+			this.destinationCountry.q();
+			this.shipToName.q();
+			this.shipToAddress.q();
+			this.shipToCity.q();
+			this.shipToState.q();
+			this.shipToCountry.q();
+			this.orderDate.q();
+			this.cardholderName.q();
+			this.productCode.q();
+			this.unitOfMeasure.q();
+			this.unitPrice.q();
+			this.discountAmount.q();
+			this.taxDescription.q();
+			this.taxRate.q();
+			this.merchantVat.q();
+			this.merchantRef.q();
 			this.commercialTaxAmount = 0;
 			this.freightAmount = 0;
 			this.dutyAmount = 0;
@@ -1422,32 +1422,32 @@ namespace PaymentGateway
 			detail.SetMsdi("M");
 			detail.SetSubstantiated(this.IsAttended());
 			detail.WriteXml(this.detailAggregate);
-			return this.detailAggregate.GetText();
+			return this.detailAggregate.S();
 		}
 
 		public new string Prescription()
 		{
-			return this.prescriptionAmount.GetText();
+			return this.prescriptionAmount.S();
 		}
 
 		public new string GetRentalDuration()
 		{
-			return this.visionAmount.GetText();
+			return this.visionAmount.S();
 		}
 
 		public new string GetCardData()
 		{
-			return this.dentalAmount.GetText();
+			return this.dentalAmount.S();
 		}
 
 		public new string Clinic()
 		{
-			return this.clinicAmount.GetText();
+			return this.clinicAmount.S();
 		}
 
 		public new string TotalMedical()
 		{
-			return this.totalMedicalAmount.GetText();
+			return this.totalMedicalAmount.S();
 		}
 
 		public new bool IsCardPresent()
@@ -1457,7 +1457,7 @@ namespace PaymentGateway
 
 		public new string NationalCode()
 		{
-			return this.additionalAmount.GetText();
+			return this.additionalAmount.S();
 		}
 
 		public new bool IsAttended()
@@ -1467,7 +1467,7 @@ namespace PaymentGateway
 
 		public new string IncrementalTransId()
 		{
-			return this.hostName.GetText();
+			return this.hostName.S();
 		}
 
 		/// <summary>
@@ -1522,7 +1522,7 @@ namespace PaymentGateway
 		/// </summary>
 		public override int ClearTransactionState()
 		{
-			this.additionalAmount.Clear();
+			this.additionalAmount.q();
 			return base.ClearTransactionState();
 		}
 
@@ -1531,7 +1531,7 @@ namespace PaymentGateway
 			this.ValidateMerchantInfo();
 			// This switch reads only the first character of the ACI. 'I' also requires an
 			// incremental transaction id, and any character not listed is rejected.
-			switch (base.aciCode.CharAt(0))
+			switch (base.aciCode.tm(0))
 			{
 				case 'N':
 				case 'P':
@@ -1539,14 +1539,14 @@ namespace PaymentGateway
 				case 'Y':
 					break;
 				case 'I':
-					if (this.incrementalTransId.Length() == 0) throw new EngineException(593, "You must set the IncrementalTransId configuration setting with the transaction id of the authorization you wish to increment.");
+					if (this.incrementalTransId.v() == 0) throw new EngineException(593, "You must set the IncrementalTransId configuration setting with the transaction id of the authorization you wish to increment.");
 					break;
 				default:
 					throw new EngineException(593, "Invalid ACI.");
 			}
 			if (this.cardData.AccountDataSource() == 4) throw new EngineException(593, "Specified Account Data Source is not valid for Retail transactions.");
 			if (this.TextLength(this.cardData.TrackData()) == 0 && this.TextLength(this.cardData.Number()) == 0) throw new EngineException(593, "You must specify track data or a card number to authorize a transaction.");
-			if (this.cardNumber.GetValue() == 0) throw new EngineException(593, "You must send a non-zero TransactionAmount.");
+			if (this.cardNumber.S() == 0) throw new EngineException(593, "You must send a non-zero TransactionAmount.");
 			// The three merchant fields must all be set or all be empty, and a field that is set
 			// may not start with a space.
 			if (this.TextLength(this.GetMerchantSiteId()) > 0 && this.TextLength(this.GetMerchantName()) > 0 && this.TextLength(this.GetMerchantChannel()) > 0)
@@ -1561,39 +1561,39 @@ namespace PaymentGateway
 			}
 			// Validation fails when TransactionNumber is zero or when TotalMedicalAmount is unset.
 			if (this.GetTransactionNumber() == 0) throw new EngineException(593, "The TransactionNumber cannot be 0.");
-			if (this.totalMedicalAmount.Length() == 0) throw new EngineException(593, "You must set the TotalMedicalAmount for HealthCare transactions.");
+			if (this.totalMedicalAmount.v() == 0) throw new EngineException(593, "You must set the TotalMedicalAmount for HealthCare transactions.");
 			// At most three of the four optional healthcare amounts may be set at once. Any three
 			// are accepted, and so is none.
-			if (this.clinicAmount.Length() > 0 && this.dentalAmount.Length() > 0 && this.prescriptionAmount.Length() > 0 && this.visionAmount.Length() > 0) throw new EngineException(593, "You may set up to three additional amounts Currently all four (Prescription, Vision, Dental, and Clinic) amounts are specified.");
+			if (this.clinicAmount.v() > 0 && this.dentalAmount.v() > 0 && this.prescriptionAmount.v() > 0 && this.visionAmount.v() > 0) throw new EngineException(593, "You may set up to three additional amounts Currently all four (Prescription, Vision, Dental, and Clinic) amounts are specified.");
 			// TotalMedicalAmount must not be greater than the transaction amount held in
 			// cardNumber. Equal values pass.
-			if (this.totalMedicalAmount.GetValue() > this.cardNumber.GetValue()) throw new EngineException(593, "The TotalMedicalAmount cannot exceed the TransactionAmount.");
+			if (this.totalMedicalAmount.S() > this.cardNumber.S()) throw new EngineException(593, "The TotalMedicalAmount cannot exceed the TransactionAmount.");
 			// The four optional healthcare amounts together may not exceed TotalMedicalAmount, for
 			// example 30.00 dental plus 20.00 vision fails against a total of 40.00. Amounts left
 			// empty are included in the sum through GetValue.
-			if (this.dentalAmount.GetValue() + this.prescriptionAmount.GetValue() + this.visionAmount.GetValue() + this.clinicAmount.GetValue() > this.totalMedicalAmount.GetValue()) throw new EngineException(593, "The sum of all additional healthcare amounts cannot exceed the TotalMedicalAmount.");
+			if (this.dentalAmount.S() + this.prescriptionAmount.S() + this.visionAmount.S() + this.clinicAmount.S() > this.totalMedicalAmount.S()) throw new EngineException(593, "The sum of all additional healthcare amounts cannot exceed the TotalMedicalAmount.");
 			return 0;
 		}
 
 		public override int BuildTransactionType()
 		{
 			this.BuildEntryDataSource("54");
-			this.requestBuffer.AppendByte(28);
-			base.Formatter.WritePadded(this.requestBuffer, this.GetCashBackAmount(), 19, '\0', 0);
+			this.requestBuffer.Z(28);
+			base.Formatter.L(this.requestBuffer, this.GetCashBackAmount(), 19, '\0', 0);
 			// A single space separates the cash-back amount from the snapshot only when both are
 			// present.
 			if (!(this.TextLength(this.GetCashBackAmount()) == 0 || this.TextLength(this.GetSnapshot()) == 0))
 			{
-				this.requestBuffer.AppendChar(' ');
+				this.requestBuffer.f(' ');
 			}
-			base.Formatter.WritePadded(this.requestBuffer, this.GetSnapshot(), 9, '\0', 0);
-			this.requestBuffer.AppendByte(28);
-			this.requestBuffer.AppendByte(28);
-			base.Formatter.WriteText(this.requestBuffer, this.GetEntryData());
-			this.requestBuffer.AppendByte(28);
-			this.requestBuffer.AppendByte(28);
-			this.requestBuffer.AppendText(" M00");
-			this.requestBuffer.AppendByte(28);
+			base.Formatter.L(this.requestBuffer, this.GetSnapshot(), 9, '\0', 0);
+			this.requestBuffer.Z(28);
+			this.requestBuffer.Z(28);
+			base.Formatter.B(this.requestBuffer, this.GetEntryData());
+			this.requestBuffer.Z(28);
+			this.requestBuffer.Z(28);
+			this.requestBuffer.r(" M00");
+			this.requestBuffer.Z(28);
 			// Industry type 4 sends the merchant region in the 13-character slot, and every other
 			// type sends the merchant name there. The 25/13/2 widths are fixed, and the block is
 			// skipped when all three fields are empty.
@@ -1601,45 +1601,45 @@ namespace PaymentGateway
 			{
 				if (!(this.TextLength(this.GetMerchantSiteId()) <= 0 && this.TextLength(this.GetMerchantRegion()) <= 0 && !(this.TextLength(this.GetMerchantChannel()) > 0)))
 				{
-					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantSiteId(), 25);
-					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantRegion(), 13);
-					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantChannel(), 2);
+					base.Formatter.Y(this.requestBuffer, this.GetMerchantSiteId(), 25);
+					base.Formatter.Y(this.requestBuffer, this.GetMerchantRegion(), 13);
+					base.Formatter.Y(this.requestBuffer, this.GetMerchantChannel(), 2);
 				}
 			}
 			else
 			{
 				if (!(this.TextLength(this.GetMerchantSiteId()) <= 0 && this.TextLength(this.GetMerchantName()) <= 0 && !(this.TextLength(this.GetMerchantChannel()) > 0)))
 				{
-					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantSiteId(), 25);
-					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantName(), 13);
-					base.Formatter.WriteFixed(this.requestBuffer, this.GetMerchantChannel(), 2);
+					base.Formatter.Y(this.requestBuffer, this.GetMerchantSiteId(), 25);
+					base.Formatter.Y(this.requestBuffer, this.GetMerchantName(), 13);
+					base.Formatter.Y(this.requestBuffer, this.GetMerchantChannel(), 2);
 				}
 			}
-			this.requestBuffer.AppendByte(28);
-			this.requestBuffer.AppendByte(28);
-			this.requestBuffer.AppendByte(28);
+			this.requestBuffer.Z(28);
+			this.requestBuffer.Z(28);
+			this.requestBuffer.Z(28);
 			int brand = 0;
 			// A keyed card takes its brand from the card number and a swiped card takes it from
 			// the track. A failed track parse is swallowed, and the finally block then reads
 			// whatever brand the parser holds.
-			if (this.cardData.IsKeyed()) brand = CardBrand.FromCardNumber(this.cardData.Number()); else
+			if (this.cardData.IsKeyed()) brand = CardBrand.O(this.cardData.Number()); else
 			{
 				CardBrand parser = new CardBrand();
 				try
 				{
 					parser.ParseTrack(this.cardData.TrackData());
-					parser.Decode();
-					brand = parser.GetBrand();
+					parser.nL();
+					brand = parser.c();
 				}
 				catch (System.Exception)
 				{
 				}
 				finally
 				{
-					brand = parser.GetBrand();
+					brand = parser.c();
 				}
 			}
-			this.requestBuffer.AppendText("022");
+			this.requestBuffer.r("022");
 			this.BuildGroup00(this.requestBuffer, "4S", this.TotalMedical());
 			this.BuildGroup00(this.requestBuffer, "4U", this.GetCardData());
 			this.BuildGroup00(this.requestBuffer, "4V", this.Clinic());
@@ -1657,42 +1657,42 @@ namespace PaymentGateway
 			// five bytes are written.
 			for (index = amountCount; index < 4; index++)
 			{
-				this.requestBuffer.AppendRepeat(5, 28);
+				this.requestBuffer.v(5, 28);
 			}
-			this.requestBuffer.AppendByte(29);
+			this.requestBuffer.Z(29);
 			// Group 026 is added only when the card is present and the brand is 1 or 2. Brand 1
 			// adds 034, and brand 2 adds 037 with the attended flag as '1' or '0'.
 			if (this.IsCardPresent() && (brand == 1 || brand == 2))
 			{
-				this.requestBuffer.AppendText("026");
-				this.requestBuffer.AppendChar('A');
-				this.requestBuffer.AppendByte(28);
-				this.requestBuffer.AppendByte(29);
+				this.requestBuffer.r("026");
+				this.requestBuffer.f('A');
+				this.requestBuffer.Z(28);
+				this.requestBuffer.Z(29);
 			}
 			if (brand == 1)
 			{
-				this.requestBuffer.AppendText("034");
-				this.requestBuffer.AppendByte(29);
+				this.requestBuffer.r("034");
+				this.requestBuffer.Z(29);
 			}
 			if (brand == 2)
 			{
-				this.requestBuffer.AppendText("037");
-				this.requestBuffer.AppendChar(this.IsAttended() ? '1' : '0');
-				this.requestBuffer.AppendByte(29);
+				this.requestBuffer.r("037");
+				this.requestBuffer.f(this.IsAttended() ? '1' : '0');
+				this.requestBuffer.Z(29);
 			}
 			this.BuildGroup020(this.requestBuffer);
 			// Group 049 is written only when a GenKey is set. Reset sets the GenKey to "0", so it
 			// is sent by default.
 			if (this.TextLength(this.GetGenKey()) > 0)
 			{
-				this.requestBuffer.AppendByte(29);
-				this.requestBuffer.AppendText("049");
-				base.Formatter.WriteText(this.requestBuffer, this.GetGenKey());
-				base.Formatter.WriteByte(this.requestBuffer, 28);
+				this.requestBuffer.Z(29);
+				this.requestBuffer.r("049");
+				base.Formatter.B(this.requestBuffer, this.GetGenKey());
+				base.Formatter.E(this.requestBuffer, 28);
 			}
 			// Byte 3 ends the message before the formatter finishes the buffer.
-			base.Formatter.WriteByte(this.requestBuffer, 3);
-			return base.Formatter.Finish(this.requestBuffer);
+			base.Formatter.E(this.requestBuffer, 3);
+			return base.Formatter.g(this.requestBuffer);
 		}
 
 		public override int ParseHostResponse(RecordWriter2 response)
@@ -1708,18 +1708,18 @@ namespace PaymentGateway
 			separators[0] = (byte) 28;
 			separators[1] = (byte) 29;
 			delimiters = separators;
-			splitter.Load(response.GetBytes(), delimiters);
+			splitter.b(response.h(), delimiters);
 			// Empty tokens are kept because adjacent separators mark positions in the response.
 			// Dropping them would shift every field after them.
-			splitter.SetSkipEmpty(false);
+			splitter.J(false);
 			// The first two tokens of the response are skipped before the search for a 022 group
 			// begins.
-			splitter.Next();
-			splitter.Next();
-			while (splitter.HasMore())
+			splitter.O();
+			splitter.O();
+			while (splitter.u())
 			{
-				field.SetText(splitter.Next());
-				if (field.Matches("022"))
+				field.h(splitter.O());
+				if (field.KN("022"))
 				{
 					amount = new TextBuffer();
 					amountType = new TextBuffer();
@@ -1729,28 +1729,28 @@ namespace PaymentGateway
 					// host sent.
 					for (index = 0; index < 4; index++)
 					{
-						amount.Clear();
-						amountType.SetText(splitter.Next());
-						splitter.Next();
+						amount.q();
+						amountType.g(splitter.O());
+						splitter.O();
 						try
 						{
 							// An empty sign token makes the index throw, and the catch treats that
 							// as a positive amount.
-							if (splitter.Next()[0] == 'D') amount.SetText("-");
+							if (splitter.O()[0] == 'D') amount.g("-");
 						}
 						catch (System.Exception)
 						{
 						}
-						amount.Append(splitter.Next());
+						amount.f(splitter.O());
 						// Type "10" goes to primaryAccountData, and types "01" and "02" go to
 						// additionalAmount. Other types are read and then discarded.
-						if (amountType.EqualsText("10"))
+						if (amountType.c("10"))
 						{
-							this.primaryAccountData.SetText(amount.GetText());
+							this.primaryAccountData.g(amount.S());
 						}
-						else if (amountType.EqualsText("01") || amountType.EqualsText("02"))
+						else if (amountType.c("01") || amountType.c("02"))
 						{
-							this.additionalAmount.SetText(amount.GetText());
+							this.additionalAmount.g(amount.S());
 						}
 					}
 				}

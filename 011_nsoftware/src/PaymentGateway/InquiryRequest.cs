@@ -65,16 +65,16 @@ namespace PaymentGateway
 		    {
 			    return this.batchTransCount.h();
 		    }
-		    protected internal override string ApplyRequestOption(FieldReader transData)
+		    protected internal override string ReadSetting(FieldReader transData)
 		    {
 			    if (transData.c("ErrorCode")) {
 				    if (transData.y()) return this.ResponseDate();
 			    }
-			    return base.ApplyRequestOption(transData);
+			    return base.ReadSetting(transData);
 		    }
 
 		    public  int CloseEmptyBatch(){
-			    RecordWriter root=new RecordWriter();
+			    RecordWriter2 root=new RecordWriter2();
 			    ClearResponseFields();
 			    SetTransactionType(5);
 			    WriteBatchRecord(root, "00000000.00");
@@ -82,7 +82,7 @@ namespace PaymentGateway
 		    }
 
 		    public int CloseBatch(string net){
-			    RecordWriter root=new RecordWriter();
+			    RecordWriter2 root=new RecordWriter2();
 			    ClearResponseFields();
 			    if (((IEngineAccess)this).D(net) == 0) {
 				    throw new EngineException(546, "You must include the Batch Net Amount when attempting this transaction.");
@@ -92,7 +92,7 @@ namespace PaymentGateway
 			    return ExecuteRequest(root, true);
 		    }
 
-		    private int WriteBatchRecord(RecordWriter node, string net){
+		    private int WriteBatchRecord(RecordWriter2 node, string net){
 			    if (((IEngineAccess)this).D(net) > 11) {
 				    throw new EngineException(511, "Net Amount can be a maximum of 11 characters in length.");
 			    }
@@ -111,7 +111,7 @@ namespace PaymentGateway
 			    return 0;
 		    }
 
-		    protected internal int WriteBatchHeader(RecordWriter node) {
+		    protected internal int WriteBatchHeader(RecordWriter2 node) {
 			    int count = 0;
 			    if (TransactionType() != 5) return 0;
 			    if (InquiryType() == 0) return 0;
@@ -200,14 +200,14 @@ namespace PaymentGateway
 			    string checkd = KeyEncoding.q(buffer, 8, 9);
 			    string trxx = KeyEncoding.q(buffer, 9, 15);
 			    string amt = KeyEncoding.q(buffer, 15, 28);
-			    detailRecords.v(new NativeBatchDetails(type, mdea, checkd, trxx, amt));
+			    detailRecords.Add(new NativeBatchDetails(type, mdea, checkd, trxx, amt));
 		    }
 
 		    private void AddTotalsRecord(string buffer) {
 			    string type = KeyEncoding.q(buffer, 0, 2);
 			    string cradn = KeyEncoding.q(buffer, 2, 6);
 			    string amt = KeyEncoding.q(buffer, 8, 14);
-			    summaryRecords.v(new NativeBatchTotals(type, cradn, amt));
+			    summaryRecords.Add(new NativeBatchTotals(type, cradn, amt));
 		    }
 
 	}

@@ -40,7 +40,7 @@ namespace PaymentGateway {
       }
     }
 
-    public override void ReportError(int pValue, string pValue2) {
+    public override void OnError(int pValue, string pValue2) {
       if (host != null) host.FireError(pValue, pValue2);
     }
 
@@ -288,7 +288,7 @@ namespace PaymentGateway {
           // Builds the MAC input from fixed-width fields: merchant 12, terminal 3, code 2, card
           // 19, zero-padded amount 9 and sequence 6. The account type digit is added only when it
           // is non-zero.
-          RecordWriter resultString = new RecordWriter();
+          RecordWriter2 resultString = new RecordWriter2();
           resultString.l(MerchantNumber(), 12);
           resultString.l(TerminalNumber(), 3);
           resultString.k(TransactionCode(), 2);
@@ -304,7 +304,7 @@ namespace PaymentGateway {
     }
 
     public string BuildCurrentKeyRequest() {
-      RecordWriter resultString = new RecordWriter();
+      RecordWriter2 resultString = new RecordWriter2();
       // A key request carries only the two 16-character keys. Every other type puts amount,
       // sequence, date and header before them.
       if (GetInteracTransactionType() == 56) {
@@ -364,7 +364,7 @@ namespace PaymentGateway {
     }
 
     public int SendDebitTransaction() {
-      RecordWriter message;
+      RecordWriter2 message;
 
       ClearResponseFields();
       // Wire transaction type: 5 for key requests, 4 for types 44 and 45, and 0 for everything
@@ -384,7 +384,7 @@ namespace PaymentGateway {
 
       // No terminal record is written, unlike the EBT message. The record order is fixed by the
       // host format.
-      message = new RecordWriter();
+      message = new RecordWriter2();
       WriteHeaderRecord(message);
       WriteCardData(message);
       WriteReferenceData(message);
@@ -394,7 +394,7 @@ namespace PaymentGateway {
       return SendRequest(message);
     }
 
-    public override int WriteCardData(RecordWriter pValue) {
+    public override int WriteCardData(RecordWriter2 pValue) {
       // A key request has no card record at all.
       if (GetInteracTransactionType() == 56) return 0;
       switch (GetInteracTransactionType()) {
@@ -409,7 +409,7 @@ namespace PaymentGateway {
       return 0;
     }
 
-    public override int WriteReferenceData(RecordWriter pValue) {
+    public override int WriteReferenceData(RecordWriter2 pValue) {
       if (GetInteracTransactionType() != 56) {
           pValue.N(TransactionAmount(), 9, '0');
       }
@@ -425,7 +425,7 @@ namespace PaymentGateway {
       return 0;
     }
 
-    public override int WriteEmvData(RecordWriter pValue) {
+    public override int WriteEmvData(RecordWriter2 pValue) {
       // A key request sends ten empty fields in place of the PIN and cash-back data.
       if (GetInteracTransactionType() == 56) return WriteFieldSeparators(pValue, 10);
       ((RecordWriter2)pValue).r(base.DebitPin()); /* encrypted PIN */
@@ -442,7 +442,7 @@ namespace PaymentGateway {
       return 0;
     }
 
-    public override int WriteTrailerFields(RecordWriter pValue) {
+    public override int WriteTrailerFields(RecordWriter2 pValue) {
       string timeStamp;
 
       if (GetInteracTransactionType() == 47) {
@@ -537,7 +537,7 @@ namespace PaymentGateway {
     /// <summary>
     /// Writes the given number of FS bytes and always returns 0.
     /// </summary>
-    private int WriteFieldSeparators(RecordWriter pValue, int pValue2) {
+    private int WriteFieldSeparators(RecordWriter2 pValue, int pValue2) {
       int i = 0;
       for (int index = 0; index < pValue2; index++) {
         pValue.Z(28);
@@ -654,8 +654,8 @@ namespace PaymentGateway {
       return transactionRecord;
     }
 
-    protected internal override string ApplyRequestOption(FieldReader pValue) {
-      return base.ApplyRequestOption(pValue);
+    protected internal override string ReadSetting(FieldReader pValue) {
+      return base.ReadSetting(pValue);
     }
 
     #endregion

@@ -8,7 +8,7 @@ public KeyValidator() {
 public static bool ValidateKeyCheck(String key, PaymentGateway.TextBuffer code, PaymentGateway.TextBuffer suffix) {
 	TextBuffer decoded = new TextBuffer();
 	TextBuffer checksum = new TextBuffer();
-	decoded.a(KeyEncoding.O(8, KeyEncoding.kF(key)));
+	decoded.a(KeyEncoding.O(8, KeyEncoding.kt(key)));
 	bool valid = decoded.v() == 19 && decoded.tm(14) == ' ';
 	if (!valid) {
 		return false;

@@ -71,7 +71,7 @@ namespace PaymentGateway {
 			e = new XmlDocumentReader(this, new System.Object());
 			l = new XmlFieldReader();
 			e.p(true);
-			e.S(b);
+			e.g(b);
 			FormatPurchaseId(l.B(e, "/Level2Data/PurchaseId"));
 			FormatSalesTax(l.B(e, "/Level2Data/SalesTax"));
 			FormatShipToZip(l.B(e, "/Level2Data/ShipToZip"));
@@ -83,7 +83,7 @@ namespace PaymentGateway {
 			shipToZip.q();
 			return 0;
 		}
-		public int WriteFixedWidthRecord(RecordWriter b){
+		public int WriteFixedWidthRecord(RecordWriter2 b){
 			int d = 0;
 			TextBuffer e;
 			

@@ -185,40 +185,40 @@ namespace PaymentGateway
 		{
 			TextBuffer buffer=new TextBuffer();
 			data.WriteXml(buffer);
-			return buffer.GetValue();
+			return buffer.S();
 		}
 		public int Reset()
 		{
 			return data.Reset();
 		}
-		protected internal override string ResolveValue(FieldReader field)
+		protected internal override string ReadSetting(FieldReader field)
 		{
 			// UseFractionalQuantities and Processor are handled here; every other name falls
 			// through to base.ResolveValue.
-			bool flag=!field.IsName("UseFractionalQuantities");
+			bool flag=!field.c("UseFractionalQuantities");
 			if(!flag)
 			{
-				flag=!field.IsGet();
+				flag=!field.y();
 			    // Reads return the literal "True" or "False"; writes take the value from
 			    // field.GetBool().
 			    if(!flag)return data.useFractionalQuantities?"True":"False";else {
-				data.useFractionalQuantities=field.GetBool();
+				data.useFractionalQuantities=field.I();
 				return "";
 				}
 			}
 			else 			{
-				flag=!field.IsName("Processor");
+				flag=!field.c("Processor");
 				if(!flag)
 				{
-					flag=!field.IsGet();
+					flag=!field.y();
 				    // The processor number is returned as text; a set goes through SetProcessor,
 				    // which throws 503 for anything but 0 or 1.
 				    if(!flag)return string.Concat("",data.GetProcessor());else {
-					data.SetProcessor(field.GetInt());
+					data.SetProcessor(field.Q());
 					return "";
 					}
 				}
-				else return base.ResolveValue(field);
+				else return base.ReadSetting(field);
 			}
 		}
 	}
@@ -302,43 +302,43 @@ namespace PaymentGateway
 		}
 		public string GetTotalAuthorizedAmount()
 		{
-			return this.totalAuthorizedAmount.GetValue();
+			return this.totalAuthorizedAmount.S();
 		}
 		public string GetPurchaseIdentifier()
 		{
-			return this.purchaseIdentifier.GetValue();
+			return this.purchaseIdentifier.S();
 		}
 		public string GetLocalTax()
 		{
-			return localTax.GetValue();
+			return localTax.S();
 		}
 		public string GetNationalTax()
 		{
-			return this.nationalTax.GetValue();
+			return this.nationalTax.S();
 		}
 		public string GetPurchaseOrder()
 		{
-			return purchaseOrder.GetValue();
+			return purchaseOrder.S();
 		}
 		public string GetFreightAmount()
 		{
-			return freightAmount.GetValue();
+			return freightAmount.S();
 		}
 		public string GetDutyAmount()
 		{
-			return dutyAmount.GetValue();
+			return dutyAmount.S();
 		}
 		public string GetDestinationZip()
 		{
-			return destinationZip.GetValue();
+			return destinationZip.S();
 		}
 		public string GetShipFromZip()
 		{
-			return shipFromZip.GetValue();
+			return shipFromZip.S();
 		}
 		public string GetDestinationCountry()
 		{
-			return this.destinationCountry.GetValue();
+			return this.destinationCountry.S();
 		}
 		public int GetCardType()
 		{
@@ -346,15 +346,15 @@ namespace PaymentGateway
 		}
 		public string GetSellerReference()
 		{
-			return sellerReference.GetValue();
+			return sellerReference.S();
 		}
 		public string GetSellerTaxId()
 		{
-			return this.sellerTaxId.GetValue();
+			return this.sellerTaxId.S();
 		}
 		public string GetSellerZip()
 		{
-			return sellerZip.GetValue();
+			return sellerZip.S();
 		}
 		public int GetProcessor()
 		{
@@ -415,15 +415,15 @@ namespace PaymentGateway
 		/// </summary>
 		public int SetSellerReference(string value)
 		{
-			return sellerReference.SetValue(value);
+			return sellerReference.g(value);
 		}
 		public int SetSellerTaxId(string value)
 		{
-			return this.sellerTaxId.SetValue(value);
+			return this.sellerTaxId.g(value);
 		}
 		public int SetSellerZip(string value)
 		{
-			return sellerZip.SetValue(value);
+			return sellerZip.g(value);
 		}
 		public int SetProcessor(int value)
 		{
@@ -433,35 +433,35 @@ namespace PaymentGateway
 		}
 		public string GetMerchantTaxId()
 		{
-			return this.merchantTaxId.GetValue();
+			return this.merchantTaxId.S();
 		}
 		public string GetCustomerTaxId()
 		{
-			return customerTaxId.GetValue();
+			return customerTaxId.S();
 		}
 		public string GetCommodityCode()
 		{
-			return commodityCode.GetValue();
+			return commodityCode.S();
 		}
 		public string GetDiscountAmount()
 		{
-			return discountAmount.GetValue();
+			return discountAmount.S();
 		}
 		public string GetTaxInvoiceNumber()
 		{
-			return taxInvoiceNumber.GetValue();
+			return taxInvoiceNumber.S();
 		}
 		public string GetOrderDate()
 		{
-			return orderDate.GetValue();
+			return orderDate.S();
 		}
 		public string GetFreightTaxAmount()
 		{
-			return freightTaxAmount.GetValue();
+			return freightTaxAmount.S();
 		}
 		public string GetFreightTaxRate()
 		{
-			return freightTaxRate.GetValue();
+			return freightTaxRate.S();
 		}
 		public int SetMerchantTaxId(string value)
 		{
@@ -550,7 +550,7 @@ namespace PaymentGateway
 		}
 		protected internal int GetLineItemCount()
 		{
-			return lineItems.GetCount();
+			return lineItems.l();
 		}
 		public ObjectList GetLineItemList()
 		{
@@ -558,11 +558,11 @@ namespace PaymentGateway
 		}
 		public string GetAlternateTaxAmount()
 		{
-			return alternateTaxAmount.GetValue();
+			return alternateTaxAmount.S();
 		}
 		public string GetAlternateTaxId()
 		{
-			return alternateTaxId.GetValue();
+			return alternateTaxId.S();
 		}
 		public int SetAlternateTaxAmount(string value)
 		{
@@ -633,27 +633,27 @@ namespace PaymentGateway
 			flag=base.StringLength(GetSellerTaxId())<=0;
 			if(!flag)
 			{
-			writer.Append(GetSellerTaxId());
+			writer.r(GetSellerTaxId());
 			}
 			// Written after the optional seller tax id, so the text that follows moves when a tax
 			// id is present.
-			writer.Append("001");
+			writer.r("001");
 			base.Formatter.WriteAlphanumeric(writer,GetSellerReference(),2);
 			base.Formatter.WriteControlCode(writer,23);
 			base.Formatter.CompleteRecord(writer);
-			records.Add(writer.GetBytes(),writer.GetLength());
+			records.Add(writer.h(),writer.J());
 			// A non-empty seller zip becomes its own entry between the header and the line items.
 			flag=base.StringLength(GetSellerZip())<=0;
 			if(!flag)
 			{
-			records.Add(sellerZip.GetValue(),sellerZip.GetLength());
+			records.Add(sellerZip.S(),sellerZip.v());
 			}
 			itemWriter=new RecordWriter2();
 			// One writer is reused; Clear at the top of each pass keeps one item's bytes out of
 			// the next.
 			for(int index=0;index<GetLineItemCount();index++)
 			{
-			itemWriter.Clear();
+			itemWriter.y();
 			base.Formatter.WriteControlCode(itemWriter,2);
 			base.Formatter.WriteChar(itemWriter,'K');
 			base.Formatter.WriteChar(itemWriter,'5');
@@ -686,7 +686,7 @@ namespace PaymentGateway
 			base.Formatter.WriteNumeric(itemWriter,GetLineItemTotal(index),12);
 			base.Formatter.WriteControlCode(itemWriter,23);
 			base.Formatter.CompleteRecord(itemWriter);
-			records.Add(itemWriter.GetBytes(),itemWriter.GetLength());
+			records.Add(itemWriter.h(),itemWriter.J());
 			}
 			return 0;
 		}
@@ -698,7 +698,7 @@ namespace PaymentGateway
 		{
 			// 'Y' only when the alternate tax amount is neither empty nor "0"; so "0.00" gives
 			// 'Y'.
-			char alternateTaxFlag=!(!alternateTaxAmount.EqualsValue("")&&!alternateTaxAmount.EqualsValue("0"))?'N':'Y';
+			char alternateTaxFlag=!(!alternateTaxAmount.c("")&&!alternateTaxAmount.c("0"))?'N':'Y';
 			RecordWriter2 itemWriter;
 			char discountFlag;
 			bool flag=base.StringLength(GetSellerTaxId())<=0;
@@ -717,15 +717,15 @@ namespace PaymentGateway
 			flag=base.StringLength(GetSellerTaxId())<=0;
 			if(!flag)
 			{
-			writer.Append(GetSellerTaxId());
+			writer.r(GetSellerTaxId());
 			}
 			base.Formatter.WriteControlCode(writer,23);
 			base.Formatter.CompleteRecord(writer);
-			records.Add(writer.GetBytes(),writer.GetLength());
+			records.Add(writer.h(),writer.J());
 			flag=base.StringLength(GetSellerZip())<=0;
 			if(!flag)
 			{
-			records.Add(sellerZip.GetValue(),sellerZip.GetLength());
+			records.Add(sellerZip.S(),sellerZip.v());
 			}
 			itemWriter=new RecordWriter2();
 			for(int index=0;index<GetLineItemCount();index++)
@@ -733,7 +733,7 @@ namespace PaymentGateway
 			// 'Y' only when the item's discount amount is neither empty nor "0"; the amount is
 			// written after the 'D' below either way.
 			discountFlag=!(base.StringLength(GetLineItemDiscountAmount(index))!=0&&CompareStrings(GetLineItemDiscountAmount(index),"0")!=0)?'N':'Y';
-			itemWriter.Clear();
+			itemWriter.y();
 			base.Formatter.WriteControlCode(itemWriter,2);
 			base.Formatter.WriteChar(itemWriter,'K');
 			base.Formatter.WriteChar(itemWriter,'5');
@@ -772,7 +772,7 @@ namespace PaymentGateway
 			base.Formatter.WriteChar(itemWriter,' ');
 			base.Formatter.WriteControlCode(itemWriter,23);
 			base.Formatter.CompleteRecord(itemWriter);
-			records.Add(itemWriter.GetBytes(),itemWriter.GetLength());
+			records.Add(itemWriter.h(),itemWriter.J());
 			}
 			return 0;
 		}
@@ -787,8 +787,8 @@ namespace PaymentGateway
 			char localTaxFlag='0';
 			// "EXEMPT" gives flag '2' and an amount of "0". Otherwise the flag comes from
 			// localTax.ToInt(), so a value that parses to zero gives '0'.
-			if(localTax.EqualsValue("EXEMPT"))localTaxFlag='2';
-			else localTaxFlag=localTax.ToInt()==0?'0':'1';
+			if(localTax.c("EXEMPT"))localTaxFlag='2';
+			else localTaxFlag=localTax.h()==0?'0':'1';
 			base.Formatter.WriteAlphanumeric(writer,recordType,4);
 			base.Formatter.WriteNumeric(writer,GetTotalAuthorizedAmount(),12);
 			base.Formatter.WriteChar(writer,'1');
@@ -818,8 +818,8 @@ namespace PaymentGateway
 		/// </summary>
 		public int WriteXml(TextBuffer buffer)
 		{
-			buffer.Clear();
-			buffer.Append("<VitalModuleAggregate>\n<Level3Addendum>\n");
+			buffer.q();
+			buffer.f("<VitalModuleAggregate>\n<Level3Addendum>\n");
 			base.Formatter.WriteXmlElement(buffer,"TotalAuthorizedAmount",GetTotalAuthorizedAmount());
 			base.Formatter.WriteXmlElement(buffer,"PurchaseIdentifier",GetPurchaseIdentifier());
 			base.Formatter.WriteXmlElement(buffer,"LocalTax",GetLocalTax());
@@ -847,10 +847,10 @@ namespace PaymentGateway
 			{
 			base.Formatter.WriteXmlElement(buffer,"UseFractionalQuantities","1");
 			}
-			buffer.Append("<LineItems>\n");
+			buffer.f("<LineItems>\n");
 			for(int index=0;index<GetLineItemCount();index++)
 			{
-			buffer.Append("<LineItem>\n");
+			buffer.f("<LineItem>\n");
 			base.Formatter.WriteXmlElement(buffer,"CommodityCode",GetLineItemCommodityCode(index));
 			base.Formatter.WriteXmlElement(buffer,"Description",GetLineItemDescription(index));
 			base.Formatter.WriteXmlElement(buffer,"ProductCode",GetLineItemProductCode(index));
@@ -864,9 +864,9 @@ namespace PaymentGateway
 			base.Formatter.WriteXmlElement(buffer,"TaxType",GetLineItemTaxType(index));
 			base.Formatter.WriteXmlElement(buffer,"TaxIncluded",IsLineItemTaxIncluded(index)?"True":"False");
 			base.Formatter.WriteXmlElement(buffer,"DiscountRate",GetLineItemDiscountRate(index));
-			buffer.Append("</LineItem>\n");
+			buffer.f("</LineItem>\n");
 			}
-			buffer.Append("</LineItems>\n</Level3Addendum>\n</VitalModuleAggregate>");
+			buffer.f("</LineItems>\n</Level3Addendum>\n</VitalModuleAggregate>");
 			return 0;
 		}
 		/// <summary>
@@ -877,11 +877,11 @@ namespace PaymentGateway
 		{
 			Reset();
 			XmlDocumentReader reader=new XmlDocumentReader(this,new object());
-			reader.SetBuildDom(true);
-			reader.Parse(xml);
+			reader.p(true);
+			reader.g(xml);
 			try
 			{
-				reader.SelectNode("/VitalModuleAggregate");
+				reader.bN("/VitalModuleAggregate");
 			}
 		catch(EngineException)
 		{
@@ -889,7 +889,7 @@ namespace PaymentGateway
 		}
 		try
 			{
-				reader.SelectNode("/VitalModuleAggregate/Level3Addendum");
+				reader.bN("/VitalModuleAggregate/Level3Addendum");
 			}
 		catch(EngineException)
 		{
@@ -904,41 +904,41 @@ namespace PaymentGateway
 		public int ReadLevel3Reader(XmlDocumentReader reader)
 		{
 		XmlFieldReader fields=new	XmlFieldReader();
-		SetTotalAuthorizedAmount(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/TotalAuthorizedAmount"));
-		SetPurchaseIdentifier(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/PurchaseIdentifier"));
-		SetLocalTax(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/LocalTax"));
-		this.SetNationalTax(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/NationalTax"));
-		SetPurchaseOrder(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/PurchaseOrder"));
-		SetFreightAmount(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/FreightAmount"));
-		this.SetDutyAmount(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/DutyAmount"));
-		SetDestinationZip(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/DestinationZip"));
-		SetShipFromZip(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/ShipFromZip"));
-		SetDestinationCountry(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/DestinationCountry"));
-		SetMerchantTaxId(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/MerchantTaxId"));
-		SetCustomerTaxId(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/CustomerTaxId"));
-		SetCommodityCode(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/CommodityCode"));
-		SetDiscountAmount(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/DiscountAmount"));
-		SetTaxInvoiceNumber(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/TaxInvoiceNumber"));
-		SetOrderDate(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/OrderDate"));
-		SetFreightTaxAmount(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/FreightTaxAmount"));
-		SetFreightTaxRate(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/FreightTaxRate"));
-		SetAlternateTaxAmount(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/AlternateTaxAmount"));
-		SetAlternateTaxId(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/AlternateTaxId"));
+		SetTotalAuthorizedAmount(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/TotalAuthorizedAmount"));
+		SetPurchaseIdentifier(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/PurchaseIdentifier"));
+		SetLocalTax(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/LocalTax"));
+		this.SetNationalTax(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/NationalTax"));
+		SetPurchaseOrder(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/PurchaseOrder"));
+		SetFreightAmount(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/FreightAmount"));
+		this.SetDutyAmount(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/DutyAmount"));
+		SetDestinationZip(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/DestinationZip"));
+		SetShipFromZip(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/ShipFromZip"));
+		SetDestinationCountry(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/DestinationCountry"));
+		SetMerchantTaxId(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/MerchantTaxId"));
+		SetCustomerTaxId(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/CustomerTaxId"));
+		SetCommodityCode(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/CommodityCode"));
+		SetDiscountAmount(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/DiscountAmount"));
+		SetTaxInvoiceNumber(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/TaxInvoiceNumber"));
+		SetOrderDate(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/OrderDate"));
+		SetFreightTaxAmount(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/FreightTaxAmount"));
+		SetFreightTaxRate(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/FreightTaxRate"));
+		SetAlternateTaxAmount(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/AlternateTaxAmount"));
+		SetAlternateTaxId(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/AlternateTaxId"));
 		// Any value other than "VISA" in any case, including an empty one, gives card type 1.
-		SetCardType(CompareNoCase(fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/CardType"),"VISA")==0?0:1);
-		useFractionalQuantities=fields.ReadValue(reader,"/VitalModuleAggregate/Level3Addendum/UseFractionalQuantities").Equals("1");
+		SetCardType(CompareNoCase(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/CardType"),"VISA")==0?0:1);
+		useFractionalQuantities=fields.B(reader,"/VitalModuleAggregate/Level3Addendum/UseFractionalQuantities").Equals("1");
 		// A missing LineItems element is not an error; the method returns with the line item list
 		// left as it was.
 		try
 			{
-				reader.SelectNode("/VitalModuleAggregate/Level3Addendum/LineItems");
+				reader.bN("/VitalModuleAggregate/Level3Addendum/LineItems");
 			}
 		catch(EngineException)
 			{
 				return 0;
 			}
 		// Every child of LineItems is read as a line item, by position.
-		int count=reader.GetChildCount();
+		int count=reader.kk();
 		LineItem item;
 		bool flag=!(lineItems==null);
 		if(!flag)lineItems=new ObjectList();
@@ -946,20 +946,20 @@ namespace PaymentGateway
 		for(int index=0;index<count;index++)
 		{
 		item=new LineItem();
-		item.SetCommodityCode(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/CommodityCode",index));
-		item.SetDescription(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Description",index));
-		item.SetProductCode(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/ProductCode",index));
-		item.SetQuantity(ParseInt(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Quantity",index)));
-		item.SetUnits(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Units",index));
-		item.SetUnitCost(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/UnitCost",index));
-		item.SetTaxAmount(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxAmount",index));
-		item.SetTaxRate(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxRate",index));
-		item.SetDiscountAmount(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/DiscountAmount",index));
-		item.SetTotal(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Total",index));
-		item.SetTaxType(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxType",index));
+		item.SetCommodityCode(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/CommodityCode",index));
+		item.SetDescription(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Description",index));
+		item.SetProductCode(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/ProductCode",index));
+		item.SetQuantity(ParseInt(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Quantity",index)));
+		item.SetUnits(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Units",index));
+		item.SetUnitCost(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/UnitCost",index));
+		item.SetTaxAmount(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxAmount",index));
+		item.SetTaxRate(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxRate",index));
+		item.SetDiscountAmount(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/DiscountAmount",index));
+		item.SetTotal(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Total",index));
+		item.SetTaxType(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxType",index));
 		// Only "true" in any case counts as tax included.
-		item.SetTaxIncluded(CompareNoCase(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxIncluded",index),"true")==0);
-		item.SetDiscountRate(fields.ReadIndexedValue(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/DiscountRate",index));
+		item.SetTaxIncluded(CompareNoCase(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxIncluded",index),"true")==0);
+		item.SetDiscountRate(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/DiscountRate",index));
 		lineItems.Add(item);
 		}
 		return 0;

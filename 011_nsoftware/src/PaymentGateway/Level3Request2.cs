@@ -179,7 +179,7 @@ namespace PaymentGateway
 		}
 		public int SetMerchantTaxId(string value)
 		{
-			int result = XmlWriter.W(this.merchantTaxId, value, 20);
+			int result = FieldWriter.W(this.merchantTaxId, value, 20);
 			return result;
 		}
 		public int SetLineItemCount(int count)
@@ -217,57 +217,57 @@ namespace PaymentGateway
 		}
 		public int SetOtherTax(int index, String value)
 		{
-			int result = XmlWriter.h(this.otherTaxes, index, value, 12, 2);
+			int result = FieldWriter.h(this.otherTaxes, index, value, 12, 2);
 			return result;
 		}
 		public int SetNationalTax(int index, String value)
 		{
-			int result = XmlWriter.h(this.nationalTaxes, index, value, 12, 2);
+			int result = FieldWriter.h(this.nationalTaxes, index, value, 12, 2);
 			return result;
 		}
 		public int SetCommodityCode(int index, String value)
 		{
-			int result = XmlWriter.h(this.commodityCodes, index, value, 12, 0);
+			int result = FieldWriter.h(this.commodityCodes, index, value, 12, 0);
 			return result;
 		}
 		public int SetDescription(int index, String value)
 		{
-			int result = XmlWriter.h(this.descriptions, index, value, 26, 0);
+			int result = FieldWriter.h(this.descriptions, index, value, 26, 0);
 			return result;
 		}
 		public int SetProductCode(int index, String value)
 		{
-			int result = XmlWriter.h(this.productCodes, index, value, 12, 0);
+			int result = FieldWriter.h(this.productCodes, index, value, 12, 0);
 			return result;
 		}
 		public int SetUnits(int index, String value)
 		{
-			int result = XmlWriter.h(this.units, index, value, 12, 0);
+			int result = FieldWriter.h(this.units, index, value, 12, 0);
 			return result;
 		}
 		public int SetUnitCost(int index, String value)
 		{
-			int result = XmlWriter.h(this.unitCosts, index, value, 10, 2);
+			int result = FieldWriter.h(this.unitCosts, index, value, 10, 2);
 			return result;
 		}
 		public int SetTotal(int index, String value)
 		{
-			int result = XmlWriter.h(this.totals, index, value, 12, 2);
+			int result = FieldWriter.h(this.totals, index, value, 12, 2);
 			return result;
 		}
 		public int SetDiscountAmount(int index, String value)
 		{
-			int result = XmlWriter.h(this.discountAmounts, index, value, 12, 2);
+			int result = FieldWriter.h(this.discountAmounts, index, value, 12, 2);
 			return result;
 		}
 		public int SetTaxAmount(int index, String value)
 		{
-			int result = XmlWriter.h(this.taxAmounts, index, value, 12, 2);
+			int result = FieldWriter.h(this.taxAmounts, index, value, 12, 2);
 			return result;
 		}
 		public int SetTaxRate(int index, String value)
 		{
-			int result = XmlWriter.h(this.taxRates, index, value, 4, 2);
+			int result = FieldWriter.h(this.taxRates, index, value, 4, 2);
 			return result;
 		}
 		public int SetQuantity(int index, int quantity)
@@ -299,7 +299,7 @@ namespace PaymentGateway
 			this.Reset();
 			XmlDocumentReader reader = new XmlDocumentReader(this, new Object());
 			reader.p(true);
-			reader.S(aggregate);
+			reader.g(aggregate);
 			try
 			{
 				reader.bN("/FDMSModuleAggregate");
@@ -344,27 +344,27 @@ namespace PaymentGateway
 		}
 		public int WriteAggregate(TextBuffer output)
 		{
-			XmlWriter.O(false);
+			FieldWriter.O(false);
 			output.f("<FDMSModuleAggregate><Level3Addendum>");
-			XmlWriter.h(output, "CardType", this.CardType());
-			XmlWriter.p(output, "MerchantTaxId", this.MerchantTaxId());
+			FieldWriter.h(output, "CardType", this.CardType());
+			FieldWriter.p(output, "MerchantTaxId", this.MerchantTaxId());
 			output.f("<LineItems>");
 			for (int index = 0; index < this.LineItemCount(); index++)
 			{
 				output.f("<LineItem>");
-				XmlWriter.p(output, "ItemTaxIncluded", this.IsTaxIncluded(index) ? "True" : "False");
-				XmlWriter.p(output, "ItemOtherTax", this.GetOtherTax(index));
-				XmlWriter.p(output, "ItemNationalTax", this.GetNationalTax(index));
-				XmlWriter.p(output, "ItemCommodityCode", this.GetCommodityCode(index));
-				XmlWriter.p(output, "ItemDescription", this.GetDescription(index));
-				XmlWriter.p(output, "ItemProductCode", this.GetProductCode(index));
-				XmlWriter.h(output, "ItemQuantity", this.GetQuantity(index));
-				XmlWriter.p(output, "ItemUnits", this.GetUnits(index));
-				XmlWriter.p(output, "ItemUnitCost", this.GetUnitCost(index));
-				XmlWriter.p(output, "ItemTotal", this.GetTotal(index));
-				XmlWriter.p(output, "ItemDiscountAmount", this.GetDiscountAmount(index));
-				XmlWriter.p(output, "ItemTaxAmount", this.GetTaxAmount(index));
-				XmlWriter.p(output, "ItemTaxRate", this.GetTaxRate(index));
+				FieldWriter.p(output, "ItemTaxIncluded", this.IsTaxIncluded(index) ? "True" : "False");
+				FieldWriter.p(output, "ItemOtherTax", this.GetOtherTax(index));
+				FieldWriter.p(output, "ItemNationalTax", this.GetNationalTax(index));
+				FieldWriter.p(output, "ItemCommodityCode", this.GetCommodityCode(index));
+				FieldWriter.p(output, "ItemDescription", this.GetDescription(index));
+				FieldWriter.p(output, "ItemProductCode", this.GetProductCode(index));
+				FieldWriter.h(output, "ItemQuantity", this.GetQuantity(index));
+				FieldWriter.p(output, "ItemUnits", this.GetUnits(index));
+				FieldWriter.p(output, "ItemUnitCost", this.GetUnitCost(index));
+				FieldWriter.p(output, "ItemTotal", this.GetTotal(index));
+				FieldWriter.p(output, "ItemDiscountAmount", this.GetDiscountAmount(index));
+				FieldWriter.p(output, "ItemTaxAmount", this.GetTaxAmount(index));
+				FieldWriter.p(output, "ItemTaxRate", this.GetTaxRate(index));
 				output.f("</LineItem>");
 			}
 			output.f("</LineItems></Level3Addendum></FDMSModuleAggregate>");
@@ -385,11 +385,11 @@ namespace PaymentGateway
 				record.y();
 				record.r("G.96");
 				record.r("PCD");
-				XmlWriter.O(record, sequence, 4);
+				FieldWriter.O(record, sequence, 4);
 				condition = !(this.CardType() == 1);
 				if (!condition)
 				{
-					XmlWriter.O(record, this.LineItemCount() + 2, 3);
+					FieldWriter.O(record, this.LineItemCount() + 2, 3);
 					this.Q(record, "01", this.GetCommodityCode(index), 12, false);
 					this.b(record, "02", this.GetDescription(index), 26, false);
 					this.b(record, "03", this.GetProductCode(index), 12, false);
@@ -406,7 +406,7 @@ namespace PaymentGateway
 				}
 				else
 				{
-					XmlWriter.O(record, index + 2, 3);
+					FieldWriter.O(record, index + 2, 3);
 					this.b(record, "02", this.GetDescription(index), 26, true);
 					this.b(record, "03", this.GetProductCode(index), 12, true);
 					this.k(record, "05", this.GetQuantity(index), 5, true);
@@ -416,7 +416,7 @@ namespace PaymentGateway
 					this.b(record, "10", this.h(this.GetUnitCost(0)) == 0 ? "" : "2", 1, false);
 					isCredit = false;
 					amount.h(this.GetTotal(index));
-					amount.W();
+					amount.r();
 					condition = !(amount.Vf(0) == '-');
 					if (!condition)
 					{
@@ -441,7 +441,7 @@ namespace PaymentGateway
 				{
 					record.r("G.96");
 					record.r("PCT");
-					XmlWriter.O(record, sequence, 4);
+					FieldWriter.O(record, sequence, 4);
 					this.f(record, "01", this.IsTaxIncluded(index) ? 'Y' : 'N');
 					this.Q(record, "02", this.GetTaxRate(index), 5, true);
 					this.Q(record, "09", this.GetTaxAmount(index), 9, true);
@@ -457,7 +457,7 @@ namespace PaymentGateway
 					{
 						record.r("G.96");
 						record.r("PCT");
-						XmlWriter.O(record, sequence, 4);
+						FieldWriter.O(record, sequence, 4);
 						this.Q(record, "03", this.GetNationalTax(index), 12, false);
 						this.f(record, "04", this.h(this.GetNationalTax(index)) > 0 ? '1' : '0');
 						this.b(record, "05", this.MerchantTaxId(), 20, false);
@@ -506,7 +506,7 @@ namespace PaymentGateway
 		public override void OnError(int code, String description)
 		{
 		}
-		public override void ProcessBytes(byte[] data, bool flag)
+		public override void HandleIncoming(byte[] data, bool flag)
 		{
 			bool condition = !(this.TransportMode == 1);
 			if (!condition)
@@ -519,7 +519,7 @@ namespace PaymentGateway
 				this.ReceiveBuffer.N(data);
 			}
 			else
-				base.ProcessBytes(data, flag);
+				base.HandleIncoming(data, flag);
 		}
 		public String TerminalId()
 		{
@@ -543,7 +543,7 @@ namespace PaymentGateway
 			int result = this.WriteField(this.merchantNumber, value, 4);
 			return result;
 		}
-		public virtual int ResetState()
+		public override int ResetState()
 		{
 			int result = 0;
 			base.KG();
@@ -566,7 +566,7 @@ namespace PaymentGateway
 		{
 			this.Interrupted = false;
 		}
-		protected internal override String GetSetting(FieldReader setting)
+		protected internal override String ReadSetting(FieldReader setting)
 		{
 			bool condition = !setting.c("FriendlyEvents");
 			if (!condition)
@@ -675,7 +675,7 @@ namespace PaymentGateway
 						}
 					}
 				}
-				return base.GetSetting(setting);
+				return base.ReadSetting(setting);
 			}
 		}
 		public virtual int Transmit(RecordWriter2 request)
@@ -685,7 +685,7 @@ namespace PaymentGateway
 			else
 				return this.BuildRequest(request);
 		}
-		public override int WriteRequestHeader(TextBuffer request, String doctype)
+		public override int BuildXmlHeader(TextBuffer request, String doctype)
 		{
 			this.rv("");
 			this.rN("text/xml");
@@ -839,7 +839,7 @@ namespace PaymentGateway
 			}
 			catch(EngineException ex)
 			{
-				this.OnError(ex.q(), "Timeout: EOT not received after transmitting ACK.");
+				this.OnError(ex.GetCode(), "Timeout: EOT not received after transmitting ACK.");
 			}
 			this.y(false, false);
 			this.r(false);
@@ -975,10 +975,10 @@ namespace PaymentGateway
 			condition = !this.terminalId.c("");
 			if (!condition)
 				throw new EngineException(593, "You must specify a MerchantTerminalId (TID).");
-			this.OnInitialize();
+			this.OnBeforeSend();
 			return result;
 		}
-		protected internal override int OnInitialize()
+		protected internal override int OnBeforeSend()
 		{
 			return 0;
 		}
@@ -1084,7 +1084,7 @@ namespace PaymentGateway
 			bool condition = start <= 0;
 			if (!condition)
 				start++;
-			work.W(start);
+			work.tU(start);
 			output.f(work.S());
 			target.g(output.S());
 			return result;

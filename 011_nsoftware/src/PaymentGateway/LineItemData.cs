@@ -20,7 +20,7 @@ namespace PaymentGateway {
 			}
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if(this.host != null)
 				this.host.FireError(code, description);
@@ -47,7 +47,7 @@ namespace PaymentGateway {
 				level3Data.SetLineItemCount(Items.l());
 				for (int i = 0; i < Items.l(); i++)
 				{
-					NativeLineItem io_lineItem = (NativeLineItem)Items.E(i);
+					NativeLineItem io_lineItem = (NativeLineItem)Items.Get(i);
 
 					if(io_lineItem == null)
 					{
@@ -92,7 +92,7 @@ namespace PaymentGateway {
 			return Items;
 		}
 
-		protected internal override string ProcessRequest(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
 			if(reader.c("MaxLineItems"))
 			{
@@ -115,7 +115,7 @@ namespace PaymentGateway {
 			}
 			else
 			{
-				return base.ProcessRequest(reader);
+				return base.ReadSetting(reader);
 			}
 			
 			return "";

@@ -21,7 +21,7 @@ namespace PaymentGateway
             try { ResetState(); }
             catch (EngineException _) { }
         }
-        public override void OnStatus(string message)
+        public override void LogMessage(string message)
         {
             if (eventSink != null)
                 eventSink.FireStatus(message);
@@ -57,13 +57,9 @@ namespace PaymentGateway
         {
             return serviceUrls.h();
         }
-        public string GetClientRef()
+        public override string GetClientRef()
         {
             return clientRef.S();
-        }
-        public override string GetClientReference()
-        {
-            return GetClientRef();
         }
         public int ValidateClientRef(string value)
         {
@@ -71,25 +67,25 @@ namespace PaymentGateway
         }
         public int RegisterMerchant()
         {
-            this.ValidateTransactionNumber();
-            this.OnStatus("Registering Merchant");
+            this.ValidateRequiredFields();
+            this.LogMessage("Registering Merchant");
             TextBuffer request = new TextBuffer();
             this.BuildRequest(request, "Registration", "'http://www.datawire.net/xmldtd/srs.dtd'");
             int status = 0;
             int attempt = 0;
             while (attempt < this.numRetries)
             {
-                this.OnStatus("Sending Registration Request");
+                this.LogMessage("Sending Registration Request");
                 TextBuffer message;
                 bool quiet = !base.g();
                 if (!quiet)
-                    this.OnStatus(request.S());
+                    this.LogMessage(request.S());
                 this.E(request);
                 ((IProxyHost)this).a(this.LA());
-                this.OnStatus("Response received from server.");
+                this.LogMessage("Response received from server.");
                 quiet = !base.g();
                 if (!quiet)
-                    this.OnStatus(this.hh());
+                    this.LogMessage(this.hh());
                 status = this.ParseStatusCode();
                 message = new TextBuffer();
                 switch (status)
@@ -111,10 +107,10 @@ namespace PaymentGateway
                         message.g("Server returned XML Error response.");
                         break;
                 }
-                this.OnStatus(message.S());
+                this.LogMessage(message.S());
                 if (status != 1)
                     break;
-                this.OnStatus("Sleeping 2 seconds");
+                this.LogMessage("Sleeping 2 seconds");
                 this.VR(this.retryInterval * 1000);
                 attempt++;
             }
@@ -125,24 +121,24 @@ namespace PaymentGateway
         }
         public int ActivateMerchant()
         {
-            this.OnStatus("Activating Merchant.");
+            this.LogMessage("Activating Merchant.");
             if (aqy.v() == 0)
                 throw new EngineException(593, "You must specify the DatawireId (DID) before calling the Activate method.");
             this.SendRequest("Activation", this.LA(), "'http://www.datawire.net/xmldtd/srs.dtd'");
             XmlDocumentReader document = new XmlDocumentReader((object)null, new object());
             document.p(true);
-            this.OnStatus("Parsing Activation response.");
+            this.LogMessage("Parsing Activation response.");
             document.g(this.hh());
             this.Z(document);
             return 0;
         }
         public int DiscoverServices(string url)
         {
-            this.OnStatus("Beginning Service Discovery.");
+            this.LogMessage("Beginning Service Discovery.");
             this.serviceUrls.c();
             this.O();
             this.rv("");
-            this.OnStatus("Checking url.");
+            this.LogMessage("Checking url.");
             TextBuffer target = new TextBuffer();
             TextBuffer serviceIdText;
             XmlDocumentReader document;
@@ -157,19 +153,19 @@ namespace PaymentGateway
                 if (!check)
                     target.D('/');
                 target.f(this.X());
-                this.OnStatus("Appended ServiceId to url.");
+                this.LogMessage("Appended ServiceId to url.");
             }
             TextBuffer message;
             message = new TextBuffer();
             message.g("Getting ");
             message.f(target.S());
-            this.OnStatus(message.S());
+            this.LogMessage(message.S());
             ((IProxyHost)this).X(target.S());
-            this.OnStatus("Response received from server.");
+            this.LogMessage("Response received from server.");
             check = !base.g();
             if (!check)
-                this.OnStatus(this.hh());
-            this.OnStatus("Parsing Service Discovery Response.");
+                this.LogMessage(this.hh());
+            this.LogMessage("Parsing Service Discovery Response.");
             document = new XmlDocumentReader((object)null, new object());
             document.p(true);
             try
@@ -193,7 +189,7 @@ namespace PaymentGateway
             TextBuffer message = new TextBuffer();
             message.g("Pinging ");
             message.f(url);
-            this.OnStatus(message.S());
+            this.LogMessage(message.S());
             this.serviceId.q();
             this.transactionTime.q();
             this.SendRequest("Ping", url, "'http://www.datawire.net/xmldtd/dwxmlapi3.dtd'");
@@ -215,20 +211,20 @@ namespace PaymentGateway
         }
         public int SendRequest(string requestType, string url, string dtd)
         {
-            this.ValidateTransactionNumber();
+            this.ValidateRequiredFields();
             TextBuffer request;
             request = new TextBuffer();
             this.BuildRequest(request, requestType, dtd);
             this.E(request);
-            this.OnStatus("Sending Request");
+            this.LogMessage("Sending Request");
             bool quiet = !base.g();
             if (!quiet)
-                this.OnStatus(request.S());
+                this.LogMessage(request.S());
             ((IProxyHost)this).a(url);
-            this.OnStatus("Response received from server.");
+            this.LogMessage("Response received from server.");
             quiet = !base.g();
             if (!quiet)
-                this.OnStatus(this.hh());
+                this.LogMessage(this.hh());
             return 0;
         }
         private int BuildRequest(TextBuffer request, string requestType, string dtd)
@@ -239,8 +235,8 @@ namespace PaymentGateway
             message.g("Building ");
             message.f(requestType);
             message.f(" packet.");
-            this.OnStatus(message.S());
-            this.b(request, dtd);
+            this.LogMessage(message.S());
+            this.BuildXmlHeader(request, dtd);
             request.D('<');
             request.f(requestType);
             request.f(">\n");
@@ -252,7 +248,7 @@ namespace PaymentGateway
         }
         private int ParseStatusCode()
         {
-            this.OnStatus("Parsing Status Code");
+            this.LogMessage("Parsing Status Code");
             try
             {
                 XmlDocumentReader document;
@@ -279,7 +275,7 @@ namespace PaymentGateway
         }
         private int ParsePingResponse(string response)
         {
-            this.OnStatus("Parsing Ping Response.");
+            this.LogMessage("Parsing Ping Response.");
             XmlDocumentReader document = new XmlDocumentReader((object)null, new object());
             document.p(true);
             document.g(response);
@@ -292,7 +288,7 @@ namespace PaymentGateway
         }
         private int ParseRegistrationResponse(string response)
         {
-            this.OnStatus("Parsing Registration Response.");
+            this.LogMessage("Parsing Registration Response.");
             XmlDocumentReader document = new XmlDocumentReader((object)null, new object());
             document.p(true);
             document.g(response);
@@ -319,7 +315,7 @@ namespace PaymentGateway
             this.aqy.g(ResponseXmlReader.B(document, "/Response/RegistrationResponse/DID"));
             return 0;
         }
-        protected internal override string ResolveParameter(FieldReader reader)
+        protected internal override string ReadSetting(FieldReader reader)
         {
             TextBuffer value;
             bool other = !reader.c("NumRetries");
@@ -350,7 +346,7 @@ namespace PaymentGateway
                         other = !reader.y();
                         if (!other)
                             return "" + this.t();
-                        this.D(reader.J());
+                        this.D(reader.c());
                         return "";
                     }
                     else
@@ -382,7 +378,7 @@ namespace PaymentGateway
                                 return value.S();
                             }
                         }
-                        return base.ResolveParameter(reader);
+                        return base.ReadSetting(reader);
                     }
                 }
             }

@@ -29,7 +29,7 @@ namespace PaymentGateway
 
 		     internal GiftCardResponseBase response;
 
-		    public override void ReportError(int errorcode, string description)
+		    public override void OnError(int errorcode, string description)
 		 	{
 				    if (this.component != null) component.FireError(errorcode, description);
 		 	}
@@ -215,7 +215,7 @@ namespace PaymentGateway
 		    }
 
 		    public int Execute() {
-			    RecordWriter node = new RecordWriter();
+			    RecordWriter2 node = new RecordWriter2();
 			    ClearResponseFields();
 			    SetTransactionType(0);
 			    if (DuplicateIndicator() == 7) {
@@ -283,7 +283,7 @@ namespace PaymentGateway
 			    }
 		    }
 
-		    public override int WriteIndustryData(RecordWriter node)
+		    public override int WriteIndustryData(RecordWriter2 node)
 		    {
 			    if (this.DuplicateIndicator() != 7) {
 				    node.Z(Convert.ToByte(0x1c));
@@ -321,7 +321,7 @@ namespace PaymentGateway
 			    return 0;
 		    }
 
-		    public override int WriteEmvData(RecordWriter node) {
+		    public override int WriteEmvData(RecordWriter2 node) {
 			    RequireCard();
 			    if (this.DuplicateIndicator() == 7) {
 				    node.k(this.ReferenceNumberText(), 8);
@@ -343,7 +343,7 @@ namespace PaymentGateway
 			    return 0;
 		    }
 
-		    public override int WriteTrailerFields(RecordWriter node)
+		    public override int WriteTrailerFields(RecordWriter2 node)
 		    {
 			    ((RecordWriter2)node).r("TA");
 			    node.f('Y');
@@ -446,7 +446,7 @@ namespace PaymentGateway
 			    BuildRequest();
 			    return response;
 		    }
-		    protected internal override string ApplyRequestOption(FieldReader transData)
+		    protected internal override string ReadSetting(FieldReader transData)
 		    {
 			    if (transData.c("POSRetrievalNumber")) {
 				    if (transData.y()) return this.Invoice();
@@ -463,7 +463,7 @@ namespace PaymentGateway
 				    this.SetVoiceAuthCode(transData.c());
 				    return "";
 			    }
-			    return base.ApplyRequestOption(transData);
+			    return base.ReadSetting(transData);
 		    }
 
 	}

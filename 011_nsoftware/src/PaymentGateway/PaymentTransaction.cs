@@ -155,15 +155,15 @@ namespace PaymentGateway
 			this.rz("1.0");
 		}
 
-		public override void ReportError(int statusCode, String description)
+		public override void OnError(int statusCode, String description)
 		{
 		}
 
-		public virtual void OnRequestBytes(byte[] request)
+		public override void OnRequestBytes(byte[] request)
 		{
 		}
 
-		public virtual void OnResponseBytes(byte[] payload)
+		public override void OnResponseBytes(byte[] payload)
 		{
 		}
 
@@ -591,7 +591,7 @@ namespace PaymentGateway
 		{
 			// Spaces, '.', ',', '-' and '#' are removed, so "1,234.50" is stored as "123450". The
 			// result is capped at 20 characters.
-			StringHelper.D(amountText, value, " .,-#");
+			FieldWriter.D(amountText, value, " .,-#");
 			if (amountText.v() > 20) return amountText.ta(20);
 			return 0;
 		}
@@ -774,7 +774,7 @@ namespace PaymentGateway
 			if (base.D(xid) == 0 || base.D(xid) == 28) return xidValue.g(xid);
 			// A 20-character plaintext XID is stored through a length-bound copy. Empty and
 			// 28-character Base64 values are stored as they are.
-			if (base.D(xid) == 20) return xidValue.C(xid, base.D(xid));
+			if (base.D(xid) == 20) return xidValue.v(xid, base.D(xid));
 			throw new EngineException(511, "XID must be a 20 character plaintext or 28 character Base 64 encoded value.");
 		}
 
@@ -988,7 +988,7 @@ namespace PaymentGateway
 			return ClearResponseFields();
 		}
 
-		protected internal override String ApplyRequestOption(FieldReader name)
+		protected internal override String ReadSetting(FieldReader name)
 		{
 			TextBuffer tempStr;
 			if (name.c("AllowPartialAuths"))
@@ -1064,7 +1064,7 @@ namespace PaymentGateway
 				{
 					return td.B();
 				}
-				td.O(name.J());
+				td.O(name.c());
 				return "";
 			}
 			if (name.c("FirewallPort"))
@@ -1091,7 +1091,7 @@ namespace PaymentGateway
 				{
 					return td.l();
 				}
-				td.Q(name.J());
+				td.Q(name.c());
 				return "";
 			}
 			if (name.c("FirewallPassword"))
@@ -1100,7 +1100,7 @@ namespace PaymentGateway
 				{
 					return td.r();
 				}
-				td.D(name.J());
+				td.D(name.c());
 				return "";
 			}
 			if (name.c("FriendlyEvents"))
@@ -1402,12 +1402,12 @@ namespace PaymentGateway
 				this.SetComplianceCertificationType(name.Q());
 				return "";
 			}
-			return base.ApplyRequestOption(name);
+			return base.ReadSetting(name);
 		}
 
 		public virtual int SubmitTransaction()
 		{
-			RecordWriter er = new RecordWriter();
+			RecordWriter2 er = new RecordWriter2();
 			ClearResponseFields();
 			// An offline request forces the card's entry mode to 1 and pin capability to 2 before
 			// any record is built.
@@ -1616,8 +1616,8 @@ namespace PaymentGateway
 				osRequest.SetSettlementAmount(amount.S());
 			}
 			else osRequest.SetSettlementAmount(TransactionAmount());
-			osRequest.SetTransactionDate(KeyEncoding.kq(date));
-			osRequest.SetTransactionTime(KeyEncoding.kq(time));
+			osRequest.SetTransactionDate(KeyEncoding.kH(date));
+			osRequest.SetTransactionTime(KeyEncoding.kH(time));
 			osRequest.SetGratuityAmount(Gratuity());
 			osRequest.SetServerNumber(SettlementDate());
 			osRequest.SetIndustryType(IndustryType());
@@ -1721,12 +1721,12 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public virtual int SendRequest(RecordWriter er)
+		public virtual int SendRequest(RecordWriter2 er)
 		{
 			return ExecuteRequest(er, false);
 		}
 
-		public int ExecuteRequest(RecordWriter er, bool ez)
+		public int ExecuteRequest(RecordWriter2 er, bool ez)
 		{
 			ValidateRequiredFields();
 			BuildAuthHeader(true, false);
@@ -1757,7 +1757,7 @@ namespace PaymentGateway
 						// wrapped as it is.
 						if (DecodedResponse().Length > 0)
 						{
-							throw new EngineException(e.q(), e.y() + " - " + DecodedResponse() + "\n\nResponse Headers:\n" + Ls());
+							throw new EngineException(e.GetCode(), e.GetDescription() + " - " + DecodedResponse() + "\n\nResponse Headers:\n" + Ls());
 						}
 						else
 						{
@@ -1786,7 +1786,7 @@ namespace PaymentGateway
 			int it = 0;
 			O();
 
-			RecordWriter ih = new RecordWriter();
+			RecordWriter2 ih = new RecordWriter2();
 			// A stateless request always clears the header-record flag. Both are sent as "true" or
 			// "false" header lines, and the terminal number is padded to 3 characters.
 			if (ir) ixr = false;
@@ -1815,7 +1815,7 @@ namespace PaymentGateway
 			return it;
 		}
 
-		public int WriteHeaderRecord(RecordWriter er)
+		public int WriteHeaderRecord(RecordWriter2 er)
 		{
 			// The record opens with byte 2, which the trace shows as STX. "K." is used for
 			// settlement mode 1 and "L." otherwise. The sequence is zero-padded to 6 digits.
@@ -1847,13 +1847,13 @@ namespace PaymentGateway
 				// Pin capability is sent as one digit by adding 48, so 2 becomes '2'. The entry
 				// source is EMVEntryDataSource when it is set and the request is online. Otherwise
 				// it is the card's entry type, or 4 when the request is offline.
-				er.k(emvEntryDataSource.v() > 0 && !IsOffline ? emvEntryDataSource.S() : StringHelper.nu(IsOffline ? 4 : Card.M()), 2);
+				er.k(emvEntryDataSource.v() > 0 && !IsOffline ? emvEntryDataSource.S() : FieldWriter.nu(IsOffline ? 4 : Card.M()), 2);
 				break;
 			}
 			return 0;
 		}
 
-		public virtual int WriteCardData(RecordWriter er)
+		public virtual int WriteCardData(RecordWriter2 er)
 		{
 			// Keyed data is the card number, then month and year as two zero-padded digits each.
 			// Track data is sent as a single field.
@@ -1873,7 +1873,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public virtual int WriteReferenceData(RecordWriter er)
+		public virtual int WriteReferenceData(RecordWriter2 er)
 		{
 			er.r(TransactionAmount());
 			er.Z(28);
@@ -1882,7 +1882,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public int WriteTerminalData(RecordWriter er)
+		public int WriteTerminalData(RecordWriter2 er)
 		{
 			int bcount;
 			if (IsOffline) return 0;
@@ -1946,7 +1946,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public virtual int WriteIndustryData(RecordWriter er)
+		public virtual int WriteIndustryData(RecordWriter2 er)
 		{
 			string temp;
 			if (HasDebitCard()) return 0;
@@ -2006,7 +2006,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public virtual int WriteEmvData(RecordWriter er)
+		public virtual int WriteEmvData(RecordWriter2 er)
 		{
 			int ctr;
 			if (HasDebitCard()) return 0;
@@ -2062,7 +2062,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public int WritePinData(RecordWriter er)
+		public int WritePinData(RecordWriter2 er)
 		{
 			if (HasDebitCard()) return 0;
 			if (IsOffline) return 0;
@@ -2073,7 +2073,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public int WriteLevel2Data(RecordWriter er)
+		public int WriteLevel2Data(RecordWriter2 er)
 		{
 			if (IsOffline) return 0;
 			if ((Level2Info != null) && (Level2Info.E()))
@@ -2092,7 +2092,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public virtual int WriteTrailerFields(RecordWriter er)
+		public virtual int WriteTrailerFields(RecordWriter2 er)
 		{
 			int amexSplitPay;
 			TextBuffer estr1;
@@ -2323,7 +2323,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public int WriteRecordEnd(RecordWriter er)
+		public int WriteRecordEnd(RecordWriter2 er)
 		{
 			// Byte 3 (ETX in the trace) ends the record. The parsers stop on this character.
 			er.Z(3);
@@ -2371,7 +2371,7 @@ namespace PaymentGateway
 			RecordWriter2 retval = new RecordWriter2();
 			retval.h(responsePayload.c());
 			this.ReadResponseFields(retval);
-			int count = retval.Kh(28);
+			int count = retval.Kf(28);
 			retval.or(count + 1);
 			CsvSplitter tz = new CsvSplitter();
 
@@ -2509,7 +2509,7 @@ namespace PaymentGateway
 
 			this.ReadResponseFields(responsePayload);
 			retval.KZ(responsePayload);
-			count = retval.Kh(28);
+			count = retval.Kf(28);
 			retval.or(count + 1);
 			tz.i(retval.c(), retval.J(), u);
 			tz.J(false);
@@ -2573,7 +2573,7 @@ namespace PaymentGateway
 
 		protected internal void SetRawField(String bRaw, int bLen)
 		{
-			rf(KeyEncoding.kF(bRaw));
+			rf(KeyEncoding.kt(bRaw));
 		}
 
 		protected internal String DecodedResponse()
@@ -2644,7 +2644,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		protected internal void WriteEmvTagData(RecordWriter er)
+		protected internal void WriteEmvTagData(RecordWriter2 er)
 		{
 			EmvParser tlv;
 			String tag9F06;
@@ -2817,7 +2817,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public int EscapeRequestBytes(RecordWriter payload)
+		public int EscapeRequestBytes(RecordWriter2 payload)
 		{
 			RecordWriter2 payloadstr = new RecordWriter2();
 			int i;

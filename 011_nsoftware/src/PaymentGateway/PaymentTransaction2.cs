@@ -77,7 +77,7 @@ namespace PaymentGateway
 		/// setting.y(). A write returns an empty string. Names not listed fall through to the base
 		/// class.
 		/// </summary>
-		protected internal override string GetSetting(FieldReader setting)
+		protected internal override string ReadSetting(FieldReader setting)
 		{
 			bool skip = !setting.c("ACI");
 			if (!skip) {
@@ -182,7 +182,7 @@ namespace PaymentGateway
 												}
 											}
 											else
-												return base.GetSetting(setting);
+												return base.ReadSetting(setting);
 										}
 									}
 								}
@@ -230,7 +230,7 @@ namespace PaymentGateway
 		/// dropped from the header before splitting. The leading section is skipped, and the next
 		/// one is the status record.
 		/// </summary>
-		public override int ProcessResponse(string response)
+		public override int OnTransactionResult(string response)
 		{
 			int result = 0;
 			TextBuffer statusField = new TextBuffer();
@@ -250,7 +250,7 @@ namespace PaymentGateway
 			header = new RecordWriter2();
 			record.h(response);
 			header.h(response);
-			header.f(0, record.Kh(3));
+			header.f(0, record.Kf(3));
 			sections.b(header.c(), sectionDelimiters);
 			// Request and the response buffers are cleared here, so a reply that lacks optional
 			// sections does not keep values from the previous one.
@@ -302,7 +302,7 @@ namespace PaymentGateway
 			if (!skip) {
 				payee = new TextBuffer();
 				payee.g(Request.GetPayeeData());
-				payee.W(payee.v() - 6);
+				payee.tU(payee.v() - 6);
 				Request.SetTransactionCode(payee.S());
 			}
 			Request.SetTerminalData(ReadField(record.Vh(16), 1));

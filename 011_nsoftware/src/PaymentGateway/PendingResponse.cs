@@ -22,18 +22,18 @@ namespace PaymentGateway
 		{
 			Count = 0;
 			Total = 0L;
-			Store.Clear();
+			Store.q();
 			return 0;
 		}
 
 		public string ReadText()
 		{
-			return Store.ReadText();
+			return Store.S();
 		}
 
 		public int FindIndex(string name)
 		{
-			return Store.FindIndex(name);
+			return Store.b(name);
 		}
 
 		public int GetCount()

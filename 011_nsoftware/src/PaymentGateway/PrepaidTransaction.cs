@@ -153,7 +153,7 @@ namespace PaymentGateway
 			if (payment != null)
 			payment.FireDisconnected(StatusCode,Description);
 		}
-		protected internal override string ConfigureSetting(FieldReader setting)
+		protected internal override string ReadSetting(FieldReader setting)
 		{
 			// Reading ResponseBankId returns the response approval code. A write to it is not
 			// stored here and goes on to the base class.
@@ -166,7 +166,7 @@ namespace PaymentGateway
 					return GetResponseApprovalCode();
 				}
 			}
-			return base.ConfigureSetting(setting);
+			return base.ReadSetting(setting);
 		}
 	}
 }

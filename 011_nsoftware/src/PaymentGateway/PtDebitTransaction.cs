@@ -25,7 +25,7 @@ namespace PaymentGateway {
       }
     }
 
-    public override void ReportError(int pValue, string pValue2) {
+    public override void OnError(int pValue, string pValue2) {
       if (this.host != null) this.host.FireError(pValue, pValue2);
     }
 

@@ -15,7 +15,7 @@ namespace PaymentGateway {
 			}
 		}
 		
-		public override void ReportError(int errorCode, string message) {
+		public override void OnError(int errorCode, string message) {
 			if (eventTarget != null) eventTarget.FireError(errorCode, message);
 		}
 		
@@ -60,10 +60,10 @@ namespace PaymentGateway {
 			bc.SetAuthCode(ResponseAuthCode());
 			bc.SetVelocityCode(this.ResponseVelocityCode());
 			bc.SetAvsResponseCode(AvsResponseCodeValue());
-			bc.SetBalanceAmount1(this.responseBalanceAmount1.Text());
-			bc.SetBalanceCurrency1(responseBalanceCurrency1.Text());
-			bc.SetBalanceAmount2(this.responseBalanceAmount2.Text());
-			bc.SetBalanceCurrency2(this.responseBalanceCurrency2.Text());
+			bc.SetBalanceAmount1(this.responseBalanceAmount1.S());
+			bc.SetBalanceCurrency1(responseBalanceCurrency1.S());
+			bc.SetBalanceAmount2(this.responseBalanceAmount2.S());
+			bc.SetBalanceCurrency2(this.responseBalanceCurrency2.S());
 			return bc;
 		}
 		
@@ -76,7 +76,7 @@ namespace PaymentGateway {
 		}
 		
 		public override int ValidateRequiredFields() {
-			if (!(((IEngineAccess) this).SafeLength(TransactionAmount()) != 0 || TransactionType() == 4)) throw new EngineException(593, "You must set the TransactionAmount before attempting this transaction.");
+			if (!(((IEngineAccess) this).D(TransactionAmount()) != 0 || TransactionType() == 4)) throw new EngineException(593, "You must set the TransactionAmount before attempting this transaction.");
 			if (SettlementMode() == 1) {
 				if (TransactionType() == 3 || TransactionType() == 2 || TransactionType() == 4) {
 					throw new EngineException(593, "Credit, Void, and Capture transactions are not supported in this SettlementMode.");

@@ -30,22 +30,22 @@ namespace PaymentGateway {
 
 		#region Overridden Events Management
 
-		public override void RaiseStatus(string message)
+		public override void LogMessage(string message)
 		{
 			if (paymentService!=null) paymentService.FireStatus(message);
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if (paymentService!=null) paymentService.FireError(code, description);
 		}
 
-		public override void RaiseConnected(int code, string description)
+		public override void OnConnected(int code, string description)
 		{
 			if (paymentService!=null) paymentService.FireConnected(code, description);
 		}
 
-		public override void RaiseDisconnected(int code, string description)
+		public override void OnDisconnected(int code, string description)
 		{
 			if (paymentService!=null) paymentService.FireDisconnected(code, description);
 		}
@@ -54,7 +54,7 @@ namespace PaymentGateway {
 
 		#region Overridden Methods
 
-		protected internal override string ReadFieldValue(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
 			// "GetTransArmorToken" is served as a request rather than a stored field: keyed cards
 			// send the detailed card fields, swiped cards send the stripe data, and the read
@@ -73,7 +73,7 @@ namespace PaymentGateway {
 				return "";
 			}
 	
-			return base.ReadFieldValue(reader);
+			return base.ReadSetting(reader);
 		}
 
 		#endregion Overridden Methods
@@ -206,7 +206,7 @@ namespace PaymentGateway {
 			return res;
 		}
 
-		public override int ValidateTransactionNumber()
+		public override int ValidateRequiredFields()
 		{
 			// IndustryType 4 (Direct Marketing) accepts only manually keyed cards.
 			if(GetIndustryType() == 4 && !Card.p())
@@ -236,7 +236,7 @@ namespace PaymentGateway {
 				throw new EngineException(593, "The TotalMedicalAmount cannot exceed the TransactionAmount.");
 			}
 
-			return base.ValidateTransactionNumber();
+			return base.ValidateRequiredFields();
 		}
 
 		public int SetTransactionData(string requestField1, string requestField2, string approvalCode, bool skipAuthorization)

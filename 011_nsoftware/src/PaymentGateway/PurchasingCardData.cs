@@ -30,7 +30,7 @@ namespace PaymentGateway {
 	
 		#region Overridden Event Management
 		
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if(host != null)
 			{
@@ -250,7 +250,7 @@ namespace PaymentGateway {
 		/// "ParseAggregate" with a value replaces the record from XML; with no value it does
 		/// nothing. Any other request goes to the base class.
 		/// </summary>
-		protected internal override string ProcessRequest(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
 			if(reader.c("ParseAggregate"))
 			{
@@ -261,7 +261,7 @@ namespace PaymentGateway {
 			}
 			else
 			{
-				return base.ProcessRequest(reader);
+				return base.ReadSetting(reader);
 			}
 			
 			return "";

@@ -156,82 +156,82 @@ namespace PaymentGateway {
 
 		public int SetTaxAmount(string value)
 		{
-			return XmlWriter.W(taxAmount, value, 9);
+			return FieldWriter.W(taxAmount, value, 9);
 		}
 
 		public int SetPurchaseIdentifier(string value)
 		{
-			return XmlWriter.W(this.purchaseIdentifier, value, 25);
+			return FieldWriter.W(this.purchaseIdentifier, value, 25);
 		}
 
 		public int SetDestinationZip(string value)
 		{
-			return XmlWriter.W(destinationZip, value, 10);
+			return FieldWriter.W(destinationZip, value, 10);
 		}
 
 		public int SetFreightAmount(string value)
 		{
-			return XmlWriter.W(freightAmount, value, 12);
+			return FieldWriter.W(freightAmount, value, 12);
 		}
 
 		public int SetDutyAmount(string value)
 		{
-			return XmlWriter.W(dutyAmount, value, 12);
+			return FieldWriter.W(dutyAmount, value, 12);
 		}
 
 		public int SetShipFromZip(string value)
 		{
-			return XmlWriter.W(shipFromZip, value, 10);
+			return FieldWriter.W(shipFromZip, value, 10);
 		}
 
 		public int SetShipToCountry(string value)
 		{
-			return XmlWriter.W(this.shipToCountry, value, 3);
+			return FieldWriter.W(this.shipToCountry, value, 3);
 		}
 
 		public int SetMerchantType(string value)
 		{
-			return XmlWriter.W(merchantType, value, 4);
+			return FieldWriter.W(merchantType, value, 4);
 		}
 
 		public int SetMerchantTaxId(string value)
 		{
-			return XmlWriter.W(merchantTaxId, value, 15);
+			return FieldWriter.W(merchantTaxId, value, 15);
 		}
 
 		public int SetDestinationState(string value)
 		{
-			return XmlWriter.W(destinationState, value, 3);
+			return FieldWriter.W(destinationState, value, 3);
 		}
 
 		public int SetMerchantReference(string value)
 		{
-			return XmlWriter.W(merchantReference, value, 17);
+			return FieldWriter.W(merchantReference, value, 17);
 		}
 
 		public int SetOrderDate(string value)
 		{
-			return XmlWriter.W(orderDate, value, 6);
+			return FieldWriter.W(orderDate, value, 6);
 		}
 
 		public int SetFreightTaxAmount(string value)
 		{
-			return XmlWriter.W(freightTaxAmount, value, 12);
+			return FieldWriter.W(freightTaxAmount, value, 12);
 		}
 
 		public int SetFreightTaxRate(string value)
 		{
-			return XmlWriter.W(freightTaxRate, value, 4);
+			return FieldWriter.W(freightTaxRate, value, 4);
 		}
 
 		public int SetCustomerCode(string value)
 		{
-			return XmlWriter.W(customerCode, value, 17);
+			return FieldWriter.W(customerCode, value, 17);
 		}
 
 		public int SetDiscountAmount(string value)
 		{
-			return XmlWriter.W(discountAmount, value, 12);
+			return FieldWriter.W(discountAmount, value, 12);
 		}
 
 		public int SetCardType(int value)
@@ -312,7 +312,7 @@ namespace PaymentGateway {
 			// append level2 data
 			writer.r("G.96");
 			writer.r("PC2");
-			XmlWriter.O(writer, recordNumber, 4);
+			FieldWriter.O(writer, recordNumber, 4);
 
 			// The MasterCard count is padded to two digits. For example, 4 items are written as
 			// "05", while 12 items are written as "13".
@@ -456,7 +456,7 @@ namespace PaymentGateway {
 
 			XmlDocumentReader ffps_l2 = new XmlDocumentReader(this, new object());
 			ffps_l2.p(true);
-			ffps_l2.S(aggregate);
+			ffps_l2.g(aggregate);
 
 			try
 			{
@@ -508,26 +508,26 @@ namespace PaymentGateway {
 
 		public int WriteAggregate(TextBuffer buffer)
 		{
-			XmlWriter.O(false);
+			FieldWriter.O(false);
 			buffer.f("<FDMSModuleAggregate><Level2Addendum>");
-			XmlWriter.p(buffer, "OrderDate", GetOrderDate());
-			XmlWriter.p(buffer, "FreightTaxAmount", GetFreightTaxAmount());
-			XmlWriter.p(buffer, "FreightTaxRate", GetFreightTaxRate());
-			XmlWriter.p(buffer, "CustomerCode", GetCustomerCode());
-			XmlWriter.p(buffer, "DiscountAmount", GetDiscountAmount());
-			XmlWriter.h(buffer, "CardType", GetCardType());
-			XmlWriter.p(buffer, "MerchantReference", GetMerchantReference());
-			XmlWriter.p(buffer, "TaxAmount", GetTaxAmount());
-			XmlWriter.p(buffer, "PurchaseIdentifier", GetPurchaseIdentifier());
-			XmlWriter.p(buffer, "ShipToZip", GetDestinationZip());
-			XmlWriter.p(buffer, "FreightAmount", GetFreightAmount());
-			XmlWriter.p(buffer, "DutyAmount", GetDutyAmount());
-			XmlWriter.p(buffer, "ShipFromZip", GetShipFromZip());
-			XmlWriter.p(buffer, "ShipToCountry", GetShipToCountry());
-			XmlWriter.p(buffer, "MerchantType", GetMerchantType());
-			XmlWriter.p(buffer, "MerchantTaxId", GetMerchantTaxId());
-			XmlWriter.p(buffer, "DestinationState", GetDestinationState());
-			XmlWriter.h(buffer, "CommercialCardType", GetCommercialCardType());
+			FieldWriter.p(buffer, "OrderDate", GetOrderDate());
+			FieldWriter.p(buffer, "FreightTaxAmount", GetFreightTaxAmount());
+			FieldWriter.p(buffer, "FreightTaxRate", GetFreightTaxRate());
+			FieldWriter.p(buffer, "CustomerCode", GetCustomerCode());
+			FieldWriter.p(buffer, "DiscountAmount", GetDiscountAmount());
+			FieldWriter.h(buffer, "CardType", GetCardType());
+			FieldWriter.p(buffer, "MerchantReference", GetMerchantReference());
+			FieldWriter.p(buffer, "TaxAmount", GetTaxAmount());
+			FieldWriter.p(buffer, "PurchaseIdentifier", GetPurchaseIdentifier());
+			FieldWriter.p(buffer, "ShipToZip", GetDestinationZip());
+			FieldWriter.p(buffer, "FreightAmount", GetFreightAmount());
+			FieldWriter.p(buffer, "DutyAmount", GetDutyAmount());
+			FieldWriter.p(buffer, "ShipFromZip", GetShipFromZip());
+			FieldWriter.p(buffer, "ShipToCountry", GetShipToCountry());
+			FieldWriter.p(buffer, "MerchantType", GetMerchantType());
+			FieldWriter.p(buffer, "MerchantTaxId", GetMerchantTaxId());
+			FieldWriter.p(buffer, "DestinationState", GetDestinationState());
+			FieldWriter.h(buffer, "CommercialCardType", GetCommercialCardType());
 			buffer.f("</Level2Addendum></FDMSModuleAggregate>");
 
 			return 0;

@@ -18,7 +18,7 @@ namespace PaymentGateway {
     internal StatusListener Listener = null;
 
     #region Event methods
-    public override void RaiseError(int errCode, string errMsg) {
+    public override void OnError(int errCode, string errMsg) {
       if (this.Listener != null)
         this.Listener.FireError(errCode, errMsg);
     }
@@ -126,7 +126,7 @@ namespace PaymentGateway {
     /// value, and otherwise the value is stored and an empty string is returned. Other names are
     /// passed to the base class.
     /// </summary>
-    protected internal override string ReadProperty(FieldReader property) {
+    protected internal override string ReadSetting(FieldReader property) {
 
       if (property.c("SearchCriteriaBatchNumber")) {
         if (property.y())
@@ -163,7 +163,7 @@ namespace PaymentGateway {
         return "";
       }
 
-      return base.ReadProperty(property);
+      return base.ReadSetting(property);
     }
 
     /// <summary>
@@ -341,7 +341,7 @@ namespace PaymentGateway {
         row.S(W(base.FieldExtractor.v(XmlReader, "/Reporting/[%i]/TransactionCount", i)));
         row.O(base.FieldExtractor.v(XmlReader, "/Reporting/[%i]/SettleAmount", i));
         row.y(W(base.FieldExtractor.v(XmlReader, "/Reporting/[%i]/SettleCount", i)));
-        this.summaryRows.v(row);
+        this.summaryRows.Add(row);
         i++;
       }
       return result;
@@ -400,7 +400,7 @@ namespace PaymentGateway {
         acTran.TX(base.FieldExtractor.v(XmlReader, "/Reporting/[%i]/Username", i));
         acTran.TP(GlobalPaymentsBase.IsTrueValue(base.FieldExtractor.v(XmlReader, "/Reporting/[%i]/Voided", i)));
 
-        this.detailRows.v(acTran);
+        this.detailRows.Add(acTran);
         i++;
       }
       return result;

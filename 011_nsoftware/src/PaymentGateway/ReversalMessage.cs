@@ -108,15 +108,15 @@ namespace PaymentGateway {
     #endregion
 
     #region OnConnected
-    public override void K(int errorCode, string errorDescription) {
-      base.K(errorCode, errorDescription);
+    public override void OnConnected(int errorCode, string errorDescription) {
+      base.OnConnected(errorCode, errorDescription);
       if (events != null) events.FireConnected(errorCode, errorDescription);
     }
     #endregion
 
     #region OnDisconnected
-    public override void C(int errorCode, string errorDescription) {
-      base.C(errorCode, errorDescription);
+    public override void OnDisconnected(int errorCode, string errorDescription) {
+      base.OnDisconnected(errorCode, errorDescription);
       if (events != null) events.FireDisconnected(errorCode, errorDescription);
     }
     #endregion
@@ -393,7 +393,7 @@ namespace PaymentGateway {
     /// <summary>
     /// GetDetailAggregate is read-only; writing it falls through to the base class.
     /// </summary>
-    protected internal override string ConfigureSetting(FieldReader setting) {
+    protected internal override string ReadSetting(FieldReader setting) {
         if (setting.c("GetDetailAggregate")) {
             if (setting.y()) {
                 return this.BuildDetailAggregate();
@@ -419,7 +419,7 @@ namespace PaymentGateway {
             }
         }
 
-        return base.ConfigureSetting(setting);
+        return base.ReadSetting(setting);
     }
 
     /// <summary>
@@ -528,7 +528,7 @@ namespace PaymentGateway {
       if (this.GetProcessor() == 1 && GetEncryptionMode() > 0) {
         Formatter.Y(requestBuffer, "z", 1);
         Formatter.Y(requestBuffer, "v", 1);
-        Formatter.c(requestBuffer, GetEncryptionMode(), 2, '0', 2);
+        Formatter.L(requestBuffer, GetEncryptionMode(), 2, '0', 2);
         Formatter.E(requestBuffer, 28);
         Formatter.Y(requestBuffer, this.TransactionAmount(), 12);
       } else {
@@ -555,7 +555,7 @@ namespace PaymentGateway {
             Formatter.Y(requestBuffer, "@", 1);
           }
         } else
-          Formatter.Y(requestBuffer, StringHelper.ne(cardData.M()), 1);
+          Formatter.Y(requestBuffer, FieldWriter.ne(cardData.M()), 1);
         
 
         // Card data is prepared from the track data when the card is not flagged by cardData.p()

@@ -17,7 +17,7 @@ namespace PaymentGateway {
 			}
 		}
 		
-		public override void ReportError(int errorCode, string message) {
+		public override void OnError(int errorCode, string message) {
 			if (eventTarget != null) eventTarget.FireError(errorCode, message);
 		}
 		
@@ -48,10 +48,10 @@ namespace PaymentGateway {
 			r.SetAuthCode(ResponseAuthCode());
 			r.SetVelocityCode(this.ResponseVelocityCode());
 			r.SetAvsResponseCode(AvsResponseCodeValue());
-			r.SetBalanceAmount1(this.responseBalanceAmount1.Text());
-			r.SetBalanceCurrency1(responseBalanceCurrency1.Text());
-			r.SetBalanceAmount2(this.responseBalanceAmount2.Text());
-			r.SetBalanceCurrency2(this.responseBalanceCurrency2.Text());
+			r.SetBalanceAmount1(this.responseBalanceAmount1.S());
+			r.SetBalanceCurrency1(responseBalanceCurrency1.S());
+			r.SetBalanceAmount2(this.responseBalanceAmount2.S());
+			r.SetBalanceCurrency2(this.responseBalanceCurrency2.S());
 			return r;
 		}
 		
@@ -132,33 +132,33 @@ namespace PaymentGateway {
 			return 0;
 		}
 		
-		protected internal override string ApplyRequestOption(FieldReader setting) {
-			if (setting.NameIs("AllowPartialReversals")) {
-				if (setting.IsGet()) {
+		protected internal override string ReadSetting(FieldReader setting) {
+			if (setting.c("AllowPartialReversals")) {
+				if (setting.y()) {
 					if (ResponseReady) return "True"; else return "False";
 				} else {
-					ResponseReady = setting.GetBool();
+					ResponseReady = setting.I();
 					return "";
 				}
 			} else
-			if (setting.NameIs("ApprovalCode")) {
-				if (setting.IsGet()) {
+			if (setting.c("ApprovalCode")) {
+				if (setting.y()) {
 					return ApprovalCode();
 				} else {
-					SetApprovalCode(setting.GetValue());
+					SetApprovalCode(setting.c());
 					return "";
 				}
 			} else
-			if (setting.NameIs("InvoiceNumber")) {
-				if (setting.IsGet()) {
+			if (setting.c("InvoiceNumber")) {
+				if (setting.y()) {
 					return CustomerName();
 				} else {
-					SetCustomerName(setting.GetValue());
+					SetCustomerName(setting.c());
 					return "";
 				}
 			} else
 			{
-				return base.ApplyRequestOption(setting);
+				return base.ReadSetting(setting);
 			}
 		}
 		
@@ -167,11 +167,11 @@ namespace PaymentGateway {
 		/// </summary>
 		/// <returns> 0 if successful, or if failed.</returns>
 		public int SubmitReversal() {
-			if (!(((IEngineAccess) this).SafeLength(this.Amount()) != 0 && CompareString(this.Amount(), "0.00") != 0)) throw new EngineException(593, "You must set the OriginalTransactionAmount with the TransactionAmount sent in the transaction being reversed.");
-			if (((IEngineAccess) this).SafeLength(RecordNumber()) == 0) throw new EngineException(593, "You must set the POSRetrievalNumber to the retrieval reference number of the transaction being reversed.");
-			if (((IEngineAccess) this).SafeLength(PostalCode()) == 0) throw new EngineException(593, "You must set the CardNumber property with the number used in the transaction being reversed.");
-			if (ResponseReady && ((IEngineAccess) this).SafeLength(ApprovalCode()) == 0) throw new EngineException(593, "You must set the ApprovalCode to the value received in the authorization response of the transaction being reversed.");
-			RecordWriter textBuilder = new RecordWriter();
+			if (!(((IEngineAccess) this).D(this.Amount()) != 0 && CompareString(this.Amount(), "0.00") != 0)) throw new EngineException(593, "You must set the OriginalTransactionAmount with the TransactionAmount sent in the transaction being reversed.");
+			if (((IEngineAccess) this).D(RecordNumber()) == 0) throw new EngineException(593, "You must set the POSRetrievalNumber to the retrieval reference number of the transaction being reversed.");
+			if (((IEngineAccess) this).D(PostalCode()) == 0) throw new EngineException(593, "You must set the CardNumber property with the number used in the transaction being reversed.");
+			if (ResponseReady && ((IEngineAccess) this).D(ApprovalCode()) == 0) throw new EngineException(593, "You must set the ApprovalCode to the value received in the authorization response of the transaction being reversed.");
+			RecordWriter2 textBuilder = new RecordWriter2();
 			ClearResponseFields();
 			SetTransactionType(0);
 			Card.SetEntryMode(4);
@@ -186,8 +186,8 @@ namespace PaymentGateway {
 				WriteIndustryData(textBuilder);
 				WriteEmvData(textBuilder);
 			} else {
-				textBuilder.AppendText(TransactionAmount());
-				textBuilder.PadThenAppend(10, 28);
+				textBuilder.r(TransactionAmount());
+				textBuilder.v(10, 28);
 			}
 			
 			WriteTrailerFields(textBuilder);
@@ -202,65 +202,65 @@ namespace PaymentGateway {
 			return "46";
 		}
 		
-		public override int WriteEmvData(RecordWriter textBuilder) {
+		public override int WriteEmvData(RecordWriter2 textBuilder) {
 			if (HasDebitCard()) return 0;
-			textBuilder.AppendByte(28);
-			textBuilder.AppendField(ApprovalCode(), 6);
-			textBuilder.AppendByte(28);
+			textBuilder.Z(28);
+			textBuilder.k(ApprovalCode(), 6);
+			textBuilder.Z(28);
 			return 0;
 		}
 		
-		public override int WriteTrailerFields(RecordWriter textBuilder) {
+		public override int WriteTrailerFields(RecordWriter2 textBuilder) {
 			if (CompareValues(TransactionCode(), "09") == 0) {
-				textBuilder.AppendByte(28);
-				textBuilder.AppendByte(28);
-				textBuilder.AppendByte(28);
-				textBuilder.AppendByte(28);
+				textBuilder.Z(28);
+				textBuilder.Z(28);
+				textBuilder.Z(28);
+				textBuilder.Z(28);
 				
 			} else {
-				textBuilder.AppendText("TC");
-				if (Gratuity() == 1) textBuilder.AppendText(LookupTransactionCode(1)); else
-				if (Gratuity() == 2) textBuilder.AppendText(LookupTransactionCode(2)); else
-				if (Gratuity() == 3) textBuilder.AppendText(LookupTransactionCode(3)); else
-				if (Gratuity() == 4) textBuilder.AppendText("21"); else
-				if (Gratuity() == 5) textBuilder.AppendText("22"); else
-				if (Gratuity() == 6) textBuilder.AppendText("24"); else
-				if (Gratuity() == 7) textBuilder.AppendText("70"); else
-				if (Gratuity() == 8) textBuilder.AppendText("71"); else
-				if (Gratuity() == 9) textBuilder.AppendText("73"); else
-				if (Gratuity() == 10) textBuilder.AppendText("82"); else
-				if (Gratuity() == 11) textBuilder.AppendText("83"); else textBuilder.AppendText(LookupTransactionCode(0));
-				textBuilder.AppendByte(28);
+				textBuilder.r("TC");
+				if (Gratuity() == 1) textBuilder.r(LookupTransactionCode(1)); else
+				if (Gratuity() == 2) textBuilder.r(LookupTransactionCode(2)); else
+				if (Gratuity() == 3) textBuilder.r(LookupTransactionCode(3)); else
+				if (Gratuity() == 4) textBuilder.r("21"); else
+				if (Gratuity() == 5) textBuilder.r("22"); else
+				if (Gratuity() == 6) textBuilder.r("24"); else
+				if (Gratuity() == 7) textBuilder.r("70"); else
+				if (Gratuity() == 8) textBuilder.r("71"); else
+				if (Gratuity() == 9) textBuilder.r("73"); else
+				if (Gratuity() == 10) textBuilder.r("82"); else
+				if (Gratuity() == 11) textBuilder.r("83"); else textBuilder.r(LookupTransactionCode(0));
+				textBuilder.Z(28);
 			}
 			
-			textBuilder.AppendText("RN");
-			textBuilder.AppendPadded(RecordNumber(), 12, ' ');
-			textBuilder.AppendByte(28);
+			textBuilder.r("RN");
+			textBuilder.N(RecordNumber(), 12, ' ');
+			textBuilder.Z(28);
 			
 			if (IndustryType() != 0) {
-				textBuilder.AppendText("RR");
-				textBuilder.AppendInt(IndustryType());
-				textBuilder.AppendByte(28);
+				textBuilder.r("RR");
+				textBuilder.a(IndustryType());
+				textBuilder.Z(28);
 			}
 			
-			textBuilder.AppendText("P1");
-			textBuilder.AppendText(vendorId.Text());
-			textBuilder.AppendText(softwareId.Text());
-			textBuilder.AppendPadded(this.hardwareSerialNumber.Text(), 20, ' ');
-			textBuilder.AppendByte(28);
-			textBuilder.AppendText("P2");
-			textBuilder.AppendText("");
-			textBuilder.AppendText("2C");
-			textBuilder.AppendText("48");
-			textBuilder.AppendText("10");
-			textBuilder.AppendText("76");
-			textBuilder.AppendText("08");
-			textBuilder.AppendByte(28);
+			textBuilder.r("P1");
+			textBuilder.r(vendorId.S());
+			textBuilder.r(softwareId.S());
+			textBuilder.N(this.hardwareSerialNumber.S(), 20, ' ');
+			textBuilder.Z(28);
+			textBuilder.r("P2");
+			textBuilder.r("");
+			textBuilder.r("2C");
+			textBuilder.r("48");
+			textBuilder.r("10");
+			textBuilder.r("76");
+			textBuilder.r("08");
+			textBuilder.Z(28);
 
-			if (DeviceId.Length() > 0) {
-				textBuilder.AppendText("DP");
-				textBuilder.AppendText(DeviceId.Text());
-				textBuilder.AppendByte(28);
+			if (DeviceId.v() > 0) {
+				textBuilder.r("DP");
+				textBuilder.r(DeviceId.S());
+				textBuilder.Z(28);
 			}
 			
 			WriteEmvTagData(textBuilder);

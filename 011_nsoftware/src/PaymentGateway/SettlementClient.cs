@@ -68,13 +68,13 @@ private int DetailCount() {
 }
 
 private int SetDetailCount(int count) {
-	details.B(count);
+	details.SetCount(count);
 	return 0;
 }
 
 private String GetDetailXml(int index) {
 	try {
-		return ((PaymentGateway.DetailRecord) details.E(index)).O();
+		return ((PaymentGateway.DetailRecord) details.Get(index)).O();
 	}
 	catch (System.Exception) {
 		return "";
@@ -83,7 +83,7 @@ private String GetDetailXml(int index) {
 
 private String GetDetailLevel3(int index) {
 	try {
-		return ((PaymentGateway.DetailRecord) details.E(index)).a();
+		return ((PaymentGateway.DetailRecord) details.Get(index)).a();
 	}
 	catch (System.Exception) {
 		return "";
@@ -153,7 +153,7 @@ public int GetRecordCount() {
 public String FormatHashingTotal() {
 	hashingTotalText.y();
 	try {
-		Formatter.p(hashingTotalText, hashingTotal, 16, '0', 2);
+		Formatter.L(hashingTotalText, hashingTotal, 16, '0', 2);
 	}
 	catch (PaymentGateway.EngineException) {
 	}
@@ -163,7 +163,7 @@ public String FormatHashingTotal() {
 public String FormatNetDeposit() {
 	netDepositText.y();
 	try {
-		Formatter.p(netDepositText, netDeposit, 16, '0', 2);
+		Formatter.L(netDepositText, netDeposit, 16, '0', 2);
 	}
 	catch (PaymentGateway.EngineException) {
 	}
@@ -435,13 +435,13 @@ private int BuildHeader(RecordWriter2 output) {
 	Formatter.a(record, GetCurrencyCode(), 3);
 	Formatter.a(record, this.GetMerchantLanguage(), 2);
 	Formatter.a(record, GetMerchantGroup(), 3);
-	Formatter.u(record, transmissionDate, 4);
+	Formatter.a(record, transmissionDate, 4);
 	Formatter.O(record, GetBatchNumber(), 3);
 	Formatter.B(record, combineRecords == true ? "2" : "0");
 	check = GetProcessor() == 1 && GetEncryptionMode() > 0;
 	if (check) {
 		Formatter.Y(record, "v", 1);
-		Formatter.c(record, GetEncryptionMode(), 2, '0', 2);
+		Formatter.L(record, GetEncryptionMode(), 2, '0', 2);
 		Formatter.B(record, GetKeyBlock());
 		Formatter.E(record, 28);
 	}
@@ -575,8 +575,8 @@ private int AddDetail(int index, PaymentGateway.FieldList records) {
 		message.g("Error Building Detail Record ");
 		message.y(index);
 		message.f(": ");
-		code = ex.q();
-		message.f(ex.y());
+		code = ex.GetCode();
+		message.f(ex.GetDescription());
 		throw new PaymentGateway.EngineException(code, message.S());
 	}
 	AppendRecords(detailRecords, records);
@@ -596,7 +596,7 @@ private int BuildTrailer(RecordWriter2 output) {
 	Formatter.B(record, ".");
 	Formatter.B(record, "Z");
 	Formatter.B(record, "T@@@@");
-	Formatter.u(record, transmissionDate, 4);
+	Formatter.a(record, transmissionDate, 4);
 	Formatter.O(record, GetBatchNumber(), 3);
 	Formatter.O(record, GetRecordCount(), 9);
 	Formatter.a(record, FormatHashingTotal(), 16);
@@ -761,7 +761,7 @@ private int ThrowBatchError() {
 	throw new PaymentGateway.EngineException(527, message.S());
 }
 
-protected internal override String ConfigureSetting(PaymentGateway.FieldReader setting) {
+protected internal override String ReadSetting(PaymentGateway.FieldReader setting) {
 	bool check = setting.c("PreParseAggregate");
 	if (check) {
 		check = setting.y();
@@ -785,7 +785,7 @@ protected internal override String ConfigureSetting(PaymentGateway.FieldReader s
 					check = setting.y();
 					if (check) return DeviceFields.S(); else DeviceFields.g(setting.c());
 				}
-				else return base.ConfigureSetting(setting);
+				else return base.ReadSetting(setting);
 			}
 		}
 	}

@@ -34,7 +34,7 @@ namespace PaymentGateway
 			} 
 		}
 
-		public override void OnTransactionError(int i, string j)
+		public override void OnError(int i, string j)
 		{ 
 			if (this.owner != null)
 			{ 
@@ -42,7 +42,7 @@ namespace PaymentGateway
 			} 
 		}
 
-		public override void OnStatus(string text)
+		public override void LogMessage(string text)
 		{ 
 			if (this.owner != null)
 			{ 
@@ -110,7 +110,7 @@ namespace PaymentGateway
 			return 0;
 		} 
 
-		protected internal override string ReadFieldValue(FieldReader str)
+		protected internal override string ReadSetting(FieldReader str)
 		{ 
 			// Reading GetTransArmorToken sends a token request built from the current card values,
 			// then returns an empty string.
@@ -120,10 +120,10 @@ namespace PaymentGateway
                 return "";
 			}  
 			
-			return base.ReadFieldValue(str);
+			return base.ReadSetting(str);
 		} 
 
-		public override int ValidateTransactionNumber()
+		public override int ValidateRequiredFields()
 		{ 
 			// A CardNumber is required; when the check on it returns 0, error 593 is thrown.
 			bool flag = !(((IEngineAccess)this).D(this.Card.g()) == 0);
@@ -140,7 +140,7 @@ namespace PaymentGateway
 				throw new EngineException(593, "Direct Marketing transactions must be manually keyed.");
 			} 
 			
-			return base.ValidateTransactionNumber();
+			return base.ValidateRequiredFields();
 		}
 	}
 }

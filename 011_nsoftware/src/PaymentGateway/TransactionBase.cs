@@ -605,7 +605,7 @@ namespace PaymentGateway
 				buffer.g(GetLocalRetrievalNumber());
 				base.Formatter.B(requestBuffer, buffer.S());
 				requestBuffer.Z(28);
-				buffer.W(6);
+				buffer.tU(6);
 				buffer.f(" ");
 				base.Formatter.B(requestBuffer, buffer.S());
 			}
@@ -725,7 +725,7 @@ namespace PaymentGateway
 				requestBuffer.r("200");
 				if (TransactionAmount.v() > 0)
 				{
-					base.Formatter.u(requestBuffer, TransactionAmount, 8);
+					base.Formatter.a(requestBuffer, TransactionAmount, 8);
 				}
 				requestBuffer.Z(28);
 				requestBuffer.Z(28);
@@ -1102,7 +1102,7 @@ namespace PaymentGateway
 				{
 					buffer.q();
 					buffer.g(GetLocalRetrievalNumber());
-					buffer.W(6);
+					buffer.tU(6);
 					detail.SetDebitTrace(buffer.S());
 				}
 			}
@@ -1213,7 +1213,7 @@ namespace PaymentGateway
 			TextBuffer prefix = new TextBuffer();
 			tickText.p(num2);
 			// Drops the leading digits so only the last 8 remain.
-			tickText.W(tickText.v() - 8);
+			tickText.tU(tickText.v() - 8);
 			AppendYearDay(prefix);
 			target.g(prefix.S());
 			target.f(tickText.S());
@@ -1236,7 +1236,7 @@ namespace PaymentGateway
 		/// <summary>
 		/// Read-only names return only on a read; a write falls through to the base handler.
 		/// </summary>
-		protected internal override string ConfigureSetting(FieldReader setting)
+		protected internal override string ReadSetting(FieldReader setting)
 		{
 			if (setting.c("ResponseAuthorizedAmount"))
 			{
@@ -1311,7 +1311,7 @@ namespace PaymentGateway
 					}
 				}
 			}
-			return base.ConfigureSetting(setting);
+			return base.ReadSetting(setting);
 		}
 	}
 }

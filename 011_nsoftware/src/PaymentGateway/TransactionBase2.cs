@@ -28,23 +28,23 @@ namespace PaymentGateway
             CardBrand brand = new CardBrand();
             try
             {
-                if ((this.card.IsKeyedEntry() || (((IEngineAccess) this).GetLength(this.card.GetMagneticStripe()) <= 0)))
+                if ((this.card.IsKeyedEntry() || (((IEngineAccess) this).D(this.card.GetMagneticStripe()) <= 0)))
                 {
-                    brand.SetNumber(this.card.GetNumber());
-                    brand.SetExpMonth(this.card.GetExpMonth());
-                    brand.SetExpYear(this.card.GetExpYear());
-                    brand.Identify();
+                    brand.S(this.card.GetNumber());
+                    brand.v(this.card.GetExpMonth());
+                    brand.E(this.card.GetExpYear());
+                    brand.nL();
                 }
                 else
                 {
-                    brand.SetMagneticStripe(this.card.GetMagneticStripe());
-                    brand.Identify();
+                    brand.W(this.card.GetMagneticStripe());
+                    brand.nL();
                 }
             }
             catch (EngineException)
             {
             }
-            return brand.GetBrand();
+            return brand.c();
         }
 
         public override int ResetState()

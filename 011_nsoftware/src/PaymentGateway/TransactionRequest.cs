@@ -51,13 +51,13 @@ namespace PaymentGateway {
         public TransactionRequest(Object owner, Object host) : base(owner, host) {
         }
         public string GetLanguage() {
-            return TerminalNumber.GetText();
+            return TerminalNumber.S();
         }
         public string GetMerchantNumber() {
-            return MerchantNumber.GetText();
+            return MerchantNumber.S();
         }
         public string GetDeveloperId() {
-            return DeveloperId.GetText();
+            return DeveloperId.S();
         }
         public int GetTransactionNumber() {
             return TransactionNumber;
@@ -66,13 +66,13 @@ namespace PaymentGateway {
             return CaptureMode;
         }
         public string GetOrderId() {
-            return InvoiceNumber.GetText();
+            return InvoiceNumber.S();
         }
         public bool GetIsRepeat() {
             return IsRepeat;
         }
         public string GetCustomerReference() {
-            return CustomerReference.GetText();
+            return CustomerReference.S();
         }
         public int GetResponseNumber() {
             return responseNumber;
@@ -84,82 +84,82 @@ namespace PaymentGateway {
             return goodsIndicator;
         }
         public string GetShipToName() {
-            return shipToName.GetText();
+            return shipToName.S();
         }
         public string GetAlternateMerchantName() {
-            return AlternateMerchantName.GetText();
+            return AlternateMerchantName.S();
         }
         public string GetPurchaseOrder() {
-            return PurchaseOrder.GetText();
+            return PurchaseOrder.S();
         }
         public string GetShipToPostalCode() {
-            return ShipToPostalCode.GetText();
+            return ShipToPostalCode.S();
         }
         public string GetCardholderPresent() {
-            return CardholderPresent.GetText();
+            return CardholderPresent.S();
         }
         public string GetCardPresent() {
-            return CardPresent.GetText();
+            return CardPresent.S();
         }
         public string GetCardInputMode() {
-            return CardInputMode.GetText();
+            return CardInputMode.S();
         }
         public string GetCardholderAuthMethod() {
-            return CardholderAuthMethod.GetText();
+            return CardholderAuthMethod.S();
         }
         public string GetAuthEntity() {
-            return AuthEntity.GetText();
+            return AuthEntity.S();
         }
         public string GetCardInputCapability() {
-            return CardInputCapability.GetText();
+            return CardInputCapability.S();
         }
         public string GetCardholderAuthCapability() {
-            return CardholderAuthCapability.GetText();
+            return CardholderAuthCapability.S();
         }
         public string GetCardCaptureCapability() {
-            return CardCaptureCapability.GetText();
+            return CardCaptureCapability.S();
         }
         public string GetOperatingEnvironment() {
-            return OperatingEnvironment.GetText();
+            return OperatingEnvironment.S();
         }
         public string GetCardOutputCapability() {
-            return CardOutputCapability.GetText();
+            return CardOutputCapability.S();
         }
         public string GetTerminalOutputCapability() {
-            return TerminalOutputCapability.GetText();
+            return TerminalOutputCapability.S();
         }
         public string GetPinCaptureCapability() {
-            return PinCaptureCapability.GetText();
+            return PinCaptureCapability.S();
         }
         public string GetChipConditionCode() {
-            return ChipConditionCode.GetText();
+            return ChipConditionCode.S();
         }
         public string GetRequestedAci() {
-            return RequestedAci.GetText();
+            return RequestedAci.S();
         }
         public string GetSurchargeAmount() {
-            return SurchargeAmount.GetText();
+            return SurchargeAmount.S();
         }
         public string GetEmvData() {
-            return EmvData.GetText();
+            return EmvData.S();
         }
         public string GetResponseEmvData() {
-            return ResponseEmvData.GetText();
+            return ResponseEmvData.S();
         }
         public string GetSecondaryData() {
-            return SecondaryData.GetText();
+            return SecondaryData.S();
         }
         public string GetExtraData() {
-            return ExtraData.GetText();
+            return ExtraData.S();
         }
         public string GetTsysEtb() {
-            return tsysEtb.GetText();
+            return tsysEtb.S();
         }
         public bool GetRequestToken() {
             return RequestToken;
         }
         public string GetToken() {
-            return Token.GetText();
+            return Token.S();
         }
         public CardData2 GetCardData() {
             return CardData;
@@ -171,13 +171,13 @@ namespace PaymentGateway {
             return ExtendedData;
         }
         public int SetUserName(string value) {
-            return TerminalNumber.SetText(value);
+            return TerminalNumber.g(value);
         }
         public int SetRawRequest(string value) {
-            return MerchantNumber.SetText(value);
+            return MerchantNumber.g(value);
         }
         public int SetDeveloperId(string value) {
-            return DeveloperId.SetText(value);
+            return DeveloperId.g(value);
         }
         /// <summary>
         /// A negative TransactionNumber is rejected with code 502. Zero is allowed, and BuildHeader
@@ -195,7 +195,7 @@ namespace PaymentGateway {
             return 0;
         }
         public int SetInvoiceNumber(string value) {
-            return InvoiceNumber.SetText(value);
+            return InvoiceNumber.g(value);
         }
         public int SetIsRepeat(bool value) {
             IsRepeat = value;
@@ -232,58 +232,58 @@ namespace PaymentGateway {
             }
         }
         public int SetShipToName(string value) {
-            return shipToName.SetText(value);
+            return shipToName.g(value);
         }
         public int SetAlternateMerchantName(string value) {
-            return AlternateMerchantName.SetText(value);
+            return AlternateMerchantName.g(value);
         }
         public int SetPurchaseOrder(string value) {
-            return PurchaseOrder.SetText(value);
+            return PurchaseOrder.g(value);
         }
         public int SetShipToPostalCode(string value) {
-            return ShipToPostalCode.SetText(value);
+            return ShipToPostalCode.g(value);
         }
         public int SetCardholderPresent(string value) {
-            return CardholderPresent.SetText(value);
+            return CardholderPresent.g(value);
         }
         public int SetCardPresent(string value) {
-            return CardPresent.SetText(value);
+            return CardPresent.g(value);
         }
         public int SetCardInputMode(string value) {
-            return CardInputMode.SetText(value);
+            return CardInputMode.g(value);
         }
         public int SetCardholderAuthMethod(string value) {
-            return CardholderAuthMethod.SetText(value);
+            return CardholderAuthMethod.g(value);
         }
         public int SetAuthEntity(string value) {
-            return AuthEntity.SetText(value);
+            return AuthEntity.g(value);
         }
         public int SetCardInputCapability(string value) {
-            return CardInputCapability.SetText(value);
+            return CardInputCapability.g(value);
         }
         public int SetCardholderAuthCapability(string value) {
-            return CardholderAuthCapability.SetText(value);
+            return CardholderAuthCapability.g(value);
         }
         public int SetCardCaptureCapability(string value) {
-            return CardCaptureCapability.SetText(value);
+            return CardCaptureCapability.g(value);
         }
         public int SetOperatingEnvironment(string value) {
-            return OperatingEnvironment.SetText(value);
+            return OperatingEnvironment.g(value);
         }
         public int SetCardOutputCapability(string value) {
-            return CardOutputCapability.SetText(value);
+            return CardOutputCapability.g(value);
         }
         public int SetTerminalOutputCapability(string value) {
-            return TerminalOutputCapability.SetText(value);
+            return TerminalOutputCapability.g(value);
         }
         public int SetPinCaptureCapability(string value) {
-            return PinCaptureCapability.SetText(value);
+            return PinCaptureCapability.g(value);
         }
         public int SetChipConditionCode(string value) {
-            return ChipConditionCode.SetText(value);
+            return ChipConditionCode.g(value);
         }
         public int SetRequestedAci(string value) {
-            return RequestedAci.SetText(value);
+            return RequestedAci.g(value);
         }
         /// <summary>
         /// Formatted into the 9-character form kept by FormatSurchargeAmount, so GetSurchargeAmount
@@ -293,26 +293,26 @@ namespace PaymentGateway {
             return FormatSurchargeAmount(SurchargeAmount, value);
         }
         public int SetEmvData(string value) {
-            return EmvData.SetText(value);
+            return EmvData.g(value);
         }
         public int SetResponseEmvData(string value) {
-            return ResponseEmvData.SetText(value);
+            return ResponseEmvData.g(value);
         }
         public int SetSecondaryData(string value) {
-            return SecondaryData.SetText(value);
+            return SecondaryData.g(value);
         }
         public int SetExtraData(string value) {
-            return ExtraData.SetText(value);
+            return ExtraData.g(value);
         }
         public int SetTsysEtb(string value) {
-            return tsysEtb.SetText(value);
+            return tsysEtb.g(value);
         }
         public int SetRequestToken(bool value) {
             RequestToken = value;
             return 0;
         }
         public int SetToken(string value) {
-            return Token.SetText(value);
+            return Token.g(value);
         }
         /// <summary>
         /// Stores the given instance itself, so changes the caller makes later show up here, and
@@ -334,8 +334,8 @@ namespace PaymentGateway {
             if (!KeyValidator.ValidateKeyCheck(value, developerId, version)) {
                 throw new EngineException(502, "Invalid DeveloperInfo.");
             }
-            SetPurchaseOrder(developerId.GetText());
-            SetShipToPostalCode(version.GetText());
+            SetPurchaseOrder(developerId.S());
+            SetShipToPostalCode(version.S());
         }
         /// <summary>
         /// Restores every request setting to its default before the base class resets. Most text
@@ -374,11 +374,11 @@ namespace PaymentGateway {
             CardData.Clear();
             SetEmvData("");
             SetResponseEmvData("");
-            SecondaryData.Clear();
-            ExtraData.Clear();
-            tsysEtb.Clear();
+            SecondaryData.q();
+            ExtraData.q();
+            tsysEtb.q();
             RequestToken = false;
-            Token.Clear();
+            Token.q();
             IsClosed = false;
             return base.Reset();
         }
@@ -386,161 +386,161 @@ namespace PaymentGateway {
         /// Dispatches a named setting. A query returns the current value as text; an assignment
         /// stores the value and returns "". Names not matched here fall through to the base class.
         /// </summary>
-        protected internal override string GetFieldValue(FieldReader field) {
-            bool skip = !field.IsName("AlternateMerchantName");
+        protected internal override string ReadSetting(FieldReader field) {
+            bool skip = !field.c("AlternateMerchantName");
             if (!skip) {
-                skip = !field.IsQuery();
+                skip = !field.y();
                 if (!skip) return GetAlternateMerchantName(); else {
-                    SetAlternateMerchantName(field.GetValue());
+                    SetAlternateMerchantName(field.c());
                     return "";
                 }
             } else {
                 // DeveloperInfo can only be written. A query for it fails this test and is passed
                 // on to the base class.
-                skip = !field.IsName("DeveloperInfo") || field.IsQuery();
+                skip = !field.c("DeveloperInfo") || field.y();
                 if (!skip) {
-                    SetDeveloperInfo(field.GetValue());
+                    SetDeveloperInfo(field.c());
                     return "";
                 } else {
-                    skip = !field.IsName("POSCardholderPresent");
+                    skip = !field.c("POSCardholderPresent");
                     if (!skip) {
-                        skip = !field.IsQuery();
+                        skip = !field.y();
                         if (!skip) return GetCardholderPresent(); else {
-                            SetCardholderPresent(field.GetValue());
+                            SetCardholderPresent(field.c());
                             return "";
                         }
                     } else {
-                        skip = !field.IsName("POSCardPresent");
+                        skip = !field.c("POSCardPresent");
                         if (!skip) {
-                            skip = !field.IsQuery();
+                            skip = !field.y();
                             if (!skip) return GetCardPresent(); else {
-                                SetCardPresent(field.GetValue());
+                                SetCardPresent(field.c());
                                 return "";
                             }
                         } else {
-                            skip = !field.IsName("POSCardInputMode");
+                            skip = !field.c("POSCardInputMode");
                             if (!skip) {
-                                skip = !field.IsQuery();
+                                skip = !field.y();
                                 if (!skip) return GetCardInputMode(); else {
-                                    SetCardInputMode(field.GetValue());
+                                    SetCardInputMode(field.c());
                                     return "";
                                 }
                             } else {
-                                skip = !field.IsName("POSCardholderAuthMethod");
+                                skip = !field.c("POSCardholderAuthMethod");
                                 if (!skip) {
-                                    skip = !field.IsQuery();
+                                    skip = !field.y();
                                     if (!skip) return GetCardholderAuthMethod(); else {
-                                        SetCardholderAuthMethod(field.GetValue());
+                                        SetCardholderAuthMethod(field.c());
                                         return "";
                                     }
                                 } else {
-                                    skip = !field.IsName("POSAuthEntity");
+                                    skip = !field.c("POSAuthEntity");
                                     if (!skip) {
-                                        skip = !field.IsQuery();
+                                        skip = !field.y();
                                         if (!skip) return GetAuthEntity(); else {
-                                            SetAuthEntity(field.GetValue());
+                                            SetAuthEntity(field.c());
                                             return "";
                                         }
                                     } else {
-                                        skip = !field.IsName("POSCardInputCapability");
+                                        skip = !field.c("POSCardInputCapability");
                                         if (!skip) {
-                                            skip = !field.IsQuery();
+                                            skip = !field.y();
                                             if (!skip) return GetCardInputCapability(); else {
-                                                SetCardInputCapability(field.GetValue());
+                                                SetCardInputCapability(field.c());
                                                 return "";
                                             }
                                         } else {
-                                            skip = !field.IsName("POSCardholderAuthCapability");
+                                            skip = !field.c("POSCardholderAuthCapability");
                                             if (!skip) {
-                                                skip = !field.IsQuery();
+                                                skip = !field.y();
                                                 if (!skip) return GetCardholderAuthCapability(); else {
-                                                    SetCardholderAuthCapability(field.GetValue());
+                                                    SetCardholderAuthCapability(field.c());
                                                     return "";
                                                 }
                                             } else {
-                                                skip = !field.IsName("POSCardCaptureCapability");
+                                                skip = !field.c("POSCardCaptureCapability");
                                                 if (!skip) {
-                                                    skip = !field.IsQuery();
+                                                    skip = !field.y();
                                                     if (!skip) return GetCardCaptureCapability(); else {
-                                                        SetCardCaptureCapability(field.GetValue());
+                                                        SetCardCaptureCapability(field.c());
                                                         return "";
                                                     }
                                                 } else {
-                                                    skip = !field.IsName("POSOperatingEnvironment");
+                                                    skip = !field.c("POSOperatingEnvironment");
                                                     if (!skip) {
-                                                        skip = !field.IsQuery();
+                                                        skip = !field.y();
                                                         if (!skip) return GetOperatingEnvironment(); else {
-                                                            SetOperatingEnvironment(field.GetValue());
+                                                            SetOperatingEnvironment(field.c());
                                                             return "";
                                                         }
                                                     } else {
-                                                        skip = !field.IsName("POSCardOutputCapability");
+                                                        skip = !field.c("POSCardOutputCapability");
                                                         if (!skip) {
-                                                            skip = !field.IsQuery();
+                                                            skip = !field.y();
                                                             if (!skip) return GetCardOutputCapability(); else {
-                                                                SetCardOutputCapability(field.GetValue());
+                                                                SetCardOutputCapability(field.c());
                                                                 return "";
                                                             }
                                                         } else {
-                                                            skip = !field.IsName("POSTerminalOutputCapability");
+                                                            skip = !field.c("POSTerminalOutputCapability");
                                                             if (!skip) {
-                                                                skip = !field.IsQuery();
+                                                                skip = !field.y();
                                                                 if (!skip) return GetTerminalOutputCapability(); else {
-                                                                    SetTerminalOutputCapability(field.GetValue());
+                                                                    SetTerminalOutputCapability(field.c());
                                                                     return "";
                                                                 }
                                                             } else {
-                                                                skip = !field.IsName("POSPINCaptureCapability");
+                                                                skip = !field.c("POSPINCaptureCapability");
                                                                 if (!skip) {
-                                                                    skip = !field.IsQuery();
+                                                                    skip = !field.y();
                                                                     if (!skip) return GetPinCaptureCapability(); else {
-                                                                        SetPinCaptureCapability(field.GetValue());
+                                                                        SetPinCaptureCapability(field.c());
                                                                         return "";
                                                                     }
                                                                 } else {
-                                                                    skip = !field.IsName("POSChipConditionCode");
+                                                                    skip = !field.c("POSChipConditionCode");
                                                                     if (!skip) {
-                                                                        skip = !field.IsQuery();
+                                                                        skip = !field.y();
                                                                         if (!skip) return GetChipConditionCode(); else {
-                                                                            SetChipConditionCode(field.GetValue());
+                                                                            SetChipConditionCode(field.c());
                                                                             return "";
                                                                         }
                                                                     } else {
-                                                                        skip = !field.IsName("RequestedACI");
+                                                                        skip = !field.c("RequestedACI");
                                                                         if (!skip) {
-                                                                            skip = !field.IsQuery();
+                                                                            skip = !field.y();
                                                                             if (!skip) return GetRequestedAci(); else {
-                                                                                SetRequestedAci(field.GetValue());
+                                                                                SetRequestedAci(field.c());
                                                                                 return "";
                                                                             }
                                                                         } else {
-                                                                            skip = !field.IsName("SurchargeAmount");
+                                                                            skip = !field.c("SurchargeAmount");
                                                                             if (!skip) {
-                                                                                skip = !field.IsQuery();
+                                                                                skip = !field.y();
                                                                                 if (!skip) return GetSurchargeAmount(); else {
-                                                                                    SetSurchargeAmount(field.GetValue());
+                                                                                    SetSurchargeAmount(field.c());
                                                                                     return "";
                                                                                 }
                                                                             } else {
-                                                                                skip = !field.IsName("EMVData");
+                                                                                skip = !field.c("EMVData");
                                                                                 if (!skip) {
-                                                                                    skip = !field.IsQuery();
+                                                                                    skip = !field.y();
                                                                                     if (!skip) return GetEmvData(); else {
-                                                                                        SetEmvData(field.GetValue());
+                                                                                        SetEmvData(field.c());
                                                                                         return "";
                                                                                     }
                                                                                 } else {
-                                                                                    skip = !field.IsName("ResponseEMVData");
+                                                                                    skip = !field.c("ResponseEMVData");
                                                                                     if (!skip) {
-                                                                                        skip = !field.IsQuery();
+                                                                                        skip = !field.y();
                                                                                         if (!skip) return GetResponseEmvData(); else {
-                                                                                            SetResponseEmvData(field.GetValue());
+                                                                                            SetResponseEmvData(field.c());
                                                                                             return "";
                                                                                         }
                                                                                     } else {
-                                                                                        skip = !field.IsName("TsysETB");
+                                                                                        skip = !field.c("TsysETB");
                                                                                         if (!skip) {
-                                                                                            skip = !field.IsQuery();
+                                                                                            skip = !field.y();
                                                                                             // TsysETB is stored from the raw value rather than
                                                                                             // the processed one, so its text reaches the buffer
                                                                                             // as supplied.
@@ -549,25 +549,25 @@ namespace PaymentGateway {
                                                                                                 return "";
                                                                                             }
                                                                                         } else {
-                                                                                            skip = !field.IsName("RequestToken");
+                                                                                            skip = !field.c("RequestToken");
                                                                                             if (!skip) {
-                                                                                                skip = !field.IsQuery();
+                                                                                                skip = !field.y();
                                                                                                 // Boolean settings are reported as "True" or "False"
                                                                                                 // and are parsed through GetBool when set.
                                                                                                 if (!skip) return GetRequestToken() ? "True" : "False"; else {
-                                                                                                    SetRequestToken(field.GetBool());
+                                                                                                    SetRequestToken(field.I());
                                                                                                     return "";
                                                                                                 }
                                                                                             } else {
-                                                                                                skip = !field.IsName("Token");
+                                                                                                skip = !field.c("Token");
                                                                                                 if (!skip) {
-                                                                                                    skip = !field.IsQuery();
+                                                                                                    skip = !field.y();
                                                                                                     if (!skip) return GetToken(); else {
-                                                                                                        SetToken(field.GetValue());
+                                                                                                        SetToken(field.c());
                                                                                                         return "";
                                                                                                     }
                                                                                                 } else {
-                                                                                                    return base.GetFieldValue(field);
+                                                                                                    return base.ReadSetting(field);
                                                                                                 }
                                                                                             }
                                                                                         }
@@ -617,12 +617,12 @@ namespace PaymentGateway {
             // set before.
             SetToken(GetResponseValue("A79"));
             ExtendedData.SetFieldA96(GetResponseValue("A96"));
-            ResponseEmvData.SetText(GetResponseValue("A111"));
+            ResponseEmvData.g(GetResponseValue("A111"));
             // A43 gets the amount found by AddDefaults, or an empty string when no matching group
             // exists in the reply.
             TextBuffer amounts = new TextBuffer();
             AddDefaults(amounts);
-            ExtendedData.SetFieldA43(amounts.GetText());
+            ExtendedData.SetFieldA43(amounts.S());
             return result;
         }
         /// <summary>
@@ -641,27 +641,27 @@ namespace PaymentGateway {
         /// </summary>
         protected internal int BuildHeader(TextBuffer buffer, string retrievalNumber, string amount) {
             int result = 0;
-            FieldWriter2.WriteField(buffer, "A1", GetUserName());
-            FieldWriter2.WriteField(buffer, "A3", GetMerchantId());
-            FieldWriter2.WriteField(buffer, "A10", "103");
-            FieldWriter2.WriteField(buffer, "A14", GetIsRepeat() ? "RPT" : "");
-            FieldWriter2.WriteField(buffer, "A15", amount);
+            FieldWriter2.f(buffer, "A1", GetUserName());
+            FieldWriter2.f(buffer, "A3", GetMerchantId());
+            FieldWriter2.f(buffer, "A10", "103");
+            FieldWriter2.f(buffer, "A14", GetIsRepeat() ? "RPT" : "");
+            FieldWriter2.f(buffer, "A15", amount);
             bool skip = !(base.TextLength(retrievalNumber) == 0);
             if (!skip) {
-                FieldWriter2.WriteNumber(buffer, "A17", GetTransactionNumber());
+                FieldWriter2.u(buffer, "A17", GetTransactionNumber());
             } else {
-                FieldWriter2.WriteField(buffer, "A86", retrievalNumber);
+                FieldWriter2.f(buffer, "A86", retrievalNumber);
             }
             skip = base.TextLength(GetToken()) <= 0;
-            if (!skip) FieldWriter2.WriteField(buffer, "A32", "1");
-            FieldWriter2.WriteField(buffer, "A18", GetTerminalId());
-            FieldWriter2.WriteField(buffer, "A19", base.GetLanguage());
-            FieldWriter2.WriteField(buffer, "A67", GetCustomerReference());
+            if (!skip) FieldWriter2.f(buffer, "A32", "1");
+            FieldWriter2.f(buffer, "A18", GetTerminalId());
+            FieldWriter2.f(buffer, "A19", base.GetLanguage());
+            FieldWriter2.f(buffer, "A67", GetCustomerReference());
             skip = base.TextLength(GetToken()) <= 0;
             if (!skip) {
-                FieldWriter2.WriteField(buffer, "A79", GetToken());
+                FieldWriter2.f(buffer, "A79", GetToken());
             } else {
-                FieldWriter2.WriteField(buffer, "A79", GetRequestToken() ? "TKR" : "");
+                FieldWriter2.f(buffer, "A79", GetRequestToken() ? "TKR" : "");
             }
             return result;
         }
@@ -671,15 +671,15 @@ namespace PaymentGateway {
         /// </summary>
         protected internal int WriteMerchantBlock(TextBuffer buffer) {
             int result = 0;
-            if (!(TerminalNumber.Length() != 0 ? true : !(MerchantNumber.Length() == 0))) return 0; else {
-                buffer.AppendChar('<');
-                buffer.Append("A30");
-                buffer.AppendChar('>');
-                FieldWriter2.WriteField(buffer, "B1", GetMerchantNumber());
-                FieldWriter2.WriteField(buffer, "B2", GetLanguage());
-                buffer.Append("</");
-                buffer.Append("A30");
-                buffer.AppendChar('>');
+            if (!(TerminalNumber.v() != 0 ? true : !(MerchantNumber.v() == 0))) return 0; else {
+                buffer.D('<');
+                buffer.f("A30");
+                buffer.D('>');
+                FieldWriter2.f(buffer, "B1", GetMerchantNumber());
+                FieldWriter2.f(buffer, "B2", GetLanguage());
+                buffer.f("</");
+                buffer.f("A30");
+                buffer.D('>');
                 return result;
             }
         }
@@ -698,9 +698,9 @@ namespace PaymentGateway {
             switch (CardData.GetEntryDataSource()) {
             case 0:
             case 1:
-                brand.SetNumber(CardData.GetNumber());
-                brand.Detect();
-                skip = !(brand.GetBrand() == 3);
+                brand.S(CardData.GetNumber());
+                brand.nL();
+                skip = !(brand.c() == 3);
                 if (!skip) isSpecialBrand = true; else isSpecialBrand = false;
                 break;
             case 2:
@@ -716,15 +716,15 @@ namespace PaymentGateway {
             if (!skip) {
                 skip = base.TextLength(AccountData.GetDescriptor1()) <= 0 && !(base.TextLength(AccountData.GetDescriptor2()) > 0);
                 if (!skip) {
-                    buffer.AppendChar('<');
-                    buffer.Append("A101");
-                    buffer.AppendChar('>');
-                    FieldWriter2.WriteField(buffer, "B1", AccountData.GetDescriptor1());
-                    FieldWriter2.WriteField(buffer, "B2", AccountData.GetDescriptor2());
-                    FieldWriter2.WriteField(buffer, "B3", AccountData.GetDescriptor3());
-                    buffer.Append("</");
-                    buffer.Append("A101");
-                    buffer.AppendChar('>');
+                    buffer.D('<');
+                    buffer.f("A101");
+                    buffer.D('>');
+                    FieldWriter2.f(buffer, "B1", AccountData.GetDescriptor1());
+                    FieldWriter2.f(buffer, "B2", AccountData.GetDescriptor2());
+                    FieldWriter2.f(buffer, "B3", AccountData.GetDescriptor3());
+                    buffer.f("</");
+                    buffer.f("A101");
+                    buffer.D('>');
                 }
             } else {
                 skip = base.TextLength(AccountData.GetTaxAmount()) <= 0 && !(base.TextLength(AccountData.GetCustomerCode()) > 0);
@@ -735,18 +735,18 @@ namespace PaymentGateway {
                     // is given, and "1" otherwise. For example, a customer code with an empty tax
                     // amount sends A62 "0".
                     if (!skip) {
-                        taxIndicator.SetText("2");
+                        taxIndicator.g("2");
                     } else {
                         skip = !(base.TextLength(AccountData.GetTaxAmount()) == 0);
                         if (!skip) {
-                            taxIndicator.SetText("0");
+                            taxIndicator.g("0");
                         } else {
-                            taxIndicator.SetText("1");
+                            taxIndicator.g("1");
                         }
                     }
-                    FieldWriter2.WriteField(buffer, "A61", AccountData.GetTaxAmount());
-                    FieldWriter2.WriteField(buffer, "A62", taxIndicator.GetText());
-                    FieldWriter2.WriteField(buffer, "A63", AccountData.GetCustomerCode());
+                    FieldWriter2.f(buffer, "A61", AccountData.GetTaxAmount());
+                    FieldWriter2.f(buffer, "A62", taxIndicator.S());
+                    FieldWriter2.f(buffer, "A63", AccountData.GetCustomerCode());
                 }
             }
             return result;
@@ -760,9 +760,9 @@ namespace PaymentGateway {
             try {
                 if (!card.HasTrackData()) {
                     CardBrand brand = new CardBrand();
-                    brand.SetNumber(card.GetNumber());
-                    brand.Detect();
-                    result = brand.GetBrand();
+                    brand.S(card.GetNumber());
+                    brand.nL();
+                    result = brand.c();
                 } else {
                     result = CardBrand.FromTrack(card.GetTrackData());
                 }
@@ -803,12 +803,12 @@ namespace PaymentGateway {
         /// blanked otherwise.
         /// </summary>
         protected internal int WriteTerminalField(TextBuffer buffer, string value) {
-            buffer.SetText(StringHelper.FromInt(CardData.GetDataType()));
-            buffer.Append("1");
+            buffer.g(FieldWriter.FromInt(CardData.GetDataType()));
+            buffer.f("1");
             if (!(CardData.GetDataType() == 1)) value = "";
             RecordWriter2 padded = new RecordWriter2();
             FieldFormatter.PadInto(padded, value, 4, ' ', 2);
-            buffer.Append(padded.GetText());
+            buffer.f(padded.c());
             return 0;
         }
         /// <summary>
@@ -818,7 +818,7 @@ namespace PaymentGateway {
         /// </summary>
         private int FormatSurchargeAmount(TextBuffer target, string value) {
             int result = 0;
-            target.Clear();
+            target.q();
             bool skip = base.TextLength(value) <= 0;
             if (!skip) {
                 skip = !(base.TextLength(value) == 9);
@@ -827,20 +827,20 @@ namespace PaymentGateway {
                     if (!skip) {
                         skip = base.TextLength(value) == 9;
                         if (!skip) throw new EngineException(502, "SurchargeAmount must be 9 characters in length. See help for format information.");
-                        target.SetText(value);
+                        target.g(value);
                     }
                 } else {
                     skip = base.TextLength(value) >= 9;
                     if (!skip) {
-                        target.Append("D");
+                        target.f("D");
                         // The pad count is 8 minus the input length, so the "D" prefix plus the
                         // digits always total 9 characters.
                         for (int padding = 0; padding < 8 - base.TextLength(value); padding++) {
-                            target.Append("0");
+                            target.f("0");
                         }
                         skip = FieldFormatter.IsNumeric(value);
                         if (!skip) throw new EngineException(502, "Invalid SurchargeAmount format. See help for format information.");
-                        target.Append(value);
+                        target.f(value);
                     } else throw new EngineException(502, "Invalid SurchargeAmount format. See help for format information.");
                 }
             }
@@ -866,45 +866,45 @@ namespace PaymentGateway {
             int result = 0;
             int index = 1;
             TextBuffer groupPath = new TextBuffer();
-            groupPath.SetText("A43");
-            groupPath.Append("[");
-            groupPath.AppendInt(index);
-            groupPath.Append("]");
+            groupPath.g("A43");
+            groupPath.f("[");
+            groupPath.y(index);
+            groupPath.f("]");
             // Group indexes start at 1. A reply with no A43[1] appends nothing.
-            while (HasResponseValue(groupPath.GetText())) {
+            while (HasResponseValue(groupPath.S())) {
                 TextBuffer path = new TextBuffer();
-                path.SetText(groupPath.GetText());
-                path.Append("/");
-                path.Append("B1");
+                path.g(groupPath.S());
+                path.f("/");
+                path.f("B1");
                 TextBuffer amount;
-                bool skip = !(CompareText(GetResponseValue(path.GetText()), typeCode) == 0);
+                bool skip = !(CompareText(GetResponseValue(path.S()), typeCode) == 0);
                 if (!skip) {
-                    path.SetText(groupPath.GetText());
-                    path.Append("/");
-                    path.Append("B2");
-                    skip = !(CompareText(GetResponseValue(path.GetText()), subCode) == 0);
+                    path.g(groupPath.S());
+                    path.f("/");
+                    path.f("B2");
+                    skip = !(CompareText(GetResponseValue(path.S()), subCode) == 0);
                     if (!skip) {
                         amount = new TextBuffer();
-                        path.SetText(groupPath.GetText());
-                        path.Append("/");
-                        path.Append("B4");
-                        skip = !(CompareText(GetResponseValue(path.GetText()), "D") == 0);
+                        path.g(groupPath.S());
+                        path.f("/");
+                        path.f("B4");
+                        skip = !(CompareText(GetResponseValue(path.S()), "D") == 0);
                         if (!skip) {
-                            amount.SetText("-");
+                            amount.g("-");
                         }
-                        path.SetText(groupPath.GetText());
-                        path.Append("/");
-                        path.Append("B5");
-                        amount.Append(GetResponseValue(path.GetText()));
-                        buffer.Append(amount.GetText());
+                        path.g(groupPath.S());
+                        path.f("/");
+                        path.f("B5");
+                        amount.f(GetResponseValue(path.S()));
+                        buffer.f(amount.S());
                         return result;
                     }
                 }
                 index++;
-                groupPath.SetText("A43");
-                groupPath.Append("[");
-                groupPath.AppendInt(index);
-                groupPath.Append("]");
+                groupPath.g("A43");
+                groupPath.f("[");
+                groupPath.y(index);
+                groupPath.f("]");
             }
             return result;
         }
@@ -933,7 +933,7 @@ namespace PaymentGateway {
         /// True when the input mode is "C", "F" or "M".
         /// </summary>
         protected internal bool IsCardInputValid() {
-            return !(!CardInputMode.EqualsText("C") && !CardInputMode.EqualsText("F")) || CardInputMode.EqualsText("M");
+            return !(!CardInputMode.c("C") && !CardInputMode.c("F")) || CardInputMode.c("M");
         }
     }
 }

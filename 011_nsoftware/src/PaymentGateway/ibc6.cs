@@ -390,29 +390,29 @@
  document = new XmlDocumentReader(this, new object());
  reader = new XmlFieldReader();
  document.p(true);
- document.S(xml);
- this.SetAmountStatus(reader.D(document, "/PaymentechAggregate/AmountStatus"));
+ document.g(xml);
+ this.SetAmountStatus(reader.B(document, "/PaymentechAggregate/AmountStatus"));
  this.SetApprovalCode(reader.B(document, "/PaymentechAggregate/ApprovalCode"));
  this.SetAuthSource(reader.B(document, "/PaymentechAggregate/AuthSource"));
- this.SetCardExpMonth(reader.D(document, "/PaymentechAggregate/CardExpMonth"));
- SetCardExpYear(reader.D(document, "/PaymentechAggregate/CardExpYear"));
+ this.SetCardExpMonth(reader.B(document, "/PaymentechAggregate/CardExpMonth"));
+ SetCardExpYear(reader.B(document, "/PaymentechAggregate/CardExpYear"));
  // The card number is read before the card type, so a CardType element in the XML replaces the
  // type inferred from the number.
  this.SetCardNumber(reader.B(document, "/PaymentechAggregate/CardNumber"));
  this.SetCardType(reader.B(document, "/PaymentechAggregate/CardType"));
  this.SetEci(reader.B(document, "/PaymentechAggregate/ECI"));
- SetEntryDataSource(reader.D(document, "/PaymentechAggregate/EntryDataSource"));
- this.SetGoodsIndicator(reader.D(document, "/PaymentechAggregate/GoodsIndicator"));
+ SetEntryDataSource(reader.B(document, "/PaymentechAggregate/EntryDataSource"));
+ this.SetGoodsIndicator(reader.B(document, "/PaymentechAggregate/GoodsIndicator"));
  this.SetGratuityAmount(reader.B(document, "/PaymentechAggregate/GratuityAmount"));
- this.SetIndustryType(reader.D(document, "/PaymentechAggregate/IndustryType"));
+ this.SetIndustryType(reader.B(document, "/PaymentechAggregate/IndustryType"));
  this.SetInvoiceNumber(reader.B(document, "/PaymentechAggregate/InvoiceNumber"));
  this.SetNetworkId(reader.B(document, "/PaymentechAggregate/NetworkId"));
  this.SetServerNumber(reader.B(document, "/PaymentechAggregate/ServerNumber"));
  this.SetSettlementAmount(reader.B(document, "/PaymentechAggregate/SettlementAmount"));
  this.SetTransactionDate(reader.B(document, "/PaymentechAggregate/TransactionDate"));
  this.SetTransactionTime(reader.B(document, "/PaymentechAggregate/TransactionTime"));
- this.SetTransactionType(reader.D(document, "/PaymentechAggregate/TransactionType"));
- this.SetSequenceNumber(reader.D(document, "/PaymentechAggregate/SequenceNumber"));
+ this.SetTransactionType(reader.B(document, "/PaymentechAggregate/TransactionType"));
+ this.SetSequenceNumber(reader.B(document, "/PaymentechAggregate/SequenceNumber"));
  this.SafeLength(reader.B(document, "/PaymentechAggregate/CustomerDefinedData"));
  this.SetCvvResult(reader.B(document, "/PaymentechAggregate/CVVResult"));
  this.SetCavvCode(reader.B(document, "/PaymentechAggregate/CAVVCode"));
@@ -528,7 +528,7 @@
  }
  return 0;
  }
- internal int BuildRecord(RecordWriter writer) {
+ internal int BuildRecord(RecordWriter2 writer) {
  this.ResolveCardBrand();
  writer.Z(2);
  writer.b(this.GetSequenceNumber(), 6, '0');
@@ -541,7 +541,7 @@
  // An AmountStatus of 0 is sent as 'A'; any other value, which the setter limits to 1, is sent as
  // 'C'.
  writer.f(this.GetAmountStatus()==0 ? 'A' : 'C');
- ((RecordWriter2)writer).r(StringHelper.nu(this.card.M()));
+ ((RecordWriter2)writer).r(FieldWriter.nu(this.card.M()));
  ((RecordWriter2)writer).r(this.card.g());
  writer.Z(28);
  writer.b(this.card.J(), 2, '0');
@@ -576,7 +576,7 @@
  writer.Z(3);
  return 0;
  }
- private int WriteIndustryData(RecordWriter writer) {
+ private int WriteIndustryData(RecordWriter2 writer) {
  int result = 0;
  bool flag;
  switch (this.GetIndustryType()) {
@@ -627,7 +627,7 @@
  }
  return result;
  }
- private int WriteLevel2Data(RecordWriter writer) {
+ private int WriteLevel2Data(RecordWriter2 writer) {
  // Level 2 data is left out when the sale is health care, when the industry type is 3 or 4, or
  // when no Level2Data object is set.
  bool proceed = !this.HealthCareIndicator;
@@ -638,7 +638,7 @@
  if (!proceed) return 0;
  return this.level2Data.p(writer);
  }
- private int WriteOptionalField(RecordWriter writer, string tag, string value) {
+ private int WriteOptionalField(RecordWriter2 writer, string tag, string value) {
  int result = 0;
  // An empty value writes nothing, neither the tag nor the trailing separator. Optional fields
  // therefore never appear half-written.
@@ -648,10 +648,10 @@
  writer.Z(28);
  return result;
  }
- private int WriteExtendedFields(RecordWriter writer) {
+ private int WriteExtendedFields(RecordWriter2 writer) {
  int result = 0;
  // Health-care sub-fields are collected here so they can be written later as one field.
- RecordWriter healthCare = new RecordWriter();
+ RecordWriter2 healthCare = new RecordWriter2();
  // Whether EMV data is present decides several fields below: the capability value, "FF", and the
  // AI, CR, EM, PS and TS fields.
  bool hasEmv = this.EmvDataField.v()>0;
@@ -793,7 +793,7 @@
  this.Aggregate.WriteAggregate(buffer);
  return buffer.S();
  }
- public override void RaiseError(int code, string message) {
+ public override void OnError(int code, string message) {
  if (this.errorSink!=null) this.errorSink.FireError(code, message);
  }
  public int Reset() {
@@ -946,7 +946,7 @@
  public void SetLevel2Data(Level2Data value) {
  this.Aggregate.SetLevel2Data(value);
  }
- protected internal override string ReadElementValue(FieldReader reader) {
+ protected internal override string ReadSetting(FieldReader reader) {
  // Each known element name is handled here. When reader.y() is true the current value is returned;
  // otherwise the value is stored and "" is returned. Names not listed fall through to the base
  // class.
@@ -1041,7 +1041,7 @@
  this.Aggregate.SetVendorId(reader.c());
  return "";
  }
- return base.ReadElementValue(reader);
+ return base.ReadSetting(reader);
  }
  }
  /// <summary> Internal class used by InPayDirect. </summary>
@@ -1057,7 +1057,7 @@
  component = (IPaymentComponent3) owner;
  }
  }
- public override void ReportError(int code, string message) {
+ public override void OnError(int code, string message) {
  if (component!=null) component.FireError(code, message);
  }
  public override void OnRequestBytes(byte[] data) {

@@ -21,7 +21,7 @@ namespace PaymentGateway
 
 			try	{
 				ResetState();
-			} catch (GatewayException) { }
+			} catch (EngineException) { }
         }
 
         public override void OnError(int code, string description) {
@@ -121,7 +121,7 @@ namespace PaymentGateway
 		{
 			if (!((value >= 0) && (value < 4))) 
 			{
-				throw new GatewayException(593,"Invalid TransactionType specified.");
+				throw new EngineException(593,"Invalid TransactionType specified.");
 			}
 			this.transactionType = value;
 			return 0;
@@ -161,7 +161,7 @@ namespace PaymentGateway
 
 		public string Process()
 		{
-			FieldBuffer result = new FieldBuffer();
+			TextBuffer result = new TextBuffer();
 			this.ApplyRevisionNumber();
 			this.GetDebitPin();
 			if (this.GetMode() == 2) this.ResolveProcessingCode();
@@ -180,7 +180,7 @@ namespace PaymentGateway
 
 				if (this.GetRevisionNumber() > 0)
 				{
-					throw new GatewayException(593,"RevisionNumber must be 0 when performing a Refund transaction.");
+					throw new EngineException(593,"RevisionNumber must be 0 when performing a Refund transaction.");
 				}
 			
 				break;
@@ -190,12 +190,12 @@ namespace PaymentGateway
 			
 				if ((((FieldLengthChecker)this).D(this.GetEntryMode()) > 0)&&(this.O(this.GetEntryMode(),"4") != 0))
 				{
-					throw new GatewayException(593,"Only AuthOnly transactions can be captured.");
+					throw new EngineException(593,"Only AuthOnly transactions can be captured.");
 				}
 			
 				if (this.GetRevisionNumber() > 0)
 				{
-					throw new GatewayException(593,"RevisionNumber must be 0 when performing a Capture transaction.");
+					throw new EngineException(593,"RevisionNumber must be 0 when performing a Capture transaction.");
 				}
 
 				break;
@@ -213,12 +213,12 @@ namespace PaymentGateway
 					// Sale, Refund, or Capture transaction.  Must have revision number.
 					if (this.GetRevisionNumber() == 0)
 					{
-						throw new GatewayException(593,"RevisionNumber must be greater than or equal to 1 when voiding a Sale, Refund, or Capture transaction.");
+						throw new EngineException(593,"RevisionNumber must be greater than or equal to 1 when voiding a Sale, Refund, or Capture transaction.");
 					}
 
 					Transaction.mQ(Transaction.Y.S());
 					int revisionNum = Transaction.cP();
-					FieldBuffer transactCode = new FieldBuffer();
+					TextBuffer transactCode = new TextBuffer();
 					Transaction.t(transactCode,Transaction.Y.S(),"/OmahaDetailAggregate/TransactionCode");
 
 					if ((this.O(transactCode.S(),"4") == 0)&&(revisionNum > 0))
@@ -229,12 +229,12 @@ namespace PaymentGateway
 
 					if (this.GetRevisionNumber() != (revisionNum + 1))
 					{
-						throw new GatewayException(593,"Invalid RevisionNumber.  RevisionNumber must be 1 more than the previously specified RevisionNumber.");
+						throw new EngineException(593,"Invalid RevisionNumber.  RevisionNumber must be 1 more than the previously specified RevisionNumber.");
 					}
 				}
 				else
 				{
-					throw new GatewayException(593,"You can only void Sale, Auth Only, Capture, and Refund transactions.");
+					throw new EngineException(593,"You can only void Sale, Auth Only, Capture, and Refund transactions.");
 				}
 			
 				break;
@@ -244,18 +244,18 @@ namespace PaymentGateway
 
 				if (this.GetRevisionNumber() == 0)
 				{
-					throw new GatewayException(593,"RevisionNumber must be greater than or equal to 1 when revising a transaction.");
+					throw new EngineException(593,"RevisionNumber must be greater than or equal to 1 when revising a transaction.");
 				}
 			
 				if ((this.O(Transaction.cj(),"1") != 0)&&(this.O(Transaction.cj(),"2") != 0)&&(this.O(Transaction.cj(),"3") != 0))
 				{
-					throw new GatewayException(593,"Only Sale, Refund, and Capture transactions can be revised.");
+					throw new EngineException(593,"Only Sale, Refund, and Capture transactions can be revised.");
 				}
 
 				Transaction.mQ(Transaction.Y.S());
 				if (this.GetRevisionNumber() != (Transaction.cP() + 1))
 				{
-					throw new GatewayException(593,"Invalid RevisionNumber.  RevisionNumber must be 1 more than the previously specified RevisionNumber.");
+					throw new EngineException(593,"Invalid RevisionNumber.  RevisionNumber must be 1 more than the previously specified RevisionNumber.");
 				}
 
 				break;
@@ -302,7 +302,7 @@ namespace PaymentGateway
 			int result = 0;
 			Transaction.mQ(Transaction.Y.S());
 			int revisionNum = Transaction.cP();
-			FieldBuffer transactCode = new FieldBuffer();
+			TextBuffer transactCode = new TextBuffer();
 			Transaction.t(transactCode,Transaction.Y.S(),"/OmahaDetailAggregate/TransactionCode");
 
 			if ((this.O(transactCode.S(),"4") == 0)&&(revisionNum > 0))
@@ -358,7 +358,7 @@ namespace PaymentGateway
 
 			try	{
 				ResetState();
-			} catch (GatewayException) { }
+			} catch (EngineException) { }
 		}
 
 		public override void OnError(int code, string description)
@@ -385,13 +385,13 @@ namespace PaymentGateway
 				dbMgr.FireStatus(text);
 		}
 
-		public override void RaiseConnected(int code, string description)
+		public override void OnConnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireConnected(code,description);
 		}
 
-		public override void RaiseDisconnected(int code, string description)
+		public override void OnDisconnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireDisconnected(code,description);
@@ -443,7 +443,7 @@ namespace PaymentGateway
 		#endregion
 			
 		#region Internal Methods
-		protected internal override string GetSetting(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
 			if (reader.c("CAVV"))
 			{
@@ -469,7 +469,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				return base.GetSetting(reader);
+				return base.ReadSetting(reader);
 			}
 			return "";
 		}
@@ -499,7 +499,7 @@ namespace PaymentGateway
 			int result = 0;
 
 			if (this.Interrupted)
-				throw new GatewayException(143, "Busy performing current action.");
+				throw new EngineException(143, "Busy performing current action.");
 
 			this.Interrupted = true;
 			
@@ -535,21 +535,21 @@ namespace PaymentGateway
 	{
 		#region Private Variables
 		private int revisionNumber = 0;
-		private FieldBuffer transactionCode = new FieldBuffer();
-		private FieldBuffer accountData = new FieldBuffer();
-		private FieldBuffer terminalData = new FieldBuffer();
-		private FieldBuffer merchantData = new FieldBuffer();
+		private TextBuffer transactionCode = new TextBuffer();
+		private TextBuffer accountData = new TextBuffer();
+		private TextBuffer terminalData = new TextBuffer();
+		private TextBuffer merchantData = new TextBuffer();
 		private int commercialCardType = 0;
-		private FieldBuffer orderData = new FieldBuffer();
-		private FieldBuffer customerData = new FieldBuffer();
-		private FieldBuffer cardData = new FieldBuffer();
-		private FieldBuffer authData = new FieldBuffer();
-		private FieldBuffer billingData = new FieldBuffer();
-		private FieldBuffer shippingData = new FieldBuffer();
+		private TextBuffer orderData = new TextBuffer();
+		private TextBuffer customerData = new TextBuffer();
+		private TextBuffer cardData = new TextBuffer();
+		private TextBuffer authData = new TextBuffer();
+		private TextBuffer billingData = new TextBuffer();
+		private TextBuffer shippingData = new TextBuffer();
 		private int tipAmount = 0;
 		private bool recurring = false;
-		private FieldBuffer payeeData = new FieldBuffer();
-		private FieldBuffer extraData = new FieldBuffer();
+		private TextBuffer payeeData = new TextBuffer();
+		private TextBuffer extraData = new TextBuffer();
 		private int sequenceNumber = 0;
 		#endregion
 
@@ -590,7 +590,7 @@ namespace PaymentGateway
 		{
 			if (!((value >= 0) && (value < 5)))
 			{
-				throw new GatewayException(593, "Invalid CommercialCard value.");
+				throw new EngineException(593, "Invalid CommercialCard value.");
 			}
 			this.commercialCardType = value;
 			return 0;
@@ -796,7 +796,7 @@ namespace PaymentGateway
 
 			try	{
 				ResetState();
-			} catch (GatewayException) { }
+			} catch (EngineException) { }
 		}
 
 		public override void OnError(int code, string description)
@@ -823,13 +823,13 @@ namespace PaymentGateway
 				dbMgr.FireStatus(text);
 		}
 
-		public override void RaiseConnected(int code, string description)
+		public override void OnConnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireConnected(code,description);
 		}
 
-		public override void RaiseDisconnected(int code, string description)
+		public override void OnDisconnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireDisconnected(code,description);
@@ -880,7 +880,7 @@ namespace PaymentGateway
 		#endregion
 			
 		#region Internal Methods
-		protected internal override string GetSetting(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
 			if (reader.c("DebitVoidTransaction"))
 			{
@@ -888,7 +888,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				return base.GetSetting(reader);
+				return base.ReadSetting(reader);
 			}
 			return "";
 		}
@@ -899,7 +899,7 @@ namespace PaymentGateway
 			int result = 0;
 			if ((this.IsPinlessDebit())||(this.RequiresDebitPin()))
 			{
-				throw new GatewayException(593,"AuthOnly is not available for Debit and EBT Cards.");
+				throw new EngineException(593,"AuthOnly is not available for Debit and EBT Cards.");
 			}
 			this.SetEntryMode("4"); // Card_Authorized.
 			this.SendTransaction();
@@ -920,7 +920,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				throw new GatewayException(593,"BalanceInquiry is only available for EBT and Pre-Paid cards.");
+				throw new EngineException(593,"BalanceInquiry is only available for EBT and Pre-Paid cards.");
 			}
 
 			this.SendTransaction();
@@ -932,7 +932,7 @@ namespace PaymentGateway
 			int result = 0;
 			if ((!this.IsPinlessDebit())&&(!this.RequiresDebitPin()))
 			{
-				throw new GatewayException(593,"Credit Card refunds must be performed offline using the OmahaDetailRecord component.");
+				throw new EngineException(593,"Credit Card refunds must be performed offline using the OmahaDetailRecord component.");
 			}
 			this.SetEntryMode("2"); // Refund.
 			this.SendTransaction();
@@ -952,7 +952,7 @@ namespace PaymentGateway
 		{
 			int r = 0;
 			CardData saveCtxt = new CardData();
-			FieldBuffer status = new FieldBuffer();
+			TextBuffer status = new TextBuffer();
 			try
 			{
 				Transaction.mN(saveCtxt);
@@ -960,18 +960,18 @@ namespace PaymentGateway
 				Transaction.mc(value);
 				if ((Transaction.cq() != "D")||(Transaction.cj() != "1"))
 				{
-					throw new GatewayException(593, "Only Debit Card Sale transactions can be voided!");
+					throw new EngineException(593, "Only Debit Card Sale transactions can be voided!");
 				}
 				this.SetCardType(1);
 				this.SetEntryMode("5"); // Card_Void.
 				this.SendTransaction();
 			}
-			catch (GatewayException e)
+			catch (EngineException e)
 			{
 				Transaction.mK(saveCtxt);
 				Transaction.mc(status.S());
 				this.SetCardType(0);
-				throw new GatewayException(e.q(), e.y());
+				throw new EngineException(e.GetCode(), e.GetDescription());
 			}
 			Transaction.mK(saveCtxt);
 			this.SetCardType(0);
@@ -983,7 +983,7 @@ namespace PaymentGateway
 			int result = 0;
 			if (this.O(this.GetTransactionTypeCode(),"B") != 0)
 			{
-				throw new GatewayException(593, "Withdraw is only available for EBT Cash Benefit cards.");
+				throw new EngineException(593, "Withdraw is only available for EBT Cash Benefit cards.");
 			}
 			this.SetEntryMode("M"); // Cash_Withdrawal. 
 			this.SendTransaction();
@@ -997,7 +997,7 @@ namespace PaymentGateway
 			int result = 0;
 
 			if (this.Interrupted)
-				throw new GatewayException(143, "Busy performing current action.");
+				throw new EngineException(143, "Busy performing current action.");
 
 			this.Interrupted = true;
 			
@@ -1039,7 +1039,7 @@ namespace PaymentGateway
 
 			try	{
 				ResetState();
-			} catch (GatewayException) { }
+			} catch (EngineException) { }
 		}
 
 		public override void OnError(int code, string description)
@@ -1066,13 +1066,13 @@ namespace PaymentGateway
 				dbMgr.FireStatus(text);
 		}
 
-		public override void RaiseConnected(int code, string description)
+		public override void OnConnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireConnected(code,description);
 		}
 
-		public override void RaiseDisconnected(int code, string description)
+		public override void OnDisconnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireDisconnected(code,description);
@@ -1094,7 +1094,7 @@ namespace PaymentGateway
 			int result = 0;
 			if ((this.IsPinlessDebit())||(this.RequiresDebitPin()))
 			{
-				throw new GatewayException(593,"AuthOnly is not available for Debit and EBT Cards.");
+				throw new EngineException(593,"AuthOnly is not available for Debit and EBT Cards.");
 			}
 			this.SetEntryMode("4"); // Card_Authorized.
 			this.SendTransaction();
@@ -1115,7 +1115,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				throw new GatewayException(593,"BalanceInquiry is only available for EBT and Pre-Paid cards.");
+				throw new EngineException(593,"BalanceInquiry is only available for EBT and Pre-Paid cards.");
 			}
 
 			this.SendTransaction();
@@ -1127,11 +1127,11 @@ namespace PaymentGateway
 			int result = 0;
 			if (this.GetPaymentType() == 2)
 			{
-				throw new GatewayException(593, "Cash Benefit cards do not support Refund transactions.  Ensure that the EBTPaymentType property is set correctly.");
+				throw new EngineException(593, "Cash Benefit cards do not support Refund transactions.  Ensure that the EBTPaymentType property is set correctly.");
 			}
 			if ((!this.IsPinlessDebit())&&(!this.RequiresDebitPin()))
 			{
-				throw new GatewayException(593,"Credit Card refunds must be performed offline using the OmahaDetailRecord component.");
+				throw new EngineException(593,"Credit Card refunds must be performed offline using the OmahaDetailRecord component.");
 			}
 			this.SetEntryMode("2"); // Refund.
 			this.SendTransaction();
@@ -1150,7 +1150,7 @@ namespace PaymentGateway
 		{
 			int r = 0;
 			CardData saveCtxt = new CardData();
-			FieldBuffer status = new FieldBuffer();
+			TextBuffer status = new TextBuffer();
 			try
 			{
 				Transaction.mN(saveCtxt);
@@ -1158,19 +1158,19 @@ namespace PaymentGateway
 				Transaction.mc(value);
 				if ((Transaction.cq() != "D")||(Transaction.cj() != "1"))
 				{
-					throw new GatewayException(593, "Only Debit Card Sale transactions can be voided!");
+					throw new EngineException(593, "Only Debit Card Sale transactions can be voided!");
 				}
 
 				this.SetCardType(1);
 				this.SetEntryMode("5"); // Card_Void.
 				this.SendTransaction();
 			}
-			catch (GatewayException e)
+			catch (EngineException e)
 			{
 				Transaction.mK(saveCtxt);
 				Transaction.mc(status.S());
 				this.SetCardType(0);
-				throw new GatewayException(e.q(), e.y());
+				throw new EngineException(e.GetCode(), e.GetDescription());
 			}
 			Transaction.mK(saveCtxt);
 			this.SetCardType(0);
@@ -1182,7 +1182,7 @@ namespace PaymentGateway
 			int result = 0;
 			if (this.O(this.GetTransactionTypeCode(),"B") != 0)
 			{
-				throw new GatewayException(593, "Withdraw is only available for EBT Cash Benefit cards.");
+				throw new EngineException(593, "Withdraw is only available for EBT Cash Benefit cards.");
 			}
 			this.SetEntryMode("M"); // Cash_Withdrawal. 
 			this.SendTransaction();
@@ -1196,7 +1196,7 @@ namespace PaymentGateway
 			int result = 0;
 
 			if (this.Interrupted)
-				throw new GatewayException(143, "Busy performing current action.");
+				throw new EngineException(143, "Busy performing current action.");
 
 			this.Interrupted = true;
 			

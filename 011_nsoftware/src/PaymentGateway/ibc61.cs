@@ -9,9 +9,9 @@ namespace PaymentGateway
 	{
 		#region Property Variables
 		private int industryType = 0;
-		private FieldBuffer payeePhone = new FieldBuffer();
-		private FieldBuffer payeeAccount = new FieldBuffer();
-		private FieldBuffer payeeId = new FieldBuffer();
+		private TextBuffer payeePhone = new TextBuffer();
+		private TextBuffer payeeAccount = new TextBuffer();
+		private TextBuffer payeeId = new TextBuffer();
 		#endregion
 
         #region Public Events
@@ -23,7 +23,7 @@ namespace PaymentGateway
 
 			try	{
 				ResetState();
-			} catch (GatewayException) {}
+			} catch (EngineException) {}
 
 			this.ResetFields();
 		}
@@ -45,7 +45,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				throw new GatewayException(593, "Invalid industry type.");
+				throw new EngineException(593, "Invalid industry type.");
 			}
 			this.industryType = value;
 			return result;
@@ -113,9 +113,9 @@ namespace PaymentGateway
 		#endregion
 			
 		#region Internal Methods
-		public override int WriteRequestBody(MessageWriter2 writer)
+		public override int WriteRequestBody(RecordWriter2 writer)
 		{
-			FieldBuffer rec = new FieldBuffer();
+			TextBuffer rec = new TextBuffer();
 			
 			this.AddCommonGroup(rec);
 
@@ -145,7 +145,7 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		protected internal override string ReadFieldValue(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
 			if (reader.c("PayeePhoneNum"))
 			{
@@ -166,7 +166,7 @@ namespace PaymentGateway
 				}
 				else
 				{
-					this.SetPayeeAccount(reader.J());
+					this.SetPayeeAccount(reader.c());
 				}
 			}
 			else if (reader.c("PayeeID"))
@@ -177,18 +177,18 @@ namespace PaymentGateway
 				}
 				else
 				{
-					this.SetPayeeId(reader.J());
+					this.SetPayeeId(reader.c());
 				}
 			}
 			else
 			{
-				return base.ReadFieldValue(reader);
+				return base.ReadSetting(reader);
 			}
 			return "";
 		}
 
 
-		public override int ValidateTransactionNumber()
+		public override int ValidateRequiredFields()
 		{
 			if ((this.TransactionCode == 2)||((this.TransactionCode == 7)&&(this.GetIndustryType() == 0)))
 			{
@@ -198,18 +198,18 @@ namespace PaymentGateway
 			{
 				if (((FieldLengthChecker)this).D(this.GetCustomerReference()) <= 0)
 				{
-					throw new GatewayException(593, "PIN must be specified.");
+					throw new EngineException(593, "PIN must be specified.");
 				}
 				if (((FieldLengthChecker)this).D(this.GetDebitKsn()) <= 0)
 				{
-					throw new GatewayException(593, "KSN must be specified.");
+					throw new EngineException(593, "KSN must be specified.");
 				}
 			}
 
-			return base.ValidateTransactionNumber();
+			return base.ValidateRequiredFields();
 		}
 
-		protected internal void AddPaymentGroup(FieldBuffer buffer)
+		protected internal void AddPaymentGroup(TextBuffer buffer)
 		{
 			if ((this.TransactionCode == 3)||(this.TransactionCode == 5)||(this.TransactionCode == 7))
 			{
@@ -217,7 +217,7 @@ namespace PaymentGateway
 			}
 		}
 
-		protected internal override void AddReservedGroup(FieldBuffer buffer)
+		protected internal override void AddReservedGroup(TextBuffer buffer)
 		{
 			if ((this.TransactionCode == 1)||(this.TransactionCode == 3)||(this.TransactionCode == 5)||(this.TransactionCode == 6)||((this.TransactionCode == 7)&&(this.GetIndustryType() == 1)))
 			{
@@ -228,15 +228,15 @@ namespace PaymentGateway
 			}
 		}
 
-		protected internal void AddKeyGroup(FieldBuffer buffer)
+		protected internal void AddKeyGroup(TextBuffer buffer)
 		{
 		}
 
-		protected internal void AddPayeeGroup(FieldBuffer buffer)
+		protected internal void AddPayeeGroup(TextBuffer buffer)
 		{
 			if ((this.TransactionCode == 3)||(this.TransactionCode == 5)||(this.TransactionCode == 7))
 			{
-                FieldBuffer h = new FieldBuffer();
+                TextBuffer h = new TextBuffer();
                 h.f("<DebitGrp>");
                 FieldWriter.p(h, "PayeePhoneNum", this.payeePhone.S());
                 FieldWriter.p(h, "PayeeAcctNum", this.payeeAccount.S());
@@ -250,37 +250,37 @@ namespace PaymentGateway
         #region Public Events
 
 
-		public override void RaiseStatus(string text)
+		public override void LogMessage(string text)
 		{
 			if (dbMgr != null)
 				dbMgr.FireStatus(text);
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireError(code,description);
 		}
 
-		public override void RaiseConnected(int code, string description)
+		public override void OnConnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireConnected(code,description);
 		}
 
-		public override void RaiseDisconnected(int code, string description)
+		public override void OnDisconnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireDisconnected(code,description);
 		}
 
-		public override void RaisePacketIn(byte[] data)
+		public override void OnResponseBytes(byte[] data)
 		{
 			if (dbMgr != null)
 				dbMgr.FireDataPacketIn(data);
 		}
 
-		public override void RaisePacketOut(byte[] data)
+		public override void OnRequestBytes(byte[] data)
 		{
 			if (dbMgr != null)
 				dbMgr.FireDataPacketOut(data);
@@ -298,14 +298,14 @@ namespace PaymentGateway
 	{
 		#region Property Variables
 		private int industryType = 0;
-		private FieldBuffer merchantUrl = new FieldBuffer();
-		private FieldBuffer customerServicePhone = new FieldBuffer();
-		private FieldBuffer ecommerceIndicator = new FieldBuffer();
-		private FieldBuffer xid = new FieldBuffer();
-		private FieldBuffer cavv = new FieldBuffer();
-		private FieldBuffer mcsn = new FieldBuffer();
-		private FieldBuffer mcsc = new FieldBuffer();
-		private FieldBuffer ucafCollectInd = new FieldBuffer();
+		private TextBuffer merchantUrl = new TextBuffer();
+		private TextBuffer customerServicePhone = new TextBuffer();
+		private TextBuffer ecommerceIndicator = new TextBuffer();
+		private TextBuffer xid = new TextBuffer();
+		private TextBuffer cavv = new TextBuffer();
+		private TextBuffer mcsn = new TextBuffer();
+		private TextBuffer mcsc = new TextBuffer();
+		private TextBuffer ucafCollectInd = new TextBuffer();
 		#endregion
 
 		#region Public Events
@@ -317,7 +317,7 @@ namespace PaymentGateway
 
 			try	{
 				ResetState();
-			} catch (GatewayException) {}
+			} catch (EngineException) {}
 
 			this.ResetFields();
 		}
@@ -342,7 +342,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				throw new GatewayException(593, "Invalid industry type.");
+				throw new EngineException(593, "Invalid industry type.");
 			}
 			this.industryType = value;
 			return 0;
@@ -390,7 +390,7 @@ namespace PaymentGateway
 		#endregion
 			
 		#region Internal Methods
-		protected internal override string ReadFieldValue(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
 			if (reader.c("XID"))
 			{
@@ -460,43 +460,43 @@ namespace PaymentGateway
 			}
 			else
 			{
-				return base.ReadFieldValue(reader);
+				return base.ReadSetting(reader);
 			}
 			return "";
 		}
 
-		public override int ValidateTransactionNumber()
+		public override int ValidateRequiredFields()
 		{
 			string orNum = this.GetOrderNumber();
 			if (((FieldLengthChecker)this).D(orNum) <= 0)
 			{
-				throw new GatewayException(593, "OrderNumber must be specified.");
+				throw new EngineException(593, "OrderNumber must be specified.");
 			}
 			if ((FieldWriter.Z(orNum))&&(((FieldLengthChecker)this).W(orNum) == 0))
 			{
-				throw new GatewayException(593, "OrderNumber cannot contain all zeroes.");
+				throw new EngineException(593, "OrderNumber cannot contain all zeroes.");
 			}
 
 			if ((this.industryType == 1)&&((this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 5)))
 			{
 				if (this.customerServicePhone.v() <= 0)
 				{
-					throw new GatewayException(593, "MerchantServicePhone must be specified.");
+					throw new EngineException(593, "MerchantServicePhone must be specified.");
 				}
 			}
 			if ((this.industryType == 0)&&((this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 5)||(this.IsPartialReversal() == true)))
 			{
 				if (this.merchantUrl.v() <= 0)
 				{
-					throw new GatewayException(593, "MerchantURL must be specified.");
+					throw new EngineException(593, "MerchantURL must be specified.");
 				}
 			}
-			return base.ValidateTransactionNumber();
+			return base.ValidateRequiredFields();
 		}
 
-		public override int WriteRequestBody(MessageWriter2 writer)
+		public override int WriteRequestBody(RecordWriter2 writer)
 		{
-			FieldBuffer rec = new FieldBuffer();
+			TextBuffer rec = new TextBuffer();
 			this.AddCommonGroup(rec);
 
 			this.AddBillPayGroup(rec);
@@ -530,13 +530,13 @@ namespace PaymentGateway
 			return 0;
 		}
 
-		public override int ParseResponseXml(string response)
+		public override int OnTransactionResult(string response)
 		{
 			AggregateDocument res = new AggregateDocument(null, new object());
 			res.p(true);
 			res.g(response);
 
-			FieldBuffer rec = new FieldBuffer();
+			TextBuffer rec = new TextBuffer();
 			rec.g("/GMF/CreditResponse/SecrTxnGrp");
 			if (res.bI(rec.S()))
 			{
@@ -544,7 +544,7 @@ namespace PaymentGateway
 				this.GetTransactionNumber().CD(XmlPath.i(res, rec.S(), "/Safekey"));
 				this.GetTransactionNumber().CW(XmlPath.i(res, rec.S(), "/CAVVResultCode"));
 			}
-			return base.ParseResponseXml(response);
+			return base.OnTransactionResult(response);
 		}
 
         protected internal override void PopulateTransactionRecord()
@@ -556,12 +556,12 @@ namespace PaymentGateway
             }
         }
 
-        protected internal void AddEcommerceGroup(FieldBuffer buffer)
+        protected internal void AddEcommerceGroup(TextBuffer buffer)
 		{
 			if ((this.TransactionCode == 1)||(this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 4)||(this.TransactionCode == 5)||(this.TransactionCode == 6)||(this.TransactionCode == 7))
 			{
 				// E Commerce Data
-				FieldBuffer rec = new FieldBuffer();
+				TextBuffer rec = new TextBuffer();
 				rec.f("<EcommGrp>");
 				if (this.SendRequest() == 0) // Internet
 				{
@@ -588,11 +588,11 @@ namespace PaymentGateway
 			}
 		}
 
-		protected internal void AddSecureTxnGroup(FieldBuffer buffer)
+		protected internal void AddSecureTxnGroup(TextBuffer buffer)
 		{
 			if (this.SendRequest() == 0) // Internet
 			{
-				FieldBuffer rec = new FieldBuffer();
+				TextBuffer rec = new TextBuffer();
 				rec.f("");
 				if ((this.TransactionCode == 1)||(this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 4)||(this.TransactionCode == 6)||(this.IsPartialReversal() == true))
 				{
@@ -661,37 +661,37 @@ namespace PaymentGateway
 		#endregion
 
         #region Public Events
-        public override void RaiseStatus(string text)
+        public override void LogMessage(string text)
 		{
 			if (dbMgr != null)
 				dbMgr.FireStatus(text);
 		}
 
-		public override void RaiseError(int code, string description)
+		public override void OnError(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireError(code,description);
 		}
 
-		public override void RaiseConnected(int code, string description)
+		public override void OnConnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireConnected(code,description);
 		}
 
-		public override void RaiseDisconnected(int code, string description)
+		public override void OnDisconnected(int code, string description)
 		{
 			if (dbMgr != null)
 				dbMgr.FireDisconnected(code,description);
 		}
 
-		public override void RaisePacketIn(byte[] data)
+		public override void OnResponseBytes(byte[] data)
 		{
 			if (dbMgr != null)
 				dbMgr.FireDataPacketIn(data);
 		}
 
-		public override void RaisePacketOut(byte[] data)
+		public override void OnRequestBytes(byte[] data)
 		{
 			if (dbMgr != null)
 				dbMgr.FireDataPacketOut(data);

@@ -32,7 +32,7 @@ namespace PaymentGateway
 			}	// catch
 		} // new
 
-		public override void OnStatus(string message)
+		public override void LogMessage(string message)
 		{
 			if (listener != null)
 				listener.FireStatus(message);
@@ -317,7 +317,7 @@ namespace PaymentGateway
 			} // switch
 		}
 
-		public override int ValidateTransactionNumber()
+		public override int ValidateRequiredFields()
 		{
 			if (h == null)
 				throw new EngineException(593, "The Card property cannot be null.");
@@ -391,9 +391,9 @@ namespace PaymentGateway
 						else if (i.v() != 16)
 							throw new EngineException(593, "The EncryptedPIN property must be exactly 16 characters in length.");
 						else
-							return base.ValidateTransactionNumber();
+							return base.ValidateRequiredFields();
 				}
-				return base.ValidateTransactionNumber();
+				return base.ValidateRequiredFields();
 			}
 		}
 
@@ -603,13 +603,13 @@ namespace PaymentGateway
 			return result;
 		}
 
-		public override int ResetAll()
+		public override int ResetState()
 		{
 			balances.ClearBalances();
-			return base.ResetAll();
+			return base.ResetState();
 		}
 		
-		public override int ParseResponse(string response)	//ProcessResponse
+		public override int OnTransactionResult(string response)	//ProcessResponse
 		{
 			byte[] delimiters;
 			delimiters = new byte[2]{28, 27};
@@ -627,7 +627,7 @@ namespace PaymentGateway
 			TextBuffer field = new TextBuffer();
 			while (splitter.u())
 			{
-				field.g(splitter.X());
+				field.g(splitter.O());
 				if (field.e("A062"))
 				{
 					// The record count is one digit taken right after "A062". Anything outside
@@ -750,9 +750,9 @@ namespace PaymentGateway
 			return result;
 		}
 
-		protected internal override string ReadFieldValue(FieldReader reader)
+		protected internal override string ReadSetting(FieldReader reader)
 		{
-			return base.ReadFieldValue(reader);
+			return base.ReadSetting(reader);
 		}
 	} // EbtTransaction2
 }

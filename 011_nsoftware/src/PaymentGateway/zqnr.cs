@@ -34,7 +34,7 @@ namespace PaymentGateway
 			Reset();
 		}
 
-		public override void ReportError(int errorCode, string description)
+		public override void OnError(int errorCode, string description)
 		{
 			if (Listener != null)
 				Listener.FireError(errorCode, description);
@@ -175,7 +175,7 @@ namespace PaymentGateway
 			c(0);
 
 			SetSecureField(sb, "TermType", base.GetTermType());
-			SetSecureField(sb, "CVPresence", StringHelper.nq(bbh.N()));
+			SetSecureField(sb, "CVPresence", FieldWriter.nq(bbh.N()));
 			SetSecureField(sb, "TipAmt", GetTipAmount());
 			SetSecureField(sb, "PONum", GetPoNumber());
 			SetSecureField(sb, "TaxAmt", GetTaxAmount());
@@ -222,7 +222,7 @@ namespace PaymentGateway
 
 			SetSecureField(sb, "TermType", base.GetTermType());
 			SetSecureField(sb, "CustomerID", GetTermType());
-			SetSecureField(sb, "EntryMode", StringHelper.nw(bbh.M()));
+			SetSecureField(sb, "EntryMode", FieldWriter.nw(bbh.M()));
 			// The flag is inverted on the wire: when i is true the gateway receives "F", otherwise
 			// "T".
 			SetSecureField(sb, "Force", i ? "F" : "T");
@@ -317,7 +317,7 @@ namespace PaymentGateway
 			
 			SetSecureField(sb, "TermType", base.GetTermType());
 			SetSecureField(sb, "CustomerID", GetTermType());
-			SetSecureField(sb, "EntryMode", StringHelper.nw(bbh.M()));
+			SetSecureField(sb, "EntryMode", FieldWriter.nw(bbh.M()));
 			SetSecureField(sb, "ServerID", GetServerId());
 			SetSecureField(sb, "RegisterNum", Ko());
 			SetSecureField(sb, "TipAmt", GetTipAmount());
@@ -585,7 +585,7 @@ namespace PaymentGateway
 			SetSecureField(sb, "TermType", base.GetTermType());
 			SetSecureField(sb, "Force", i ? "F" : "T");
 			SetSecureField(sb, "CustomerID", GetTermType());
-			SetSecureField(sb, "CVPresence", StringHelper.nq(bbh.N()));
+			SetSecureField(sb, "CVPresence", FieldWriter.nq(bbh.N()));
 			SetSecureField(sb, "EMVEnabled", R ? "True" : "False");
 
 			if (X.v() > 0)
@@ -620,7 +620,7 @@ namespace PaymentGateway
 			else
 			{
 				// Without EMV data, the entry mode comes from the card's entry source.
-				SetSecureField(sb, "EntryMode", StringHelper.nw(bbh.M()));
+				SetSecureField(sb, "EntryMode", FieldWriter.nw(bbh.M()));
 			}
 
 			SetSecureField(sb, "ServerID", GetServerId());
@@ -749,7 +749,7 @@ namespace PaymentGateway
 		/// Handles the CardPresent and PINCapable settings for both reads and writes; every other
 		/// name is passed to the base class.
 		/// </summary>
-		protected internal override string ReadProperty(FieldReader configuration)
+		protected internal override string ReadSetting(FieldReader configuration)
 		{
 			if (configuration.c("CardPresent")) 
 			{
@@ -773,7 +773,7 @@ namespace PaymentGateway
 					return "";
 				}
 			}
-			else return base.ReadProperty(configuration);
+			else return base.ReadSetting(configuration);
 		}
 	}
 	
@@ -794,7 +794,7 @@ namespace PaymentGateway
 			Reset();
 		}
 
-		public override void ReportError(int errorCode, string description)
+		public override void OnError(int errorCode, string description)
 		{
 			if (Listener != null)
 				Listener.FireError(errorCode, description);
@@ -993,7 +993,7 @@ namespace PaymentGateway
 					pair.ta(index);				// shorten pair to just the name
 				}
 				pairObj = new NameValuePair(pair.S(), value.S());
-				items.v(pairObj);
+				items.Add(pairObj);
 			}
 
 			return 0;
@@ -1008,7 +1008,7 @@ namespace PaymentGateway
 			int i = 0;
 			while (i < items.l())
 			{
-				NameValuePair pair = (NameValuePair)items.E(i);
+				NameValuePair pair = (NameValuePair)items.Get(i);
 				if (pair.k().Equals(name))
 					return pair.y();
 				i++;
@@ -1023,7 +1023,7 @@ namespace PaymentGateway
 		
 		public void Add(string name, string value)
 		{
-			items.v(new NameValuePair(name, value));
+			items.Add(new NameValuePair(name, value));
 		}
 
 		private ObjectList items = new ObjectList();

@@ -10,7 +10,7 @@ namespace nsoftware.InPayDirect {
   public class AboutFdmslevel3TypeEditor : PaymentGateway.TypeEditorBase {
     // warning: This type editor works with the property named 'About'
     public override Object EditValue(ITypeDescriptorContext context, IServiceProvider provider, Object value) {
-      return EditAboutValue(18, context, provider, value);
+      return I(18, context, provider, value);
     }
   }
 }

@@ -8,7 +8,7 @@ namespace nsoftware.InPayDirect {
     {
         /// <summary>
         /// Opens the About editor for Tsyssettle in the property grid; the 72 matches the value the
-        /// license provider passes to LicenseHelper.r.
+        /// license provider passes to LicenseHelper.GetRuntimeKey.
         /// </summary>
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {

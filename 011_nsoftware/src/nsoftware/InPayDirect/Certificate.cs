@@ -160,7 +160,7 @@ namespace nsoftware.InPayDirect{
 				// The string form is built from the same bytes as EncodedB, using the encoding
 				// selected by obj.P(). If that setting changes, the same certificate produces a
 				// different string.
-				return PaymentGateway.ByteStringConverter.g(obj.Gb(), (int) obj.P());
+				return PaymentGateway.ByteStringConverter.BytesToString(obj.Gb(), (int) obj.P());
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -426,7 +426,7 @@ namespace nsoftware.InPayDirect{
 				try {
 				// Store is the string form of StoreB, converted with the same obj.P() setting that
 				// Encoded uses.
-				return PaymentGateway.ByteStringConverter.g(obj.E(), (int) obj.P());
+				return PaymentGateway.ByteStringConverter.BytesToString(obj.E(), (int) obj.P());
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);

@@ -67,7 +67,7 @@ namespace nsoftware.InPayDirect {
       get {
         if ((_rtk == null) || (_rtk.Length <= 0)) try {
           int _retVal = 0;
-          _rtk = PaymentGateway.LicenseHelper.r(35, typeof(Emvkeymgr), ref _retVal);
+          _rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(35, typeof(Emvkeymgr), ref _retVal);
         }
         catch (Exception) { }
         return _rtk == null ? "" : _rtk;
@@ -138,12 +138,12 @@ namespace nsoftware.InPayDirect {
       }
       catch (EngineException) { }
            
-      if (IEngineAccess.b()) {
+      if (IEngineAccess.IsLicenseVerified()) {
         _rtk_pass = true;
       }
       else if (rtk != null) {
         this._rtk = rtk;
-        LicenseHelper.P(35, typeof(Emvkeymgr), rtk);
+        LicenseHelper.ValidateRuntimeKey(35, typeof(Emvkeymgr), rtk);
         _rtk_pass = true;
       }
       else  if ((GetHttpContext() != null) && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)
@@ -213,7 +213,7 @@ namespace nsoftware.InPayDirect {
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     public object SyncRoot {
-      get { return ((IEngineAccess)obj).Q(); }
+      get { return ((IEngineAccess)obj).GetSyncRoot(); }
       set { obj.Vm(value); }
     }
       /// 
@@ -796,7 +796,7 @@ namespace nsoftware.InPayDirect {
               System.IAsyncResult res__;
               res__ = invoker.BeginInvoke(OnConnected, new object[] { this, e_ });
               while (!res__.IsCompleted) {
-                ThreadWaiter.q(syncObj, 10);
+                ThreadWaiter.Wait(syncObj, 10);
               }
               invoker.EndInvoke(res__);
             }
@@ -809,8 +809,8 @@ namespace nsoftware.InPayDirect {
           EngineException ex___ = new EngineException(ex__, -1, "External application error: " + ex__.Message);
           if (OnError != null) {
             EmvkeymgrErrorEventArgs err_ = new EmvkeymgrErrorEventArgs();
-            err_._ErrorCode = ex___.q();
-            err_._Description = ex___.y();
+            err_._ErrorCode = ex___.GetCode();
+            err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
           obj.J(ex___);
@@ -831,7 +831,7 @@ namespace nsoftware.InPayDirect {
               System.IAsyncResult res__;
               res__ = invoker.BeginInvoke(OnDataPacketIn, new object[] { this, e_ });
               while (!res__.IsCompleted) {
-                ThreadWaiter.q(syncObj, 10);
+                ThreadWaiter.Wait(syncObj, 10);
               }
               invoker.EndInvoke(res__);
             }
@@ -844,8 +844,8 @@ namespace nsoftware.InPayDirect {
           EngineException ex___ = new EngineException(ex__, -1, "External application error: " + ex__.Message);
           if (OnError != null) {
             EmvkeymgrErrorEventArgs err_ = new EmvkeymgrErrorEventArgs();
-            err_._ErrorCode = ex___.q();
-            err_._Description = ex___.y();
+            err_._ErrorCode = ex___.GetCode();
+            err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
           obj.J(ex___);
@@ -866,7 +866,7 @@ namespace nsoftware.InPayDirect {
               System.IAsyncResult res__;
               res__ = invoker.BeginInvoke(OnDataPacketOut, new object[] { this, e_ });
               while (!res__.IsCompleted) {
-                ThreadWaiter.q(syncObj, 10);
+                ThreadWaiter.Wait(syncObj, 10);
               }
               invoker.EndInvoke(res__);
             }
@@ -879,8 +879,8 @@ namespace nsoftware.InPayDirect {
           EngineException ex___ = new EngineException(ex__, -1, "External application error: " + ex__.Message);
           if (OnError != null) {
             EmvkeymgrErrorEventArgs err_ = new EmvkeymgrErrorEventArgs();
-            err_._ErrorCode = ex___.q();
-            err_._Description = ex___.y();
+            err_._ErrorCode = ex___.GetCode();
+            err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
           obj.J(ex___);
@@ -902,7 +902,7 @@ namespace nsoftware.InPayDirect {
               System.IAsyncResult res__;
               res__ = invoker.BeginInvoke(OnDisconnected, new object[] { this, e_ });
               while (!res__.IsCompleted) {
-                ThreadWaiter.q(syncObj, 10);
+                ThreadWaiter.Wait(syncObj, 10);
               }
               invoker.EndInvoke(res__);
             }
@@ -915,8 +915,8 @@ namespace nsoftware.InPayDirect {
           EngineException ex___ = new EngineException(ex__, -1, "External application error: " + ex__.Message);
           if (OnError != null) {
             EmvkeymgrErrorEventArgs err_ = new EmvkeymgrErrorEventArgs();
-            err_._ErrorCode = ex___.q();
-            err_._Description = ex___.y();
+            err_._ErrorCode = ex___.GetCode();
+            err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
           obj.J(ex___);
@@ -938,7 +938,7 @@ namespace nsoftware.InPayDirect {
               System.IAsyncResult res__;
               res__ = invoker.BeginInvoke(OnError, new object[] { this, e_ });
               while (!res__.IsCompleted) {
-                ThreadWaiter.q(syncObj, 10);
+                ThreadWaiter.Wait(syncObj, 10);
               }
               invoker.EndInvoke(res__);
             }
@@ -971,7 +971,7 @@ namespace nsoftware.InPayDirect {
               System.IAsyncResult res__;
               res__ = invoker.BeginInvoke(OnSSLServerAuthentication, new object[] { this, e_ });
               while (!res__.IsCompleted) {
-                ThreadWaiter.q(syncObj, 10);
+                ThreadWaiter.Wait(syncObj, 10);
               }
               invoker.EndInvoke(res__);
             }
@@ -984,8 +984,8 @@ namespace nsoftware.InPayDirect {
           EngineException ex___ = new EngineException(ex__, -1, "External application error: " + ex__.Message);
           if (OnError != null) {
             EmvkeymgrErrorEventArgs err_ = new EmvkeymgrErrorEventArgs();
-            err_._ErrorCode = ex___.q();
-            err_._Description = ex___.y();
+            err_._ErrorCode = ex___.GetCode();
+            err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
           obj.J(ex___);
@@ -1007,7 +1007,7 @@ namespace nsoftware.InPayDirect {
               System.IAsyncResult res__;
               res__ = invoker.BeginInvoke(OnSSLStatus, new object[] { this, e_ });
               while (!res__.IsCompleted) {
-                ThreadWaiter.q(syncObj, 10);
+                ThreadWaiter.Wait(syncObj, 10);
               }
               invoker.EndInvoke(res__);
             }
@@ -1020,8 +1020,8 @@ namespace nsoftware.InPayDirect {
           EngineException ex___ = new EngineException(ex__, -1, "External application error: " + ex__.Message);
           if (OnError != null) {
             EmvkeymgrErrorEventArgs err_ = new EmvkeymgrErrorEventArgs();
-            err_._ErrorCode = ex___.q();
-            err_._Description = ex___.y();
+            err_._ErrorCode = ex___.GetCode();
+            err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
           obj.J(ex___);
@@ -1042,7 +1042,7 @@ namespace nsoftware.InPayDirect {
               System.IAsyncResult res__;
               res__ = invoker.BeginInvoke(OnStatus, new object[] { this, e_ });
               while (!res__.IsCompleted) {
-                ThreadWaiter.q(syncObj, 10);
+                ThreadWaiter.Wait(syncObj, 10);
               }
               invoker.EndInvoke(res__);
             }
@@ -1055,8 +1055,8 @@ namespace nsoftware.InPayDirect {
           EngineException ex___ = new EngineException(ex__, -1, "External application error: " + ex__.Message);
           if (OnError != null) {
             EmvkeymgrErrorEventArgs err_ = new EmvkeymgrErrorEventArgs();
-            err_._ErrorCode = ex___.q();
-            err_._Description = ex___.y();
+            err_._ErrorCode = ex___.GetCode();
+            err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
           obj.J(ex___);
@@ -1070,7 +1070,7 @@ namespace nsoftware.InPayDirect {
 
     public void CheckForUpdate() {
       if (!_rtk_pass) {
-        LicenseHelper.P(35, typeof(Emvkeymgr), _rtk);
+        LicenseHelper.ValidateRuntimeKey(35, typeof(Emvkeymgr), _rtk);
         _rtk_pass = true;
       }
       try {
@@ -1083,23 +1083,23 @@ namespace nsoftware.InPayDirect {
 
     public string Config(string configurationString) {
       if (!_rtk_pass) {
-        LicenseHelper.P(35, typeof(Emvkeymgr), _rtk);
+        LicenseHelper.ValidateRuntimeKey(35, typeof(Emvkeymgr), _rtk);
         _rtk_pass = true;
       }
       if (configurationString != "NodeID") {
         try {
-          return ((IEngineAccess)obj).g(configurationString);
+          return ((IEngineAccess)obj).Config(configurationString);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
         }
       }
-      return PaymentGateway.ConfigDefaults.k();
+      return PaymentGateway.ConfigDefaults.GetNodeId();
     }
 
     public void GetKeyInfo() {
       if (!_rtk_pass) {
-        LicenseHelper.P(35, typeof(Emvkeymgr), _rtk);
+        LicenseHelper.ValidateRuntimeKey(35, typeof(Emvkeymgr), _rtk);
         _rtk_pass = true;
       }
       try {

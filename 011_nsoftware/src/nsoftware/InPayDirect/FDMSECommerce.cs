@@ -70,11 +70,11 @@ namespace nsoftware.InPayDirect {
 
 
 
-    if (IEngineAccess.b()) {
+    if (IEngineAccess.IsLicenseVerified()) {
         rtk_pass = true;
       } else if (rtk != null) {
         this.rtk = rtk;
-        LicenseHelper.P(13, typeof(Fdmsecommerce), rtk);
+        LicenseHelper.ValidateRuntimeKey(13, typeof(Fdmsecommerce), rtk);
         rtk_pass = true;
       } else {
         if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
@@ -117,7 +117,7 @@ namespace nsoftware.InPayDirect {
       get { if (!(this.rtk == null || this.rtk.Length <= 0)) return this.rtk; else {
         try {
           int rvt = 0;
-          this.rtk = LicenseHelper.r(13, typeof(Fdmsecommerce), ref rvt);
+          this.rtk = LicenseHelper.GetRuntimeKey(13, typeof(Fdmsecommerce), ref rvt);
         }
         catch (Exception) {}
         return this.rtk == null ? "" : this.rtk;
@@ -184,7 +184,7 @@ namespace nsoftware.InPayDirect {
     [Description("Gets or sets an object that can be used to synchronize access to this component.")]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
     public Object SyncRoot {
-      get { return ((IEngineAccess) obj).Q(); }
+      get { return ((IEngineAccess) obj).GetSyncRoot(); }
       set { obj.Vm(value); }
     }
 
@@ -201,7 +201,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(OnConnected, new Object[] {this, e});
-              while (!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -211,8 +211,8 @@ namespace nsoftware.InPayDirect {
           EngineException err = new EngineException(ex, -1, "External application error: " + ex.Message);
           if (OnError != null) {
             FdmsecommerceErrorEventArgs ee = new FdmsecommerceErrorEventArgs();
-        ee._ErrorCode = err.q();
-        ee._Description = err.y();
+        ee._ErrorCode = err.GetCode();
+        ee._Description = err.GetDescription();
             OnError(this, ee);
           }
           obj.J(err);
@@ -231,7 +231,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(OnDisconnected, new Object[] {this, e});
-              while (!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -241,8 +241,8 @@ namespace nsoftware.InPayDirect {
           EngineException err = new EngineException(ex, -1, "External application error: " + ex.Message);
           if (OnError != null) {
             FdmsecommerceErrorEventArgs ee = new FdmsecommerceErrorEventArgs();
-        ee._ErrorCode = err.q();
-        ee._Description = err.y();
+        ee._ErrorCode = err.GetCode();
+        ee._Description = err.GetDescription();
             OnError(this, ee);
           }
           obj.J(err);
@@ -261,7 +261,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(OnError, new Object[] {this, e});
-              while (!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -290,7 +290,7 @@ namespace nsoftware.InPayDirect {
           if (!a) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(OnSSLServerAuthentication, new Object[] {this, e});
-              while (!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -300,8 +300,8 @@ namespace nsoftware.InPayDirect {
           EngineException err = new EngineException(ex, -1, "External application error: " + ex.Message);
           if (OnError != null) {
             FdmsecommerceErrorEventArgs ee = new FdmsecommerceErrorEventArgs();
-        ee._ErrorCode = err.q();
-        ee._Description = err.y();
+        ee._ErrorCode = err.GetCode();
+        ee._Description = err.GetDescription();
             OnError(this, ee);
           }
           obj.J(err);
@@ -320,7 +320,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(OnSSLStatus, new Object[] {this, e});
-              while (!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -330,8 +330,8 @@ namespace nsoftware.InPayDirect {
           EngineException err = new EngineException(ex, -1, "External application error: " + ex.Message);
           if (OnError != null) {
             FdmsecommerceErrorEventArgs ee = new FdmsecommerceErrorEventArgs();
-        ee._ErrorCode = err.q();
-        ee._Description = err.y();
+        ee._ErrorCode = err.GetCode();
+        ee._Description = err.GetDescription();
             OnError(this, ee);
           }
           obj.J(err);
@@ -349,7 +349,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(OnStatus, new Object[] {this, e});
-              while (!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -359,8 +359,8 @@ namespace nsoftware.InPayDirect {
           EngineException err = new EngineException(ex, -1, "External application error: " + ex.Message);
           if (OnError != null) {
             FdmsecommerceErrorEventArgs ee = new FdmsecommerceErrorEventArgs();
-        ee._ErrorCode = err.q();
-        ee._Description = err.y();
+        ee._ErrorCode = err.GetCode();
+        ee._Description = err.GetDescription();
             OnError(this, ee);
           }
           obj.J(err);
@@ -749,7 +749,7 @@ namespace nsoftware.InPayDirect {
 
     /// <summary>Authorize or Balance Transfer (balance inquiry only).</summary>
     public void Authorize() {
-      if (!rtk_pass) { LicenseHelper.P(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
+      if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
       try { obj.GetCard(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
       
     }
@@ -757,7 +757,7 @@ namespace nsoftware.InPayDirect {
 
     /// <summary>AVS/CVV Verification.</summary>
     public void AVSAndCVVOnly() {
-      if (!rtk_pass) { LicenseHelper.P(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
+      if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
       try { obj.GetRequestType(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
       
     }
@@ -765,7 +765,7 @@ namespace nsoftware.InPayDirect {
 
     /// <summary>Balance Inquiry.</summary>
     public void BalanceInquiry() {
-      if (!rtk_pass) { LicenseHelper.P(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
+      if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
       try { obj.GetReference(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
       
     }
@@ -774,18 +774,18 @@ namespace nsoftware.InPayDirect {
 
     /// <summary>Sets or retrieves a configuration setting.</summary>
     public string Config(string configurationString) {
-      if (!rtk_pass) { LicenseHelper.P(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
+      if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
       if (configurationString == "NodeID") {
-      	return ConfigDefaults.k();
+      	return ConfigDefaults.GetNodeId();
       } else
-      try { return ((IEngineAccess) this.obj).g(configurationString); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+      try { return ((IEngineAccess) this.obj).Config(configurationString); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
       
     }
 
 
     /// <summary>Get extended details from the advice file.</summary>
     public string GetDetailAggregate() {
-      if (!rtk_pass) { LicenseHelper.P(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
+      if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
       try { return this.obj.BuildDetailAggregate(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
       
     }
@@ -793,7 +793,7 @@ namespace nsoftware.InPayDirect {
 
     /// <summary>Interrupt the current action.</summary>
     public void Interrupt() {
-      if (!rtk_pass) { LicenseHelper.P(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
+      if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
       try { obj.T(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
       
     }
@@ -801,7 +801,7 @@ namespace nsoftware.InPayDirect {
 
     /// <summary>Reset the component.</summary>
     public void Reset() {
-      if (!rtk_pass) { LicenseHelper.P(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
+      if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
       try { obj.ResetState(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
       
     }

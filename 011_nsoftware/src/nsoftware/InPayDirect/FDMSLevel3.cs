@@ -8,7 +8,7 @@ using nsoftware.InPayDirect;
 namespace nsoftware.InPayDirect {
   [LicenseProvider(typeof(Fdmslevel3ExtraValues))]
   [DefaultEvent("OnError")]
-  public class Fdmslevel3 : System.ComponentModel.Component, PaymentGateway.IEventTarget {
+  public class Fdmslevel3 : System.ComponentModel.Component, PaymentGateway.ILineItemHost {
     private static readonly object licenseManagerLock = new object();
     private static object httpCtx = null;
 
@@ -66,7 +66,7 @@ namespace nsoftware.InPayDirect {
 
       // With checks disabled, rtk_pass is set and the method returns, so Config, GetAddendum and
       // Reset never validate.
-      if (PaymentGateway.IEngineAccess.IsLicenseCheckDisabled())
+      if (PaymentGateway.IEngineAccess.IsLicenseVerified())
       {
         rtk_pass = true;
         return;
@@ -120,7 +120,7 @@ namespace nsoftware.InPayDirect {
 
         try {
           int fileIndex = 0;
-          this.rtk = PaymentGateway.LicenseHelper.GetDesignTimeKey(18, typeof(Fdmslevel3), ref fileIndex);
+          this.rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(18, typeof(Fdmslevel3), ref fileIndex);
         } catch (Exception) { }
         // Never returns null. Callers get "" when no key is available.
         return (Object)this.rtk == null ? "" : this.rtk;

@@ -10,7 +10,7 @@ using PaymentGateway;
 namespace nsoftware.InPayDirect{
 	[DefaultEvent("OnStatus")]
 	  [System.ComponentModel.LicenseProviderAttribute(typeof(FdmsomaharestaurantExtraValues))]
-	public class Fdmsomaharestaurant : System.ComponentModel.Component, PaymentGateway.IComponentEvents, PaymentGateway.IConfigurable {
+	public class Fdmsomaharestaurant : System.ComponentModel.Component, PaymentGateway.DebitEvents, PaymentGateway.IConfigurable {
 		private PaymentGateway.DebitTransaction2 obj;
 		private object syncObj;
 		private static readonly object licenseManagerLock = new object();
@@ -79,11 +79,11 @@ namespace nsoftware.InPayDirect{
 			}
 			catch (PaymentGateway.EngineException) { }
 			
-			if (PaymentGateway.IEngineAccess.IsPreLicensed()) {
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
 				this.rtk_pass = true;
 			} else if (rtk != null) {
 				this.rtk = rtk;
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			} else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
 				// License context is thread-static. Temporarily override the context to avoid
@@ -130,7 +130,7 @@ namespace nsoftware.InPayDirect{
 					return this.rtk;
 				try {
 					int lic_result = 0;
-					this.rtk = PaymentGateway.LicenseHelper.ReadRuntimeKey(27, typeof(Fdmsomaharestaurant), ref lic_result);
+					this.rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(27, typeof(Fdmsomaharestaurant), ref lic_result);
 				} catch (System.Exception) {
 
 				}
@@ -1540,7 +1540,7 @@ namespace nsoftware.InPayDirect{
 		#region AuthOnly Method (FDMSOmahaRestaurant Class)
 		public void AuthOnly() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1557,7 +1557,7 @@ namespace nsoftware.InPayDirect{
 		#region Config Method (FDMSOmahaRestaurant Class)
 		public string Config(string configurationString) {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			}
 			if (configurationString == "NodeID") return PaymentGateway.ConfigDefaults.GetNodeId();
@@ -1575,7 +1575,7 @@ namespace nsoftware.InPayDirect{
 		#region DebitRefund Method (FDMSOmahaRestaurant Class)
 		public void DebitRefund() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1591,7 +1591,7 @@ namespace nsoftware.InPayDirect{
 		#region EBTBalanceInquiry Method (FDMSOmahaRestaurant Class)
 		public void EBTBalanceInquiry() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1607,7 +1607,7 @@ namespace nsoftware.InPayDirect{
 		#region EBTCashWithdrawal Method (FDMSOmahaRestaurant Class)
 		public void EBTCashWithdrawal() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1623,7 +1623,7 @@ namespace nsoftware.InPayDirect{
 		#region GetDetailAggregate Method (FDMSOmahaRestaurant Class)
 		public string GetDetailAggregate() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1639,7 +1639,7 @@ namespace nsoftware.InPayDirect{
 		#region Interrupt Method (FDMSOmahaRestaurant Class)
 		public void Interrupt() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1655,7 +1655,7 @@ namespace nsoftware.InPayDirect{
 		#region Reset Method (FDMSOmahaRestaurant Class)
 		public void Reset() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1671,7 +1671,7 @@ namespace nsoftware.InPayDirect{
 		#region Sale Method (FDMSOmahaRestaurant Class)
 		public void Sale() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(27, typeof(Fdmsomaharestaurant), rtk);
 				this.rtk_pass = true;
 			}
 			try {

@@ -91,14 +91,14 @@ namespace nsoftware.InPayDirect {
 
 			//Note that in order for the Visual Studio form designer to show this component's design
 			//properly, we cannot throw exceptions here.
-			if (PaymentGateway.IEngineAccess.b())
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified())
 				{
 				rtk_pass = true;
 				}
 			else if (rtk != null)
 				{
 				this.rtk = rtk;
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 				}			else if (GetHttpContext() != null
 			         && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)
@@ -134,7 +134,7 @@ namespace nsoftware.InPayDirect {
 				if (rtk != null && rtk.Length > 0) return rtk;
 				try {
 					int ret_code = 0;
-					rtk = PaymentGateway.LicenseHelper.r(10, typeof(Fdmsbenefit), ref ret_code);
+					rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(10, typeof(Fdmsbenefit), ref ret_code);
 				}catch (Exception ex) {
 			 	}
 				if (rtk == null) return "";
@@ -230,7 +230,7 @@ namespace nsoftware.InPayDirect {
 
 		[DescriptionAttribute("Gets or sets an object that can be used to synchronize access to this component."), Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Object SyncRoot {
-			get { return ((PaymentGateway.IEngineAccess)obj).Q(); }
+			get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
 			set { obj.Vm(value); }
 		}
 
@@ -248,7 +248,7 @@ namespace nsoftware.InPayDirect {
 				if(invoker!=null && invoker.InvokeRequired) {
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(connectedHandler, new Object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else {
@@ -258,8 +258,8 @@ namespace nsoftware.InPayDirect {
 				PaymentGateway.EngineException obx = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmsbenefitErrorEventArgs errorArgs = new FdmsbenefitErrorEventArgs();
-					errorArgs._ErrorCode = obx.q();
-					errorArgs._Description = obx.y();
+					errorArgs._ErrorCode = obx.GetCode();
+					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
 				obj.J(obx);
@@ -278,7 +278,7 @@ namespace nsoftware.InPayDirect {
 				if(invoker!=null && invoker.InvokeRequired) {
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(disconnectedHandler, new Object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else {
@@ -288,8 +288,8 @@ namespace nsoftware.InPayDirect {
 				PaymentGateway.EngineException obx = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmsbenefitErrorEventArgs errorArgs = new FdmsbenefitErrorEventArgs();
-					errorArgs._ErrorCode = obx.q();
-					errorArgs._Description = obx.y();
+					errorArgs._ErrorCode = obx.GetCode();
+					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
 				obj.J(obx);
@@ -308,7 +308,7 @@ namespace nsoftware.InPayDirect {
 				if(invoker!=null && invoker.InvokeRequired) {
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(errorHandler, new Object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else {
@@ -335,7 +335,7 @@ namespace nsoftware.InPayDirect {
 				if(invoker!=null && invoker.InvokeRequired) {
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(sslServerAuthenticationHandler, new Object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else {
@@ -345,8 +345,8 @@ namespace nsoftware.InPayDirect {
 				PaymentGateway.EngineException obx = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmsbenefitErrorEventArgs errorArgs = new FdmsbenefitErrorEventArgs();
-					errorArgs._ErrorCode = obx.q();
-					errorArgs._Description = obx.y();
+					errorArgs._ErrorCode = obx.GetCode();
+					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
 				obj.J(obx);
@@ -365,7 +365,7 @@ namespace nsoftware.InPayDirect {
 				if(invoker!=null && invoker.InvokeRequired) {
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(sslStatusHandler, new Object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else {
@@ -375,8 +375,8 @@ namespace nsoftware.InPayDirect {
 				PaymentGateway.EngineException obx = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmsbenefitErrorEventArgs errorArgs = new FdmsbenefitErrorEventArgs();
-					errorArgs._ErrorCode = obx.q();
-					errorArgs._Description = obx.y();
+					errorArgs._ErrorCode = obx.GetCode();
+					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
 				obj.J(obx);
@@ -394,7 +394,7 @@ namespace nsoftware.InPayDirect {
 				if(invoker!=null && invoker.InvokeRequired) {
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(statusHandler, new Object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else {
@@ -404,8 +404,8 @@ namespace nsoftware.InPayDirect {
 				PaymentGateway.EngineException obx = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmsbenefitErrorEventArgs errorArgs = new FdmsbenefitErrorEventArgs();
-					errorArgs._ErrorCode = obx.q();
-					errorArgs._Description = obx.y();
+					errorArgs._ErrorCode = obx.GetCode();
+					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
 				obj.J(obx);
@@ -938,7 +938,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Retrieves balance information on an EBT card.</summary>
 		public void BalanceInquiry() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -953,7 +953,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Performs a cash withdrawal from an EBT card.</summary>
 		public void CashWithdrawal() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -968,12 +968,12 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Performs runtime configuration.</summary>
 		public string Config(string configurationString) {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 			}
-			if (configurationString == "NodeID") return PaymentGateway.ConfigDefaults.k();
+			if (configurationString == "NodeID") return PaymentGateway.ConfigDefaults.GetNodeId();
 			try {
-				return ((PaymentGateway.IEngineAccess)obj).g(configurationString);
+				return ((PaymentGateway.IEngineAccess)obj).Config(configurationString);
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectFdmsbenefitException(ex);
@@ -984,7 +984,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Performs a Credit (Refund) transaction.</summary>
 		public void Credit() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -999,7 +999,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Gets the detail aggregate.</summary>
 		public string GetDetailAggregate() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1014,7 +1014,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Ends a pending transaction.</summary>
 		public void Interrupt() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1029,7 +1029,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Resets the Direct object.</summary>
 		public void Reset() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1044,7 +1044,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Performs an EBT Reversal.</summary>
 		public void ReverseLastTransaction() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1059,7 +1059,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Performs an EBT Sale.</summary>
 		public void Sale() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(10, typeof(Fdmsbenefit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(10, typeof(Fdmsbenefit), rtk);
 				rtk_pass = true;
 			}
 			try {

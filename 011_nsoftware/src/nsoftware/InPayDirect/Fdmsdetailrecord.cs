@@ -10,7 +10,7 @@ namespace nsoftware.InPayDirect {
    * Fdmsdetailrecord Component
    */
   [DefaultEvent("OnError"), LicenseProvider(typeof(FdmsdetailrecordExtraValues))]
-  public class Fdmsdetailrecord : System.ComponentModel.Component, IDetailRecordClient {
+  public class Fdmsdetailrecord : System.ComponentModel.Component, ResponseEvents {
 
     /* package wrapper */
     private HotelDataTransaction obj;
@@ -106,12 +106,12 @@ namespace nsoftware.InPayDirect {
       }
       // Licensing paths, tried in order: prelicensed engine, explicit key, hosted runtime
       // validation, then standard LicenseManager validation.
-      if(IEngineAccess.IsPreLicensed()) {
+      if(IEngineAccess.IsLicenseVerified()) {
         rtk_pass = true;
       }
       else if(rtk != null) {
         this.rtk = rtk;
-        LicenseHelper.RegisterRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
+        LicenseHelper.ValidateRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
         rtk_pass = true;
       }
       else if(GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
@@ -952,7 +952,7 @@ namespace nsoftware.InPayDirect {
       // The same lazy key registration appears in every public method. Without it, calls made
       // after the explicit-key path is skipped would run unregistered.
       if(!rtk_pass) {
-        LicenseHelper.RegisterRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
+        LicenseHelper.ValidateRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
         rtk_pass = true;
       }
       // NodeID is answered locally and never reaches the engine.
@@ -967,7 +967,7 @@ namespace nsoftware.InPayDirect {
     /* Method GetDetailAggregate */
     public string GetDetailAggregate() {
       if(!rtk_pass) {
-        LicenseHelper.RegisterRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
+        LicenseHelper.ValidateRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
         rtk_pass = true;
       }
       try {
@@ -981,7 +981,7 @@ namespace nsoftware.InPayDirect {
     /* Method ParseAggregate */
     public void ParseAggregate(string aggregate) {
       if(!rtk_pass) {
-        LicenseHelper.RegisterRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
+        LicenseHelper.ValidateRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
         rtk_pass = true;
       }
       try {
@@ -996,7 +996,7 @@ namespace nsoftware.InPayDirect {
     /* Method Reset */
     public void Reset() {
       if(!rtk_pass) {
-        LicenseHelper.RegisterRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
+        LicenseHelper.ValidateRuntimeKey(12, typeof(Fdmsdetailrecord), rtk);
         rtk_pass = true;
       }
       try {

@@ -113,14 +113,14 @@ namespace nsoftware.InPayDirect {
 				// Suppress error reporting, proceed to determine RuntimeLicense below
 			}
 
-			if (PaymentGateway.IEngineAccess.IsLicenseValidated())
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified())
 			{
 				rtk_pass = true;
 			}
 			else if (rtk != null)
 			{
 				this.rtk = rtk;
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 			else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime)
@@ -177,7 +177,7 @@ namespace nsoftware.InPayDirect {
 				try
 				{
 					int rtkattr = 0;
-					rtk = PaymentGateway.LicenseHelper.GetRuntimeLicense(14, typeof(Fdmsgiftcard), ref rtkattr);
+					rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(14, typeof(Fdmsgiftcard), ref rtkattr);
 				}
 				catch (Exception) {}
 				return (rtk == null) ? "" : rtk;
@@ -289,7 +289,7 @@ namespace nsoftware.InPayDirect {
 					if (OnError != null)
 					{
 						FdmsgiftcardErrorEventArgs errorE = new FdmsgiftcardErrorEventArgs();
-						errorE._ErrorCode = xx.GetErrorCode();
+						errorE._ErrorCode = xx.GetCode();
 						errorE._Description = xx.GetDescription();
 						OnError(this, errorE);
 			}
@@ -330,7 +330,7 @@ namespace nsoftware.InPayDirect {
 					if (OnError != null)
 					{
 						FdmsgiftcardErrorEventArgs errorE = new FdmsgiftcardErrorEventArgs();
-						errorE._ErrorCode = xx.GetErrorCode();
+						errorE._ErrorCode = xx.GetCode();
 						errorE._Description = xx.GetDescription();
 						OnError(this, errorE);
 			}
@@ -408,7 +408,7 @@ namespace nsoftware.InPayDirect {
 					if (OnError != null)
 					{
 						FdmsgiftcardErrorEventArgs errorE = new FdmsgiftcardErrorEventArgs();
-						errorE._ErrorCode = xx.GetErrorCode();
+						errorE._ErrorCode = xx.GetCode();
 						errorE._Description = xx.GetDescription();
 						OnError(this, errorE);
 			}
@@ -450,7 +450,7 @@ namespace nsoftware.InPayDirect {
 					if (OnError != null)
 					{
 						FdmsgiftcardErrorEventArgs errorE = new FdmsgiftcardErrorEventArgs();
-						errorE._ErrorCode = xx.GetErrorCode();
+						errorE._ErrorCode = xx.GetCode();
 						errorE._Description = xx.GetDescription();
 						OnError(this, errorE);
 			}
@@ -490,7 +490,7 @@ namespace nsoftware.InPayDirect {
 					if (OnError != null)
 					{
 						FdmsgiftcardErrorEventArgs errorE = new FdmsgiftcardErrorEventArgs();
-						errorE._ErrorCode = xx.GetErrorCode();
+						errorE._ErrorCode = xx.GetCode();
 						errorE._Description = xx.GetDescription();
 						OnError(this, errorE);
 			}
@@ -1261,7 +1261,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 		    try
@@ -1300,7 +1300,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 		    try
@@ -1325,7 +1325,7 @@ namespace nsoftware.InPayDirect {
 		{
 		if (!rtk_pass)
 		{
-			PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+			PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 			rtk_pass = true;
 		}
 		if (configurationString == "NodeID")
@@ -1353,7 +1353,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 		    try
@@ -1392,7 +1392,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 		    try
@@ -1432,7 +1432,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 		    try
@@ -1471,7 +1471,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 		    try
@@ -1496,7 +1496,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 		    try
@@ -1532,7 +1532,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 		    try
@@ -1571,7 +1571,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(14, typeof(Fdmsgiftcard), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(14, typeof(Fdmsgiftcard), rtk);
 				rtk_pass = true;
 			}
 		    try

@@ -74,14 +74,14 @@ namespace nsoftware.InPayDirect{
 		  }catch(EngineException ex){
 			
 		  }
-		  if(IEngineAccess.IsLicensed())
+		  if(IEngineAccess.IsLicenseVerified())
 		  {
 			rtk_pass = true;
 		  }
 		  else if (rtk != null)
 		  {
 			this.rtk = rtk;
-			LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), rtk);
+			LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), rtk);
 			rtk_pass = true;
 		  }
 		  else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime){
@@ -199,7 +199,7 @@ namespace nsoftware.InPayDirect{
 		[Browsable(false)]
 		[Description("Gets or sets an object that can be used to synchronize access to this component.")]
 		public object SyncRoot{
-			get{ return ((IEngineAccess)obj).GetSyncObject(); }
+			get{ return ((IEngineAccess)obj).GetSyncRoot(); }
 			set{ obj.SetSyncObject(value); }
 		}
     
@@ -958,7 +958,7 @@ namespace nsoftware.InPayDirect{
 	
 		public void Authorize() {
 			if (this.rtk_pass == false) {
-				LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
+				LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -970,7 +970,7 @@ namespace nsoftware.InPayDirect{
 		
 		public void AVSAndCVVOnly() {
 			if (this.rtk_pass == false) {
-				LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
+				LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -982,7 +982,7 @@ namespace nsoftware.InPayDirect{
 		
 		public void BalanceInquiry() {
 			if (this.rtk_pass == false) {
-				LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
+				LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -994,7 +994,7 @@ namespace nsoftware.InPayDirect{
 		
 		public string Config(string configurationString) {
 			if (this.rtk_pass == false) {
-				LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
+				LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
 				this.rtk_pass = true;
 			}
 			if (configurationString == "NodeID") return ConfigDefaults.GetNodeId();
@@ -1007,7 +1007,7 @@ namespace nsoftware.InPayDirect{
 		
 		public string GetDetailAggregate() {
 			if (this.rtk_pass == false) {
-				LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
+				LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1019,7 +1019,7 @@ namespace nsoftware.InPayDirect{
 		
 		public void Interrupt() {
 			if (this.rtk_pass == false) {
-				LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
+				LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1031,7 +1031,7 @@ namespace nsoftware.InPayDirect{
 		
 		public void Reset() {
 			if (this.rtk_pass == false) {
-				LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
+				LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1043,7 +1043,7 @@ namespace nsoftware.InPayDirect{
 		
 		public void ReverseFullAuth(string transactionId, string validationCode, string approvalCode) {
 			if (this.rtk_pass == false) {
-				LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
+				LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1055,7 +1055,7 @@ namespace nsoftware.InPayDirect{
 		
 		public void ReversePartialAuth(string transactionId, string validationCode, string approvalCode) {
 			if (this.rtk_pass == false) {
-				LicenseHelper.Register(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
+				LicenseHelper.ValidateRuntimeKey(15, typeof(nsoftware.InPayDirect.Fdmshealthcare), this.rtk);
 				this.rtk_pass = true;
 			}
 			try {

@@ -77,12 +77,12 @@ namespace nsoftware.InPayDirect {
 				this.obj.SetProcessingFlagIds("");
 			}
 			catch(EngineException obje) {}
-			if (IEngineAccess.b()){
+			if (IEngineAccess.IsLicenseVerified()){
 				rtk_pass = true;
 			}
 			else if (rtk != null){
 				this.rtk = rtk;
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 			else if (GetHttpContext() != null && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime){
@@ -129,7 +129,7 @@ namespace nsoftware.InPayDirect {
 				{
 					try {
 						int runtimeLicenseStatus = 0;
-						rtk = LicenseHelper.r(16, typeof(Fdmshotel), ref runtimeLicenseStatus);
+						rtk = LicenseHelper.GetRuntimeKey(16, typeof(Fdmshotel), ref runtimeLicenseStatus);
 					}
 					catch (Exception) {
 					}
@@ -248,7 +248,7 @@ namespace nsoftware.InPayDirect {
 		{
 			get
 			{
-				return ((IEngineAccess)this.obj).Q();
+				return ((IEngineAccess)this.obj).GetSyncRoot();
 			}
 			set
 			{
@@ -274,7 +274,7 @@ namespace nsoftware.InPayDirect {
 						IAsyncResult asyncResult;
 						asyncResult = invoker.BeginInvoke(connectedHandler, new object[]{this, e});
 						while (!asyncResult.IsCompleted) {
-							ThreadWaiter.q(syncObj, 10);
+							ThreadWaiter.Wait(syncObj, 10);
 						}
 						invoker.EndInvoke(asyncResult);
 					}
@@ -285,8 +285,8 @@ namespace nsoftware.InPayDirect {
 				EngineException wme = new EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmshotelErrorEventArgs err = new FdmshotelErrorEventArgs();
-					err._ErrorCode = wme.q();
-					err._Description = wme.y();
+					err._ErrorCode = wme.GetCode();
+					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
 				obj.J(wme);
@@ -309,7 +309,7 @@ namespace nsoftware.InPayDirect {
 						IAsyncResult asyncResult;
 						asyncResult = invoker.BeginInvoke(disconnectedHandler, new object[]{this, e});
 						while (!asyncResult.IsCompleted) {
-							ThreadWaiter.q(syncObj, 10);
+							ThreadWaiter.Wait(syncObj, 10);
 						}
 						invoker.EndInvoke(asyncResult);
 					}
@@ -320,8 +320,8 @@ namespace nsoftware.InPayDirect {
 				EngineException wme = new EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmshotelErrorEventArgs err = new FdmshotelErrorEventArgs();
-					err._ErrorCode = wme.q();
-					err._Description = wme.y();
+					err._ErrorCode = wme.GetCode();
+					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
 				obj.J(wme);
@@ -344,7 +344,7 @@ namespace nsoftware.InPayDirect {
 						IAsyncResult asyncResult;
 						asyncResult = invoker.BeginInvoke(errorHandler, new object[]{this, e});
 						while (!asyncResult.IsCompleted) {
-							ThreadWaiter.q(syncObj, 10);
+							ThreadWaiter.Wait(syncObj, 10);
 						}
 						invoker.EndInvoke(asyncResult);
 					}
@@ -377,7 +377,7 @@ namespace nsoftware.InPayDirect {
 						IAsyncResult asyncResult;
 						asyncResult = invoker.BeginInvoke(sslServerAuthenticationHandler, new object[]{this, e});
 						while (!asyncResult.IsCompleted) {
-							ThreadWaiter.q(syncObj, 10);
+							ThreadWaiter.Wait(syncObj, 10);
 						}
 						invoker.EndInvoke(asyncResult);
 					}
@@ -388,8 +388,8 @@ namespace nsoftware.InPayDirect {
 				EngineException wme = new EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmshotelErrorEventArgs err = new FdmshotelErrorEventArgs();
-					err._ErrorCode = wme.q();
-					err._Description = wme.y();
+					err._ErrorCode = wme.GetCode();
+					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
 				obj.J(wme);
@@ -412,7 +412,7 @@ namespace nsoftware.InPayDirect {
 						IAsyncResult asyncResult;
 						asyncResult = invoker.BeginInvoke(sslStatusHandler, new object[]{this, e});
 						while (!asyncResult.IsCompleted) {
-							ThreadWaiter.q(syncObj, 10);
+							ThreadWaiter.Wait(syncObj, 10);
 						}
 						invoker.EndInvoke(asyncResult);
 					}
@@ -423,8 +423,8 @@ namespace nsoftware.InPayDirect {
 				EngineException wme = new EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmshotelErrorEventArgs err = new FdmshotelErrorEventArgs();
-					err._ErrorCode = wme.q();
-					err._Description = wme.y();
+					err._ErrorCode = wme.GetCode();
+					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
 				obj.J(wme);
@@ -446,7 +446,7 @@ namespace nsoftware.InPayDirect {
 						IAsyncResult asyncResult;
 						asyncResult = invoker.BeginInvoke(statusHandler, new object[]{this, e});
 						while (!asyncResult.IsCompleted) {
-							ThreadWaiter.q(syncObj, 10);
+							ThreadWaiter.Wait(syncObj, 10);
 						}
 						invoker.EndInvoke(asyncResult);
 					}
@@ -457,8 +457,8 @@ namespace nsoftware.InPayDirect {
 				EngineException wme = new EngineException(ex, -1, "External application error: " + ex.Message);
 				if (errorHandler != null) {
 					FdmshotelErrorEventArgs err = new FdmshotelErrorEventArgs();
-					err._ErrorCode = wme.q();
-					err._Description = wme.y();
+					err._ErrorCode = wme.GetCode();
+					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
 				obj.J(wme);
@@ -1326,7 +1326,7 @@ namespace nsoftware.InPayDirect {
 
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 
@@ -1344,7 +1344,7 @@ namespace nsoftware.InPayDirect {
 
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 
@@ -1362,7 +1362,7 @@ namespace nsoftware.InPayDirect {
 
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 
@@ -1381,13 +1381,13 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 
-			if (configurationString == "NodeID") return ConfigDefaults.k();
+			if (configurationString == "NodeID") return ConfigDefaults.GetNodeId();
 			try {
-				return ((IEngineAccess)obj).g(configurationString);
+				return ((IEngineAccess)obj).Config(configurationString);
 			}
 			catch (EngineException ex)
 			{
@@ -1400,7 +1400,7 @@ namespace nsoftware.InPayDirect {
 
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 
@@ -1418,7 +1418,7 @@ namespace nsoftware.InPayDirect {
 
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 
@@ -1436,7 +1436,7 @@ namespace nsoftware.InPayDirect {
 
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 
@@ -1454,7 +1454,7 @@ namespace nsoftware.InPayDirect {
 
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 
@@ -1472,7 +1472,7 @@ namespace nsoftware.InPayDirect {
 
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(16, typeof(Fdmshotel), rtk);
+				LicenseHelper.ValidateRuntimeKey(16, typeof(Fdmshotel), rtk);
 				rtk_pass = true;
 			}
 

@@ -58,7 +58,7 @@ namespace nsoftware.InPayDirect {
         {
           // Any failure to find a design-time key is ignored, and the method falls through to an
           // empty license.
-          temp = PaymentGateway.LicenseHelper.GetDesignTimeKey(18, type, ref fileIndex);
+          temp = PaymentGateway.LicenseHelper.GetRuntimeKey(18, type, ref fileIndex);
         }
         catch (Exception) {}
 

@@ -68,11 +68,11 @@ namespace nsoftware.InPayDirect {
         obj.rk("https://staging1.datawire.net/sd/"); // URL;
       } catch (PaymentGateway.EngineException) {
       }
-      if (PaymentGateway.IEngineAccess.b()) {
+      if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
         rtk_pass = true;
       } else if (rtk != null) {
         this.rtk = rtk;
-        PaymentGateway.LicenseHelper.P(24, typeof(Fdmsomahabatchmgr), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(24, typeof(Fdmsomahabatchmgr), rtk);
         rtk_pass = true;
       } else if (GetHttpContext() != null && (LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)) {
         lock(typeof(LicenseManager)) {
@@ -109,7 +109,7 @@ namespace nsoftware.InPayDirect {
         if ((rtk != null) && (rtk.Length > 0)) return rtk;
         try {
           int rtkBound = 0;
-          rtk = PaymentGateway.LicenseHelper.r(24, typeof(Fdmsomahabatchmgr), ref rtkBound);
+          rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(24, typeof(Fdmsomahabatchmgr), ref rtkBound);
         } catch (Exception) {
         }
         return rtk == null ? "" : rtk; 
@@ -196,7 +196,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),Browsable(false),Description("Gets or sets an object that can be used to synchronize access to this component.")]
     public object SyncRoot {
-      get { return ((PaymentGateway.IEngineAccess)obj).Q(); }
+      get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
       set { obj.Vm(value); }
     }
 
@@ -215,7 +215,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnConnected, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -225,8 +225,8 @@ namespace nsoftware.InPayDirect {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
           if (OnError != null) {
             FdmsomahabatchmgrErrorEventArgs nullVar_Ec = new FdmsomahabatchmgrErrorEventArgs();
-            nullVar_Ec._ErrorCode = iI.q();
-            nullVar_Ec._Description = iI.y();
+            nullVar_Ec._ErrorCode = iI.GetCode();
+            nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
           obj.J(iI);
@@ -246,7 +246,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnDataPacketIn, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -256,8 +256,8 @@ namespace nsoftware.InPayDirect {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
           if (OnError != null) {
             FdmsomahabatchmgrErrorEventArgs nullVar_Ec = new FdmsomahabatchmgrErrorEventArgs();
-            nullVar_Ec._ErrorCode = iI.q();
-            nullVar_Ec._Description = iI.y();
+            nullVar_Ec._ErrorCode = iI.GetCode();
+            nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
           obj.J(iI);
@@ -277,7 +277,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnDataPacketOut, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -287,8 +287,8 @@ namespace nsoftware.InPayDirect {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
           if (OnError != null) {
             FdmsomahabatchmgrErrorEventArgs nullVar_Ec = new FdmsomahabatchmgrErrorEventArgs();
-            nullVar_Ec._ErrorCode = iI.q();
-            nullVar_Ec._Description = iI.y();
+            nullVar_Ec._ErrorCode = iI.GetCode();
+            nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
           obj.J(iI);
@@ -309,7 +309,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnDisconnected, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -319,8 +319,8 @@ namespace nsoftware.InPayDirect {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
           if (OnError != null) {
             FdmsomahabatchmgrErrorEventArgs nullVar_Ec = new FdmsomahabatchmgrErrorEventArgs();
-            nullVar_Ec._ErrorCode = iI.q();
-            nullVar_Ec._Description = iI.y();
+            nullVar_Ec._ErrorCode = iI.GetCode();
+            nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
           obj.J(iI);
@@ -341,7 +341,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnError, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -367,7 +367,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnRevisionInquiry, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -377,8 +377,8 @@ namespace nsoftware.InPayDirect {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
           if (OnError != null) {
             FdmsomahabatchmgrErrorEventArgs nullVar_Ec = new FdmsomahabatchmgrErrorEventArgs();
-            nullVar_Ec._ErrorCode = iI.q();
-            nullVar_Ec._Description = iI.y();
+            nullVar_Ec._ErrorCode = iI.GetCode();
+            nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
           obj.J(iI);
@@ -400,7 +400,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnSpecificPoll, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -410,8 +410,8 @@ namespace nsoftware.InPayDirect {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
           if (OnError != null) {
             FdmsomahabatchmgrErrorEventArgs nullVar_Ec = new FdmsomahabatchmgrErrorEventArgs();
-            nullVar_Ec._ErrorCode = iI.q();
-            nullVar_Ec._Description = iI.y();
+            nullVar_Ec._ErrorCode = iI.GetCode();
+            nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
           obj.J(iI);
@@ -436,7 +436,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnSSLServerAuthentication, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -446,8 +446,8 @@ namespace nsoftware.InPayDirect {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
           if (OnError != null) {
             FdmsomahabatchmgrErrorEventArgs nullVar_Ec = new FdmsomahabatchmgrErrorEventArgs();
-            nullVar_Ec._ErrorCode = iI.q();
-            nullVar_Ec._Description = iI.y();
+            nullVar_Ec._ErrorCode = iI.GetCode();
+            nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
           obj.J(iI);
@@ -468,7 +468,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnSSLStatus, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -478,8 +478,8 @@ namespace nsoftware.InPayDirect {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
           if (OnError != null) {
             FdmsomahabatchmgrErrorEventArgs nullVar_Ec = new FdmsomahabatchmgrErrorEventArgs();
-            nullVar_Ec._ErrorCode = iI.q();
-            nullVar_Ec._Description = iI.y();
+            nullVar_Ec._ErrorCode = iI.GetCode();
+            nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
           obj.J(iI);
@@ -499,7 +499,7 @@ namespace nsoftware.InPayDirect {
           if ((invoker != null) && invoker.InvokeRequired) {
             lock(syncObj) {
               IAsyncResult nullVar = invoker.BeginInvoke(OnStatus, new object[2]{this, e});
-              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              while (!nullVar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(nullVar);
             }
           } else {
@@ -509,8 +509,8 @@ namespace nsoftware.InPayDirect {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
           if (OnError != null) {
             FdmsomahabatchmgrErrorEventArgs nullVar_Ec = new FdmsomahabatchmgrErrorEventArgs();
-            nullVar_Ec._ErrorCode = iI.q();
-            nullVar_Ec._Description = iI.y();
+            nullVar_Ec._ErrorCode = iI.GetCode();
+            nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
           obj.J(iI);
@@ -956,7 +956,7 @@ namespace nsoftware.InPayDirect {
     public void CloseBatch() {
 
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.P(24, typeof(Fdmsomahabatchmgr), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(24, typeof(Fdmsomahabatchmgr), rtk);
         rtk_pass = true;
       }
       try {
@@ -969,14 +969,14 @@ namespace nsoftware.InPayDirect {
     public string Config(string configurationString) {
 
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.P(24, typeof(Fdmsomahabatchmgr), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(24, typeof(Fdmsomahabatchmgr), rtk);
         rtk_pass = true;
       }
       if (configurationString == "NodeID") {
-        return PaymentGateway.ConfigDefaults.k();
+        return PaymentGateway.ConfigDefaults.GetNodeId();
       }
       try {
-        return ((PaymentGateway.IEngineAccess)obj).g(configurationString);
+        return ((PaymentGateway.IEngineAccess)obj).Config(configurationString);
       } catch (PaymentGateway.EngineException ibI) {
         throw new InPayDirectFdmsomahabatchmgrException(ibI);
       }
@@ -985,7 +985,7 @@ namespace nsoftware.InPayDirect {
     public void DepositInquiry() {
 
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.P(24, typeof(Fdmsomahabatchmgr), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(24, typeof(Fdmsomahabatchmgr), rtk);
         rtk_pass = true;
       }
       try {
@@ -998,7 +998,7 @@ namespace nsoftware.InPayDirect {
     public void Interrupt() {
 
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.P(24, typeof(Fdmsomahabatchmgr), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(24, typeof(Fdmsomahabatchmgr), rtk);
         rtk_pass = true;
       }
       try {
@@ -1011,7 +1011,7 @@ namespace nsoftware.InPayDirect {
     public void Reset() {
 
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.P(24, typeof(Fdmsomahabatchmgr), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(24, typeof(Fdmsomahabatchmgr), rtk);
         rtk_pass = true;
       }
       try {

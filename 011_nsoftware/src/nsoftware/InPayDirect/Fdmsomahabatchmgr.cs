@@ -45,7 +45,7 @@ namespace nsoftware.InPayDirect {
 
     public string DataPacket {
       // The decode uses Charset, which the raiser may leave null.
-      get { return PaymentGateway.ByteStringConverter.Decode(DataPacketB, Charset); }
+      get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); }
     }
 
     internal static char[] CharBuffer;

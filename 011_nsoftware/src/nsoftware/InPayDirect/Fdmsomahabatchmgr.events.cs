@@ -33,7 +33,7 @@ namespace nsoftware.InPayDirect {
     }
 
     public string DataPacket {
-      get { return PaymentGateway.ByteStringConverter.Decode(DataPacketB, Charset); }
+      get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); }
     }
 
   }
@@ -126,7 +126,7 @@ namespace nsoftware.InPayDirect {
     public string CertEncoded {
       // Decodes the encoded certificate bytes with Charset on each read. CertEncodedB holds the
       // raw form.
-      get { return PaymentGateway.ByteStringConverter.Decode(CertEncodedB, Charset); }
+      get { return PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB, Charset); }
     }
 
     public string CertSubject {

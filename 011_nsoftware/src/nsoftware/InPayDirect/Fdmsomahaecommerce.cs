@@ -10,7 +10,7 @@ namespace nsoftware.InPayDirect
 	/// </summary>
 	[DefaultEvent("OnStatus")]
     [LicenseProvider(typeof(FdmsomahaecommerceExtraValues))]
-    public class Fdmsomahaecommerce : System.ComponentModel.Component, PaymentGateway.IPaymentComponent9, PaymentGateway.IConfigurable
+    public class Fdmsomahaecommerce : System.ComponentModel.Component, PaymentGateway.SecureEvents, PaymentGateway.IConfigurable
     {
         internal virtual void _fireConnected(int statusCode, string description) 
         { 
@@ -515,7 +515,7 @@ namespace nsoftware.InPayDirect
 			
 			} 
 			
-			if (PaymentGateway.IEngineAccess.IsPreLicensed()) 
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified()) 
 			{
 				rtk_pass = true;
 
@@ -523,7 +523,7 @@ namespace nsoftware.InPayDirect
 			else {
 				if (rtk != null) {
 					this.rtk = rtk;
-                    PaymentGateway.LicenseHelper.ValidateLicense(26, typeof(Fdmsomahaecommerce), rtk);
+                    PaymentGateway.LicenseHelper.ValidateRuntimeKey(26, typeof(Fdmsomahaecommerce), rtk);
 					rtk_pass = true;
 				} else if ((GetHttpContext() != null) && (LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)) {
 					lock (typeof(LicenseManager)) {
@@ -1752,7 +1752,7 @@ namespace nsoftware.InPayDirect
 		public void AuthOnly()
 		{
 			if (!rtk_pass) {
-                PaymentGateway.LicenseHelper.ValidateLicense(26, typeof(Fdmsomahaecommerce), rtk);
+                PaymentGateway.LicenseHelper.ValidateRuntimeKey(26, typeof(Fdmsomahaecommerce), rtk);
 				rtk_pass = true;
 			}
 			try
@@ -1771,7 +1771,7 @@ namespace nsoftware.InPayDirect
 		public string Config(string configurationString)
 		{
 			if (!rtk_pass) {
-                PaymentGateway.LicenseHelper.ValidateLicense(26, typeof(Fdmsomahaecommerce), rtk);
+                PaymentGateway.LicenseHelper.ValidateRuntimeKey(26, typeof(Fdmsomahaecommerce), rtk);
 				rtk_pass = true;
 			}
 			if (configurationString == "NodeID")
@@ -1795,7 +1795,7 @@ namespace nsoftware.InPayDirect
 		public string GetDetailAggregate()
 		{
 			if (!rtk_pass) {
-                PaymentGateway.LicenseHelper.ValidateLicense(26, typeof(Fdmsomahaecommerce), rtk);
+                PaymentGateway.LicenseHelper.ValidateRuntimeKey(26, typeof(Fdmsomahaecommerce), rtk);
 				rtk_pass = true;
 			}
 			try
@@ -1814,7 +1814,7 @@ namespace nsoftware.InPayDirect
 		public void Interrupt()
 		{
 			if (!rtk_pass) {
-                PaymentGateway.LicenseHelper.ValidateLicense(26, typeof(Fdmsomahaecommerce), rtk);
+                PaymentGateway.LicenseHelper.ValidateRuntimeKey(26, typeof(Fdmsomahaecommerce), rtk);
 				rtk_pass = true;
 			}
 			try
@@ -1833,7 +1833,7 @@ namespace nsoftware.InPayDirect
 		public void Reset()
 		{
 			if (!rtk_pass) {
-                PaymentGateway.LicenseHelper.ValidateLicense(26, typeof(Fdmsomahaecommerce), rtk);
+                PaymentGateway.LicenseHelper.ValidateRuntimeKey(26, typeof(Fdmsomahaecommerce), rtk);
 				rtk_pass = true;
 			}
 			try
@@ -1852,7 +1852,7 @@ namespace nsoftware.InPayDirect
 		public void Sale()
 		{
 			if (!rtk_pass) {
-                PaymentGateway.LicenseHelper.ValidateLicense(26, typeof(Fdmsomahaecommerce), rtk);
+                PaymentGateway.LicenseHelper.ValidateRuntimeKey(26, typeof(Fdmsomahaecommerce), rtk);
 				rtk_pass = true;
 			}
 			try

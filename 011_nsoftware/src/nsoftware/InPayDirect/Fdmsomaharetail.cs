@@ -14,7 +14,7 @@ using PaymentGateway;
 namespace nsoftware.InPayDirect {
     [System.ComponentModel.DefaultEvent("OnStatus")]
     [LicenseProviderAttribute(typeof(FdmsomaharetailExtraValues))]
-    public class Fdmsomaharetail : System.ComponentModel.Component, IComponentHost4, IConfigurable {
+    public class Fdmsomaharetail : System.ComponentModel.Component, AuthEvents, IConfigurable {
         private Object syncObj;
         private readonly static Object licenseManagerLock = new Object();
         private EbtTransaction3 obj;
@@ -87,14 +87,14 @@ namespace nsoftware.InPayDirect {
                 obj.rk("https://staging1.datawire.net/sd/");
                 ((EbtTransaction4)obj).WriteMerchantNumber("");
             } catch (EngineException ex) {}
-            if (!IEngineAccess.b())
+            if (!IEngineAccess.IsLicenseVerified())
             {
                 rtk_pass = true;
             } else {
                 if (rtk != null)
                 {
                     this.rtk = rtk;
-                    LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                    LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                     rtk_pass = true;
                 } else if (!(GetHttpContext() == null) && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)
                 {
@@ -140,7 +140,7 @@ namespace nsoftware.InPayDirect {
                         return rtk;
                   try {
                        int pck = 0;
-                       rtk = LicenseHelper.r(28, typeof(Fdmsomaharetail), ref pck);
+                       rtk = LicenseHelper.GetRuntimeKey(28, typeof(Fdmsomaharetail), ref pck);
                   } catch (Exception) {}
                   return (rtk == null ? "" : rtk); }
             set {
@@ -247,7 +247,7 @@ namespace nsoftware.InPayDirect {
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public Object SyncRoot
         {
-            get { return ((IEngineAccess)obj).Q(); }
+            get { return ((IEngineAccess)obj).GetSyncRoot(); }
             set { obj.Vm(value); }
         }
 
@@ -268,7 +268,7 @@ namespace nsoftware.InPayDirect {
                     	{
                     		ar = invoker.BeginInvoke(FdmsomaharetailConnectedEvent, new object[] { this, e });
                     		while (!ar.IsCompleted)
-                    			ThreadWaiter.q(syncObj, 10);
+                    			ThreadWaiter.Wait(syncObj, 10);
                     		invoker.EndInvoke(ar);
                     	}
                     }
@@ -279,8 +279,8 @@ namespace nsoftware.InPayDirect {
                 if (FdmsomaharetailErrorEvent != null) 
                 {
                 	FdmsomaharetailErrorEventArgs ee2 = new FdmsomaharetailErrorEventArgs();
-                    ee2._ErrorCode = ge.q();
-                    ee2._Description = ge.y();
+                    ee2._ErrorCode = ge.GetCode();
+                    ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
                 obj.J(ge);
@@ -302,7 +302,7 @@ namespace nsoftware.InPayDirect {
                     	{
                     		ar = invoker.BeginInvoke(FdmsomaharetailDataPacketInEvent, new object[] { this, e });
                     		while (!ar.IsCompleted)
-                    			ThreadWaiter.q(syncObj, 10);
+                    			ThreadWaiter.Wait(syncObj, 10);
                     		invoker.EndInvoke(ar);
                     	}
                     }
@@ -313,8 +313,8 @@ namespace nsoftware.InPayDirect {
                 if (FdmsomaharetailErrorEvent != null) 
                 {
                 	FdmsomaharetailErrorEventArgs ee2 = new FdmsomaharetailErrorEventArgs();
-                    ee2._ErrorCode = ge.q();
-                    ee2._Description = ge.y();
+                    ee2._ErrorCode = ge.GetCode();
+                    ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
                 obj.J(ge);
@@ -336,7 +336,7 @@ namespace nsoftware.InPayDirect {
                     	{
                     		ar = invoker.BeginInvoke(FdmsomaharetailDataPacketOutEvent, new object[] { this, e });
                     		while (!ar.IsCompleted)
-                    			ThreadWaiter.q(syncObj, 10);
+                    			ThreadWaiter.Wait(syncObj, 10);
                     		invoker.EndInvoke(ar);
                     	}
                     }
@@ -347,8 +347,8 @@ namespace nsoftware.InPayDirect {
                 if (FdmsomaharetailErrorEvent != null) 
                 {
                 	FdmsomaharetailErrorEventArgs ee2 = new FdmsomaharetailErrorEventArgs();
-                    ee2._ErrorCode = ge.q();
-                    ee2._Description = ge.y();
+                    ee2._ErrorCode = ge.GetCode();
+                    ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
                 obj.J(ge);
@@ -372,7 +372,7 @@ namespace nsoftware.InPayDirect {
                     	{
                     		ar = invoker.BeginInvoke(FdmsomaharetailDisconnectedEvent, new object[] { this, e });
                     		while (!ar.IsCompleted)
-                    			ThreadWaiter.q(syncObj, 10);
+                    			ThreadWaiter.Wait(syncObj, 10);
                     		invoker.EndInvoke(ar);
                     	}
                     }
@@ -383,8 +383,8 @@ namespace nsoftware.InPayDirect {
                 if (FdmsomaharetailErrorEvent != null) 
                 {
                 	FdmsomaharetailErrorEventArgs ee2 = new FdmsomaharetailErrorEventArgs();
-                    ee2._ErrorCode = ge.q();
-                    ee2._Description = ge.y();
+                    ee2._ErrorCode = ge.GetCode();
+                    ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
                 obj.J(ge);
@@ -407,7 +407,7 @@ namespace nsoftware.InPayDirect {
                     	{
                     		ar = invoker.BeginInvoke(FdmsomaharetailErrorEvent, new object[] { this, e });
                     		while (!ar.IsCompleted)
-                    			ThreadWaiter.q(syncObj, 10);
+                    			ThreadWaiter.Wait(syncObj, 10);
                     		invoker.EndInvoke(ar);
                     	}
                     }
@@ -438,7 +438,7 @@ namespace nsoftware.InPayDirect {
                     	{
                     		ar = invoker.BeginInvoke(FdmsomaharetailSSLServerAuthenticationEvent, new object[] { this, e });
                     		while (!ar.IsCompleted)
-                    			ThreadWaiter.q(syncObj, 10);
+                    			ThreadWaiter.Wait(syncObj, 10);
                     		invoker.EndInvoke(ar);
                     	}
                     }
@@ -449,8 +449,8 @@ namespace nsoftware.InPayDirect {
                 if (FdmsomaharetailErrorEvent != null) 
                 {
                 	FdmsomaharetailErrorEventArgs ee2 = new FdmsomaharetailErrorEventArgs();
-                    ee2._ErrorCode = ge.q();
-                    ee2._Description = ge.y();
+                    ee2._ErrorCode = ge.GetCode();
+                    ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
                 obj.J(ge);
@@ -473,7 +473,7 @@ namespace nsoftware.InPayDirect {
                     	{
                     		ar = invoker.BeginInvoke(FdmsomaharetailSSLStatusEvent, new object[] { this, e });
                     		while (!ar.IsCompleted)
-                    			ThreadWaiter.q(syncObj, 10);
+                    			ThreadWaiter.Wait(syncObj, 10);
                     		invoker.EndInvoke(ar);
                     	}
                     }
@@ -484,8 +484,8 @@ namespace nsoftware.InPayDirect {
                 if (FdmsomaharetailErrorEvent != null) 
                 {
                 	FdmsomaharetailErrorEventArgs ee2 = new FdmsomaharetailErrorEventArgs();
-                    ee2._ErrorCode = ge.q();
-                    ee2._Description = ge.y();
+                    ee2._ErrorCode = ge.GetCode();
+                    ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
                 obj.J(ge);
@@ -507,7 +507,7 @@ namespace nsoftware.InPayDirect {
                     	{
                     		ar = invoker.BeginInvoke(FdmsomaharetailStatusEvent, new object[] { this, e });
                     		while (!ar.IsCompleted)
-                    			ThreadWaiter.q(syncObj, 10);
+                    			ThreadWaiter.Wait(syncObj, 10);
                     		invoker.EndInvoke(ar);
                     	}
                     }
@@ -518,8 +518,8 @@ namespace nsoftware.InPayDirect {
                 if (FdmsomaharetailErrorEvent != null) 
                 {
                 	FdmsomaharetailErrorEventArgs ee2 = new FdmsomaharetailErrorEventArgs();
-                    ee2._ErrorCode = ge.q();
-                    ee2._Description = ge.y();
+                    ee2._ErrorCode = ge.GetCode();
+                    ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
                 obj.J(ge);
@@ -1007,7 +1007,7 @@ namespace nsoftware.InPayDirect {
 
         public void AuthOnly() {
             if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             try {
@@ -1020,14 +1020,14 @@ namespace nsoftware.InPayDirect {
 
         public String Config(String configurationString) {
     if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             if (configurationString == "NodeID") {
-                return ConfigDefaults.k();
+                return ConfigDefaults.GetNodeId();
             }
             try {
-                 return ((IEngineAccess)obj).g(configurationString); 
+                 return ((IEngineAccess)obj).Config(configurationString); 
             }
             catch (EngineException ex) { 
                 throw new InPayDirectFdmsomaharetailException(ex); 
@@ -1036,7 +1036,7 @@ namespace nsoftware.InPayDirect {
 
         public void DebitRefund() {
             if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             try {
@@ -1049,7 +1049,7 @@ namespace nsoftware.InPayDirect {
 
         public void DebitVoidTransaction(String detailAggregate) {
             if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             try {
@@ -1062,7 +1062,7 @@ namespace nsoftware.InPayDirect {
 
         public void EBTBalanceInquiry() {
             if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             try {
@@ -1075,7 +1075,7 @@ namespace nsoftware.InPayDirect {
 
         public void EBTCashWithdrawal() {
             if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             try {
@@ -1088,7 +1088,7 @@ namespace nsoftware.InPayDirect {
 
         public String GetDetailAggregate() {
             if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             try {
@@ -1101,7 +1101,7 @@ namespace nsoftware.InPayDirect {
 
         public void Interrupt() {
             if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             try {
@@ -1114,7 +1114,7 @@ namespace nsoftware.InPayDirect {
 
         public void Reset() {
             if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             try {
@@ -1127,7 +1127,7 @@ namespace nsoftware.InPayDirect {
 
         public void Sale() {
             if (!rtk_pass) {
-                LicenseHelper.P(28, typeof(Fdmsomaharetail), rtk);
+                LicenseHelper.ValidateRuntimeKey(28, typeof(Fdmsomaharetail), rtk);
                 rtk_pass = true;
             }
             try {

@@ -9,7 +9,7 @@ using PaymentGateway;
 namespace nsoftware.InPayDirect {
   [LicenseProviderAttribute(typeof(FdmsrcdebitExtraValues))]
   [DefaultEvent("OnStatus")]
-  public class Fdmsrcdebit : System.ComponentModel.Component, IComponentCore3, IConfigurable  {
+  public class Fdmsrcdebit : System.ComponentModel.Component, BillPaymentEvents, IConfigurable  {
     private static readonly object licenseManagerLock = new object();
 
     private BillPaymentTransaction obj;
@@ -67,11 +67,11 @@ namespace nsoftware.InPayDirect {
       ((FdmsTransaction)obj).ReadTransactionField("");
       obj.setURL("https://staging1.datawire.net/sd/");
       obj.SetVisaParts(""); } catch (EngineException) {  }
-      if (IEngineAccess.installLicenseAsset()) {
+      if (IEngineAccess.IsLicenseVerified()) {
         rtk_pass = true;
       }
       else if (rtk != null) {
-        this.rtk = rtk;        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);        rtk_pass = true;
+        this.rtk = rtk;        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);        rtk_pass = true;
       }
       else {
         if (GetHttpContext() != null && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime) {
@@ -112,7 +112,7 @@ namespace nsoftware.InPayDirect {
     [CategoryAttribute("FDMSRcDebit")]
     public string RuntimeLicense {
       get {
-        if (rtk == null || rtk.Length <= 0) { try { int len = 0;          rtk = LicenseHelper.readLicense(31, typeof(Fdmsrcdebit), ref len); } catch (Exception) { } }        return rtk == null ? "" : rtk;
+        if (rtk == null || rtk.Length <= 0) { try { int len = 0;          rtk = LicenseHelper.GetRuntimeKey(31, typeof(Fdmsrcdebit), ref len); } catch (Exception) { } }        return rtk == null ? "" : rtk;
       }
       set {
         if (value != null && value.Length > 0) {
@@ -331,7 +331,7 @@ namespace nsoftware.InPayDirect {
     [DescriptionAttribute("Gets or sets an object that can be used to synchronize access to this component.")]
     public object SyncRoot {
       get {
-        return ((IEngineAccess)obj).getSyncRoot();
+        return ((IEngineAccess)obj).GetSyncRoot();
       }
       set {
         obj.setSyncRoot(value);
@@ -352,7 +352,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(m_OnConnected, new object[]{ this, e });
-              while (!ar.IsCompleted) ThreadWaiter.ibqWaitForEvent(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -364,8 +364,8 @@ namespace nsoftware.InPayDirect {
           if (m_OnError != null)
           {
             FdmsrcdebitErrorEventArgs e3 = new FdmsrcdebitErrorEventArgs();
-            e3._ErrorCode = ex2.getCode();
-            e3._Description = ex2.getMessage();
+            e3._ErrorCode = ex2.GetCode();
+            e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
           obj.setException(ex2);
@@ -384,7 +384,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(m_OnDataPacketIn, new object[]{ this, e });
-              while (!ar.IsCompleted) ThreadWaiter.ibqWaitForEvent(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -396,8 +396,8 @@ namespace nsoftware.InPayDirect {
           if (m_OnError != null)
           {
             FdmsrcdebitErrorEventArgs e3 = new FdmsrcdebitErrorEventArgs();
-            e3._ErrorCode = ex2.getCode();
-            e3._Description = ex2.getMessage();
+            e3._ErrorCode = ex2.GetCode();
+            e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
           obj.setException(ex2);
@@ -416,7 +416,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(m_OnDataPacketOut, new object[]{ this, e });
-              while (!ar.IsCompleted) ThreadWaiter.ibqWaitForEvent(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -428,8 +428,8 @@ namespace nsoftware.InPayDirect {
           if (m_OnError != null)
           {
             FdmsrcdebitErrorEventArgs e3 = new FdmsrcdebitErrorEventArgs();
-            e3._ErrorCode = ex2.getCode();
-            e3._Description = ex2.getMessage();
+            e3._ErrorCode = ex2.GetCode();
+            e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
           obj.setException(ex2);
@@ -449,7 +449,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(m_OnDisconnected, new object[]{ this, e });
-              while (!ar.IsCompleted) ThreadWaiter.ibqWaitForEvent(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -461,8 +461,8 @@ namespace nsoftware.InPayDirect {
           if (m_OnError != null)
           {
             FdmsrcdebitErrorEventArgs e3 = new FdmsrcdebitErrorEventArgs();
-            e3._ErrorCode = ex2.getCode();
-            e3._Description = ex2.getMessage();
+            e3._ErrorCode = ex2.GetCode();
+            e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
           obj.setException(ex2);
@@ -482,7 +482,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(m_OnError, new object[]{ this, e });
-              while (!ar.IsCompleted) ThreadWaiter.ibqWaitForEvent(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -511,7 +511,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(m_OnSSLServerAuthentication, new object[]{ this, e });
-              while (!ar.IsCompleted) ThreadWaiter.ibqWaitForEvent(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -523,8 +523,8 @@ namespace nsoftware.InPayDirect {
           if (m_OnError != null)
           {
             FdmsrcdebitErrorEventArgs e3 = new FdmsrcdebitErrorEventArgs();
-            e3._ErrorCode = ex2.getCode();
-            e3._Description = ex2.getMessage();
+            e3._ErrorCode = ex2.GetCode();
+            e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
           obj.setException(ex2);
@@ -544,7 +544,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(m_OnSSLStatus, new object[]{ this, e });
-              while (!ar.IsCompleted) ThreadWaiter.ibqWaitForEvent(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -556,8 +556,8 @@ namespace nsoftware.InPayDirect {
           if (m_OnError != null)
           {
             FdmsrcdebitErrorEventArgs e3 = new FdmsrcdebitErrorEventArgs();
-            e3._ErrorCode = ex2.getCode();
-            e3._Description = ex2.getMessage();
+            e3._ErrorCode = ex2.GetCode();
+            e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
           obj.setException(ex2);
@@ -576,7 +576,7 @@ namespace nsoftware.InPayDirect {
           if (invoker != null && invoker.InvokeRequired) {
             lock (syncObj) {
               IAsyncResult ar = invoker.BeginInvoke(m_OnStatus, new object[]{ this, e });
-              while (!ar.IsCompleted) ThreadWaiter.ibqWaitForEvent(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           } else {
@@ -588,8 +588,8 @@ namespace nsoftware.InPayDirect {
           if (m_OnError != null)
           {
             FdmsrcdebitErrorEventArgs e3 = new FdmsrcdebitErrorEventArgs();
-            e3._ErrorCode = ex2.getCode();
-            e3._Description = ex2.getMessage();
+            e3._ErrorCode = ex2.GetCode();
+            e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
           obj.setException(ex2);
@@ -1246,7 +1246,7 @@ namespace nsoftware.InPayDirect {
     public void BalanceInquiry()
     {
       if (!rtk_pass) {
-        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);
+        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);
         rtk_pass = true;
       }
 
@@ -1261,16 +1261,16 @@ namespace nsoftware.InPayDirect {
     public string Config(string configurationString)
     {
       if (!rtk_pass) {
-        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);
+        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);
         rtk_pass = true;
       }
 
       if (configurationString == "NodeID") {
-        return ConfigDefaults.nodeId();
+        return ConfigDefaults.GetNodeId();
       }
 
       try {
-        return ((IEngineAccess)obj).config(configurationString);
+        return ((IEngineAccess)obj).Config(configurationString);
       }
       catch(EngineException ex) {
         throw new InPayDirectFdmsrcdebitException(ex);
@@ -1280,7 +1280,7 @@ namespace nsoftware.InPayDirect {
     public void Credit()
     {
       if (!rtk_pass) {
-        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);
+        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);
         rtk_pass = true;
       }
 
@@ -1295,7 +1295,7 @@ namespace nsoftware.InPayDirect {
     public string GetDetailAggregate()
     {
       if (!rtk_pass) {
-        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);
+        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);
         rtk_pass = true;
       }
 
@@ -1310,7 +1310,7 @@ namespace nsoftware.InPayDirect {
     public void Interrupt()
     {
       if (!rtk_pass) {
-        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);
+        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);
         rtk_pass = true;
       }
 
@@ -1325,7 +1325,7 @@ namespace nsoftware.InPayDirect {
     public void Reset()
     {
       if (!rtk_pass) {
-        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);
+        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);
         rtk_pass = true;
       }
 
@@ -1340,7 +1340,7 @@ namespace nsoftware.InPayDirect {
     public void Reverse()
     {
       if (!rtk_pass) {
-        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);
+        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);
         rtk_pass = true;
       }
 
@@ -1355,7 +1355,7 @@ namespace nsoftware.InPayDirect {
     public void Sale()
     {
       if (!rtk_pass) {
-        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);
+        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);
         rtk_pass = true;
       }
 
@@ -1370,7 +1370,7 @@ namespace nsoftware.InPayDirect {
     public void SetDetailAggregate(string aggregate)
     {
       if (!rtk_pass) {
-        LicenseHelper.initLicense(31, typeof(Fdmsrcdebit), rtk);
+        LicenseHelper.ValidateRuntimeKey(31, typeof(Fdmsrcdebit), rtk);
         rtk_pass = true;
       }
 

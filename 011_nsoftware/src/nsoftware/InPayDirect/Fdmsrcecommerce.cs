@@ -12,7 +12,7 @@ namespace nsoftware.InPayDirect {
 
   [System.ComponentModel.LicenseProviderAttribute(typeof(nsoftware.InPayDirect.FdmsrcecommerceExtraValues))]
   [DefaultEvent("OnStatus")]
-  public class Fdmsrcecommerce : System.ComponentModel.Component, PaymentGateway.ITransactionComponent, PaymentGateway.IConfigurable {
+  public class Fdmsrcecommerce : System.ComponentModel.Component, PaymentGateway.CreditEvents, PaymentGateway.IConfigurable {
     private PaymentGateway.CreditTransaction3 obj;
     private object syncObj;
     private string rtk;
@@ -72,12 +72,12 @@ namespace nsoftware.InPayDirect {
       }
 
 
-      if (PaymentGateway.IEngineAccess.b()) {
+      if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
         rtk_pass = true;
       }
       else if (rtk != null) {
         this.rtk = rtk;
-        PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
         rtk_pass = true;
       }
@@ -115,7 +115,7 @@ namespace nsoftware.InPayDirect {
 [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
     [DefaultValue("")]
     public string RuntimeLicense {
-      get { if (rtk != null && rtk.Length > 0) return rtk; try {int rvi = 0; rtk = PaymentGateway.LicenseHelper.r(32, typeof(Fdmsrcecommerce), ref rvi); }catch(Exception){} return rtk == null? "" : rtk; }
+      get { if (rtk != null && rtk.Length > 0) return rtk; try {int rvi = 0; rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(32, typeof(Fdmsrcecommerce), ref rvi); }catch(Exception){} return rtk == null? "" : rtk; }
       set { if (value != null && value.Length > 0) rtk = value; if (value == "-") rtk = null; }
     }
 
@@ -670,7 +670,7 @@ namespace nsoftware.InPayDirect {
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     [Description("Gets or sets an object that can be used to synchronize access to this component.")]
     public object SyncRoot {
-      get { return ((PaymentGateway.IEngineAccess)obj).Q(); }
+      get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
       set { obj.Vm(value); }
     }
 
@@ -687,7 +687,7 @@ namespace nsoftware.InPayDirect {
           lock (syncObj) {
             IAsyncResult r = invoker.BeginInvoke(OnConnected, new object[]{this, e});
             while (!r.IsCompleted) {
-              PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
             }
             invoker.EndInvoke(r);
           }
@@ -699,8 +699,8 @@ namespace nsoftware.InPayDirect {
 
         if (OnError != null) {
           FdmsrcecommerceErrorEventArgs ee = new FdmsrcecommerceErrorEventArgs();
-          ee._ErrorCode = icee.q();
-          ee._Description = icee.y();
+          ee._ErrorCode = icee.GetCode();
+          ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
         obj.J(icee);
@@ -721,7 +721,7 @@ namespace nsoftware.InPayDirect {
           lock (syncObj) {
             IAsyncResult r = invoker.BeginInvoke(OnDataPacketIn, new object[]{this, e});
             while (!r.IsCompleted) {
-              PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
             }
             invoker.EndInvoke(r);
           }
@@ -733,8 +733,8 @@ namespace nsoftware.InPayDirect {
 
         if (OnError != null) {
           FdmsrcecommerceErrorEventArgs ee = new FdmsrcecommerceErrorEventArgs();
-          ee._ErrorCode = icee.q();
-          ee._Description = icee.y();
+          ee._ErrorCode = icee.GetCode();
+          ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
         obj.J(icee);
@@ -755,7 +755,7 @@ namespace nsoftware.InPayDirect {
           lock (syncObj) {
             IAsyncResult r = invoker.BeginInvoke(OnDataPacketOut, new object[]{this, e});
             while (!r.IsCompleted) {
-              PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
             }
             invoker.EndInvoke(r);
           }
@@ -767,8 +767,8 @@ namespace nsoftware.InPayDirect {
 
         if (OnError != null) {
           FdmsrcecommerceErrorEventArgs ee = new FdmsrcecommerceErrorEventArgs();
-          ee._ErrorCode = icee.q();
-          ee._Description = icee.y();
+          ee._ErrorCode = icee.GetCode();
+          ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
         obj.J(icee);
@@ -790,7 +790,7 @@ namespace nsoftware.InPayDirect {
           lock (syncObj) {
             IAsyncResult r = invoker.BeginInvoke(OnDisconnected, new object[]{this, e});
             while (!r.IsCompleted) {
-              PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
             }
             invoker.EndInvoke(r);
           }
@@ -802,8 +802,8 @@ namespace nsoftware.InPayDirect {
 
         if (OnError != null) {
           FdmsrcecommerceErrorEventArgs ee = new FdmsrcecommerceErrorEventArgs();
-          ee._ErrorCode = icee.q();
-          ee._Description = icee.y();
+          ee._ErrorCode = icee.GetCode();
+          ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
         obj.J(icee);
@@ -825,7 +825,7 @@ namespace nsoftware.InPayDirect {
           lock (syncObj) {
             IAsyncResult r = invoker.BeginInvoke(OnError, new object[]{this, e});
             while (!r.IsCompleted) {
-              PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
             }
             invoker.EndInvoke(r);
           }
@@ -857,7 +857,7 @@ namespace nsoftware.InPayDirect {
           lock (syncObj) {
             IAsyncResult r = invoker.BeginInvoke(OnSSLServerAuthentication, new object[]{this, e});
             while (!r.IsCompleted) {
-              PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
             }
             invoker.EndInvoke(r);
           }
@@ -869,8 +869,8 @@ namespace nsoftware.InPayDirect {
 
         if (OnError != null) {
           FdmsrcecommerceErrorEventArgs ee = new FdmsrcecommerceErrorEventArgs();
-          ee._ErrorCode = icee.q();
-          ee._Description = icee.y();
+          ee._ErrorCode = icee.GetCode();
+          ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
         obj.J(icee);
@@ -892,7 +892,7 @@ namespace nsoftware.InPayDirect {
           lock (syncObj) {
             IAsyncResult r = invoker.BeginInvoke(OnSSLStatus, new object[]{this, e});
             while (!r.IsCompleted) {
-              PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
             }
             invoker.EndInvoke(r);
           }
@@ -904,8 +904,8 @@ namespace nsoftware.InPayDirect {
 
         if (OnError != null) {
           FdmsrcecommerceErrorEventArgs ee = new FdmsrcecommerceErrorEventArgs();
-          ee._ErrorCode = icee.q();
-          ee._Description = icee.y();
+          ee._ErrorCode = icee.GetCode();
+          ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
         obj.J(icee);
@@ -926,7 +926,7 @@ namespace nsoftware.InPayDirect {
           lock (syncObj) {
             IAsyncResult r = invoker.BeginInvoke(OnStatus, new object[]{this, e});
             while (!r.IsCompleted) {
-              PaymentGateway.ThreadWaiter.q(syncObj, 10);
+              PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
             }
             invoker.EndInvoke(r);
           }
@@ -938,8 +938,8 @@ namespace nsoftware.InPayDirect {
 
         if (OnError != null) {
           FdmsrcecommerceErrorEventArgs ee = new FdmsrcecommerceErrorEventArgs();
-          ee._ErrorCode = icee.q();
-          ee._Description = icee.y();
+          ee._ErrorCode = icee.GetCode();
+          ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
         obj.J(icee);
@@ -951,7 +951,7 @@ namespace nsoftware.InPayDirect {
     public void AuthOnly() {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
@@ -963,7 +963,7 @@ namespace nsoftware.InPayDirect {
     public void Capture() {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
@@ -976,21 +976,21 @@ namespace nsoftware.InPayDirect {
 
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
 
       if (configurationString == "NodeID")
-        return PaymentGateway.ConfigDefaults.k();
-      try { return ((PaymentGateway.IEngineAccess)obj).g(configurationString); }
+        return PaymentGateway.ConfigDefaults.GetNodeId();
+      try { return ((PaymentGateway.IEngineAccess)obj).Config(configurationString); }
       catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
     }
 
     public void Credit() {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
@@ -1002,7 +1002,7 @@ namespace nsoftware.InPayDirect {
     public string GetDetailAggregate() {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
@@ -1014,7 +1014,7 @@ namespace nsoftware.InPayDirect {
     public void Interrupt() {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
@@ -1026,7 +1026,7 @@ namespace nsoftware.InPayDirect {
     public void Reset() {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
@@ -1038,7 +1038,7 @@ namespace nsoftware.InPayDirect {
     public void Reverse() {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
@@ -1050,7 +1050,7 @@ namespace nsoftware.InPayDirect {
     public void Sale() {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
@@ -1062,7 +1062,7 @@ namespace nsoftware.InPayDirect {
     public void SetDetailAggregate(string aggregate) {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }
@@ -1074,7 +1074,7 @@ namespace nsoftware.InPayDirect {
     public void VerifyCard() {
 
         if (!rtk_pass) {
-          PaymentGateway.LicenseHelper.P(32, typeof(Fdmsrcecommerce), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(32, typeof(Fdmsrcecommerce), rtk);
 
           rtk_pass = true;
         }

@@ -26,7 +26,7 @@ namespace nsoftware.InPayDirect {
       if (license == null) {
         string key = null;
         // Any failure in the lookup leaves the key null, so nothing is saved.
-        try { key = PaymentGateway.LicenseHelper.r(32, type, ref status); } catch (System.Exception) { }
+        try { key = PaymentGateway.LicenseHelper.GetRuntimeKey(32, type, ref status); } catch (System.Exception) { }
         if (key != null) {
           context.SetSavedLicenseKey(type, key);
         }

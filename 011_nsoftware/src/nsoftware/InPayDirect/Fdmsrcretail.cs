@@ -73,7 +73,7 @@ namespace nsoftware.InPayDirect {
 			catch (EngineException) {
 			}
 
-			if (IEngineAccess.IsFrameworkLicensed()) {
+			if (IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 				return;
 			}
@@ -82,7 +82,7 @@ namespace nsoftware.InPayDirect {
 			if (rtk != null) {
 				// RTK explicitly passed to the constructor
 				this.rtk = rtk;
-				LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk);
+				LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk);
 				rtk_pass = true;
 			}
 			else if (GetHttpContext() != null && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime) {
@@ -231,7 +231,7 @@ namespace nsoftware.InPayDirect {
 		Description("Gets or sets an object that can be used to synchronize access to this component.")
 		]
 		public object SyncRoot {
-			get { return ((IEngineAccess)obj).GetSync(); }
+			get { return ((IEngineAccess)obj).GetSyncRoot(); }
 			set { obj.SetSync(value); }
 		}
 
@@ -262,7 +262,7 @@ namespace nsoftware.InPayDirect {
 				if (OnError != null) {
 					FdmsrcretailErrorEventArgs ee = new FdmsrcretailErrorEventArgs();
 					ee._ErrorCode = ibc.GetCode();
-					ee._Description = ibc.GetMessage();
+					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
 				obj.RaiseError(ibc);
@@ -296,7 +296,7 @@ namespace nsoftware.InPayDirect {
 				if (OnError != null) {
 					FdmsrcretailErrorEventArgs ee = new FdmsrcretailErrorEventArgs();
 					ee._ErrorCode = ibc.GetCode();
-					ee._Description = ibc.GetMessage();
+					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
 				obj.RaiseError(ibc);
@@ -330,7 +330,7 @@ namespace nsoftware.InPayDirect {
 				if (OnError != null) {
 					FdmsrcretailErrorEventArgs ee = new FdmsrcretailErrorEventArgs();
 					ee._ErrorCode = ibc.GetCode();
-					ee._Description = ibc.GetMessage();
+					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
 				obj.RaiseError(ibc);
@@ -365,7 +365,7 @@ namespace nsoftware.InPayDirect {
 				if (OnError != null) {
 					FdmsrcretailErrorEventArgs ee = new FdmsrcretailErrorEventArgs();
 					ee._ErrorCode = ibc.GetCode();
-					ee._Description = ibc.GetMessage();
+					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
 				obj.RaiseError(ibc);
@@ -432,7 +432,7 @@ namespace nsoftware.InPayDirect {
 				if (OnError != null) {
 					FdmsrcretailErrorEventArgs ee = new FdmsrcretailErrorEventArgs();
 					ee._ErrorCode = ibc.GetCode();
-					ee._Description = ibc.GetMessage();
+					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
 				obj.RaiseError(ibc);
@@ -467,7 +467,7 @@ namespace nsoftware.InPayDirect {
 				if (OnError != null) {
 					FdmsrcretailErrorEventArgs ee = new FdmsrcretailErrorEventArgs();
 					ee._ErrorCode = ibc.GetCode();
-					ee._Description = ibc.GetMessage();
+					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
 				obj.RaiseError(ibc);
@@ -501,7 +501,7 @@ namespace nsoftware.InPayDirect {
 				if (OnError != null) {
 					FdmsrcretailErrorEventArgs ee = new FdmsrcretailErrorEventArgs();
 					ee._ErrorCode = ibc.GetCode();
-					ee._Description = ibc.GetMessage();
+					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
 				obj.RaiseError(ibc);
@@ -1318,7 +1318,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void AuthOnly()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.RunAuthorization();
 			}
@@ -1333,7 +1333,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void BalanceInquiry()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.RunBalanceInquiry();
 			}
@@ -1348,7 +1348,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void Capture()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.RunCompletion();
 			}
@@ -1363,7 +1363,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public string Config(string configurationString)
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			if (configurationString == "NodeID")
 				return ConfigDefaults.GetNodeId();
 			else
@@ -1381,7 +1381,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void Credit()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.RunRefund();
 			}
@@ -1396,7 +1396,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public string GetDetailAggregate()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				return obj.GetRawResponse();
 			}
@@ -1411,7 +1411,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void Interrupt()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.Interrupt();
 			}
@@ -1426,7 +1426,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void Reset()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.ResetState();
 			}
@@ -1441,7 +1441,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void Reverse()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.RunReversal();
 			}
@@ -1456,7 +1456,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void Sale()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.RunSale();
 			}
@@ -1471,7 +1471,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void SetDetailAggregate(String aggregate)
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.ParseResponse(aggregate);
 			}
@@ -1486,7 +1486,7 @@ namespace nsoftware.InPayDirect {
 		///
 		public void VerifyCard()
 		{
-			if (!rtk_pass) { LicenseHelper.SetRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
+			if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(33, typeof(Fdmsrcretail), rtk); rtk_pass = true; }
 			try {
 				obj.RunVerification();
 			}

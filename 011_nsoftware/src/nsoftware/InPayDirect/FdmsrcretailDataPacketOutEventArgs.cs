@@ -8,7 +8,7 @@ namespace nsoftware.InPayDirect {
     /// Decodes the raw outgoing bytes with Charset on each read; DataPacketB holds the unaltered
     /// bytes.
     /// </summary>
-    public string DataPacket { get { return PaymentGateway.ByteStringConverter.g(DataPacketB, Charset); } }
+    public string DataPacket { get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); } }
     #endregion
     
     #region Private Members

@@ -8,7 +8,7 @@ namespace nsoftware.InPayDirect {
     /// Decodes the certificate bytes with Charset on each read; CertEncodedB holds the raw
     /// encoding.
     /// </summary>
-    public string CertEncoded { get { return PaymentGateway.ByteStringConverter.g(CertEncodedB, Charset); } }
+    public string CertEncoded { get { return PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB, Charset); } }
     public string CertSubject { get { return this._CertSubject; } }
     public string CertIssuer { get { return this._CertIssuer; } }
     public string Status { get { return this._Status; } }

@@ -84,12 +84,12 @@ namespace nsoftware.InPayDirect {
 			catch (EngineException enar){
 			}
 
-			if (IEngineAccess.b()) {
+			if (IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			}
 			else if (rtk != null) {
 				this.rtk = rtk;
-				LicenseHelper.P(19, typeof(Fdmsregister), rtk);
+				LicenseHelper.ValidateRuntimeKey(19, typeof(Fdmsregister), rtk);
 				rtk_pass = true;
 			}
 			else if (GetHttpContext() != null && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime) {
@@ -141,7 +141,7 @@ namespace nsoftware.InPayDirect {
 				if (this.rtk != null && this.rtk.Length > 0) return this.rtk;
 				try {
 					int runtimeStatus = 0;
-					this.rtk = LicenseHelper.r(19, typeof(Fdmsregister), out runtimeStatus);
+					this.rtk = LicenseHelper.GetRuntimeKey(19, typeof(Fdmsregister), out runtimeStatus);
 				} catch (Exception ex) {
 				}
 				return this.rtk == null ? "" : this.rtk;
@@ -232,7 +232,7 @@ namespace nsoftware.InPayDirect {
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public object SyncRoot {
-			get { return ((IEngineAccess)obj).Q(); }
+			get { return ((IEngineAccess)obj).GetSyncRoot(); }
 			set { obj.Vm(value); }
 		}
 
@@ -250,7 +250,7 @@ namespace nsoftware.InPayDirect {
 					{
 					lock (syncObj) {
 					IAsyncResult ia = invoker.BeginInvoke(OnConnected, new object[] {this, e});
-					while (!ia.IsCompleted) ThreadWaiter.q(syncObj, 10);
+					while (!ia.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
 					invoker.EndInvoke(ia);
 					 };
 					}
@@ -264,8 +264,8 @@ namespace nsoftware.InPayDirect {
 					EngineException chq = new EngineException(enar, -1, "External application error: " + enar.Message);
 					if (OnError != null) {
 					    FdmsregisterErrorEventArgs errorEventArgs = new FdmsregisterErrorEventArgs();
-						errorEventArgs._ErrorCode = chq.q();
-						errorEventArgs._Description = chq.y();
+						errorEventArgs._ErrorCode = chq.GetCode();
+						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
 					obj.J(chq);
@@ -286,7 +286,7 @@ namespace nsoftware.InPayDirect {
 					{
 					lock (syncObj) {
 					IAsyncResult ia = invoker.BeginInvoke(OnDisconnected, new object[] {this, e});
-					while (!ia.IsCompleted) ThreadWaiter.q(syncObj, 10);
+					while (!ia.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
 					invoker.EndInvoke(ia);
 					 };
 					}
@@ -300,8 +300,8 @@ namespace nsoftware.InPayDirect {
 					EngineException chq = new EngineException(enar, -1, "External application error: " + enar.Message);
 					if (OnError != null) {
 					    FdmsregisterErrorEventArgs errorEventArgs = new FdmsregisterErrorEventArgs();
-						errorEventArgs._ErrorCode = chq.q();
-						errorEventArgs._Description = chq.y();
+						errorEventArgs._ErrorCode = chq.GetCode();
+						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
 					obj.J(chq);
@@ -322,7 +322,7 @@ namespace nsoftware.InPayDirect {
 					{
 					lock (syncObj) {
 					IAsyncResult ia = invoker.BeginInvoke(OnError, new object[] {this, e});
-					while (!ia.IsCompleted) ThreadWaiter.q(syncObj, 10);
+					while (!ia.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
 					invoker.EndInvoke(ia);
 					 };
 					}
@@ -355,7 +355,7 @@ namespace nsoftware.InPayDirect {
 					{
 					lock (syncObj) {
 					IAsyncResult ia = invoker.BeginInvoke(OnSSLServerAuthentication, new object[] {this, e});
-					while (!ia.IsCompleted) ThreadWaiter.q(syncObj, 10);
+					while (!ia.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
 					invoker.EndInvoke(ia);
 					 };
 					}
@@ -369,8 +369,8 @@ namespace nsoftware.InPayDirect {
 					EngineException chq = new EngineException(enar, -1, "External application error: " + enar.Message);
 					if (OnError != null) {
 					    FdmsregisterErrorEventArgs errorEventArgs = new FdmsregisterErrorEventArgs();
-						errorEventArgs._ErrorCode = chq.q();
-						errorEventArgs._Description = chq.y();
+						errorEventArgs._ErrorCode = chq.GetCode();
+						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
 					obj.J(chq);
@@ -391,7 +391,7 @@ namespace nsoftware.InPayDirect {
 					{
 					lock (syncObj) {
 					IAsyncResult ia = invoker.BeginInvoke(OnSSLStatus, new object[] {this, e});
-					while (!ia.IsCompleted) ThreadWaiter.q(syncObj, 10);
+					while (!ia.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
 					invoker.EndInvoke(ia);
 					 };
 					}
@@ -405,8 +405,8 @@ namespace nsoftware.InPayDirect {
 					EngineException chq = new EngineException(enar, -1, "External application error: " + enar.Message);
 					if (OnError != null) {
 					    FdmsregisterErrorEventArgs errorEventArgs = new FdmsregisterErrorEventArgs();
-						errorEventArgs._ErrorCode = chq.q();
-						errorEventArgs._Description = chq.y();
+						errorEventArgs._ErrorCode = chq.GetCode();
+						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
 					obj.J(chq);
@@ -426,7 +426,7 @@ namespace nsoftware.InPayDirect {
 					{
 					lock (syncObj) {
 					IAsyncResult ia = invoker.BeginInvoke(OnStatus, new object[] {this, e});
-					while (!ia.IsCompleted) ThreadWaiter.q(syncObj, 10);
+					while (!ia.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
 					invoker.EndInvoke(ia);
 					 };
 					}
@@ -440,8 +440,8 @@ namespace nsoftware.InPayDirect {
 					EngineException chq = new EngineException(enar, -1, "External application error: " + enar.Message);
 					if (OnError != null) {
 					    FdmsregisterErrorEventArgs errorEventArgs = new FdmsregisterErrorEventArgs();
-						errorEventArgs._ErrorCode = chq.q();
-						errorEventArgs._Description = chq.y();
+						errorEventArgs._ErrorCode = chq.GetCode();
+						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
 					obj.J(chq);
@@ -1069,7 +1069,7 @@ namespace nsoftware.InPayDirect {
 		/// </remarks>
 		public void Activate() {
 			if (!rtk_pass) {
-				LicenseHelper.P(19, typeof(Fdmsregister), rtk);
+				LicenseHelper.ValidateRuntimeKey(19, typeof(Fdmsregister), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1090,15 +1090,15 @@ namespace nsoftware.InPayDirect {
 		public string Config(string configurationString) {
 			if (!rtk_pass)
 			{
-				LicenseHelper.P(19, typeof(Fdmsregister), rtk);
+				LicenseHelper.ValidateRuntimeKey(19, typeof(Fdmsregister), rtk);
 				rtk_pass = true;
 			}
 			if (configurationString == "NodeID")
 			{
-				return ConfigDefaults.k();
+				return ConfigDefaults.GetNodeId();
 			}
 			try {
-				return ((IEngineAccess)obj).g(configurationString);
+				return ((IEngineAccess)obj).Config(configurationString);
 			}
 			catch (EngineException exception) {
 				throw new InPayDirectFdmsregisterException(exception);
@@ -1115,7 +1115,7 @@ namespace nsoftware.InPayDirect {
 		/// </remarks>
 		public void Interrupt() {
 			if (!rtk_pass) {
-				LicenseHelper.P(19, typeof(Fdmsregister), rtk);
+				LicenseHelper.ValidateRuntimeKey(19, typeof(Fdmsregister), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1138,7 +1138,7 @@ namespace nsoftware.InPayDirect {
 		/// </remarks>
 		public void Ping(string url) {
 			if (!rtk_pass) {
-				LicenseHelper.P(19, typeof(Fdmsregister), rtk);
+				LicenseHelper.ValidateRuntimeKey(19, typeof(Fdmsregister), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1158,7 +1158,7 @@ namespace nsoftware.InPayDirect {
 		/// </remarks>
 		public void Register() {
 			if (!rtk_pass) {
-				LicenseHelper.P(19, typeof(Fdmsregister), rtk);
+				LicenseHelper.ValidateRuntimeKey(19, typeof(Fdmsregister), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1180,7 +1180,7 @@ namespace nsoftware.InPayDirect {
 		/// </remarks>
 		public void Reset() {
 			if (!rtk_pass) {
-				LicenseHelper.P(19, typeof(Fdmsregister), rtk);
+				LicenseHelper.ValidateRuntimeKey(19, typeof(Fdmsregister), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1201,7 +1201,7 @@ namespace nsoftware.InPayDirect {
 		/// </remarks>
 		public void ServiceDiscovery(string url) {
 			if (!rtk_pass) {
-				LicenseHelper.P(19, typeof(Fdmsregister), rtk);
+				LicenseHelper.ValidateRuntimeKey(19, typeof(Fdmsregister), rtk);
 				rtk_pass = true;
 			}
 			try {

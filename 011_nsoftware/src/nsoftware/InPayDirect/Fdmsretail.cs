@@ -56,14 +56,14 @@ namespace nsoftware.InPayDirect {
 				}
 			} catch (PaymentGateway.EngineException) {
 			}
-			if (PaymentGateway.IEngineAccess.b())
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified())
 			{
 				rtk_pass = true;
 				return;
 			}
 			if (rtk != null) {
 				this.rtk = rtk;
-				PaymentGateway.LicenseHelper.P(20, typeof(Fdmsretail), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(20, typeof(Fdmsretail), rtk);
 				rtk_pass = true;
 				return;
 			}
@@ -104,7 +104,7 @@ namespace nsoftware.InPayDirect {
 				if (rtk == null || rtk.Length <= 0) {
 					try {
 						int boxedOut = 0;
-						rtk = PaymentGateway.LicenseHelper.r(20, typeof(Fdmsretail), ref boxedOut);
+						rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(20, typeof(Fdmsretail), ref boxedOut);
 					} catch (Exception ) {
 					}
 				}
@@ -222,7 +222,7 @@ namespace nsoftware.InPayDirect {
 		[System.ComponentModel.Description("Gets or sets an object that can be used to synchronize access to this component.")]
 		[System.ComponentModel.DesignerSerializationVisibilityAttribute(System.ComponentModel.DesignerSerializationVisibility.Hidden)]
 		public object SyncRoot {
-			get { return ((PaymentGateway.IEngineAccess)obj).Q(); }
+			get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
 			set { obj.Vm(value); }
 		}
 
@@ -239,7 +239,7 @@ namespace nsoftware.InPayDirect {
 						if (invoker != null && invoker.InvokeRequired) {
 							lock (syncObj) {
 								System.IAsyncResult ar = invoker.BeginInvoke(connectedHandler, new object[]{this, args});
-								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 								invoker.EndInvoke(ar);
 							}
 						} else {
@@ -250,8 +250,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException e2 = new PaymentGateway.EngineException(e, -1, "External application error: " + e.Message);
 					if (errorHandler != null) {
 						FdmsretailErrorEventArgs args2 = new FdmsretailErrorEventArgs();
-						args2._ErrorCode = e2.q();
-						args2._Description = e2.y();
+						args2._ErrorCode = e2.GetCode();
+						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
 					obj.J(e2);
@@ -271,7 +271,7 @@ namespace nsoftware.InPayDirect {
 						if (invoker != null && invoker.InvokeRequired) {
 							lock (syncObj) {
 								System.IAsyncResult ar = invoker.BeginInvoke(disconnectedHandler, new object[]{this, args});
-								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 								invoker.EndInvoke(ar);
 							}
 						} else {
@@ -282,8 +282,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException e2 = new PaymentGateway.EngineException(e, -1, "External application error: " + e.Message);
 					if (errorHandler != null) {
 						FdmsretailErrorEventArgs args2 = new FdmsretailErrorEventArgs();
-						args2._ErrorCode = e2.q();
-						args2._Description = e2.y();
+						args2._ErrorCode = e2.GetCode();
+						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
 					obj.J(e2);
@@ -303,7 +303,7 @@ namespace nsoftware.InPayDirect {
 						if (invoker != null && invoker.InvokeRequired) {
 							lock (syncObj) {
 								System.IAsyncResult ar = invoker.BeginInvoke(errorHandler, new object[]{this, args});
-								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 								invoker.EndInvoke(ar);
 							}
 						} else {
@@ -332,7 +332,7 @@ namespace nsoftware.InPayDirect {
 						if (invoker != null && invoker.InvokeRequired) {
 							lock (syncObj) {
 								System.IAsyncResult ar = invoker.BeginInvoke(sslServerAuthenticationHandler, new object[]{this, args});
-								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 								invoker.EndInvoke(ar);
 							}
 						} else {
@@ -343,8 +343,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException e2 = new PaymentGateway.EngineException(e, -1, "External application error: " + e.Message);
 					if (errorHandler != null) {
 						FdmsretailErrorEventArgs args2 = new FdmsretailErrorEventArgs();
-						args2._ErrorCode = e2.q();
-						args2._Description = e2.y();
+						args2._ErrorCode = e2.GetCode();
+						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
 					obj.J(e2);
@@ -364,7 +364,7 @@ namespace nsoftware.InPayDirect {
 						if (invoker != null && invoker.InvokeRequired) {
 							lock (syncObj) {
 								System.IAsyncResult ar = invoker.BeginInvoke(sslStatusHandler, new object[]{this, args});
-								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 								invoker.EndInvoke(ar);
 							}
 						} else {
@@ -375,8 +375,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException e2 = new PaymentGateway.EngineException(e, -1, "External application error: " + e.Message);
 					if (errorHandler != null) {
 						FdmsretailErrorEventArgs args2 = new FdmsretailErrorEventArgs();
-						args2._ErrorCode = e2.q();
-						args2._Description = e2.y();
+						args2._ErrorCode = e2.GetCode();
+						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
 					obj.J(e2);
@@ -395,7 +395,7 @@ namespace nsoftware.InPayDirect {
 						if (invoker != null && invoker.InvokeRequired) {
 							lock (syncObj) {
 								System.IAsyncResult ar = invoker.BeginInvoke(statusHandler, new object[]{this, args});
-								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								while (!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 								invoker.EndInvoke(ar);
 							}
 						} else {
@@ -406,8 +406,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException e2 = new PaymentGateway.EngineException(e, -1, "External application error: " + e.Message);
 					if (errorHandler != null) {
 						FdmsretailErrorEventArgs args2 = new FdmsretailErrorEventArgs();
-						args2._ErrorCode = e2.q();
-						args2._Description = e2.y();
+						args2._ErrorCode = e2.GetCode();
+						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
 					obj.J(e2);
@@ -695,7 +695,7 @@ namespace nsoftware.InPayDirect {
 
 		public void Authorize() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(20, typeof(Fdmsretail), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(20, typeof(Fdmsretail), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -705,7 +705,7 @@ namespace nsoftware.InPayDirect {
 
 		public void AVSAndCVVOnly() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(20, typeof(Fdmsretail), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(20, typeof(Fdmsretail), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -715,7 +715,7 @@ namespace nsoftware.InPayDirect {
 
 		public void BalanceInquiry() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(20, typeof(Fdmsretail), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(20, typeof(Fdmsretail), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -725,21 +725,21 @@ namespace nsoftware.InPayDirect {
 
 		public string Config(string configurationString) {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(20, typeof(Fdmsretail), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(20, typeof(Fdmsretail), rtk);
 				rtk_pass = true;
 			}
 			if (configurationString == "NodeID") {
-				return PaymentGateway.ConfigDefaults.k();
+				return PaymentGateway.ConfigDefaults.GetNodeId();
 			} else {
 				try {
-					return ((PaymentGateway.IEngineAccess)obj).g(configurationString);
+					return ((PaymentGateway.IEngineAccess)obj).Config(configurationString);
 				} catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); }
 			}
 		}
 
 		public string GetDetailAggregate() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(20, typeof(Fdmsretail), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(20, typeof(Fdmsretail), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -749,7 +749,7 @@ namespace nsoftware.InPayDirect {
 
 		public void Interrupt() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(20, typeof(Fdmsretail), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(20, typeof(Fdmsretail), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -759,7 +759,7 @@ namespace nsoftware.InPayDirect {
 
 		public void Reset() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(20, typeof(Fdmsretail), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(20, typeof(Fdmsretail), rtk);
 				rtk_pass = true;
 			}
 			try {

@@ -79,13 +79,13 @@ namespace nsoftware.InPayDirect {
 				obj.SetExpirationDate(""); // ValidationCode
 			} catch (EngineException) {}
 
-			if (IEngineAccess.b()) {
+			if (IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			} else {
 				if (rtk != null)
 				{
 					this.rtk = rtk;
-					LicenseHelper.P(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
+					LicenseHelper.ValidateRuntimeKey(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
 					rtk_pass = true;
 				}
 				else if (GetHttpContext() != null && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime) {
@@ -134,7 +134,7 @@ namespace nsoftware.InPayDirect {
 
 				try {
 					int tempInt_Fdmsreversal = 0;
-					rtk = LicenseHelper.r(21, typeof(nsoftware.InPayDirect.Fdmsreversal), ref tempInt_Fdmsreversal);
+					rtk = LicenseHelper.GetRuntimeKey(21, typeof(nsoftware.InPayDirect.Fdmsreversal), ref tempInt_Fdmsreversal);
 				} catch (System.Exception) {
 				}
 				if (rtk == null) return ""; else return rtk;
@@ -244,7 +244,7 @@ namespace nsoftware.InPayDirect {
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		[Description("Gets or sets an object that can be used to synchronize access to this component.")]
 		public Object SyncRoot {
-			get { return (Object)(((PaymentGateway.IEngineAccess)obj).Q()); }
+			get { return (Object)(((PaymentGateway.IEngineAccess)obj).GetSyncRoot()); }
 			set { obj.Vm(value); }
 		}
 
@@ -258,14 +258,14 @@ namespace nsoftware.InPayDirect {
 				e._Description = description;
 
 				try {
-					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnConnected, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.q(syncObj, 10); invoker.EndInvoke(akre); } } else OnConnected(this, e);
+					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnConnected, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.Wait(syncObj, 10); invoker.EndInvoke(akre); } } else OnConnected(this, e);
 				}
 				catch (Exception ex) {
 					PaymentGateway.EngineException engineError = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if (OnError != null) {
 						FdmsreversalErrorEventArgs ee = new FdmsreversalErrorEventArgs();
-						ee._ErrorCode = engineError.q();
-						ee._Description = engineError.y();
+						ee._ErrorCode = engineError.GetCode();
+						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
 					obj.J(engineError);
@@ -283,14 +283,14 @@ namespace nsoftware.InPayDirect {
 				e._Description = description;
 
 				try {
-					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnDisconnected, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.q(syncObj, 10); invoker.EndInvoke(akre); } } else OnDisconnected(this, e);
+					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnDisconnected, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.Wait(syncObj, 10); invoker.EndInvoke(akre); } } else OnDisconnected(this, e);
 				}
 				catch (Exception ex) {
 					PaymentGateway.EngineException engineError = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if (OnError != null) {
 						FdmsreversalErrorEventArgs ee = new FdmsreversalErrorEventArgs();
-						ee._ErrorCode = engineError.q();
-						ee._Description = engineError.y();
+						ee._ErrorCode = engineError.GetCode();
+						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
 					obj.J(engineError);
@@ -308,7 +308,7 @@ namespace nsoftware.InPayDirect {
 				e._Description = description;
 
 				try {
-					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnError, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.q(syncObj, 10); invoker.EndInvoke(akre); } } else OnError(this, e);
+					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnError, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.Wait(syncObj, 10); invoker.EndInvoke(akre); } } else OnError(this, e);
 				}
 				catch (Exception ex) {
 					PaymentGateway.EngineException engineError = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
@@ -330,14 +330,14 @@ namespace nsoftware.InPayDirect {
 				e._Accept = accept[0];
 
 				try {
-					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnSSLServerAuthentication, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.q(syncObj, 10); invoker.EndInvoke(akre); } } else OnSSLServerAuthentication(this, e);
+					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnSSLServerAuthentication, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.Wait(syncObj, 10); invoker.EndInvoke(akre); } } else OnSSLServerAuthentication(this, e);
 				}
 				catch (Exception ex) {
 					PaymentGateway.EngineException engineError = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if (OnError != null) {
 						FdmsreversalErrorEventArgs ee = new FdmsreversalErrorEventArgs();
-						ee._ErrorCode = engineError.q();
-						ee._Description = engineError.y();
+						ee._ErrorCode = engineError.GetCode();
+						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
 					obj.J(engineError);
@@ -356,14 +356,14 @@ namespace nsoftware.InPayDirect {
 				e._Message = message;
 
 				try {
-					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnSSLStatus, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.q(syncObj, 10); invoker.EndInvoke(akre); } } else OnSSLStatus(this, e);
+					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnSSLStatus, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.Wait(syncObj, 10); invoker.EndInvoke(akre); } } else OnSSLStatus(this, e);
 				}
 				catch (Exception ex) {
 					PaymentGateway.EngineException engineError = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if (OnError != null) {
 						FdmsreversalErrorEventArgs ee = new FdmsreversalErrorEventArgs();
-						ee._ErrorCode = engineError.q();
-						ee._Description = engineError.y();
+						ee._ErrorCode = engineError.GetCode();
+						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
 					obj.J(engineError);
@@ -380,14 +380,14 @@ namespace nsoftware.InPayDirect {
 				e._Message = message;
 
 				try {
-					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnStatus, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.q(syncObj, 10); invoker.EndInvoke(akre); } } else OnStatus(this, e);
+					if (invoker != null && invoker.InvokeRequired) { lock(syncObj) { System.IAsyncResult akre = invoker.BeginInvoke(OnStatus, new Object[] {this, e}); while(!akre.IsCompleted) ThreadWaiter.Wait(syncObj, 10); invoker.EndInvoke(akre); } } else OnStatus(this, e);
 				}
 				catch (Exception ex) {
 					PaymentGateway.EngineException engineError = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if (OnError != null) {
 						FdmsreversalErrorEventArgs ee = new FdmsreversalErrorEventArgs();
-						ee._ErrorCode = engineError.q();
-						ee._Description = engineError.y();
+						ee._ErrorCode = engineError.GetCode();
+						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
 					obj.J(engineError);
@@ -906,11 +906,11 @@ namespace nsoftware.InPayDirect {
 		/// </remarks>
 		public string Config(string configurationString) {
 			if (!rtk_pass) {
-				LicenseHelper.P(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
+				LicenseHelper.ValidateRuntimeKey(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
 				rtk_pass = true;
 			}
-			if (configurationString == "NodeID") { return ConfigDefaults.k(); }
-			try		{ return ((PaymentGateway.IEngineAccess)obj).g(configurationString); }
+			if (configurationString == "NodeID") { return ConfigDefaults.GetNodeId(); }
+			try		{ return ((PaymentGateway.IEngineAccess)obj).Config(configurationString); }
 			catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 		}
 
@@ -919,7 +919,7 @@ namespace nsoftware.InPayDirect {
 		/// </summary>
 		public void Interrupt() {
 			if (! rtk_pass) {
-				LicenseHelper.P(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
+				LicenseHelper.ValidateRuntimeKey(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
 				rtk_pass = true;
 			}
 			try { obj.T(); }
@@ -931,7 +931,7 @@ namespace nsoftware.InPayDirect {
 		/// </summary>
 		public void Reset() {
 			if (! rtk_pass) {
-				LicenseHelper.P(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
+				LicenseHelper.ValidateRuntimeKey(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
 				rtk_pass = true;
 			}
 			try { obj.ResetState(); }
@@ -943,7 +943,7 @@ namespace nsoftware.InPayDirect {
 		/// </summary>
 		public void Reverse() {
 			if (! rtk_pass) {
-				LicenseHelper.P(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
+				LicenseHelper.ValidateRuntimeKey(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
 				rtk_pass = true;
 			}
 			try { obj.Complete(); }

@@ -64,12 +64,12 @@ try {
 			} catch (PaymentGateway.EngineException) {
 			}
 
-			if (PaymentGateway.IEngineAccess.b()) {
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			} else
 			if (rtk != null) {
 				this.rtk = rtk;
-				PaymentGateway.LicenseHelper.P(22, typeof(Fdmssettle), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(22, typeof(Fdmssettle), rtk);
 				rtk_pass = true;
 			} else if (GetHttpContext() != null &&
         (LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)) {
@@ -112,7 +112,7 @@ try {
 				if (rtk != null && rtk.Length > 0) return rtk;
 				try {
 					int rtkSize = 0;
-					rtk = LicenseHelper.r(22, typeof(Fdmssettle), ref rtkSize);
+					rtk = LicenseHelper.GetRuntimeKey(22, typeof(Fdmssettle), ref rtkSize);
 				} catch (Exception) {}
 				return rtk != null ? rtk : "";
 			}
@@ -282,7 +282,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Object SyncRoot {
 			get {
-				return ((PaymentGateway.IEngineAccess) obj).Q();
+				return ((PaymentGateway.IEngineAccess) obj).GetSyncRoot();
 			}
 			set {
 				obj.Vm(value);
@@ -305,7 +305,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						lock(syncObj) {
 							IAsyncResult iar = invoker.BeginInvoke(onConnectedHandler, new object[]{this,e});
 							while(!(iar.IsCompleted))
-								PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 							invoker.EndInvoke(iar);
 						}
 					}
@@ -317,8 +317,8 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 					PaymentGateway.EngineException _ge = new PaymentGateway.EngineException(err, -1, "External application error: " + err.Message);
 					if(onErrorHandler!=null){
 						FdmssettleErrorEventArgs err_args = new FdmssettleErrorEventArgs();
-						err_args._ErrorCode =_ge.q();
-						err_args._Description = _ge.y();
+						err_args._ErrorCode =_ge.GetCode();
+						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
 					obj.J(_ge);
@@ -342,7 +342,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						lock(syncObj) {
 							IAsyncResult iar = invoker.BeginInvoke(onDisconnectedHandler, new object[]{this,e});
 							while(!(iar.IsCompleted))
-								PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 							invoker.EndInvoke(iar);
 						}
 					}
@@ -354,8 +354,8 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 					PaymentGateway.EngineException _ge = new PaymentGateway.EngineException(err, -1, "External application error: " + err.Message);
 					if(onErrorHandler!=null){
 						FdmssettleErrorEventArgs err_args = new FdmssettleErrorEventArgs();
-						err_args._ErrorCode =_ge.q();
-						err_args._Description = _ge.y();
+						err_args._ErrorCode =_ge.GetCode();
+						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
 					obj.J(_ge);
@@ -379,7 +379,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						lock(syncObj) {
 							IAsyncResult iar = invoker.BeginInvoke(onErrorHandler, new object[]{this,e});
 							while(!(iar.IsCompleted))
-								PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 							invoker.EndInvoke(iar);
 						}
 					}
@@ -413,7 +413,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						lock(syncObj) {
 							IAsyncResult iar = invoker.BeginInvoke(onSSLServerAuthenticationHandler, new object[]{this,e});
 							while(!(iar.IsCompleted))
-								PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 							invoker.EndInvoke(iar);
 						}
 					}
@@ -425,8 +425,8 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 					PaymentGateway.EngineException _ge = new PaymentGateway.EngineException(err, -1, "External application error: " + err.Message);
 					if(onErrorHandler!=null){
 						FdmssettleErrorEventArgs err_args = new FdmssettleErrorEventArgs();
-						err_args._ErrorCode =_ge.q();
-						err_args._Description = _ge.y();
+						err_args._ErrorCode =_ge.GetCode();
+						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
 					obj.J(_ge);
@@ -450,7 +450,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						lock(syncObj) {
 							IAsyncResult iar = invoker.BeginInvoke(onSSLStatusHandler, new object[]{this,e});
 							while(!(iar.IsCompleted))
-								PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 							invoker.EndInvoke(iar);
 						}
 					}
@@ -462,8 +462,8 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 					PaymentGateway.EngineException _ge = new PaymentGateway.EngineException(err, -1, "External application error: " + err.Message);
 					if(onErrorHandler!=null){
 						FdmssettleErrorEventArgs err_args = new FdmssettleErrorEventArgs();
-						err_args._ErrorCode =_ge.q();
-						err_args._Description = _ge.y();
+						err_args._ErrorCode =_ge.GetCode();
+						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
 					obj.J(_ge);
@@ -486,7 +486,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						lock(syncObj) {
 							IAsyncResult iar = invoker.BeginInvoke(onStatusHandler, new object[]{this,e});
 							while(!(iar.IsCompleted))
-								PaymentGateway.ThreadWaiter.q(syncObj, 10);
+								PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 							invoker.EndInvoke(iar);
 						}
 					}
@@ -498,8 +498,8 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 					PaymentGateway.EngineException _ge = new PaymentGateway.EngineException(err, -1, "External application error: " + err.Message);
 					if(onErrorHandler!=null){
 						FdmssettleErrorEventArgs err_args = new FdmssettleErrorEventArgs();
-						err_args._ErrorCode =_ge.q();
-						err_args._Description = _ge.y();
+						err_args._ErrorCode =_ge.GetCode();
+						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
 					obj.J(_ge);
@@ -1023,14 +1023,14 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		/// </summary>
 		public String Config(String configurationString) {
 			if (!rtk_pass) {
-				LicenseHelper.P(22, typeof(Fdmssettle), rtk);
+				LicenseHelper.ValidateRuntimeKey(22, typeof(Fdmssettle), rtk);
 				rtk_pass = true;
 			}
 			if (configurationString == "NodeID") {
-				return ConfigDefaults.k();
+				return ConfigDefaults.GetNodeId();
 			}
 			try {
-				return ((PaymentGateway.IEngineAccess)this.obj).g(configurationString);
+				return ((PaymentGateway.IEngineAccess)this.obj).Config(configurationString);
 			}
 			catch(PaymentGateway.EngineException  ibe) {
 				throw new InPayDirectFdmssettleException(ibe);
@@ -1045,7 +1045,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		/// </summary>
 		public void Interrupt() {
 			if (!rtk_pass) {
-				LicenseHelper.P(22, typeof(Fdmssettle), rtk);
+				LicenseHelper.ValidateRuntimeKey(22, typeof(Fdmssettle), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1064,7 +1064,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		/// </summary>
 		public void Reset() {
 			if (!rtk_pass) {
-				LicenseHelper.P(22, typeof(Fdmssettle), rtk);
+				LicenseHelper.ValidateRuntimeKey(22, typeof(Fdmssettle), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1083,7 +1083,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		/// </summary>
 		public void SendSettlement() {
 			if (!rtk_pass) {
-				LicenseHelper.P(22, typeof(Fdmssettle), rtk);
+				LicenseHelper.ValidateRuntimeKey(22, typeof(Fdmssettle), rtk);
 				rtk_pass = true;
 			}
 			try {

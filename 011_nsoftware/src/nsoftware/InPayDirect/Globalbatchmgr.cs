@@ -53,11 +53,11 @@ namespace nsoftware.InPayDirect {
           // The licence check has four paths, taken in this order: a bypass, an explicit runtime
           // key, a hosted runtime with an HTTP context, and otherwise the standard LicenseManager
           // validation, whose License object is kept in lob and released by MyDispose.
-          if (IEngineAccess.IsLicenseBypassed()) rtk_pass = true;
+          if (IEngineAccess.IsLicenseVerified()) rtk_pass = true;
           else if (rtk != null) 
           { 
             this.rtk = rtk;
-            LicenseHelper.Activate(40, typeof(Globalbatchmgr), rtk);
+            LicenseHelper.ValidateRuntimeKey(40, typeof(Globalbatchmgr), rtk);
             rtk_pass = true;
           }
           else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) 
@@ -109,7 +109,7 @@ namespace nsoftware.InPayDirect {
                 if (!string.IsNullOrEmpty(rtk)) return rtk; 
                 try {
                     int ctrlCode = 0;
-                    rtk = LicenseHelper.GetRuntimeLicense(40, typeof(Globalbatchmgr), ref ctrlCode);
+                    rtk = LicenseHelper.GetRuntimeKey(40, typeof(Globalbatchmgr), ref ctrlCode);
                 } catch (Exception) {}
                 return rtk == null ? "" : rtk; 
             }
@@ -618,7 +618,7 @@ Globalbatchmgr methods.
             // Every public method lazily activates the licence with the stored rtk when the
             // constructor did not. rtk_pass is set only after Activate returns, so a failed
             // activation is retried on the next call.
-            if (!rtk_pass){ LicenseHelper.Activate(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
+            if (!rtk_pass){ LicenseHelper.ValidateRuntimeKey(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
             try { obj.InquireBatch(); }
             catch (EngineException ex) { throw new nsoftware.InPayDirect.InPayDirectGlobalbatchmgrException(ex); }
         }
@@ -629,7 +629,7 @@ Globalbatchmgr methods.
         /// </summary>
         
         public void CaptureAll() {
-            if (!rtk_pass){ LicenseHelper.Activate(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
+            if (!rtk_pass){ LicenseHelper.ValidateRuntimeKey(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
             try { obj.CaptureAllTransactions(); }
             catch (EngineException ex) { throw new nsoftware.InPayDirect.InPayDirectGlobalbatchmgrException(ex); }
         }
@@ -640,7 +640,7 @@ Globalbatchmgr methods.
         /// </summary>
         
         public void CheckConnection() {
-            if (!rtk_pass){ LicenseHelper.Activate(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
+            if (!rtk_pass){ LicenseHelper.ValidateRuntimeKey(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
             try { obj.CheckStatus(); }
             catch (EngineException ex) { throw new nsoftware.InPayDirect.InPayDirectGlobalbatchmgrException(ex); }
         }
@@ -651,7 +651,7 @@ Globalbatchmgr methods.
         /// </summary>
         
         public void CheckSetup() {
-            if (!rtk_pass){ LicenseHelper.Activate(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
+            if (!rtk_pass){ LicenseHelper.ValidateRuntimeKey(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
             // CheckSetup drives the engine's StartBatch. Setup values come back through
             // SetupFields.
             try { obj.StartBatch(); }
@@ -663,7 +663,7 @@ Globalbatchmgr methods.
         /// </summary>
         
         public string Config(string configurationString) {
-            if (!rtk_pass){ LicenseHelper.Activate(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
+            if (!rtk_pass){ LicenseHelper.ValidateRuntimeKey(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
             // "NodeID" is answered locally from ConfigDefaults and never reaches the engine. All
             // other keys are passed through, and engine errors are rethrown as component
             // exceptions.
@@ -678,7 +678,7 @@ Globalbatchmgr methods.
         /// </summary>
         
         public void GetBatchSummary() {
-            if (!rtk_pass){ LicenseHelper.Activate(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
+            if (!rtk_pass){ LicenseHelper.ValidateRuntimeKey(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
             // The public name and the engine call differ. Results are read afterwards through
             // BatchResponse and SummaryResults.
             try { obj.UnsupportedBatchSummary(); }
@@ -694,7 +694,7 @@ Globalbatchmgr methods.
         /// </remarks>
         
         public void Interrupt() {
-            if (!rtk_pass){ LicenseHelper.Activate(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
+            if (!rtk_pass){ LicenseHelper.ValidateRuntimeKey(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
             // Interrupt still requires licence activation before the call, so a component whose
             // licence fails cannot be interrupted either.
             try { ((IInterruptible)obj).Interrupt(); }
@@ -707,7 +707,7 @@ Globalbatchmgr methods.
         /// </summary>
         
         public void Reset() {
-            if (!rtk_pass){ LicenseHelper.Activate(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
+            if (!rtk_pass){ LicenseHelper.ValidateRuntimeKey(40, typeof(Globalbatchmgr), rtk); rtk_pass = true; }
             // Reset restores engine values only. InvokeThrough, the event subscriptions and the
             // cached runtime key are kept.
             try { obj.Reset(); }

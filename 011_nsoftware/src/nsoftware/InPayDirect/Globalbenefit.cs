@@ -10,8 +10,8 @@ namespace nsoftware.InPayDirect{
 	//  process electronic benefit transfer (EBT) transactions.
 	[System.ComponentModel.DefaultEvent("OnStatus")]
 	[System.ComponentModel.LicenseProviderAttribute(typeof(GlobalbenefitExtraValues))]
-	public class Globalbenefit :  System.ComponentModel.Component , PaymentGateway.IEventSink, PaymentGateway.IConfigurable {
-		private PaymentGateway.GlobalBenefitEngine obj;    
+	public class Globalbenefit :  System.ComponentModel.Component , PaymentGateway.tU, PaymentGateway.IConfigurable {
+		private PaymentGateway.EbtEngine obj;    
 		private object syncObj; 
 		private string rtk;
 		
@@ -58,7 +58,7 @@ namespace nsoftware.InPayDirect{
                 // syncObj must exist before the engine is built, because the engine and every Fire
                 // method wait on this same object.
                 syncObj = new object();
-                obj = new PaymentGateway.GlobalBenefitEngine(this, syncObj);
+                obj = new PaymentGateway.EbtEngine(this, syncObj);
                 // These defaults match the DefaultValue attributes on the properties, so the
                 // designer treats a fresh instance as unmodified. An engine error during setup is
                 // swallowed, and construction continues with whatever was already applied.
@@ -79,13 +79,13 @@ namespace nsoftware.InPayDirect{
 			// License checks in priority order: an embedded runtime license, then an explicit key,
 			// then a hosted runtime context, and otherwise the standard LicenseManager check. Only
 			// the last branch keeps a License object in lob.
-			if (PaymentGateway.IEngineAccess.HasRuntimeLicense())
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified())
 				rtk_pass = true;
 			else if (rtk != null) {
 			  this.rtk = rtk;
 			  // If the key is rejected, ValidateKey's exception leaves the constructor, so
 			  // rtk_pass stays false only when no exception occurs in the other branches.
-			  PaymentGateway.LicenseHelper.ValidateKey(41, typeof(Globalbenefit), rtk);
+			  PaymentGateway.LicenseHelper.ValidateRuntimeKey(41, typeof(Globalbenefit), rtk);
 			  rtk_pass = true;
 			}
 			else if (GetHttpContext() != null &&
@@ -943,7 +943,7 @@ namespace nsoftware.InPayDirect{
 			// it. The flag is set only after ValidateKey returns, so a rejected key throws here
 			// and is checked again on the next call.
 			if (!rtk_pass) {
-			  PaymentGateway.LicenseHelper.ValidateKey(41, typeof(Globalbenefit), rtk);
+			  PaymentGateway.LicenseHelper.ValidateRuntimeKey(41, typeof(Globalbenefit), rtk);
 			  rtk_pass = true;
 			}
 		  try {
@@ -960,7 +960,7 @@ namespace nsoftware.InPayDirect{
 		//  Use this method to manage configuration settings for the component.
 		public  string Config(string configurationString) {
 			if (!rtk_pass) {
-			  PaymentGateway.LicenseHelper.ValidateKey(41, typeof(Globalbenefit), rtk);
+			  PaymentGateway.LicenseHelper.ValidateRuntimeKey(41, typeof(Globalbenefit), rtk);
 			  rtk_pass = true;
 			}
 			// "NodeID" is answered from ConfigDefaults without consulting the engine, so engine
@@ -982,7 +982,7 @@ namespace nsoftware.InPayDirect{
 		//  Use this method allows for interruption.
 		public  void Interrupt() {
 			if (!rtk_pass) {
-			  PaymentGateway.LicenseHelper.ValidateKey(41, typeof(Globalbenefit), rtk);
+			  PaymentGateway.LicenseHelper.ValidateRuntimeKey(41, typeof(Globalbenefit), rtk);
 			  rtk_pass = true;
 			}
 		  try {
@@ -999,7 +999,7 @@ namespace nsoftware.InPayDirect{
 		//  card.
 		public  void Refund(string PNRef) {
 			if (!rtk_pass) {
-			  PaymentGateway.LicenseHelper.ValidateKey(41, typeof(Globalbenefit), rtk);
+			  PaymentGateway.LicenseHelper.ValidateRuntimeKey(41, typeof(Globalbenefit), rtk);
 			  rtk_pass = true;
 			}
 		  try {
@@ -1016,7 +1016,7 @@ namespace nsoftware.InPayDirect{
 		//  This method resets all of the input properties in the object.
 		public  void Reset() {
 			if (!rtk_pass) {
-			  PaymentGateway.LicenseHelper.ValidateKey(41, typeof(Globalbenefit), rtk);
+			  PaymentGateway.LicenseHelper.ValidateRuntimeKey(41, typeof(Globalbenefit), rtk);
 			  rtk_pass = true;
 			}
 		  try {
@@ -1034,7 +1034,7 @@ namespace nsoftware.InPayDirect{
 		//  card. Funds must be on deposit to succeed.
 		public  void Sale() {
 			if (!rtk_pass) {
-			  PaymentGateway.LicenseHelper.ValidateKey(41, typeof(Globalbenefit), rtk);
+			  PaymentGateway.LicenseHelper.ValidateRuntimeKey(41, typeof(Globalbenefit), rtk);
 			  rtk_pass = true;
 			}
 		  try {
@@ -1053,7 +1053,7 @@ namespace nsoftware.InPayDirect{
 		//  Funds must be on deposit to succeed.
 		public  void VoucherSale(string authCode, string voucherNumber) {
 			if (!rtk_pass) {
-			  PaymentGateway.LicenseHelper.ValidateKey(41, typeof(Globalbenefit), rtk);
+			  PaymentGateway.LicenseHelper.ValidateRuntimeKey(41, typeof(Globalbenefit), rtk);
 			  rtk_pass = true;
 			}
 		  try {

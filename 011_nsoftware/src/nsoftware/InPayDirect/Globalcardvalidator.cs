@@ -143,7 +143,7 @@ namespace nsoftware.InPayDirect {
 			}catch(PaymentGateway.EngineException){}
 			// When the engine reports no license check is needed, every licensed call below runs
 			// without checking; otherwise rtk_pass stays false until a check succeeds.
-			if (!PaymentGateway.IEngineAccess.IsLicenseCheckRequired())
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified())
 			{
 				rtk_pass = true;
 			}
@@ -152,7 +152,7 @@ namespace nsoftware.InPayDirect {
 				this.rtk = rtk;
 				// A key given to the constructor is checked at once, so a bad key fails
 				// construction rather than the first method call.
-				PaymentGateway.LicenseHelper.CheckRuntimeLicense(42, typeof(Globalcardvalidator), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(42, typeof(Globalcardvalidator), rtk);
 				rtk_pass = true;
 			}
 			else if (GetHttpContext() != null && (System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime))
@@ -241,7 +241,7 @@ namespace nsoftware.InPayDirect {
 			{
 				try {
 			int rtn = 0;
-			rtk = PaymentGateway.LicenseHelper.GetRuntimeLicense(42, typeof(Globalcardvalidator), ref rtn);
+			rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(42, typeof(Globalcardvalidator), ref rtn);
 				}catch (Exception) {}
 					if (rtk == null) return ""; else return rtk; } }
 			// Null and empty strings leave the stored key as it is; only "-" clears it, so the
@@ -1009,7 +1009,7 @@ namespace nsoftware.InPayDirect {
 			// skip it.
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.CheckRuntimeLicense(42, typeof(Globalcardvalidator), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(42, typeof(Globalcardvalidator), rtk);
 				rtk_pass = true;
 			}
 			// "NodeID" is answered here without calling the engine.
@@ -1031,7 +1031,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.CheckRuntimeLicense(42, typeof(Globalcardvalidator), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(42, typeof(Globalcardvalidator), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1051,7 +1051,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.CheckRuntimeLicense(42, typeof(Globalcardvalidator), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(42, typeof(Globalcardvalidator), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1066,7 +1066,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.CheckRuntimeLicense(42, typeof(Globalcardvalidator), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(42, typeof(Globalcardvalidator), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1081,7 +1081,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.CheckRuntimeLicense(42, typeof(Globalcardvalidator), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(42, typeof(Globalcardvalidator), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1100,7 +1100,7 @@ namespace nsoftware.InPayDirect {
 		{
 			if (!rtk_pass)
 			{
-				PaymentGateway.LicenseHelper.CheckRuntimeLicense(42, typeof(Globalcardvalidator), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(42, typeof(Globalcardvalidator), rtk);
 				rtk_pass = true;
 			}
 			try {

@@ -919,7 +919,7 @@ bool[] accept) {
 				return ConfigDefaults.GetNodeId(); }
 			// Any other setting is passed to the engine as is. Engine errors are rethrown as
 			// InPayDirectGlobalchargeException.
-			try { return ((IEngineAccess)obj).ProcessConfig(configurationString); }
+			try { return ((IEngineAccess)obj).Config(configurationString); }
 				catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 		}
 

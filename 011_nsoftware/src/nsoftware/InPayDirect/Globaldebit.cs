@@ -42,7 +42,7 @@ using PaymentGateway;
 				String ownedkey = null;
 			    // Any exception from the lookup is swallowed and leaves ownedkey null, so nothing
 			    // is saved and validation still falls through to the empty license below.
-			    try { ownedkey = LicenseHelper.r(44, type, ref dwError); }
+			    try { ownedkey = LicenseHelper.GetRuntimeKey(44, type, ref dwError); }
 					catch (System.Exception) { }
 			    if (ownedkey != null)
 					context.SetSavedLicenseKey(type, ownedkey);
@@ -210,7 +210,7 @@ using PaymentGateway;
 
 			// If this check passes, the constructor returns before any explicit key or
 			// LicenseManager validation is done, and the public methods never re-check.
-			if (IEngineAccess.b()) {
+			if (IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 				return;
 			}
@@ -218,7 +218,7 @@ using PaymentGateway;
 			// LicenseHelper with the same product number used everywhere else in this class.
 			if (rtk != null) { 
 				this.rtk = rtk;
-				LicenseHelper.P(44, typeof(Globaldebit), rtk);
+				LicenseHelper.ValidateRuntimeKey(44, typeof(Globaldebit), rtk);
 				rtk_pass = true;
 				return; 
 			}
@@ -274,7 +274,7 @@ using PaymentGateway;
 				if (this.rtk != null && this.rtk.Length > 0) return this.rtk;
 				try {
 					int dwError=0;
-					this.rtk = LicenseHelper.r(44, typeof(Globaldebit), ref dwError);
+					this.rtk = LicenseHelper.GetRuntimeKey(44, typeof(Globaldebit), ref dwError);
 				} catch (System.Exception) { };
 				return this.rtk == null ? "" : this.rtk;
 			}
@@ -324,7 +324,7 @@ using PaymentGateway;
 					// that object while the UI thread runs the handler.
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(errorEvent, new object[] { this, e });
-						while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+						while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
 						invoker.EndInvoke(ar);
 					}
 				}
@@ -353,7 +353,7 @@ using PaymentGateway;
 				if ((invoker != null) && invoker.InvokeRequired) {
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(sslServerAuthenticationEvent, new object[] { this, e });
-						while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+						while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
 						invoker.EndInvoke(ar);
 					}
 				}
@@ -363,7 +363,7 @@ using PaymentGateway;
 				// Before the handler's exception is handed to the engine, OnError is raised
 				// directly on the current thread, not through InvokeThrough, using the wrapped
 				// code and message.
-				if (errorEvent != null) { GlobaldebitErrorEventArgs ee = new GlobaldebitErrorEventArgs(); ee._ErrorCode = ibcex.q(); ee._Description = ibcex.y(); errorEvent(this, ee); }
+				if (errorEvent != null) { GlobaldebitErrorEventArgs ee = new GlobaldebitErrorEventArgs(); ee._ErrorCode = ibcex.GetCode(); ee._Description = ibcex.GetDescription(); errorEvent(this, ee); }
 				this.obj.J(ibcex);
 			}
 			// The handler's decision is written back even when the handler threw, so in that case
@@ -380,14 +380,14 @@ using PaymentGateway;
 				if (invoker != null && invoker.InvokeRequired) {
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(sslStatusEvent, new object[] { this, e });
-						while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+						while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
 						invoker.EndInvoke(ar);
 					}
 				}
 				else sslStatusEvent(this, e);
 			} catch (System.Exception ex) {
 				EngineException ibcex = new EngineException(ex, -1, ("External application error: " + ex.Message));
-				if (errorEvent != null) { GlobaldebitErrorEventArgs ee = new GlobaldebitErrorEventArgs(); ee._ErrorCode = ibcex.q(); ee._Description = ibcex.y(); errorEvent(this, ee); }
+				if (errorEvent != null) { GlobaldebitErrorEventArgs ee = new GlobaldebitErrorEventArgs(); ee._ErrorCode = ibcex.GetCode(); ee._Description = ibcex.GetDescription(); errorEvent(this, ee); }
 				this.obj.J(ibcex);
 			}
 		}
@@ -401,14 +401,14 @@ using PaymentGateway;
 				if (invoker != null && invoker.InvokeRequired) {
 					lock(syncObj) {
 						System.IAsyncResult ar = invoker.BeginInvoke(statusEvent, new object[] { this, e });
-						while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+						while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
 						invoker.EndInvoke(ar);
 					}
 				}
 				else statusEvent(this, e);
 			} catch (System.Exception ex) {
 				EngineException ibcex = new EngineException(ex, -1, ("External application error: " + ex.Message));
-				if (errorEvent != null) { GlobaldebitErrorEventArgs ee = new GlobaldebitErrorEventArgs(); ee._ErrorCode = ibcex.q(); ee._Description = ibcex.y(); errorEvent(this, ee); }
+				if (errorEvent != null) { GlobaldebitErrorEventArgs ee = new GlobaldebitErrorEventArgs(); ee._ErrorCode = ibcex.GetCode(); ee._Description = ibcex.GetDescription(); errorEvent(this, ee); }
 				this.obj.J(ibcex);
 			}
 		}
@@ -423,7 +423,7 @@ using PaymentGateway;
 			get {
 				// SyncRoot is stored in the engine rather than in this class, so the getter
 				// returns whatever the engine holds, including a value set through the setter.
-				return ((IEngineAccess)this.obj).Q();
+				return ((IEngineAccess)this.obj).GetSyncRoot();
 			}
 			set {
 				obj.Vm(value);
@@ -847,23 +847,23 @@ using PaymentGateway;
 			// constructor did not do it. The flag keeps this to once per instance, even when rtk
 			// is null.
 			if (rtk_pass == false) {
-					LicenseHelper.P(44, typeof(Globaldebit), this.rtk);
+					LicenseHelper.ValidateRuntimeKey(44, typeof(Globaldebit), this.rtk);
 					rtk_pass = true;
 			}
 			// "NodeID" is answered before the engine is asked, so it works whatever the engine's
 			// state and never raises an engine error.
 			if (configurationString == "NodeID") {
-				return ConfigDefaults.k();
+				return ConfigDefaults.GetNodeId();
 			}
 			try {
-				return ((IEngineAccess)this.obj).g(configurationString);
+				return ((IEngineAccess)this.obj).Config(configurationString);
 			} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 		}
 
 		/// <summary>Interrupts the current method.</summary>
 		public void Interrupt() {
 			if (rtk_pass == false) {
-					LicenseHelper.P(44, typeof(Globaldebit), this.rtk);
+					LicenseHelper.ValidateRuntimeKey(44, typeof(Globaldebit), this.rtk);
 					rtk_pass = true;
 			}
 			try {
@@ -880,7 +880,7 @@ using PaymentGateway;
 		/// <param name="PNRef">Global Payments unique transaction id for this transaction.</param>
 		public void Refund(string PNRef) {
 			if (rtk_pass == false) {
-					LicenseHelper.P(44, typeof(Globaldebit), this.rtk);
+					LicenseHelper.ValidateRuntimeKey(44, typeof(Globaldebit), this.rtk);
 					rtk_pass = true;
 			}
 			try {
@@ -896,7 +896,7 @@ using PaymentGateway;
 		/// </remarks>
 		public void Reset() {
 			if (rtk_pass == false) {
-					LicenseHelper.P(44, typeof(Globaldebit), this.rtk);
+					LicenseHelper.ValidateRuntimeKey(44, typeof(Globaldebit), this.rtk);
 					rtk_pass = true;
 			}
 			try {
@@ -912,7 +912,7 @@ using PaymentGateway;
 		/// </remarks>
 		public void Sale() {
 			if (rtk_pass == false) {
-					LicenseHelper.P(44, typeof(Globaldebit), this.rtk);
+					LicenseHelper.ValidateRuntimeKey(44, typeof(Globaldebit), this.rtk);
 					rtk_pass = true;
 			}
 			try {

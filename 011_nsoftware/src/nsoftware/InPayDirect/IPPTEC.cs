@@ -48,7 +48,7 @@ namespace nsoftware.InPayDirect {
       if (null == remoteLicense) {
         licenseKey = null;
         try {
-          licenseKey = PaymentGateway.LicenseHelper.r(52, type, ref _pi);
+          licenseKey = PaymentGateway.LicenseHelper.GetRuntimeKey(52, type, ref _pi);
         }
         catch (System.Exception) {
         }

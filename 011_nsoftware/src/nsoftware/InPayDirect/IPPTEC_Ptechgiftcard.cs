@@ -15,7 +15,7 @@ namespace nsoftware.InPayDirect {
     }
     internal byte[] _DataPacketB = null;
     public string DataPacket {
-        get { return PaymentGateway.ByteStringConverter.g(DataPacketB, Charset); }
+        get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); }
     }
   }
 
@@ -26,7 +26,7 @@ namespace nsoftware.InPayDirect {
     }
     internal byte[] _DataPacketB = null;
     public string DataPacket {
-        get { return PaymentGateway.ByteStringConverter.g(DataPacketB, Charset); }
+        get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); }
     }
   }
 
@@ -56,7 +56,7 @@ namespace nsoftware.InPayDirect {
     /// The string form is decoded from CertEncodedB with Charset on each read.
     /// </summary>
     public string CertEncoded {
-        get { return PaymentGateway.ByteStringConverter.g(CertEncodedB, Charset); }
+        get { return PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB, Charset); }
     }
     public string CertSubject {
         get { return _CertSubject; }

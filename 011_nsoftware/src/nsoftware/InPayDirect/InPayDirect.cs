@@ -53,7 +53,7 @@ namespace nsoftware.InPayDirect {
           // Every exception is swallowed, so a failed lookup behaves like a missing key, and the
           // empty licence below is still returned. The di value set by reference is never read
           // afterwards.
-          key = LicenseHelper.r(73, type, ref di);
+          key = LicenseHelper.GetRuntimeKey(73, type, ref di);
         } catch (Exception) {
         }
         if (null != key) {

@@ -92,7 +92,7 @@ namespace nsoftware.InPayDirect {
 				_intern.SetXidValue("");
 			} catch (PaymentGateway.EngineException _ex) {
 			}
-			if (PaymentGateway.IEngineAccess.HasRuntimeLicense())
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified())
 				{ rtk_pass = true; return; }
 
 			if (rtk != null) {
@@ -1109,7 +1109,7 @@ namespace nsoftware.InPayDirect {
 			if (!rtk_pass)
 				{ PaymentGateway.LicenseHelper.ValidateRuntimeKey(52, typeof(Ptechecommerce), rtk); rtk_pass = true; }
 			if (configurationString == "NodeID")
-				return PaymentGateway.ConfigDefaults.NodeId();
+				return PaymentGateway.ConfigDefaults.GetNodeId();
 			try {
 				return ((PaymentGateway.IEngineAccess)_intern).Config(configurationString);
 			} catch (PaymentGateway.EngineException _ex) {

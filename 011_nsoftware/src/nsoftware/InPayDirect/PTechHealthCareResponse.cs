@@ -447,43 +447,4 @@ namespace nsoftware.InPayDirect {
 	}
 
 	
-	/// <summary>
-	/// Typed enumerator wrapping health-care records on each Current read.
-	/// </summary>
-	public class PTechHealthCareResponseEnumerator : System.Collections.Generic.IEnumerator<nsoftware.InPayDirect.PTechHealthCareResponse> {
-		private IEnumerator m_Enumerator = null;
-		private PaymentGateway.WrapDelegate Wrap;
-
-		internal PTechHealthCareResponseEnumerator(IEnumerator enumerator, PaymentGateway.WrapDelegate wrap) {
-			this.m_Enumerator = enumerator;
-			Wrap = wrap;
-		}
-
-		protected object WrapHelper(object o) {
-			return o == null ? null : Wrap(o);
-		}
-		
-
-		public PTechHealthCareResponse Current {
-			get { return (PTechHealthCareResponse)WrapHelper(m_Enumerator.Current); }
-		}
-		object IEnumerator.Current {
-			get { return WrapHelper(m_Enumerator.Current); }
-		}
-		
-		public bool MoveNext() {
-			return m_Enumerator.MoveNext();
-		}
-		
-		public void Reset() {
-			m_Enumerator.Reset();
-		}
-		
-		/// <summary>
-		/// Drops the inner enumerator, so later calls throw a null reference exception.
-		/// </summary>
-		public void Dispose() {
-			m_Enumerator = null;
-		}
-	}
 }

@@ -64,7 +64,7 @@ namespace nsoftware.InPayDirect
 					{
 						// Any failure to obtain a key is ignored; a null result only skips saving
 						// it.
-						text = LicenseHelper.r(48, type, ref num);
+						text = LicenseHelper.GetRuntimeKey(48, type, ref num);
 					}
 					catch (global::System.Exception)
 					{
@@ -123,7 +123,7 @@ namespace nsoftware.InPayDirect
 			{
 				// Decoded on every read from the raw bytes using Charset; the bytes stay the
 				// authoritative value.
-				return ByteStringConverter.g(DataPacketB, Charset);
+				return ByteStringConverter.BytesToString(DataPacketB, Charset);
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace nsoftware.InPayDirect
 		{
 			get
 			{
-				return ByteStringConverter.g(DataPacketB, Charset);
+				return ByteStringConverter.BytesToString(DataPacketB, Charset);
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace nsoftware.InPayDirect
 		{
 			get
 			{
-				return ByteStringConverter.g(CertEncodedB, Charset);
+				return ByteStringConverter.BytesToString(CertEncodedB, Charset);
 			}
 		}
 

@@ -95,12 +95,12 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
         // runtime key, then the runtime path under an HTTP context, then the standard
         // LicenseManager check. rtk_pass is set only by the first two branches, so the last two
         // leave the per-call check in each method active.
-        if (PaymentGateway.IEngineAccess.IsLicensed()) rtk_pass=true; else
+        if (PaymentGateway.IEngineAccess.IsLicenseVerified()) rtk_pass=true; else
         if (rtk != null) { // Design Time.
             this.rtk = rtk;
             // A runtime key that fails validation throws from here, after the engine has already
             // been created above.
-            LicenseHelper.Validate(47, typeof(Ptechbenefit), rtk);
+            LicenseHelper.ValidateRuntimeKey(47, typeof(Ptechbenefit), rtk);
             rtk_pass=true;
         }else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
             // The lock is on the LicenseManager type so that swapping the process-wide
@@ -967,7 +967,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
     public void BalanceInquiry() {
         //Validate License
         if(!rtk_pass) {
-            LicenseHelper.Validate(47, typeof(Ptechbenefit), rtk);
+            LicenseHelper.ValidateRuntimeKey(47, typeof(Ptechbenefit), rtk);
             rtk_pass=true;
         }
 
@@ -982,7 +982,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
     public string Config(string configurationString) {
         //Validate License
         if(!rtk_pass) {
-            LicenseHelper.Validate(47, typeof(Ptechbenefit), rtk);
+            LicenseHelper.ValidateRuntimeKey(47, typeof(Ptechbenefit), rtk);
             rtk_pass=true;
         }
 
@@ -992,7 +992,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
         }
 
         try {
-            return ((PaymentGateway.IEngineAccess) obj).GetConfig(configurationString);
+            return ((PaymentGateway.IEngineAccess) obj).Config(configurationString);
         }
         catch (PaymentGateway.EngineException ex) {
             throw new nsoftware.InPayDirect.InPayDirectPtechbenefitException(ex);
@@ -1002,7 +1002,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
     public void Credit() {
         //Validate License
         if(!rtk_pass) {
-            LicenseHelper.Validate(47, typeof(Ptechbenefit), rtk);
+            LicenseHelper.ValidateRuntimeKey(47, typeof(Ptechbenefit), rtk);
             rtk_pass=true;
         }
 
@@ -1021,7 +1021,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
     public void Force(string voiceAuthCode, string voucherNum) {
         //Validate License
         if(!rtk_pass) {
-            LicenseHelper.Validate(47, typeof(Ptechbenefit), rtk);
+            LicenseHelper.ValidateRuntimeKey(47, typeof(Ptechbenefit), rtk);
             rtk_pass=true;
         }
 
@@ -1040,7 +1040,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
     public void Interrupt() {
         //Validate License
         if(!rtk_pass) {
-            LicenseHelper.Validate(47, typeof(Ptechbenefit), rtk);
+            LicenseHelper.ValidateRuntimeKey(47, typeof(Ptechbenefit), rtk);
             rtk_pass=true;
         }
 
@@ -1055,7 +1055,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
     public void Reset() {
         //Validate License
         if(!rtk_pass) {
-            LicenseHelper.Validate(47, typeof(Ptechbenefit), rtk);
+            LicenseHelper.ValidateRuntimeKey(47, typeof(Ptechbenefit), rtk);
             rtk_pass=true;
         }
 
@@ -1074,7 +1074,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
     public void Sale() {
         //Validate License
         if(!rtk_pass) {
-            LicenseHelper.Validate(47, typeof(Ptechbenefit), rtk);
+            LicenseHelper.ValidateRuntimeKey(47, typeof(Ptechbenefit), rtk);
             rtk_pass=true;
         }
 

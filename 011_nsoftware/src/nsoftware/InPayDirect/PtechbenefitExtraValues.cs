@@ -52,7 +52,7 @@ namespace nsoftware.InPayDirect {
             try
             {
                 // Any failure here leaves key null, so nothing is saved into the context.
-                key = PaymentGateway.LicenseHelper.r(47, type, ref status);
+                key = PaymentGateway.LicenseHelper.GetRuntimeKey(47, type, ref status);
             }
             catch (System.Exception)
             {

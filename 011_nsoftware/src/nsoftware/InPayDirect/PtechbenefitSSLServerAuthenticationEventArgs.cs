@@ -17,7 +17,7 @@ namespace nsoftware.InPayDirect{
         /// up here without a cached copy.
         /// </summary>
         public string CertEncoded {
-			get { return ByteStringConverter.g(CertEncodedB, Charset); }
+			get { return ByteStringConverter.BytesToString(CertEncodedB, Charset); }
 		}
 		/// <summary>
 		/// The Subject of the certificate.

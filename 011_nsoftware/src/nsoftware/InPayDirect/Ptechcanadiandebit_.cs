@@ -13,7 +13,7 @@ namespace nsoftware.InPayDirect {
         get { return _DataPacketB; }
       }
       public string DataPacket { 
-        get { return PaymentGateway.ByteStringConverter.g(DataPacketB, Charset); }
+        get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); }
       }
     }
 
@@ -25,7 +25,7 @@ namespace nsoftware.InPayDirect {
         get { return _DataPacketB; }
       }
       public string DataPacket { 
-        get { return PaymentGateway.ByteStringConverter.g(DataPacketB, Charset); }
+        get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); }
       }
     }
 
@@ -56,7 +56,7 @@ namespace nsoftware.InPayDirect {
       /// Decoded from CertEncodedB with Charset on every read, so each call builds a new string.
       /// </summary>
       public string CertEncoded { 
-        get { return PaymentGateway.ByteStringConverter.g(CertEncodedB, Charset); }
+        get { return PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB, Charset); }
       }
       internal string _CertSubject = null;
       public string CertSubject { 

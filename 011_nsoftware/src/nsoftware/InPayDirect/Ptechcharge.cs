@@ -70,18 +70,6 @@ namespace nsoftware.InPayDirect {
         public string Message { 			get { return _Message; } }
         internal string _Message;
     }
-    /// <summary>
-    /// duDoNotSendIndicator (0) is the default, and the constructor seeds it.
-    /// </summary>
-    public enum PtechchargeDuplicateCheckings { duDoNotSendIndicator = 0, duPerformNoDuplicateChecking = 1, duPerformStrictDuplicateChecking = 2, duPerformLooseDuplicateChecking = 3 }
-    public enum PtechchargeGoodsIndicators { giPhysicalGoods = 0, giNonPhysicalGoods = 1, giMixedGoods = 2 }
-    /// <summary>
-    /// The numbers are not consecutive. Code that casts from or to int must use these exact values,
-    /// for example pitMOTO = 6.
-    /// </summary>
-    public enum PtechchargeIndustryTypes { pitRetail = 0, pitECommerce = 4, pitMOTO = 6, pitRestaurant = 7 }
-    public enum PtechchargePINCapabilities { ppUnknown = 0, ppNone = 1, ppExists = 2 }
-    public enum PtechchargeSettlementModes { smHostCapture = 0, smTerminalCapture = 1 }
 
     /// <summary>
     /// OnSSLStatus is the event the designer selects when the component is double-clicked.
@@ -159,13 +147,13 @@ namespace nsoftware.InPayDirect {
 
 			// License checking is skipped entirely when the engine already reports access. In that
 			// case every operation is allowed at once.
-			if (!PaymentGateway.IEngineAccess.b()) {
+			if (!PaymentGateway.IEngineAccess.IsLicenseVerified()) {
 				// An explicit key takes priority over context-based validation, and it marks the
 				// instance as already checked.
 				if (rtk != null) {
 				// if rtk!= null, the user is passing a key to use
 				this.rtk = rtk;
-				PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
 				rtk_pass = true;
 				}
 				else if ((GetHttpContext() != null) && (LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)) {
@@ -223,7 +211,7 @@ namespace nsoftware.InPayDirect {
                     int res = 0;
                     // The key is derived on demand and cached in rtk. If derivation fails, the
                     // getter returns an empty string instead of throwing.
-                    rtk = PaymentGateway.LicenseHelper.r(49, typeof(Ptechcharge), ref res);
+                    rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(49, typeof(Ptechcharge), ref res);
                 } catch (Exception) {
                 };
                 return ((rtk != null)) ? rtk : "";
@@ -349,7 +337,7 @@ namespace nsoftware.InPayDirect {
             get {
                 // SyncRoot is stored in the engine, not in syncObj. Setting it does not change the
                 // lock used while marshalling events.
-                return ((PaymentGateway.IEngineAccess)obj).Q();
+                return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot();
             }
             set {
                 obj.Vm(value);
@@ -372,7 +360,7 @@ namespace nsoftware.InPayDirect {
                     // can wait on the UI thread.
                     lock (syncObj) {
                         IAsyncResult res = invoker.BeginInvoke(this.onDataPacketIn, new object[] {this, e});
-                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
                         // EndInvoke runs only once IsCompleted is true. An exception from the
                         // handler is rethrown here and reaches the catch below.
                         invoker.EndInvoke(res);
@@ -386,8 +374,8 @@ namespace nsoftware.InPayDirect {
                 EngineException chsex = new EngineException(ex, -1, "External application error: " + ex.Message);
                 if (this.onError != null) {
                     PtechchargeErrorEventArgs exx = new PtechchargeErrorEventArgs();
-                    exx._ErrorCode = chsex.q();
-                    exx._Description = chsex.y();
+                    exx._ErrorCode = chsex.GetCode();
+                    exx._Description = chsex.GetDescription();
                     this.onError(this, exx);
                 }
                 // The engine receives the wrapped error after OnError has been raised, so OnError
@@ -410,7 +398,7 @@ namespace nsoftware.InPayDirect {
                 if ((invoker != null) && (invoker.InvokeRequired)) {
                     lock (syncObj) {
                         IAsyncResult res = invoker.BeginInvoke(this.onDataPacketOut, new object[] {this, e});
-                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
                         invoker.EndInvoke(res);
                     }
                 }
@@ -422,8 +410,8 @@ namespace nsoftware.InPayDirect {
                 EngineException chsex = new EngineException(ex, -1, "External application error: " + ex.Message);
                 if (this.onError != null) {
                     PtechchargeErrorEventArgs exx = new PtechchargeErrorEventArgs();
-                    exx._ErrorCode = chsex.q();
-                    exx._Description = chsex.y();
+                    exx._ErrorCode = chsex.GetCode();
+                    exx._Description = chsex.GetDescription();
                     this.onError(this, exx);
                 }
                 obj.J(chsex);
@@ -444,7 +432,7 @@ namespace nsoftware.InPayDirect {
                 if ((invoker != null) && (invoker.InvokeRequired)) {
                     lock (syncObj) {
                         IAsyncResult res = invoker.BeginInvoke(this.onError, new object[] {this, e});
-                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
                         invoker.EndInvoke(res);
                     }
                 }
@@ -475,7 +463,7 @@ namespace nsoftware.InPayDirect {
                 if ((invoker != null) && (invoker.InvokeRequired)) {
                     lock (syncObj) {
                         IAsyncResult res = invoker.BeginInvoke(this.onSSLServerAuthentication, new object[] {this, e});
-                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
                         invoker.EndInvoke(res);
                     }
                 }
@@ -487,8 +475,8 @@ namespace nsoftware.InPayDirect {
                 EngineException chsex = new EngineException(ex, -1, "External application error: " + ex.Message);
                 if (this.onError != null) {
                     PtechchargeErrorEventArgs exx = new PtechchargeErrorEventArgs();
-                    exx._ErrorCode = chsex.q();
-                    exx._Description = chsex.y();
+                    exx._ErrorCode = chsex.GetCode();
+                    exx._Description = chsex.GetDescription();
                     this.onError(this, exx);
                 }
                 obj.J(chsex);
@@ -511,7 +499,7 @@ namespace nsoftware.InPayDirect {
                 if ((invoker != null) && (invoker.InvokeRequired)) {
                     lock (syncObj) {
                         IAsyncResult res = invoker.BeginInvoke(this.onSSLStatus, new object[] {this, e});
-                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+                        while (!res.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
                         invoker.EndInvoke(res);
                     }
                 }
@@ -523,8 +511,8 @@ namespace nsoftware.InPayDirect {
                 EngineException chsex = new EngineException(ex, -1, "External application error: " + ex.Message);
                 if (this.onError != null) {
                     PtechchargeErrorEventArgs exx = new PtechchargeErrorEventArgs();
-                    exx._ErrorCode = chsex.q();
-                    exx._Description = chsex.y();
+                    exx._ErrorCode = chsex.GetCode();
+                    exx._Description = chsex.GetDescription();
                     this.onError(this, exx);
                 }
                 obj.J(chsex);
@@ -1203,7 +1191,7 @@ namespace nsoftware.InPayDirect {
         // Each public operation checks the license lazily, once per instance. After the first
         // success, rtk_pass stops the check from repeating.
         if (!rtk_pass) {
-            PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+            PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
             rtk_pass = true;
         }
         try {
@@ -1218,7 +1206,7 @@ namespace nsoftware.InPayDirect {
         /// </summary>
         public void Capture(string approvalCode) {
         if (!rtk_pass) {
-            PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+            PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
             rtk_pass = true;
         }
         try {
@@ -1234,17 +1222,17 @@ namespace nsoftware.InPayDirect {
         /// </summary>
         public string Config(string configurationString) {
         if (!rtk_pass) {
-            PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+            PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
             rtk_pass = true;
         }      	      		
         // "NodeID" is answered from ConfigDefaults without consulting the engine. Any other string
         // is passed to the engine.
         if (configurationString == "NodeID") {
-        return PaymentGateway.ConfigDefaults.k();
+        return PaymentGateway.ConfigDefaults.GetNodeId();
         }
         else {
         try {
-              return ((PaymentGateway.IEngineAccess)obj).g(configurationString);
+              return ((PaymentGateway.IEngineAccess)obj).Config(configurationString);
         }
         catch (PaymentGateway.EngineException e) {
 		throw new InPayDirectPtechchargeException(e);
@@ -1253,7 +1241,7 @@ namespace nsoftware.InPayDirect {
         } 
         public void Credit() {
         if (!rtk_pass) {
-            PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+            PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
             rtk_pass = true;
         }
         try {
@@ -1269,7 +1257,7 @@ namespace nsoftware.InPayDirect {
         /// </summary>
         public string GetDetailAggregate() {
         if (!rtk_pass) {
-            PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+            PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
             rtk_pass = true;
         }
         try {
@@ -1285,7 +1273,7 @@ namespace nsoftware.InPayDirect {
         /// </summary>
         public void Interrupt() {
         if (!rtk_pass) {
-            PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+            PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
             rtk_pass = true;
         }
         try {
@@ -1301,7 +1289,7 @@ namespace nsoftware.InPayDirect {
         /// </summary>
         public void Reset() {
         if (!rtk_pass) {
-            PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+            PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
             rtk_pass = true;
         }
         try {
@@ -1313,7 +1301,7 @@ namespace nsoftware.InPayDirect {
         } 
         public void Sale() {
         if (!rtk_pass) {
-            PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+            PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
             rtk_pass = true;
         }
         try {
@@ -1329,7 +1317,7 @@ namespace nsoftware.InPayDirect {
         /// </summary>
         public void VoidTransaction(string retrievalNumberToVoid, string lastRetrievalNumber) {
         if (!rtk_pass) {
-            PaymentGateway.LicenseHelper.P(49, typeof(Ptechcharge), rtk);
+            PaymentGateway.LicenseHelper.ValidateRuntimeKey(49, typeof(Ptechcharge), rtk);
             rtk_pass = true;
         }
         try {

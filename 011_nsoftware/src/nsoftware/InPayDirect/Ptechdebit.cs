@@ -17,7 +17,7 @@ namespace nsoftware.InPayDirect{
 	///</remarks>
 	[DefaultEvent("OnSSLStatus")]
 	[LicenseProvider(typeof(PtechdebitExtraValues))]
-	public class Ptechdebit : System.ComponentModel.Component, PaymentGateway.Ui, PaymentGateway.IConfigurable
+	public class Ptechdebit : System.ComponentModel.Component, PaymentGateway.PtDebitHost, PaymentGateway.IConfigurable
 	{
 		/// <summary>
 		/// MyDispose runs inside try so that base.Dispose still runs, and the component still
@@ -87,13 +87,13 @@ namespace nsoftware.InPayDirect{
 
 			// When this passes, no key is checked here, and rtk_pass makes the later methods skip
 			// their lazy check.
-			if (PaymentGateway.IEngineAccess.b())
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified())
 				rtk_pass = true;
 			else if (rtk != null) {
 				this.rtk = rtk;
 				// An explicit key is checked right away, and any exception from this check escapes
 				// the constructor. Later calls then skip the check because rtk_pass is set.
-				PaymentGateway.LicenseHelper.P(50, typeof(Ptechdebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(50, typeof(Ptechdebit), rtk);
 				rtk_pass = true;
 			}
 			else if ((GetHttpContext() != null) && (LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)) {
@@ -155,7 +155,7 @@ namespace nsoftware.InPayDirect{
 				if ((rtk == null) || (rtk.Length <= 0)) {
 					try {
 						int ret_code = 0;
-						rtk = PaymentGateway.LicenseHelper.r(50, typeof(Ptechdebit), ref ret_code);
+						rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(50, typeof(Ptechdebit), ref ret_code);
 					}
 					catch(Exception) {}
 					return rtk == null ? "" : rtk;
@@ -213,7 +213,7 @@ namespace nsoftware.InPayDirect{
 					IAsyncResult ar; 
 					lock(syncObj) {
 						ar = invoker.BeginInvoke(onDataPacketIn, new object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else
@@ -225,8 +225,8 @@ namespace nsoftware.InPayDirect{
 					PaymentGateway.EngineException wme = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if(onError != null) {
 						PtechdebitErrorEventArgs ee = new PtechdebitErrorEventArgs();
-						ee._ErrorCode = wme.q();
-						ee._Description = wme.y();
+						ee._ErrorCode = wme.GetCode();
+						ee._Description = wme.GetDescription();
 						onError(this, ee);
 					}
 					obj.J(wme);
@@ -258,7 +258,7 @@ namespace nsoftware.InPayDirect{
 					IAsyncResult ar; 
 					lock(syncObj) {
 						ar = invoker.BeginInvoke(onDataPacketOut, new object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else
@@ -267,8 +267,8 @@ namespace nsoftware.InPayDirect{
 					PaymentGateway.EngineException wme = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if(onError != null) {
 						PtechdebitErrorEventArgs ee = new PtechdebitErrorEventArgs();
-						ee._ErrorCode = wme.q();
-						ee._Description = wme.y();
+						ee._ErrorCode = wme.GetCode();
+						ee._Description = wme.GetDescription();
 						onError(this, ee);
 					}
 					obj.J(wme);
@@ -303,7 +303,7 @@ namespace nsoftware.InPayDirect{
 					IAsyncResult ar; 
 					lock(syncObj) {
 						ar = invoker.BeginInvoke(onError, new object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else
@@ -345,7 +345,7 @@ namespace nsoftware.InPayDirect{
 					IAsyncResult ar; 
 					lock(syncObj) {
 						ar = invoker.BeginInvoke(onSSLServerAuthentication, new object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else
@@ -354,8 +354,8 @@ namespace nsoftware.InPayDirect{
 					PaymentGateway.EngineException wme = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if(onError != null) {
 						PtechdebitErrorEventArgs ee = new PtechdebitErrorEventArgs();
-						ee._ErrorCode = wme.q();
-						ee._Description = wme.y();
+						ee._ErrorCode = wme.GetCode();
+						ee._Description = wme.GetDescription();
 						onError(this, ee);
 					}
 					obj.J(wme);
@@ -390,7 +390,7 @@ namespace nsoftware.InPayDirect{
 					IAsyncResult ar; 
 					lock(syncObj) {
 						ar = invoker.BeginInvoke(onSSLStatus, new object[]{this, e});
-						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				} else
@@ -399,8 +399,8 @@ namespace nsoftware.InPayDirect{
 					PaymentGateway.EngineException wme = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if(onError != null) {
 						PtechdebitErrorEventArgs ee = new PtechdebitErrorEventArgs();
-						ee._ErrorCode = wme.q();
-						ee._Description = wme.y();
+						ee._ErrorCode = wme.GetCode();
+						ee._Description = wme.GetDescription();
 						onError(this, ee);
 					}
 					obj.J(wme);
@@ -440,7 +440,7 @@ namespace nsoftware.InPayDirect{
 		public object SyncRoot {
 			// The getter reads through IEngineAccess while the setter goes through Vm. Both refer
 			// to the transaction object's own lock target.
-			get { return ((PaymentGateway.IEngineAccess) (obj)).Q(); }
+			get { return ((PaymentGateway.IEngineAccess) (obj)).GetSyncRoot(); }
 			set { obj.Vm(value); }
 		}
 
@@ -1021,17 +1021,17 @@ namespace nsoftware.InPayDirect{
 			// when the constructor has not already passed a key, and throws if the key is
 			// rejected.
 			if (rtk_pass == false) {
-				PaymentGateway.LicenseHelper.P(50, typeof(Ptechdebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(50, typeof(Ptechdebit), rtk);
 				rtk_pass = true;
 			}
 			// NodeID is answered from ConfigDefaults without the transaction object, so it works
 			// even before any settings are made.
 			if (configurationString == "NodeID") {
-				return PaymentGateway.ConfigDefaults.k();
+				return PaymentGateway.ConfigDefaults.GetNodeId();
 			}
 
 			try {
-				return ((PaymentGateway.IEngineAccess) (obj)).g(configurationString);
+				return ((PaymentGateway.IEngineAccess) (obj)).Config(configurationString);
 			}
 			catch (PaymentGateway.EngineException wme) {
 				throw new InPayDirectPtechdebitException(wme);
@@ -1046,7 +1046,7 @@ namespace nsoftware.InPayDirect{
 		/// </remarks>
 		public void Credit() {
 			if (rtk_pass == false) {
-				PaymentGateway.LicenseHelper.P(50, typeof(Ptechdebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(50, typeof(Ptechdebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1063,7 +1063,7 @@ namespace nsoftware.InPayDirect{
 		/// </summary>
 		public void Interrupt() {
 			if (rtk_pass == false) {
-				PaymentGateway.LicenseHelper.P(50, typeof(Ptechdebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(50, typeof(Ptechdebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1082,7 +1082,7 @@ namespace nsoftware.InPayDirect{
 		/// </remarks>
 		public void Reset() {
 			if (rtk_pass == false) {
-				PaymentGateway.LicenseHelper.P(50, typeof(Ptechdebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(50, typeof(Ptechdebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1103,7 +1103,7 @@ namespace nsoftware.InPayDirect{
 		/// </remarks>
 		public void Sale() {
 			if (rtk_pass == false) {
-				PaymentGateway.LicenseHelper.P(50, typeof(Ptechdebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(50, typeof(Ptechdebit), rtk);
 				rtk_pass = true;
 			}
 			try {

@@ -45,7 +45,7 @@ condition = licenseObject == null;
 if (condition) {
 	contextLicenseKey = null;
 	try {
-		contextLicenseKey = PaymentGateway.LicenseHelper.r(50, type, ref validationType);
+		contextLicenseKey = PaymentGateway.LicenseHelper.GetRuntimeKey(50, type, ref validationType);
 	}
 	catch (System.Exception) {
 	}

@@ -99,11 +99,11 @@ namespace nsoftware.InPayDirect {
 			// The licence is checked in this order: engine-level pass, then an explicit key, then
 			// a locked runtime context, then normal validation, whose licence is kept in lob and
 			// released in MyDispose.
-			if (PaymentGateway.IEngineAccess.b()) {
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			} else if (rtk != null) {
 				this.rtk = rtk;
-				PaymentGateway.LicenseHelper.P(51, typeof(Ptechdetailrecord), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(51, typeof(Ptechdetailrecord), rtk);
 				rtk_pass = true;
 			} else if (GetHttpContext() != null && (LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)) {
 				// Keep usage of LicenseManager in Monitor to prevent
@@ -160,7 +160,7 @@ namespace nsoftware.InPayDirect {
 				if (!(rtk==null || rtk.Length <= 0)) return rtk;
 				try {
 					int validationtype = 0;
-					rtk = PaymentGateway.LicenseHelper.r(51, typeof(Ptechdetailrecord), ref validationtype);
+					rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(51, typeof(Ptechdetailrecord), ref validationtype);
 				}
 				catch (Exception) {
 				}
@@ -232,7 +232,7 @@ namespace nsoftware.InPayDirect {
 		public object SyncRoot {
 			// The getter reads the sync object from the engine and the setter sends it back to the
 			// engine.
-			get { return ((PaymentGateway.IEngineAccess)(obj)).Q(); }
+			get { return ((PaymentGateway.IEngineAccess)(obj)).GetSyncRoot(); }
 			set { obj.t(value); }
 		}
 
@@ -255,7 +255,7 @@ namespace nsoftware.InPayDirect {
 					lock(syncObj) {
 					IAsyncResult ar = invoker.BeginInvoke(bxt, new object[] {this, args});
 					while (!(ar.IsCompleted))
-						PaymentGateway.ThreadWaiter.q(syncObj, 10);
+						PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
 					invoker.EndInvoke(ar);
 					}
 				}
@@ -770,11 +770,11 @@ public PtechdetailrecordTransactionTypes TransactionType {
 		{ 
 		// The licence is checked once per instance on the first call to Config,
 		// GetDetailAggregate, ParseAggregate or Reset unless the constructor already passed it.
-		if (!rtk_pass) { PaymentGateway.LicenseHelper.P(51, typeof(Ptechdetailrecord), rtk); rtk_pass = true; }
+		if (!rtk_pass) { PaymentGateway.LicenseHelper.ValidateRuntimeKey(51, typeof(Ptechdetailrecord), rtk); rtk_pass = true; }
 			// "NodeID" is answered from the shared defaults and never reaches the engine.
-			if (configurationString == "NodeID") return PaymentGateway.ConfigDefaults.k();
+			if (configurationString == "NodeID") return PaymentGateway.ConfigDefaults.GetNodeId();
 			try {
-				return ((PaymentGateway.IEngineAccess)(this.obj)).g(configurationString);
+				return ((PaymentGateway.IEngineAccess)(this.obj)).Config(configurationString);
 			} catch (PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
 			}
 		
@@ -788,7 +788,7 @@ public PtechdetailrecordTransactionTypes TransactionType {
 		///Once the block has been retrieved and stored locally in the application it can be included in the message as the LocalTransactionData field.
 		///</remarks>
 		public String GetDetailAggregate() {
-			if (!rtk_pass) { PaymentGateway.LicenseHelper.P(51, typeof(Ptechdetailrecord), rtk); rtk_pass = true; }
+			if (!rtk_pass) { PaymentGateway.LicenseHelper.ValidateRuntimeKey(51, typeof(Ptechdetailrecord), rtk); rtk_pass = true; }
 			try {
 				// The aggregate is built from the current field values; call it after all fields
 				// are set.
@@ -805,7 +805,7 @@ public PtechdetailrecordTransactionTypes TransactionType {
 		///Once the contents of the request or response message have been placed into the component, this method can be invoked specifying the local transaction data string to be placed into the appropriate component attributes.
 		/// </remarks>
 		public void ParseAggregate(String aggregate) {
-			if (!rtk_pass) { PaymentGateway.LicenseHelper.P(51, typeof(Ptechdetailrecord), rtk); rtk_pass = true; }
+			if (!rtk_pass) { PaymentGateway.LicenseHelper.ValidateRuntimeKey(51, typeof(Ptechdetailrecord), rtk); rtk_pass = true; }
 			try {
 				// Values from the aggregate replace the current field values.
 				obj.ParseXml(aggregate);
@@ -820,7 +820,7 @@ public PtechdetailrecordTransactionTypes TransactionType {
 		/// Resets all settings, including all field values, to their default. Miscellaneous configuration settings are not affected by this method.To clear settings from the component, the Reset method must be called.Once called, the settings will no longer be in force.
 		/// </remarks>
 		public void Reset() {
-			if (!rtk_pass) { PaymentGateway.LicenseHelper.P(51, typeof(Ptechdetailrecord), rtk); rtk_pass = true; }
+			if (!rtk_pass) { PaymentGateway.LicenseHelper.ValidateRuntimeKey(51, typeof(Ptechdetailrecord), rtk); rtk_pass = true; }
 			try {
 				// Field values return to their defaults; miscellaneous configuration settings are
 				// left as they are.

@@ -44,7 +44,7 @@ condition = licenseObject == null;
 if (condition) {
 	contextLicenseKey = null;
 	try {
-		contextLicenseKey = PaymentGateway.LicenseHelper.r(51, type, ref validationType);
+		contextLicenseKey = PaymentGateway.LicenseHelper.GetRuntimeKey(51, type, ref validationType);
 	}
 	catch (System.Exception) {
 	}

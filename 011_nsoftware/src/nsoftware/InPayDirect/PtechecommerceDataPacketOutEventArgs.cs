@@ -17,7 +17,7 @@ namespace nsoftware.InPayDirect {
 	    /// <summary>
 	    /// <para>This parameter contains the packet data as string.</para>
 	    /// </summary>
-		public String DataPacket { get { return PaymentGateway.ByteStringConverter.g(_DataPacketB, Charset); } }
+		public String DataPacket { get { return PaymentGateway.ByteStringConverter.BytesToString(_DataPacketB, Charset); } }
 
 
 		/// <summary>

@@ -15,7 +15,7 @@ namespace nsoftware.InPayDirect{
       get {
         // Decoded on every read from the raw bytes using Charset; the result depends on Charset at
         // read time.
-        return ByteStringConverter.GetString(CertEncodedB, Charset);
+        return ByteStringConverter.BytesToString(CertEncodedB, Charset);
       }
     }
     internal string _CertSubject = null;

@@ -12,7 +12,7 @@ namespace nsoftware.InPayDirect {
     [DefaultEvent("OnSSLStatus")]
     [LicenseProvider(typeof(PtechgiftcardExtraValues))]
     
-	public class Ptechgiftcard : System.ComponentModel.Component, IComponentEventSink, IConfigurable {
+	public class Ptechgiftcard : System.ComponentModel.Component, IGiftCardComponent, IConfigurable {
         				/// <summary>
         				/// This is never assigned in this class, so GetHttpContext only returns
         				/// something non-null if GetHttpContextBase does.
@@ -141,10 +141,10 @@ namespace nsoftware.InPayDirect {
 			// Licence resolution runs in priority order: an engine-level licence, then an explicit
 			// runtime key, then a hosted runtime context, then the normal LicenseManager check.
 			// Only the last branch can throw a LicenseException out of the constructor.
-			if (IEngineAccess.IsLicensed()) { rtk_pass = true;
+			if (IEngineAccess.IsLicenseVerified()) { rtk_pass = true;
 			} else if (rtk != null) { this.rtk = rtk;
 				// An invalid key throws from here. rtk_pass is set only after Validate returns.
-				LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+				LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 			} else if ((GetHttpContext() != null) && (System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime)) {
 							// LicenseManager.CurrentContext is process-wide. Locking its type
 							// keeps other threads from seeing or replacing the temporary context
@@ -295,8 +295,8 @@ e._DataPacketB = dataPacket;
                     EngineException __ex = new EngineException(ex, -1, "External application error: " + ex.Message);
                     if (OnError != null) {
                         PtechgiftcardErrorEventArgs fe = new PtechgiftcardErrorEventArgs();
-                        fe._ErrorCode = __ex.ErrorCode();
-                        fe._Description = __ex.ErrorDescription();
+                        fe._ErrorCode = __ex.GetCode();
+                        fe._Description = __ex.GetDescription();
                         // OnError is raised directly here, not through InvokeThrough, so it may
                         // run on the engine's thread.
                         this.OnError(this, fe);
@@ -328,8 +328,8 @@ e._DataPacketB = dataPacket;
                     EngineException __ex = new EngineException(ex, -1, "External application error: " + ex.Message);
                     if (OnError != null) {
                         PtechgiftcardErrorEventArgs fe = new PtechgiftcardErrorEventArgs();
-                        fe._ErrorCode = __ex.ErrorCode();
-                        fe._Description = __ex.ErrorDescription();
+                        fe._ErrorCode = __ex.GetCode();
+                        fe._Description = __ex.GetDescription();
                         this.OnError(this, fe);
                     }
                     obj.ReportError(__ex);
@@ -390,8 +390,8 @@ e._Accept = accept[0];
                     EngineException __ex = new EngineException(ex, -1, "External application error: " + ex.Message);
                     if (OnError != null) {
                         PtechgiftcardErrorEventArgs fe = new PtechgiftcardErrorEventArgs();
-                        fe._ErrorCode = __ex.ErrorCode();
-                        fe._Description = __ex.ErrorDescription();
+                        fe._ErrorCode = __ex.GetCode();
+                        fe._Description = __ex.GetDescription();
                         this.OnError(this, fe);
                     }
                     obj.ReportError(__ex);
@@ -422,8 +422,8 @@ e._Message = message;
                     EngineException __ex = new EngineException(ex, -1, "External application error: " + ex.Message);
                     if (OnError != null) {
                         PtechgiftcardErrorEventArgs fe = new PtechgiftcardErrorEventArgs();
-                        fe._ErrorCode = __ex.ErrorCode();
-                        fe._Description = __ex.ErrorDescription();
+                        fe._ErrorCode = __ex.GetCode();
+                        fe._Description = __ex.GetDescription();
                         this.OnError(this, fe);
                     }
                     obj.ReportError(__ex);
@@ -1083,7 +1083,7 @@ e._Message = message;
 // The licence check is lazy and per instance. If the constructor did not pass it, the first method
 // call validates rtk and throws on failure. After a success, later calls skip it.
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
                 obj.PriorAuthorize();
@@ -1098,7 +1098,7 @@ LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 		/// </summary>
         public void AddValue() {
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
                 obj.Authorize();
@@ -1113,7 +1113,7 @@ LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 		/// </summary>
         public void BalanceInquiry() {
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
                 obj.Refund();
@@ -1129,11 +1129,11 @@ LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
         public string Config(string configurationString) {
 // Config is licence-checked too, so even read-only queries fail without a licence.
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
 // "NodeID" is answered locally, before the engine sees it. The match is exact and case-sensitive,
 // so any other spelling goes to the engine.
-if (configurationString == "NodeID") { return ConfigDefaults.NodeId(); }
+if (configurationString == "NodeID") { return ConfigDefaults.GetNodeId(); }
             try {
                 // Engine errors for unknown or malformed configuration strings surface as
                 // InPayDirectPtechgiftcardException.
@@ -1149,7 +1149,7 @@ if (configurationString == "NodeID") { return ConfigDefaults.NodeId(); }
 		/// </summary>
         public void DeactivateCard() {
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
                 obj.Reversal();
@@ -1164,7 +1164,7 @@ LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 		/// </summary>
         public void Interrupt() {
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
                 obj.RequestBalanceInfo();
@@ -1179,7 +1179,7 @@ LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 		/// </summary>
         public void ReactivateCard() {
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
                 obj.Inquiry();
@@ -1194,7 +1194,7 @@ LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 		/// </summary>
         public void RedeemCard() {
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
                 obj.ForceSale();
@@ -1209,7 +1209,7 @@ LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 		/// </summary>
         public void Reset() {
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
                 obj.ResetTransaction();
@@ -1224,7 +1224,7 @@ LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 		/// </summary>
         public void VoidTransaction(string retrievalNumberToVoid, string lastRetrievalNumber) {
 if (!rtk_pass) {
-LicenseHelper.Validate(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
+LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
                 // The argument order is significant: the number to void comes first, then the last

@@ -48,7 +48,7 @@ internal sealed class PtechgiftcardExtraValues : LicenseProvider
 				{
 				key = null;
 				try
-					{key = LicenseHelper.GetLicenseKey(53, type, ref mode);}
+					{key = LicenseHelper.GetRuntimeKey(53, type, ref mode);}
 				catch (Exception){}
 				if (key != null)
 					context.SetSavedLicenseKey(type, key);

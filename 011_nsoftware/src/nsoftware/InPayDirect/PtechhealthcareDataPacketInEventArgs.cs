@@ -13,7 +13,7 @@ namespace nsoftware.InPayDirect {
 			get {return _DataPacketB;}
 		}
 		public string DataPacket {
-			get {return ByteStringConverter.Decode(DataPacketB, Charset);}
+			get {return ByteStringConverter.BytesToString(DataPacketB, Charset);}
 		}
 		internal string Charset = null;
 		internal byte[] _DataPacketB = null;

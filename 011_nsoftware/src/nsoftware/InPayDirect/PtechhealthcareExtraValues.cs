@@ -41,7 +41,7 @@ namespace nsoftware.InPayDirect{
 				string AdeKey = null;
 				try {
 					// Lookup failures are swallowed; a null key just means nothing is saved.
-					AdeKey = PaymentGateway.LicenseHelper.GetLicenseKey(54, type, ref status);
+					AdeKey = PaymentGateway.LicenseHelper.GetRuntimeKey(54, type, ref status);
 				} catch (Exception) {}
 
 				if(AdeKey != null)

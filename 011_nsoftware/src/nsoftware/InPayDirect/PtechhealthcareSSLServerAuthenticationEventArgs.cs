@@ -10,7 +10,7 @@ namespace nsoftware.InPayDirect {
 			get {return _CertEncodedB;}
 		}
 		public string CertEncoded {
-			get {return ByteStringConverter.Decode(CertEncodedB, Charset);}
+			get {return ByteStringConverter.BytesToString(CertEncodedB, Charset);}
 		}
 		public string CertSubject {
 			get {return _CertSubject;}

@@ -69,12 +69,12 @@ namespace nsoftware.InPayDirect {
 		// a runtime validation under a temporary license context when an HTTP context exists, and
 		// otherwise standard designer/runtime validation. If none sets rtk_pass, the first public
 		// method call registers the key later.
-		if (PaymentGateway.IEngineAccess.b()) {
+		if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
 			rtk_pass = true;
 		} else 
 		if (rtk != null) {
 			this.rtk = rtk;
-			PaymentGateway.LicenseHelper.P(55, typeof(Ptechhostsettle), rtk);
+			PaymentGateway.LicenseHelper.ValidateRuntimeKey(55, typeof(Ptechhostsettle), rtk);
 			rtk_pass = true;
 		} else if ((GetHttpContext() != null) && (System.ComponentModel.LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)) {
 			// LicenseManager.CurrentContext is process-wide, so the swap to a runtime context and
@@ -128,7 +128,7 @@ namespace nsoftware.InPayDirect {
 					return rtk;
 				try {
 				int rtkf = 0;
-					rtk = PaymentGateway.LicenseHelper.r(55, typeof(Ptechhostsettle), ref rtkf);
+					rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(55, typeof(Ptechhostsettle), ref rtkf);
 				} catch (Exception) {
 				}
 				return rtk == null ? "" : rtk;
@@ -203,7 +203,7 @@ namespace nsoftware.InPayDirect {
 		public object SyncRoot {
 			// The engine owns the synchronization object. The setter replaces the engine's object
 			// but not syncObj, which event marshalling still locks.
-			get { return ((PaymentGateway.IEngineAccess)obj).Q(); }
+			get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
 			set { obj.Vm(value); }
 		}
 
@@ -226,7 +226,7 @@ namespace nsoftware.InPayDirect {
 				// the handler. EndInvoke then rethrows any handler exception into the catch below.
 				lock (syncObj) {
 					IAsyncResult tag = invoker.BeginInvoke(this.OnDataPacketIn, new object[] {this, e});
-					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.q(syncObj, 10); }
+					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.Wait(syncObj, 10); }
 					invoker.EndInvoke(tag);
 				}
 			} else {
@@ -236,8 +236,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException wte = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if (OnError != null) {
 						PtechhostsettleErrorEventArgs errEventArgs = new PtechhostsettleErrorEventArgs();
-						errEventArgs._ErrorCode = wte.q();
-						errEventArgs._Description = wte.y();
+						errEventArgs._ErrorCode = wte.GetCode();
+						errEventArgs._Description = wte.GetDescription();
 						OnError(this, errEventArgs);
 					}
 					obj.J(wte);
@@ -255,7 +255,7 @@ namespace nsoftware.InPayDirect {
 			if (invoker != null && (invoker.InvokeRequired)) {
 				lock (syncObj) {
 					IAsyncResult tag = invoker.BeginInvoke(this.OnDataPacketOut, new object[] {this, e});
-					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.q(syncObj, 10); }
+					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.Wait(syncObj, 10); }
 					invoker.EndInvoke(tag);
 				}
 			} else {
@@ -265,8 +265,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException wte = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if (OnError != null) {
 						PtechhostsettleErrorEventArgs errEventArgs = new PtechhostsettleErrorEventArgs();
-						errEventArgs._ErrorCode = wte.q();
-						errEventArgs._Description = wte.y();
+						errEventArgs._ErrorCode = wte.GetCode();
+						errEventArgs._Description = wte.GetDescription();
 						OnError(this, errEventArgs);
 					}
 					obj.J(wte);
@@ -285,7 +285,7 @@ namespace nsoftware.InPayDirect {
 			if (invoker != null && (invoker.InvokeRequired)) {
 				lock (syncObj) {
 					IAsyncResult tag = invoker.BeginInvoke(this.OnError, new object[] {this, e});
-					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.q(syncObj, 10); }
+					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.Wait(syncObj, 10); }
 					invoker.EndInvoke(tag);
 				}
 			} else {
@@ -315,7 +315,7 @@ namespace nsoftware.InPayDirect {
 			if (invoker != null && (invoker.InvokeRequired)) {
 				lock (syncObj) {
 					IAsyncResult tag = invoker.BeginInvoke(this.OnSSLServerAuthentication, new object[] {this, e});
-					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.q(syncObj, 10); }
+					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.Wait(syncObj, 10); }
 					invoker.EndInvoke(tag);
 				}
 			} else {
@@ -325,8 +325,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException wte = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if (OnError != null) {
 						PtechhostsettleErrorEventArgs errEventArgs = new PtechhostsettleErrorEventArgs();
-						errEventArgs._ErrorCode = wte.q();
-						errEventArgs._Description = wte.y();
+						errEventArgs._ErrorCode = wte.GetCode();
+						errEventArgs._Description = wte.GetDescription();
 						OnError(this, errEventArgs);
 					}
 					obj.J(wte);
@@ -347,7 +347,7 @@ namespace nsoftware.InPayDirect {
 			if (invoker != null && (invoker.InvokeRequired)) {
 				lock (syncObj) {
 					IAsyncResult tag = invoker.BeginInvoke(this.OnSSLStatus, new object[] {this, e});
-					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.q(syncObj, 10); }
+					while (!tag.IsCompleted) { PaymentGateway.ThreadWaiter.Wait(syncObj, 10); }
 					invoker.EndInvoke(tag);
 				}
 			} else {
@@ -357,8 +357,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException wte = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 					if (OnError != null) {
 						PtechhostsettleErrorEventArgs errEventArgs = new PtechhostsettleErrorEventArgs();
-						errEventArgs._ErrorCode = wte.q();
-						errEventArgs._Description = wte.y();
+						errEventArgs._ErrorCode = wte.GetCode();
+						errEventArgs._Description = wte.GetDescription();
 						OnError(this, errEventArgs);
 					}
 					obj.J(wte);
@@ -895,7 +895,7 @@ namespace nsoftware.InPayDirect {
 			// set only after P returns, so a throwing P leaves the component unlicensed and the
 			// next call tries again.
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(55, typeof(Ptechhostsettle), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(55, typeof(Ptechhostsettle), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -911,7 +911,7 @@ namespace nsoftware.InPayDirect {
 		/// </summary>
 		public void BatchRelease(string netDeposit) {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(55, typeof(Ptechhostsettle), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(55, typeof(Ptechhostsettle), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -934,16 +934,16 @@ namespace nsoftware.InPayDirect {
 		/// <returns>The value of the configuration setting, if applicable.</returns>
 		public string Config(string configurationString) {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(55, typeof(Ptechhostsettle), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(55, typeof(Ptechhostsettle), rtk);
 				rtk_pass = true;
 			}
 			// "NodeID" is answered by ConfigDefaults.k without consulting the engine, so it works
 			// even before other settings are applied.
 			if (configurationString == "NodeID") {
-				return PaymentGateway.ConfigDefaults.k();
+				return PaymentGateway.ConfigDefaults.GetNodeId();
 			}
 			try {
-				return ((PaymentGateway.IEngineAccess)obj).g(configurationString);
+				return ((PaymentGateway.IEngineAccess)obj).Config(configurationString);
 			}
 			catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectPtechhostsettleException(ex);
@@ -955,7 +955,7 @@ namespace nsoftware.InPayDirect {
 		/// </summary>
 		public void Interrupt() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(55, typeof(Ptechhostsettle), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(55, typeof(Ptechhostsettle), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -971,7 +971,7 @@ namespace nsoftware.InPayDirect {
 		/// </summary>
 		public void Reset() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(55, typeof(Ptechhostsettle), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(55, typeof(Ptechhostsettle), rtk);
 				rtk_pass = true;
 			}
 			try {

@@ -40,7 +40,7 @@ namespace nsoftware.InPayDirect{
       if (license == null) {
         key = null;
         try {
-          key = PaymentGateway.LicenseHelper.r(55, type, ref status);
+          key = PaymentGateway.LicenseHelper.GetRuntimeKey(55, type, ref status);
         } catch (Exception) {
         }
         if (key != null) {

@@ -16,7 +16,7 @@ namespace nsoftware.InPayDirect {
       get {
         // Decoded with Charset on every read; a null DataPacketB is passed to the converter
         // unchanged.
-        return ByteStringConverter.g(DataPacketB, Charset);
+        return ByteStringConverter.BytesToString(DataPacketB, Charset);
       }
     }
 
@@ -41,7 +41,7 @@ namespace nsoftware.InPayDirect {
     public string DataPacket {
       get {
         // Same decoding as the incoming packet, with this instance's own Charset.
-        return ByteStringConverter.g(DataPacketB, Charset);
+        return ByteStringConverter.BytesToString(DataPacketB, Charset);
       }
     }
 
@@ -86,7 +86,7 @@ namespace nsoftware.InPayDirect {
     public string CertEncoded {
       get {
         // Decodes the same bytes as CertEncodedB, so both forms describe one certificate.
-        return ByteStringConverter.g(CertEncodedB, Charset);
+        return ByteStringConverter.BytesToString(CertEncodedB, Charset);
       }
     }
 

@@ -24,7 +24,7 @@ internal sealed class PtechhotelExtraValues: LicenseProvider{
     if(LicGen==null){
       key=null;
       // Any lookup failure is swallowed, so a missing key still reaches the final return.
-      try{key=LicenseHelper.r(56,type,ref status);}catch(Exception){}
+      try{key=LicenseHelper.GetRuntimeKey(56,type,ref status);}catch(Exception){}
       if(key!=null){context.SetSavedLicenseKey(type,key);}
     }
     return new LicenseData(null);}

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 namespace nsoftware.InPayDirect {
     [System.ComponentModel.LicenseProvider(typeof(PtechmanualsettleExtraValues))]
     [System.ComponentModel.DefaultEvent("OnSSLStatus")]
-    public class  Ptechmanualsettle : System.ComponentModel.Component, PaymentGateway.IComponentEvents, PaymentGateway.IConfigurable {
+    public class  Ptechmanualsettle : System.ComponentModel.Component, PaymentGateway.BatchEventSink, PaymentGateway.IConfigurable {
         public Ptechmanualsettle() : this((IContainer)null, null) {
         }
         public Ptechmanualsettle(string rtk) : this((IContainer)null, rtk ) {
@@ -57,14 +57,14 @@ namespace nsoftware.InPayDirect {
             // License resolution order: an installed license wins, then an explicit runtime key,
             // then a runtime-context check when an HTTP context exists, and finally the standard
             // LicenseManager check.
-            if (PaymentGateway.IEngineAccess.HasLicense()) {
+            if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
             	rtk_pass = true;
             } else {
           if (rtk != null) {
             	this.rtk = rtk;
         	// An invalid key throws from the constructor. rtk_pass is set only after validation
         	// returns.
-        	PaymentGateway.LicenseHelper.ValidateKey(57, typeof(Ptechmanualsettle), rtk);
+        	PaymentGateway.LicenseHelper.ValidateRuntimeKey(57, typeof(Ptechmanualsettle), rtk);
         	rtk_pass = true;
 			} else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
 	            // The lock on the LicenseManager type serializes the swap of the process-wide
@@ -220,7 +220,7 @@ namespace nsoftware.InPayDirect {
 				    PaymentGateway.EngineException err = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 				    if (OnError != null) {
 						PtechmanualsettleErrorEventArgs exc = new PtechmanualsettleErrorEventArgs();
-						exc._ErrorCode = err.GetErrorCode();
+						exc._ErrorCode = err.GetCode();
 						exc._Description = err.GetDescription();
 						OnError(this, exc);	
 				    }
@@ -248,7 +248,7 @@ namespace nsoftware.InPayDirect {
 				    PaymentGateway.EngineException err = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 				    if (OnError != null) {
 						PtechmanualsettleErrorEventArgs exc = new PtechmanualsettleErrorEventArgs();
-						exc._ErrorCode = err.GetErrorCode();
+						exc._ErrorCode = err.GetCode();
 						exc._Description = err.GetDescription();
 						OnError(this, exc);	
 				    }
@@ -307,7 +307,7 @@ namespace nsoftware.InPayDirect {
 				    PaymentGateway.EngineException err = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 				    if (OnError != null) {
 						PtechmanualsettleErrorEventArgs exc = new PtechmanualsettleErrorEventArgs();
-						exc._ErrorCode = err.GetErrorCode();
+						exc._ErrorCode = err.GetCode();
 						exc._Description = err.GetDescription();
 						OnError(this, exc);	
 				    }
@@ -338,7 +338,7 @@ namespace nsoftware.InPayDirect {
 				    PaymentGateway.EngineException err = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
 				    if (OnError != null) {
 						PtechmanualsettleErrorEventArgs exc = new PtechmanualsettleErrorEventArgs();
-						exc._ErrorCode = err.GetErrorCode();
+						exc._ErrorCode = err.GetCode();
 						exc._Description = err.GetDescription();
 						OnError(this, exc);	
 				    }
@@ -728,7 +728,7 @@ throw new InPayDirectPtechmanualsettleException(ex);
             // Every public method checks the runtime key lazily if the constructor did not pass
             // licensing. With rtk null this validation throws.
             if (!rtk_pass) {
-            	PaymentGateway.LicenseHelper.ValidateKey(57, typeof(Ptechmanualsettle), rtk);
+            	PaymentGateway.LicenseHelper.ValidateRuntimeKey(57, typeof(Ptechmanualsettle), rtk);
             	rtk_pass = true;
             }
             // "NodeID" is answered locally and never reaches the engine.
@@ -744,7 +744,7 @@ throw new InPayDirectPtechmanualsettleException(ex);
 
         public void Interrupt() {
             if (!rtk_pass) {
-            	PaymentGateway.LicenseHelper.ValidateKey(57, typeof(Ptechmanualsettle), rtk);
+            	PaymentGateway.LicenseHelper.ValidateRuntimeKey(57, typeof(Ptechmanualsettle), rtk);
             	rtk_pass = true;
             }
 			try {
@@ -756,7 +756,7 @@ throw new InPayDirectPtechmanualsettleException(ex);
 
         public void Reset() {
             if (!rtk_pass) {
-            	PaymentGateway.LicenseHelper.ValidateKey(57, typeof(Ptechmanualsettle), rtk);
+            	PaymentGateway.LicenseHelper.ValidateRuntimeKey(57, typeof(Ptechmanualsettle), rtk);
             	rtk_pass = true;
             }
 			try {
@@ -768,7 +768,7 @@ throw new InPayDirectPtechmanualsettleException(ex);
 
         public void SendSettlement() {
             if (!rtk_pass) {
-            	PaymentGateway.LicenseHelper.ValidateKey(57, typeof(Ptechmanualsettle), rtk);
+            	PaymentGateway.LicenseHelper.ValidateRuntimeKey(57, typeof(Ptechmanualsettle), rtk);
             	rtk_pass = true;
             }
 			try {

@@ -11,7 +11,7 @@ public class PtechmanualsettleDataPacketInEventArgs : EventArgs
   public string DataPacket
   {
     // Decoded on every read using Charset, which stays null unless set internally.
-    get { return (PaymentGateway.ByteStringConverter.g(DataPacketB , Charset)); }
+    get { return (PaymentGateway.ByteStringConverter.BytesToString(DataPacketB , Charset)); }
   }
 
   internal string Charset = null;

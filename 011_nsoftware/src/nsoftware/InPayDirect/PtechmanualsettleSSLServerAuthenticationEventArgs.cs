@@ -11,7 +11,7 @@ public class PtechmanualsettleSSLServerAuthenticationEventArgs : EventArgs
   public string CertEncoded
   {
     // Decoded from CertEncodedB with Charset on every read.
-    get { return (PaymentGateway.ByteStringConverter.g(CertEncodedB , Charset)); }
+    get { return (PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB , Charset)); }
   }
 
   public string CertSubject

@@ -97,14 +97,14 @@ namespace nsoftware.InPayDirect {
       // Licensing is resolved in this order: engine-wide license, then an explicit runtime key,
       // then a web-hosted runtime context, otherwise the standard LicenseManager validation whose
       // License object is kept in lob and disposed with the component.
-      if (PaymentGateway.IEngineAccess.IsLicensed()) {
+      if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
         rtk_pass = true;
       }
       else if (rtk != null) {
         this.rtk = rtk;
         // CheckRuntimeLicense is expected to throw on a bad key, so rtk_pass is set only when it
         // returns.
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(59, typeof(Ptechreversal), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(59, typeof(Ptechreversal), rtk);
         rtk_pass = true;
       }
       else if (GetHttpContext() != null
@@ -157,7 +157,7 @@ namespace nsoftware.InPayDirect {
         if (rtk == null || rtk.Length <= 0) {
           try {
             int ret_code = 0;
-            rtk = PaymentGateway.LicenseHelper.GetRuntimeLicense(59, typeof(Ptechreversal), ref ret_code);
+            rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(59, typeof(Ptechreversal), ref ret_code);
           }
           catch(Exception) {
           }
@@ -938,14 +938,14 @@ namespace nsoftware.InPayDirect {
       // constructor did not already pass; CheckRuntimeLicense throws on failure, leaving rtk_pass
       // false so the next call retries.
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(59, typeof(Ptechreversal), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(59, typeof(Ptechreversal), rtk);
         rtk_pass = true;
       }
       // NodeID is answered from ConfigDefaults without going to the engine.
       if (configurationString == "NodeID")
         return PaymentGateway.ConfigDefaults.GetNodeId();
       try {
-        return ((PaymentGateway.IEngineAccess)obj).GetConfig(configurationString);
+        return ((PaymentGateway.IEngineAccess)obj).Config(configurationString);
       }
       catch (PaymentGateway.EngineException ex) {
         throw new InPayDirectPtechreversalException(ex);
@@ -957,7 +957,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void Interrupt() {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(59, typeof(Ptechreversal), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(59, typeof(Ptechreversal), rtk);
         rtk_pass = true;
       }
       try {
@@ -973,7 +973,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void Reset() {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(59, typeof(Ptechreversal), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(59, typeof(Ptechreversal), rtk);
         rtk_pass = true;
       }
       try {
@@ -990,7 +990,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void Reverse() {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(59, typeof(Ptechreversal), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(59, typeof(Ptechreversal), rtk);
         rtk_pass = true;
       }
       try {

@@ -13,7 +13,7 @@ public class PtechreversalDataPacketInEventArgs : EventArgs {
   /// <summary>
   /// Decoded from DataPacketB with Charset on every read; the raw bytes stay unchanged.
   /// </summary>
-  public String DataPacket { get { return ByteStringConverter.g(DataPacketB, Charset); } }
+  public String DataPacket { get { return ByteStringConverter.BytesToString(DataPacketB, Charset); } }
 
   public PtechreversalDataPacketInEventArgs() {
   }

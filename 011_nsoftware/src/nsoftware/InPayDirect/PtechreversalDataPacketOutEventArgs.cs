@@ -13,7 +13,7 @@ public class PtechreversalDataPacketOutEventArgs : EventArgs {
   /// <summary>
   /// Decoded from DataPacketB with Charset on every read; the raw bytes stay unchanged.
   /// </summary>
-  public String DataPacket { get { return ByteStringConverter.g(DataPacketB, Charset); } }
+  public String DataPacket { get { return ByteStringConverter.BytesToString(DataPacketB, Charset); } }
 
   public PtechreversalDataPacketOutEventArgs() {
   }

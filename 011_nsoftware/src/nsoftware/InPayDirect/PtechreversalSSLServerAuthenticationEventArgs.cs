@@ -13,7 +13,7 @@ public class PtechreversalSSLServerAuthenticationEventArgs : EventArgs {
   /// <summary>
   /// Text form of CertEncodedB, decoded with Charset on each read.
   /// </summary>
-  public String CertEncoded { get { return ByteStringConverter.g(CertEncodedB, Charset); } }
+  public String CertEncoded { get { return ByteStringConverter.BytesToString(CertEncodedB, Charset); } }
 
   public String CertSubject { get { return _CertSubject; } }
   internal String _CertSubject = null;

@@ -70,7 +70,7 @@ namespace nsoftware.InPayDirect
 			get { 
 				// Decodes the raw certificate bytes with the charset set at fire time, so the text
 				// depends on that charset and may be null when CertEncodedB is null.
-				return ByteStringConverter.DecodeBytes(CertEncodedB, Charset); 
+				return ByteStringConverter.BytesToString(CertEncodedB, Charset); 
 			}
 		}
 		public string CertSubject { 
@@ -139,7 +139,7 @@ namespace nsoftware.InPayDirect
 	/// </summary>
 	[LicenseProvider(typeof(TsyshcreversalExtraValues))]
 	[DefaultEvent("OnSSLStatus")]
-	public class Tsyshcreversal : Component, PaymentGateway.IEventSink, PaymentGateway.IConfigurable {
+	public class Tsyshcreversal : Component, PaymentGateway.ReversalListener, PaymentGateway.IConfigurable {
 
 		/// <summary>
 		/// Private lock token passed to LockContext, so only this component can unlock the licence
@@ -224,12 +224,12 @@ namespace nsoftware.InPayDirect
 			}
 			// A licence applied earlier in the process, or a key passed in, skips LicenseManager
 			// validation altogether.
-			if (IEngineAccess.IsRuntimeLicensed()) {
+			if (IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			}
 			else if (rtk != null) {
 				this.rtk = rtk;
-				LicenseHelper.ApplyRuntimeLicense(83, typeof(Tsyshcreversal), rtk);
+				LicenseHelper.ValidateRuntimeKey(83, typeof(Tsyshcreversal), rtk);
 				rtk_pass = true;
 			}
 			else {
@@ -288,7 +288,7 @@ namespace nsoftware.InPayDirect
 				try
 				{
 					int p_resultLength = 0;
-					rtk = LicenseHelper.GetRuntimeLicense(83, typeof(Tsyshcreversal), ref p_resultLength);
+					rtk = LicenseHelper.GetRuntimeKey(83, typeof(Tsyshcreversal), ref p_resultLength);
 				}
 				catch (Exception ex) {}
 				return ((object)rtk == null ? "" : rtk);
@@ -864,7 +864,7 @@ namespace nsoftware.InPayDirect
 		/// </summary>
 		public string Config(string configurationString) {
 			if (!rtk_pass) {
-				LicenseHelper.ApplyRuntimeLicense(83, typeof(Tsyshcreversal), rtk);
+				LicenseHelper.ValidateRuntimeKey(83, typeof(Tsyshcreversal), rtk);
 				rtk_pass = true;
 			}
 			// "NodeID" is answered locally and never reaches the engine.
@@ -882,7 +882,7 @@ namespace nsoftware.InPayDirect
 		 
 		public void Interrupt() {
 			if (!rtk_pass) {
-				LicenseHelper.ApplyRuntimeLicense(83, typeof(Tsyshcreversal), rtk);
+				LicenseHelper.ValidateRuntimeKey(83, typeof(Tsyshcreversal), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -896,7 +896,7 @@ namespace nsoftware.InPayDirect
 		 
 		public void Reset() {
 			if (!rtk_pass) {
-				LicenseHelper.ApplyRuntimeLicense(83, typeof(Tsyshcreversal), rtk);
+				LicenseHelper.ValidateRuntimeKey(83, typeof(Tsyshcreversal), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -910,7 +910,7 @@ namespace nsoftware.InPayDirect
 		 
 		public void Reverse() {
 			if (!rtk_pass) {
-				LicenseHelper.ApplyRuntimeLicense(83, typeof(Tsyshcreversal), rtk);
+				LicenseHelper.ValidateRuntimeKey(83, typeof(Tsyshcreversal), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -960,7 +960,7 @@ namespace nsoftware.InPayDirect
 			{
 				string str = null;
 				try {
-					str = LicenseHelper.GetRuntimeLicense(83, type, ref p_resultLength);
+					str = LicenseHelper.GetRuntimeKey(83, type, ref p_resultLength);
 				} catch (Exception) {}
 				if (str != null)
 				{

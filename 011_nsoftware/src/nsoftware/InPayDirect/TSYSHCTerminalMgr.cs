@@ -64,7 +64,7 @@ namespace nsoftware.InPayDirect
 		public string CertEncoded { 
 			get { 
 				// The text form is decoded on every read with the charset set at fire time.
-				return ByteStringConverter.DecodeBytes(CertEncodedB, Charset); 
+				return ByteStringConverter.BytesToString(CertEncodedB, Charset); 
 			}
 		}
 		public string CertSubject { 

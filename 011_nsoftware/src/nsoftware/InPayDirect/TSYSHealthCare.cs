@@ -12,7 +12,7 @@ namespace nsoftware.InPayDirect {
 	/// </summary>
 	[System.ComponentModel.DefaultEvent("OnSSLStatus")]
 	[System.ComponentModel.LicenseProviderAttribute(typeof(TsyshealthcareExtraValues))]
-	public class Tsyshealthcare : System.ComponentModel.Component, PaymentGateway.zs, PaymentGateway.IConfigurable  {
+	public class Tsyshealthcare : System.ComponentModel.Component, PaymentGateway.RetailListener, PaymentGateway.IConfigurable  {
 		
 		private PaymentGateway.RetailTransaction obj;
 		private object syncObj;
@@ -35,7 +35,7 @@ namespace nsoftware.InPayDirect {
 				if (string.IsNullOrEmpty(rtk)) {
 					try {
 						int @id = 0;
-						rtk = PaymentGateway.LicenseHelper.r(0x42, typeof(Tsyshealthcare), ref @id);
+						rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(0x42, typeof(Tsyshealthcare), ref @id);
 					}
 					catch (Exception) {}
 				}
@@ -117,7 +117,7 @@ namespace nsoftware.InPayDirect {
 			}
 			// The first check that succeeds decides the licensing path. An engine-level pass, then
 			// an explicit key, then LicenseManager validation.
-			if (PaymentGateway.IEngineAccess.b()) {
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
 				this.rtk_pass = true;
 				return;
 			}
@@ -125,7 +125,7 @@ namespace nsoftware.InPayDirect {
 			// skip the deferred registration.
 			if (rtk != null) {
 				this.rtk = rtk;
-				PaymentGateway.LicenseHelper.P(0x42, typeof(Tsyshealthcare), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(0x42, typeof(Tsyshealthcare), rtk);
 				this.rtk_pass = true;
 				return;
 			}
@@ -230,7 +230,7 @@ namespace nsoftware.InPayDirect {
 			// Reads go through the engine's access interface, and writes replace the object the
 			// engine uses for synchronization.
 			get {
-				return ((PaymentGateway.IEngineAccess)obj).Q();
+				return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot();
 			}
 			set {
 				obj.Vm(value);
@@ -262,7 +262,7 @@ namespace nsoftware.InPayDirect {
 						try {
 							IAsyncResult iAr = this.invoker.BeginInvoke(this.OnConnected, new object[] { this, e });
 							while(!iAr.IsCompleted) {
-							PaymentGateway.ThreadWaiter.q(this.syncObj, 10);
+							PaymentGateway.ThreadWaiter.Wait(this.syncObj, 10);
 						}
 						this.invoker.EndInvoke(iAr);
 						} finally {
@@ -275,8 +275,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException __wx = new PaymentGateway.EngineException(__ex, -1, "External application error: " + __ex.Message);
 					if(OnError != null) {
 						TsyshealthcareErrorEventArgs __eOnError = new TsyshealthcareErrorEventArgs();
-						__eOnError._ErrorCode = __wx.q();
-						__eOnError._Description = __wx.y();
+						__eOnError._ErrorCode = __wx.GetCode();
+						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
 					obj.J(__wx);
@@ -307,7 +307,7 @@ namespace nsoftware.InPayDirect {
 						try {
 							IAsyncResult iAr = this.invoker.BeginInvoke(this.OnDataPacketIn, new object[] { this, e });
 							while(!iAr.IsCompleted) {
-							PaymentGateway.ThreadWaiter.q(this.syncObj, 10);
+							PaymentGateway.ThreadWaiter.Wait(this.syncObj, 10);
 						}
 						this.invoker.EndInvoke(iAr);
 						} finally {
@@ -320,8 +320,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException __wx = new PaymentGateway.EngineException(__ex, -1, "External application error: " + __ex.Message);
 					if(OnError != null) {
 						TsyshealthcareErrorEventArgs __eOnError = new TsyshealthcareErrorEventArgs();
-						__eOnError._ErrorCode = __wx.q();
-						__eOnError._Description = __wx.y();
+						__eOnError._ErrorCode = __wx.GetCode();
+						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
 					obj.J(__wx);
@@ -352,7 +352,7 @@ namespace nsoftware.InPayDirect {
 						try {
 							IAsyncResult iAr = this.invoker.BeginInvoke(this.OnDataPacketOut, new object[] { this, e });
 							while(!iAr.IsCompleted) {
-							PaymentGateway.ThreadWaiter.q(this.syncObj, 10);
+							PaymentGateway.ThreadWaiter.Wait(this.syncObj, 10);
 						}
 						this.invoker.EndInvoke(iAr);
 						} finally {
@@ -365,8 +365,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException __wx = new PaymentGateway.EngineException(__ex, -1, "External application error: " + __ex.Message);
 					if(OnError != null) {
 						TsyshealthcareErrorEventArgs __eOnError = new TsyshealthcareErrorEventArgs();
-						__eOnError._ErrorCode = __wx.q();
-						__eOnError._Description = __wx.y();
+						__eOnError._ErrorCode = __wx.GetCode();
+						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
 					obj.J(__wx);
@@ -398,7 +398,7 @@ namespace nsoftware.InPayDirect {
 						try {
 							IAsyncResult iAr = this.invoker.BeginInvoke(this.OnDisconnected, new object[] { this, e });
 							while(!iAr.IsCompleted) {
-							PaymentGateway.ThreadWaiter.q(this.syncObj, 10);
+							PaymentGateway.ThreadWaiter.Wait(this.syncObj, 10);
 						}
 						this.invoker.EndInvoke(iAr);
 						} finally {
@@ -411,8 +411,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException __wx = new PaymentGateway.EngineException(__ex, -1, "External application error: " + __ex.Message);
 					if(OnError != null) {
 						TsyshealthcareErrorEventArgs __eOnError = new TsyshealthcareErrorEventArgs();
-						__eOnError._ErrorCode = __wx.q();
-						__eOnError._Description = __wx.y();
+						__eOnError._ErrorCode = __wx.GetCode();
+						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
 					obj.J(__wx);
@@ -444,7 +444,7 @@ namespace nsoftware.InPayDirect {
 						try {
 							IAsyncResult iAr = this.invoker.BeginInvoke(this.OnError, new object[] { this, e });
 							while(!iAr.IsCompleted) {
-							PaymentGateway.ThreadWaiter.q(this.syncObj, 10);
+							PaymentGateway.ThreadWaiter.Wait(this.syncObj, 10);
 						}
 						this.invoker.EndInvoke(iAr);
 						} finally {
@@ -489,7 +489,7 @@ namespace nsoftware.InPayDirect {
 						try {
 							IAsyncResult iAr = this.invoker.BeginInvoke(this.OnSSLServerAuthentication, new object[] { this, e });
 							while(!iAr.IsCompleted) {
-							PaymentGateway.ThreadWaiter.q(this.syncObj, 10);
+							PaymentGateway.ThreadWaiter.Wait(this.syncObj, 10);
 						}
 						this.invoker.EndInvoke(iAr);
 						} finally {
@@ -502,8 +502,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException __wx = new PaymentGateway.EngineException(__ex, -1, "External application error: " + __ex.Message);
 					if(OnError != null) {
 						TsyshealthcareErrorEventArgs __eOnError = new TsyshealthcareErrorEventArgs();
-						__eOnError._ErrorCode = __wx.q();
-						__eOnError._Description = __wx.y();
+						__eOnError._ErrorCode = __wx.GetCode();
+						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
 					obj.J(__wx);
@@ -538,7 +538,7 @@ namespace nsoftware.InPayDirect {
 						try {
 							IAsyncResult iAr = this.invoker.BeginInvoke(this.OnSSLStatus, new object[] { this, e });
 							while(!iAr.IsCompleted) {
-							PaymentGateway.ThreadWaiter.q(this.syncObj, 10);
+							PaymentGateway.ThreadWaiter.Wait(this.syncObj, 10);
 						}
 						this.invoker.EndInvoke(iAr);
 						} finally {
@@ -551,8 +551,8 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException __wx = new PaymentGateway.EngineException(__ex, -1, "External application error: " + __ex.Message);
 					if(OnError != null) {
 						TsyshealthcareErrorEventArgs __eOnError = new TsyshealthcareErrorEventArgs();
-						__eOnError._ErrorCode = __wx.q();
-						__eOnError._Description = __wx.y();
+						__eOnError._ErrorCode = __wx.GetCode();
+						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
 					obj.J(__wx);
@@ -1062,7 +1062,7 @@ namespace nsoftware.InPayDirect {
 			// The license is registered on the first call only if the constructor did not already
 			// register it. After that, rtk_pass short-circuits this step on every method.
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.P(0x42, typeof(Tsyshealthcare), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(0x42, typeof(Tsyshealthcare), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1077,13 +1077,13 @@ namespace nsoftware.InPayDirect {
 		public string Config(string configurationString) {
 			bool cnf = this.rtk_pass;
 			if (!cnf) {
-				PaymentGateway.LicenseHelper.P(0x42, typeof(Tsyshealthcare), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(0x42, typeof(Tsyshealthcare), rtk);
 				this.rtk_pass = true;
 			}
 			// "NodeID" is answered without consulting the engine, so it works even before any
 			// transaction is set up.
 			if (configurationString == "NodeID") {
-				return PaymentGateway.ConfigDefaults.k();
+				return PaymentGateway.ConfigDefaults.GetNodeId();
 			}
 			try {
 				return obj.g(configurationString);
@@ -1094,7 +1094,7 @@ namespace nsoftware.InPayDirect {
 
 		public string GetDetailAggregate() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.P(0x42, typeof(Tsyshealthcare), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(0x42, typeof(Tsyshealthcare), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1106,7 +1106,7 @@ namespace nsoftware.InPayDirect {
 
 		public void Interrupt() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.P(0x42, typeof(Tsyshealthcare), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(0x42, typeof(Tsyshealthcare), rtk);
 				this.rtk_pass = true;
 			}
 			try {
@@ -1118,7 +1118,7 @@ namespace nsoftware.InPayDirect {
 
 		public void Reset() {
 			if (!this.rtk_pass) {
-				PaymentGateway.LicenseHelper.P(0x42, typeof(Tsyshealthcare), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(0x42, typeof(Tsyshealthcare), rtk);
 				this.rtk_pass = true;
 			}
 			try {

@@ -48,7 +48,7 @@ namespace nsoftware.InPayDirect {
 */
 [DefaultEvent("OnSSLStatus")]
 [LicenseProvider(typeof(TsysbenefitExtraValues))]
-public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
+public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSink {
 	private static readonly object licenseManagerLock = new object();
   private VoucherTransaction obj;
   private object syncObj;
@@ -123,14 +123,14 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
     }
     catch (EngineException _ex) { }
     // When this check passes, the license work below is skipped entirely.
-    if (IEngineAccess.b()) {
+    if (IEngineAccess.IsLicenseVerified()) {
       rtk_pass = true;
     } else {
     // A key passed explicitly is stored and checked at once, and the designer license path is
     // skipped.
     if (rtk != null) {
       this.rtk = rtk;
-      LicenseHelper.P(60, typeof(Tsysbenefit), rtk);
+      LicenseHelper.ValidateRuntimeKey(60, typeof(Tsysbenefit), rtk);
       rtk_pass = true;
       return;
     }
@@ -191,7 +191,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
       if ((rtk == null) || (rtk.Length <= 0)) {
         try {
           int dl = 0;
-          rtk = LicenseHelper.r(60, typeof(Tsysbenefit), ref dl);
+          rtk = LicenseHelper.GetRuntimeKey(60, typeof(Tsysbenefit), ref dl);
         }catch (Exception _ex) {}
         return (rtk == null ? "" : rtk);
       } else {
@@ -343,7 +343,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
     get {
       // Reads and writes go to the engine's synchronisation object, not to the syncObj field
       // created in the constructor.
-      return ((IEngineAccess)obj).Q();
+      return ((IEngineAccess)obj).GetSyncRoot();
     }set {
       obj.Vm(value);
     }
@@ -377,7 +377,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
           // fired from another thread waits until this handler returns.
           lock(syncObj) {
           result = invoker.BeginInvoke(OnConnected, new object[] { this, e });
-          while (!result.IsCompleted) ThreadWaiter.q(syncObj, 10);
+          while (!result.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
           invoker.EndInvoke(result);
           } //lock
         }
@@ -387,8 +387,8 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
         EngineException _ee = new EngineException(_ex, -1, "External application error: " + _ex.Message);
         if (OnError != null) {
           TsysbenefitErrorEventArgs _eee = new TsysbenefitErrorEventArgs();
-          _eee._ErrorCode = _ee.q();
-          _eee._Description = _ee.y();
+          _eee._ErrorCode = _ee.GetCode();
+          _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
         obj.J(_ee);
@@ -416,7 +416,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
           System.IAsyncResult result;
           lock(syncObj) {
           result = invoker.BeginInvoke(OnDataPacketIn, new object[] { this, e });
-          while (!result.IsCompleted) ThreadWaiter.q(syncObj, 10);
+          while (!result.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
           invoker.EndInvoke(result);
           } //lock
         }
@@ -426,8 +426,8 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
         EngineException _ee = new EngineException(_ex, -1, "External application error: " + _ex.Message);
         if (OnError != null) {
           TsysbenefitErrorEventArgs _eee = new TsysbenefitErrorEventArgs();
-          _eee._ErrorCode = _ee.q();
-          _eee._Description = _ee.y();
+          _eee._ErrorCode = _ee.GetCode();
+          _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
         obj.J(_ee);
@@ -453,7 +453,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
           System.IAsyncResult result;
           lock(syncObj) {
           result = invoker.BeginInvoke(OnDataPacketOut, new object[] { this, e });
-          while (!result.IsCompleted) ThreadWaiter.q(syncObj, 10);
+          while (!result.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
           invoker.EndInvoke(result);
           } //lock
         }
@@ -463,8 +463,8 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
         EngineException _ee = new EngineException(_ex, -1, "External application error: " + _ex.Message);
         if (OnError != null) {
           TsysbenefitErrorEventArgs _eee = new TsysbenefitErrorEventArgs();
-          _eee._ErrorCode = _ee.q();
-          _eee._Description = _ee.y();
+          _eee._ErrorCode = _ee.GetCode();
+          _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
         obj.J(_ee);
@@ -492,7 +492,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
           System.IAsyncResult result;
           lock(syncObj) {
           result = invoker.BeginInvoke(OnDisconnected, new object[] { this, e });
-          while (!result.IsCompleted) ThreadWaiter.q(syncObj, 10);
+          while (!result.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
           invoker.EndInvoke(result);
           } //lock
         }
@@ -502,8 +502,8 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
         EngineException _ee = new EngineException(_ex, -1, "External application error: " + _ex.Message);
         if (OnError != null) {
           TsysbenefitErrorEventArgs _eee = new TsysbenefitErrorEventArgs();
-          _eee._ErrorCode = _ee.q();
-          _eee._Description = _ee.y();
+          _eee._ErrorCode = _ee.GetCode();
+          _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
         obj.J(_ee);
@@ -531,7 +531,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
           System.IAsyncResult result;
           lock(syncObj) {
           result = invoker.BeginInvoke(OnError, new object[] { this, e });
-          while (!result.IsCompleted) ThreadWaiter.q(syncObj, 10);
+          while (!result.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
           invoker.EndInvoke(result);
           } //lock
         }
@@ -576,7 +576,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
           // The handler runs on the InvokeThrough control's thread, but this thread stays blocked
           // until it finishes, so the accept value read afterwards is the handler's final answer.
           result = invoker.BeginInvoke(OnSSLServerAuthentication, new object[] { this, e });
-          while (!result.IsCompleted) ThreadWaiter.q(syncObj, 10);
+          while (!result.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
           invoker.EndInvoke(result);
           } //lock
         }
@@ -591,8 +591,8 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
         // even when InvokeThrough is set.
         if (OnError != null) {
           TsysbenefitErrorEventArgs _eee = new TsysbenefitErrorEventArgs();
-          _eee._ErrorCode = _ee.q();
-          _eee._Description = _ee.y();
+          _eee._ErrorCode = _ee.GetCode();
+          _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
         // The wrapped exception is passed to the engine after OnError has run. The application
@@ -625,7 +625,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
           System.IAsyncResult result;
           lock(syncObj) {
           result = invoker.BeginInvoke(OnSSLStatus, new object[] { this, e });
-          while (!result.IsCompleted) ThreadWaiter.q(syncObj, 10);
+          while (!result.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
           invoker.EndInvoke(result);
           } //lock
         }
@@ -635,8 +635,8 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
         EngineException _ee = new EngineException(_ex, -1, "External application error: " + _ex.Message);
         if (OnError != null) {
           TsysbenefitErrorEventArgs _eee = new TsysbenefitErrorEventArgs();
-          _eee._ErrorCode = _ee.q();
-          _eee._Description = _ee.y();
+          _eee._ErrorCode = _ee.GetCode();
+          _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
         obj.J(_ee);
@@ -1228,7 +1228,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
     // Deferred license check for instances that did not pass at construction. The flag is set only
     // after the call returns, so a throwing check is repeated on the next call.
     if (!rtk_pass) {
-      LicenseHelper.P(60, typeof(Tsysbenefit), rtk);
+      LicenseHelper.ValidateRuntimeKey(60, typeof(Tsysbenefit), rtk);
       rtk_pass = true;
     }
     try {
@@ -1251,12 +1251,12 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
   */
   public string Config(string configurationString) {
     if (!rtk_pass) {
-      LicenseHelper.P(60, typeof(Tsysbenefit), rtk);
+      LicenseHelper.ValidateRuntimeKey(60, typeof(Tsysbenefit), rtk);
       rtk_pass = true;
     }
     // "NodeID" is answered without reaching the engine, so it returns a value even if the engine
     // would reject the request. The comparison is exact and case-sensitive.
-    if ("NodeID" == configurationString) return ConfigDefaults.k();
+    if ("NodeID" == configurationString) return ConfigDefaults.GetNodeId();
     try {
       return obj.g(configurationString);
     }
@@ -1276,7 +1276,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
   */
   public string GetDetailAggregate() {
     if (!rtk_pass) {
-      LicenseHelper.P(60, typeof(Tsysbenefit), rtk);
+      LicenseHelper.ValidateRuntimeKey(60, typeof(Tsysbenefit), rtk);
       rtk_pass = true;
     }
     try {
@@ -1295,7 +1295,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
   */
   public void Interrupt() {
     if (!rtk_pass) {
-      LicenseHelper.P(60, typeof(Tsysbenefit), rtk);
+      LicenseHelper.ValidateRuntimeKey(60, typeof(Tsysbenefit), rtk);
       rtk_pass = true;
     }
     try {
@@ -1314,7 +1314,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, UV {
   */
   public void Reset() {
     if (!rtk_pass) {
-      LicenseHelper.P(60, typeof(Tsysbenefit), rtk);
+      LicenseHelper.ValidateRuntimeKey(60, typeof(Tsysbenefit), rtk);
       rtk_pass = true;
     }
     try {

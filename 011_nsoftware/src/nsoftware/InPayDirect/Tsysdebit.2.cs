@@ -43,7 +43,7 @@ public override License GetLicense(LicenseContext context, Type type, object ins
 	}
 	if (_fD == null) {
 		_v = null;
-		try{ _v = LicenseHelper.r(62,type, ref _f); } catch(Exception) { }
+		try{ _v = LicenseHelper.GetRuntimeKey(62,type, ref _f); } catch(Exception) { }
 		if (_v != null) {
 			context.SetSavedLicenseKey(type, _v);
 		}

@@ -16,7 +16,7 @@ using PaymentGateway;
 /// </summary>
 [LicenseProvider(typeof(TsysdebitExtraValues))]
 [DefaultEvent("OnSSLStatus")]
-public class Tsysdebit : System.ComponentModel.Component, IEngineHost2, IConfigurable {
+public class Tsysdebit : System.ComponentModel.Component, CreditEventSink, IConfigurable {
   private static object GetHttpContextBase() {
     return null;
   }
@@ -89,12 +89,12 @@ obj.SetTransactionNumber(0);
 
     // Only the first two branches set rtk_pass. In the other two it stays false, so the first call
     // to a public method registers with LicenseHelper.P using whatever rtk holds, possibly null.
-    if (IEngineAccess.b()) {
+    if (IEngineAccess.IsLicenseVerified()) {
       rtk_pass = true;
 	}
     else if (rtk != null) {
       this.rtk = rtk;
-      LicenseHelper.P(62, typeof(Tsysdebit), rtk);
+      LicenseHelper.ValidateRuntimeKey(62, typeof(Tsysdebit), rtk);
       rtk_pass = true;
     }
     else if (GetHttpContext() != null &&  global::System.ComponentModel.LicenseManager.CurrentContext.UsageMode == global::System.ComponentModel.LicenseUsageMode.Runtime) {
@@ -152,7 +152,7 @@ public string RuntimeLicense {
       int status = 0;
       // If derivation fails, rtk keeps its old value and the getter falls through to return ""
       // rather than null.
-      rtk = LicenseHelper.r(62, typeof(Tsysdebit), ref status);
+      rtk = LicenseHelper.GetRuntimeKey(62, typeof(Tsysdebit), ref status);
     }
     catch (Exception) {
     }
@@ -243,7 +243,7 @@ public string RuntimeLicense {
  public Object SyncRoot{
 	 // SyncRoot reads and writes go to the engine, not the syncObj field, which the event-firing
 	 // lock keeps using.
-	 get { return (Object)((IEngineAccess)obj).Q(); }
+	 get { return (Object)((IEngineAccess)obj).GetSyncRoot(); }
 	 set { obj.Vm(value); }
  } // SyncRoot
 
@@ -262,7 +262,7 @@ try {
     		  asyncResult = invoker.BeginInvoke((Delegate)OnConnected, new object[] { this, e });
       	  while (!asyncResult.IsCompleted)
 	      	{
-	        	ThreadWaiter.q(syncObj, 10);
+	        	ThreadWaiter.Wait(syncObj, 10);
 	    	  }
     	  	// EndInvoke rethrows an exception raised by the handler on the UI thread, so it
     	  	// reaches the catch below like a direct-call failure.
@@ -280,8 +280,8 @@ try {
      if (OnError != null) {
 
        	TsysdebitErrorEventArgs err = new TsysdebitErrorEventArgs();
-       	err._ErrorCode = wt.q();
-      	err._Description = wt.y();
+       	err._ErrorCode = wt.GetCode();
+      	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
 	obj.J(wt);
@@ -304,7 +304,7 @@ try {
     		  asyncResult = invoker.BeginInvoke((Delegate)OnDataPacketIn, new object[] { this, e });
       	  while (!asyncResult.IsCompleted)
 	      	{
-	        	ThreadWaiter.q(syncObj, 10);
+	        	ThreadWaiter.Wait(syncObj, 10);
 	    	  }
     	  	invoker.EndInvoke(asyncResult);
      		}
@@ -318,8 +318,8 @@ try {
      if (OnError != null) {
 
        	TsysdebitErrorEventArgs err = new TsysdebitErrorEventArgs();
-       	err._ErrorCode = wt.q();
-      	err._Description = wt.y();
+       	err._ErrorCode = wt.GetCode();
+      	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
 	obj.J(wt);
@@ -342,7 +342,7 @@ try {
     		  asyncResult = invoker.BeginInvoke((Delegate)OnDataPacketOut, new object[] { this, e });
       	  while (!asyncResult.IsCompleted)
 	      	{
-	        	ThreadWaiter.q(syncObj, 10);
+	        	ThreadWaiter.Wait(syncObj, 10);
 	    	  }
     	  	invoker.EndInvoke(asyncResult);
      		}
@@ -356,8 +356,8 @@ try {
      if (OnError != null) {
 
        	TsysdebitErrorEventArgs err = new TsysdebitErrorEventArgs();
-       	err._ErrorCode = wt.q();
-      	err._Description = wt.y();
+       	err._ErrorCode = wt.GetCode();
+      	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
 	obj.J(wt);
@@ -381,7 +381,7 @@ try {
     		  asyncResult = invoker.BeginInvoke((Delegate)OnDisconnected, new object[] { this, e });
       	  while (!asyncResult.IsCompleted)
 	      	{
-	        	ThreadWaiter.q(syncObj, 10);
+	        	ThreadWaiter.Wait(syncObj, 10);
 	    	  }
     	  	invoker.EndInvoke(asyncResult);
      		}
@@ -395,8 +395,8 @@ try {
      if (OnError != null) {
 
        	TsysdebitErrorEventArgs err = new TsysdebitErrorEventArgs();
-       	err._ErrorCode = wt.q();
-      	err._Description = wt.y();
+       	err._ErrorCode = wt.GetCode();
+      	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
 	obj.J(wt);
@@ -420,7 +420,7 @@ try {
     		  asyncResult = invoker.BeginInvoke((Delegate)OnError, new object[] { this, e });
       	  while (!asyncResult.IsCompleted)
 	      	{
-	        	ThreadWaiter.q(syncObj, 10);
+	        	ThreadWaiter.Wait(syncObj, 10);
 	    	  }
     	  	invoker.EndInvoke(asyncResult);
      		}
@@ -457,7 +457,7 @@ try {
     		  asyncResult = invoker.BeginInvoke((Delegate)OnSSLServerAuthentication, new object[] { this, e });
       	  while (!asyncResult.IsCompleted)
 	      	{
-	        	ThreadWaiter.q(syncObj, 10);
+	        	ThreadWaiter.Wait(syncObj, 10);
 	    	  }
     	  	invoker.EndInvoke(asyncResult);
      		}
@@ -471,8 +471,8 @@ try {
      if (OnError != null) {
 
        	TsysdebitErrorEventArgs err = new TsysdebitErrorEventArgs();
-       	err._ErrorCode = wt.q();
-      	err._Description = wt.y();
+       	err._ErrorCode = wt.GetCode();
+      	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
 	obj.J(wt);
@@ -498,7 +498,7 @@ try {
     		  asyncResult = invoker.BeginInvoke((Delegate)OnSSLStatus, new object[] { this, e });
       	  while (!asyncResult.IsCompleted)
 	      	{
-	        	ThreadWaiter.q(syncObj, 10);
+	        	ThreadWaiter.Wait(syncObj, 10);
 	    	  }
     	  	invoker.EndInvoke(asyncResult);
      		}
@@ -512,8 +512,8 @@ try {
      if (OnError != null) {
 
        	TsysdebitErrorEventArgs err = new TsysdebitErrorEventArgs();
-       	err._ErrorCode = wt.q();
-      	err._Description = wt.y();
+       	err._ErrorCode = wt.GetCode();
+      	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
 	obj.J(wt);
@@ -1045,7 +1045,7 @@ public Certificate SSLServerCert {
     public void BalanceInquiry() {
       // The license registration runs once per instance. If LicenseHelper.P throws, rtk_pass stays
       // false and the next call tries again. The same guard opens every public method below.
-      if (!rtk_pass) {LicenseHelper.P(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
+      if (!rtk_pass) {LicenseHelper.ValidateRuntimeKey(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
       try {
         obj.GetIncrementalTransId();
       }
@@ -1055,11 +1055,11 @@ public Certificate SSLServerCert {
     }
 
     public String Config(string configurationString) {
-      if (!rtk_pass) {LicenseHelper.P(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
+      if (!rtk_pass) {LicenseHelper.ValidateRuntimeKey(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
       // An exact, case-sensitive "NodeID" is answered by ConfigDefaults without reaching the
       // engine. Every other string is passed to the engine unchanged.
       if (configurationString == "NodeID") {
-        return ConfigDefaults.k();
+        return ConfigDefaults.GetNodeId();
       }
       try {
         return obj.g(configurationString);
@@ -1070,7 +1070,7 @@ public Certificate SSLServerCert {
     }
 
     public void Credit() {
-      if (!rtk_pass) {LicenseHelper.P(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
+      if (!rtk_pass) {LicenseHelper.ValidateRuntimeKey(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
       try {
         obj.GetRentalDuration();
       }
@@ -1080,7 +1080,7 @@ public Certificate SSLServerCert {
     }
 
     public String GetDetailAggregate() {
-      if (!rtk_pass) {LicenseHelper.P(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
+      if (!rtk_pass) {LicenseHelper.ValidateRuntimeKey(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
       try {
         return obj.BuildDetailAggregate();
       }
@@ -1090,7 +1090,7 @@ public Certificate SSLServerCert {
     }
 
     public void Interrupt() {
-      if (!rtk_pass) {LicenseHelper.P(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
+      if (!rtk_pass) {LicenseHelper.ValidateRuntimeKey(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
       try {
         // Interrupt goes through the same license guard as the transaction methods, so the first
         // call on an unregistered instance registers before it interrupts.
@@ -1102,7 +1102,7 @@ public Certificate SSLServerCert {
     }
 
     public void Reset() {
-      if (!rtk_pass) {LicenseHelper.P(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
+      if (!rtk_pass) {LicenseHelper.ValidateRuntimeKey(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
       try {
         obj.Reset();
       }
@@ -1112,7 +1112,7 @@ public Certificate SSLServerCert {
     }
 
     public void Sale() {
-      if (!rtk_pass) {LicenseHelper.P(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
+      if (!rtk_pass) {LicenseHelper.ValidateRuntimeKey(62, typeof(Tsysdebit), rtk); rtk_pass = true;}
       try {
         obj.ProcessSale();
       }

@@ -117,13 +117,13 @@ namespace nsoftware.InPayDirect {
       // web-style context at runtime, and finally the standard LicenseManager check. Only the
       // first two branches set rtk_pass. The last two leave it false, so Config,
       // GetDetailAggregate, ParseAggregate and Reset repeat the key check on first use.
-      if (PaymentGateway.IEngineAccess.HasLicense()) {
+      if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
         this.rtk_pass = true;
       } else if (rtk != null) {
         this. rtk = rtk;
         // CheckRuntimeKey is expected to throw on a bad key. In that case rtk_pass stays false,
         // but rtk has already been stored on the line above.
-        PaymentGateway.LicenseHelper.CheckRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
         this.rtk_pass = true;
       } else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
         // Locking on the LicenseManager type serialises the swap of the process-wide
@@ -1225,7 +1225,7 @@ namespace nsoftware.InPayDirect {
     {
       if (!this.rtk_pass)
       {
-        PaymentGateway.LicenseHelper.CheckRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
         this.rtk_pass = true;
       }
       // "NodeID" is matched exactly, including case, and answered from ConfigDefaults without
@@ -1237,7 +1237,7 @@ namespace nsoftware.InPayDirect {
       // An EngineException from obj, for example an unknown setting name, reaches the caller as
       // InPayDirectTsysdetailrecordException.
       try {
-        return ((PaymentGateway.IEngineAccess)this.obj).GetConfig(configurationString);
+        return ((PaymentGateway.IEngineAccess)this.obj).Config(configurationString);
       } catch (PaymentGateway.EngineException ex) {
         throw new InPayDirectTsysdetailrecordException(ex);
       }
@@ -1256,7 +1256,7 @@ namespace nsoftware.InPayDirect {
 
         if (!this.rtk_pass)
         {
-          PaymentGateway.LicenseHelper.CheckRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
           this.rtk_pass = true;
         }
 
@@ -1279,7 +1279,7 @@ namespace nsoftware.InPayDirect {
 
         if (!this.rtk_pass)
         {
-          PaymentGateway.LicenseHelper.CheckRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
           this.rtk_pass = true;
         }
           try {
@@ -1295,7 +1295,7 @@ namespace nsoftware.InPayDirect {
       public void Reset() {
         if (!this.rtk_pass)
         {
-          PaymentGateway.LicenseHelper.CheckRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
+          PaymentGateway.LicenseHelper.ValidateRuntimeKey(63, typeof(nsoftware.InPayDirect.Tsysdetailrecord), rtk);
           this.rtk_pass = true;
         }
 

@@ -19,7 +19,7 @@ namespace nsoftware.InPayDirect {
         string s = null;
         // Failures while reading the design-time key are swallowed, so a missing key only means
         // nothing is saved.
-        try { s = PaymentGateway.LicenseHelper.r(63, type, ref i); } catch (Exception) { }
+        try { s = PaymentGateway.LicenseHelper.GetRuntimeKey(63, type, ref i); } catch (Exception) { }
         if (s != null) context.SetSavedLicenseKey(type, s);
       }
       // Design time, or runtime with no saved key, ends with a licence built from null.

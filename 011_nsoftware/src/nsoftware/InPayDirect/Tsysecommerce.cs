@@ -6,10 +6,6 @@ namespace nsoftware.InPayDirect {
 	using System.ComponentModel.Design;
 	using System.Drawing.Design;
 	using System.Windows.Forms;
-	/// <summary>
-	/// This is an empty editor type. It is referenced only by About's Editor attribute.
-	/// </summary>
-	internal class AboutTsysecommerceTypeEditor : UITypeEditor {}
 	[Description("Fired immediately after a connection completes (or fails).")]
 	public class TsysecommerceConnectedEventArgs : EventArgs {
 		[Description("The charset used to interpret string values.")]
@@ -390,12 +386,12 @@ namespace nsoftware.InPayDirect {
 			// then a hosted runtime context, then the design-time LicenseManager path. Only the
 			// first two set rtk_pass, so the others are validated again lazily by the first method
 			// call.
-			if (Gateway.IEngineAccess.IsLicensed()) {
+			if (Gateway.IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			}
 			else if (rtk != null) {
 				this.rtk = rtk;
-				Gateway.LicenseHelper.Validate(64, typeof(Tsysecommerce), rtk);
+				Gateway.LicenseHelper.ValidateRuntimeKey(64, typeof(Tsysecommerce), rtk);
 				rtk_pass = true;
 			} else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
 				// LicenseManager's context is process-wide. The type lock plus LockContext keep
@@ -1141,7 +1137,7 @@ namespace nsoftware.InPayDirect {
 			// Every public method repeats this lazy check. It throws from LicenseHelper when no
 			// valid key is found, and once it passes it is not repeated for this instance.
 			if (!rtk_pass) {
-				Gateway.LicenseHelper.Validate(64, typeof(Tsysecommerce), rtk);
+				Gateway.LicenseHelper.ValidateRuntimeKey(64, typeof(Tsysecommerce), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1153,7 +1149,7 @@ namespace nsoftware.InPayDirect {
 		
 		public void Authorize() {
 			if (!rtk_pass) {
-				Gateway.LicenseHelper.Validate(64, typeof(Tsysecommerce), rtk);
+				Gateway.LicenseHelper.ValidateRuntimeKey(64, typeof(Tsysecommerce), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1166,7 +1162,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Sets or retrieves a configuration setting.</summary>
 		public string Config(string configurationString) {
 			if (!rtk_pass) {
-				Gateway.LicenseHelper.Validate(64, typeof(Tsysecommerce), rtk);
+				Gateway.LicenseHelper.ValidateRuntimeKey(64, typeof(Tsysecommerce), rtk);
 				rtk_pass = true;
 			}
 			
@@ -1184,7 +1180,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Returns detail aggregate data (if any).</summary>
 		public string GetDetailAggregate() {
 			if (!rtk_pass) {
-				Gateway.LicenseHelper.Validate(64, typeof(Tsysecommerce), rtk);
+				Gateway.LicenseHelper.ValidateRuntimeKey(64, typeof(Tsysecommerce), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1197,7 +1193,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Interrupts the current method.</summary>
 		public void Interrupt() {
 			if (!rtk_pass) {
-				Gateway.LicenseHelper.Validate(64, typeof(Tsysecommerce), rtk);
+				Gateway.LicenseHelper.ValidateRuntimeKey(64, typeof(Tsysecommerce), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1210,7 +1206,7 @@ namespace nsoftware.InPayDirect {
 		/// <summary>Resets the component.</summary>
 		public void Reset() {
 			if (!rtk_pass) {
-				Gateway.LicenseHelper.Validate(64, typeof(Tsysecommerce), rtk);
+				Gateway.LicenseHelper.ValidateRuntimeKey(64, typeof(Tsysecommerce), rtk);
 				rtk_pass = true;
 			}
 			try {

@@ -33,7 +33,7 @@ namespace nsoftware.InPayDirect {
 				if (license == null) {
 					licStr = null;
 					try {
-						licStr = (string)PaymentGateway.LicenseHelper.r(64, type, ref magic_1);
+						licStr = (string)PaymentGateway.LicenseHelper.GetRuntimeKey(64, type, ref magic_1);
 					} catch (Exception) {}
 					if (licStr != null) {
 						// Saving the key here stores it in the context for later runtime use.

@@ -8,6 +8,6 @@ namespace nsoftware.InPayDirect {
     /// <summary>
     /// Decoded on every read with the component's charset; DataPacketB keeps the raw bytes.
     /// </summary>
-    public string DataPacket { get { return PaymentGateway.ByteStringConverter.g(DataPacketB, Charset); } }
+    public string DataPacket { get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); } }
   }
 }

@@ -8,7 +8,7 @@ namespace nsoftware.InPayDirect {
     /// <summary>
     /// Decoded on every read with the component's charset.
     /// </summary>
-    public string CertEncoded { get { return PaymentGateway.ByteStringConverter.g(CertEncodedB, Charset); } }
+    public string CertEncoded { get { return PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB, Charset); } }
     internal string _CertSubject = null;
     public string CertSubject { get { return _CertSubject; } }
     internal string _CertIssuer = null;

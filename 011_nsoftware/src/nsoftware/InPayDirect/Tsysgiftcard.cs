@@ -114,7 +114,7 @@ namespace nsoftware.InPayDirect {
 
 			// rtk_pass records that a runtime license has been established. When it is still
 			// false, each public method registers rtk on its first call.
-			if (PaymentGateway.IEngineAccess.IsJitLicensed())
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified())
 			{
 				rtk_pass = true;
 			}
@@ -125,7 +125,7 @@ namespace nsoftware.InPayDirect {
 				if (rtk != null)
 				{
 					this.rtk = rtk;
-					PaymentGateway.LicenseHelper.SetRuntimeLicense(65, typeof(Tsysgiftcard), rtk);
+					PaymentGateway.LicenseHelper.ValidateRuntimeKey(65, typeof(Tsysgiftcard), rtk);
 					rtk_pass = true;
 				}
 				else
@@ -201,7 +201,7 @@ namespace nsoftware.InPayDirect {
 					int res = 0;
 					// The status written to res is ignored. Any exception leaves rtk unchanged,
 					// and the getter then returns "" when rtk is null.
-					rtk = PaymentGateway.LicenseHelper.GetRuntimeLicense(65, typeof(Tsysgiftcard), ref res);
+					rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(65, typeof(Tsysgiftcard), ref res);
 				}
 				catch (Exception) {}
 				return rtk == null ? "" : rtk;
@@ -1104,7 +1104,7 @@ namespace nsoftware.InPayDirect {
 		// it registers a null key.
 		if (!rtk_pass)
 		  {
-		     PaymentGateway.LicenseHelper.SetRuntimeLicense(65, typeof(Tsysgiftcard), rtk);
+		     PaymentGateway.LicenseHelper.ValidateRuntimeKey(65, typeof(Tsysgiftcard), rtk);
 		     rtk_pass = true;
 		  }
 
@@ -1121,7 +1121,7 @@ namespace nsoftware.InPayDirect {
     public string Config(string configurationString) {
 		if (!rtk_pass)
 		  {
-		     PaymentGateway.LicenseHelper.SetRuntimeLicense(65, typeof(Tsysgiftcard), rtk);
+		     PaymentGateway.LicenseHelper.ValidateRuntimeKey(65, typeof(Tsysgiftcard), rtk);
 		     rtk_pass = true;
 		  }
 
@@ -1141,7 +1141,7 @@ namespace nsoftware.InPayDirect {
     public string GetDetailAggregate() {
 		if (!rtk_pass)
 		  {
-		     PaymentGateway.LicenseHelper.SetRuntimeLicense(65, typeof(Tsysgiftcard), rtk);
+		     PaymentGateway.LicenseHelper.ValidateRuntimeKey(65, typeof(Tsysgiftcard), rtk);
 		     rtk_pass = true;
 		  }
 
@@ -1156,7 +1156,7 @@ namespace nsoftware.InPayDirect {
     public void Interrupt() {
 		if (!rtk_pass)
 		  {
-		     PaymentGateway.LicenseHelper.SetRuntimeLicense(65, typeof(Tsysgiftcard), rtk);
+		     PaymentGateway.LicenseHelper.ValidateRuntimeKey(65, typeof(Tsysgiftcard), rtk);
 		     rtk_pass = true;
 		  }
 
@@ -1173,7 +1173,7 @@ namespace nsoftware.InPayDirect {
     public void Reset() {
 		if (!rtk_pass)
 		  {
-		     PaymentGateway.LicenseHelper.SetRuntimeLicense(65, typeof(Tsysgiftcard), rtk);
+		     PaymentGateway.LicenseHelper.ValidateRuntimeKey(65, typeof(Tsysgiftcard), rtk);
 		     rtk_pass = true;
 		  }
 

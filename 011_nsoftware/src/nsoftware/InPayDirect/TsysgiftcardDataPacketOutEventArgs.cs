@@ -11,7 +11,7 @@ namespace nsoftware.InPayDirect {
 		internal byte[] _DataPacketB = null;
 
 		public string DataPacket {
-			get { return PaymentGateway.ByteStringConverter.g(DataPacketB, Charset); }
+			get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); }
 		}
 
 	}

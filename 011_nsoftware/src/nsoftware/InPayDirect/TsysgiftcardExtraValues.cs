@@ -55,7 +55,7 @@ namespace nsoftware.InPayDirect
 				licenseKey = null;
 				try
 				{
-					licenseKey = LicenseHelper.r(65, type, ref flags);
+					licenseKey = LicenseHelper.GetRuntimeKey(65, type, ref flags);
 				}
 				catch (Exception)
 				{

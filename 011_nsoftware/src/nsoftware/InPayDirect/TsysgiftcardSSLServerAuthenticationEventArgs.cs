@@ -12,7 +12,7 @@ namespace nsoftware.InPayDirect {
 		internal byte[] _CertEncodedB = null;
 
 		public string CertEncoded {
-			get { return PaymentGateway.ByteStringConverter.g(CertEncodedB, Charset); }
+			get { return PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB, Charset); }
 		}
 
 		public string CertSubject {

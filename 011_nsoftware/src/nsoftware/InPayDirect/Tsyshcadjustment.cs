@@ -117,7 +117,7 @@ namespace nsoftware.InPayDirect{
    /// The first passing branch sets rtk_pass so later public methods skip the license check.
    /// </summary>
    private void SetRuntimeLicense(string rtk){
-	 if(PaymentGateway.IEngineAccess.IsLicensed()){
+	 if(PaymentGateway.IEngineAccess.IsLicenseVerified()){
       rtk_pass = true;
       return;
      }
@@ -125,7 +125,7 @@ namespace nsoftware.InPayDirect{
       this.rtk = rtk;
       // An explicit key is checked before rtk_pass is set; if the check throws, the constructor
       // fails and the flag stays false.
-      PaymentGateway.LicenseHelper.CheckLicense(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
+      PaymentGateway.LicenseHelper.ValidateRuntimeKey(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
       rtk_pass = true;
 	  return;
 	 }
@@ -342,7 +342,7 @@ namespace nsoftware.InPayDirect{
   /// </summary>
   public void AdjustTransaction() {
    if(!rtk_pass) {
-    PaymentGateway.LicenseHelper.CheckLicense(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
+    PaymentGateway.LicenseHelper.ValidateRuntimeKey(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
     rtk_pass = true;
    }
    try  {
@@ -356,7 +356,7 @@ namespace nsoftware.InPayDirect{
 
   public string Config(string configurationString) {
    if(!rtk_pass) {
-    PaymentGateway.LicenseHelper.CheckLicense(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
+    PaymentGateway.LicenseHelper.ValidateRuntimeKey(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
     rtk_pass = true;
    }
    // "NodeID" is answered locally and never reaches the engine or its exception wrapping.
@@ -369,7 +369,7 @@ namespace nsoftware.InPayDirect{
 
   public void Interrupt() {
    if(!rtk_pass) {
-    PaymentGateway.LicenseHelper.CheckLicense(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
+    PaymentGateway.LicenseHelper.ValidateRuntimeKey(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
     rtk_pass = true;
    }
    try  {
@@ -381,7 +381,7 @@ namespace nsoftware.InPayDirect{
 
   public void Reset() {
    if(!rtk_pass) {
-    PaymentGateway.LicenseHelper.CheckLicense(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
+    PaymentGateway.LicenseHelper.ValidateRuntimeKey(75,typeof(nsoftware.InPayDirect.Tsyshcadjustment),rtk);
     rtk_pass = true;
    }
    try  {

@@ -15,7 +15,7 @@ namespace nsoftware.InPayDirect {
 		public byte[] CertEncodedB { get { return _CertEncodedB; } }
 		internal byte[] _CertEncodedB = null;
 
-		public string CertEncoded { get { return ByteStringConverter.g(CertEncodedB, Charset); } }
+		public string CertEncoded { get { return ByteStringConverter.BytesToString(CertEncodedB, Charset); } }
 		public string CertSubject { get { return _CertSubject; } }
 		internal string _CertSubject = null;
 
@@ -88,7 +88,7 @@ namespace nsoftware.InPayDirect {
 			if (null == licenseToReturn) {
 				try {
           // Any failure in the lookup is ignored, so a null result just skips saving the key.
-          runtimeLicense = LicenseHelper.r(76, type, ref outcome);
+          runtimeLicense = LicenseHelper.GetRuntimeKey(76, type, ref outcome);
         } catch (Exception) {
         }
 				if (null != runtimeLicense) {
@@ -143,7 +143,7 @@ namespace nsoftware.InPayDirect {
         if (null == rtk || rtk.Length <= 0) {
           try {
             int outcome = 0;
-            rtk = LicenseHelper.r(76, typeof(Tsyshcbatchmgr), ref outcome);
+            rtk = LicenseHelper.GetRuntimeKey(76, typeof(Tsyshcbatchmgr), ref outcome);
           }
           catch (Exception) {
           }
@@ -227,7 +227,7 @@ namespace nsoftware.InPayDirect {
             IAsyncResult ar;
             lock(syncObj) {
               ar = invoker.BeginInvoke(OnError, new object[]{this, e});
-              while (!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           }
@@ -261,7 +261,7 @@ namespace nsoftware.InPayDirect {
             IAsyncResult ar;
             lock(syncObj) {
               ar = invoker.BeginInvoke(OnSSLServerAuthentication, new object[]{this, e});
-              while (!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           }
@@ -274,8 +274,8 @@ namespace nsoftware.InPayDirect {
           // the engine.
           if (OnError != null) {
             TsyshcbatchmgrErrorEventArgs _e = new TsyshcbatchmgrErrorEventArgs();
-            _e._ErrorCode = _ex.q();
-            _e._Description = _ex.y();
+            _e._ErrorCode = _ex.GetCode();
+            _e._Description = _ex.GetDescription();
             OnError(this, _e);
           }
           obj.J(_ex);
@@ -298,7 +298,7 @@ namespace nsoftware.InPayDirect {
             IAsyncResult ar;
             lock(syncObj) {
               ar = invoker.BeginInvoke(OnSSLStatus, new object[]{this, e});
-              while (!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+              while (!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
               invoker.EndInvoke(ar);
             }
           }
@@ -311,8 +311,8 @@ namespace nsoftware.InPayDirect {
           // surfaced through OnError first.
           if (OnError != null) {
             TsyshcbatchmgrErrorEventArgs _e = new TsyshcbatchmgrErrorEventArgs();
-            _e._ErrorCode = _ex.q();
-            _e._Description = _ex.y();
+            _e._ErrorCode = _ex.GetCode();
+            _e._Description = _ex.GetDescription();
             OnError(this, _e);
           }
           obj.J(_ex);
@@ -328,7 +328,7 @@ namespace nsoftware.InPayDirect {
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     [Description("Gets or sets an object that can be used to synchronize access to this component.")]
     [Browsable(false)]
-    public object SyncRoot { get { return ((IEngineAccess)obj).Q(); } set { obj.Vm(value); } }
+    public object SyncRoot { get { return ((IEngineAccess)obj).GetSyncRoot(); } set { obj.Vm(value); } }
 
     /// <summary>
     ///   A collection of basic transaction details within a batch.
@@ -640,7 +640,7 @@ namespace nsoftware.InPayDirect {
       // is repeated in each public method. If the check throws, rtk_pass stays false and the next
       // call checks again.
       if (!rtk_pass) {
-        LicenseHelper.P(76, typeof(Tsyshcbatchmgr), rtk);
+        LicenseHelper.ValidateRuntimeKey(76, typeof(Tsyshcbatchmgr), rtk);
         rtk_pass = true;
       }
       try { obj.SendReportOpen(); }
@@ -654,14 +654,14 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public string Config(string configurationString) {
     if (!rtk_pass) {
-      LicenseHelper.P(76, typeof(Tsyshcbatchmgr), rtk);
+      LicenseHelper.ValidateRuntimeKey(76, typeof(Tsyshcbatchmgr), rtk);
       rtk_pass = true;
     }
     // "NodeID" is answered locally and never reaches the engine.
     if (configurationString == "NodeID") {
-      return ConfigDefaults.k();
+      return ConfigDefaults.GetNodeId();
     }
-      try { return ((IEngineAccess)obj).g(configurationString); }
+      try { return ((IEngineAccess)obj).Config(configurationString); }
       catch(EngineException _ex) {
         throw new InPayDirectTsyshcbatchmgrException(_ex);
       }
@@ -672,7 +672,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void GetDetails() {
       if (!rtk_pass) {
-        LicenseHelper.P(76, typeof(Tsyshcbatchmgr), rtk);
+        LicenseHelper.ValidateRuntimeKey(76, typeof(Tsyshcbatchmgr), rtk);
         rtk_pass = true;
       }
       try { obj.SendReportCommit(); }
@@ -686,7 +686,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void GetSummary() {
       if (!rtk_pass) {
-        LicenseHelper.P(76, typeof(Tsyshcbatchmgr), rtk);
+        LicenseHelper.ValidateRuntimeKey(76, typeof(Tsyshcbatchmgr), rtk);
         rtk_pass = true;
       }
       try { obj.SendReportQuery(); }
@@ -700,7 +700,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void Interrupt() {
       if (!rtk_pass) {
-        LicenseHelper.P(76, typeof(Tsyshcbatchmgr), rtk);
+        LicenseHelper.ValidateRuntimeKey(76, typeof(Tsyshcbatchmgr), rtk);
         rtk_pass = true;
       }
       try { obj.T(); }
@@ -714,7 +714,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void Reset() {
       if (!rtk_pass) {
-        LicenseHelper.P(76, typeof(Tsyshcbatchmgr), rtk);
+        LicenseHelper.ValidateRuntimeKey(76, typeof(Tsyshcbatchmgr), rtk);
         rtk_pass = true;
       }
       try { obj.Reset(); }
@@ -758,12 +758,12 @@ namespace nsoftware.InPayDirect {
       catch(EngineException) {}
       // The licence check order is: an engine-level pass first, then an explicit key, then a
       // swapped-in runtime context when an HTTP context exists, and finally standard validation.
-      if (IEngineAccess.b()) {
+      if (IEngineAccess.IsLicenseVerified()) {
           rtk_pass = true;
       } else {
           if (rtk != null) {
             this.rtk = rtk;
-            LicenseHelper.P(76, typeof(Tsyshcbatchmgr), rtk);
+            LicenseHelper.ValidateRuntimeKey(76, typeof(Tsyshcbatchmgr), rtk);
             rtk_pass = true;
           } else if ((GetHttpContext() != null) && (LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)) {
             // The global LicenseManager context is replaced only temporarily under a lock, and the

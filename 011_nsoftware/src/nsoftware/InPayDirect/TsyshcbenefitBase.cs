@@ -36,7 +36,7 @@ namespace nsoftware.InPayDirect {
     /// Decodes the raw certificate bytes using the charset that the engine supplied when raising
     /// the event.
     /// </summary>
-    public string CertEncoded { get { return ByteStringConverter.g(CertEncodedB, Charset); } }
+    public string CertEncoded { get { return ByteStringConverter.BytesToString(CertEncodedB, Charset); } }
     public string CertSubject { get { return _CertSubject; } }
     internal string _CertSubject = null;
 

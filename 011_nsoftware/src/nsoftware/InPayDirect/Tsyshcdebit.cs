@@ -59,11 +59,11 @@ namespace nsoftware.InPayDirect {
 
 			// Licence checking runs in a fixed order: engine-level pass first, then an explicit
 			// runtime key, then a hosted runtime context, then the standard LicenseManager check.
-			if (IEngineAccess.b()) {
+			if (IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			} else if (rtk != null) {
 				this.rtk = rtk;
-				LicenseHelper.P(78, typeof(Tsyshcdebit), rtk);
+				LicenseHelper.ValidateRuntimeKey(78, typeof(Tsyshcdebit), rtk);
 				rtk_pass = true;
 			} else if (GetHttpContext() != null && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime) {
 				// LicenseManager.CurrentContext is process-wide, so it is swapped under a lock and
@@ -107,7 +107,7 @@ namespace nsoftware.InPayDirect {
 				if (!(null == rtk  || rtk.Length <= 0)) return rtk;
 					try {
 						int typeInfo = 0;
-						rtk = LicenseHelper.r(78, typeof(Tsyshcdebit), ref typeInfo);
+						rtk = LicenseHelper.GetRuntimeKey(78, typeof(Tsyshcdebit), ref typeInfo);
 					} catch (Exception) {}
 				return (null == rtk) ? "" : rtk;
 			}
@@ -219,7 +219,7 @@ namespace nsoftware.InPayDirect {
 		[ Browsable(false),
 			Description("Gets or sets an object that can be used to synchronize access to this component."),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden) ]
-		public object SyncRoot { get { return ((IEngineAccess)obj).Q(); }
+		public object SyncRoot { get { return ((IEngineAccess)obj).GetSyncRoot(); }
 			// Replaces the lock object used by the engine; the getter returns whatever was set
 			// last.
 			set { obj.Vm(value); }
@@ -244,7 +244,7 @@ namespace nsoftware.InPayDirect {
 									// Waits in short steps on syncObj instead of blocking on the
 									// result, so the lock is released while the UI thread runs the
 									// handler.
-									ThreadWaiter.q(syncObj, 10);
+									ThreadWaiter.Wait(syncObj, 10);
 								}
 								invoker.EndInvoke(result);
 							}
@@ -276,7 +276,7 @@ namespace nsoftware.InPayDirect {
 							lock (syncObj) {
 								IAsyncResult result = invoker.BeginInvoke(onSSLServerAuthentication, new object[] { this, e });
 								while (!result.IsCompleted) {
-									ThreadWaiter.q(syncObj, 10);
+									ThreadWaiter.Wait(syncObj, 10);
 								}
 								invoker.EndInvoke(result);
 							}
@@ -289,8 +289,8 @@ namespace nsoftware.InPayDirect {
 					// application learns of a faulty certificate handler.
 					if (onError != null) {
 						TsyshcdebitErrorEventArgs error = new TsyshcdebitErrorEventArgs();
-						error._ErrorCode = engineEx.q();
-						error._Description = engineEx.y();
+						error._ErrorCode = engineEx.GetCode();
+						error._Description = engineEx.GetDescription();
 						onError(this, error);
 					}
 						obj.J(engineEx);
@@ -313,7 +313,7 @@ namespace nsoftware.InPayDirect {
 							lock (syncObj) {
 								IAsyncResult result = invoker.BeginInvoke(onSSLStatus, new object[] { this, e });
 								while (!result.IsCompleted) {
-									ThreadWaiter.q(syncObj, 10);
+									ThreadWaiter.Wait(syncObj, 10);
 								}
 								invoker.EndInvoke(result);
 							}
@@ -324,8 +324,8 @@ namespace nsoftware.InPayDirect {
 						EngineException engineEx = new EngineException(ex, -1, "External application error: " + ex.Message);
 					if (onError != null) {
 						TsyshcdebitErrorEventArgs error = new TsyshcdebitErrorEventArgs();
-						error._ErrorCode = engineEx.q();
-						error._Description = engineEx.y();
+						error._ErrorCode = engineEx.GetCode();
+						error._Description = engineEx.GetDescription();
 						onError(this, error);
 					}
 						obj.J(engineEx);
@@ -656,7 +656,7 @@ namespace nsoftware.InPayDirect {
 			// Each action method repeats the licence check if the constructor did not pass it;
 			// this may throw, and the flag is set only once it succeeds.
 			if(!rtk_pass) {
-				LicenseHelper.P(78, typeof(Tsyshcdebit), rtk);
+				LicenseHelper.ValidateRuntimeKey(78, typeof(Tsyshcdebit), rtk);
 				rtk_pass = true;
 			}
 
@@ -671,16 +671,16 @@ namespace nsoftware.InPayDirect {
 		/// <param name="configurationString">The configuration command to be processed.</param>
 		public string Config(string configurationString) {
 			if(!rtk_pass) {
-				LicenseHelper.P(78, typeof(Tsyshcdebit), rtk);
+				LicenseHelper.ValidateRuntimeKey(78, typeof(Tsyshcdebit), rtk);
 				rtk_pass = true;
 			}
 			// "NodeID" is answered locally without going to the engine.
 			if (configurationString == "NodeID") {
-				return ConfigDefaults.k();
+				return ConfigDefaults.GetNodeId();
 			}
 
 			try {
-			  return ((IEngineAccess)obj).g(configurationString);
+			  return ((IEngineAccess)obj).Config(configurationString);
 			} catch (EngineException e) {
 				throw new InPayDirectTsyshcdebitException(e);
 			}
@@ -689,7 +689,7 @@ namespace nsoftware.InPayDirect {
   /// <summary>Credit a sales transaction with a refund.</summary>
 		public void Credit() {
 			if(!rtk_pass) {
-				LicenseHelper.P(78, typeof(Tsyshcdebit), rtk);
+				LicenseHelper.ValidateRuntimeKey(78, typeof(Tsyshcdebit), rtk);
 				rtk_pass = true;
 			}
 
@@ -703,7 +703,7 @@ namespace nsoftware.InPayDirect {
   /// <summary>Sends the interrupt cancel command to the component.</summary>
 		public void Interrupt() {
 			if(!rtk_pass) {
-				LicenseHelper.P(78, typeof(Tsyshcdebit), rtk);
+				LicenseHelper.ValidateRuntimeKey(78, typeof(Tsyshcdebit), rtk);
 				rtk_pass = true;
 			}
 
@@ -718,7 +718,7 @@ namespace nsoftware.InPayDirect {
   /// <summary>Resets the state of the component.</summary>
 		public void Reset() {
 			if(!rtk_pass) {
-				LicenseHelper.P(78, typeof(Tsyshcdebit), rtk);
+				LicenseHelper.ValidateRuntimeKey(78, typeof(Tsyshcdebit), rtk);
 				rtk_pass = true;
 			}
 
@@ -732,7 +732,7 @@ namespace nsoftware.InPayDirect {
   /// <summary>Execute an authorize transaction.</summary>
 		public void Sale() {
 			if(!rtk_pass) {
-				LicenseHelper.P(78, typeof(Tsyshcdebit), rtk);
+				LicenseHelper.ValidateRuntimeKey(78, typeof(Tsyshcdebit), rtk);
 				rtk_pass = true;
 			}
 
@@ -779,7 +779,7 @@ namespace nsoftware.InPayDirect {
 				try {
 					// At design time, or when no saved key exists, a key is derived and saved so
 					// it can be embedded for run time.
-					rtk = LicenseHelper.r(78, type, ref typeInfo);
+					rtk = LicenseHelper.GetRuntimeKey(78, type, ref typeInfo);
 				} catch (Exception) {}
 				
 				if (null != rtk ) {				

@@ -10,7 +10,7 @@ namespace nsoftware.InPayDirect {
 		public string CertEncoded {
 			// Decoded on every read from the raw bytes using the component charset, so a null byte
 			// array is passed straight to the converter.
-			get { return PaymentGateway.ByteStringConverter.g(CertEncodedB, Charset); }
+			get { return PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB, Charset); }
 		}
 
 		public string CertSubject {

@@ -26,7 +26,7 @@ namespace nsoftware.InPayDirect {
         if (!(rtk == null) && rtk.Length > 0) return rtk;
         try {
           int _state = 0;
-          rtk = PaymentGateway.LicenseHelper.GetRuntimeLicense(79, typeof(Tsyshcecommerce), ref _state);
+          rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(79, typeof(Tsyshcecommerce), ref _state);
         } catch (Exception) {
         }
         return (rtk == null) ? "" : rtk;
@@ -150,7 +150,7 @@ namespace nsoftware.InPayDirect {
       } catch (PaymentGateway.EngineException _e) {
       }
       // runtime license validation
-      if (PaymentGateway.IEngineAccess.IsRuntimeLicensed()) {
+      if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
         rtk_pass = true;
         return;
       }
@@ -159,7 +159,7 @@ namespace nsoftware.InPayDirect {
       if (rtk != null) {
         this.rtk = rtk;
         // This throws on an invalid key, leaving rtk_pass false and the constructor failing.
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       } else if (GetHttpContext() != null &&
                  System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
@@ -883,7 +883,7 @@ namespace nsoftware.InPayDirect {
       // validate it. A failing check throws and leaves the flag false, so the next call checks
       // again.
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       }
       try {
@@ -895,7 +895,7 @@ namespace nsoftware.InPayDirect {
 
     public void BillPayment() {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       }
       try {
@@ -911,7 +911,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public string Config(string configurationString) {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       }
       // "NodeID" is answered locally, without reaching the engine, and is still subject to the
@@ -926,7 +926,7 @@ namespace nsoftware.InPayDirect {
 
     public void Credit() {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       }
       try {
@@ -942,7 +942,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void Force(string approvalCode, string transactionDate, string transactionTime) {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       }
       try {
@@ -958,7 +958,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void Interrupt() {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       }
       try {
@@ -974,7 +974,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void Reset() {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       }
       try {
@@ -986,7 +986,7 @@ namespace nsoftware.InPayDirect {
 
     public void Sale() {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       }
       try {
@@ -1001,7 +1001,7 @@ namespace nsoftware.InPayDirect {
     /// </summary>
     public void VoidTransaction(string retrievalNumber, string originalAmount) {
       if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.CheckRuntimeLicense(79, typeof(Tsyshcecommerce), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(79, typeof(Tsyshcecommerce), rtk);
         rtk_pass = true;
       }
       try {

@@ -8,7 +8,7 @@ namespace nsoftware.InPayDirect {
 		/// Decoded on every read with Charset; while Charset is null, what ByteStringConverter.g
 		/// returns is not shown here.
 		/// </summary>
-		public string CertEncoded { get { return ByteStringConverter.g(CertEncodedB, Charset); } }
+		public string CertEncoded { get { return ByteStringConverter.BytesToString(CertEncodedB, Charset); } }
 
 
 		public string CertSubject { get { return _CertSubject; } }

@@ -89,14 +89,14 @@ namespace nsoftware.InPayDirect {
 			// Licensing is checked in a fixed order: engine-level access first, then an explicit
 			// runtime key, then a hosted runtime context, and finally the standard LicenseManager
 			// check. Only the last branch keeps a License object in lob.
-			if (PaymentGateway.IEngineAccess.b()) {
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			}
 			else if (rtk != null) {
 				this.rtk = rtk;
 				// An explicit key is registered at once, so later calls skip the lazy check
 				// guarded by rtk_pass.
-				PaymentGateway.LicenseHelper.P(81, typeof(Tsyshclevel3), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(81, typeof(Tsyshclevel3), rtk);
 				rtk_pass = true;
 			}
 			else if ((GetHttpContext() != null) && (System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime)) {
@@ -154,7 +154,7 @@ namespace nsoftware.InPayDirect {
 					return rtk;
 				try {
 int res = 0;
-rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
+rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref res);
 				}
 				catch (Exception) {}
 				// Never returns null; a failed derivation yields "".
@@ -223,7 +223,7 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 		public object SyncRoot {
 			// SyncRoot reads and replaces the engine's sync object. Event marshalling keeps
 			// locking the syncObj field, which this setter does not change.
-			get { return ((PaymentGateway.IEngineAccess)obj).Q(); }
+			get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
 			set { obj.Vm(value); }
 		}	
 		
@@ -245,7 +245,7 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 							// synchronous for the engine.
 							IAsyncResult ar = invoker.BeginInvoke(OnError, new object[] { this, e } );
 							while (!ar.IsCompleted)
-                                PaymentGateway.ThreadWaiter.q(syncObj, 10);
+                                PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
                             // EndInvoke rethrows any exception the handler raised on the UI
                             // thread, so the catch below sees it just as it would for a direct
                             // call.
@@ -284,7 +284,7 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 							
 							IAsyncResult ar = invoker.BeginInvoke(OnSSLServerAuthentication, new object[] { this, e } );
 							while (!ar.IsCompleted)
-                                PaymentGateway.ThreadWaiter.q(syncObj, 10);
+                                PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
                             invoker.EndInvoke(ar);
 						}
 					} else {
@@ -299,8 +299,8 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 					if (OnError != null)
 						{
 							Tsyshclevel3ErrorEventArgs ee = new Tsyshclevel3ErrorEventArgs();
-						ee._ErrorCode = exc.q();
-						ee._Description = exc.y();
+						ee._ErrorCode = exc.GetCode();
+						ee._Description = exc.GetDescription();
 						OnError(this, ee);
 					}
 					obj.J(exc);
@@ -324,7 +324,7 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 							
 							IAsyncResult ar = invoker.BeginInvoke(OnSSLStatus, new object[] { this, e } );
 							while (!ar.IsCompleted)
-                                PaymentGateway.ThreadWaiter.q(syncObj, 10);
+                                PaymentGateway.ThreadWaiter.Wait(syncObj, 10);
                             invoker.EndInvoke(ar);
 						}
 					} else {
@@ -338,8 +338,8 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 					if (OnError != null)
 						{
 							Tsyshclevel3ErrorEventArgs ee = new Tsyshclevel3ErrorEventArgs();
-						ee._ErrorCode = exc.q();
-						ee._Description = exc.y();
+						ee._ErrorCode = exc.GetCode();
+						ee._Description = exc.GetDescription();
 						OnError(this, ee);
 					}
 					obj.J(exc);
@@ -1096,7 +1096,7 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 			// When the constructor did not settle licensing, the key is checked on the first
 			// public call. rtk may be null here. After one success the flag skips later checks.
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(81, typeof(Tsyshclevel3), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(81, typeof(Tsyshclevel3), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1114,17 +1114,17 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 
 		public string Config(string configurationString) {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(81, typeof(Tsyshclevel3), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(81, typeof(Tsyshclevel3), rtk);
 				rtk_pass = true;
 			}
 			// "NodeID" is answered from ConfigDefaults without touching the engine, so it works
 			// even if the engine would reject the key. Every other string goes to the engine, and
 			// engine failures come back as InPayDirectTsyshclevel3Exception.
 			if (configurationString == "NodeID") {
-				return PaymentGateway.ConfigDefaults.k();
+				return PaymentGateway.ConfigDefaults.GetNodeId();
 			} else {
 				try {
-					return ((PaymentGateway.IEngineAccess)obj).g(configurationString);
+					return ((PaymentGateway.IEngineAccess)obj).Config(configurationString);
 				}
 				catch (PaymentGateway.EngineException e) {
 					throw new InPayDirectTsyshclevel3Exception(e);
@@ -1138,7 +1138,7 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 
 		public void Interrupt() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(81, typeof(Tsyshclevel3), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(81, typeof(Tsyshclevel3), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1156,7 +1156,7 @@ rtk = PaymentGateway.LicenseHelper.r(81, typeof(Tsyshclevel3),  ref res);
 
 		public void Reset() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.P(81, typeof(Tsyshclevel3), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(81, typeof(Tsyshclevel3), rtk);
 				rtk_pass = true;
 			}
 			try {

@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
 [DefaultEvent("OnSSLStatus")]
-[LicenseProvider(typeof(TsyshctransactiondetailsExtraValues))] public class Tsyshctransactiondetails : System.ComponentModel.Component, PaymentGateway.IEventSink, PaymentGateway.IConfigurable {
+[LicenseProvider(typeof(TsyshctransactiondetailsExtraValues))] public class Tsyshctransactiondetails : System.ComponentModel.Component, PaymentGateway.CommercialListener, PaymentGateway.IConfigurable {
   private CommercialAdjustment obj;
   private object syncObj;
   private string rtk;
@@ -65,7 +65,7 @@ using System.Runtime.CompilerServices;
     // Licensing runs in one of three ways: an explicit runtime key is validated right away, a web
     // context swaps in a runtime license context, and otherwise the standard LicenseManager check
     // runs. Only the first two set rtk_pass here.
-    if (IEngineAccess.LicenseNotRequired()) { rtk_pass = true; }
+    if (IEngineAccess.IsLicenseVerified()) { rtk_pass = true; }
     else {
     if (rtk != null) {
       this.rtk = rtk; 
@@ -255,7 +255,7 @@ using System.Runtime.CompilerServices;
         EngineException e = new EngineException(ex, -1, "External application error: " + ex.Message); 
         if (cbn != null) {
           TsyshctransactiondetailsErrorEventArgs errorargs = new TsyshctransactiondetailsErrorEventArgs();
-          errorargs._ErrorCode = e.GetErrorCode();
+          errorargs._ErrorCode = e.GetCode();
           errorargs._Description = e.GetDescription();
           cbn(this, errorargs);
         }
@@ -286,7 +286,7 @@ using System.Runtime.CompilerServices;
         EngineException e = new EngineException(ex, -1, "External application error: " + ex.Message); 
         if (cbn != null) {
           TsyshctransactiondetailsErrorEventArgs errorargs = new TsyshctransactiondetailsErrorEventArgs();
-          errorargs._ErrorCode = e.GetErrorCode();
+          errorargs._ErrorCode = e.GetCode();
           errorargs._Description = e.GetDescription();
           cbn(this, errorargs);
         }

@@ -10,7 +10,7 @@ namespace nsoftware.InPayDirect {
   /// <include file='TSYSLevel2.xml' path='doc/type[@name="Tsyslevel2ExtraValues"]/*' />
   [LicenseProvider(typeof(Tsyslevel2ExtraValues))]
   [DefaultEvent("OnError")]
-  public class Tsyslevel2: Component, IEngineHost {
+  public class Tsyslevel2: Component, IPaymentComponent12 {
 
     /// <summary>
     /// Private lock token passed to LicenseManager.LockContext so no other code can change the

@@ -102,13 +102,13 @@ namespace nsoftware.InPayDirect{
 
 			// License paths are tried in a fixed order: engine pre-licensed, then an explicit key,
 			// then a web request at runtime, then the normal designer or runtime validation.
-			if (PaymentGateway.IEngineAccess.IsPreLicensed()) { // vcl
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified()) { // vcl
 				rtk_pass = true;
 			} else if (rtk != null) { // explicit rtk
 				this.rtk = rtk;
 				// A bad key throws out of the constructor here, so rtk_pass only becomes true
 				// after the check succeeds.
-				PaymentGateway.LicenseHelper.CheckRuntimeKey(68, typeof(Tsyslevel3), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(68, typeof(Tsyslevel3), rtk);
 				rtk_pass = true;
 			} else if (GetHttpContext() != null && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime) { // dynamically created at runtime through asp.net
 				// The LicenseManager context is process-wide, so the swap is serialized on its
@@ -337,7 +337,7 @@ namespace nsoftware.InPayDirect{
 		{
 			// The first call re-checks the runtime key when construction did not license the
 			// component. A null rtk here lets the helper decide the outcome.
-			if (!rtk_pass) { PaymentGateway.LicenseHelper.CheckRuntimeKey(68, typeof(Tsyslevel3), rtk); rtk_pass = true; }
+			if (!rtk_pass) { PaymentGateway.LicenseHelper.ValidateRuntimeKey(68, typeof(Tsyslevel3), rtk); rtk_pass = true; }
 			// "NodeID" is answered locally and never reaches the engine's Config.
 			if (configurationString == "NodeID") {
 				return PaymentGateway.ConfigDefaults.GetNodeId();
@@ -358,14 +358,14 @@ namespace nsoftware.InPayDirect{
 		/// rethrown as the component's own exception type.
 		/// </summary>
 		public string GetAddendum() {
-			if (!rtk_pass) { PaymentGateway.LicenseHelper.CheckRuntimeKey(68, typeof(Tsyslevel3), rtk); rtk_pass = true; }
+			if (!rtk_pass) { PaymentGateway.LicenseHelper.ValidateRuntimeKey(68, typeof(Tsyslevel3), rtk); rtk_pass = true; }
 			try { return obj.ToXml(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyslevel3Exception(e); }
 		}
 		/// <summary>
 		/// Resets the engine state. It takes the same license gate as Config and GetAddendum.
 		/// </summary>
 		public void Reset() { 
-			if (!rtk_pass) { PaymentGateway.LicenseHelper.CheckRuntimeKey(68, typeof(Tsyslevel3), rtk); rtk_pass = true; }
+			if (!rtk_pass) { PaymentGateway.LicenseHelper.ValidateRuntimeKey(68, typeof(Tsyslevel3), rtk); rtk_pass = true; }
 			try { obj.Reset(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyslevel3Exception(e); }
 		}
 

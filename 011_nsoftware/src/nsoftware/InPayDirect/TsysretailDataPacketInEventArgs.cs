@@ -11,7 +11,7 @@ namespace nsoftware.InPayDirect{
 		/// Decoded again on each read using Charset. The result is null-safe only as far as the
 		/// decoder handles a null array.
 		/// </summary>
-		public string DataPacket { get { return PaymentGateway.ByteStringConverter.Decode(DataPacketB, Charset); } }
+		public string DataPacket { get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); } }
 		internal byte[] _DataPacketB = null;
 
 		/// <summary>

@@ -11,7 +11,7 @@ namespace nsoftware.InPayDirect{
 		/// Decodes the outgoing bytes on each access, so the byte array stays the authoritative
 		/// copy of the packet.
 		/// </summary>
-		public string DataPacket { get { return PaymentGateway.ByteStringConverter.Decode(DataPacketB, Charset); } }
+		public string DataPacket { get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); } }
 		internal byte[] _DataPacketB = null;
 
 		/// <summary>

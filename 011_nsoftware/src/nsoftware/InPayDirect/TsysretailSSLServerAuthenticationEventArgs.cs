@@ -16,7 +16,7 @@ namespace nsoftware.InPayDirect{
 		/// <summary>
 		/// Decodes the raw certificate bytes with Charset on every read.
 		/// </summary>
-		public string CertEncoded { get { return PaymentGateway.ByteStringConverter.Decode(CertEncodedB, Charset); } }
+		public string CertEncoded { get { return PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB, Charset); } }
 		/// <summary>
 		/// Only valid until the event handler returns. Copy it if it is needed afterwards.
 		/// </summary>

@@ -88,11 +88,11 @@ public Tsyssettle(System.ComponentModel.IContainer container, string rtk) {
     // Licensing is settled in one of four ways, checked in this order: an engine-level pass, an
     // explicit runtime key, a runtime check inside a hosted web context, and otherwise the
     // standard LicenseManager check, which may throw.
-    if (PaymentGateway.IEngineAccess.b())  { 
+    if (PaymentGateway.IEngineAccess.IsLicenseVerified())  { 
         rtk_pass = true;
     } else if (rtk != null) { 
         this.rtk = rtk; 
-        PaymentGateway.LicenseHelper.P(72, typeof(Tsyssettle), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(72, typeof(Tsyssettle), rtk);
         rtk_pass = true;
    
     } else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
@@ -143,7 +143,7 @@ private void MyDispose() {
 							if (rtk == null || rtk.Length <= 0) {
 												try {
                           int stateInfo = 0;
-            rtk = PaymentGateway.LicenseHelper.r(72, typeof(Tsyssettle), ref stateInfo);
+            rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(72, typeof(Tsyssettle), ref stateInfo);
 												} catch (Exception e_) { }
 							}
 							return (rtk == null) ? "" : rtk;
@@ -239,7 +239,7 @@ private void MyDispose() {
   public object SyncRoot {
     // Getter and setter go through different engine members; assigning a value is not shown here
     // to change syncObj, which event marshalling keeps using.
-    get { return ((PaymentGateway.IEngineAccess) obj).Q(); }
+    get { return ((PaymentGateway.IEngineAccess) obj).GetSyncRoot(); }
     set { obj.Vm(value); }
   }
 
@@ -266,7 +266,7 @@ private void MyDispose() {
             // Polling instead of EndInvoke alone lets the wait hand syncObj to ThreadWaiter.q
             // between checks; a handler that needs this component's lock from the UI thread would
             // otherwise wait on this thread forever.
-            while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+            while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
             invoker.EndInvoke(ar);
           }
         } else {
@@ -278,8 +278,8 @@ private void MyDispose() {
         PaymentGateway.EngineException exc = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
         if (OnError != null) {
           TsyssettleErrorEventArgs ee = new TsyssettleErrorEventArgs();
-          ee._ErrorCode = exc.q();
-          ee._Description = exc.y();
+          ee._ErrorCode = exc.GetCode();
+          ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
         obj.J(exc);
@@ -300,7 +300,7 @@ private void MyDispose() {
         if (invoker != null && invoker.InvokeRequired) {
           lock (syncObj) {
             IAsyncResult ar = invoker.BeginInvoke(OnDataPacketIn, new object[] { this, e });
-            while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+            while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
             invoker.EndInvoke(ar);
           }
         } else {
@@ -310,8 +310,8 @@ private void MyDispose() {
         PaymentGateway.EngineException exc = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
         if (OnError != null) {
           TsyssettleErrorEventArgs ee = new TsyssettleErrorEventArgs();
-          ee._ErrorCode = exc.q();
-          ee._Description = exc.y();
+          ee._ErrorCode = exc.GetCode();
+          ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
         obj.J(exc);
@@ -332,7 +332,7 @@ private void MyDispose() {
         if (invoker != null && invoker.InvokeRequired) {
           lock (syncObj) {
             IAsyncResult ar = invoker.BeginInvoke(OnDataPacketOut, new object[] { this, e });
-            while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+            while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
             invoker.EndInvoke(ar);
           }
         } else {
@@ -342,8 +342,8 @@ private void MyDispose() {
         PaymentGateway.EngineException exc = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
         if (OnError != null) {
           TsyssettleErrorEventArgs ee = new TsyssettleErrorEventArgs();
-          ee._ErrorCode = exc.q();
-          ee._Description = exc.y();
+          ee._ErrorCode = exc.GetCode();
+          ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
         obj.J(exc);
@@ -366,7 +366,7 @@ private void MyDispose() {
         if (invoker != null && invoker.InvokeRequired) {
           lock (syncObj) {
             IAsyncResult ar = invoker.BeginInvoke(OnDisconnected, new object[] { this, e });
-            while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+            while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
             invoker.EndInvoke(ar);
           }
         } else {
@@ -376,8 +376,8 @@ private void MyDispose() {
         PaymentGateway.EngineException exc = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
         if (OnError != null) {
           TsyssettleErrorEventArgs ee = new TsyssettleErrorEventArgs();
-          ee._ErrorCode = exc.q();
-          ee._Description = exc.y();
+          ee._ErrorCode = exc.GetCode();
+          ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
         obj.J(exc);
@@ -400,7 +400,7 @@ private void MyDispose() {
         if (invoker != null && invoker.InvokeRequired) {
           lock (syncObj) {
             IAsyncResult ar = invoker.BeginInvoke(OnError, new object[] { this, e });
-            while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+            while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
             invoker.EndInvoke(ar);
           }
         } else {
@@ -436,7 +436,7 @@ private void MyDispose() {
         if (invoker != null && invoker.InvokeRequired) {
           lock (syncObj) {
             IAsyncResult ar = invoker.BeginInvoke(OnSSLServerAuthentication, new object[] { this, e });
-            while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+            while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
             invoker.EndInvoke(ar);
           }
         } else {
@@ -446,8 +446,8 @@ private void MyDispose() {
         PaymentGateway.EngineException exc = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
         if (OnError != null) {
           TsyssettleErrorEventArgs ee = new TsyssettleErrorEventArgs();
-          ee._ErrorCode = exc.q();
-          ee._Description = exc.y();
+          ee._ErrorCode = exc.GetCode();
+          ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
         obj.J(exc);
@@ -472,7 +472,7 @@ private void MyDispose() {
         if (invoker != null && invoker.InvokeRequired) {
           lock (syncObj) {
             IAsyncResult ar = invoker.BeginInvoke(OnSSLStatus, new object[] { this, e });
-            while (!ar.IsCompleted) { ThreadWaiter.q(syncObj, 10); }
+            while (!ar.IsCompleted) { ThreadWaiter.Wait(syncObj, 10); }
             invoker.EndInvoke(ar);
           }
         } else {
@@ -482,8 +482,8 @@ private void MyDispose() {
         PaymentGateway.EngineException exc = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
         if (OnError != null) {
           TsyssettleErrorEventArgs ee = new TsyssettleErrorEventArgs();
-          ee._ErrorCode = exc.q();
-          ee._Description = exc.y();
+          ee._ErrorCode = exc.GetCode();
+          ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
         obj.J(exc);
@@ -863,23 +863,23 @@ private void MyDispose() {
     // Every public method checks the license once, the first time it runs, if the constructor did
     // not already pass; afterwards rtk_pass stays true and the check is skipped.
     if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.P(72, typeof(Tsyssettle), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(72, typeof(Tsyssettle), rtk);
         rtk_pass = true;
     }
     // "NodeID" is answered without the engine, so it works even when obj could not be set up.
     if (configurationString == "NodeID") {
-        return PaymentGateway.ConfigDefaults.k();
+        return PaymentGateway.ConfigDefaults.GetNodeId();
     }
     try {
 
-    return ((PaymentGateway.IEngineAccess) obj).g(configurationString);
+    return ((PaymentGateway.IEngineAccess) obj).Config(configurationString);
 
     } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyssettleException(e); }
   }
 
   public void Interrupt() {
     if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.P(72, typeof(Tsyssettle), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(72, typeof(Tsyssettle), rtk);
         rtk_pass = true;
     }
     try {
@@ -892,7 +892,7 @@ private void MyDispose() {
 
   public void Reset() {
     if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.P(72, typeof(Tsyssettle), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(72, typeof(Tsyssettle), rtk);
         rtk_pass = true;
     }
     try {
@@ -904,7 +904,7 @@ private void MyDispose() {
 
   public void SendSettlement() {
     if (!rtk_pass) {
-        PaymentGateway.LicenseHelper.P(72, typeof(Tsyssettle), rtk);
+        PaymentGateway.LicenseHelper.ValidateRuntimeKey(72, typeof(Tsyssettle), rtk);
         rtk_pass = true;
     }
     try {

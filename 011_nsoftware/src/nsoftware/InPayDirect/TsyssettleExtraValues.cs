@@ -45,7 +45,7 @@ namespace nsoftware.InPayDirect {
             {
                 key = null;
                 // Any exception during lookup leaves the key null, so nothing is saved.
-                try { key = PaymentGateway.LicenseHelper.r(72, type, ref resourceType); }
+                try { key = PaymentGateway.LicenseHelper.GetRuntimeKey(72, type, ref resourceType); }
                 catch (System.Exception) { }
                 if (key != null)
                     context.SetSavedLicenseKey(type, key);

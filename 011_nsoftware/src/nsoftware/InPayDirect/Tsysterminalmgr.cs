@@ -87,7 +87,7 @@ namespace nsoftware.InPayDirect {
             // License paths in priority order: unrestricted engine, explicit runtime key, runtime
             // use with an HTTP context, then the standard LicenseManager check, which throws when
             // no license is found.
-            if (PaymentGateway.IEngineAccess.IsUnrestricted()) {
+            if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
                 rtk_pass = true;
             } else if (rtk != null) {
                 // ValidateRuntimeKey throws on a bad key, so rtk_pass stays false unless it
@@ -319,7 +319,7 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException ex = new PaymentGateway.EngineException(exc, -1, "External application error: " + exc.Message);
 					if (onError != null) {
 						TsysterminalmgrErrorEventArgs ee = new TsysterminalmgrErrorEventArgs();
-						ee._ErrorCode = ex.GetErrorCode();
+						ee._ErrorCode = ex.GetCode();
 						ee._Description = ex.GetDescription();
 						onError(this, ee);
 					}
@@ -356,7 +356,7 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException ex = new PaymentGateway.EngineException(exc, -1, "External application error: " + exc.Message);
 					if (onError != null) {
 						TsysterminalmgrErrorEventArgs ee = new TsysterminalmgrErrorEventArgs();
-						ee._ErrorCode = ex.GetErrorCode();
+						ee._ErrorCode = ex.GetCode();
 						ee._Description = ex.GetDescription();
 						onError(this, ee);
 					}
@@ -393,7 +393,7 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException ex = new PaymentGateway.EngineException(exc, -1, "External application error: " + exc.Message);
 					if (onError != null) {
 						TsysterminalmgrErrorEventArgs ee = new TsysterminalmgrErrorEventArgs();
-						ee._ErrorCode = ex.GetErrorCode();
+						ee._ErrorCode = ex.GetCode();
 						ee._Description = ex.GetDescription();
 						onError(this, ee);
 					}
@@ -431,7 +431,7 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException ex = new PaymentGateway.EngineException(exc, -1, "External application error: " + exc.Message);
 					if (onError != null) {
 						TsysterminalmgrErrorEventArgs ee = new TsysterminalmgrErrorEventArgs();
-						ee._ErrorCode = ex.GetErrorCode();
+						ee._ErrorCode = ex.GetCode();
 						ee._Description = ex.GetDescription();
 						onError(this, ee);
 					}
@@ -509,7 +509,7 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException ex = new PaymentGateway.EngineException(exc, -1, "External application error: " + exc.Message);
 					if (onError != null) {
 						TsysterminalmgrErrorEventArgs ee = new TsysterminalmgrErrorEventArgs();
-						ee._ErrorCode = ex.GetErrorCode();
+						ee._ErrorCode = ex.GetCode();
 						ee._Description = ex.GetDescription();
 						onError(this, ee);
 					}
@@ -549,7 +549,7 @@ namespace nsoftware.InPayDirect {
 					PaymentGateway.EngineException ex = new PaymentGateway.EngineException(exc, -1, "External application error: " + exc.Message);
 					if (onError != null) {
 						TsysterminalmgrErrorEventArgs ee = new TsysterminalmgrErrorEventArgs();
-						ee._ErrorCode = ex.GetErrorCode();
+						ee._ErrorCode = ex.GetCode();
 						ee._Description = ex.GetDescription();
 						onError(this, ee);
 					}

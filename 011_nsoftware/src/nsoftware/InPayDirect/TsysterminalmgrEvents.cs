@@ -13,7 +13,7 @@ namespace nsoftware.InPayDirect {
       /// Decoded from the raw bytes with Charset on every read; DataPacketB holds the exact packet.
       /// </summary>
       public string DataPacket {
-        get { return PaymentGateway.ByteStringConverter.g(DataPacketB, Charset); }
+        get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); }
       }
 
       public TsysterminalmgrDataPacketInEventArgs() {}
@@ -32,7 +32,7 @@ namespace nsoftware.InPayDirect {
       /// Decoded from the raw bytes with Charset on every read; DataPacketB holds the exact packet.
       /// </summary>
       public string DataPacket {
-        get { return PaymentGateway.ByteStringConverter.g(DataPacketB, Charset); }
+        get { return PaymentGateway.ByteStringConverter.BytesToString(DataPacketB, Charset); }
       }
 
       public TsysterminalmgrDataPacketOutEventArgs() {}
@@ -51,7 +51,7 @@ namespace nsoftware.InPayDirect {
       /// Decoded from the encoded certificate bytes with Charset on every read.
       /// </summary>
       public string CertEncoded {
-        get { return PaymentGateway.ByteStringConverter.g(CertEncodedB, Charset); }
+        get { return PaymentGateway.ByteStringConverter.BytesToString(CertEncodedB, Charset); }
       }
       public string CertSubject {
         get { return _CertSubject; }

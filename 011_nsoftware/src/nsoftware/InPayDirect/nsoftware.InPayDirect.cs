@@ -66,7 +66,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		// Licence checks are skipped when the engine reports it already has access. Otherwise an
 		// explicit key takes precedence, then a hosted-context validation, then standard
 		// LicenseManager validation.
-		if (IEngineAccess.b()) 
+		if (IEngineAccess.IsLicenseVerified()) 
 		{
 			rtk_pass = true;
 		}
@@ -75,7 +75,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 			if (rtk != null)
 			{
 				this.rtk = rtk;
-				LicenseHelper.P(84, typeof(Tsyshcterminalmgr), rtk);
+				LicenseHelper.ValidateRuntimeKey(84, typeof(Tsyshcterminalmgr), rtk);
 				rtk_pass = true;
 			}
 			else if (GetHttpContext() != null && LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)
@@ -133,7 +133,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 
 			try {
 				int ret = 0;
-				rtk = LicenseHelper.r(84, typeof(Tsyshcterminalmgr), out ret);
+				rtk = LicenseHelper.GetRuntimeKey(84, typeof(Tsyshcterminalmgr), ref ret);
 			} catch ( Exception ) {}
 
 			if (rtk == null) return "";
@@ -186,7 +186,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 	public object SyncRoot {
 		// The getter and setter go through different engine members, so the value read may not be
 		// the same object that was last assigned.
-		get { return ((IEngineAccess)obj).Q(); }
+		get { return ((IEngineAccess)obj).GetSyncRoot(); }
 		set {	obj.Vm(value); }
 	}
 #endregion
@@ -203,7 +203,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 					IAsyncResult ar;
 					lock (syncObj) {
 						ar = invoker.BeginInvoke(fireE, new object[] {this, e});
-						while(!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				}
@@ -235,7 +235,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 					IAsyncResult ar;
 					lock (syncObj) {
 						ar = invoker.BeginInvoke(fireE, new object[] {this, e});
-						while(!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				}
@@ -248,8 +248,8 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 				// through InvokeThrough, before passing the wrapped exception to the engine.
 				if (OnError != null) {
 					TsyshcterminalmgrErrorEventArgs ee = new TsyshcterminalmgrErrorEventArgs();
-					ee._ErrorCode = se.q();
-					ee._Description = se.y();
+					ee._ErrorCode = se.GetCode();
+					ee._Description = se.GetDescription();
 					OnError(this, ee);
 				}
 				obj.J(se);
@@ -273,7 +273,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 					IAsyncResult ar;
 					lock (syncObj) {
 						ar = invoker.BeginInvoke(fireE, new object[] {this, e});
-						while(!ar.IsCompleted) ThreadWaiter.q(syncObj, 10);
+						while(!ar.IsCompleted) ThreadWaiter.Wait(syncObj, 10);
 						invoker.EndInvoke(ar);
 					}
 				}
@@ -284,8 +284,8 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 				EngineException se = new EngineException(ex, -1, "External application error: " + ex.Message);
 				if (OnError != null) {
 					TsyshcterminalmgrErrorEventArgs ee = new TsyshcterminalmgrErrorEventArgs();
-					ee._ErrorCode = se.q();
-					ee._Description = se.y();
+					ee._ErrorCode = se.GetCode();
+					ee._Description = se.GetDescription();
 					OnError(this, ee);
 				}
 				obj.J(se);
@@ -484,7 +484,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		// Runs the deferred licence check on the first method call when the constructor did not
 		// mark the licence as passed. It is repeated in every public method.
 		if (rtk_pass == false) {
-			LicenseHelper.P(84, typeof(Tsyshcterminalmgr), rtk);
+			LicenseHelper.ValidateRuntimeKey(84, typeof(Tsyshcterminalmgr), rtk);
 			rtk_pass = true;
 		}
 
@@ -496,23 +496,23 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 	}
 	public string Config(string configurationString) {
 		if (rtk_pass == false) {
-			LicenseHelper.P(84, typeof(Tsyshcterminalmgr), rtk);
+			LicenseHelper.ValidateRuntimeKey(84, typeof(Tsyshcterminalmgr), rtk);
 			rtk_pass = true;
 		}
 
 		// "NodeID" is answered locally and never reaches the engine's configuration handler.
 		if ( configurationString == "NodeID" )
-			return ConfigDefaults.k();
+			return ConfigDefaults.GetNodeId();
 
 		try {
-			return ((IEngineAccess)obj).g(configurationString);
+			return ((IEngineAccess)obj).Config(configurationString);
 		} catch(EngineException ex) { 
 				throw new InPayDirectTsyshcterminalmgrException(ex); 
 		}
 	}
 	public void DeactivateDevice(string genKey) {
 		if (rtk_pass == false) {
-			LicenseHelper.P(84, typeof(Tsyshcterminalmgr), rtk);
+			LicenseHelper.ValidateRuntimeKey(84, typeof(Tsyshcterminalmgr), rtk);
 			rtk_pass = true;
 		}
 
@@ -524,7 +524,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 	}
 	public void Interrupt() {
 		if (rtk_pass == false) {
-			LicenseHelper.P(84, typeof(Tsyshcterminalmgr), rtk);
+			LicenseHelper.ValidateRuntimeKey(84, typeof(Tsyshcterminalmgr), rtk);
 			rtk_pass = true;
 		}
 
@@ -536,7 +536,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 	}
 	public void Reset() {
 		if (rtk_pass == false) {
-			LicenseHelper.P(84, typeof(Tsyshcterminalmgr), rtk);
+			LicenseHelper.ValidateRuntimeKey(84, typeof(Tsyshcterminalmgr), rtk);
 			rtk_pass = true;
 		}
 
@@ -567,7 +567,7 @@ public class TsyshctransactiondetailsSSLServerAuthenticationEventArgs : EventArg
 	internal string Charset = null;
 	internal byte[] _CertEncodedB = null;
 	public byte[] CertEncodedB { get { return _CertEncodedB; } }
-	public string CertEncoded { get { return ByteStringConverter.g(CertEncodedB, Charset); } }
+	public string CertEncoded { get { return ByteStringConverter.BytesToString(CertEncodedB, Charset); } }
 	internal string _CertSubject = null;
 	public string CertSubject { get { return _CertSubject; } }
 	internal string _CertIssuer = null;
@@ -660,7 +660,7 @@ internal sealed class TsyshcterminalmgrExtraValues : System.ComponentModel.Licen
 		if (lob == null) {
 			string toSave = null;
 			// find key by running internal method.
-			try { toSave = LicenseHelper.r(84, type, out ret); } catch (Exception ) {}
+			try { toSave = LicenseHelper.GetRuntimeKey(84, type, ref ret); } catch (Exception ) {}
 			if (toSave != null) {
 				// once found save it
 				context.SetSavedLicenseKey(type, toSave);

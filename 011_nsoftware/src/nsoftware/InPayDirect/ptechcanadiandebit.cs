@@ -333,7 +333,7 @@ namespace nsoftware.InPayDirect {
 		/// The engine's error code and message are copied, so callers see the same code that
 		/// FireError would report.
 		/// </summary>
-		public InPayDirectPtechcanadiandebitException(PaymentGateway.EngineException e) : base(e.Message) {
+		internal InPayDirectPtechcanadiandebitException(PaymentGateway.EngineException e) : base(e.Message) {
 			code=e.GetCode();
 			this.message = e.Message;
 		}
@@ -383,97 +383,6 @@ namespace nsoftware.InPayDirect {
 
 
 	#endregion
-
-	#region Proxy Class
-	public sealed class Proxy {
-		#region Public Properties
-		/// <summary>
-		/// Name to use when authenticating with the Proxy Server.
-		/// </summary>
-		public string User {
-			get { return impl.GetUser(); }
-			set { 
-				try{
-					impl.SetUser(value);
-				}catch(PaymentGateway.EngineException e){
-					throw new InPayDirectPtechcanadiandebitException(e);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Password to use when authenticating with the Proxy Server.
-		/// </summary>
-		public string Password {
-			get { return impl.GetPassword(); }
-			set { 
-				try{
-					impl.SetPassword(value);
-				}catch(PaymentGateway.EngineException e){
-					throw new InPayDirectPtechcanadiandebitException(e);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Name or IP address of a proxy server to route the connection through.
-		/// </summary>
-		public string Server {
-			get { return impl.GetServer(); }
-			set { 
-				try{
-					impl.SetServer(value);
-				}catch(PaymentGateway.EngineException e){
-					throw new InPayDirectPtechcanadiandebitException(e);
-				}
-			}
-		}
-
-		/// <summary>
-		/// TCP port for the Proxy server (default 80).
-		/// </summary>
-		public int Port {
-			get { return impl.GetPort(); }
-			set { 
-				try{
-					impl.SetPort(value);
-				}catch(PaymentGateway.EngineException e){
-					throw new InPayDirectPtechcanadiandebitException(e);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Address of an internet proxy to be used when connecting to the Server.
-		/// </summary>
-		public ProxyProxyTypes ProxyType {
-			get { return (ProxyProxyTypes)impl.GetProxyType(); }
-			set { 
-				try{
-					impl.SetProxyType((int) value);
-				}catch(PaymentGateway.EngineException e){
-					throw new InPayDirectPtechcanadiandebitException(e);
-				}
-			}
-		}
-
-        private PaymentGateway.ProxyData impl;
-		#endregion
-
-		#region Constructors / Destructors
-		public Proxy(PaymentGateway.ProxyData impl){
-			this.impl = impl;
-		}
-		#endregion
-
-		#region Internal Methods
-		internal PaymentGateway.ProxyData Unwrap() {
-			return impl;
-		}
-		#endregion
-	}
-	#endregion
-
 	#region Certificate UITypeEditor
 	internal class CertificateUITypeEditor: System.Drawing.Design.UITypeEditor {
 
@@ -553,7 +462,7 @@ namespace nsoftware.InPayDirect {
 
 	[System.ComponentModel.DefaultEvent("OnSSLStatus")]
 	[System.ComponentModel.LicenseProviderAttribute(typeof(PtechcanadiandebitExtraValues))]
-	public class Ptechcanadiandebit : System.ComponentModel.Component, PaymentGateway.IComponentEvents, PaymentGateway.IConfigurable {
+	public class Ptechcanadiandebit : System.ComponentModel.Component, PaymentGateway.InteracHost, PaymentGateway.IConfigurable {
 
 		private PaymentGateway.InteracTransaction obj;
 		private object syncObj;
@@ -633,13 +542,13 @@ namespace nsoftware.InPayDirect {
 			// There are four licensing paths. The check may be disabled, an explicit runtime key
 			// may be validated, a runtime license context may be used, or the design-time
 			// LicenseManager may be used.
-			if (PaymentGateway.IEngineAccess.LicenseCheckDisabled()) {
+			if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			} else if (rtk != null) {
 				this.rtk = rtk;
 				// An invalid key makes this throw out of the constructor. rtk_pass is set only
 				// after validation succeeds.
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			} else if (GetHttpContext() != null && System.ComponentModel.LicenseManager.CurrentContext.UsageMode == System.ComponentModel.LicenseUsageMode.Runtime) {
 				// The lock, LockContext and the finally block together ensure the process-wide
@@ -699,7 +608,7 @@ namespace nsoftware.InPayDirect {
 					int flags = 0;
 					// If derivation fails, rtk stays null and the getter returns an empty string
 					// rather than throwing.
-					rtk = PaymentGateway.LicenseHelper.GetRuntimeLicense(48, typeof(Ptechcanadiandebit), ref flags);
+					rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(48, typeof(Ptechcanadiandebit), ref flags);
 				} catch (Exception) {
 				}
 				return rtk == null ? "" : rtk;
@@ -1480,7 +1389,7 @@ namespace nsoftware.InPayDirect {
 			// Each public operation checks the runtime license once. After the first success,
 			// rtk_pass stays true for the component's lifetime.
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1494,7 +1403,7 @@ namespace nsoftware.InPayDirect {
 
 		public string Config(string configurationString) {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			}
 			// "NodeID" is answered locally, without the engine. Every other setting goes to the
@@ -1511,7 +1420,7 @@ namespace nsoftware.InPayDirect {
 
 		public string GetRequestDataToMAC() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1523,7 +1432,7 @@ namespace nsoftware.InPayDirect {
 
 		public string GetResponseDataToMAC() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1535,7 +1444,7 @@ namespace nsoftware.InPayDirect {
 
 		public void Interrupt() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1547,7 +1456,7 @@ namespace nsoftware.InPayDirect {
 
 		public void MACReversal() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1559,7 +1468,7 @@ namespace nsoftware.InPayDirect {
 
 		public void RequestCurrentKeys() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1571,7 +1480,7 @@ namespace nsoftware.InPayDirect {
 
 		public void Reset() {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1587,7 +1496,7 @@ namespace nsoftware.InPayDirect {
 		/// </summary>
 		public void ReversalAdvice(int originalTransactionType, int reasonCode) {
 			if (!rtk_pass) {
-				PaymentGateway.LicenseHelper.ValidateRuntimeLicense(48, typeof(Ptechcanadiandebit), rtk);
+				PaymentGateway.LicenseHelper.ValidateRuntimeKey(48, typeof(Ptechcanadiandebit), rtk);
 				rtk_pass = true;
 			}
 			try {
@@ -1598,54 +1507,6 @@ namespace nsoftware.InPayDirect {
 		}
 	}
 
-	/// <summary>
-	/// Enumerations found in the .NET component.
-	/// </summary>
-	public enum PtechcanadiandebitAccountTypes {
-		/// <summary>
-		/// Unset account type.
-		/// </summary>
-		acctNotSet = 0, 
-		/// <summary>
-		/// Account 1.
-		/// </summary>
-		acct1 = 1, 
-		/// <summary>
-		/// Account 2.
-		/// </summary>
-		acct2 = 2, 
-		/// <summary>
-		/// Account 3.
-		/// </summary>
-		acct3 = 3, 
-		/// <summary>
-		/// Account 4.
-		/// </summary>
-		acct4 = 4
-	}
-
-	/// <summary>
-	/// The members are wire codes passed to the engine as integers, not a sequence. For example,
-	/// ittSale is 27 and ittWithdrawal is 11.
-	/// </summary>
-	public enum PtechcanadiandebitInteracTransactionTypes {
-		/// <summary>
-		/// Purchase with debit card.
-		/// </summary>
-		ittSale = 27, 
-		/// <summary>
-		/// Withdrawal from bank account.
-		/// </summary>
-		ittWithdrawal = 11, 
-		/// <summary>
-		/// Void of a previously authorized ITTSale or ITTWithdrawal.
-		/// </summary>
-		ittVoid = 23, 
-		/// <summary>
-		/// Balance inquiry of bank account information (for the Interac debit card only).
-		/// </summary>
-		ittInquiry = 24
-	}
 
 	#endregion
 }

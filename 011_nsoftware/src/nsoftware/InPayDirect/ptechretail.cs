@@ -139,7 +139,7 @@ return null;
 			}
 			// Design mode skips all licence checks so the component can be placed on a form
 			// without a key.
-			if (IEngineAccess.IsDesignMode()) {
+			if (IEngineAccess.IsLicenseVerified()) {
 				rtk_pass = true;
 			} else if (rtk != null) {
 				this.rtk = rtk;

@@ -36,7 +36,7 @@ internal sealed class PtechretailExtraValues : LicenseProvider
      if (license == null) {
        string licenseKey = null;
        try {
-         licenseKey = LicenseHelper.r(58, type, ref rt);
+         licenseKey = LicenseHelper.GetRuntimeKey(58, type, ref rt);
        } catch (System.Exception) {}
        if (licenseKey != null)
          context.SetSavedLicenseKey(type, licenseKey);

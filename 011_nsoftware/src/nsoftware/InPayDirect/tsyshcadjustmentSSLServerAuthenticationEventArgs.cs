@@ -19,7 +19,7 @@ namespace nsoftware.InPayDirect
 		{
 			get
 			{
-				return ByteStringConverter.g(CertEncodedB, Charset);
+				return ByteStringConverter.BytesToString(CertEncodedB, Charset);
 			}
 		}
 		public string CertSubject

@@ -96,7 +96,7 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
 
         // When the engine already reports a licence, no key is needed and every later method skips
         // its runtime-key check.
-        if(IEngineAccess.IsLicensed()) {
+        if(IEngineAccess.IsLicenseVerified()) {
             this.rtk_pass = true;
         }
         else {
@@ -198,7 +198,7 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
 			    try
 			    {
                     int lrType = 0;
-                    rtk = LicenseHelper.GetLicenseKey(77, typeof(Tsyshcbenefit), ref lrType);
+                    rtk = LicenseHelper.GetRuntimeKey(77, typeof(Tsyshcbenefit), ref lrType);
 			    }
 			    catch (System.Exception ex) {}
             }
@@ -391,7 +391,7 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
                     if(OnError != null) {
                         TsyshcbenefitErrorEventArgs err = new TsyshcbenefitErrorEventArgs();
                         err._ErrorCode = mex.GetCode();
-                        err._Description = mex.GetMessage();
+                        err._Description = mex.GetDescription();
 						OnError(this,err);
                     }
                     obj.ThrowException(mex);
@@ -431,7 +431,7 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
                 if(OnError != null) {
                     TsyshcbenefitErrorEventArgs err = new TsyshcbenefitErrorEventArgs();
                     err._ErrorCode = mex.GetCode();
-                    err._Description = mex.GetMessage();
+                    err._Description = mex.GetDescription();
 					OnError(this,err);
                 }
                 obj.ThrowException(mex);
@@ -1224,187 +1224,6 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
   #endregion
 
   }
-  #region Event Arg Classes
-
-  /// <summary>Member of the Payment Terminal InPayDirect Library family.</summary>
-  ///
-  /// <remarks>    <para>The TsyshcbenefitErrorEventArgs type represents the parameter used with the
-  /// <em>Error</em>
-  /// event.</para>
-  ///
-  /// </remarks>
-  public class TsyshcbenefitErrorEventArgs : System.EventArgs {
-
-    /// <summary>Gets the character encoding of string event parameters.</summary>
-    ///
-    /// <remarks>
-    /// This property indicates the encoding of all single-byte string details parameters to and from this component.
-    /// <para>Possible values are:</para>
-    /// <para>
-    /// <list type="bullet">
-    /// <item>&quot;utf-8&quot; The effect is the same as not setting Charset to anything. &quot;utf-8&quot; is the default behavior.</item>
-    /// <item>&quot;windows-1252&quot; Windows western charset. It is a superset of ISO-8859-1, which represents languages commonly used in Western Europe.</item>
-    /// <item>&quot;iso-8859-1&quot; ISO 8859-1 , Latin Alphabet No. 1. This is commonly used to represent Western European languages.</item>
-    /// <item>&quot;x-user-defined&quot; Specifies that byte values from 0x80 to 0xFF will be converted directly into Unicode character by adding 0x400 rather than by using the default locale. This can be useful for applications that use raw bytes.</item>
-    /// </list>
-    /// <listheader><description>Common options:</description></listheader>
-    /// <item>&quot;iso-8859-2&quot;-&quot;iso-8859-16&quot; - other ISO 8859 character sets</item>
-    /// <item>&quot;cp966&quot; - ANSI/OEM Japanese; Japanese (JIS 0208-1990 and 0212-1990)</item>
-    /// <item>&quot;windows-936&quot; - GBK; Chinese (Simplified) (GB2312-80)</item>
-    /// <item>&quot;windows-950&quot; - Chinese (Taiwan; Hong Kong SAR, PRC) (Big5)</item>
-    /// <item>&quot;euc-jp&quot; - Japanese (JIS 0208-1990 and 0121-1990) (EUC-JP)</item>
-    /// <item>&quot;euc-kr&quot; - Korean (KS-C-5601-1987) (EUC)</item>
-    /// <item>&quot;shift_jis&quot; - Japanese (Shift-JIS)</item>
-    /// <item>&quot;utf-7&quot; - Unicode (UTF-7)</item>
-    /// <item>&quot;utf-16&quot; - Unicode (UTF-16)</item>
-    /// <item>&quot;utf-32&quot; - Unicode (UTF-32)</item>
-    /// <item>&quot;iso-2022-jp&quot; - Japanese (JIS-Allow 1 byte Kana - JIS X 0201-1989)</item>
-    /// <item>&quot;iso-2022-kr&quot; - Korean (ISO)</item>
-    /// <item>&quot;csISO2022JP&quot; - Japanese (JIS-Allow 1 byte Kana)</item>
-    /// <item>&quot;gb18030&quot; - Unicode (GB18030)</item>
-    /// <item>&quot;big5-hkscs&quot; - Big5 with Hong Kong Supplementary Character Set</item>
-    /// <item>x-ebcdic-* - various EBCDIC character sets</item>
-    /// </para>
-    public string Charset {
-      get { return _Charset; } 
-      set { _Charset = value; }
-    }
-    /// <summary>
-    /// Charset is empty until set from the engine when the event is fired.
-    /// FireSSLServerAuthentication and FireSSLStatus never set it on the error args they build for
-    /// OnError.
-    /// </summary>
-    internal string _Charset = "";
-
-    /// <summary>
-    /// The error code has no public accessor in this class, so handlers see only Description and
-    /// Charset.
-    /// </summary>
-    internal int _ErrorCode = 0;
-
-    /// <summary>Provides a description for the error code.</summary>
-    ///
-    /// <remarks>
-    /// A description of the error occurring within the component. If the error code indicates that the error occurred on the remote
-    /// host (error codes 700-799, 10000-10999), this description will derive from the remote host.
-    /// </remarks>
-    public string Description {
-      get { return _Description; } 
-      set { _Description = value; }
-    }
-    internal string _Description = "";
-  }
-  /// <summary>Member of the Payment Terminal InPayDirect Library family.</summary>
-  ///
-  /// <remarks>    <para>The TsyshcbenefitSSLServerAuthenticationEventArgs type represents the parameter used with the
-  /// <em>SSLServerAuthentication</em>
-  /// event.</para>
-  ///
-  /// </remarks>
-  public class TsyshcbenefitSSLServerAuthenticationEventArgs : System.EventArgs {
-
-    /// <summary>Gets the character encoding of string event parameters.</summary>
-    ///
-    /// <remarks>
-    /// This property indicates the encoding of all single-byte string details parameters to and from this component.
-    /// <para>Possible values are:</para>
-    /// <para>
-    /// <list type="bullet">
-    /// <item>&quot;utf-8&quot; The effect is the same as not setting Charset to anything. &quot;utf-8&quot; is the default behavior.</item>
-    /// <item>&quot;windows-1252&quot; Windows western charset. It is a superset of ISO-8859-1, which represents languages commonly used in Western Europe.</item>
-    /// <item>&quot;iso-8859-1&quot; ISO 8859-1 , Latin Alphabet No. 1. This is commonly used to represent Western European languages.</item>
-    /// <item>&quot;x-user-defined&quot; Specifies that byte values from 0x80 to 0xFF will be converted directly into Unicode character by adding 0x400 rather than by using the default locale. This can be useful for applications that use raw bytes.</item>
-    /// </list>
-    /// <listheader><description>Common options:</description></listheader>
-    /// <item>&quot;iso-8859-2&quot;-&quot;iso-8859-16&quot; - other ISO 8859 character sets</item>
-    /// <item>&quot;cp966&quot; - ANSI/OEM Japanese; Japanese (JIS 0208-1990 and 0212-1990)</item>
-    /// <item>&quot;windows-936&quot; - GBK; Chinese (Simplified) (GB2312-80)</item>
-    /// <item>&quot;windows-950&quot; - Chinese (Taiwan; Hong Kong SAR, PRC) (Big5)</item>
-    /// <item>&quot;euc-jp&quot; - Japanese (JIS 0208-1990 and 0121-1990) (EUC-JP)</item>
-    /// <item>&quot;euc-kr&quot; - Korean (KS-C-5601-1987) (EUC)</item>
-    /// <item>&quot;shift_jis&quot; - Japanese (Shift-JIS)</item>
-    /// <item>&quot;utf-7&quot; - Unicode (UTF-7)</item>
-    /// <item>&quot;utf-16&quot; - Unicode (UTF-16)</item>
-    /// <item>&quot;utf-32&quot; - Unicode (UTF-32)</item>
-    /// <item>&quot;iso-2022-jp&quot; - Japanese (JIS-Allow 1 byte Kana - JIS X 0201-1989)</item>
-    /// <item>&quot;iso-2022-kr&quot; - Korean (ISO)</item>
-    /// <item>&quot;csISO2022JP&quot; - Japanese (JIS-Allow 1 byte Kana)</item>
-    /// <item>&quot;gb18030&quot; - Unicode (GB18030)</item>
-    /// <item>&quot;big5-hkscs&quot; - Big5 with Hong Kong Supplementary Character Set</item>
-    /// <item>x-ebcdic-* - various EBCDIC character sets</item>
-    /// </para>
-    public string Charset {
-      get { return _Charset; } 
-      set { _Charset = value; }
-    }
-    internal string _Charset = "";
-
-    /// <summary>
-    /// The encoded certificate is kept as raw bytes, and Charset does not apply to it.
-    /// </summary>
-    internal byte[] _CertEncodedB = null;
-
-    internal string _CertSubject = "";
-
-    internal string _CertIssuer = "";
-
-    internal string _Status = "";
-
-    /// <summary>
-    /// Accept defaults to true, but the firing code overwrites it with the caller's value before
-    /// any handler runs.
-    /// </summary>
-    internal bool _Accept = true;
-  }
-  /// <summary>Member of the Payment Terminal InPayDirect Library family.</summary>
-  ///
-  /// <remarks>    <para>The TsyshcbenefitSSLStatusEventArgs type represents the parameter used with the
-  /// <em>SSLStatus</em>
-  /// event.</para>
-  ///
-  /// </remarks>
-  public class TsyshcbenefitSSLStatusEventArgs : System.EventArgs {
-
-    /// <summary>Gets the character encoding of string event parameters.</summary>
-    ///
-    /// <remarks>
-    /// This property indicates the encoding of all single-byte string details parameters to and from this component.
-    /// <para>Possible values are:</para>
-    /// <para>
-    /// <list type="bullet">
-    /// <item>&quot;utf-8&quot; The effect is the same as not setting Charset to anything. &quot;utf-8&quot; is the default behavior.</item>
-    /// <item>&quot;windows-1252&quot; Windows western charset. It is a superset of ISO-8859-1, which represents languages commonly used in Western Europe.</item>
-    /// <item>&quot;iso-8859-1&quot; ISO 8859-1 , Latin Alphabet No. 1. This is commonly used to represent Western European languages.</item>
-    /// <item>&quot;x-user-defined&quot; Specifies that byte values from 0x80 to 0xFF will be converted directly into Unicode character by adding 0x400 rather than by using the default locale. This can be useful for applications that use raw bytes.</item>
-    /// </list>
-    /// <listheader><description>Common options:</description></listheader>
-    /// <item>&quot;iso-8859-2&quot;-&quot;iso-8859-16&quot; - other ISO 8859 character sets</item>
-    /// <item>&quot;cp966&quot; - ANSI/OEM Japanese; Japanese (JIS 0208-1990 and 0212-1990)</item>
-    /// <item>&quot;windows-936&quot; - GBK; Chinese (Simplified) (GB2312-80)</item>
-    /// <item>&quot;windows-950&quot; - Chinese (Taiwan; Hong Kong SAR, PRC) (Big5)</item>
-    /// <item>&quot;euc-jp&quot; - Japanese (JIS 0208-1990 and 0121-1990) (EUC-JP)</item>
-    /// <item>&quot;euc-kr&quot; - Korean (KS-C-5601-1987) (EUC)</item>
-    /// <item>&quot;shift_jis&quot; - Japanese (Shift-JIS)</item>
-    /// <item>&quot;utf-7&quot; - Unicode (UTF-7)</item>
-    /// <item>&quot;utf-16&quot; - Unicode (UTF-16)</item>
-    /// <item>&quot;utf-32&quot; - Unicode (UTF-32)</item>
-    /// <item>&quot;iso-2022-jp&quot; - Japanese (JIS-Allow 1 byte Kana - JIS X 0201-1989)</item>
-    /// <item>&quot;iso-2022-kr&quot; - Korean (ISO)</item>
-    /// <item>&quot;csISO2022JP&quot; - Japanese (JIS-Allow 1 byte Kana)</item>
-    /// <item>&quot;gb18030&quot; - Unicode (GB18030)</item>
-    /// <item>&quot;big5-hkscs&quot; - Big5 with Hong Kong Supplementary Character Set</item>
-    /// <item>x-ebcdic-* - various EBCDIC character sets</item>
-    /// </para>
-    public string Charset {
-      get { return _Charset; } 
-      set { _Charset = value; }
-    }
-    internal string _Charset = "";
-
-    internal string _Message = "";
-  }
-
-  #endregion
 
   #region LicenseProvider
 
@@ -1452,7 +1271,7 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
         try {
           // Lookup failures are swallowed. In that case nothing is saved and an empty licence is
           // still returned.
-          key = LicenseHelper.GetLicenseKey(77, type, ref licType);
+          key = LicenseHelper.GetRuntimeKey(77, type, ref licType);
 	    }
 	    catch (System.Exception ex) {}
         if(null != key) {
@@ -1474,7 +1293,7 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
     public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, System.IServiceProvider provider, object value)
     {
       // The product number passed here is the same one used for key validation in Tsyshcbenefit.
-      return base.EditAboutValue(77, context, provider, value);  
+      return base.I(77, context, provider, value);  
     }
   }
   #endregion

@@ -1,0 +1,233 @@
+using System;
+using System.Text;
+
+namespace PaymentGateway {
+	/// <summary>
+	/// Writes request fields into a record (RecordWriter2) or a text buffer (TextBuffer): raw text
+	/// and bytes, fixed-width fields, XML elements; and sets validated values into buffers.
+	/// </summary>
+	internal static class FieldWriter {
+		private static bool escapeXml = true;
+
+		private static int Put(object target, string text) {
+			RecordWriter2 record = target as RecordWriter2;
+			if (record != null) return record.r(text);
+			TextBuffer buffer = target as TextBuffer;
+			if (buffer != null) return buffer.f(text);
+			throw new EngineException(-1, "Cannot write to " + (target == null ? "null" : target.GetType().Name) + ".");
+		}
+
+		/// <summary>
+		/// <paramref name="text"/> fitted to <paramref name="width"/>: mode 1 pads on the right
+		/// (left-justified), mode 2 pads on the left (right-justified), mode 0 only cuts.
+		/// </summary>
+		internal static string Fit(string text, int width, char pad, int mode) {
+			if (text == null) text = "";
+			if (text.Length > width) return mode == 2 ? text.Substring(text.Length - width) : text.Substring(0, width);
+			if (mode == 1) return text.PadRight(width, pad);
+			if (mode == 2) return text.PadLeft(width, pad);
+			return text;
+		}
+
+		/// <summary>Appends text.</summary>
+		public static int B(object target, string text) {
+			return Put(target, text);
+		}
+
+		/// <summary>Appends one byte (a separator such as FS, 28).</summary>
+		public static int E(object target, int value) {
+			return Put(target, ((char)(value & 255)).ToString());
+		}
+
+		public static int v(object target, char value) {
+			return Put(target, value.ToString());
+		}
+
+		/// <summary>A left-justified, space-padded field of <paramref name="width"/> characters.</summary>
+		public static int Y(object target, string text, int width) {
+			return Put(target, Fit(text, width, ' ', 1));
+		}
+
+		/// <summary>A right-justified, zero-padded field of <paramref name="width"/> characters.</summary>
+		public static int a(object target, string text, int width) {
+			return Put(target, Fit(text, width, '0', 2));
+		}
+
+		/// <summary>A number, zero-padded to <paramref name="width"/> digits.</summary>
+		public static int O(object target, int value, int width) {
+			return Put(target, Fit(value.ToString(), width, '0', 2));
+		}
+
+		public static int s(object target, long value, int width) {
+			return Put(target, Fit(value.ToString(), width, '0', 2));
+		}
+
+		/// <summary>A left-justified, space-padded field.</summary>
+		public static int L(object target, string text, int width) {
+			return Put(target, Fit(text, width, ' ', 1));
+		}
+
+		/// <summary>A field of <paramref name="width"/> characters padded with <paramref name="pad"/> as <paramref name="mode"/> says (see Fit).</summary>
+		public static int L(object target, string text, int width, char pad, int mode) {
+			return Put(target, Fit(text, width, pad, mode));
+		}
+
+		public static int L(object target, int value, int width, char pad, int mode) {
+			return L(target, value.ToString(), width, pad, mode);
+		}
+
+		public static int L(object target, long value, int width, char pad, int mode) {
+			return L(target, value.ToString(), width, pad, mode);
+		}
+
+		/// <summary>
+		/// Closes a framed record whose last byte is ETX: appends the LRC, the XOR of every byte
+		/// after the leading STX up to and including ETX.
+		/// </summary>
+		public static int g(object target) {
+			byte[] data;
+			RecordWriter2 record = target as RecordWriter2;
+			data = record != null ? record.h() : ((TextBuffer)target).B();
+			int lrc = 0;
+			for (int i = 1; i < data.Length; i++) lrc ^= data[i];
+			return E(target, lrc);
+		}
+
+		/// <summary>A tagged value: the tag, the value's length in three digits, the value.</summary>
+		public static int Q(object target, string tag, string value) {
+			if (value == null) value = "";
+			return Put(target, tag + value.Length.ToString("000") + value);
+		}
+
+		/// <summary>Whether XML values are escaped.</summary>
+		public static int O(bool value) {
+			escapeXml = value;
+			return 0;
+		}
+
+		private static string Escape(string value) {
+			if (!escapeXml || value == null) return value;
+			return value.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&apos;");
+		}
+
+		/// <summary>Appends the element &lt;name&gt;value&lt;/name&gt;; an empty value writes nothing.</summary>
+		public static int p(object target, string name, string value) {
+			return p(target, name, value, false);
+		}
+
+		public static int p(object target, string name, string value, bool writeEmpty) {
+			if (!writeEmpty && (value == null || value.Length == 0)) return 0;
+			return Put(target, "<" + name + ">" + Escape(value) + "</" + name + ">");
+		}
+
+		/// <summary>Appends a number element.</summary>
+		public static int h(object target, string name, int value) {
+			return p(target, name, value.ToString(), true);
+		}
+
+		public static int X(object target, string name, TextBuffer value) {
+			return p(target, name, value == null ? "" : value.S());
+		}
+
+		/// <summary>Whether <paramref name="value"/> is made of digits only.</summary>
+		public static bool Z(string value) {
+			if (value == null) return false;
+			foreach (char c in value) if (c < '0' || c > '9') return false;
+			return true;
+		}
+
+		public static bool nL(char value) {
+			return value >= '0' && value <= '9';
+		}
+
+		/// <summary>Sets <paramref name="target"/>; a value longer than <paramref name="maxLength"/> is an error.</summary>
+		public static int W(TextBuffer target, string value, int maxLength) {
+			if (value != null && value.Length > maxLength) {
+				throw new EngineException(501, "Value too long: the maximum length is " + maxLength + ".");
+			}
+			return target.g(value);
+		}
+
+		private static void Check(string value, int type) {
+			if (value == null) return;
+			foreach (char c in value) {
+				if (type == 1 && !(c >= '0' && c <= '9')) throw new EngineException(502, "Value must be numeric.");
+				if (type == 2 && !char.IsLetterOrDigit(c)) throw new EngineException(502, "Value must be alphanumeric.");
+			}
+		}
+
+		/// <summary>
+		/// Sets <paramref name="target"/> after checking the length and the kind of characters:
+		/// type 1 digits only, 2 letters and digits, 0 anything.
+		/// </summary>
+		public static int B(TextBuffer target, string value, int maxLength, int type) {
+			Check(value, type);
+			return W(target, value, maxLength);
+		}
+
+		/// <summary>As B, with a least length too; an empty value is always allowed.</summary>
+		public static int D(TextBuffer target, string value, int minLength, int maxLength, int type) {
+			if (value != null && value.Length > 0 && value.Length < minLength) {
+				throw new EngineException(501, "Value too short: the minimum length is " + minLength + ".");
+			}
+			return B(target, value, maxLength, type);
+		}
+
+		/// <summary>Sets <paramref name="target"/> to <paramref name="value"/> without the characters in <paramref name="remove"/>.</summary>
+		public static int D(TextBuffer target, string value, string remove) {
+			StringBuilder kept = new StringBuilder();
+			foreach (char c in value ?? "") if ((remove ?? "").IndexOf(c) < 0) kept.Append(c);
+			return target.g(kept.ToString());
+		}
+
+		/// <summary>Sets a number from 0 to <paramref name="maximum"/>.</summary>
+		public static int SetNumber(TextBuffer target, int value, int maximum) {
+			if (value < 0 || value > maximum) throw new EngineException(502, "Value out of range: 0 to " + maximum + ".");
+			return target.g(value.ToString());
+		}
+	}
+
+	/// <summary>
+	/// The same writer as FieldWriter, held by an engine as its formatter.
+	/// </summary>
+	internal sealed class StringHelper {
+		public StringHelper() {
+		}
+
+		public int B(object target, string text) { return FieldWriter.B(target, text); }
+		public int E(object target, int value) { return FieldWriter.E(target, value); }
+		public int v(object target, char value) { return FieldWriter.v(target, value); }
+		public int Y(object target, string text, int width) { return FieldWriter.Y(target, text, width); }
+		public int a(object target, string text, int width) { return FieldWriter.a(target, text, width); }
+		public int O(object target, int value, int width) { return FieldWriter.O(target, value, width); }
+		public int s(object target, long value, int width) { return FieldWriter.s(target, value, width); }
+		public int L(object target, string text, int width, char pad, int mode) { return FieldWriter.L(target, text, width, pad, mode); }
+		public int L(object target, int value, int width, char pad, int mode) { return FieldWriter.L(target, value, width, pad, mode); }
+		public int L(object target, long value, int width, char pad, int mode) { return FieldWriter.L(target, value, width, pad, mode); }
+		public int g(object target) { return FieldWriter.g(target); }
+		public int O(bool value) { return FieldWriter.O(value); }
+		public int p(object target, string name, string value) { return FieldWriter.p(target, name, value); }
+		public int h(object target, string name, int value) { return FieldWriter.h(target, name, value); }
+		public int X(object target, string name, TextBuffer value) { return FieldWriter.X(target, name, value); }
+		public int W(TextBuffer target, string value, int maxLength) { return FieldWriter.W(target, value, maxLength); }
+		public int B(TextBuffer target, string value, int maxLength, int type) { return FieldWriter.B(target, value, maxLength, type); }
+		public int D(TextBuffer target, string value, int minLength, int maxLength, int type) { return FieldWriter.D(target, value, minLength, maxLength, type); }
+	}
+}
+
+namespace PaymentGateway {
+	/// <summary>
+	/// Writes the numbered request fields of the host-capture gateway: &lt;A1&gt;value&lt;/A1&gt;,
+	/// always, an empty value too, so the field list is the same from one request to the next.
+	/// </summary>
+	internal static class FieldWriter2 {
+		public static int f(TextBuffer target, string name, object value) {
+			string text = value == null ? "" : value.ToString();
+			return target.f("<" + name + ">" + text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;") + "</" + name + ">");
+		}
+
+		public static int u(TextBuffer target, string name, object value) {
+			return f(target, name, value);
+		}
+	}
+}

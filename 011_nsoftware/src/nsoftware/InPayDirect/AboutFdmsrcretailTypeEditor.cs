@@ -1,0 +1,18 @@
+namespace nsoftware.InPayDirect {
+    using System;
+    using System.ComponentModel;
+    using System.Security.Permissions;
+
+    [System.Runtime.InteropServices.ComVisible(false)]
+    public class AboutFdmsrcretailTypeEditor : PaymentGateway.TypeEditorBase 
+    {
+        /// <summary>
+        /// Opens the About editor for Fdmsrcretail in the property grid; the 33 matches the value the
+        /// license provider passes to LicenseHelper.GetRuntimeKey.
+        /// </summary>
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            return I(33, context, provider, value);
+        }
+    }
+}

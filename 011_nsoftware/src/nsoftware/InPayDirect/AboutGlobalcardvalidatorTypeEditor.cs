@@ -1,0 +1,18 @@
+namespace nsoftware.InPayDirect {
+    using System;
+    using System.ComponentModel;
+    using System.Security.Permissions;
+
+    [System.Runtime.InteropServices.ComVisible(false)]
+    public class AboutGlobalcardvalidatorTypeEditor : PaymentGateway.TypeEditorBase 
+    {
+        /// <summary>
+        /// Opens the About editor for Globalcardvalidator in the property grid; the 42 matches the value the
+        /// license provider passes to LicenseHelper.GetRuntimeKey.
+        /// </summary>
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            return I(42, context, provider, value);
+        }
+    }
+}
