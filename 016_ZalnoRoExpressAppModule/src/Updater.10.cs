@@ -366,10 +366,10 @@ namespace ZalnoRo.ExpressApp.Module
         }
 
         /// <summary>
-        /// With silent set, any failure is swallowed. This lets migration steps run again when the
+        /// With suppressErrors set, any failure is swallowed. This lets migration steps run again when the
         /// object they change is already gone or already changed.
         /// </summary>
-        private void ExecuteNonQueryCommand(string sql, bool silent)
+        private void ExecuteNonQueryCommand(string sql, bool suppressErrors)
         {
             try
             {
@@ -377,7 +377,7 @@ namespace ZalnoRo.ExpressApp.Module
             }
             catch(Exception e)
             {
-                if (!silent)
+                if (!suppressErrors)
                 {
                     throw e;
                 }

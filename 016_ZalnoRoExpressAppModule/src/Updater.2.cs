@@ -64,6 +64,7 @@ namespace ZalnoRo.ExpressApp.Module
             Preprocessv937();
             Preprocessv955();
             Preprocessv963();
+            Preprocessv985();
             Preprocessv1002();
             Preprocessv1008();
             Preprocessv1025();

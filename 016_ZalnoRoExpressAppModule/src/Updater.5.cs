@@ -124,7 +124,9 @@ namespace ZalnoRo.ExpressApp.Module
       PreprocessSchemav1341();
       PreprocessSchemav1344();
       PreprocessSchemav1391();
+      PreprocessSchemav1437();
       PreprocessSchemav1440();
+      PreprocessSchemav1468();
 
       UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, "End PreprocessSchema.");
     }

@@ -48,27 +48,27 @@ namespace ZalnoRo.ExpressApp.Module
                 // The indexes are dropped first, then the foreign key constraints and only then
                 // the columns. Most engines refuse to drop a column that an index or foreign key
                 // still references.
-                DropIndex(nameof(InventoryItem), $"i{nameof(InventoryItem.DispensingUnit)}_{nameof(InventoryItem)}");
-                DropIndex(nameof(InventoryItem), $"i{nameof(InventoryItem.PackagingUnit)}_{nameof(InventoryItem)}");
+                DropIndex(nameof(InventoryItem), $"iDispensingUnit_{nameof(InventoryItem)}");
+                DropIndex(nameof(InventoryItem), $"iPackagingUnit_{nameof(InventoryItem)}");
 
                 // The constraint names follow the "FK_<Table>_<Column>" pattern, and the index
                 // names follow "i<Column>_<Table>". Both are built with nameof, so renaming a
                 // property changes the name being dropped.
-                DropConstraint(nameof(InventoryItem), $"FK_{nameof(InventoryItem)}_{nameof(InventoryItem.DispensingUnit)}");
-                DropConstraint(nameof(InventoryItem), $"FK_{nameof(InventoryItem)}_{nameof(InventoryItem.PackagingUnit)}");
+                DropConstraint(nameof(InventoryItem), $"FK_{nameof(InventoryItem)}_DispensingUnit");
+                DropConstraint(nameof(InventoryItem), $"FK_{nameof(InventoryItem)}_PackagingUnit");
 
-                DropColumn(nameof(InventoryItem), nameof(InventoryItem.DispensingUnit));
-                DropColumn(nameof(InventoryItem), nameof(InventoryItem.PackagingUnit));
-                DropColumn(nameof(InventoryItem), nameof(InventoryItem.PackagingQuantity));
-                DropColumn(nameof(InventoryItem), nameof(InventoryItem.TrackingType));
+                DropColumn(nameof(InventoryItem), "DispensingUnit");
+                DropColumn(nameof(InventoryItem), "PackagingUnit");
+                DropColumn(nameof(InventoryItem), "PackagingQuantity");
+                DropColumn(nameof(InventoryItem), "TrackingType");
                 // The data in DispensingQuantity is kept by renaming the column rather than
                 // dropping it. This must happen before the schema update runs, otherwise a new
                 // empty QuantityPerUnit column would be created next to it.
-                RenameColumn(nameof(InventoryItem), nameof(InventoryItem.DispensingQuantity), nameof(InventoryItem.QuantityPerUnit));
+                RenameColumn(nameof(InventoryItem), "DispensingQuantity", nameof(InventoryItem.QuantityPerUnit));
 
-                DropIndex(nameof(InventoryItem), $"i{nameof(InventoryItem.Gauge)}_{nameof(InventoryItem)}");
-                DropConstraint(nameof(InventoryItem), $"FK_{nameof(InventoryItem)}_{nameof(InventoryItem.Gauge)}");
-                DropColumn(nameof(InventoryItem), nameof(InventoryItem.Gauge));
+                DropIndex(nameof(InventoryItem), $"iGauge_{nameof(InventoryItem)}");
+                DropConstraint(nameof(InventoryItem), $"FK_{nameof(InventoryItem)}_Gauge");
+                DropColumn(nameof(InventoryItem), "Gauge");
 
                 // Literal strings are used here and further below for columns that no longer exist
                 // as properties on the entity, so nameof cannot reach them.
@@ -93,15 +93,15 @@ namespace ZalnoRo.ExpressApp.Module
                 // The column is renamed before its old index and constraint are dropped. The names
                 // being dropped are still built from the old property names, such as
                 // PreferredVendor.
-                RenameColumn(nameof(LocationInventoryItem), nameof(LocationInventoryItem.ReorderLevel), nameof(LocationInventoryItem.ReorderPoint));
-                RenameColumn(nameof(LocationInventoryItem), nameof(LocationInventoryItem.PreferredVendor), nameof(LocationInventoryItem.PrimaryVendor));
-                DropIndex(nameof(LocationInventoryItem), $"i{nameof(LocationInventoryItem.PreferredVendor)}_{nameof(LocationInventoryItem)}");
-                DropConstraint(nameof(LocationInventoryItem), $"FK_{nameof(LocationInventoryItem)}_{nameof(LocationInventoryItem.PreferredVendor)}");
+                RenameColumn(nameof(LocationInventoryItem), "ReorderLevel", nameof(LocationInventoryItem.ReorderPoint));
+                RenameColumn(nameof(LocationInventoryItem), "PreferredVendor", nameof(LocationInventoryItem.PrimaryVendor));
+                DropIndex(nameof(LocationInventoryItem), $"iPreferredVendor_{nameof(LocationInventoryItem)}");
+                DropConstraint(nameof(LocationInventoryItem), $"FK_{nameof(LocationInventoryItem)}_PreferredVendor");
 
-                RenameColumn(nameof(EmployeeInventoryItem), nameof(EmployeeInventoryItem.ReorderLevel), nameof(EmployeeInventoryItem.ReorderPoint));
-                RenameColumn(nameof(EmployeeInventoryItem), nameof(EmployeeInventoryItem.PreferredVendor), nameof(EmployeeInventoryItem.PrimaryVendor));
-                DropIndex(nameof(EmployeeInventoryItem), $"i{nameof(EmployeeInventoryItem.PreferredVendor)}_{nameof(EmployeeInventoryItem)}");
-                DropConstraint(nameof(EmployeeInventoryItem), $"FK_{nameof(EmployeeInventoryItem)}_{nameof(EmployeeInventoryItem.PreferredVendor)}");
+                RenameColumn("EmployeeInventoryItem", "ReorderLevel", "ReorderPoint");
+                RenameColumn("EmployeeInventoryItem", "PreferredVendor", "PrimaryVendor");
+                DropIndex("EmployeeInventoryItem", $"iPreferredVendor_EmployeeInventoryItem");
+                DropConstraint("EmployeeInventoryItem", $"FK_EmployeeInventoryItem_PreferredVendor");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Dropping DispensingUnit and Packaging Unit Tables");
 
@@ -112,33 +112,33 @@ namespace ZalnoRo.ExpressApp.Module
                 DropTable("PackagingUnit", true);
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning VendorInventoryItem");
-                DropColumn(nameof(VendorInventoryItem), nameof(VendorInventoryItem.CatalogActive));
-                DropColumn(nameof(VendorInventoryItem), nameof(VendorInventoryItem.CatalogVendorInventoryItemOid));
-                DropColumn(nameof(VendorInventoryItem), nameof(VendorInventoryItem.Description));
-                DropColumn(nameof(VendorInventoryItem), nameof(VendorInventoryItem.Url));
+                DropColumn("VendorInventoryItem", "CatalogActive");
+                DropColumn("VendorInventoryItem", "CatalogVendorInventoryItemOid");
+                DropColumn("VendorInventoryItem", "Description");
+                DropColumn("VendorInventoryItem", "Url");
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning VendorInventoryItemBulkDiscount");
-                DropColumn(nameof(VendorInventoryItemBulkDiscount), $"CatalogVendorInventoryItemBulkDiscountOid");
+                DropColumn("VendorInventoryItemBulkDiscount", $"CatalogVendorInventoryItemBulkDiscountOid");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Dropping VendorInventoryItemCase and VendorInventoryItemCaseBulkDiscount");
                 // For the case link, the constraint is dropped before the index, which is the
                 // reverse of the order used elsewhere. Either way, both are gone before the column
                 // itself is dropped.
-                DropConstraint(nameof(LocationInventoryItem), $"FK_{nameof(LocationInventoryItem)}_{nameof(LocationInventoryItem.VendorInventoryItemCase)}");
-                DropIndex(nameof(LocationInventoryItem), $"i{nameof(LocationInventoryItem.VendorInventoryItemCase)}_{nameof(LocationInventoryItem)}");
-                DropColumn(nameof(LocationInventoryItem), nameof(LocationInventoryItem.VendorInventoryItemCase));
+                DropConstraint(nameof(LocationInventoryItem), $"FK_{nameof(LocationInventoryItem)}_VendorInventoryItemCase");
+                DropIndex(nameof(LocationInventoryItem), $"iVendorInventoryItemCase_{nameof(LocationInventoryItem)}");
+                DropColumn(nameof(LocationInventoryItem), "VendorInventoryItemCase");
                 DropColumn(nameof(LocationInventoryItem), $"ReorderCountMode");
 
-                DropConstraint(nameof(EmployeeInventoryItem), $"FK_{nameof(EmployeeInventoryItem)}_{nameof(EmployeeInventoryItem.VendorInventoryItemCase)}");
-                DropIndex(nameof(EmployeeInventoryItem), $"i{nameof(EmployeeInventoryItem.VendorInventoryItemCase)}_{nameof(EmployeeInventoryItem)}");
-                DropColumn(nameof(EmployeeInventoryItem), nameof(EmployeeInventoryItem.VendorInventoryItemCase));
-                DropColumn(nameof(EmployeeInventoryItem), $"ReorderCountMode");
+                DropConstraint("EmployeeInventoryItem", $"FK_EmployeeInventoryItem_VendorInventoryItemCase");
+                DropIndex("EmployeeInventoryItem", $"iVendorInventoryItemCase_EmployeeInventoryItem");
+                DropColumn("EmployeeInventoryItem", "VendorInventoryItemCase");
+                DropColumn("EmployeeInventoryItem", $"ReorderCountMode");
 
                 // The case bulk discount table is dropped before the case table, which is dropped
                 // before the bulk discount table. Keep this order when adding or removing tables
                 // here.
-                DropTable(nameof(VendorInventoryItemCaseBulkDiscount), true);
-                DropTable(nameof(VendorInventoryItemCase), true);
-                DropTable(nameof(VendorInventoryItemBulkDiscount), true);
+                DropTable("VendorInventoryItemCaseBulkDiscount", true);
+                DropTable("VendorInventoryItemCase", true);
+                DropTable("VendorInventoryItemBulkDiscount", true);
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning Appointment");
                 DropColumn(nameof(Appointment), $"SentSmsReminder");
@@ -146,50 +146,50 @@ namespace ZalnoRo.ExpressApp.Module
                 // The index name is built from OldDeposit, but the constraint name is built from
                 // Deposit. OldDeposit is the name that PreprocessSchemav312 gave to the original
                 // Deposit column.
-                DropIndex(nameof(Appointment), $"i{nameof(Appointment.OldDeposit)}_{nameof(Appointment)}");
-                DropConstraint(nameof(Appointment), $"FK_{nameof(Appointment)}_{nameof(Appointment.Deposit)}");
+                DropIndex(nameof(Appointment), $"iOldDeposit_{nameof(Appointment)}");
+                DropConstraint(nameof(Appointment), $"FK_{nameof(Appointment)}_Deposit");
                 DropColumn(nameof(Appointment), $"OldDeposit");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning Service");
-                DropIndex(nameof(Service), $"i{nameof(Service.Deposit)}_{nameof(Service)}");
-                DropConstraint(nameof(Service), $"FK_{nameof(Service)}_{nameof(Service.Deposit)}");
+                DropIndex(nameof(Service), $"iDeposit_{nameof(Service)}");
+                DropConstraint(nameof(Service), $"FK_{nameof(Service)}_Deposit");
                 // The column removed here is OldDeposit, which is the Deposit column renamed by
                 // PreprocessSchemav312. Only databases that went through that step will have it.
                 DropColumn(nameof(Service), $"OldDeposit");
                 DropColumn(nameof(Service), $"DepositType");
                 DropColumn(nameof(Service), $"DepositPaidToEmployee");
 
-                DropIndex(nameof(Service), $"i{nameof(Service.EmployeeDepositPayoutPayment)}_{nameof(Service)}");
-                DropConstraint(nameof(Service), $"FK_{nameof(Service)}_{nameof(Service.EmployeeDepositPayoutPayment)}");
+                DropIndex(nameof(Service), $"iEmployeeDepositPayoutPayment_{nameof(Service)}");
+                DropConstraint(nameof(Service), $"FK_{nameof(Service)}_EmployeeDepositPayoutPayment");
                 DropColumn(nameof(Service), $"EmployeeDepositPayoutPayment");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning PaymentType");
-                DropColumn(nameof(PaymentType), nameof(PaymentType.AdditionalFeePercent));
-                DropColumn(nameof(PaymentType), nameof(PaymentType.AdditionalFeeDollar));
-                DropColumn(nameof(PaymentType), nameof(PaymentType.AdditionalFeeType));
+                DropColumn(nameof(PaymentType), "AdditionalFeePercent");
+                DropColumn(nameof(PaymentType), "AdditionalFeeDollar");
+                DropColumn(nameof(PaymentType), "AdditionalFeeType");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning Payment");
-                DropColumn(nameof(Payment), nameof(Payment.AdditionalFee));
-                DropColumn(nameof(Payment), nameof(Payment.PaymentTypeAdditionalFeeType));
-                DropColumn(nameof(Payment), nameof(Payment.PaymentTypeAdditionalFeeDollar));
-                DropColumn(nameof(Payment), nameof(Payment.PaymentTypeAdditionalFeePercent));
+                DropColumn(nameof(Payment), "AdditionalFee");
+                DropColumn(nameof(Payment), "PaymentTypeAdditionalFeeType");
+                DropColumn(nameof(Payment), "PaymentTypeAdditionalFeeDollar");
+                DropColumn(nameof(Payment), "PaymentTypeAdditionalFeePercent");
                 DropColumn(nameof(Payment), nameof(Payment.TotalAmount));
-                DropColumn(nameof(Payment), nameof(Payment.CreditCardNumber));
+                DropColumn(nameof(Payment), "CreditCardNumber");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning Customer");
-                DropIndex(nameof(Customer), $"i{nameof(Customer.HomeLocation)}_{nameof(Customer)}");
-                DropConstraint(nameof(Customer), $"FK_{nameof(Customer)}_{nameof(Customer.HomeLocation)}");
-                DropColumn(nameof(Customer), nameof(Customer.HomeLocation));
+                DropIndex(nameof(Customer), $"iHomeLocation_{nameof(Customer)}");
+                DropConstraint(nameof(Customer), $"FK_{nameof(Customer)}_HomeLocation");
+                DropColumn(nameof(Customer), "HomeLocation");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning Employee");
-                DropIndex(nameof(Employee), $"i{nameof(Employee.HomeLocation)}_{nameof(Employee)}");
-                DropConstraint(nameof(Employee), $"FK_{nameof(Employee)}_{nameof(Employee.HomeLocation)}");
-                DropColumn(nameof(Employee), nameof(Employee.HomeLocation));
+                DropIndex(nameof(Employee), $"iHomeLocation_{nameof(Employee)}");
+                DropConstraint(nameof(Employee), $"FK_{nameof(Employee)}_HomeLocation");
+                DropColumn(nameof(Employee), "HomeLocation");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning Vendor");
-                DropIndex(nameof(Vendor), $"i{nameof(Vendor.HomeLocation)}_{nameof(Vendor)}");
-                DropConstraint(nameof(Vendor), $"FK_{nameof(Vendor)}_{nameof(Vendor.HomeLocation)}");
-                DropColumn(nameof(Vendor), nameof(Vendor.HomeLocation));
+                DropIndex(nameof(Vendor), $"iHomeLocation_{nameof(Vendor)}");
+                DropConstraint(nameof(Vendor), $"FK_{nameof(Vendor)}_HomeLocation");
+                DropColumn(nameof(Vendor), "HomeLocation");
                 DropColumn(nameof(Vendor), $"CatalogVendorOid");
                 DropColumn(nameof(Vendor), $"CatalogRevisionDate");
 
@@ -198,19 +198,19 @@ namespace ZalnoRo.ExpressApp.Module
                 DropColumn(nameof(LocationVendor), $"Password");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning Location");
-                DropColumn(nameof(Location), nameof(Location.PrintLogoOnReports));
-                DropColumn(nameof(Location), nameof(Location.PrintLogoOnLetters));
-                DropColumn(nameof(Location), nameof(Location.DefaultDepositType));
+                DropColumn(nameof(Location), "PrintLogoOnReports");
+                DropColumn(nameof(Location), "PrintLogoOnLetters");
+                DropColumn(nameof(Location), "DefaultDepositType");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Cleaning ZalnoRoPerson");
-                DropColumn(nameof(ZalnoRoPerson), nameof(ZalnoRoPerson.IdentificationMagstripeData));
+                DropColumn(nameof(ZalnoRoPerson), "IdentificationMagstripeData");
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Dropping LocationServiceTypeBulkDiscount");
                 DropTable("LocationServiceTypeBulkDiscount", true);
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Dropping XmlEmployee/XmlStore");
-                DropTable(nameof(XmlStore), true);
-                DropTable(nameof(XmlEmployee), true);
+                DropTable("XmlStore", true);
+                DropTable("XmlEmployee", true);
 
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, ":::Altering column sizes");
 
@@ -255,7 +255,7 @@ namespace ZalnoRo.ExpressApp.Module
             if (!IsNewDatabase && CurrentDBVersion.Revision <= 460)
             {
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, "Pre-processing Schema v460...");
-                DropColumn(nameof(Location), nameof(Location.TimeZoneId));
+                DropColumn(nameof(Location), "TimeZoneId");
             }
         }
 
@@ -286,10 +286,10 @@ namespace ZalnoRo.ExpressApp.Module
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, "Pre-processing Schema v312...");
                 // The old Deposit columns are renamed to OldDeposit so their data is kept
                 // alongside the new Deposit member. PreprocessSchemav493 later drops OldDeposit.
-                RenameColumn(nameof(Appointment), $"Deposit", nameof(Appointment.OldDeposit));
-                RenameColumn(nameof(Service), $"Deposit", nameof(Service.OldDeposit));
+                RenameColumn(nameof(Appointment), $"Deposit", "OldDeposit");
+                RenameColumn(nameof(Service), $"Deposit", "OldDeposit");
                 // Only the Appointment Deposit index is dropped here.
-                DropIndex(nameof(Appointment), $"i{nameof(Appointment.Deposit)}_{nameof(Appointment)}");
+                DropIndex(nameof(Appointment), $"iDeposit_{nameof(Appointment)}");
             }
         }
 
@@ -409,14 +409,14 @@ namespace ZalnoRo.ExpressApp.Module
             // Write access is limited to the password members and UpdatedOn, so users can change
             // their own password and nothing else on the Employee record.
             defaultRole.AddMemberPermission<Employee>("Write", nameof(Employee.ChangePasswordOnFirstLogon), null, SecurityPermissionState.Allow);
-            defaultRole.AddMemberPermission<Employee>("Write", nameof(Employee.StoredPassword), null, SecurityPermissionState.Allow);
+            defaultRole.AddMemberPermission<Employee>("Write", "StoredPassword", null, SecurityPermissionState.Allow);
             defaultRole.AddMemberPermission<Employee>("Write", nameof(Employee.UpdatedOn), null, SecurityPermissionState.Allow);
 
             // ZalnoRo LocationEmployee
             defaultRole.AddObjectPermission<LocationEmployee>("Read", "[Employee.Oid] = CurrentUserId()", SecurityPermissionState.Allow);
             // Write access to UpdatedOn alone keeps the timestamp update allowed when a
             // LocationEmployee record is saved.
-            defaultRole.AddMemberPermission<LocationEmployee>("Write", nameof(LocationEmployee.UpdatedOn), null, SecurityPermissionState.Allow);
+            defaultRole.AddMemberPermission<LocationEmployee>("Write", "UpdatedOn", null, SecurityPermissionState.Allow);
 
             // ZalnoRo EmployeeTimeEntry
             defaultRole.SetTypePermission<EmployeeTimeEntry>(CreateReadWrite, SecurityPermissionState.Allow);

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using System.Linq;
 using System.Reflection;
 using DevExpress.Data.Filtering;

@@ -32,6 +32,14 @@ namespace ZalnoRo.ExpressApp.Module
             UpdateGemConfigurationByName("Prong");
         }
 
+        private void UpdateGemConfigurationByName(string name)
+        {
+            if (ObjectSpace.FindObject<JewelryGemConfiguration>(new BinaryOperator(nameof(JewelryGemConfiguration.Name), name)) == null)
+            {
+                ObjectSpace.CreateObject<JewelryGemConfiguration>().Name = name;
+            }
+        }
+
         private void UpdateMaterialByName(string name)
         {
             if (ObjectSpace.FindObject<Material>(new BinaryOperator(nameof(Material.Name), name)) == null)

@@ -874,7 +874,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 			}
 
 			foreach (GiftCardHistoryItem historyItem in GiftCardHistoryItems) {
-				if (historyItem.HistoryItemType == GiftCardHistoryItemType.Sale || historyItem.HistoryItemType == GiftCardHistoryItemType.FundsAdded) {
+				if (historyItem.HistoryItemType == GiftCardHistoryItemType.StartingBalance || historyItem.HistoryItemType == GiftCardHistoryItemType.FundsAdded) {
 					fSubtotal += historyItem.Subtotal;
 				}
 			}
@@ -914,7 +914,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 					depositCredits -= historyItem.AdjustmentAmount;
 				}
 
-				if (historyItem.HistoryItemType == DepositCreditHistoryItemType.Sale && historyItem.DepositCredit.DepositCreditType == DepositCreditType.Credit) {
+				if (historyItem.HistoryItemType == DepositCreditHistoryItemType.StartingBalance && historyItem.DepositCredit.DepositCreditType == DepositCreditType.Credit) {
 					depositCredits -= historyItem.AdjustmentAmount;
 				}
 			}
@@ -1045,7 +1045,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 
 					if (Location != null && Location.ActivateGiftCardOnInvoicePaid) {
 						foreach (GiftCardHistoryItem historyItem in GiftCardHistoryItems) {
-							if (historyItem.HistoryItemType == GiftCardHistoryItemType.Sale) {
+							if (historyItem.HistoryItemType == GiftCardHistoryItemType.StartingBalance) {
 								historyItem.GiftCard.IsActive = true;
 							}
 						}

@@ -1074,11 +1074,11 @@ namespace ZalnoRo.ExpressApp.Module.Entities
             // otherwise it is marked as refunded.
             if (Invoice != null && ((CustomerInvoice)Invoice).IsDeleting)
             {
-                changeType = InventoryItemHistoryChangeType.CustomerInvoiceItemDeleted;
+                changeType = InventoryItemHistoryChangeType.InvoiceItemDeleted;
             }
             else
             {
-                changeType = InventoryItemHistoryChangeType.CustomerInvoiceItemRefunded;
+                changeType = InventoryItemHistoryChangeType.Return;
             }
 
             e.LocationInventoryItemHistory.ChangeType = changeType;

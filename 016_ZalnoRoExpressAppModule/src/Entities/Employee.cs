@@ -300,15 +300,15 @@ namespace ZalnoRo.ExpressApp.Module.Entities
 
         // Converts the stored ARGB value to an OLE colour, which drops the alpha channel.
         [Browsable(false)]
-        public int OleColor => ColorTranslator.ToOle(Color.FromArgb(fColor));
+        public int OleColor => ColorTranslator.ToOle(System.Drawing.Color.FromArgb(fColor));
 
         // Color is not persisted itself. It maps onto the private fColor field, which is stored as
         // the "Color" column as an ARGB integer.
         [NonPersistent]
         [ModelDefault("Caption", "Display Color")]
-        public Color Color
+        public System.Drawing.Color Color
         {
-            get => Color.FromArgb(fColor);
+            get => System.Drawing.Color.FromArgb(fColor);
             set => SetPropertyValue(nameof(Color), ref fColor, value.ToArgb());
         }
 

@@ -544,7 +544,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
                 return true;
             }
 
-            if(PaymentType?.BehaviorType == PaymentTypeBehaviorType.Simple  && PaymentType?.PaymentTypeRefundType == PaymentTypeRefundType.Default)
+            if(PaymentType?.BehaviorType == PaymentTypeBehaviorType.Default  && PaymentType?.PaymentTypeRefundType == PaymentTypeRefundType.Default)
             {
                 return true;
             }

@@ -136,8 +136,8 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 
         protected override void OnSaving() {
             base.OnSaving();
-            // Only a newly saved Add entry notifies the customer; edits and other types do not.
-            if(Session.IsNewObject(this) && fCustomer != null && HistoryItemType == PointsHistoryItemType.Add) {
+            // Only a newly saved Earned entry notifies the customer; edits and other types do not.
+            if(Session.IsNewObject(this) && fCustomer != null && HistoryItemType == PointsHistoryItemType.Earned) {
                 fCustomer.PointsHistoryChanged();
             }
         }

@@ -18,7 +18,6 @@ using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using ZalnoRo.ExpressApp.Module.Api;
 using ZalnoRo.ExpressApp.Module.Attributes;
-using ZalnoRo.ExpressApp.Module.Cloud.Calendar.Entities;
 using ZalnoRo.ExpressApp.Module.Helpers;
 using ZalnoRo.ExpressApp.Module.Interfaces;
 using ZalnoRo.ExpressApp.Module.Security;
@@ -1866,7 +1865,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
             // With Reduce, percent commissions are taken from the discounted subtotal. With any
             // other adjustment they are taken from the full line total, and the discount is
             // charged to one side further down.
-            decimal customerDiscountPayoutAdjustment = discountPayoutAdjustmentType == DiscountPayoutAdjustmentType.Reduce ? subtotal : GetSubtotal(amount, quantity, 0m);
+            decimal customerDiscountPayoutAdjustment = discountPayoutAdjustmentType == DiscountPayoutAdjustmentType.Subtotal ? subtotal : GetSubtotal(amount, quantity, 0m);
             decimal discountPercentForPayoutCalculation = 0;
             // The discount as a share of the line total. A 20 discount on 200 gives 0.1. It stays
             // 0 when the line total is 0, so the division below never divides by zero.
@@ -1875,7 +1874,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
                 locationPayout = CommissionHelper.GetDollarCommissionAmount(locationCommissionAmount, quantity);
                 // Under Reduce, a dollar commission shrinks by the same share the customer saved.
                 // Example: a 30 draw with a 10% discount becomes 27.
-                if (discountPercentForPayoutCalculation > 0 && discountPayoutAdjustmentType == DiscountPayoutAdjustmentType.Reduce) {
+                if (discountPercentForPayoutCalculation > 0 && discountPayoutAdjustmentType == DiscountPayoutAdjustmentType.Subtotal) {
                     locationPayout = locationPayout - (locationPayout * discountPercentForPayoutCalculation);
                 }
             }
@@ -1884,7 +1883,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
             }
             if (employeeCommissionType == CommissionType.Dollar) {
                 employeePayout = CommissionHelper.GetDollarCommissionAmount(employeeCommssionAmount, quantity);
-                if (discountPercentForPayoutCalculation > 0 && discountPayoutAdjustmentType == DiscountPayoutAdjustmentType.Reduce) {
+                if (discountPercentForPayoutCalculation > 0 && discountPayoutAdjustmentType == DiscountPayoutAdjustmentType.Subtotal) {
                     employeePayout = employeePayout - (employeePayout * discountPercentForPayoutCalculation);
                 }
             }
@@ -1959,7 +1958,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
                 DateTime dateFrom;
                 // Daily and DayForward compare sales within the location's open hours for the day.
                 // Other modes use the location's weekly hours.
-                if (fDynamicCommission.DynamicCommissionMode is DynamicCommissionMode.Daily or DynamicCommissionMode.DayForward) {
+                if (fDynamicCommission.DynamicCommissionMode is DynamicCommissionMode.Day or DynamicCommissionMode.DayForward) {
                     dateFrom = fLocation.GetLocationOpenTimeForDate(fStartOn);
                     dateTo = fLocation.GetLocationCloseTimeForDate(fStartOn);
                 }
@@ -1976,7 +1975,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
                     // In WeekToDate and Daily modes, the new tier is also applied to the
                     // employee's other services in the same period that use the same commission
                     // scheme. Those are marked not to recalculate again.
-                    if (dynamicCommissionTier.DynamicCommission.DynamicCommissionMode == DynamicCommissionMode.WeekToDate || dynamicCommissionTier.DynamicCommission.DynamicCommissionMode == DynamicCommissionMode.Daily) {
+                    if (dynamicCommissionTier.DynamicCommission.DynamicCommissionMode == DynamicCommissionMode.WeekToDate || dynamicCommissionTier.DynamicCommission.DynamicCommissionMode == DynamicCommissionMode.Day) {
                         foreach (Service service in Session.GetObjects(Session.GetClassInfo<Service>(), CriteriaOperator.Parse("Location.Oid = ? And Employee.Oid = ?  And (StartOn >= ? and StartOn <= ?) And Oid <> ? And DynamicCommission = ?", fLocation.Oid, fEmployee.Oid, dateFrom, dateTo, Oid, fDynamicCommission), new SortingCollection() { new SortProperty("StartOn", SortingDirection.Ascending) }, 0, 0, false, true)) {
                             service.SetEmployeeCommissionByDynamicCommissionTier(dynamicCommissionTier, false);
                         }

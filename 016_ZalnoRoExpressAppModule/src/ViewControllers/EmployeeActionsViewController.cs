@@ -3,7 +3,6 @@ using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.Persistent.Base;
-using RENSATIX.Extensions;
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -223,7 +222,7 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers
             }
             catch(Cloud.Calendar.CloudCalendarException ex)
             {
-                throw new RENSATIX.Extensions.REV23DesktopException(ex.Message, ex);
+                throw new REV23DesktopException(ex.Message, ex);
             }
         }
 

@@ -35,7 +35,7 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers {
                         string viewId = @"DepositCredit_DetailView_NewCredit";
                         // Credit is the default form; only the Deposit type switches to the
                         // deposit form.
-                        if (((ZalnoRo.ExpressApp.Module.Entities.DepositCredit)e.NewObject).DepositCreditType == DepositCreditType.Deposit) {
+                        if (((ZalnoRo.ExpressApp.Module.Entities.DepositCredit)e.NewObject).DepositCreditType == Entities.DepositCreditType.Deposit) {
                             viewId = @"DepositCredit_DetailView_NewDeposit";
                         }
                         DevExpress.ExpressApp.ShowViewParameters svp = new DevExpress.ExpressApp.ShowViewParameters();

@@ -3,6 +3,8 @@
 namespace DevExpress.Data
 {
     public enum ColumnSortOrder { None, Ascending, Descending }
+
+    public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
 }
 
 namespace DevExpress.Data.Helpers { internal static class DataHelpersNamespace { } }

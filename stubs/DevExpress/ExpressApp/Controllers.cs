@@ -111,22 +111,25 @@ namespace DevExpress.ExpressApp
 		/// <summary>Does the view meet the controller's target rules?</summary>
 		protected internal virtual bool Fits(View view)
 		{
-			if(TypeOfView != null && !TypeOfView.IsInstanceOfType(view)) return false;
-			switch(TargetViewType)
+			return ViewFits(view, TypeOfView, TargetViewType, TargetViewNesting, TargetViewId) && ObjectTypeFits(view, TargetObjectType);
+		}
+		/// <summary>The target rules that controllers and actions share: view class, view type, nesting and view id.</summary>
+		internal static bool ViewFits(View view, Type typeOfView, ViewType targetViewType, Nesting nesting, string targetViewId)
+		{
+			if(typeOfView != null && !typeOfView.IsInstanceOfType(view)) return false;
+			switch(targetViewType)
 			{
 				case ViewType.DetailView: if(!(view is DetailView)) return false; break;
 				case ViewType.ListView: if(!(view is ListView)) return false; break;
 				case ViewType.DashboardView: if(!(view is DashboardView)) return false; break;
 			}
-			if(TargetViewNesting == Nesting.Root && !view.IsRoot) return false;
-			if(TargetViewNesting == Nesting.Nested && view.IsRoot) return false;
-			if(!string.IsNullOrEmpty(TargetViewId) && !TargetViewId.Split(';', ',').Select(s => s.Trim()).Contains(view.Id)) return false;
-			if(TargetObjectType != null)
-			{
-				var ov = view as ObjectView;
-				if(ov?.ObjectTypeInfo == null || !TargetObjectType.IsAssignableFrom(ov.ObjectTypeInfo.Type)) return false;
-			}
-			return true;
+			if(nesting == Nesting.Root && !view.IsRoot) return false;
+			if(nesting == Nesting.Nested && view.IsRoot) return false;
+			return string.IsNullOrEmpty(targetViewId) || targetViewId.Split(';', ',').Select(s => s.Trim()).Contains(view.Id);
+		}
+		internal static bool ObjectTypeFits(View view, Type targetObjectType)
+		{
+			return targetObjectType == null || (view is ObjectView ov && ov.ObjectTypeInfo != null && targetObjectType.IsAssignableFrom(ov.ObjectTypeInfo.Type));
 		}
 		protected override void OnActivated()
 		{

@@ -246,10 +246,3 @@ namespace DevExpress.ExpressApp.Scheduler
 	}
 	public abstract class SchedulerModuleBase : ModuleBase { }
 }
-
-namespace DevExpress.ExpressApp.Filtering { }
-namespace DevExpress.ExpressApp.Layout { }
-namespace DevExpress.ExpressApp.Localization { }
-namespace DevExpress.ExpressApp.Settings { }
-namespace DevExpress.ExpressApp.Model.NodeGenerators { }
-namespace DevExpress.ExpressApp.Security.Strategy { }

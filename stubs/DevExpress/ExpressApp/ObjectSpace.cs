@@ -31,6 +31,7 @@ namespace DevExpress.ExpressApp
 		IList<T> GetObjects<T>();
 		IList<T> GetObjects<T>(CriteriaOperator criteria);
 		IList<T> GetObjects<T>(CriteriaOperator criteria, bool inTransaction);
+		IList<T> GetObjects<T>(CriteriaOperator criteria, IList<DevExpress.Xpo.SortProperty> sorting, bool inTransaction);
 		IList GetObjects(Type type);
 		IList GetObjects(Type type, CriteriaOperator criteria);
 		IQueryable<T> GetObjectsQuery<T>(bool inTransaction = false);
@@ -49,6 +50,7 @@ namespace DevExpress.ExpressApp
 		void SetModified(object obj);
 		void CommitChanges();
 		void Rollback();
+		bool Rollback(bool askConfirmation);
 		void Refresh();
 		object ReloadObject(object obj);
 		IObjectSpace CreateNestedObjectSpace();
@@ -121,6 +123,20 @@ namespace DevExpress.ExpressApp
 		public IList<T> GetObjects<T>() { return GetObjects<T>(null, false); }
 		public IList<T> GetObjects<T>(CriteriaOperator criteria) { return GetObjects<T>(criteria, false); }
 		public IList<T> GetObjects<T>(CriteriaOperator criteria, bool inTransaction) { return GetObjects(typeof(T), criteria, inTransaction).Cast<T>().ToList(); }
+		/// <summary>The objects sorted by each sort property in turn (its expression evaluated on the object).</summary>
+		public IList<T> GetObjects<T>(CriteriaOperator criteria, IList<DevExpress.Xpo.SortProperty> sorting, bool inTransaction)
+		{
+			IEnumerable<T> objects = GetObjects<T>(criteria, inTransaction);
+			IOrderedEnumerable<T> ordered = null;
+			foreach(DevExpress.Xpo.SortProperty sort in sorting ?? new List<DevExpress.Xpo.SortProperty>())
+			{
+				Func<T, object> key = o => Evaluate(o, sort.Property);
+				bool asc = sort.Direction == DevExpress.Xpo.DB.SortingDirection.Ascending;
+				ordered = ordered == null ? (asc ? objects.OrderBy(key) : objects.OrderByDescending(key)) : (asc ? ordered.ThenBy(key) : ordered.ThenByDescending(key));
+			}
+			return (ordered ?? objects).ToList();
+		}
+		static object Evaluate(object obj, CriteriaOperator expression) { return CriteriaEvaluator.Evaluate(expression, obj); }
 		public IList GetObjects(Type type) { return GetObjects(type, null, false); }
 		public IList GetObjects(Type type, CriteriaOperator criteria) { return GetObjects(type, criteria, false); }
 		public abstract IList GetObjects(Type type, CriteriaOperator criteria, bool inTransaction);
@@ -162,6 +178,8 @@ namespace DevExpress.ExpressApp
 			DoRollback();
 		}
 		protected abstract void DoRollback();
+		/// <summary>No one is asked here: the changes are dropped.</summary>
+		public bool Rollback(bool askConfirmation) { Rollback(); return true; }
 		public void Refresh()
 		{
 			DoRefresh();

@@ -59,6 +59,7 @@ namespace DevExpress.ExpressApp
 			ControlsCreated?.Invoke(this, EventArgs.Empty);
 		}
 		public virtual void Refresh() { }
+		public virtual void RefreshDataSource() { Refresh(); }
 		public bool Close()
 		{
 			Closing?.Invoke(this, EventArgs.Empty);
@@ -147,7 +148,7 @@ namespace DevExpress.ExpressApp
 			set { selected = value == null ? new List<object>() : new List<object> { value }; base.CurrentObject = value; }
 		}
 		public override void Refresh() { base.Refresh(); CollectionSource.Reload(); }
-		public void RefreshDataSource() { CollectionSource.Reload(); }
+		public override void RefreshDataSource() { CollectionSource.Reload(); }
 	}
 
 	public class DashboardView : View

@@ -137,4 +137,21 @@ namespace DevExpress.Xpo
         public MergeCollisionBehaviorAttribute(OptimisticLockingReadMergeBehavior behavior) { Behavior = behavior; }
         public OptimisticLockingReadMergeBehavior Behavior { get; }
     }
+
+    public enum MapInheritanceType { OwnTable, ParentTable }
+
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class MapInheritanceAttribute : Attribute
+    {
+        public MapInheritanceAttribute(MapInheritanceType mapType) { MapType = mapType; }
+        public MapInheritanceType MapType { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
+    public sealed class DisplayNameAttribute : Attribute
+    {
+        public DisplayNameAttribute() { }
+        public DisplayNameAttribute(string displayName) { DisplayName = displayName; }
+        public string DisplayName { get; }
+    }
 }

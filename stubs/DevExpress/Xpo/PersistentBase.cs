@@ -200,6 +200,7 @@ namespace DevExpress.Xpo
             var member = ClassInfo.FindMember(name);
             if (member != null) return member.GetValue(this);
             if (name == "Session") return session;
+            if (name == "ObjectType") return session.GetObjectType(ClassInfo);
             return CriteriaEvaluator.GetReflectedMember(this, name);
         }
 
@@ -281,8 +282,8 @@ namespace DevExpress.Xpo
         [PersistentAlias("oid")]
         public Guid Oid => oid;
 
-        string targetType;
-        public string TargetType { get => targetType; set => SetPropertyValue(nameof(TargetType), ref targetType, value); }
+        XPObjectType targetType;
+        public XPObjectType TargetType { get => targetType; set => SetPropertyValue(nameof(TargetType), ref targetType, value); }
 
         string targetKey;
         public string TargetKey { get => targetKey; set => SetPropertyValue(nameof(TargetKey), ref targetKey, value); }
@@ -292,12 +293,12 @@ namespace DevExpress.Xpo
         {
             get
             {
-                Type type = targetType == null ? null : Session.Dictionary.ResolveType(targetType);
+                Type type = targetType == null ? null : Session.Dictionary.ResolveType(targetType.TypeName);
                 return type == null ? null : Session.GetObjectByKey(type, StringToKey(targetKey));
             }
             set
             {
-                TargetType = value?.GetType().FullName;
+                TargetType = value == null ? null : Session.GetObjectType(value);
                 TargetKey = value == null ? null : KeyToString(GetKeyOf(value));
             }
         }

@@ -127,6 +127,9 @@ namespace DevExpress.Xpo
         readonly Dictionary<string, ManyToManyLinks> links = new Dictionary<string, ManyToManyLinks>();
         bool explicitTransaction;
         bool committing;
+        bool linksChanged;
+        Session committedView;
+        int committedViewVersion;
 
         sealed class ManyToManyLinks
         {
@@ -297,6 +300,32 @@ namespace DevExpress.Xpo
             return r;
         }
 
+        /// <summary>
+        /// What the store holds without this session's pending changes: queries that run "before
+        /// the transaction", as XPO's run against the database, are evaluated there.
+        /// </summary>
+        Session CommittedView()
+        {
+            if (newObjects.Count == 0 && modified.Count == 0 && deleted.Count == 0 && !linksChanged) return this;
+            Store.RefreshIfChanged();
+            if (committedView == null || committedViewVersion != Store.Version)
+            {
+                committedView = new Session(DataLayer);
+                committedViewVersion = Store.Version;
+            }
+            return committedView;
+        }
+
+        /// <summary>This session's instance of an object that another session loaded.</summary>
+        PersistentBase FromOtherSession(PersistentBase obj)
+        {
+            if (obj == null || obj.Session == this) return obj;
+            string id = IdOf(obj);
+            if (identity.TryGetValue(id, out var own)) return own;
+            var r = StoredRecord(id);
+            return r == null ? null : Materialize(r);
+        }
+
         internal IEnumerable<PersistentBase> GetObjectsInTransaction(Type type)
         {
             return GetObjectsCore(GetClassInfo(type), null, null, 0, false, true);
@@ -304,6 +333,13 @@ namespace DevExpress.Xpo
 
         List<PersistentBase> GetObjectsCore(XPClassInfo classInfo, CriteriaOperator criteria, SortingCollection sorting, int top, bool selectDeleted, bool inTransaction)
         {
+            if (!inTransaction)
+            {
+                var view = CommittedView();
+                if (view != this)
+                    return view.GetObjectsCore(classInfo, criteria, sorting, top, true, true).Select(FromOtherSession)
+                        .Where(o => o != null && (selectDeleted || !o.isDeleted)).ToList();
+            }
             var result = new List<PersistentBase>();
             Type type = classInfo.ClassType;
             var typeCache = new Dictionary<string, bool>();
@@ -403,7 +439,9 @@ namespace DevExpress.Xpo
 
         public object Evaluate(XPClassInfo classInfo, CriteriaOperator expression, CriteriaOperator criteria)
         {
-            return CriteriaEvaluator.EvaluateOver(expression, GetObjectsCore(classInfo, criteria, null, 0, false, false), this);
+            var view = CommittedView();
+            object result = CriteriaEvaluator.EvaluateOver(expression, view.GetObjectsCore(classInfo, criteria, null, 0, false, true), view);
+            return result is PersistentBase pb ? FromOtherSession(pb) : result;
         }
 
         public object Evaluate(Type objectType, CriteriaOperator expression, CriteriaOperator criteria) { return Evaluate(GetClassInfo(objectType), expression, criteria); }
@@ -431,12 +469,19 @@ namespace DevExpress.Xpo
         // ---- object type records ----
         public XPObjectType GetObjectType(XPClassInfo classInfo)
         {
-            var existing = FindObject<XPObjectType>(PersistentCriteriaEvaluationBehavior.InTransaction, new BinaryOperator(nameof(XPObjectType.TypeName), classInfo.FullName));
+            var criteria = new BinaryOperator(nameof(XPObjectType.TypeName), classInfo.FullName);
+            var existing = FindObject<XPObjectType>(PersistentCriteriaEvaluationBehavior.InTransaction, criteria);
             if (existing != null) return existing;
-            var type = new XPObjectType(this) { TypeName = classInfo.FullName, AssemblyName = classInfo.AssemblyName };
-            if (!InTransaction) type.Save();
-            return type;
+            // registered at once, outside this session's transaction
+            using (var uow = new UnitOfWork(DataLayer))
+            {
+                new XPObjectType(uow) { TypeName = classInfo.FullName, AssemblyName = classInfo.AssemblyName };
+                uow.CommitChanges();
+            }
+            return FindObject<XPObjectType>(criteria);
         }
+
+        public XPObjectType GetObjectType(object theObject) { return GetObjectType(GetClassInfo(theObject)); }
 
         public void CreateObjectTypeRecords(params Type[] types)
         {
@@ -507,6 +552,7 @@ namespace DevExpress.Xpo
             bool present = m2m.Pairs.Contains(pair);
             if (add == present) return;
             if (add) m2m.Pairs.Add(pair); else m2m.Pairs.Remove(pair);
+            linksChanged = true;
             MarkModified(owner);
             var other = collectionMember.GetAssociatedMember();
             if (owner.collections.TryGetValue(collectionMember.Name, out var c1)) { if (add) c1.AddFromAssociation(item); else c1.RemoveFromAssociation(item); }
@@ -607,6 +653,7 @@ namespace DevExpress.Xpo
                 foreach (var o in processed) identity[IdOf(o)] = o;
                 foreach (var o in deleted) identity.Remove(IdOf(o));
                 newObjects.Clear(); modified.Clear(); deleted.Clear();
+                linksChanged = false;
             }
             finally
             {
@@ -635,6 +682,7 @@ namespace DevExpress.Xpo
             var changed = modified.Concat(deleted).Distinct().ToList();
             newObjects.Clear(); modified.Clear(); deleted.Clear();
             links.Clear();
+            linksChanged = false;
             foreach (var o in changed)
             {
                 o.isDeleted = false;

@@ -62,6 +62,7 @@ namespace DevExpress.Xpo
         public bool SelectDeleted { get; set; }
         public int TopReturnedObjects { get; set; }
         public bool DeleteObjectOnRemove { get; set; }
+        public string DisplayableProperties { get; set; }
         public CollectionBindingBehavior BindingBehavior { get; set; } = CollectionBindingBehavior.AllowNewAndRemove;
 
         public CriteriaOperator Criteria
@@ -148,6 +149,7 @@ namespace DevExpress.Xpo
 
         public int BaseAdd(object newObject)
         {
+            if (newObject == null) return -1;
             Load();
             if (owner == null) AddFromAssociation(newObject);
             else

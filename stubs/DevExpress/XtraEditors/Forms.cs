@@ -31,14 +31,9 @@ namespace DevExpress.XtraEditors
 		public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 		public FormIconOptions IconOptions { get; } = new FormIconOptions();
 		/// <summary>Caption with DevExpress HTML tags; the title bar shows it without them.</summary>
-		public string HtmlText { get => htmlText; set { htmlText = value; Text = HtmlText_.ToPlain(value); } }
+		public string HtmlText { get => htmlText; set { htmlText = value; Text = global::DevExpress.XtraEditors.HtmlText.ToPlain(value)?.Replace("\n", " "); } }
 		public DefaultBoolean AllowFormSkin { get; set; }
 		public bool ShowMdiChildCaptionInParentTitle { get; set; }
-	}
-
-	static class HtmlText_
-	{
-		public static string ToPlain(string text) => text == null ? null : System.Text.RegularExpressions.Regex.Replace(text, @"</?[a-zA-Z][^<>]*>", "").Replace("\n", " ");
 	}
 
 	public class XtraUserControl : UserControl

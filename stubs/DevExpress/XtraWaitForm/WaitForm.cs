@@ -22,8 +22,6 @@ namespace DevExpress.XtraWaitForm
 			Appearance.Changed += (s, e) => Appearance.ApplyTo(this);
 			AppearanceCaption.Changed += (s, e) => { AppearanceCaption.ApplyTo(caption); caption.Height = caption.Font.Height + 6; };
 			AppearanceDescription.Changed += (s, e) => AppearanceDescription.ApplyTo(description);
-			TabStop = true;
-			SetStyle(ControlStyles.Selectable, true);
 		}
 		public string Caption { get => caption.Text; set => caption.Text = value; }
 		public string Description { get => description.Text; set => description.Text = value; }
@@ -38,7 +36,6 @@ namespace DevExpress.XtraWaitForm
 		public ContentAlignment ContentAlignment { get; set; }
 		public WaitingAnimatorType WaitAnimationType { get; set; }
 		public Image Image { get; set; }
-		protected override void OnClick(EventArgs e) { Focus(); base.OnClick(e); }
 	}
 
 	/// <summary>A splash form with a progress panel; SplashScreenManager shows it and sets its texts.</summary>

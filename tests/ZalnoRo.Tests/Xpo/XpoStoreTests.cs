@@ -153,6 +153,12 @@ namespace ZalnoRo.Tests.Xpo
 			using (var uow = new UnitOfWork(layer))
 			{
 				var service = uow.GetObjectByKey<TestService>(serviceId);
+				// a refund being entered is not yet part of what Evaluate sees; EvaluateInTransaction sees it
+				new TestRefund(uow) { Service = service, RefundSubtotal = 20m };
+				var refundable = CriteriaOperator.Parse("Iif(Refunds.Exists, Subtotal - Refunds[].Sum(RefundSubtotal), Subtotal)");
+				var byKey = new BinaryOperator("Oid", serviceId);
+				Assert.Equal(45m, uow.Evaluate<TestService>(refundable, byKey));
+				Assert.Equal(25m, uow.EvaluateInTransaction<TestService>(refundable, byKey));
 				service.SetSubtotal(75m);
 				uow.RollbackTransaction();
 				Assert.Equal(50m, service.Subtotal);

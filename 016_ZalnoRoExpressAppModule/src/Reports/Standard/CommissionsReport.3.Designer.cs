@@ -7,7 +7,6 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
     /// <summary>
     /// DevExpress Report for Commissions
     /// </summary>
-    [DevExpress.ExpressApp.ReportsV2.RegisterReport("Commissions", null, null, false)]
     public partial class CommissionsReport : DevExpress.XtraReports.UI.XtraReport {
         private void InitializeComponentPart7() {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CommissionsReport));

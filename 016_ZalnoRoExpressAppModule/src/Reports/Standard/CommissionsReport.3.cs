@@ -1,6 +1,5 @@
 namespace ZalnoRo.ExpressApp.Module.Reports.Standard;
 
-[RegisterReport("Commissions", null, null, false)]
 public partial class CommissionsReport : DevExpress.XtraReports.UI.XtraReport
 {
     #region Part 3

@@ -65,20 +65,9 @@ namespace DevExpress.ExpressApp.Actions
 		internal void UpdateState(View view)
 		{
 			SelectionContext = view as ISelectionContext ?? (view != null ? new ViewSelectionContext(view) : null);
-			Active.SetItemValue("ViewType", view == null || ViewTypeFits(view));
-			Active.SetItemValue("ObjectType", TargetObjectType == null || (view is ObjectView ov && ov.ObjectTypeInfo != null && TargetObjectType.IsAssignableFrom(ov.ObjectTypeInfo.Type)));
+			Active.SetItemValue("ViewType", view == null || ViewController.ViewFits(view, TypeOfView, TargetViewType, TargetViewNesting, TargetViewId));
+			Active.SetItemValue("ObjectType", ViewController.ObjectTypeFits(view, TargetObjectType));
 			UpdateEnabled(view);
-		}
-		bool ViewTypeFits(View view)
-		{
-			if(TypeOfView != null && !TypeOfView.IsInstanceOfType(view)) return false;
-			if(TargetViewType == ViewType.DetailView && !(view is DetailView)) return false;
-			if(TargetViewType == ViewType.ListView && !(view is ListView)) return false;
-			if(TargetViewType == ViewType.DashboardView && !(view is DashboardView)) return false;
-			if(TargetViewNesting == Nesting.Root && !view.IsRoot) return false;
-			if(TargetViewNesting == Nesting.Nested && view.IsRoot) return false;
-			if(!string.IsNullOrEmpty(TargetViewId) && !TargetViewId.Split(';', ',').Select(s => s.Trim()).Contains(view.Id)) return false;
-			return true;
 		}
 		internal void UpdateEnabled(View view)
 		{

@@ -106,14 +106,14 @@ namespace DevExpress.ExpressApp.DC
 	/// <summary>Types info built by reflection; attributes added at run time are kept beside the declared ones.</summary>
 	public class TypesInfo : ITypesInfo
 	{
-		readonly Dictionary<Type, TypeInfo> types = new Dictionary<Type, TypeInfo>();
+		readonly Dictionary<Type, XafTypeInfo> types = new Dictionary<Type, XafTypeInfo>();
 		public ITypeInfo FindTypeInfo(Type type)
 		{
 			if(type == null) return null;
 			lock(types)
 			{
-				if(!types.TryGetValue(type, out TypeInfo info))
-					types[type] = info = new TypeInfo(this, type);
+				if(!types.TryGetValue(type, out XafTypeInfo info))
+					types[type] = info = new XafTypeInfo(this, type);
 				return info;
 			}
 		}
@@ -121,7 +121,7 @@ namespace DevExpress.ExpressApp.DC
 		{
 			lock(types)
 			{
-				TypeInfo known = types.Values.FirstOrDefault(t => t.FullName == typeName);
+				XafTypeInfo known = types.Values.FirstOrDefault(t => t.FullName == typeName);
 				if(known != null) return known;
 			}
 			foreach(Assembly a in AppDomain.CurrentDomain.GetAssemblies())
@@ -132,7 +132,7 @@ namespace DevExpress.ExpressApp.DC
 			return null;
 		}
 		public IEnumerable<ITypeInfo> PersistentTypes { get { lock(types) return types.Values.Where(t => t.IsPersistent).ToList(); } }
-		internal IEnumerable<TypeInfo> Known { get { lock(types) return types.Values.ToList(); } }
+		internal IEnumerable<XafTypeInfo> Known { get { lock(types) return types.Values.ToList(); } }
 		public void RefreshInfo(Type type) { }
 		public void RegisterEntity(Type type) { FindTypeInfo(type); }
 	}
@@ -146,11 +146,11 @@ namespace DevExpress.ExpressApp.DC
 		public void AddAttribute(Attribute attribute) { added.Insert(0, attribute); }
 	}
 
-	public class TypeInfo : BaseInfo, ITypeInfo
+	public class XafTypeInfo : BaseInfo, ITypeInfo
 	{
 		readonly TypesInfo owner;
 		List<IMemberInfo> members;
-		internal TypeInfo(TypesInfo owner, Type type) { this.owner = owner; Type = type; }
+		internal XafTypeInfo(TypesInfo owner, Type type) { this.owner = owner; Type = type; }
 		public Type Type { get; }
 		public string Name { get { return Type.Name; } }
 		public string FullName { get { return Type.FullName; } }
@@ -174,11 +174,11 @@ namespace DevExpress.ExpressApp.DC
 				if(members == null)
 					members = Type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
 						.Where(p => p.GetIndexParameters().Length == 0)
-						.GroupBy(p => p.Name).Select(g => (IMemberInfo)new MemberInfo(owner, this, g.First())).ToList();
+						.GroupBy(p => p.Name).Select(g => (IMemberInfo)new XafMemberInfo(owner, this, g.First())).ToList();
 				return members;
 			}
 		}
-		public IEnumerable<IMemberInfo> OwnMembers { get { return Members.Where(m => ((MemberInfo)m).Property.DeclaringType == Type); } }
+		public IEnumerable<IMemberInfo> OwnMembers { get { return Members.Where(m => ((XafMemberInfo)m).Property.DeclaringType == Type); } }
 		public IMemberInfo KeyMember { get { return Members.FirstOrDefault(m => m.FindAttribute<DevExpress.Xpo.KeyAttribute>() != null) ?? FindMember("Oid"); } }
 		public IEnumerable<ITypeInfo> Descendants { get { return owner.Known.Where(t => t.Type != Type && Type.IsAssignableFrom(t.Type)); } }
 		public IMemberInfo FindMember(string name)
@@ -195,10 +195,10 @@ namespace DevExpress.ExpressApp.DC
 		public override string ToString() { return FullName; }
 	}
 
-	public class MemberInfo : BaseInfo, IMemberInfo
+	public class XafMemberInfo : BaseInfo, IMemberInfo
 	{
 		readonly TypesInfo typesInfo;
-		internal MemberInfo(TypesInfo typesInfo, ITypeInfo owner, PropertyInfo property) { this.typesInfo = typesInfo; Owner = owner; Property = property; }
+		internal XafMemberInfo(TypesInfo typesInfo, ITypeInfo owner, PropertyInfo property) { this.typesInfo = typesInfo; Owner = owner; Property = property; }
 		internal PropertyInfo Property { get; }
 		protected override IEnumerable<Attribute> Declared { get { return Property.GetCustomAttributes(true).Cast<Attribute>(); } }
 		public string Name { get { return Property.Name; } }

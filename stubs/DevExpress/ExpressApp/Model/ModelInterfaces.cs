@@ -64,6 +64,7 @@ namespace DevExpress.ExpressApp.Model
 	public interface IModelPropertyEditor : IModelViewItem
 	{
 		string PropertyName { get; set; }
+		IModelMember ModelMember { get; set; }
 	}
 	public interface IModelColumn : IModelNode
 	{
@@ -91,6 +92,15 @@ namespace DevExpress.ExpressApp.Model
 	{
 		IModelView View { get; set; }
 		string Criteria { get; set; }
+	}
+
+	/// <summary>Marks a model property as one that must have a value.</summary>
+	[AttributeUsage(AttributeTargets.Property)]
+	public class RequiredAttribute : Attribute
+	{
+		public RequiredAttribute() { }
+		public RequiredAttribute(Type requiredCalculatorType) { RequiredCalculatorType = requiredCalculatorType; }
+		public Type RequiredCalculatorType { get; }
 	}
 
 	/// <summary>Decides whether a model property shows in the model editor.</summary>

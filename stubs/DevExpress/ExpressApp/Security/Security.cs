@@ -32,6 +32,19 @@ namespace DevExpress.ExpressApp
 namespace DevExpress.ExpressApp.Security
 {
 	public enum SecurityPermissionState { Allow, Deny }
+
+	public static class SecurityOperations
+	{
+		public const string Read = DevExpress.Persistent.Base.SecurityOperations.Read;
+		public const string Write = DevExpress.Persistent.Base.SecurityOperations.Write;
+		public const string Create = DevExpress.Persistent.Base.SecurityOperations.Create;
+		public const string Delete = DevExpress.Persistent.Base.SecurityOperations.Delete;
+		public const string Navigate = DevExpress.Persistent.Base.SecurityOperations.Navigate;
+		public const string ReadWriteAccess = DevExpress.Persistent.Base.SecurityOperations.ReadWriteAccess;
+		public const string CRUDAccess = DevExpress.Persistent.Base.SecurityOperations.CRUDAccess;
+		public const string FullAccess = DevExpress.Persistent.Base.SecurityOperations.FullAccess;
+		public const string FullObjectAccess = DevExpress.Persistent.Base.SecurityOperations.FullObjectAccess;
+	}
 	public enum SecurityPermissionPolicy { DenyAllByDefault, ReadOnlyAllByDefault, AllowAllByDefault }
 	public enum ObjectAccess { Read, Write, Create, Delete, Navigate }
 

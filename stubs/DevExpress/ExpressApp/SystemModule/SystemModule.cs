@@ -232,7 +232,7 @@ namespace DevExpress.ExpressApp.SystemModule
 			{
 				var attr = method.GetCustomAttributes(typeof(ActionAttribute), true).Cast<ActionAttribute>().FirstOrDefault();
 				if(attr == null) continue;
-				var action = new SimpleAction(this, type.Name + "." + method.Name, PredefinedCategory.RecordEdit)
+				var action = new SimpleAction(this, type.Name + "." + method.Name, attr.Category ?? PredefinedCategory.RecordEdit.ToString())
 				{
 					Caption = attr.Caption ?? Utils.CaptionHelper.ConvertCompoundName(method.Name),
 					ImageName = attr.ImageName, ConfirmationMessage = attr.ConfirmationMessage, ToolTip = attr.ToolTip,

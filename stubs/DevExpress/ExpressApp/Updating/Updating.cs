@@ -26,8 +26,9 @@ namespace DevExpress.ExpressApp.Updating
 		public virtual void UpdateDatabaseAfterUpdateSchema() { }
 
 		/// <summary>Progress of the update, written to the trace log.</summary>
-		protected void UpdateStatus(string context, string title, string message)
+		protected void UpdateStatus(string context, string title, string message, params object[] additionalMessageParameters)
 		{
+			if(additionalMessageParameters != null && additionalMessageParameters.Length > 0) message = string.Format(message, additionalMessageParameters);
 			Tracer.LogText("{0}: {1}: {2}", context, title, message);
 			StatusUpdating?.Invoke(this, new StatusUpdatingEventArgs(context, title, message));
 		}

@@ -59,12 +59,27 @@ namespace DevExpress.ExpressApp.Utils
 			if(description != null) return description.Description;
 			return CaptionHelper.ConvertCompoundName(name);
 		}
+		/// <summary>The image named by the value's [ImageName] attribute (no picture is loaded here).</summary>
+		public ImageInfo GetImageInfo(object value)
+		{
+			string name = value == null ? null : Enum.GetName(enumType, value);
+			var attr = name == null ? null : enumType.GetField(name).GetCustomAttributes(typeof(DevExpress.Persistent.Base.ImageNameAttribute), false).Cast<DevExpress.Persistent.Base.ImageNameAttribute>().FirstOrDefault();
+			return new ImageInfo(attr?.ImageName);
+		}
 		public object ParseCaption(string caption)
 		{
 			foreach(object v in Enum.GetValues(enumType))
 				if(GetCaption(v) == caption) return v;
 			return null;
 		}
+	}
+
+	public class ImageInfo
+	{
+		public ImageInfo(string imageName) { ImageName = imageName; }
+		public string ImageName { get; }
+		public System.Drawing.Image Image { get; set; }
+		public bool IsEmpty { get { return string.IsNullOrEmpty(ImageName); } }
 	}
 
 	public static class CaptionHelper

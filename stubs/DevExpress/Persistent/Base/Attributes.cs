@@ -161,6 +161,7 @@ namespace DevExpress.Persistent.Base
 	public class ActionAttribute : Attribute
 	{
 		public string Caption { get; set; }
+		public string Category { get; set; }
 		public string ImageName { get; set; }
 		public string ToolTip { get; set; }
 		public string ConfirmationMessage { get; set; }

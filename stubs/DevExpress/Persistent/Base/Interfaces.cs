@@ -184,6 +184,3 @@ namespace DevExpress.Persistent.Base.General
 		int OleColor { get; }
 	}
 }
-
-namespace DevExpress.Persistent.Base.Security { }
-namespace DevExpress.Persistent.Base.Tracing { }

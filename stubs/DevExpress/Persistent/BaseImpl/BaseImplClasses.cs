@@ -120,4 +120,15 @@ namespace DevExpress.Persistent.BaseImpl
 	}
 }
 
-namespace DevExpress.Persistent.BaseImpl.Xpo { }
+namespace DevExpress.Persistent.BaseImpl
+{
+	/// <summary>The library's person and organization classes; the project names them only.</summary>
+	public class Person : BaseObject
+	{
+		public Person(Session session) : base(session) { }
+	}
+	public class Organization : BaseObject
+	{
+		public Organization(Session session) : base(session) { }
+	}
+}

@@ -81,7 +81,9 @@ namespace DevExpress.Persistent.Validation
 		}
 
 		protected abstract bool IsValidCore(object target, object value, IObjectSpace objectSpace);
-		protected virtual string DefaultMessage() { return string.Format("\"{0}\" is not valid ({1}).", TargetPropertyName ?? TargetType?.Name, GetType().Name); }
+		/// <summary>The target property in words ("LastName" gives "Last Name").</summary>
+		protected string Caption { get { return DevExpress.ExpressApp.Utils.CaptionHelper.ConvertCompoundName(TargetPropertyName ?? TargetType?.Name); } }
+		protected virtual string DefaultMessage() { return string.Format("\"{0}\" is not valid ({1}).", Caption, GetType().Name); }
 
 		internal static bool Fit(IObjectSpace objectSpace, object target, string criteria)
 		{
@@ -127,7 +129,7 @@ namespace DevExpress.Persistent.Validation
 	public class RuleRequiredField : RuleBase
 	{
 		protected override bool IsValidCore(object target, object value, IObjectSpace objectSpace) { return !IsEmptyValue(value); }
-		protected override string DefaultMessage() { return string.Format("\"{0}\" must not be empty.", TargetPropertyName); }
+		protected override string DefaultMessage() { return string.Format("\"{0}\" must not be empty.", Caption); }
 	}
 
 	public class RuleUniqueValue : RuleBase
@@ -136,7 +138,7 @@ namespace DevExpress.Persistent.Validation
 		{
 			return !Others(objectSpace, target, TargetType ?? target.GetType()).Any(o => Equals(GetMemberValue(o, TargetPropertyName), value));
 		}
-		protected override string DefaultMessage() { return string.Format("\"{0}\" must be unique.", TargetPropertyName); }
+		protected override string DefaultMessage() { return string.Format("\"{0}\" must be unique.", Caption); }
 	}
 
 	public class RuleCombinationOfPropertiesIsUnique : RuleBase
@@ -174,7 +176,7 @@ namespace DevExpress.Persistent.Validation
 		{
 			return Compare(value, MinimumValue) >= 0 && Compare(value, MaximumValue) <= 0;
 		}
-		protected override string DefaultMessage() { return string.Format("\"{0}\" must be between {1} and {2}.", TargetPropertyName, MinimumValue, MaximumValue); }
+		protected override string DefaultMessage() { return string.Format("\"{0}\" must be between {1} and {2}.", Caption, MinimumValue, MaximumValue); }
 	}
 
 	public class RuleValueComparison : RuleComparisonBase
@@ -194,7 +196,7 @@ namespace DevExpress.Persistent.Validation
 				default: return c <= 0;
 			}
 		}
-		protected override string DefaultMessage() { return string.Format("\"{0}\" must be {1} {2}.", TargetPropertyName, OperatorType, RightOperand); }
+		protected override string DefaultMessage() { return string.Format("\"{0}\" must be {1} {2}.", Caption, OperatorType, RightOperand); }
 	}
 
 	public class RuleRegularExpression : RuleBase
@@ -202,7 +204,8 @@ namespace DevExpress.Persistent.Validation
 		public string Pattern { get; set; }
 		protected override bool IsValidCore(object target, object value, IObjectSpace objectSpace)
 		{
-			return Regex.IsMatch(Convert.ToString(value) ?? "", Pattern);
+			// An empty value passes: whether one is needed is the required-field rule's business.
+			return IsEmptyValue(value) || Regex.IsMatch(Convert.ToString(value), Pattern);
 		}
 	}
 

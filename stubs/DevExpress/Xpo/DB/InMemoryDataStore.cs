@@ -66,6 +66,7 @@ namespace DevExpress.Xpo.DB
         internal Dictionary<string, Record> Records = new Dictionary<string, Record>();
         internal Dictionary<string, HashSet<string>> Links = new Dictionary<string, HashSet<string>>();
         Dictionary<string, int> sequences = new Dictionary<string, int>();
+        internal int Version;   // changes with every commit and every reload of the file
         DateTime fileStamp;
 
         public InMemoryDataStore() : this(AutoCreateOption.DatabaseAndSchema) { }
@@ -138,7 +139,7 @@ namespace DevExpress.Xpo.DB
             var records = new Dictionary<string, Record>();
             var links = new Dictionary<string, HashSet<string>>();
             var seqs = new Dictionary<string, int>();
-            var doc = new XmlDocument();
+            var doc = new XmlDocument { PreserveWhitespace = true };
             using (var stream = new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 doc.Load(stream);
             foreach (XmlElement e in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
@@ -151,7 +152,8 @@ namespace DevExpress.Xpo.DB
                         {
                             r.Values[m.GetAttribute("Name")] = new StoredValue
                             {
-                                Text = m.GetAttribute("Null") == "true" ? null : m.InnerText,
+                                Text = m.GetAttribute("Null") == "true" ? null
+                                    : m.GetAttribute("Base64") == "true" ? System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(m.InnerText)) : m.InnerText,
                                 RefType = m.HasAttribute("Ref") ? m.GetAttribute("Ref") : null
                             };
                         }
@@ -168,13 +170,14 @@ namespace DevExpress.Xpo.DB
                 }
             }
             Records = records; Links = links; sequences = seqs;
+            Version++;
         }
 
         void Save()
         {
             if (FileName == null) return;
             Directory.CreateDirectory(Path.GetDirectoryName(FileName));
-            var settings = new XmlWriterSettings { Indent = true };
+            var settings = new XmlWriterSettings { Indent = true, NewLineHandling = NewLineHandling.Entitize };
             string temp = FileName + ".tmp";
             using (var w = XmlWriter.Create(temp, settings))
             {
@@ -193,7 +196,13 @@ namespace DevExpress.Xpo.DB
                         w.WriteAttributeString("Name", v.Key);
                         if (v.Value.RefType != null) w.WriteAttributeString("Ref", v.Value.RefType);
                         if (v.Value.Text == null) w.WriteAttributeString("Null", "true");
-                        else w.WriteString(v.Value.Text);
+                        else if (v.Value.Text.All(XmlConvert.IsXmlChar)) w.WriteString(v.Value.Text);
+                        else
+                        {
+                            // characters that XML cannot carry, such as NUL
+                            w.WriteAttributeString("Base64", "true");
+                            w.WriteString(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(v.Value.Text)));
+                        }
                         w.WriteEndElement();
                     }
                     w.WriteEndElement();
@@ -237,6 +246,7 @@ namespace DevExpress.Xpo.DB
                     if (!Links.TryGetValue(assoc, out var set)) Links[assoc] = set = new HashSet<string>();
                     if (add) set.Add(pair); else set.Remove(pair);
                 }
+                Version++;
                 Save();
             }
         }

@@ -202,6 +202,7 @@ namespace DevExpress.XtraReports.UI
     public class XRPageInfo : XRControl
     {
         public PageInfo PageInfo { get; set; } = PageInfo.NumberOfTotal;
+        public Band RunningBand { get; set; }
 
         /// <summary>The whole report is one page here.</summary>
         internal override string PrintText(PrintContext context)

@@ -6,6 +6,7 @@ using System.Linq;
 using DevExpress.ExpressApp.Security;
 using DevExpress.Persistent.Base;
 using DevExpress.Xpo;
+using SecurityOperations = DevExpress.Persistent.Base.SecurityOperations;
 
 namespace DevExpress.Persistent.BaseImpl.PermissionPolicy
 {
