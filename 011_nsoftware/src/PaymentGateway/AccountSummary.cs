@@ -4,7 +4,7 @@ namespace PaymentGateway
     /// Holds the reference, secondary and total text of a batch summary on top of the base response
     /// fields.
     /// </summary>
-    internal sealed class AccountSummary : ResponseData
+    internal class AccountSummary : ResponseData
     {
         public AccountSummary()
         {

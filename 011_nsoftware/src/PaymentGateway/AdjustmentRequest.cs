@@ -53,16 +53,16 @@ namespace PaymentGateway {
         /// </summary>
         public int Adjust() {
             TextBuffer request = new TextBuffer();
-            bool skip = base.TextLength(GetTransactionNumber()) != 0 || base.GetTransactionNumber() != 0;
+            bool skip = base.D(GetTransactionNumber()) != 0 || base.GetTransactionNumber() != 0;
             if (!skip) throw new EngineException(593, "You must specify the RetrievalNumber or TransactionNumber of the transaction you want to adjust.");
-            skip = !(base.TextLength(GetOriginalAmount()) == 0);
+            skip = !(base.D(GetOriginalAmount()) == 0);
             if (!skip) throw new EngineException(593, "You must specify the OriginalAmount of the transaction you want to adjust.");
             FieldWriter2.f(request, "A1", base.GetUserName());
             FieldWriter2.f(request, "A3", GetMerchantId());
             FieldWriter2.f(request, "A10", "101");
             FieldWriter2.f(request, "A15", GetOriginalAmount());
             FieldWriter2.f(request, "A19", ((GatewayClient2)this).GetLanguage());
-            skip = base.TextLength(GetTransactionNumber()) <= 0;
+            skip = base.D(GetTransactionNumber()) <= 0;
             if (!skip) {
                 FieldWriter2.f(request, "A86", GetTransactionNumber());
             } else {

@@ -54,20 +54,20 @@ namespace PaymentGateway
 			    }
 
 			    SetApprovalCode(approval_code);
-			    if (!Card.p() && ((IEngineAccess)this).D(Card.Q()) > 0) {
-				    SettlementEngine.W(Card.Q());
+			    if (!Card.IsCardPresent() && ((IEngineAccess)this).D(Card.Track1()) > 0) {
+				    SettlementEngine.W(Card.Track1());
 				    SettlementEngine.nF();
-				    Card.X(SettlementEngine.O());
-				    Card.h(SettlementEngine.J());
-				    Card.r(SettlementEngine.u());
-				    Card.D(4);
+				    Card.SetAccountNumber(SettlementEngine.O());
+				    Card.SetExpirationMonth(SettlementEngine.J());
+				    Card.SetExpirationYear(SettlementEngine.u());
+				    Card.SetEntryDataSource(4);
 			    }
 			    return 0;
 		    }
 
 		    public int Increment(string approval_code){
 			    PrepareAdjustment(approval_code);
-			    int type= CardBrand.O(Card.g());
+			    int type= CardBrand.O(Card.AccountNumber());
 			    if (type != 1 && type != 7 && type != 2) {
 				    throw new EngineException(593, "You may only increment ChaseNet, Mastercard, and Visa transactions.");
 			    }
@@ -77,7 +77,7 @@ namespace PaymentGateway
 
 		    public int SetPostalCode(string approval_code){
 			    PrepareAdjustment(approval_code);
-			    int type= CardBrand.O(Card.g());
+			    int type= CardBrand.O(Card.AccountNumber());
 			    if (type == 3 || type == 10 || type == 8) {
 				    throw new EngineException(593, "You may only reverse ChaseNet, Discover/JCB/Diners, Mastercard, and Visa transactions.");
 			    }
@@ -107,41 +107,41 @@ namespace PaymentGateway
 		    public ChargeResponseData AvsFlag()
 		    {
 			    ChargeResponseData temp = new ChargeResponseData();
-			    temp.I((this.ResponseDate()));
-			    temp.bC((this.ResponseAvsData()));
-			    temp.g((this.BatchTransactionCount()));
-			    temp.r((this.ResponseType()));
-			    temp.N((this.ResponseTime()));
-			    temp.bN((this.ResponseCavvCode()));
-			    temp.p((this.CvvResponseCode()));
-			    temp.S((this.BatchDetail()));
-			    temp.bI((this.BatchHeader()));
-			    temp.bb((this.ResponseCardCode()));
-			    temp.M((this.ResponseStatus()));
-			    temp.J((this.ResponseMessage()));
-			    temp.W((this.AuthorizedAmount()));
-			    temp.Q((this.ResponseAuthCode()));
-			    temp.bF((this.ResponseVelocityCode()));
-			    temp.bd((this.AvsResponseCodeValue()));
-			    temp.bo((this.responseBalanceAmount1.S()));
-			    temp.bH((this.responseBalanceCurrency1.S()));
-			    temp.bT((this.responseBalanceAmount2.S()));
-			    temp.bU((this.responseBalanceCurrency2.S()));
+			    temp.SetResponseDate((this.ResponseDate()));
+			    temp.SetAvsData((this.ResponseAvsData()));
+			    temp.SetBatchTransactionCount((this.BatchTransactionCount()));
+			    temp.SetResponseType((this.ResponseType()));
+			    temp.SetResponseTime((this.ResponseTime()));
+			    temp.SetCavvCode((this.ResponseCavvCode()));
+			    temp.SetCvvResponseCode((this.CvvResponseCode()));
+			    temp.SetBatchDetail((this.BatchDetail()));
+			    temp.SetBatchHeader((this.BatchHeader()));
+			    temp.SetCardCode((this.ResponseCardCode()));
+			    temp.SetStatus((this.ResponseStatus()));
+			    temp.SetMessage((this.ResponseMessage()));
+			    temp.SetAuthorizedAmount((this.AuthorizedAmount()));
+			    temp.SetAuthCode((this.ResponseAuthCode()));
+			    temp.SetVelocityCode((this.ResponseVelocityCode()));
+			    temp.SetAvsResponseCode((this.AvsResponseCodeValue()));
+			    temp.SetBalanceAmount1((this.responseBalanceAmount1.S()));
+			    temp.SetBalanceCurrency1((this.responseBalanceCurrency1.S()));
+			    temp.SetBalanceAmount2((this.responseBalanceAmount2.S()));
+			    temp.SetBalanceCurrency2((this.responseBalanceCurrency2.S()));
 			    return temp;
 		    }
 
 		    public int WriteTrailerFields(RecordWriter2 node) {
 			    RequireCard();	
-			    if (this.Card.p()) {
-				    int cc = ((IEngineAccess)this).D(this.Card.I());
-				    if(cc > 0 || this.Card.N() == 9 || this.Card.N() == 2) {
+			    if (this.Card.IsCardPresent()) {
+				    int cc = ((IEngineAccess)this).D(this.Card.CardholderName());
+				    if(cc > 0 || this.Card.CvvPresence() == 9 || this.Card.CvvPresence() == 2) {
 					    ((RecordWriter2)node).r("CV");
 					    ((RecordWriter2)node).r("PI");
-					    node.Z(Convert.ToByte(this.Card.N() + '0'));
-					    if (cc > 0 && this.Card.N() == 1) {
+					    node.Z(Convert.ToByte(this.Card.CvvPresence() + '0'));
+					    if (cc > 0 && this.Card.CvvPresence() == 1) {
 						    ((RecordWriter2)node).r("VF");
 						    node.a(cc);
-						    ((RecordWriter2)node).r(this.Card.I());
+						    ((RecordWriter2)node).r(this.Card.CardholderName());
 					    }
 					    node.Z(Convert.ToByte(0x1c));
 				    }

@@ -194,23 +194,23 @@ namespace PaymentGateway
 		{
 			// SetField takes the buffer, the value, a maximum length and a format code; the
 			// setters in this class pass codes 0, 1 and 2.
-			return base.Formatter.SetField(chargeDescriptor,value,40,0);
+			return base.Formatter.B(chargeDescriptor,value,40,0);
 		}
 		public int SetCardholderReference(string value)
 		{
-			return base.Formatter.SetField(cardholderReference,value,17,0);
+			return base.Formatter.B(cardholderReference,value,17,0);
 		}
 		public int SetSalesTax(string value)
 		{
-			return base.Formatter.SetField(salesTax,value,6,2);
+			return base.Formatter.B(salesTax,value,6,2);
 		}
 		public int SetShippedToZip(string value)
 		{
-			return base.Formatter.SetField(this.shippedToZip,value,6,1);
+			return base.Formatter.B(this.shippedToZip,value,6,1);
 		}
 		public int SetSupplierNumber(string value)
 		{
-			return base.Formatter.SetField(supplierNumber,value,9,0);
+			return base.Formatter.B(supplierNumber,value,9,0);
 		}
 		public int SetCardType(int value)
 		{
@@ -227,11 +227,11 @@ namespace PaymentGateway
 		}
 		public int SetLocalSalesTax(string value)
 		{
-			return base.Formatter.SetField(localSalesTax,value,12,2);
+			return base.Formatter.B(localSalesTax,value,12,2);
 		}
 		public int SetPurchaseOrderNumber(string value)
 		{
-			return base.Formatter.SetField(this.purchaseOrderNumber,value,17,0);
+			return base.Formatter.B(this.purchaseOrderNumber,value,17,0);
 		}
 		public int SetProcessor(int value)
 		{
@@ -266,31 +266,31 @@ namespace PaymentGateway
 		{
 			buffer.q();
 			buffer.f("<VitalModuleAggregate>\n<Level2Addendum>\n");
-			base.Formatter.WriteXmlNumber(buffer,"CardType",GetCardType());
+			base.Formatter.h(buffer,"CardType",GetCardType());
 			switch(GetCardType())
 			{
 			case 0:
 			case 1:
-			base.Formatter.WriteXmlElement(buffer,"IsTaxExempt",GetIsTaxExempt()?"1":"0");
-			base.Formatter.WriteXmlElement(buffer,"LocalSalesTax",this.GetLocalSalesTax());
-			base.Formatter.WriteXmlElement(buffer,"PurchaseOrderNumber",GetPurchaseOrderNumber());
+			base.Formatter.p(buffer,"IsTaxExempt",GetIsTaxExempt()?"1":"0");
+			base.Formatter.p(buffer,"LocalSalesTax",this.GetLocalSalesTax());
+			base.Formatter.p(buffer,"PurchaseOrderNumber",GetPurchaseOrderNumber());
 			break;
 			case 2:
 			// For card type 2, processor 1 writes the same fields as the other card types; any
 			// other processor writes the Amex set.
 			if(this.GetProcessor()==1)
 			{
-			base.Formatter.WriteXmlElement(buffer,"IsTaxExempt",GetIsTaxExempt()?"1":"0");
-			base.Formatter.WriteXmlElement(buffer,"LocalSalesTax",this.GetLocalSalesTax());
-			base.Formatter.WriteXmlElement(buffer,"PurchaseOrderNumber",GetPurchaseOrderNumber());
+			base.Formatter.p(buffer,"IsTaxExempt",GetIsTaxExempt()?"1":"0");
+			base.Formatter.p(buffer,"LocalSalesTax",this.GetLocalSalesTax());
+			base.Formatter.p(buffer,"PurchaseOrderNumber",GetPurchaseOrderNumber());
 			}
 			else
 			{
-			base.Formatter.WriteXmlElement(buffer,"AmexSupplierNumber",GetSupplierNumber());
-			base.Formatter.WriteXmlElement(buffer,"AmexCardholderReference",GetCardholderReference());
-			base.Formatter.WriteXmlElement(buffer,"AmexShippedToZip",this.GetShippedToZip());
-			base.Formatter.WriteXmlElement(buffer,"AmexSalesTax",GetSalesTax());
-			base.Formatter.WriteXmlElement(buffer,"AmexChargeDescriptor",GetChargeDescriptor());
+			base.Formatter.p(buffer,"AmexSupplierNumber",GetSupplierNumber());
+			base.Formatter.p(buffer,"AmexCardholderReference",GetCardholderReference());
+			base.Formatter.p(buffer,"AmexShippedToZip",this.GetShippedToZip());
+			base.Formatter.p(buffer,"AmexSalesTax",GetSalesTax());
+			base.Formatter.p(buffer,"AmexChargeDescriptor",GetChargeDescriptor());
 			}
 			break;
 			}
@@ -336,9 +336,9 @@ namespace PaymentGateway
 		SetShippedToZip(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/AmexShippedToZip"));
 		this.SetSupplierNumber(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/AmexSupplierNumber"));
 		// SetCardType throws 605 if the stored CardType is outside 0..2.
-		SetCardType(ParseInt(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/CardType")));
+		SetCardType(W(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/CardType")));
 		// Only the value 1 counts as tax exempt; any other value gives false.
-		this.SetIsTaxExempt(ParseInt(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/IsTaxExempt"))==1);
+		this.SetIsTaxExempt(W(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/IsTaxExempt"))==1);
 		this.SetLocalSalesTax(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/LocalSalesTax"));
 		SetPurchaseOrderNumber(fields.B(reader,"/VitalModuleAggregate/Level2Addendum/PurchaseOrderNumber"));
 		return 0;
@@ -367,11 +367,11 @@ namespace PaymentGateway
 			flag=!amexFormat;
 			if(!flag)
 			{
-			base.Formatter.WriteAlphanumeric(writer,GetSupplierNumber(),9);
-			base.Formatter.WriteAlphanumeric(writer,GetCardholderReference(),17);
-			base.Formatter.WriteAlphanumeric(writer,this.GetShippedToZip(),6);
-			base.Formatter.WriteNumeric(writer,GetSalesTax(),6);
-			base.Formatter.WriteAlphanumeric(writer,GetChargeDescriptor(),40);
+			base.Formatter.Y(writer,GetSupplierNumber(),9);
+			base.Formatter.Y(writer,GetCardholderReference(),17);
+			base.Formatter.Y(writer,this.GetShippedToZip(),6);
+			base.Formatter.a(writer,GetSalesTax(),6);
+			base.Formatter.Y(writer,GetChargeDescriptor(),40);
 			}
 			else
 			{
@@ -380,22 +380,22 @@ namespace PaymentGateway
 			flag=!GetIsTaxExempt();
 			if(!flag)
 			{
-			base.Formatter.WriteChar(writer,'2');
+			base.Formatter.v(writer,'2');
 			}
 			else
 			{
 			flag=!(localSalesTax.v()==0);
 			if(!flag)
 			{
-			base.Formatter.WriteChar(writer,'0');
+			base.Formatter.v(writer,'0');
 			}
 			else
 			{
-			base.Formatter.WriteChar(writer,'1');
+			base.Formatter.v(writer,'1');
 			}
 			}
-			base.Formatter.WriteNumeric(writer,this.GetLocalSalesTax(),12);
-			base.Formatter.WriteAlphanumeric(writer,GetPurchaseOrderNumber(),17);
+			base.Formatter.a(writer,this.GetLocalSalesTax(),12);
+			base.Formatter.Y(writer,GetPurchaseOrderNumber(),17);
 			}
 			return 0;
 		}

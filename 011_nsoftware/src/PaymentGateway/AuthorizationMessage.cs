@@ -82,7 +82,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
       SetApprovalCode("");
       SetXid("");
       SetCavv("");
-      cardData.bN();
+      cardData.ResetCard();
       SetCustomerAddress("");
       SetCustomerZip("");
       SetGenKey("0");
@@ -121,7 +121,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
       if (D(Bn()) > 0)
         throw new EngineException(593, "The ECI property is not valid for Retail transactions.");
 
-      if (D(cardData.Q()) == 0 && D(cardData.g()) == 0)
+      if (D(cardData.Track1()) == 0 && D(cardData.AccountNumber()) == 0)
         throw new EngineException(593, "You must specify track data or a card number to authorize a transaction.");
 
       // A zero amount is allowed only when IsAttended() returns 4 or 5; every other mode needs a
@@ -186,7 +186,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
 
       // The SharingGroup becomes "P" only for an incremental ACI in IndustryType 5 or 6; otherwise
       // it keeps "Y" or its earlier value.
-      if (cardData.p()) {
+      if (cardData.IsCardPresent()) {
         if (!(aciCode.c("I") || (this.GetIndustryType() != 5 && this.GetIndustryType() != 6)))
           SetSharingGroup("P");
 
@@ -241,7 +241,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
       } else
         SetBatchNumber(4);
 
-      if (cardData.p() && GetCardData() && this.GetProcessor() == 1) {
+      if (cardData.IsCardPresent() && GetCardData() && this.GetProcessor() == 1) {
         MerchantCity("M");
       } else if (!GetCardData()) {
         MerchantCity("N");

@@ -665,7 +665,7 @@ namespace PaymentGateway
         Addenda mainHeaders = part.rL();
         if (!HeaderUtil.a(mainHeaders, "MIME-Version")) 
         {
-          mainHeaders.O(new MimeHeader("MIME-Version", "1.0"), 0);
+          mainHeaders.CompareText(new MimeHeader("MIME-Version", "1.0"), 0);
         }
       }
 

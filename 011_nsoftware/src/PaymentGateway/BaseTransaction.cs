@@ -129,7 +129,7 @@ namespace PaymentGateway
         public override int ResetState()
         {
             base.ResetState();
-            this.card.SetEntryType(1);
+            this.card.SetEntryDataSource(1);
             this.SetIndustryType(1);
             this.cashBack.q();
             this.debitKsn.q();
@@ -149,7 +149,7 @@ namespace PaymentGateway
 
         public override int ValidateRequiredFields()
         {
-            if (this.card.HasTrack1())
+            if (this.card.HasTrack1Data())
             {
                 throw new EngineException(0x251, "Track1 magnetic stripe data is not allowed for debit or EBT transactions. Use Track2 data instead.");
             }
@@ -183,8 +183,8 @@ namespace PaymentGateway
                 throw new EngineException(0x251, "Card cannot be null.");
             }
             TextBuffer track = new TextBuffer();
-            int entryType = this.card.GetEntryType();
-            track.g(this.card.GetMagneticStripe());
+            int entryType = this.card.EntryDataSource();
+            track.g(this.card.Track1());
             track.t();
             if (track.v() == 0)
             {
@@ -228,15 +228,15 @@ namespace PaymentGateway
             number.v(track.S(), separator);
             year.v(track.tV(separator + 1), 2);
             month.v(track.tV(separator + 3), 2);
-            this.card.SetNumber(number.S());
+            this.card.SetAccountNumber(number.S());
             // The stored stripe becomes the cleaned text, without sentinels, and the entry type
             // read earlier is restored after the number is set.
-            this.card.SetMagneticStripe(track.S());
-            this.card.SetEntryType(entryType);
+            this.card.ParseTrack(track.S());
+            this.card.SetEntryDataSource(entryType);
             try
             {
-                this.card.SetExpYear(year.h());
-                this.card.SetExpMonth(month.h());
+                this.card.SetExpirationYear(year.h());
+                this.card.SetExpirationMonth(month.h());
             }
             catch (EngineException)
             {

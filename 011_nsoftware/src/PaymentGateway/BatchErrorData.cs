@@ -1,6 +1,6 @@
 using System;
 namespace PaymentGateway {
-internal sealed class BatchErrorData : ICloneable {
+internal class BatchErrorData : ICloneable {
 
 private String title;
 private String path;

@@ -1,6 +1,6 @@
 using System;
 namespace PaymentGateway {
-internal sealed class BatchInfoData : ICloneable {
+internal class BatchInfoData : ICloneable {
 
 private String key;
 private String value;

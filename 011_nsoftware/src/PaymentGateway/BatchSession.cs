@@ -222,7 +222,7 @@ namespace PaymentGateway {
         /// cashier id.
         /// </summary>
         public int GetCashierId() {
-            ((IMerchantSettings)this).r.y();
+            ((IMerchantSettings)this).Response.y();
             recordIndexes.c();
             revisionCounts.c();
             // Mode 1 runs the whole exchange under one lock so other traffic cannot interleave
@@ -231,7 +231,7 @@ namespace PaymentGateway {
             if (TransportMode == 1) {
                 Fi(1000);
                 lock (pk) {
-                    f(UW(), UH());
+                    f(GetRemoteHost(), GetRemotePort());
                     FU(true);
                     base.WaitForResponse(5);
                     SendDetailRecords();
@@ -241,22 +241,22 @@ namespace PaymentGateway {
                 }
             } else {
                 RecordWriter2 ack = new RecordWriter2();
-                Q("", 0, 0);
+                SendSessionTransaction("", 0, 0);
                 SendDetailRecords();
                 GetDebitPin();
                 if (FriendlyEvents) SendBuffer(Message); else ReceiveBytes(Message.h(), Message.J());
-                Q(Message.c(), Message.J(), 1);
-                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J()); else SendBytes(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J());
+                SendSessionTransaction(Message.c(), Message.J(), 1);
+                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J()); else SendBytes(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J());
                 ProcessResponses();
                 // After the final reply, control byte 6 is sent as an acknowledgement, and control
                 // byte 4 is then expected to end the session.
                 ack.y();
                 ack.Z(6);
                 if (FriendlyEvents) SendBuffer(ack); else ReceiveBytes(ack.h(), ack.J());
-                Q(ack.c(), ack.J(), 1);
-                ExpectControl(((IMerchantSettings)this).r.c(), 4);
-                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J()); else SendBytes(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J());
-                Q("", 0, 2);
+                SendSessionTransaction(ack.c(), ack.J(), 1);
+                ExpectControl(((IMerchantSettings)this).Response.c(), 4);
+                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J()); else SendBytes(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J());
+                SendSessionTransaction("", 0, 2);
             }
             return 0;
         }
@@ -281,12 +281,12 @@ namespace PaymentGateway {
                     // The previous amount carries over between revisions, so an adjusted revision
                     // adds only the difference. For example, 10.00 then 12.00 adds 2.00.
                     AccumulateAmount(Transaction.cj(), Transaction.cq(), Transaction.h(), previousAmount.S());
-                    if (O(Transaction.cj(), "4") != 0) previousAmount.g(Transaction.h());
+                    if (CompareText(Transaction.cj(), "4") != 0) previousAmount.g(Transaction.h());
                     // Debit, EBT and B-type cards are only counted here and never sent as detail
                     // messages; they go into the close totals alone.
-                    if (O(Transaction.cq(), "F") == 0 || O(Transaction.cq(), "B") == 0 || O(Transaction.cq(), "D") == 0) {
+                    if (CompareText(Transaction.cq(), "F") == 0 || CompareText(Transaction.cq(), "B") == 0 || CompareText(Transaction.cq(), "D") == 0) {
                         if (!HandlesViaEvents) debitRecordCount++;
-                    } else if (O(Transaction.cj(), "2") == 0 || O(Transaction.cj(), "3") == 0 || IsOfflineEntry() || IsCardholderVerified()) {
+                    } else if (CompareText(Transaction.cj(), "2") == 0 || CompareText(Transaction.cj(), "3") == 0 || IsOfflineEntry() || IsCardholderVerified()) {
                         // Cardholder-verified entries are sent with service code 4 and all others
                         // with 2.
                         if (IsCardholderVerified()) ServiceCode.g("4"); else ServiceCode.g("2");
@@ -302,9 +302,9 @@ namespace PaymentGateway {
                             SendAndWait(writer, 6);
                         } else {
                             if (FriendlyEvents) SendBuffer(writer); else ReceiveBytes(writer.h(), writer.J());
-                            Q(writer.c(), writer.J(), 1);
-                            ExpectControl(((IMerchantSettings)this).r.c(), 6);
-                            if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J()); else SendBytes(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J());
+                            SendSessionTransaction(writer.c(), writer.J(), 1);
+                            ExpectControl(((IMerchantSettings)this).Response.c(), 6);
+                            if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J()); else SendBytes(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J());
                         }
                         // Counts only the messages actually sent. This count, not the number of
                         // records, is the one the close message reports.
@@ -333,8 +333,8 @@ namespace PaymentGateway {
                 SendAndWait(Message, 3);
             } else {
                 if (FriendlyEvents) SendBuffer(Message); else ReceiveBytes(Message.h(), Message.J());
-                Q(Message.c(), Message.J(), 1);
-                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J()); else SendBytes(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J());
+                SendSessionTransaction(Message.c(), Message.J(), 1);
+                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J()); else SendBytes(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J());
             }
             ProcessResponses();
             return 0;
@@ -357,8 +357,8 @@ namespace PaymentGateway {
                 SendAndWait(Message, 3);
             } else {
                 if (FriendlyEvents) SendBuffer(Message); else ReceiveBytes(Message.h(), Message.J());
-                Q(Message.c(), Message.J(), 1);
-                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J()); else SendBytes(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J());
+                SendSessionTransaction(Message.c(), Message.J(), 1);
+                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J()); else SendBytes(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J());
             }
             ProcessResponses();
             return 0;
@@ -403,8 +403,8 @@ namespace PaymentGateway {
                 SendAndWait(Message, 3);
             } else {
                 if (FriendlyEvents) SendBuffer(Message); else ReceiveBytes(Message.h(), Message.J());
-                Q(Message.c(), Message.J(), 1);
-                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J()); else SendBytes(((IMerchantSettings)this).r.h(), ((IMerchantSettings)this).r.J());
+                SendSessionTransaction(Message.c(), Message.J(), 1);
+                if (FriendlyEvents) ReceiveData(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J()); else SendBytes(((IMerchantSettings)this).Response.h(), ((IMerchantSettings)this).Response.J());
             }
             ProcessResponses();
             return 0;
@@ -422,7 +422,7 @@ namespace PaymentGateway {
             FieldWriter.O(Message, 2, 1);
             FieldWriter.B(Message, ((GatewayConnection)this).TerminalId());
             FieldWriter.B(Message, ".");
-            FieldWriter.B(Message, ((IMerchantSettings)this).u());
+            FieldWriter.B(Message, ((IMerchantSettings)this).GetMerchantNumber());
             FieldWriter.E(Message, 35);
             FieldWriter.B(Message, MerchantNumber());
             FieldWriter.E(Message, 28);
@@ -462,7 +462,7 @@ namespace PaymentGateway {
             FieldWriter.B(Message, "2");
             FieldWriter.B(Message, ((GatewayConnection)this).TerminalId());
             FieldWriter.B(Message, ".");
-            FieldWriter.B(Message, ((IMerchantSettings)this).u());
+            FieldWriter.B(Message, ((IMerchantSettings)this).GetMerchantNumber());
             FieldWriter.E(Message, 35);
             FieldWriter.B(Message, MerchantNumber());
             FieldWriter.E(Message, 28);
@@ -487,7 +487,7 @@ namespace PaymentGateway {
             FieldWriter.B(Message, "2");
             FieldWriter.B(Message, ((GatewayConnection)this).TerminalId());
             FieldWriter.B(Message, ".");
-            FieldWriter.B(Message, ((IMerchantSettings)this).u());
+            FieldWriter.B(Message, ((IMerchantSettings)this).GetMerchantNumber());
             FieldWriter.E(Message, 35);
             FieldWriter.B(Message, MerchantNumber());
             FieldWriter.E(Message, 28);
@@ -516,7 +516,7 @@ namespace PaymentGateway {
             FieldWriter.B(Message, "1");
             FieldWriter.B(Message, ((GatewayConnection)this).TerminalId());
             FieldWriter.B(Message, ".");
-            FieldWriter.B(Message, ((IMerchantSettings)this).u());
+            FieldWriter.B(Message, ((IMerchantSettings)this).GetMerchantNumber());
             FieldWriter.E(Message, 35);
             FieldWriter.B(Message, MerchantNumber());
             FieldWriter.E(Message, 28);
@@ -540,11 +540,11 @@ namespace PaymentGateway {
         /// </summary>
         public int ProcessResponses() {
             if (TransportMode == 1) {
-                ((IMerchantSettings)this).r.KZ(ReceiveBuffer);
+                ((IMerchantSettings)this).Response.KZ(ReceiveBuffer);
             }
             TextBuffer requestType = new TextBuffer();
             CsvSplitter splitter = new CsvSplitter();
-            splitter.b(((IMerchantSettings)this).r.c(), new byte[] { 28 });
+            splitter.b(((IMerchantSettings)this).Response.c(), new byte[] { 28 });
             splitter.J(false);
             TextBuffer field = new TextBuffer();
             field.g(splitter.O());
@@ -592,7 +592,7 @@ namespace PaymentGateway {
             splitter.J(false);
             TextBuffer field = new TextBuffer();
             field.g(splitter.O());
-            Totals.SetClosed(O(ReadField(field.tV(2), 1), "0") == 0);
+            Totals.SetClosed(CompareText(ReadField(field.tV(2), 1), "0") == 0);
             Totals.SetRecordCount(((IEngineAccess)this).W(ReadField(field.tV(3), 1)));
             Totals.SetResponseCode(((IEngineAccess)this).W(ReadField(field.tV(4), 3)));
             field.g(splitter.O());
@@ -650,29 +650,29 @@ namespace PaymentGateway {
             int cents = buffer.h();
             // For C and P cards, codes 1 and 3 add and code 2 subtracts, each less the earlier
             // revision amount. Code 6 adds the full amount, and codes 5 and 7 subtract it.
-            if (O(cardType, "C") == 0 || O(cardType, "P") == 0) {
-                if (O(transactionCode, "1") == 0 || O(transactionCode, "3") == 0) {
+            if (CompareText(cardType, "C") == 0 || CompareText(cardType, "P") == 0) {
+                if (CompareText(transactionCode, "1") == 0 || CompareText(transactionCode, "3") == 0) {
                     if (((IEngineAccess)this).D(previousAmount) > 0) {
                         ToCents(buffer, previousAmount);
                         cents -= buffer.h();
                     }
                     creditTotal += cents;
-                } else if (O(transactionCode, "2") == 0) {
+                } else if (CompareText(transactionCode, "2") == 0) {
                     if (((IEngineAccess)this).D(previousAmount) > 0) {
                         ToCents(buffer, previousAmount);
                         cents -= buffer.h();
                     }
                     creditTotal -= cents;
-                } else if (O(transactionCode, "5") == 0 || O(transactionCode, "7") == 0) {
+                } else if (CompareText(transactionCode, "5") == 0 || CompareText(transactionCode, "7") == 0) {
                     creditTotal -= cents;
-                } else if (O(transactionCode, "6") == 0) {
+                } else if (CompareText(transactionCode, "6") == 0) {
                     creditTotal += cents;
                 }
-            } else if (O(cardType, "D") == 0 || O(cardType, "B") == 0 || O(cardType, "F") == 0) {
-                if (O(transactionCode, "1") == 0) debitTotal += cents;
-                else if (O(transactionCode, "5") == 0) debitTotal -= cents;
-                else if (O(transactionCode, "2") == 0) debitTotal -= cents;
-                else if (O(transactionCode, "M") == 0) debitTotal += cents;
+            } else if (CompareText(cardType, "D") == 0 || CompareText(cardType, "B") == 0 || CompareText(cardType, "F") == 0) {
+                if (CompareText(transactionCode, "1") == 0) debitTotal += cents;
+                else if (CompareText(transactionCode, "5") == 0) debitTotal -= cents;
+                else if (CompareText(transactionCode, "2") == 0) debitTotal -= cents;
+                else if (CompareText(transactionCode, "M") == 0) debitTotal += cents;
             }
             return 0;
         }
@@ -772,7 +772,7 @@ namespace PaymentGateway {
             for (int index = startIndex; index < detailRecords.l(); index++) {
                 TextBuffer number = new TextBuffer();
                 ReadTransactionNumber(number, index);
-                if (O(previousNumber, number.S()) == 0) {
+                if (CompareText(previousNumber, number.S()) == 0) {
                     TextBuffer code = new TextBuffer();
                     DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
                     Transaction.t(code, record.l(), "/OmahaDetailAggregate/Revisions/Revision/TransactionCode");

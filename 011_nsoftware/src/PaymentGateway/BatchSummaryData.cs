@@ -2,7 +2,7 @@ namespace PaymentGateway
 {
     using System;
 
-    internal sealed class BatchSummaryData : ICloneable
+    internal class BatchSummaryData : ICloneable
     {
         private TextBuffer name = new TextBuffer();
         private TextBuffer value = new TextBuffer();

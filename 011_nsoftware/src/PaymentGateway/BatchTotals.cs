@@ -3,7 +3,7 @@ namespace PaymentGateway {
     /// Results parsed from the close reply. The text fields are replaced on each set rather than
     /// added to.
     /// </summary>
-    internal sealed class BatchTotals {
+    internal class BatchTotals {
         private int recordCount;
         private bool closed;
         private int responseCode;

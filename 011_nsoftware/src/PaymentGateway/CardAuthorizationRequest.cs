@@ -34,7 +34,7 @@ namespace PaymentGateway
         /// </summary>
         public string GetCaptureMode()
         {
-            return this.CardData.Q();
+            return this.CardData.Track1();
         }
 
         public string Receipt()
@@ -58,8 +58,8 @@ namespace PaymentGateway
         /// </summary>
         public int SetInvoiceNumber(string value)
         {
-            this.CardData.D(1);
-            return this.CardData.g(value);
+            this.CardData.SetEntryDataSource(1);
+            return this.CardData.ParseTrack(value);
         }
 
         public int SetReceipt(string value)
@@ -262,7 +262,7 @@ namespace PaymentGateway
             flag = skipCardCheck;
             if (!flag)
             {
-                flag = (((IEngineAccess)this).D(this.CardData.Q()) == 0 && ((IEngineAccess)this).D(this.CardData.g()) == 0);
+                flag = (((IEngineAccess)this).D(this.CardData.Track1()) == 0 && ((IEngineAccess)this).D(this.CardData.AccountNumber()) == 0);
                 if (flag)
                 {
                     throw new EngineException(593, "You must specify track data or a card number to authorize a transaction.");

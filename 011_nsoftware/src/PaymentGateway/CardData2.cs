@@ -5,7 +5,7 @@ namespace PaymentGateway
 	/// MemberwiseClone is a shallow copy, so a clone shares every TextBuffer field with the
 	/// original, and writing through either one changes both.
 	/// </summary>
-	sealed internal class CardData2 : IEngineAccess, System.ICloneable
+	internal class CardData2 : IEngineAccess, System.ICloneable
 	{
 		
 		protected internal int DataSourceCode; /*  Entry Mode (icEntryDataSource) */

@@ -413,16 +413,16 @@ namespace PaymentGateway
 			System.String ai = "0";
 			System.String ap = "0";
 			System.String au = "0";
-			switch (CardData.M())
+			switch (CardData.EntryDataSource())
 			{
 				
 				case 0:  case 1: 
 					ai = "1";
-					ah.W(CardData.Q());
+					ah.W(CardData.Track1());
 					ah.nF();
 					// The track is parsed before its brand is read, so the brand reflects the
 					// track data and not the card number.
-					if (ah.c() == 3 && ((IEngineAccess)this).D(CardData.I()) > 0)
+					if (ah.c() == 3 && ((IEngineAccess)this).D(CardData.CardholderName()) > 0)
 						ap = "W";
 					else
 						ap = "B";
@@ -431,11 +431,11 @@ namespace PaymentGateway
 				
 				case 2:  case 3:  case 7: 
 					ai = "1";
-					if (CardBrand.O(CardData.g()) == 3 && ((IEngineAccess)this).D(CardData.I()) > 0)
+					if (CardBrand.O(CardData.AccountNumber()) == 3 && ((IEngineAccess)this).D(CardData.CardholderName()) > 0)
 						ap = "V";
 					else
 						ap = "6";
-					au = (CardData.M() == 7)?"A":"B";
+					au = (CardData.EntryDataSource() == 7)?"A":"B";
 					break;
 				
 				case 5:  case 6: 
@@ -494,7 +494,7 @@ namespace PaymentGateway
 				ae.f("A110");
 				ae.D('>');
 				FieldWriter2.f(ae, "B1", (System.Object) (GetToken()));
-				FieldWriter2.f(ae, "B2", (System.Object) (CardData.bC()));
+				FieldWriter2.f(ae, "B2", (System.Object) (CardData.ExpiryMmYy()));
 				ae.f("</");
 				ae.f("A110");
 				ae.D('>');
@@ -513,16 +513,16 @@ namespace PaymentGateway
 				ae.f("A106");
 				ae.D('>');
 			}
-			switch (CardData.M())
+			switch (CardData.EntryDataSource())
 			{
 				case 0: 
 				case 5: 
-					FieldWriter2.f(ae, (((IEngineAccess)this).D(GetTsysEtb()) > 0?"A107":"A23"), (System.Object) (CardData.Q()));
+					FieldWriter2.f(ae, (((IEngineAccess)this).D(GetTsysEtb()) > 0?"A107":"A23"), (System.Object) (CardData.Track1()));
 					break;
 				
 				case 1: 
 				case 6: 
-					FieldWriter2.f(ae, (((IEngineAccess)this).D(GetTsysEtb()) > 0?"A108":"A24"), (System.Object) (CardData.Q()));
+					FieldWriter2.f(ae, (((IEngineAccess)this).D(GetTsysEtb()) > 0?"A108":"A24"), (System.Object) (CardData.Track1()));
 					break;
 				
 				case 2: 
@@ -533,19 +533,19 @@ namespace PaymentGateway
 						ae.D('<');
 						ae.f("A109");
 						ae.D('>');
-						FieldWriter2.f(ae, "B1", (System.Object) (CardData.g()));
-						FieldWriter2.f(ae, "B2", (System.Object) (CardData.bC()));
-						FieldWriter2.f(ae, "B3", (System.Object) (CardData.I()));
+						FieldWriter2.f(ae, "B1", (System.Object) (CardData.AccountNumber()));
+						FieldWriter2.f(ae, "B2", (System.Object) (CardData.ExpiryMmYy()));
+						FieldWriter2.f(ae, "B3", (System.Object) (CardData.CardholderName()));
 						ae.f("</");
 						ae.f("A109");
 						ae.D('>');
 					}
 					else
 					{
-						FieldWriter2.f(ae, "A25", (System.Object) (CardData.g()));
-						FieldWriter2.f(ae, "A26", (System.Object) (CardData.bC()));
+						FieldWriter2.f(ae, "A25", (System.Object) (CardData.AccountNumber()));
+						FieldWriter2.f(ae, "A26", (System.Object) (CardData.ExpiryMmYy()));
 						WriteMerchantBlock(ae);
-						WriteTerminalField(ah, CardData.I());
+						WriteTerminalField(ah, CardData.CardholderName());
 						FieldWriter2.f(ae, "A31", (System.Object) (ah.S()));
 					}
 					break;
@@ -565,7 +565,7 @@ namespace PaymentGateway
 				throw new EngineException(593, "A GenKey value must be specified.");
 			if (!ae)
 			{
-				if (((IEngineAccess)this).D(CardData.Q()) == 0 && ((IEngineAccess)this).D(CardData.g()) == 0 && ((IEngineAccess)this).D(GetToken()) == 0)
+				if (((IEngineAccess)this).D(CardData.Track1()) == 0 && ((IEngineAccess)this).D(CardData.AccountNumber()) == 0 && ((IEngineAccess)this).D(GetToken()) == 0)
 					throw new EngineException(593, "You must specify track data, a card number, or a token to authorize a transaction.");
 				if (base.GetTransactionNumber() == 0)
 					throw new EngineException(593, "The TransactionNumber cannot be 0.");

@@ -123,9 +123,9 @@ namespace PaymentGateway
             totalAmount.g(totalAuthorizedAmount.S());
             skip = totalAmount.v() != 0 && totalAmount.h() != 0;
             if (!skip) totalAmount.g(authorizedAmount.S());
-            writer.f(GetIndustryType() == 4 ? 'M' : 'E'); writer.f('.'); FieldWriter.a(writer, ((IMerchantSettings)this).u(), 12); FieldWriter.Y(writer, base.W(), 6); writer.Z(28); WriteHeaderFlags(writer); writer.Z(28); writer.f(fullReversal ? '3' : '1'); { skip = !(GetIndustryType() == 4); if (!skip) { writer.f('2'); } else { writer.f('1'); } } writer.Z(28); FieldWriter.B(writer, amount.S()); writer.Z(28);
+            writer.f(GetIndustryType() == 4 ? 'M' : 'E'); writer.f('.'); FieldWriter.a(writer, ((IMerchantSettings)this).GetMerchantNumber(), 12); FieldWriter.Y(writer, base.GetTerminalId(), 6); writer.Z(28); WriteHeaderFlags(writer); writer.Z(28); writer.f(fullReversal ? '3' : '1'); { skip = !(GetIndustryType() == 4); if (!skip) { writer.f('2'); } else { writer.f('1'); } } writer.Z(28); FieldWriter.B(writer, amount.S()); writer.Z(28);
             skip = !(base.transArmor.W() == 0);
-            if (!skip) { accountNumber = new TextBuffer(); expYear = new TextBuffer(); expMonth = new TextBuffer(); accountNumber.g(base.h.g()); expMonth.y(base.h.J()); expYear.y(base.h.W()); { skip = !base.h.S() && !base.h.bI(); if (!skip) { skip = ((IEngineAccess)this).D(base.h.Q()) <= 0; if (!skip) { ParseTrackData(accountNumber, expYear, expMonth, base.h.Q()); } } } writer.r(accountNumber.S()); writer.Z(28); FieldWriter.O(writer, expMonth.h(), 2); FieldWriter.O(writer, expYear.h() % 100, 2); writer.Z(28); }
+            if (!skip) { accountNumber = new TextBuffer(); expYear = new TextBuffer(); expMonth = new TextBuffer(); accountNumber.g(base.card.AccountNumber()); expMonth.y(base.card.ExpirationMonth()); expYear.y(base.card.ExpirationYear()); { skip = !base.card.HasTrack1Data() && !base.card.HasTrack2Data(); if (!skip) { skip = ((IEngineAccess)this).D(base.card.Track1()) <= 0; if (!skip) { ParseTrackData(accountNumber, expYear, expMonth, base.card.Track1()); } } } writer.r(accountNumber.S()); writer.Z(28); FieldWriter.O(writer, expMonth.h(), 2); FieldWriter.O(writer, expYear.h() % 100, 2); writer.Z(28); }
             { skip = Reverse() != 4 && Reverse() != 6 && Reverse() != 5 && !(Reverse() == 9); if (!skip) { skip = settlementAmount.h() <= 0; if (!skip) { writer.r("R014"); FieldWriter.B(writer, " "); FieldWriter.Y(writer, "", 33); FieldWriter.a(writer, totalAmount.S(), 12); } } else { skip = Reverse() == 3; { if (!skip) { writer.r("R014"); FieldWriter.Y(writer, GetTransactionType(), 1); FieldWriter.Y(writer, GetCardNumber(), 15); FieldWriter.Y(writer, GetTransactionNumber(), 4); writer.f(healthCareIndicator.tm(0)); writer.f(' '); skip = !(Reverse() == 2); if (!skip) { FieldWriter.Y(writer, "", 12); } else { FieldWriter.a(writer, GetAuthorizedAmount(), 12); } FieldWriter.a(writer, totalAmount.S(), 12); } } } }
             skip = GetIndustryType() != 5 || Reverse() != 1 && Reverse() != 7 && !(Reverse() == 2); if (!skip) { FieldWriter.B(writer, "R020"); FieldWriter.L(writer, invoiceNumber.S(), 12, ' ', 1); FieldWriter.L(writer, roomNumber.S(), 6, ' ', 1); FieldWriter.L(writer, referenceNumber.S(), 9, ' ', 1); skip = !(Reverse() == 3); if (!skip) FieldWriter.O(writer, programIndicator, 1); else FieldWriter.v(writer, ' '); FieldWriter.L(writer, arrivalDate.S(), 4, '0', 2); FieldWriter.L(writer, departureDate.S(), 4, '0', 2); FieldWriter.L(writer, roomRate.S(), 4, '0', 2); FieldWriter.L(writer, cardholderName.S(), 26, ' ', 1); FieldWriter.O(writer, stayDuration, 2); switch (prestigiousIndicator)
                 {
@@ -141,7 +141,7 @@ namespace PaymentGateway
             skip = approval.v() <= 6; if (!skip) throw new EngineException(501, "Max length for the ApprovalCode is 8 characters.");
             writer.r(approval.S());
             writer.Z(28);
-            skip = !base.h.p(); if (!skip) { writer.r("01"); } else { writer.r("90"); } writer.Z(28); writer.r(pinCapability.S()); writer.Z(28); conditionCode = "00";
+            skip = !base.card.IsCardPresent(); if (!skip) { writer.r("01"); } else { writer.r("90"); } writer.Z(28); writer.r(pinCapability.S()); writer.Z(28); conditionCode = "00";
             skip = !(GetIndustryType() == 4);
             if (!skip)
             {
@@ -149,10 +149,10 @@ namespace PaymentGateway
             }
             else
             {
-                skip = !base.h.p();
+                skip = !base.card.IsCardPresent();
                 if (!skip)
                 {
-                    skip = Reverse() != 4 && Reverse() != 6 && !(Reverse() == 5); if (!skip) conditionCode = "00"; else { skip = Reverse() != 1 || (((IEngineAccess)this).D(GetAvsResult()) <= 0 || O(GetAvsResult(), "0") == 0); if (!skip) conditionCode = "00"; }
+                    skip = Reverse() != 4 && Reverse() != 6 && !(Reverse() == 5); if (!skip) conditionCode = "00"; else { skip = Reverse() != 1 || (((IEngineAccess)this).D(GetAvsResult()) <= 0 || CompareText(GetAvsResult(), "0") == 0); if (!skip) conditionCode = "00"; }
                 }
             }
             FieldWriter.B(writer, conditionCode);

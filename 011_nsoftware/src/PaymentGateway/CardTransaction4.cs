@@ -19,8 +19,8 @@ namespace PaymentGateway {
         response.t(IsCaptured());
         response.y(GetCommercialIndicator());
         response.g(GetServiceFeeCode());
-        response.h(M());
-        response.f(base.S());
+        response.h(GetReturnStatus());
+        response.f(base.GetReturnCode());
         response.O(GetCallbackReference());
         response.r(GetAuthorizationCode());
         response.l(GetResponseApprovalText());
@@ -308,8 +308,8 @@ namespace PaymentGateway {
       public override int ResetState() {
         base.ResetState();
         // The card is reset before the base fields and the response fields are cleared.
-        Card.kV(true);
-        this.rk("https://staging1.datawire.net/sd/");
+        Card.ResetCardWith(true);
+        this.SetUrl("https://staging1.datawire.net/sd/");
         SetTrack1Data("");
         this.SetTrack2Data("");
         SetTransactionAmount("");
@@ -526,7 +526,7 @@ namespace PaymentGateway {
         responseApprovalText.q();
         serviceFeeCode.q();
         ResponseAvsCode.q();
-        ((IMerchantSettings)this).F.q();
+        ((IMerchantSettings)this).ReturnStatus.q();
         transactionTime.q();
         responseTerminalId.q();
         posDataText.q();
@@ -552,7 +552,7 @@ namespace PaymentGateway {
         // An empty code is allowed; a non-empty one must be three numeric characters.
         valid = !(CurrencyCode.v() != 0 && CurrencyCode.v() != 3) || FieldWriter.Z(CurrencyCode.S());
         if (!valid) throw new EngineException(593, "If specifdied, the Currency Code must be three numeric digits.");
-        valid = AuthorizationType != 4 || Card.p();
+        valid = AuthorizationType != 4 || Card.IsCardPresent();
         if (!valid) throw new EngineException(593, "Card data for AVSAndCVVOnly transactions must be manually keyed.");
         valid = AuthorizationType != 4 || !(TransactionAmount.h() > 0);
         if (!valid) throw new EngineException(593, "AVSAndCVVOnly transactions require a TransactionAmount of 0.");
@@ -571,7 +571,7 @@ namespace PaymentGateway {
         bool extended = false;
         // Bit 32 of the first flag byte is set whenever an amount is sent or the type is 4 or 5.
         if (AuthorizationType == 4 || TransactionAmount.h() != 0 || AuthorizationType == 5) flags1 |= 32;
-        if (Card.p() || GetRequestType() == 1 || GetRequestType() == 2) {
+        if (Card.IsCardPresent() || GetRequestType() == 1 || GetRequestType() == 2) {
           if (transArmor.W() != 1) flags1 |= 8;
           flags1 |= 4;
           if (AuthorizationType != 5 && (this.track1Data.v() > 0 || track2Data.v() > 0)) {
@@ -614,8 +614,8 @@ namespace PaymentGateway {
         bool reversal = GetRequestType() == 1 || GetRequestType() == 2;
         FieldWriter.v(writer, directMarketing ? 'M' : 'E');
         FieldWriter.B(writer, ".");
-        FieldWriter.a(writer, u(), 12);
-        FieldWriter.Y(writer, base.W(), 6);
+        FieldWriter.a(writer, GetMerchantNumber(), 12);
+        FieldWriter.Y(writer, base.GetTerminalId(), 6);
         FieldWriter.E(writer, 28);
         WriteSecurityFlags(writer);
         FieldWriter.E(writer, 28);
@@ -626,28 +626,28 @@ namespace PaymentGateway {
         FieldWriter.E(writer, 28);
         // With TransArmor mode 1 and keyed card data, only the MMYY expiry is sent and the account
         // number itself is omitted. The year is reduced modulo 2000, for example 2027 becomes 27.
-        if (Card.p() && transArmor.W() == 1) {
-          FieldWriter.O(writer, Card.J(), 2);
-          FieldWriter.O(writer, Card.W()%2000, 2);
+        if (Card.IsCardPresent() && transArmor.W() == 1) {
+          FieldWriter.O(writer, Card.ExpirationMonth(), 2);
+          FieldWriter.O(writer, Card.ExpirationYear()%2000, 2);
           FieldWriter.E(writer, 28);
         } else if (transArmor.W() != 1) {
-          if (Card.p()) {
-            FieldWriter.B(writer, Card.g());
+          if (Card.IsCardPresent()) {
+            FieldWriter.B(writer, Card.AccountNumber());
             FieldWriter.E(writer, 28);
-            FieldWriter.O(writer, Card.J(), 2);
-            FieldWriter.O(writer, Card.W()%2000, 2);
+            FieldWriter.O(writer, Card.ExpirationMonth(), 2);
+            FieldWriter.O(writer, Card.ExpirationYear()%2000, 2);
           } else if (GetRequestType() == 1 || GetRequestType() == 2) {
             TextBuffer account = new TextBuffer();
             TextBuffer expYear = new TextBuffer();
             TextBuffer expMonth = new TextBuffer();
-            ParseTrackData(account, expYear, expMonth, Card.Q());
+            ParseTrackData(account, expYear, expMonth, Card.Track1());
             writer.r(account.S());
             writer.Z(28);
             FieldWriter.O(writer, expMonth.h(), 2);
             // The expiry year parsed from track data is reduced modulo 100 to two digits.
             FieldWriter.O(writer, expYear.h()%100, 2);
           } else {
-            FieldWriter.B(writer, Card.Q());
+            FieldWriter.B(writer, Card.Track1());
           }
           FieldWriter.E(writer, 28);
         }
@@ -709,7 +709,7 @@ namespace PaymentGateway {
                 FieldWriter.Y(writer, "X", 1);
               } else if (GetCardEntryMode() == 2) {
                 if (GetIndustryType() == 5) {
-                  FieldWriter.Y(writer, Card.p() ? "P" : GetModeIndicator(), 1);
+                  FieldWriter.Y(writer, Card.IsCardPresent() ? "P" : GetModeIndicator(), 1);
                 } else {
                   FieldWriter.Y(writer, " ", 1);
                 }
@@ -745,8 +745,8 @@ namespace PaymentGateway {
             FieldWriter.L(writer, AvsData.S(), 4, '0', 2);
             FieldWriter.L(writer, CvvValue.S(), 4, '0', 2);
             FieldWriter.L(writer, InvoiceSequence.S(), 4, '0', 2);
-            if (!SkipTrack2 && Card.S()) {
-              TrackData.g(Card.Q());
+            if (!SkipTrack2 && Card.HasTrack1Data()) {
+              TrackData.g(Card.Track1());
               // When the track holds two '^' separators, only the text between them (the name
               // portion) is kept.
               int firstSeparator = TrackData.Z('^');
@@ -794,10 +794,10 @@ namespace PaymentGateway {
           if (!IsIncremental && GetCardEntryMode() == 1 && GetIndustryType() != 2 && this.requestType < 0) {
             writer.r("A048T");
           }
-          if (((Card.p() && ((IEngineAccess)this).D(Card.I()) > 0) || (GetIndustryType() == 4 && GetCardEntryMode() != 2 && GetCardEntryMode() != 3)) && !IsIncremental) {
+          if (((Card.IsCardPresent() && ((IEngineAccess)this).D(Card.CardholderName()) > 0) || (GetIndustryType() == 4 && GetCardEntryMode() != 2 && GetCardEntryMode() != 3)) && !IsIncremental) {
             FieldWriter.B(writer, "A049");
-            writer.r(FieldWriter.nm(Card.N()));
-            FieldWriter.L(writer, Card.I(), 4, ' ', 2);
+            writer.r(FieldWriter.nm(Card.CvvPresence()));
+            FieldWriter.L(writer, Card.CardholderName(), 4, ' ', 2);
           }
           if (reversal && GetRequestType() == 2) {
             writer.r("R053");
@@ -814,7 +814,7 @@ namespace PaymentGateway {
             writer.r("A068");
             writer.f('2');
             // DCC indicators "1" and "3" send "00"; all other values, including empty, send "11".
-            if (O(GetDccIndicator(), "1") == 0 || O(GetDccIndicator(), "3") == 0) {
+            if (CompareText(GetDccIndicator(), "1") == 0 || CompareText(GetDccIndicator(), "3") == 0) {
               writer.f('0');
               writer.f('0');
             } else {
@@ -917,19 +917,19 @@ namespace PaymentGateway {
           } else {
             TextBuffer tokenSource = new TextBuffer();
             int sourceType;
-            if (Card.p()) {
-              tokenSource.g(Card.g());
+            if (Card.IsCardPresent()) {
+              tokenSource.g(Card.AccountNumber());
               sourceType = 0;
-            } else if (Card.S()) {
-              tokenSource.g(Card.Q());
+            } else if (Card.HasTrack1Data()) {
+              tokenSource.g(Card.Track1());
               sourceType = 1;
-            } else if (Card.bI()) {
-              tokenSource.g(Card.Q());
+            } else if (Card.HasTrack2Data()) {
+              tokenSource.g(Card.Track1());
               sourceType = 2;
             } else {
               throw new EngineException(532, "Invalid Authorization Type.");
             }
-            transArmor.a(writer, sourceType, tokenSource.S(), base.W());
+            transArmor.a(writer, sourceType, tokenSource.S(), base.GetTerminalId());
           }
         }
         if (AuthorizationType == 5) {
@@ -956,7 +956,7 @@ namespace PaymentGateway {
             writer.Z(28);
           }
         }
-        FieldWriter.B(writer, FieldWriter.nY(Card.M()));
+        FieldWriter.B(writer, FieldWriter.nY(Card.EntryDataSource()));
         FieldWriter.E(writer, 28);
         FieldWriter.B(writer, PinCapability.S());
         FieldWriter.E(writer, 28);
@@ -969,7 +969,7 @@ namespace PaymentGateway {
           if (this.GetTransactionType() == 2 || this.GetTransactionType() == 3) entryCode = "04";
           else if (this.GetTransactionType() == 0 && (GetCardEntryMode() == 1 || GetCardEntryMode() == 7 || GetCardEntryMode() == 2 || GetCardEntryMode() == 3)) entryCode = "59";
           else entryCode = "08";
-        } else if (Card.p()) {
+        } else if (Card.IsCardPresent()) {
           if (GetIndustryType() == 5) entryCode = "00";
           else if (GetCardEntryMode() == 4 || GetCardEntryMode() == 6 || GetCardEntryMode() == 5 || GetCardEntryMode() == 9) entryCode = "00";
           else if ((GetCardEntryMode() == 1 || GetCardEntryMode() == 7) && (track2Data.v() > 0 || this.track1Data.v() > 0)) entryCode = "71";
@@ -977,7 +977,7 @@ namespace PaymentGateway {
         FieldWriter.B(writer, entryCode);
         // Both values are written only when keyed card data carries track data; the currency code
         // follows only when set, and never for type 5.
-        if (Card.p() && (this.track1Data.v() > 0 || track2Data.v() > 0)) {
+        if (Card.IsCardPresent() && (this.track1Data.v() > 0 || track2Data.v() > 0)) {
           writer.Z(28);
           FieldWriter.Y(writer, this.GetTrack2Data(), 9);
           FieldWriter.Y(writer, GetTrack1Data(), 20);
@@ -997,7 +997,7 @@ namespace PaymentGateway {
       }
 
       public override int OnTransactionResult(string response) {
-        ((IMerchantSettings)this).r.h(response);
+        ((IMerchantSettings)this).Response.h(response);
         CsvSplitter splitter = new CsvSplitter();
         byte[] separators = new byte[2];
         separators[0] = 28;
@@ -1073,14 +1073,14 @@ namespace PaymentGateway {
               // amount at +8. For example, the second block (index 1) starts at 6 + 1*20 = 26.
               int offset = 6 + index * 20;
               field.v(tag.tV(offset), 2);
-              if (O("30", field.S()) == 0 || ((GetCardEntryMode() == 4 || GetCardEntryMode() == 3) && O("00", field.S()) == 0)) {
+              if (CompareText("30", field.S()) == 0 || ((GetCardEntryMode() == 4 || GetCardEntryMode() == 3) && CompareText("00", field.S()) == 0)) {
                 field.v(tag.tV(offset + 2), 2);
-                if (O("01", field.S()) == 0 || O("02", field.S()) == 0) {
+                if (CompareText("01", field.S()) == 0 || CompareText("02", field.S()) == 0) {
                   responseBalanceCurrency.v(tag.tV(offset + 4), 3);
                   if (tag.tm(offset + 7) == 'C') responseCashbackSign.g("+");
                   else if (tag.tm(offset + 7) == 'D') responseCashbackSign.g("-");
                   responseCashbackSign.Q(tag.tV(offset + 8), 12);
-                } else if (O("40", field.S()) == 0) {
+                } else if (CompareText("40", field.S()) == 0) {
                   responseCashOverAmount.Q(tag.tV(offset + 8), 12);
                 }
               }
@@ -1137,13 +1137,13 @@ namespace PaymentGateway {
        */
       public int GetCardEntryMode() {
         int mode = 0;
-        if (Card.p()) mode = CardBrand.O(Card.g()); else {
+        if (Card.IsCardPresent()) mode = CardBrand.O(Card.AccountNumber()); else {
           CardBrand parser = new CardBrand();
           // The outer finally reads the brand again even when parsing threw, so an unparseable
           // track yields whatever mode the parser holds rather than an exception.
           try {
             try {
-              parser.W(Card.Q());
+              parser.W(Card.Track1());
               parser.nL();
               mode = parser.c();
             } catch (System.Exception) {

@@ -233,12 +233,12 @@ namespace PaymentGateway
             int result = 0;
             CardBrand cardBrand = new CardBrand();
             string text = "0";
-            switch (this.CardData.M())
+            switch (this.CardData.EntryDataSource())
             {
                 case 1:
-                    cardBrand.W(this.CardData.Q());
+                    cardBrand.W(this.CardData.Track1());
                     cardBrand.nF();
-                    if (cardBrand.c() == 3 && ((IEngineAccess)this).D(this.CardData.I()) > 0)
+                    if (cardBrand.c() == 3 && ((IEngineAccess)this).D(this.CardData.CardholderName()) > 0)
                     {
                         text = "W";
                     }
@@ -249,7 +249,7 @@ namespace PaymentGateway
                     break;
                 case 2:
                 case 3:
-                    if (CardBrand.O(this.CardData.g()) == 3 && ((IEngineAccess)this).D(this.CardData.I()) > 0)
+                    if (CardBrand.O(this.CardData.AccountNumber()) == 3 && ((IEngineAccess)this).D(this.CardData.CardholderName()) > 0)
                     {
                         text = "V";
                     }
@@ -306,10 +306,10 @@ namespace PaymentGateway
                 request.f("A106");
                 request.D('>');
             }
-            switch (this.CardData.M())
+            switch (this.CardData.EntryDataSource())
             {
                 case 1:
-                    FieldWriter2.f(request, (((IEngineAccess)this).D(this.GetTsysEtb()) > 0) ? "A108" : "A24", this.CardData.Q());
+                    FieldWriter2.f(request, (((IEngineAccess)this).D(this.GetTsysEtb()) > 0) ? "A108" : "A24", this.CardData.Track1());
                     break;
                 case 2:
                 case 3:
@@ -319,16 +319,16 @@ namespace PaymentGateway
                         request.D('<');
                         request.f("A109");
                         request.D('>');
-                        FieldWriter2.f(request, "B1", this.CardData.g());
-                        FieldWriter2.f(request, "B2", this.CardData.bC());
+                        FieldWriter2.f(request, "B1", this.CardData.AccountNumber());
+                        FieldWriter2.f(request, "B2", this.CardData.ExpiryMmYy());
                         request.f("</");
                         request.f("A109");
                         request.D('>');
                     }
                     else
                     {
-                        FieldWriter2.f(request, "A25", this.CardData.g());
-                        FieldWriter2.f(request, "A26", this.CardData.bC());
+                        FieldWriter2.f(request, "A25", this.CardData.AccountNumber());
+                        FieldWriter2.f(request, "A26", this.CardData.ExpiryMmYy());
                     }
                     break;
                 default:
@@ -376,7 +376,7 @@ namespace PaymentGateway
             flag = skipCardCheck;
             if (!flag)
             {
-                flag = (((IEngineAccess)this).D(this.CardData.Q()) == 0 && ((IEngineAccess)this).D(this.CardData.g()) == 0);
+                flag = (((IEngineAccess)this).D(this.CardData.Track1()) == 0 && ((IEngineAccess)this).D(this.CardData.AccountNumber()) == 0);
                 if (flag)
                 {
                     throw new EngineException(593, "You must specify track data or a card number to authorize a transaction.");

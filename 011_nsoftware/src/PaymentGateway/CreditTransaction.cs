@@ -45,7 +45,7 @@ namespace PaymentGateway
 		{
 			base.Reset();
 			SetReimbursementAttribute(0);
-			cardData.D(1);
+			cardData.SetEntryDataSource(1);
 			((TransactionClient)this).SetSharingGroup("Y");
 		}
 

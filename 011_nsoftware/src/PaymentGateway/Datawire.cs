@@ -655,7 +655,7 @@ namespace PaymentGateway
         {
             lock (pk)
             {
-                this.rk(url);
+                this.SetUrl(url);
                 this.rs(2);
                 FC(false);
             }
@@ -665,13 +665,13 @@ namespace PaymentGateway
         {
             TextBuffer message = new TextBuffer();
             message.g("Posting data to ");
-            message.f(LA());
+            message.f(GetUrl());
             this.LogMessage(message.S());
             lock (pk)
             {
                 try
                 {
-                    this.SendLocked(LA());
+                    this.SendLocked(GetUrl());
                 }
                 finally {
                     this.Response.h(this.GetResponseText());
@@ -721,11 +721,11 @@ namespace PaymentGateway
             this.SendBuffer(packet);
             TextBuffer postMessage = new TextBuffer();
             postMessage.g("Posting data to ");
-            postMessage.f(this.LA());
+            postMessage.f(this.GetUrl());
             this.LogMessage(postMessage.S());
             try
             {
-                this.SendLocked(this.LA());
+                this.SendLocked(this.GetUrl());
             }
             catch (EngineException ex)
             {
@@ -923,7 +923,7 @@ namespace PaymentGateway
                     throw new EngineException(529, "No Status returned in the response.");
                 }
             }
-            if ((object)document.W(0) == null || this.h(document.W(0), "StatusCode") != 0)
+            if ((object)document.W(0) == null || this.CompareText(document.W(0), "StatusCode") != 0)
             {
                 throw new EngineException(529, "No StatusCode attribute returned in Status tag.");
             }

@@ -1544,7 +1544,7 @@ namespace PaymentGateway
 
 		public int WriteXml(TextBuffer xml)
 		{
-			Formatter.J(true);
+			Formatter.O(true);
 			xml.g("<VitalDetailAggregate>");
 			Formatter.p(xml, "AccountDataSource", AccountDataSource());
 			Formatter.h(xml,"EntryDataSource",EntryDataSource());

@@ -299,7 +299,7 @@ namespace PaymentGateway
 		public int Clear()
 		{
 			batchNumber = 0;
-			this.CardData.bN();
+			this.CardData.ResetCard();
 			customerCode.q();
 			industryType = 0;
 			invoiceNumber.q();
@@ -361,15 +361,15 @@ namespace PaymentGateway
 				DetailXml.g(xml);
 				reader.p(true);
 				reader.g(xml);
-				this.CardData.bN();
+				this.CardData.ResetCard();
 				fields.l(reader, "/OmahaDetailAggregate/CardNumber", value);
-				this.CardData.X(value.S());
+				this.CardData.SetAccountNumber(value.S());
 				fields.l(reader, "/OmahaDetailAggregate/CardExpMonth", value);
-				this.CardData.h(value.h());
+				this.CardData.SetExpirationMonth(value.h());
 				fields.l(reader, "/OmahaDetailAggregate/CardExpYear", value);
-				this.CardData.r(value.h());
+				this.CardData.SetExpirationYear(value.h());
 				fields.l(reader, "/OmahaDetailAggregate/EntryDataSource", value);
-				this.CardData.D(value.h());
+				this.CardData.SetEntryDataSource(value.h());
 				fields.l(reader, "/OmahaDetailAggregate/BatchNumber", value);
 				SetBatchNumber(value.h());
 				fields.l(reader, "/OmahaDetailAggregate/IndustryType", value);
@@ -397,13 +397,13 @@ namespace PaymentGateway
 				skip = !reader.bI("/OmahaDetailAggregate/Revisions/Revision/CardNumber");
 				if (!skip) {
 					fields.l(reader, "/OmahaDetailAggregate/Revisions/Revision/CardNumber", value);
-					this.CardData.X(value.S());
+					this.CardData.SetAccountNumber(value.S());
 					fields.l(reader, "/OmahaDetailAggregate/Revisions/Revision/CardExpMonth", value);
-					this.CardData.h(value.h());
+					this.CardData.SetExpirationMonth(value.h());
 					fields.l(reader, "/OmahaDetailAggregate/Revisions/Revision/CardExpYear", value);
-					this.CardData.r(value.h());
+					this.CardData.SetExpirationYear(value.h());
 					fields.l(reader, "/OmahaDetailAggregate/Revisions/Revision/EntryDataSource", value);
-					this.CardData.D(value.h());
+					this.CardData.SetEntryDataSource(value.h());
 				}
 				fields.l(reader, "/OmahaDetailAggregate/AuthCode", AuthCode);
 				fields.l(reader, "/OmahaDetailAggregate/AuthorizedAmount", this.AuthorizedAmount);
@@ -480,20 +480,20 @@ namespace PaymentGateway
 		public int WriteAggregateXml(TextBuffer xml)
 		{
 			int result = 0;
-			XmlWriter.J(true);
-			bool skip = this.CardData.p() || !(XmlWriter.ni(this.CardData.Q()) > 0);
+			XmlWriter.O(true);
+			bool skip = this.CardData.IsCardPresent() || !(XmlWriter.ni(this.CardData.Track1()) > 0);
 			if (!skip) {
-				this.CardData.bb();
+				this.CardData.ReloadFromTrack1();
 			}
 			skip = DetailXml.v() <= 0;
 			if (!skip)
 				return this.AppendRevisionXml(xml);
 			else {
 				xml.g("<OmahaDetailAggregate>");
-				XmlWriter.h(xml, "EntryDataSource", this.CardData.M());
-				XmlWriter.p(xml, "CardNumber", this.CardData.g());
-				XmlWriter.h(xml, "CardExpMonth", this.CardData.J());
-				XmlWriter.h(xml, "CardExpYear", this.CardData.W());
+				XmlWriter.h(xml, "EntryDataSource", this.CardData.EntryDataSource());
+				XmlWriter.p(xml, "CardNumber", this.CardData.AccountNumber());
+				XmlWriter.h(xml, "CardExpMonth", this.CardData.ExpirationMonth());
+				XmlWriter.h(xml, "CardExpYear", this.CardData.ExpirationYear());
 				XmlWriter.h(xml, "BatchNumber", this.GetBatchNumber());
 				XmlWriter.h(xml, "IndustryType", GetIndustryType());
 				XmlWriter.p(xml, "InvoiceNumber", GetInvoiceNumber());
@@ -571,12 +571,12 @@ namespace PaymentGateway
 					XmlWriter.h(xml, "TransactionNumber", GetTransactionNumber());
 					XmlWriter.h(xml, "BatchNumber", this.GetBatchNumber());
 					this.ExtractXmlValue(original, DetailXml.S(), "/OmahaDetailAggregate/CardNumber");
-					skip = original.c(this.CardData.g());
+					skip = original.c(this.CardData.AccountNumber());
 					if (!skip) {
-						XmlWriter.h(xml, "EntryDataSource", this.CardData.M());
-						XmlWriter.p(xml, "CardNumber", this.CardData.g());
-						XmlWriter.h(xml, "CardExpMonth", this.CardData.J());
-						XmlWriter.h(xml, "CardExpYear", this.CardData.W());
+						XmlWriter.h(xml, "EntryDataSource", this.CardData.EntryDataSource());
+						XmlWriter.p(xml, "CardNumber", this.CardData.AccountNumber());
+						XmlWriter.h(xml, "CardExpMonth", this.CardData.ExpirationMonth());
+						XmlWriter.h(xml, "CardExpYear", this.CardData.ExpirationYear());
 					}
 				}
 			}
@@ -638,25 +638,25 @@ namespace PaymentGateway
 		protected internal int ExportCardData(CardData2 card)
 		{
 			int result = 0;
-			card.D(this.CardData.M());
-			card.g(this.CardData.Q());
-			card.X(this.CardData.g());
-			card.h(this.CardData.J());
-			card.r(this.CardData.W());
-			card.k(this.CardData.I());
-			card.l(this.CardData.N());
+			card.SetEntryDataSource(this.CardData.EntryDataSource());
+			card.ParseTrack(this.CardData.Track1());
+			card.SetAccountNumber(this.CardData.AccountNumber());
+			card.SetExpirationMonth(this.CardData.ExpirationMonth());
+			card.SetExpirationYear(this.CardData.ExpirationYear());
+			card.SetCardholderName(this.CardData.CardholderName());
+			card.SetCvvPresence(this.CardData.CvvPresence());
 			return result;
 		}
 		protected internal int ImportCardData(CardData2 card)
 		{
 			int result = 0;
-			this.CardData.D(card.M());
-			this.CardData.g(card.Q());
-			this.CardData.X(card.g());
-			this.CardData.h(card.J());
-			this.CardData.r(card.W());
-			this.CardData.k(card.I());
-			this.CardData.l(card.N());
+			this.CardData.SetEntryDataSource(card.EntryDataSource());
+			this.CardData.ParseTrack(card.Track1());
+			this.CardData.SetAccountNumber(card.AccountNumber());
+			this.CardData.SetExpirationMonth(card.ExpirationMonth());
+			this.CardData.SetExpirationYear(card.ExpirationYear());
+			this.CardData.SetCardholderName(card.CardholderName());
+			this.CardData.SetCvvPresence(card.CvvPresence());
 			return result;
 		}
 	}

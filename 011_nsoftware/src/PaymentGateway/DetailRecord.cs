@@ -4,7 +4,7 @@ namespace PaymentGateway
 	/// <summary>
 	/// Unlike MerchantData, nothing here checks for null or length, so a key or value may be null.
 	/// </summary>
-	internal sealed class DetailRecord : System.ICloneable
+	internal class DetailRecord : System.ICloneable
 	{
 		/// <summary>
 		/// Shallow copy of the two string references.

@@ -1,7 +1,7 @@
 using System;
 using PaymentGateway;
 namespace PaymentGateway {
-	internal sealed class DetailRecord2 : System.ICloneable {
+	internal class DetailRecord2 : System.ICloneable {
 		public object Clone() {
 			// Shallow copy: the clone shares this buffer object, so text appended to either shows
 			// in both.

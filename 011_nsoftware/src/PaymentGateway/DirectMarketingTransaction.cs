@@ -100,16 +100,16 @@ namespace PaymentGateway {
 			}
 
 			// Keyed cards need a card number and expiry date; swiped cards need stripe data.
-			if(Card.p())
+			if(Card.IsCardPresent())
 			{
-				if(((IEngineAccess)this).D(Card.g()) == 0)
+				if(((IEngineAccess)this).D(Card.AccountNumber()) == 0)
 				{
 					throw new EngineException(593, "You must set a CardNumber and expiration date for manually keyed transactions.");
 				}
 			}
 			else
 			{
-				if(((IEngineAccess)this).D(Card.Q()) == 0)
+				if(((IEngineAccess)this).D(Card.Track1()) == 0)
 				{
 					throw new EngineException(593, "You must set MagneticStripe data when attempting this transaction.");
 				}
@@ -124,13 +124,13 @@ namespace PaymentGateway {
 			// Card.p(), and the read returns an empty string.
 			if(reader.c("GetTransArmorToken"))
 			{
-				if(Card.p())
+				if(Card.IsCardPresent())
 				{		
-					RequestTokenDetailed(Card.M(), Card.g(), Card.J(), Card.W(), true);	
+					RequestTokenDetailed(Card.EntryDataSource(), Card.AccountNumber(), Card.ExpirationMonth(), Card.ExpirationYear(), true);	
 				}
 				else
 				{
-					RequestToken(Card.M(), Card.Q(), true);
+					RequestToken(Card.EntryDataSource(), Card.Track1(), true);
 				}
 				
 				return "";

@@ -2,7 +2,7 @@ using System.ComponentModel.Design;
 using System.Resources;
 using System.Windows.Forms;
 namespace PaymentGateway {
-internal sealed class ECommerceResponseBase: ChargeResponseData {
+internal class ECommerceResponseBase: ChargeResponseData {
   public ECommerceResponseBase() {
     return;
   }

@@ -5,7 +5,7 @@ namespace PaymentGateway {
 	/// Holds the food stamp and cash benefit balances parsed from an EBT response, alongside the
 	/// common response fields of RequestData.
 	/// </summary>
-	internal sealed class EbtResult : RequestData {
+	internal class EbtResult : RequestData {
 		public EbtResult() {
 			this.KL();
 		}

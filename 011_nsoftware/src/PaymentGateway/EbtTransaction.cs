@@ -264,7 +264,7 @@ namespace PaymentGateway {
 
       // One more empty field is added when Card.p() is false, so later tokens keep their
       // positions.
-      if (Card.p() == false) {
+      if (Card.IsCardPresent() == false) {
         pValue.Z(28);
       }
 
@@ -311,7 +311,7 @@ namespace PaymentGateway {
       if (pValue != null) {
         // Entry sources 5 and 6 are rejected, as is any other value not listed. A null card is
         // stored without this check.
-        switch (pValue.M()) {
+        switch (pValue.EntryDataSource()) {
           case 1:
           case 2:
           case 3:
@@ -365,29 +365,29 @@ namespace PaymentGateway {
     /// </summary>
     public void BuildRequest() {
       request = new BenefitResponseRecord();
-      ((ChargeResponseData)request).I(ResponseDate());
-      ((ChargeResponseData)request).g(BatchTransactionCount());
-      request.r(ResponseType());
+      ((ChargeResponseData)request).SetResponseDate(ResponseDate());
+      ((ChargeResponseData)request).SetBatchTransactionCount(BatchTransactionCount());
+      request.SetResponseType(ResponseType());
 
-      request.N(ResponseTime());
+      request.SetResponseTime(ResponseTime());
 
-      request.bN(ResponseCavvCode());
-      request.p(CvvResponseCode());
-      request.S(BatchDetail());
+      request.SetCavvCode(ResponseCavvCode());
+      request.SetCvvResponseCode(CvvResponseCode());
+      request.SetBatchDetail(BatchDetail());
 
-      request.bI(BatchHeader());
-      request.bb(ResponseCardCode());
-      request.M(ResponseStatus());
-      request.J(ResponseMessage());
-      request.W(AuthorizedAmount());
-      request.Q(ResponseAuthCode());
+      request.SetBatchHeader(BatchHeader());
+      request.SetCardCode(ResponseCardCode());
+      request.SetStatus(ResponseStatus());
+      request.SetMessage(ResponseMessage());
+      request.SetAuthorizedAmount(AuthorizedAmount());
+      request.SetAuthCode(ResponseAuthCode());
 
-      request.I(PostalCode());
-      request.u(GetResponseCode());
-      request.h(GetHostCode());
-      request.v(CustomerName());
-      request.y(MerchantNumber());
-      request.g(GetReferenceNumber());
+      request.SetAvailableBalance(PostalCode());
+      request.SetLedgerBalance(GetResponseCode());
+      request.SetBeginningBalance(GetHostCode());
+      request.SetCashAvailableBalance(CustomerName());
+      request.SetCashLedgerBalance(MerchantNumber());
+      request.SetCashBeginningBalance(GetReferenceNumber());
     }
 
     public BenefitResponseRecord GetRequest() {

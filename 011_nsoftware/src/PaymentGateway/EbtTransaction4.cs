@@ -504,11 +504,11 @@ namespace PaymentGateway
 			// value (including the reset default "0") gives format 1. Formats 2 and 3 change how
 			// the card data and date block are written further down.
 			int formatCode = 1;
-			if (this.O(this.ServiceCode.S(), "2") == 0 || this.O(this.ServiceCode.S(), "4") == 0)
+			if (this.CompareText(this.ServiceCode.S(), "2") == 0 || this.CompareText(this.ServiceCode.S(), "4") == 0)
 			{
 				formatCode = 3;
 			}
-			else if (this.O(this.ServiceCode.S(), "5") == 0 || this.O(this.ServiceCode.S(), "6") == 0)
+			else if (this.CompareText(this.ServiceCode.S(), "5") == 0 || this.CompareText(this.ServiceCode.S(), "6") == 0)
 			{
 				formatCode = 2;
 			}
@@ -537,13 +537,13 @@ namespace PaymentGateway
 			this.FillTerminalCapabilities(buffer);
 			FieldWriter.B(writer, buffer.S());
 			FieldWriter.E(writer, 28);
-			if (this.Transaction.CardData.p())
+			if (this.Transaction.CardData.IsCardPresent())
 			{
-				FieldWriter.B(writer, this.Transaction.CardData.g());
+				FieldWriter.B(writer, this.Transaction.CardData.AccountNumber());
 				if (this.RequiresDebitPin())
 				{
 					FieldWriter.E(writer, 28);
-					if (this.Transaction.CardData.W() > 0)
+					if (this.Transaction.CardData.ExpirationYear() > 0)
 					{
 						this.FillDateParts(buffer, false);
 						FieldWriter.B(writer, buffer.S());
@@ -562,22 +562,22 @@ namespace PaymentGateway
 					FieldWriter.E(writer, 31);
 					// The field is given width 4 only when CardData.N() is 1 and CVV data is
 					// present. Otherwise the width is 0.
-					FieldWriter.L(writer, this.Transaction.CardData.I(), (this.Transaction.CardData.N() == 1 && ((IEngineAccess)this).D(this.Transaction.CardData.I()) > 0) ? 4 : 0, ' ', 1);
+					FieldWriter.L(writer, this.Transaction.CardData.CardholderName(), (this.Transaction.CardData.CvvPresence() == 1 && ((IEngineAccess)this).D(this.Transaction.CardData.CardholderName()) > 0) ? 4 : 0, ' ', 1);
 					FieldWriter.E(writer, 28);
 					this.FillDateParts(buffer, false);
 					FieldWriter.B(writer, buffer.S());
 				}
 			}
-			else if (formatCode == 3 || formatCode == 2 || (this.O(this.Transaction.GetCardType(), "D") == 0 && this.O(this.GetEntryMode(), "5") == 0))
+			else if (formatCode == 3 || formatCode == 2 || (this.CompareText(this.Transaction.GetCardType(), "D") == 0 && this.CompareText(this.GetEntryMode(), "5") == 0))
 			{
-				FieldWriter.B(writer, this.Transaction.CardData.g());
+				FieldWriter.B(writer, this.Transaction.CardData.AccountNumber());
 				FieldWriter.B(writer, "=");
 				this.FillDateParts(buffer, true);
 				FieldWriter.B(writer, buffer.S());
 			}
 			else
 			{
-				FieldWriter.B(writer, this.Transaction.CardData.Q());
+				FieldWriter.B(writer, this.Transaction.CardData.Track1());
 			}
 			FieldWriter.E(writer, 28);
 			FieldWriter.B(writer, this.GetDateCode());
@@ -587,7 +587,7 @@ namespace PaymentGateway
 			// For entry modes "4" and "8", batch, transaction and revision numbers are written as
 			// zeros. ValidateRequired already insists they are 0 in those modes, so both branches
 			// emit the same digits there.
-			if (this.O(this.GetEntryMode(), "4") != 0 && this.O(this.GetEntryMode(), "8") != 0)
+			if (this.CompareText(this.GetEntryMode(), "4") != 0 && this.CompareText(this.GetEntryMode(), "8") != 0)
 			{
 				FieldWriter.O(writer, this.ReadResponse(), 1);
 			}
@@ -595,7 +595,7 @@ namespace PaymentGateway
 			{
 				FieldWriter.O(writer, 0, 1);
 			}
-			if (this.O(this.GetEntryMode(), "4") != 0 && this.O(this.GetEntryMode(), "8") != 0)
+			if (this.CompareText(this.GetEntryMode(), "4") != 0 && this.CompareText(this.GetEntryMode(), "8") != 0)
 			{
 				FieldWriter.O(writer, this.SendData(), 3);
 			}
@@ -603,7 +603,7 @@ namespace PaymentGateway
 			{
 				FieldWriter.O(writer, 0, 3);
 			}
-			if (this.O(this.GetEntryMode(), "4") != 0 && this.O(this.GetEntryMode(), "8") != 0)
+			if (this.CompareText(this.GetEntryMode(), "4") != 0 && this.CompareText(this.GetEntryMode(), "8") != 0)
 			{
 				FieldWriter.O(writer, this.GetRevisionNumber(), 1);
 			}
@@ -639,7 +639,7 @@ namespace PaymentGateway
 			// The customer zip and customer code are sent only when CardData.p() holds and the
 			// entry mode is not "2", "3" or an offline mode. Otherwise a single separator keeps
 			// the field count unchanged.
-			if (this.O(this.GetEntryMode(), "2") != 0 && this.O(this.GetEntryMode(), "3") != 0 && !this.IsOfflineEntry() && this.Transaction.CardData.p())
+			if (this.CompareText(this.GetEntryMode(), "2") != 0 && this.CompareText(this.GetEntryMode(), "3") != 0 && !this.IsOfflineEntry() && this.Transaction.CardData.IsCardPresent())
 			{
 				FieldWriter.B(writer, this.GetCustomerZipCode());
 				FieldWriter.E(writer, 28);
@@ -668,11 +668,11 @@ namespace PaymentGateway
 			// voucher fields set), in which case the field stays empty.
 			if (this.IsPinlessDebit() || this.RequiresDebitPin())
 			{
-				if (this.O(this.Transaction.GetCardType(), "D") == 0 && this.O(this.GetEntryMode(), "5") == 0)
+				if (this.CompareText(this.Transaction.GetCardType(), "D") == 0 && this.CompareText(this.GetEntryMode(), "5") == 0)
 				{
 					FieldWriter.L(writer, "", 16, '0', 2);
 				}
-				else if (this.O(this.Transaction.GetCardType(), "F") != 0 || this.voucherCode.v() <= 0 || this.voucherNumber.v() <= 0)
+				else if (this.CompareText(this.Transaction.GetCardType(), "F") != 0 || this.voucherCode.v() <= 0 || this.voucherNumber.v() <= 0)
 				{
 					FieldWriter.B(writer, this.DebitPin.S());
 				}
@@ -682,7 +682,7 @@ namespace PaymentGateway
 			FieldWriter.E(writer, 31);
 			// Entry mode "M" suppresses the confirmation number in the authorization. The capture
 			// message always sends it.
-			FieldWriter.B(writer, (this.O(this.GetEntryMode(), "M") == 0) ? "" : this.ConfirmationNumber.S());
+			FieldWriter.B(writer, (this.CompareText(this.GetEntryMode(), "M") == 0) ? "" : this.ConfirmationNumber.S());
 			FieldWriter.E(writer, 31);
 			if (this.IsPinlessDebit())
 			{
@@ -693,15 +693,15 @@ namespace PaymentGateway
 			FieldWriter.E(writer, 31);
 			// Card type "F" carries the voucher code in this slot. Every other card type carries
 			// the auth code.
-			FieldWriter.B(writer, (this.O(this.Transaction.GetCardType(), "F") != 0) ? this.Transaction.GetAuthCode() : this.GetVoucherCode());
+			FieldWriter.B(writer, (this.CompareText(this.Transaction.GetCardType(), "F") != 0) ? this.Transaction.GetAuthCode() : this.GetVoucherCode());
 			FieldWriter.E(writer, 31);
 			if (this.IsPinlessDebit() || this.RequiresDebitPin())
 			{
-				if (this.O(this.Transaction.GetCardType(), "D") == 0 && this.O(this.GetEntryMode(), "5") == 0)
+				if (this.CompareText(this.Transaction.GetCardType(), "D") == 0 && this.CompareText(this.GetEntryMode(), "5") == 0)
 				{
 					FieldWriter.L(writer, "", 20, 'F', 2);
 				}
-				else if (this.O(this.Transaction.GetCardType(), "F") != 0 || this.voucherCode.v() <= 0 || this.voucherNumber.v() <= 0)
+				else if (this.CompareText(this.Transaction.GetCardType(), "F") != 0 || this.voucherCode.v() <= 0 || this.voucherNumber.v() <= 0)
 				{
 					// The KSN is padded with 'F' to 12 characters, or to 20 once it is longer than
 					// 12. For example, a 10-character KSN gets two 'F's added, and a 14-character
@@ -713,7 +713,7 @@ namespace PaymentGateway
 			// The receipt flag is written only for service code "0", entry mode "1", no PIN-based
 			// EBT, and an empty confirmation number, funding source and tip. Otherwise the field
 			// is left empty.
-			if (this.O(this.ServiceCode.S(), "0") == 0 && this.O(this.GetEntryMode(), "1") == 0 && !this.RequiresDebitPin() && ((IEngineAccess)this).D(this.GetConfirmationNumber()) == 0 && ((IEngineAccess)this).D(this.GetFundingSource()) == 0 && ((IEngineAccess)this).D(this.Transaction.GetTipAmount()) == 0)
+			if (this.CompareText(this.ServiceCode.S(), "0") == 0 && this.CompareText(this.GetEntryMode(), "1") == 0 && !this.RequiresDebitPin() && ((IEngineAccess)this).D(this.GetConfirmationNumber()) == 0 && ((IEngineAccess)this).D(this.GetFundingSource()) == 0 && ((IEngineAccess)this).D(this.Transaction.GetTipAmount()) == 0)
 			{
 				FieldWriter.B(writer, this.IsReceiptRequested() ? "1" : "");
 			}
@@ -753,7 +753,7 @@ namespace PaymentGateway
 			FieldWriter.E(writer, 28);
 			// No tip is sent for entry modes "2", "B" and "V". The separator is still written, so
 			// later field positions stay the same.
-			if (this.O(this.GetEntryMode(), "2") != 0 && this.O(this.GetEntryMode(), "B") != 0 && this.O(this.GetEntryMode(), "V") != 0)
+			if (this.CompareText(this.GetEntryMode(), "2") != 0 && this.CompareText(this.GetEntryMode(), "B") != 0 && this.CompareText(this.GetEntryMode(), "V") != 0)
 			{
 				FieldWriter.B(writer, this.Transaction.GetTipAmount());
 			}
@@ -764,11 +764,11 @@ namespace PaymentGateway
 			FieldWriter.E(writer, 28);
 			if (this.IsPinlessDebit() || this.RequiresDebitPin())
 			{
-				if (this.O(this.Transaction.GetCardType(), "D") == 0 && this.O(this.GetEntryMode(), "5") == 0)
+				if (this.CompareText(this.Transaction.GetCardType(), "D") == 0 && this.CompareText(this.GetEntryMode(), "5") == 0)
 				{
 					FieldWriter.L(writer, "", 16, '0', 2);
 				}
-				else if (this.O(this.Transaction.GetCardType(), "F") != 0 || this.voucherCode.v() <= 0 || this.voucherNumber.v() <= 0)
+				else if (this.CompareText(this.Transaction.GetCardType(), "F") != 0 || this.voucherCode.v() <= 0 || this.voucherNumber.v() <= 0)
 				{
 					FieldWriter.B(writer, this.DebitPin.S());
 				}
@@ -785,21 +785,21 @@ namespace PaymentGateway
 			FieldWriter.E(writer, 31);
 			FieldWriter.B(writer, this.voucherNumber.S());
 			FieldWriter.E(writer, 31);
-			FieldWriter.B(writer, (this.O(this.Transaction.GetCardType(), "F") != 0) ? this.Transaction.GetAuthCode() : this.GetVoucherCode());
+			FieldWriter.B(writer, (this.CompareText(this.Transaction.GetCardType(), "F") != 0) ? this.Transaction.GetAuthCode() : this.GetVoucherCode());
 			FieldWriter.E(writer, 31);
 			if (this.IsPinlessDebit() || this.RequiresDebitPin())
 			{
-				if (this.O(this.Transaction.GetCardType(), "D") == 0 && this.O(this.GetEntryMode(), "5") == 0)
+				if (this.CompareText(this.Transaction.GetCardType(), "D") == 0 && this.CompareText(this.GetEntryMode(), "5") == 0)
 				{
 					FieldWriter.L(writer, "", 20, 'F', 2);
 				}
-				else if (this.O(this.Transaction.GetCardType(), "F") != 0 || this.voucherCode.v() <= 0 || this.voucherNumber.v() <= 0)
+				else if (this.CompareText(this.Transaction.GetCardType(), "F") != 0 || this.voucherCode.v() <= 0 || this.voucherNumber.v() <= 0)
 				{
 					FieldWriter.L(writer, this.DebitKsn.S(), (this.DebitKsn.v() > 12) ? 20 : 12, 'F', 2);
 				}
 			}
 			FieldWriter.E(writer, 31);
-			if (this.O(this.ServiceCode.S(), "0") == 0 && this.O(this.GetEntryMode(), "1") == 0 && !this.RequiresDebitPin() && ((IEngineAccess)this).D(this.GetConfirmationNumber()) == 0 && ((IEngineAccess)this).D(this.GetFundingSource()) == 0 && ((IEngineAccess)this).D(this.Transaction.GetTipAmount()) == 0)
+			if (this.CompareText(this.ServiceCode.S(), "0") == 0 && this.CompareText(this.GetEntryMode(), "1") == 0 && !this.RequiresDebitPin() && ((IEngineAccess)this).D(this.GetConfirmationNumber()) == 0 && ((IEngineAccess)this).D(this.GetFundingSource()) == 0 && ((IEngineAccess)this).D(this.Transaction.GetTipAmount()) == 0)
 			{
 				FieldWriter.B(writer, this.IsReceiptRequested() ? "1" : "");
 			}
@@ -809,9 +809,9 @@ namespace PaymentGateway
 			FieldWriter.E(writer, 28);
 			// The trailing zip appears only outside entry modes "2" and "3" and outside offline
 			// modes. Even then it is empty unless CardData.p() holds.
-			if (this.O(this.GetEntryMode(), "2") != 0 && this.O(this.GetEntryMode(), "3") != 0 && !this.IsOfflineEntry())
+			if (this.CompareText(this.GetEntryMode(), "2") != 0 && this.CompareText(this.GetEntryMode(), "3") != 0 && !this.IsOfflineEntry())
 			{
-				FieldWriter.B(writer, this.Transaction.CardData.p() ? this.GetCustomerZipCode() : "");
+				FieldWriter.B(writer, this.Transaction.CardData.IsCardPresent() ? this.GetCustomerZipCode() : "");
 			}
 			FieldWriter.E(writer, 3);
 			FieldWriter.g(writer);
@@ -825,19 +825,19 @@ namespace PaymentGateway
 		/// </summary>
 		public override int ValidateRequired()
 		{
-			if ((this.O(this.GetEntryMode(), "4") == 0 || this.O(this.GetEntryMode(), "8") == 0) && this.ReadResponse() != 0)
+			if ((this.CompareText(this.GetEntryMode(), "4") == 0 || this.CompareText(this.GetEntryMode(), "8") == 0) && this.ReadResponse() != 0)
 			{
 				throw new EngineException(593, "AuthOnly and AuthOnly Void transactions must specify a BatchNumber of 0.");
 			}
-			if ((this.O(this.GetEntryMode(), "4") == 0 || this.O(this.GetEntryMode(), "8") == 0) && this.SendData() != 0)
+			if ((this.CompareText(this.GetEntryMode(), "4") == 0 || this.CompareText(this.GetEntryMode(), "8") == 0) && this.SendData() != 0)
 			{
 				throw new EngineException(593, "AuthOnly and AuthOnly Void transactions must specify an TransactionNumber of 0.");
 			}
-			if ((this.O(this.GetEntryMode(), "4") == 0 || this.O(this.GetEntryMode(), "8") == 0) && this.GetRevisionNumber() != 0)
+			if ((this.CompareText(this.GetEntryMode(), "4") == 0 || this.CompareText(this.GetEntryMode(), "8") == 0) && this.GetRevisionNumber() != 0)
 			{
 				throw new EngineException(593, "AuthOnly and AuthOnly Void transactions must specify a RevisionNumber of 0.");
 			}
-			if ((this.O(this.GetEntryMode(), "4") != 0 && this.O(this.GetEntryMode(), "8") != 0) && this.SendData() == 0)
+			if ((this.CompareText(this.GetEntryMode(), "4") != 0 && this.CompareText(this.GetEntryMode(), "8") != 0) && this.SendData() == 0)
 			{
 				throw new EngineException(593, "TransactionNumber must be greater than 0.");
 			}
@@ -856,24 +856,24 @@ namespace PaymentGateway
 				// This check fails only when both PIN and KSN are empty. The case of a single
 				// empty value was already caught by the check above, unless both voucher fields
 				// are set.
-				if (this.O(this.GetEntryMode(), "B") == 0 && this.DebitPin.v() == 0 && this.DebitKsn.v() == 0)
+				if (this.CompareText(this.GetEntryMode(), "B") == 0 && this.DebitPin.v() == 0 && this.DebitKsn.v() == 0)
 				{
 					throw new EngineException(593, "Food Stamp BalanceInquiry transactions require a DebitPIN and DebitKSN be specified.");
 				}
-				if ((this.voucherCode.v() > 0 && this.voucherNumber.v() > 0) && !this.Transaction.CardData.p())
+				if ((this.voucherCode.v() > 0 && this.voucherNumber.v() > 0) && !this.Transaction.CardData.IsCardPresent())
 				{
 					throw new EngineException(593, "Food Stamp Voucher transactions require manually entered (keyed) card data.");
 				}
 			}
-			if (this.Transaction.GetIndustryType() == 2 && !this.Transaction.CardData.p())
+			if (this.Transaction.GetIndustryType() == 2 && !this.Transaction.CardData.IsCardPresent())
 			{
 				throw new EngineException(593, "Direct Marketing transactions must specify manually entered card data.");
 			}
-			if ((this.Transaction.CardData.p() && this.Transaction.CardData.N() == 1) && ((IEngineAccess)this).D(this.Transaction.CardData.I()) == 0)
+			if ((this.Transaction.CardData.IsCardPresent() && this.Transaction.CardData.CvvPresence() == 1) && ((IEngineAccess)this).D(this.Transaction.CardData.CardholderName()) == 0)
 			{
 				throw new EngineException(593, "You must specify a value for CVVData when CVVPresence is cvpProvided (1).");
 			}
-			if (this.O(this.GetEntryMode(), "3") == 0 && ((IEngineAccess)this).D(this.Transaction.GetAuthCode()) == 0)
+			if (this.CompareText(this.GetEntryMode(), "3") == 0 && ((IEngineAccess)this).D(this.Transaction.GetAuthCode()) == 0)
 			{
 				throw new EngineException(593, "You must specify an AuthCode when performing a TicketOnly (Capture/Force) Transaction.");
 			}
@@ -969,7 +969,7 @@ namespace PaymentGateway
 		protected internal string GetCardReadIndicator()
 		{
 			string result;
-			if (this.Transaction.CardData.p())
+			if (this.Transaction.CardData.IsCardPresent())
 			{
 				result = "@";
 			}
@@ -1012,7 +1012,7 @@ namespace PaymentGateway
 		protected internal string GetCvvPresenceCode()
 		{
 			string result;
-			switch (this.Transaction.CardData.N())
+			switch (this.Transaction.CardData.CvvPresence())
 			{
 			case 1:
 				result = "1";
@@ -1119,17 +1119,17 @@ namespace PaymentGateway
 			int result = 0;
 			target.q();
 			TextBuffer first = new TextBuffer();
-			if (this.Transaction.CardData.J() < 10)
+			if (this.Transaction.CardData.ExpirationMonth() < 10)
 			{
 				first.f("0");
 			}
-			first.y(this.Transaction.CardData.J());
+			first.y(this.Transaction.CardData.ExpirationMonth());
 			TextBuffer second = new TextBuffer();
-			if (this.Transaction.CardData.W() < 10)
+			if (this.Transaction.CardData.ExpirationYear() < 10)
 			{
 				second.f("0");
 			}
-			second.y(this.Transaction.CardData.W());
+			second.y(this.Transaction.CardData.ExpirationYear());
 			if (reversed)
 			{
 				target.f(second.S());
@@ -1153,16 +1153,16 @@ namespace PaymentGateway
 			int result2;
 			try
 			{
-				if (!card.p())
+				if (!card.IsCardPresent())
 				{
 					CardBrand brand = new CardBrand();
-					brand.W(card.Q());
+					brand.W(card.Track1());
 					brand.nF();
 					result = brand.c();
 				}
 				else
 				{
-					result = CardBrand.O(card.g());
+					result = CardBrand.O(card.AccountNumber());
 				}
 			}
 			catch (EngineException)
@@ -1198,7 +1198,7 @@ namespace PaymentGateway
 		protected internal bool IsCardholderVerified()
 		{
 			bool result;
-			if (this.Transaction.GetRevisionNumber() > 0 && (this.O(this.Transaction.GetTransactionCode(), "1") == 0 || this.O(this.Transaction.GetTransactionCode(), "2") == 0 || this.O(this.Transaction.GetTransactionCode(), "3") == 0))
+			if (this.Transaction.GetRevisionNumber() > 0 && (this.CompareText(this.Transaction.GetTransactionCode(), "1") == 0 || this.CompareText(this.Transaction.GetTransactionCode(), "2") == 0 || this.CompareText(this.Transaction.GetTransactionCode(), "3") == 0))
 			{
 				result = true;
 			}
@@ -1215,7 +1215,7 @@ namespace PaymentGateway
 		/// </summary>
 		protected internal bool IsOfflineEntry()
 		{
-			return this.O(this.GetEntryMode(), "8") == 0 || this.O(this.GetEntryMode(), "7") == 0 || this.O(this.GetEntryMode(), "6") == 0 || this.O(this.GetEntryMode(), "5") == 0;
+			return this.CompareText(this.GetEntryMode(), "8") == 0 || this.CompareText(this.GetEntryMode(), "7") == 0 || this.CompareText(this.GetEntryMode(), "6") == 0 || this.CompareText(this.GetEntryMode(), "5") == 0;
 		}
 
 		/// <summary>

@@ -459,7 +459,7 @@ namespace PaymentGateway
 		{
 			int ag = 0;
 			System.String ai = "0";
-			int ap = CardData.M();
+			int ap = CardData.EntryDataSource();
 			if (ap == 4)
 			{
 				if (GetUserName() == 1)
@@ -507,25 +507,25 @@ namespace PaymentGateway
 				ae.f("A110");
 				ae.D('>');
 				FieldWriter2.f(ae, "B1", (System.Object) (GetToken()));
-				FieldWriter2.f(ae, "B2", (System.Object) (CardData.bC()));
+				FieldWriter2.f(ae, "B2", (System.Object) (CardData.ExpiryMmYy()));
 				ae.f("</");
 				ae.f("A110");
 				ae.D('>');
 				return ag;
 			}
-			if (((IEngineAccess)this).D(CardData.g()) == 0)
+			if (((IEngineAccess)this).D(CardData.AccountNumber()) == 0)
 			{
 				throw new EngineException(593, "A Card Number must be specified.");
 			}
-			if (((IEngineAccess)this).D(CardData.bC()) == 0)
+			if (((IEngineAccess)this).D(CardData.ExpiryMmYy()) == 0)
 			{
 				throw new EngineException(593, "A Card ExpMonth and ExpYear must be specified.");
 			}
-			FieldWriter2.f(ae, "A25", (System.Object) (CardData.g()));
-			FieldWriter2.f(ae, "A26", (System.Object) (CardData.bC()));
+			FieldWriter2.f(ae, "A25", (System.Object) (CardData.AccountNumber()));
+			FieldWriter2.f(ae, "A26", (System.Object) (CardData.ExpiryMmYy()));
 			WriteMerchantBlock(ae);
 			// A31 is built in a separate buffer from CardData.I() and then written as one field.
-			WriteTerminalField(ah, CardData.I());
+			WriteTerminalField(ah, CardData.CardholderName());
 			FieldWriter2.f(ae, "A31", (System.Object) (ah.S()));
 			return ag;
 		}
@@ -541,7 +541,7 @@ namespace PaymentGateway
 				throw new EngineException(593, "A GenKey value must be specified.");
 			if (!ae)
 			{
-				if (((IEngineAccess)this).D(CardData.Q()) == 0 && ((IEngineAccess)this).D(CardData.g()) == 0 && ((IEngineAccess)this).D(GetToken()) == 0)
+				if (((IEngineAccess)this).D(CardData.Track1()) == 0 && ((IEngineAccess)this).D(CardData.AccountNumber()) == 0 && ((IEngineAccess)this).D(GetToken()) == 0)
 					throw new EngineException(593, "You must specify track data, a card number, or a token to authorize a transaction.");
 				if (base.GetTransactionNumber() == 0)
 					throw new EngineException(593, "The TransactionNumber cannot be 0.");

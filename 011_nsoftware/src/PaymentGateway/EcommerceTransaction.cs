@@ -75,8 +75,8 @@ namespace PaymentGateway
 			SetSharingGroup("Y");
 			SetBatchNumber(0);
 			MerchantCity("N");
-			cardData.bN();
-			cardData.D(4);
+			cardData.ResetCard();
+			cardData.SetEntryDataSource(4);
 			SetApprovalCode("7");
 			SetXid("");
 			SetCavv("");
@@ -85,7 +85,7 @@ namespace PaymentGateway
 			SetCustomerZip("");
 			SetGenKey("0");
 			SetTransactionNumber(0);
-			cardData.D(4);
+			cardData.SetEntryDataSource(4);
 			transactionType = 0;
 		}
 		protected internal override string ReadSetting(FieldReader setting)
@@ -134,12 +134,12 @@ namespace PaymentGateway
 				    throw new EngineException(593, "Invalid ACI.");
 				}
 			}
-			bool valid = cardData.p();
+			bool valid = cardData.IsCardPresent();
 			if (!valid)
 			{
 				throw new EngineException(593, "Specified EntryDataSource is not valid for E-Commerce transactions.");
 			}
-			valid = !cardData.p() || cardData.M() == 4;
+			valid = !cardData.IsCardPresent() || cardData.EntryDataSource() == 4;
 			if (!valid)
 			{
 				// A source other than 4 only raises an error event and does not throw, so the
@@ -153,7 +153,7 @@ namespace PaymentGateway
 			{
 				throw new EngineException(593, "Specified ECI is not valid for E-Commerce transactions.");
 			}
-			valid = D(cardData.g()) != 0 || D(nn()) != 0;
+			valid = D(cardData.AccountNumber()) != 0 || D(nn()) != 0;
 			if (!valid)
 			{
 				throw new EngineException(593, "Missing CardNumber.");

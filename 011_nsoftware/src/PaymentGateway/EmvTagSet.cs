@@ -17,7 +17,7 @@ namespace PaymentGateway
     /// touch; for example, ReadAid returns the credit buffer and ReadPin returns the
     /// telecommunication buffer.
     /// </summary>
-    internal sealed class EmvTagSet : ResponseData3
+    internal class EmvTagSet : ResponseData3
     {
         /// <summary>
         /// MemberwiseClone is shallow, so the copy shares the same TextBuffer instances. Writing
@@ -385,7 +385,7 @@ namespace PaymentGateway
             this.AddAdditionalAmountGroup(mG);
             this.AddEmvGroup(mG);
             this.AddSecurityGroup(mG);
-            if (this.h(this.GetPaymentType(), "Credit") == 0)
+            if (this.CompareText(this.GetPaymentType(), "Credit") == 0)
             {
                 this.AddVisaGroup(mG);
                 this.AddMasterCardGroup(mG);

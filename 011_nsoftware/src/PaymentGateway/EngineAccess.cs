@@ -67,6 +67,21 @@ namespace PaymentGateway {
 		}
 
 		/// <summary>
+		/// Compares two values, ignoring case: 0 when they are equal, below or above 0 as
+		/// <paramref name="a"/> sorts before or after <paramref name="b"/>.
+		/// </summary>
+		public int CompareText(string a, string b) {
+			return string.Compare(a ?? "", b ?? "", StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>
+		/// Compares the first <paramref name="length"/> characters of two values, as CompareText.
+		/// </summary>
+		public int ComparePrefix(string a, string b, int length) {
+			return string.Compare(a ?? "", 0, b ?? "", 0, length, StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>
 		/// The whole number in <paramref name="value"/>; 0 when it holds none.
 		/// </summary>
 		public int W(string value) {
@@ -90,65 +105,60 @@ namespace PaymentGateway {
 	}
 
 	/// <summary>
-	/// Base of the engines that only format or parse data and make no connection.
+	/// Base of the engines that only format or parse data and make no connection, and of the
+	/// transport: the timeout of a call and the pump that runs while a call waits.
 	/// </summary>
 	internal class ITimeoutSettings : IEngineAccess {
+		private int timeout;
+		private DateTime deadline = DateTime.MaxValue;
+
 		public ITimeoutSettings(object syncRoot) : base(syncRoot) {
 		}
-	}
 
-	/// <summary>
-	/// Base of the engines that talk to a processor: connection settings, TLS, proxy, timeout and
-	/// the events of the connection.
-	/// </summary>
-	internal class ClientBase : IEngineAccess {
-		protected internal object owner;
-
-		public ClientBase(object owner, object syncRoot) : base(syncRoot) {
-			this.owner = owner;
+		/// <summary>The timeout of a call in seconds; 0 waits without end.</summary>
+		public int GetTimeout() {
+			return timeout;
 		}
 
-		/// <summary>
-		/// Clears a pending interrupt before a new exchange starts.
-		/// </summary>
-		public virtual void ClearInterrupt() {
-		}
-
-		/// <summary>
-		/// Data that arrived on a raw connection; <paramref name="endOfLine"/> tells whether it
-		/// closes a line.
-		/// </summary>
-		public virtual void HandleIncoming(byte[] data, bool endOfLine) {
+		public int D() {
+			return timeout;
 		}
 
 		public virtual void SetTimeout(int timeout) {
+			if (timeout < 0) throw new EngineException(502, "Invalid Timeout.");
+			this.timeout = timeout;
+		}
+
+		/// <summary>Starts the timeout of the call that is waiting.</summary>
+		protected internal void StartTimer() {
+			deadline = timeout > 0 ? DateTime.Now.AddSeconds(timeout) : DateTime.MaxValue;
 		}
 
 		/// <summary>
-		/// A named value that the engine keeps for its next request.
+		/// Runs the pump once, then throws 301 when the timeout of the waiting call has passed.
 		/// </summary>
-		public virtual void RecordMessages(string name, string value, string description, string category, string tag, bool enabled) {
-		}
-
-		public virtual void OnConnected(int code, string description) {
-		}
-
-		public virtual void OnDisconnected(int code, string description) {
-		}
-
-		public virtual void LogMessage(string message) {
+		public void Ua() {
+			UE();
+			if (DateTime.Now > deadline) {
+				deadline = DateTime.MaxValue;
+				throw new EngineException(301, "Timeout.");
+			}
 		}
 
 		/// <summary>
-		/// The bytes received from the server, as they arrive.
+		/// Handles what has arrived while a call waits; the connected engines read their socket here.
 		/// </summary>
-		public virtual void OnResponseBytes(byte[] data) {
+		public virtual void UE() {
+			System.Threading.Thread.Sleep(1);
 		}
 
-		/// <summary>
-		/// The bytes sent to the server, before they are sent.
-		/// </summary>
-		public virtual void OnRequestBytes(byte[] data) {
+		/// <summary>Waits <paramref name="milliseconds"/>, running the pump.</summary>
+		public void VR(int milliseconds) {
+			DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+			while (DateTime.Now < end) {
+				UE();
+				System.Threading.Thread.Sleep(10);
+			}
 		}
 	}
 }

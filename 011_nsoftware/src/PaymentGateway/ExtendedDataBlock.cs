@@ -2,7 +2,7 @@ namespace PaymentGateway {
     /// <summary>
     /// Holds extended reply fields that PrepareRequest copies in.
     /// </summary>
-    internal sealed class ExtendedDataBlock : BlockBase {
+    internal class ExtendedDataBlock : BlockBase {
         public ExtendedDataBlock() {}
     }
 }

@@ -307,35 +307,35 @@ namespace PaymentGateway
 		}
 		public int SetServiceIndicator(string value)
 		{
-			return base.n.B(serviceIndicator, value, 3, 0);
+			return base.Formatter.B(serviceIndicator, value, 3, 0);
 		}
 		public int SetTicketNumber(string value)
 		{
-			return base.n.B(ticketNumber, value, 10, 2);
+			return base.Formatter.B(ticketNumber, value, 10, 2);
 		}
 		public int SetProductCode(string value)
 		{
-			return base.n.B(productCode, value, 25, 1);
+			return base.Formatter.B(productCode, value, 25, 1);
 		}
 		public int SetCardNumber(string value)
 		{
-			return base.n.B(cardNumber, value, 19, 1);
+			return base.Formatter.B(cardNumber, value, 19, 1);
 		}
 		public int SetCurrencyCode(string value)
 		{
-			return base.n.B(currencyCode, value, 3, 2);
+			return base.Formatter.B(currencyCode, value, 3, 2);
 		}
 		public int SetAuthorizedAmount(string value)
 		{
-			return base.n.B(authorizedAmount, value, 12, 2);
+			return base.Formatter.B(authorizedAmount, value, 12, 2);
 		}
 		public int SetPurchaseIdentifier(string value)
 		{
-			return base.n.B(purchaseIdentifier, value, 15, 0);
+			return base.Formatter.B(purchaseIdentifier, value, 15, 0);
 		}
 		public int SetResponseAci(string value)
 		{
-			return base.n.B(responseAci, value, 1, 0);
+			return base.Formatter.B(responseAci, value, 1, 0);
 		}
 		public int SetResponseApprovalCode(string value)
 		{
@@ -343,35 +343,35 @@ namespace PaymentGateway
 		}
 		public int SetResponseAvs(string value)
 		{
-			return base.n.B(responseAvs, value, 1, 0);
+			return base.Formatter.B(responseAvs, value, 1, 0);
 		}
 		public int SetSettlementAmount(string value)
 		{
-			return base.n.B(settlementAmount, value, 12, 2);
+			return base.Formatter.B(settlementAmount, value, 12, 2);
 		}
 		public int SetTransactionId(string value)
 		{
-			return base.n.B(transactionId, value, 15, 0);
+			return base.Formatter.B(transactionId, value, 15, 0);
 		}
 		public int SetValidationCode(string value)
 		{
-			return base.n.B(validationCode, value, 4, 0);
+			return base.Formatter.B(validationCode, value, 4, 0);
 		}
 		public int SetEci(string value)
 		{
-			return base.n.B(eci, value, 1, 0);
+			return base.Formatter.B(eci, value, 1, 0);
 		}
 		public int SetGratuity(string value)
 		{
-			return base.n.B(gratuity, value, 5, 2);
+			return base.Formatter.B(gratuity, value, 5, 2);
 		}
 		public int SetTotalAuthorizedAmount(string value)
 		{
-			return base.n.B(totalAuthorizedAmount, value, 12, 2);
+			return base.Formatter.B(totalAuthorizedAmount, value, 12, 2);
 		}
 		public int SetAdditionalData(string value)
 		{
-			return base.n.B(additionalData, value, 10, 0);
+			return base.Formatter.B(additionalData, value, 10, 0);
 		}
 		public int SetInstallmentCount(int value)
 		{
@@ -393,22 +393,22 @@ namespace PaymentGateway
 		}
 		public int SetCardLevelResults(string value)
 		{
-			return base.n.B(cardLevelResults, value, 2, 0);
+			return base.Formatter.B(cardLevelResults, value, 2, 0);
 		}
 		public int SetPosData(string value)
 		{
-			return base.n.B(posData, value, 12, 0);
+			return base.Formatter.B(posData, value, 12, 0);
 		}
 		/// <summary>
 		/// An empty MSDI is stored as a single space rather than left empty.
 		/// </summary>
 		protected internal int SetMsdi(string value)
 		{
-			if (base.h(value) == 0)
+			if (base.D(value) == 0)
 			{
 				return msdi.g(" ");
 			}
-			return base.n.B(msdi, value, 1, 0);
+			return base.Formatter.B(msdi, value, 1, 0);
 		}
 		public int SetIndustryType(int value)
 		{
@@ -469,15 +469,15 @@ namespace PaymentGateway
 		}
 		public int SetTransactionTime(string value)
 		{
-			if (base.h(value) == 0)
+			if (base.D(value) == 0)
 			{
 				return transactionTime.g("");
 			}
-			if (base.h(value) != 6)
+			if (base.D(value) != 6)
 			{
 				throw new EngineException(593, "TransactionTime must be formatted HHMMSS.");
 			}
-			if (!base.n.Z(value))
+			if (!base.Formatter.Z(value))
 			{
 				throw new EngineException(593, "Invalid TransactionTime.");
 			}
@@ -501,15 +501,15 @@ namespace PaymentGateway
 		}
 		public int SetTransactionDate(string value)
 		{
-			if (base.h(value) == 0)
+			if (base.D(value) == 0)
 			{
 				return transactionDate.g("");
 			}
-			if (base.h(value) != 6)
+			if (base.D(value) != 6)
 			{
 				throw new EngineException(593, "TransactionDate must be formatted MMDDYY.");
 			}
-			if (!base.n.Z(value))
+			if (!base.Formatter.Z(value))
 			{
 				throw new EngineException(593, "Invalid TransactionDate.");
 			}
@@ -533,7 +533,7 @@ namespace PaymentGateway
 		public int SetDccIndicator(string value)
 		{
 			// An empty value clears the indicator; otherwise only 1 to 4 are accepted.
-			if (base.h(value) == 0)
+			if (base.D(value) == 0)
 			{
 				return dccIndicator.q();
 			}
@@ -541,11 +541,11 @@ namespace PaymentGateway
 			{
 				throw new EngineException(593, "Invalid DCCIndicator value specified.");
 			}
-			return base.n.B(dccIndicator, value, 1, 2);
+			return base.Formatter.B(dccIndicator, value, 1, 2);
 		}
 		public int SetDccConversionRate(string value)
 		{
-			return base.n.B(dccConversionRate, value, 13, 2);
+			return base.Formatter.B(dccConversionRate, value, 13, 2);
 		}
 		public int SetDccTimeZone(string value)
 		{
@@ -556,31 +556,31 @@ namespace PaymentGateway
 			{
 				throw new EngineException(593, "Invalid DCCTimeZone value specified.  Value must start with '-' or '+'.");
 			}
-			return base.n.B(dccTimeZone, value, 3, 0);
+			return base.Formatter.B(dccTimeZone, value, 3, 0);
 		}
 		public int SetDccUsAmount(string value)
 		{
-			return base.n.B(dccUsAmount, value, 12, 2);
+			return base.Formatter.B(dccUsAmount, value, 12, 2);
 		}
 		public int SetArrivalDate(string value)
 		{
-			return base.n.B(ArrivalDate, value, 6, 2);
+			return base.Formatter.B(ArrivalDate, value, 6, 2);
 		}
 		public int SetCardholderName(string value)
 		{
-			return base.n.B(CardholderName, value, 26, 0);
+			return base.Formatter.B(CardholderName, value, 26, 0);
 		}
 		public int SetDepartureDate(string value)
 		{
-			return base.n.B(DepartureDate, value, 6, 2);
+			return base.Formatter.B(DepartureDate, value, 6, 2);
 		}
 		public int SetExtraCharges(string value)
 		{
-			return base.n.B(ExtraCharges, value, 6, 2);
+			return base.Formatter.B(ExtraCharges, value, 6, 2);
 		}
 		public int SetInvoiceNumber(string value)
 		{
-			return base.n.B(InvoiceNumber, value, 12, 1);
+			return base.Formatter.B(InvoiceNumber, value, 12, 1);
 		}
 		public int SetNoShow(bool value)
 		{
@@ -607,15 +607,15 @@ namespace PaymentGateway
 		}
 		public int SetReferenceNumber(string value)
 		{
-			return base.n.B(ReferenceNumber, value, 9, 1);
+			return base.Formatter.B(ReferenceNumber, value, 9, 1);
 		}
 		public int SetRoomNumber(string value)
 		{
-			return base.n.B(RoomNumber, value, 6, 1);
+			return base.Formatter.B(RoomNumber, value, 6, 1);
 		}
 		public int SetRoomRate(string value)
 		{
-			return base.n.B(RoomRate, value, 9, 2);
+			return base.Formatter.B(RoomRate, value, 9, 2);
 		}
 		public int SetStayDuration(int value)
 		{
@@ -825,70 +825,70 @@ namespace PaymentGateway
 		/// </summary>
 		public int WriteDetailAggregate(TextBuffer output)
 		{
-			base.n.J(true);
+			base.Formatter.O(true);
 			output.g("<FDMSDetailAggregate>");
-			base.n.h(output, "CardEntryDataSource", GetCardEntryDataSource());
-			base.n.p(output, "AuthorizedAmount", GetAuthorizedAmount());
-			base.n.h(output, "CardExpMonth", GetCardExpMonth());
-			base.n.h(output, "CardExpYear", GetCardExpYear());
-			base.n.p(output, "CardNumber", GetCardNumber());
-			base.n.h(output, "DirectMarketingType", GetDirectMarketingType());
-			base.n.p(output, "ECI", GetEci());
-			base.n.p(output, "Gratuity", GetGratuity());
-			base.n.h(output, "IndustryType", GetIndustryType());
-			base.n.h(output, "InstallmentCount", GetInstallmentCount());
-			base.n.h(output, "InstallmentNumber", GetInstallmentNumber());
-			base.n.p(output, "ProductCode", GetProductCode());
-			base.n.p(output, "PurchaseIdentifier", GetPurchaseIdentifier());
-			base.n.p(output, "ResponseACI", GetResponseAci());
-			base.n.p(output, "ResponseApprovalCode", GetResponseApprovalCode());
-			base.n.p(output, "ResponseAVS", GetResponseAvs());
-			base.n.p(output, "SettlementAmount", GetSettlementAmount());
-			base.n.p(output, "TicketNumber", GetTicketNumber());
-			base.n.p(output, "TotalAuthorizedAmount", GetTotalAuthorizedAmount());
-			base.n.p(output, "TransactionDate", GetTransactionDate());
-			base.n.p(output, "TransactionId", GetTransactionId());
-			base.n.p(output, "TransactionTime", GetTransactionTime());
-			base.n.h(output, "TransactionType", GetTransactionType());
-			base.n.h(output, "TransArmorMode", GetTransArmorMode());
-			base.n.p(output, "TransArmorToken", GetTransArmorToken());
-			base.n.p(output, "TransArmorProviderId", GetTransArmorProviderId());
-			base.n.p(output, "ValidationCode", GetValidationCode());
-			base.n.p(output, "MSDI", GetMsdi());
-			base.n.p(output, "CashBack", GetCashBack());
-			base.n.p(output, "DebitReceipt", GetDebitReceipt());
-			base.n.p(output, "DebitKSN", GetDebitKsn());
+			base.Formatter.h(output, "CardEntryDataSource", GetCardEntryDataSource());
+			base.Formatter.p(output, "AuthorizedAmount", GetAuthorizedAmount());
+			base.Formatter.h(output, "CardExpMonth", GetCardExpMonth());
+			base.Formatter.h(output, "CardExpYear", GetCardExpYear());
+			base.Formatter.p(output, "CardNumber", GetCardNumber());
+			base.Formatter.h(output, "DirectMarketingType", GetDirectMarketingType());
+			base.Formatter.p(output, "ECI", GetEci());
+			base.Formatter.p(output, "Gratuity", GetGratuity());
+			base.Formatter.h(output, "IndustryType", GetIndustryType());
+			base.Formatter.h(output, "InstallmentCount", GetInstallmentCount());
+			base.Formatter.h(output, "InstallmentNumber", GetInstallmentNumber());
+			base.Formatter.p(output, "ProductCode", GetProductCode());
+			base.Formatter.p(output, "PurchaseIdentifier", GetPurchaseIdentifier());
+			base.Formatter.p(output, "ResponseACI", GetResponseAci());
+			base.Formatter.p(output, "ResponseApprovalCode", GetResponseApprovalCode());
+			base.Formatter.p(output, "ResponseAVS", GetResponseAvs());
+			base.Formatter.p(output, "SettlementAmount", GetSettlementAmount());
+			base.Formatter.p(output, "TicketNumber", GetTicketNumber());
+			base.Formatter.p(output, "TotalAuthorizedAmount", GetTotalAuthorizedAmount());
+			base.Formatter.p(output, "TransactionDate", GetTransactionDate());
+			base.Formatter.p(output, "TransactionId", GetTransactionId());
+			base.Formatter.p(output, "TransactionTime", GetTransactionTime());
+			base.Formatter.h(output, "TransactionType", GetTransactionType());
+			base.Formatter.h(output, "TransArmorMode", GetTransArmorMode());
+			base.Formatter.p(output, "TransArmorToken", GetTransArmorToken());
+			base.Formatter.p(output, "TransArmorProviderId", GetTransArmorProviderId());
+			base.Formatter.p(output, "ValidationCode", GetValidationCode());
+			base.Formatter.p(output, "MSDI", GetMsdi());
+			base.Formatter.p(output, "CashBack", GetCashBack());
+			base.Formatter.p(output, "DebitReceipt", GetDebitReceipt());
+			base.Formatter.p(output, "DebitKSN", GetDebitKsn());
 			if (cardLevelResults.v() > 0)
 			{
-				base.n.p(output, "CardLevelResults", GetCardLevelResults());
+				base.Formatter.p(output, "CardLevelResults", GetCardLevelResults());
 			}
 			if (posData.v() > 0)
 			{
-				base.n.p(output, "POSData", GetPosData());
+				base.Formatter.p(output, "POSData", GetPosData());
 			}
-			base.n.p(output, "CurrencyCode", GetCurrencyCode());
-			if (base.h(GetDccIndicator()) > 0)
+			base.Formatter.p(output, "CurrencyCode", GetCurrencyCode());
+			if (base.D(GetDccIndicator()) > 0)
 			{
-				base.n.p(output, "DCCIndicator", GetDccIndicator());
-				base.n.p(output, "DCCConversionRate", GetDccConversionRate());
-				base.n.p(output, "DCCTimeZone", GetDccTimeZone());
-				base.n.p(output, "DCCUSAmount", GetDccUsAmount());
+				base.Formatter.p(output, "DCCIndicator", GetDccIndicator());
+				base.Formatter.p(output, "DCCConversionRate", GetDccConversionRate());
+				base.Formatter.p(output, "DCCTimeZone", GetDccTimeZone());
+				base.Formatter.p(output, "DCCUSAmount", GetDccUsAmount());
 			}
 			if (GetIndustryType() == 5)
 			{
-				base.n.p(output, "ArrivalDate", GetArrivalDate());
-				base.n.p(output, "CardholderName", GetCardholderName());
-				base.n.p(output, "DepartureDate", GetDepartureDate());
-				base.n.p(output, "ExtraCharges", GetExtraCharges());
-				base.n.p(output, "InvoiceNumber", GetInvoiceNumber());
-				base.n.p(output, "NoShow", GetNoShow() ? "True" : "False");
-				base.n.h(output, "PrestigiousIndicator", GetPrestigiousIndicator());
-				base.n.h(output, "ProgramIndicator", GetProgramIndicator());
-				base.n.p(output, "ReferenceNumber", GetReferenceNumber());
-				base.n.p(output, "RoomNumber", GetRoomNumber());
-				base.n.p(output, "RoomRate", GetRoomRate());
-				base.n.p(output, "RoomTax", GetRoomTax());
-				base.n.h(output, "StayDuration", GetStayDuration());
+				base.Formatter.p(output, "ArrivalDate", GetArrivalDate());
+				base.Formatter.p(output, "CardholderName", GetCardholderName());
+				base.Formatter.p(output, "DepartureDate", GetDepartureDate());
+				base.Formatter.p(output, "ExtraCharges", GetExtraCharges());
+				base.Formatter.p(output, "InvoiceNumber", GetInvoiceNumber());
+				base.Formatter.p(output, "NoShow", GetNoShow() ? "True" : "False");
+				base.Formatter.h(output, "PrestigiousIndicator", GetPrestigiousIndicator());
+				base.Formatter.h(output, "ProgramIndicator", GetProgramIndicator());
+				base.Formatter.p(output, "ReferenceNumber", GetReferenceNumber());
+				base.Formatter.p(output, "RoomNumber", GetRoomNumber());
+				base.Formatter.p(output, "RoomRate", GetRoomRate());
+				base.Formatter.p(output, "RoomTax", GetRoomTax());
+				base.Formatter.h(output, "StayDuration", GetStayDuration());
 			}
 			output.f("</FDMSDetailAggregate>");
 			return 0;
@@ -912,7 +912,7 @@ namespace PaymentGateway
 				cashBackIndicator = '9';
 				cashBackAmount = cashBack.S();
 				debitData.y();
-				base.n.a(debitData, debitReceipt.S(), 6);
+				base.Formatter.a(debitData, debitReceipt.S(), 6);
 			}
 			TextBuffer amount = new TextBuffer();
 			amount.g(GetSettlementAmount());
@@ -933,49 +933,49 @@ namespace PaymentGateway
 			record.r("001");
 			record.f(GetTransactionCode());
 			record.f(GetTransactionQualifier());
-			base.n.L(record, amount, 8);
-			base.n.Y(record, UsesTransArmor() ? " " : GetCardNumber(), 19);
+			base.Formatter.L(record, amount, 8);
+			base.Formatter.Y(record, UsesTransArmor() ? " " : GetCardNumber(), 19);
 			// For this entry source the expiry is written month then year; otherwise year then
 			// month. The same split appears in every record that carries an expiry.
-			if (CardData2.kk(GetCardEntryDataSource()))
+			if (CardData2.IsCardPresentSource(GetCardEntryDataSource()))
 			{
-				base.n.O(record, GetCardExpMonth(), 2);
-				base.n.O(record, GetCardExpYear(), 2);
+				base.Formatter.O(record, GetCardExpMonth(), 2);
+				base.Formatter.O(record, GetCardExpYear(), 2);
 			}
 			else
 			{
-				base.n.O(record, GetCardExpYear(), 2);
-				base.n.O(record, GetCardExpMonth(), 2);
+				base.Formatter.O(record, GetCardExpYear(), 2);
+				base.Formatter.O(record, GetCardExpMonth(), 2);
 			}
-			base.n.Y(record, GetTransactionDate(), 6);
-			base.n.Y(record, GetTransactionTime(), 6);
-			base.n.Y(record, GetProductCode(), 25);
+			base.Formatter.Y(record, GetTransactionDate(), 6);
+			base.Formatter.Y(record, GetTransactionTime(), 6);
+			base.Formatter.Y(record, GetProductCode(), 25);
 			// Approval codes starting "AP" or "AL" are written without those two characters; e.g.
 			// "AP1234" is sent as "1234" padded to 8.
 			if (responseApprovalCode.e("AP") || responseApprovalCode.e("AL"))
 			{
-				base.n.Y(record, responseApprovalCode.tV(2), 8);
+				base.Formatter.Y(record, responseApprovalCode.tV(2), 8);
 			}
 			else
 			{
-				base.n.Y(record, GetResponseApprovalCode(), 8);
+				base.Formatter.Y(record, GetResponseApprovalCode(), 8);
 			}
-			base.n.O(record, sequence, 4);
-			base.n.Y(record, GetTicketNumber(), 10);
+			base.Formatter.O(record, sequence, 4);
+			base.Formatter.Y(record, GetTicketNumber(), 10);
 			record.r((GetIndustryType() == 5) ? "91" : "00");
 			record.f(cashBackIndicator);
-			base.n.a(record, cashBackAmount, 5);
+			base.Formatter.a(record, cashBackAmount, 5);
 			record.r(debitData.c());
 			// With no tokenization, a non-zero indicator and a transaction type other than 0 or 3,
 			// the add-on count is forced to 0 even though WriteAllRecords counted records for it.
-			if (GetTransArmorMode() == 0 && GetTransactionType() != 0 && GetTransactionType() != 3 && base.h(GetDccIndicator()) > 0)
+			if (GetTransArmorMode() == 0 && GetTransactionType() != 0 && GetTransactionType() != 3 && base.D(GetDccIndicator()) > 0)
 			{
 				additionalRecords = 0;
 			}
 			// Two-digit count of add-on records that follow; must match how many records
 			// WriteAllRecords actually causes to be written after this one.
-			base.n.O(record, additionalRecords, 2);
-			record.f(CardData2.kk(GetCardEntryDataSource()) ? 'Y' : 'N');
+			base.Formatter.O(record, additionalRecords, 2);
+			record.f(CardData2.IsCardPresentSource(GetCardEntryDataSource()) ? 'Y' : 'N');
 			records.h(record.c(), record.J());
 			return num;
 		}
@@ -997,7 +997,7 @@ namespace PaymentGateway
 				cashBackIndicator = '9';
 				cashBackAmount = cashBack.S();
 				debitData.y();
-				base.n.a(debitData, debitReceipt.S(), 6);
+				base.Formatter.a(debitData, debitReceipt.S(), 6);
 			}
 			TextBuffer amount = new TextBuffer();
 			amount.g(GetSettlementAmount());
@@ -1016,43 +1016,43 @@ namespace PaymentGateway
 			record.r("DR1");
 			record.f(GetTransactionCode());
 			record.f(GetTransactionQualifier());
-			base.n.L(record, amount, 12);
-			base.n.Y(record, UsesTransArmor() ? " " : GetCardNumber(), 19);
-			base.n.a(record, GetCurrencyCode(), 3);
-			if (CardData2.kk(GetCardEntryDataSource()))
+			base.Formatter.L(record, amount, 12);
+			base.Formatter.Y(record, UsesTransArmor() ? " " : GetCardNumber(), 19);
+			base.Formatter.a(record, GetCurrencyCode(), 3);
+			if (CardData2.IsCardPresentSource(GetCardEntryDataSource()))
 			{
-				base.n.O(record, GetCardExpMonth(), 2);
-				base.n.O(record, GetCardExpYear(), 2);
+				base.Formatter.O(record, GetCardExpMonth(), 2);
+				base.Formatter.O(record, GetCardExpYear(), 2);
 				record.r("Y");
 			}
 			else
 			{
-				base.n.O(record, GetCardExpYear(), 2);
-				base.n.O(record, GetCardExpMonth(), 2);
+				base.Formatter.O(record, GetCardExpYear(), 2);
+				base.Formatter.O(record, GetCardExpMonth(), 2);
 				record.r("N");
 			}
-			base.n.Y(record, GetTransactionDate(), 6);
-			base.n.Y(record, GetTransactionTime(), 6);
-			base.n.Y(record, GetProductCode(), 25);
+			base.Formatter.Y(record, GetTransactionDate(), 6);
+			base.Formatter.Y(record, GetTransactionTime(), 6);
+			base.Formatter.Y(record, GetProductCode(), 25);
 			if (responseApprovalCode.e("AP") || responseApprovalCode.e("AL"))
 			{
-				base.n.Y(record, responseApprovalCode.tV(2), 8);
+				base.Formatter.Y(record, responseApprovalCode.tV(2), 8);
 			}
 			else
 			{
-				base.n.Y(record, GetResponseApprovalCode(), 8);
+				base.Formatter.Y(record, GetResponseApprovalCode(), 8);
 			}
-			base.n.O(record, sequence, 4);
-			base.n.Y(record, GetTicketNumber(), 10);
+			base.Formatter.O(record, sequence, 4);
+			base.Formatter.Y(record, GetTicketNumber(), 10);
 			record.r((GetIndustryType() == 5) ? "91" : "00");
 			record.f(cashBackIndicator);
-			base.n.a(record, cashBackAmount, 5);
+			base.Formatter.a(record, cashBackAmount, 5);
 			record.r(debitData.c());
-			if (GetTransArmorMode() == 0 && GetTransactionType() != 0 && GetTransactionType() != 3 && base.h(GetDccIndicator()) > 0)
+			if (GetTransArmorMode() == 0 && GetTransactionType() != 0 && GetTransactionType() != 3 && base.D(GetDccIndicator()) > 0)
 			{
 				additionalRecords = 0;
 			}
-			base.n.O(record, additionalRecords, 2);
+			base.Formatter.O(record, additionalRecords, 2);
 			records.h(record.c(), record.J());
 			return num;
 		}
@@ -1077,11 +1077,11 @@ namespace PaymentGateway
 			}
 			record.r("G.96");
 			record.r("C01");
-			base.n.O(record, sequence, 4);
-			base.n.Y(record, GetResponseAci(), 1);
-			base.n.Y(record, GetTransactionId(), 15);
-			base.n.Y(record, GetValidationCode(), 4);
-			base.n.Y(record, GetMsdi(), 1);
+			base.Formatter.O(record, sequence, 4);
+			base.Formatter.Y(record, GetResponseAci(), 1);
+			base.Formatter.Y(record, GetTransactionId(), 15);
+			base.Formatter.Y(record, GetValidationCode(), 4);
+			base.Formatter.Y(record, GetMsdi(), 1);
 			// The indicator byte depends on industry: industry 4 uses direct-marketing type 0
 			// versus others, industry 5 uses ACI "P" versus others, and everything else gets the
 			// default.
@@ -1113,8 +1113,8 @@ namespace PaymentGateway
 				indicator = 65;
 			}
 			record.Z(indicator);
-			base.n.a(record, GetAuthorizedAmount(), 12);
-			base.n.a(record, GetTotalAuthorizedAmount(), 12);
+			base.Formatter.a(record, GetAuthorizedAmount(), 12);
+			base.Formatter.a(record, GetTotalAuthorizedAmount(), 12);
 			return records.h(record.c(), record.J());
 		}
 		private int WriteD01Record(FieldList records, int sequence)
@@ -1134,14 +1134,14 @@ namespace PaymentGateway
 			}
 			record.r("G.96");
 			record.r("D01");
-			base.n.O(record, sequence, 4);
-			base.n.Y(record, GetEci(), 1);
-			base.n.a(record, GetAdditionalData(), 10);
-			base.n.Y(record, GetPurchaseIdentifier(), 15);
-			base.n.Y(record, GetResponseAvs(), 1);
+			base.Formatter.O(record, sequence, 4);
+			base.Formatter.Y(record, GetEci(), 1);
+			base.Formatter.a(record, GetAdditionalData(), 10);
+			base.Formatter.Y(record, GetPurchaseIdentifier(), 15);
+			base.Formatter.Y(record, GetResponseAvs(), 1);
 			record.f('1');
-			base.n.O(record, GetInstallmentCount(), 2);
-			base.n.O(record, GetInstallmentNumber(), 2);
+			base.Formatter.O(record, GetInstallmentCount(), 2);
+			base.Formatter.O(record, GetInstallmentNumber(), 2);
 			record.f('Y');
 			return records.h(record.c(), record.J());
 		}
@@ -1166,9 +1166,9 @@ namespace PaymentGateway
 			}
 			record.r("G.96");
 			record.r("AT1");
-			base.n.O(record, sequence, 4);
+			base.Formatter.O(record, sequence, 4);
 			record.f('0');
-			base.n.Y(record, GetEci(), 1);
+			base.Formatter.Y(record, GetEci(), 1);
 			record.f('0');
 			return records.h(record.c(), record.J());
 		}
@@ -1196,39 +1196,39 @@ namespace PaymentGateway
 			}
 			record.r("G.96");
 			record.r("LOD");
-			base.n.O(record, sequence, 4);
+			base.Formatter.O(record, sequence, 4);
 			record.r("01");
-			base.n.L(record, InvoiceNumber.S(), 12, ' ', 1);
+			base.Formatter.L(record, InvoiceNumber.S(), 12, ' ', 1);
 			record.Z(27);
 			record.r("02");
-			base.n.L(record, ReferenceNumber.S(), 9, ' ', 1);
+			base.Formatter.L(record, ReferenceNumber.S(), 9, ' ', 1);
 			record.Z(27);
 			record.r("03");
-			base.n.L(record, RoomNumber.S(), 6, ' ', 1);
+			base.Formatter.L(record, RoomNumber.S(), 6, ' ', 1);
 			record.Z(27);
 			record.r("04");
-			base.n.L(record, RoomRate.S(), 4, '0', 2);
+			base.Formatter.L(record, RoomRate.S(), 4, '0', 2);
 			record.Z(27);
 			record.r("05");
-			base.n.L(record, ArrivalDate.S(), 4, '0', 2);
+			base.Formatter.L(record, ArrivalDate.S(), 4, '0', 2);
 			record.Z(27);
 			record.r("06");
-			base.n.L(record, DepartureDate.S(), 4, '0', 2);
+			base.Formatter.L(record, DepartureDate.S(), 4, '0', 2);
 			record.Z(27);
 			record.r("07");
-			base.n.O(record, StayDuration, 2);
+			base.Formatter.O(record, StayDuration, 2);
 			record.Z(27);
 			record.r("08");
-			base.n.L(record, GetCardholderName(), 26, ' ', 1);
+			base.Formatter.L(record, GetCardholderName(), 26, ' ', 1);
 			record.Z(27);
 			record.r("09");
 			if (GetCardBrand() == 3)
 			{
-				base.n.O(record, ProgramIndicator, 1);
+				base.Formatter.O(record, ProgramIndicator, 1);
 			}
 			else
 			{
-				base.n.v(record, ' ');
+				base.Formatter.v(record, ' ');
 			}
 			record.Z(27);
 			// Extra charges and no-show are sent only for brands 1 and 7; other brands get
@@ -1236,18 +1236,18 @@ namespace PaymentGateway
 			if (GetCardBrand() == 1 || GetCardBrand() == 7)
 			{
 				record.r("10");
-				base.n.f(record, ExtraCharges, 6, ' ', 1);
+				base.Formatter.L(record, ExtraCharges, 6, ' ', 1);
 				record.Z(27);
 				record.r("11");
-				base.n.O(record, NoShow ? 1 : 0, 1);
+				base.Formatter.O(record, NoShow ? 1 : 0, 1);
 			}
 			else
 			{
 				record.r("10");
-				base.n.L(record, "", 6, '0', 1);
+				base.Formatter.L(record, "", 6, '0', 1);
 				record.Z(27);
 				record.r("11");
-				base.n.O(record, 0, 1);
+				base.Formatter.O(record, 0, 1);
 			}
 			return records.h(record.c(), record.J());
 		}
@@ -1272,15 +1272,15 @@ namespace PaymentGateway
 			}
 			record.r("G.96");
 			record.r("ML1");
-			base.n.O(record, sequence, 4);
+			base.Formatter.O(record, sequence, 4);
 			record.r("1");
-			base.n.L(record, ArrivalDate.S(), 6, '0', 2);
-			base.n.L(record, DepartureDate.S(), 6, '0', 2);
-			base.n.L(record, InvoiceNumber.S(), 10, ' ', 1);
-			base.n.L(record, RoomRate.S(), 9, '0', 2);
-			base.n.L(record, RoomTax.S(), 7, '0', 2);
-			base.n.O(record, StayDuration, 4);
-			base.n.L(record, GetAdditionalData(), 10, ' ', 1);
+			base.Formatter.L(record, ArrivalDate.S(), 6, '0', 2);
+			base.Formatter.L(record, DepartureDate.S(), 6, '0', 2);
+			base.Formatter.L(record, InvoiceNumber.S(), 10, ' ', 1);
+			base.Formatter.L(record, RoomRate.S(), 9, '0', 2);
+			base.Formatter.L(record, RoomTax.S(), 7, '0', 2);
+			base.Formatter.O(record, StayDuration, 4);
+			base.Formatter.L(record, GetAdditionalData(), 10, ' ', 1);
 			return records.h(record.c(), record.J());
 		}
 		private int WriteVisaRecord(FieldList records, int sequence)
@@ -1304,9 +1304,9 @@ namespace PaymentGateway
 			}
 			record.r("G.96");
 			record.r("0VI");
-			base.n.O(record, sequence, 4);
+			base.Formatter.O(record, sequence, 4);
 			record.r("CR");
-			base.n.Y(record, GetCardLevelResults(), 2);
+			base.Formatter.Y(record, GetCardLevelResults(), 2);
 			return records.h(record.c(), record.J());
 		}
 		private int WriteAmexRecord(FieldList records, int sequence)
@@ -1326,12 +1326,12 @@ namespace PaymentGateway
 			}
 			record.r("G.96");
 			record.r("AMX");
-			base.n.O(record, sequence, 4);
+			base.Formatter.O(record, sequence, 4);
 			record.r("01");
-			base.n.Y(record, GetTransactionId(), 15);
+			base.Formatter.Y(record, GetTransactionId(), 15);
 			record.Z(27);
 			record.r("02");
-			base.n.Y(record, GetPosData(), 12);
+			base.Formatter.Y(record, GetPosData(), 12);
 			return records.h(record.c(), record.J());
 		}
 		private int WriteDiscoverRecord(FieldList records, int sequence)
@@ -1351,15 +1351,15 @@ namespace PaymentGateway
 			}
 			record.r("G.96");
 			record.r("0DS");
-			base.n.O(record, sequence, 4);
+			base.Formatter.O(record, sequence, 4);
 			record.r("10");
-			base.n.Y(record, GetTransactionId(), 15);
+			base.Formatter.Y(record, GetTransactionId(), 15);
 			return records.h(record.c(), record.J());
 		}
 		private int WriteDccRecord(FieldList records, int sequence)
 		{
 			RecordWriter2 record = new RecordWriter2();
-			if (base.h(GetDccIndicator()) == 0)
+			if (base.D(GetDccIndicator()) == 0)
 			{
 				return 0;
 			}
@@ -1373,13 +1373,13 @@ namespace PaymentGateway
 			}
 			record.r("G.96");
 			record.r("DCC");
-			base.n.O(record, sequence, 4);
-			base.n.Y(record, GetDccIndicator(), 1);
+			base.Formatter.O(record, sequence, 4);
+			base.Formatter.Y(record, GetDccIndicator(), 1);
 			// Time zone, rate and US amount carry data only when the indicator is "1"; other
 			// indicators write blank or padded slots of the same width.
-			base.n.Y(record, dccIndicator.c("1") ? GetDccTimeZone() : "", 3);
-			base.n.a(record, dccIndicator.c("1") ? GetDccConversionRate() : "", 13);
-			base.n.a(record, dccIndicator.c("1") ? GetDccUsAmount() : "", 12);
+			base.Formatter.Y(record, dccIndicator.c("1") ? GetDccTimeZone() : "", 3);
+			base.Formatter.a(record, dccIndicator.c("1") ? GetDccConversionRate() : "", 13);
+			base.Formatter.a(record, dccIndicator.c("1") ? GetDccUsAmount() : "", 12);
 			return records.h(record.c(), record.J());
 		}
 		private int WriteTransArmorRecord(FieldList records, int sequence)
@@ -1452,7 +1452,7 @@ namespace PaymentGateway
 			}
 			// Same conditions as WriteDccRecord, so the count includes the DCC add-on exactly when
 			// it is written.
-			if (base.h(GetDccIndicator()) > 0 && (UsesTransArmor() || GetCardBrand() == 1 || GetCardBrand() == 2) && (GetTransactionType() == 0 || GetTransactionType() == 3))
+			if (base.D(GetDccIndicator()) > 0 && (UsesTransArmor() || GetCardBrand() == 1 || GetCardBrand() == 2) && (GetTransactionType() == 0 || GetTransactionType() == 3))
 			{
 				num++;
 			}
@@ -1560,15 +1560,15 @@ namespace PaymentGateway
 		}
 		public int SetCashBack(string value)
 		{
-			return base.n.B(cashBack, value, 5, 2);
+			return base.Formatter.B(cashBack, value, 5, 2);
 		}
 		public int SetDebitReceipt(string value)
 		{
-			return base.n.B(debitReceipt, value, 6, 2);
+			return base.Formatter.B(debitReceipt, value, 6, 2);
 		}
 		public int SetDebitKsn(string value)
 		{
-			return base.n.B(debitKsn, value, 20, 0);
+			return base.Formatter.B(debitKsn, value, 20, 0);
 		}
 		/// <summary>
 		/// Writes the authorization record used for the enhanced transaction types (5 to 11). Each
@@ -1589,7 +1589,7 @@ namespace PaymentGateway
 			// The card and expiry fields are flagged only without tokenization. For the entry
 			// source tested here the expiry bit is left off for transaction type 8, since no
 			// expiry is written for that type.
-			if (CardData2.kk(GetCardEntryDataSource()) && GetTransArmorMode() == 0)
+			if (CardData2.IsCardPresentSource(GetCardEntryDataSource()) && GetTransArmorMode() == 0)
 			{
 				bitmap1 |= 8;
 				if (GetTransactionType() != 8)
@@ -1640,13 +1640,13 @@ namespace PaymentGateway
 			if (GetTransArmorMode() == 0)
 			{
 				writer.r(GetCardNumber());
-				if (CardData2.kk(GetCardEntryDataSource()))
+				if (CardData2.IsCardPresentSource(GetCardEntryDataSource()))
 				{
 					if (GetTransactionType() != 8)
 					{
 						writer.Z(28);
-						base.n.O(writer, GetCardExpMonth(), 2);
-						base.n.O(writer, GetCardExpYear(), 2);
+						base.Formatter.O(writer, GetCardExpMonth(), 2);
+						base.Formatter.O(writer, GetCardExpYear(), 2);
 					}
 				}
 				else
@@ -1654,12 +1654,12 @@ namespace PaymentGateway
 					// For the other entry source the expiry follows an "=" as year then month,
 					// with no field separator in between.
 					writer.f('=');
-					base.n.O(writer, GetCardExpYear(), 2);
-					base.n.O(writer, GetCardExpMonth(), 2);
+					base.Formatter.O(writer, GetCardExpYear(), 2);
+					base.Formatter.O(writer, GetCardExpMonth(), 2);
 				}
 				writer.Z(28);
 			}
-			base.n.a(writer, GetTransactionDate(), 4);
+			base.Formatter.a(writer, GetTransactionDate(), 4);
 			writer.Z(28);
 			if (GetTransArmorMode() != 0)
 			{
@@ -1668,7 +1668,7 @@ namespace PaymentGateway
 			}
 			writer.r(responseApprovalCode.tV((responseApprovalCode.e("AP") || responseApprovalCode.e("AL")) ? 2 : 0));
 			writer.Z(28);
-			base.n.O(writer, sequence, 3);
+			base.Formatter.O(writer, sequence, 3);
 			writer.Z(28);
 			writer.f('9');
 			writer.Z(28);
@@ -1684,13 +1684,13 @@ namespace PaymentGateway
 			writer.r(dateStamp.S());
 			writer.r(GetTransactionTime());
 			writer.Z(28);
-			base.n.a(writer, GetDebitReceipt(), 6);
+			base.Formatter.a(writer, GetDebitReceipt(), 6);
 			// The cash-back field is added only when cash back is present and non-zero, so an
 			// empty or "0" value leaves it out.
 			if (cashBack.v() > 0 && cashBack.h() > 0)
 			{
 				writer.Z(28);
-				base.n.L(writer, GetCashBack(), 5, ' ', 0);
+				base.Formatter.L(writer, GetCashBack(), 5, ' ', 0);
 			}
 			return num;
 		}
@@ -1757,14 +1757,14 @@ namespace PaymentGateway
 				// All other non-enhanced types need an approval code; an empty one throws before
 				// anything past the header is written.
 				bitmap3 |= 4;
-				if (base.h(GetResponseApprovalCode()) == 0)
+				if (base.D(GetResponseApprovalCode()) == 0)
 				{
 					throw new EngineException(593, "An approval code is required for Forced transactions.");
 				}
 			}
 			if (!UsesTransArmor())
 			{
-				if (CardData2.kk(GetCardEntryDataSource()))
+				if (CardData2.IsCardPresentSource(GetCardEntryDataSource()))
 				{
 					bitmap1 |= 12;
 				}
@@ -1785,11 +1785,11 @@ namespace PaymentGateway
 				}
 				bitmap2 |= 16;
 			}
-			if (base.h(GetProductCode()) > 0)
+			if (base.D(GetProductCode()) > 0)
 			{
 				bitmap1 |= 1;
 			}
-			if (base.h(GetTicketNumber()) > 0)
+			if (base.D(GetTicketNumber()) > 0)
 			{
 				bitmap2 |= 8;
 			}
@@ -1803,7 +1803,7 @@ namespace PaymentGateway
 			bool includeDcc = false;
 			// Brands 1 and 2 get DCC through the separate DCC settlement add-on, so the S070 block
 			// here is written only for other brands.
-			if (base.h(GetDccIndicator()) > 0 && (GetTransactionType() == 0 || GetTransactionType() == 3) && GetCardBrand() != 1 && GetCardBrand() != 2)
+			if (base.D(GetDccIndicator()) > 0 && (GetTransactionType() == 0 || GetTransactionType() == 3) && GetCardBrand() != 1 && GetCardBrand() != 2)
 			{
 				bitmap3 |= 8;
 				hasExtendedBitmap = true;
@@ -1831,23 +1831,23 @@ namespace PaymentGateway
 			if (!UsesTransArmor())
 			{
 				writer.r(GetCardNumber());
-				if (CardData2.kk(GetCardEntryDataSource()))
+				if (CardData2.IsCardPresentSource(GetCardEntryDataSource()))
 				{
 					writer.Z(28);
-					base.n.O(writer, GetCardExpMonth(), 2);
-					base.n.O(writer, GetCardExpYear(), 2);
+					base.Formatter.O(writer, GetCardExpMonth(), 2);
+					base.Formatter.O(writer, GetCardExpYear(), 2);
 				}
 				else
 				{
 					writer.f('=');
-					base.n.O(writer, GetCardExpYear(), 2);
-					base.n.O(writer, GetCardExpMonth(), 2);
+					base.Formatter.O(writer, GetCardExpYear(), 2);
+					base.Formatter.O(writer, GetCardExpMonth(), 2);
 				}
 				writer.Z(28);
 			}
-			base.n.a(writer, GetTransactionDate(), 4);
+			base.Formatter.a(writer, GetTransactionDate(), 4);
 			writer.Z(28);
-			if (base.h(GetProductCode()) > 0)
+			if (base.D(GetProductCode()) > 0)
 			{
 				writer.r(GetProductCode());
 				writer.Z(28);
@@ -1862,7 +1862,7 @@ namespace PaymentGateway
 				writer.r(GetServiceIndicator());
 				writer.Z(28);
 			}
-			if (base.h(GetTicketNumber()) > 0)
+			if (base.D(GetTicketNumber()) > 0)
 			{
 				writer.r(GetTicketNumber());
 				writer.Z(28);
@@ -1878,15 +1878,15 @@ namespace PaymentGateway
 				// gets S014.
 				default:
 					hasAdditionalData = true;
-					base.n.B(writer, "S014");
-					base.n.Y(writer, GetResponseAci(), 1);
-					base.n.Y(writer, GetTransactionId(), 15);
-					base.n.Y(writer, GetValidationCode(), 4);
-					base.n.Y(writer, GetMsdi(), 1);
+					base.Formatter.B(writer, "S014");
+					base.Formatter.Y(writer, GetResponseAci(), 1);
+					base.Formatter.Y(writer, GetTransactionId(), 15);
+					base.Formatter.Y(writer, GetValidationCode(), 4);
+					base.Formatter.Y(writer, GetMsdi(), 1);
 					if (GetCardBrand() == 2)
 					{
 						writer.f(' ');
-						base.n.Y(writer, "", 12);
+						base.Formatter.Y(writer, "", 12);
 					}
 					else
 					{
@@ -1907,9 +1907,9 @@ namespace PaymentGateway
 							indicator = 65;
 						}
 						writer.Z(indicator);
-						base.n.a(writer, GetAuthorizedAmount(), 12);
+						base.Formatter.a(writer, GetAuthorizedAmount(), 12);
 					}
-					base.n.a(writer, GetTotalAuthorizedAmount(), 12);
+					base.Formatter.a(writer, GetTotalAuthorizedAmount(), 12);
 					break;
 				case 3:
 				case 4:
@@ -1921,65 +1921,65 @@ namespace PaymentGateway
 				// brands 4, 5 or 6. The cardholder name slot is always written as 26 blanks.
 				if (msdi.c("H") && GetCardBrand() != 4 && GetCardBrand() != 5 && GetCardBrand() != 6)
 				{
-					base.n.B(writer, "S020");
-					base.n.L(writer, InvoiceNumber.S(), 12, ' ', 1);
-					base.n.L(writer, RoomNumber.S(), 6, ' ', 1);
-					base.n.L(writer, ReferenceNumber.S(), 9, ' ', 1);
+					base.Formatter.B(writer, "S020");
+					base.Formatter.L(writer, InvoiceNumber.S(), 12, ' ', 1);
+					base.Formatter.L(writer, RoomNumber.S(), 6, ' ', 1);
+					base.Formatter.L(writer, ReferenceNumber.S(), 9, ' ', 1);
 					if (GetCardBrand() == 3)
 					{
-						base.n.O(writer, ProgramIndicator, 1);
+						base.Formatter.O(writer, ProgramIndicator, 1);
 					}
 					else
 					{
-						base.n.v(writer, ' ');
+						base.Formatter.v(writer, ' ');
 					}
-					base.n.L(writer, ArrivalDate.S(), 6, '0', 2);
-					base.n.L(writer, DepartureDate.S(), 6, '0', 2);
-					base.n.L(writer, RoomRate.S(), 9, '0', 2);
+					base.Formatter.L(writer, ArrivalDate.S(), 6, '0', 2);
+					base.Formatter.L(writer, DepartureDate.S(), 6, '0', 2);
+					base.Formatter.L(writer, RoomRate.S(), 9, '0', 2);
 					TextBuffer emptyName = new TextBuffer();
-					base.n.L(writer, emptyName.S(), 26, ' ', 1);
-					base.n.O(writer, StayDuration, 2);
+					base.Formatter.L(writer, emptyName.S(), 26, ' ', 1);
+					base.Formatter.O(writer, StayDuration, 2);
 					switch (PrestigiousIndicator)
 					{
 					case 1:
-						base.n.B(writer, "D");
+						base.Formatter.B(writer, "D");
 						break;
 					case 2:
-						base.n.B(writer, "B");
+						base.Formatter.B(writer, "B");
 						break;
 					case 3:
-						base.n.B(writer, "S");
+						base.Formatter.B(writer, "S");
 						break;
 					default:
-						base.n.B(writer, " ");
+						base.Formatter.B(writer, " ");
 						break;
 					}
 					if (GetCardBrand() == 1 || GetCardBrand() == 7)
 					{
-						base.n.f(writer, ExtraCharges, 6, ' ', 1);
-						base.n.O(writer, NoShow ? 1 : 0, 1);
+						base.Formatter.L(writer, ExtraCharges, 6, ' ', 1);
+						base.Formatter.O(writer, NoShow ? 1 : 0, 1);
 					}
 					else
 					{
-						base.n.c(writer, 32, 6, ' ', 1);
-						base.n.O(writer, 0, 1);
+						base.Formatter.L(writer, 32, 6, ' ', 1);
+						base.Formatter.O(writer, 0, 1);
 					}
 				}
 				if (GetIndustryType() == 4)
 				{
 					hasAdditionalData = true;
 					writer.r("S036");
-					base.n.Y(writer, GetEci(), 1);
-					base.n.a(writer, GetAdditionalData(), 10);
-					base.n.Y(writer, GetPurchaseIdentifier(), 15);
-					base.n.Y(writer, GetResponseAvs(), 1);
+					base.Formatter.Y(writer, GetEci(), 1);
+					base.Formatter.a(writer, GetAdditionalData(), 10);
+					base.Formatter.Y(writer, GetPurchaseIdentifier(), 15);
+					base.Formatter.Y(writer, GetResponseAvs(), 1);
 					writer.f('1');
-					base.n.O(writer, GetInstallmentCount(), 2);
-					base.n.O(writer, GetInstallmentNumber(), 2);
+					base.Formatter.O(writer, GetInstallmentCount(), 2);
+					base.Formatter.O(writer, GetInstallmentNumber(), 2);
 					writer.f('Y');
 					writer.r("S050");
 					writer.f('0');
-					base.n.Y(writer, GetEci(), 1);
+					base.Formatter.Y(writer, GetEci(), 1);
 					writer.f('0');
 				}
 				if (GetCardBrand() == 1 || GetCardBrand() == 7)
@@ -1988,7 +1988,7 @@ namespace PaymentGateway
 					writer.r("S0VI");
 					writer.r("004");
 					writer.r("CR");
-					base.n.u(writer, cardLevelResults, 2);
+					base.Formatter.u(writer, cardLevelResults, 2);
 				}
 				if (GetCardBrand() == 3)
 				{
@@ -1996,20 +1996,20 @@ namespace PaymentGateway
 					writer.r("S0AX");
 					writer.r("032");
 					writer.r("01");
-					base.n.Y(writer, GetTransactionId(), 15);
+					base.Formatter.Y(writer, GetTransactionId(), 15);
 					writer.Z(29);
 					writer.r("02");
-					base.n.Y(writer, GetPosData(), 12);
+					base.Formatter.Y(writer, GetPosData(), 12);
 				}
 			}
 			if (includeDcc)
 			{
 				hasAdditionalData = true;
 				writer.r("S070");
-				base.n.Y(writer, GetDccIndicator(), 1);
-				base.n.Y(writer, dccIndicator.c("1") ? GetDccTimeZone() : "", 3);
-				base.n.a(writer, dccIndicator.c("1") ? GetDccConversionRate() : "", 13);
-				base.n.a(writer, dccIndicator.c("1") ? GetDccUsAmount() : "", 12);
+				base.Formatter.Y(writer, GetDccIndicator(), 1);
+				base.Formatter.Y(writer, dccIndicator.c("1") ? GetDccTimeZone() : "", 3);
+				base.Formatter.a(writer, dccIndicator.c("1") ? GetDccConversionRate() : "", 13);
+				base.Formatter.a(writer, dccIndicator.c("1") ? GetDccUsAmount() : "", 12);
 			}
 			if (UsesTransArmor())
 			{
@@ -2034,7 +2034,7 @@ namespace PaymentGateway
 				}
 				writer.Z(28);
 			}
-			base.n.O(writer, sequence, 3);
+			base.Formatter.O(writer, sequence, 3);
 			// When DCC applies, the year-first date stamp and time follow the sequence number,
 			// with the currency code added when one is set.
 			if (includeDcc)
@@ -2052,7 +2052,7 @@ namespace PaymentGateway
 				if (currencyCode.v() > 0)
 				{
 					writer.Z(28);
-					base.n.Y(writer, GetCurrencyCode(), 3);
+					base.Formatter.Y(writer, GetCurrencyCode(), 3);
 				}
 			}
 			return 0;
@@ -2082,10 +2082,10 @@ namespace PaymentGateway
 		{
 			int num = 0;
 			TextBuffer data = new TextBuffer();
-			SetCardEntryDataSource(input.M());
-			if (input.S())
+			SetCardEntryDataSource(input.EntryDataSource());
+			if (input.HasTrack1Data())
 			{
-				data.g(input.Q());
+				data.g(input.Track1());
 				if (data.v() == 0)
 				{
 					return 0;
@@ -2111,9 +2111,9 @@ namespace PaymentGateway
 				expiration.v(data.tV(secondSeparator + 3), 2);
 				SetCardExpMonth(expiration.h());
 			}
-			else if (input.bI())
+			else if (input.HasTrack2Data())
 			{
-				data.g(input.Q());
+				data.g(input.Track1());
 				if (data.v() == 0)
 				{
 					return 0;
@@ -2136,10 +2136,10 @@ namespace PaymentGateway
 			}
 			else
 			{
-				SetCardEntryDataSource(input.M());
-				SetCardNumber(input.g());
-				SetCardExpMonth(input.J());
-				SetCardExpYear(input.W());
+				SetCardEntryDataSource(input.EntryDataSource());
+				SetCardNumber(input.AccountNumber());
+				SetCardExpMonth(input.ExpirationMonth());
+				SetCardExpYear(input.ExpirationYear());
 			}
 			return num;
 		}

@@ -53,7 +53,7 @@ internal sealed class FdmsSettlement : FdmsTransaction
     if (events != null) events.FireDisconnected(ae,ag);
   }
   public SettlementResponseData BuildRequest() {
-    return new SettlementResponseData(base.M(),base.S(),GetStatusText(),this.GetTransactionNumber());
+    return new SettlementResponseData(base.GetReturnStatus(),base.GetReturnCode(),GetStatusText(),this.GetTransactionNumber());
   }
   public ObjectList GetDetailRecords() {return detailRecords;}
   public string GetTransactionNumber() {return GetResponseText();}
@@ -83,7 +83,7 @@ internal sealed class FdmsSettlement : FdmsTransaction
     hasDccRecords=false;
     useEnhancedSettlement=false;
     detailRecords.Clear();
-    rk("https://staging1.datawire.net/sd/");
+    SetUrl("https://staging1.datawire.net/sd/");
     return 0;
   }
   protected internal override string ReadSetting(FieldReader ae) {
@@ -146,7 +146,7 @@ sequenceNumber=0;
     // result.
     SendRecordBuilder(ah,2
 );
-return ProcessResponse(((IMerchantSettings)this).r.c());
+return ProcessResponse(((IMerchantSettings)this).Response.c());
   }
   public override int ValidateRequiredFields() {
     if (GetDetailCount()==0) throw new EngineException(593,"No detail records to settle.");
@@ -168,12 +168,12 @@ sequenceNumber=(ae=(sequenceNumber)
     return 0;
   }
   public int ClearBuffers() {
-    ((IMerchantSettings)this).F.q();
+    ((IMerchantSettings)this).ReturnStatus.q();
     responseText.q();
-    ResponseStrings.y();
-    base.l.q();
+    Response.y();
+    base.ReturnCode.q();
     statusText.q();
-    ResponseStrings.y();
+    Response.y();
     return 0;
   }
   private int WriteEnhancedHeader(RecordWriter2 ae) {
@@ -185,9 +185,9 @@ this.recordIndex=0;
 ae.r('E'+string.Empty+
 '.'+string.Empty
 );
-    FieldWriter.a(ae,base.u(),12
+    FieldWriter.a(ae,base.GetMerchantNumber(),12
 );
-    FieldWriter.Y(ae,W(),6
+    FieldWriter.Y(ae,GetTerminalId(),6
 );
 ae.r(ag+(string.Empty));
 ae.r("98"+string.Empty
@@ -231,9 +231,9 @@ this.recordIndex=0;
 );
     FieldWriter.B(ae,"."+string.Empty
 );
-    FieldWriter.a(ae,base.u(),12
+    FieldWriter.a(ae,base.GetMerchantNumber(),12
 );
-    FieldWriter.Y(ae,W(),6
+    FieldWriter.Y(ae,GetTerminalId(),6
 );
     FieldWriter.E(ae,28
 );
@@ -435,7 +435,7 @@ bn=0;
 );
 
     try {
-      ProcessResponse(((IMerchantSettings)this).r.c());
+      ProcessResponse(((IMerchantSettings)this).Response.c());
     }
     catch (EngineException an) {
       errorIndex=ah;
@@ -475,7 +475,7 @@ ah=0;
     FieldWriter.O(true);
 
     NextTransactionNumber();
-    return Q(ae,ag,ah
+    return SendSessionTransaction(ae,ag,ah
 );
   }
   /// <summary>

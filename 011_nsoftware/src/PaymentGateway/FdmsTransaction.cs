@@ -78,12 +78,12 @@ namespace PaymentGateway
 		public override int ResetState()
 		{
 			base.ResetState();
-			g("");
+			SetDeviceId("");
 			W("");
-			this.t("");
+			this.SetTerminalId("");
 			ReadTransactionField("");
 			this.SetPlatform(0);
-			this.rk("");
+			this.SetUrl("");
 			this.allowPartialAuths = false;
 			this.Lr(0);
 			this.transArmor.c();
@@ -139,7 +139,7 @@ namespace PaymentGateway
 			{
 				if (field.y())
 				{
-					return base.r.c();
+					return base.Response.c();
 				}
 			}
 			else if (field.c("AllowPartialAuths"))
@@ -229,7 +229,7 @@ namespace PaymentGateway
 		public int SubmitTransaction(string request, int length)
 		{
 			ValidateRequiredFields();
-			v(request, length);
+			SendTransaction(request, length);
 			// The transaction number is checked before the request is handed to v, so a missing
 			// number fails before anything is sent.
 			return 0;
@@ -300,7 +300,7 @@ namespace PaymentGateway
 							}
 							else
 							{
-								if (0 != A(identifiers.k(i), "0B", 2))
+								if (0 != ComparePrefix(identifiers.k(i), "0B", 2))
 								{
 									field.g("0B");
 								}
@@ -329,15 +329,15 @@ namespace PaymentGateway
 		/// </summary>
 		public int GetEntryDataSourceType(int entryDataSource)
 		{
-			if (CardData2.kk(entryDataSource))
+			if (CardData2.IsCardPresentSource(entryDataSource))
 			{
 				return 0;
 			}
-			if (CardData2.kj(entryDataSource))
+			if (CardData2.IsTrack1Source(entryDataSource))
 			{
 				return 1;
 			}
-			if (CardData2.kT(entryDataSource))
+			if (CardData2.IsTrack2Source(entryDataSource))
 			{
 				return 2;
 			}
@@ -387,8 +387,8 @@ namespace PaymentGateway
 			int result = 0;
 			FieldWriter.v(writer, 'K');
 			FieldWriter.B(writer, ".");
-			FieldWriter.a(writer, this.u(), 12);
-			FieldWriter.Y(writer, this.W(), 6);
+			FieldWriter.a(writer, this.GetMerchantNumber(), 12);
+			FieldWriter.Y(writer, this.GetTerminalId(), 6);
 			FieldWriter.E(writer, 28);
 			this.transArmor.f(writer);
 			FieldWriter.E(writer, 28);
@@ -411,8 +411,8 @@ namespace PaymentGateway
 			int result = 0;
 			FieldWriter.v(writer, 'O');
 			FieldWriter.B(writer, ".");
-			FieldWriter.a(writer, this.u(), 12);
-			FieldWriter.Y(writer, this.W(), 6);
+			FieldWriter.a(writer, this.GetMerchantNumber(), 12);
+			FieldWriter.Y(writer, this.GetTerminalId(), 6);
 			FieldWriter.E(writer, 28);
 			this.transArmor.J(writer, sourceType);
 			FieldWriter.E(writer, 28);
@@ -436,7 +436,7 @@ namespace PaymentGateway
 					FieldWriter.B(writer, cardData);
 				}
 			}
-			this.transArmor.a(writer, sourceType, cardData, this.W());
+			this.transArmor.a(writer, sourceType, cardData, this.GetTerminalId());
 			FieldWriter.E(writer, 28);
 			return result;
 		}
@@ -448,11 +448,11 @@ namespace PaymentGateway
 		private int SendTokenRequest(string request, int length)
 		{
 			int result = 0;
-			if (this.j.c(""))
+			if (this.MerchantNumber.c(""))
 			{
 				throw new EngineException(593, "You must specify a MerchantNumber (MID).");
 			}
-			if (this.T.c(""))
+			if (this.MerchantTerminal.c(""))
 			{
 				throw new EngineException(593, "You must specify a MerchantTerminalId (TID).");
 			}
@@ -460,7 +460,7 @@ namespace PaymentGateway
 			{
 				throw new EngineException(593, "You must specify a TransactionNumber.");
 			}
-			this.v(request, length);
+			this.SendTransaction(request, length);
 			return result;
 		}
 
@@ -468,9 +468,9 @@ namespace PaymentGateway
 		{
 			XmlDocumentReader document = new XmlDocumentReader(null, new object());
 			document.p(true);
-			document.g(ResponseStrings.c());
+			document.g(Response.c());
 			this.ParseResponsePayload(ResponseXmlReader.B(document, "/Response/TransactionResponse/Payload"));
-			return this.Z(document);
+			return this.ValidateResponse(document);
 		}
 
 		private int ParseResponsePayload(string payload)

@@ -7,7 +7,7 @@ namespace PaymentGateway
     /// This holds level-2 purchase data as text fields written through StringHelper, plus an int
     /// state that StateIndex maps to an index.
     /// </summary>
-    internal sealed class Level2Data4 : System.ICloneable
+    internal class Level2Data4 : System.ICloneable
     {
         private int state;
 
@@ -213,18 +213,18 @@ namespace PaymentGateway
     }
 
     /// <summary>
-    /// This holds card details. Every setter except SetTrack2 returns the result of its helper
+    /// This holds an alternate merchant. Every setter except SetMerchantCity returns the result of its helper
     /// call.
     /// </summary>
     internal sealed class MerchantDetails : System.ICloneable
     {
-        private TextBuffer accountNumber = new TextBuffer();
-        private TextBuffer expiryDate = new TextBuffer();
-        private TextBuffer authCode = new TextBuffer();
-        private TextBuffer serviceCode = new TextBuffer();
-        private TextBuffer track2 = new TextBuffer();
-        private TextBuffer cvv = new TextBuffer();
-        private TextBuffer reference = new TextBuffer();
+        private TextBuffer merchantName = new TextBuffer();
+        private TextBuffer merchantAddress = new TextBuffer();
+        private TextBuffer merchantCountry = new TextBuffer();
+        private TextBuffer merchantCounty = new TextBuffer();
+        private TextBuffer merchantCity = new TextBuffer();
+        private TextBuffer merchantState = new TextBuffer();
+        private TextBuffer merchantPostalCode = new TextBuffer();
         private StringHelper helper = new StringHelper();
 
         public MerchantDetails()
@@ -232,79 +232,79 @@ namespace PaymentGateway
             this.Reset();
         }
 
-        public string AccountNumber()
+        public string MerchantName()
         {
-            return accountNumber.S();
+            return merchantName.S();
         }
 
-        public int SetAccountNumber(string value)
+        public int SetMerchantName(string value)
         {
             return helper.W(accountNumber, value, 25);
         }
-        public string ExpiryDate()
+        public string MerchantAddress()
         {
-            return expiryDate.S();
+            return merchantAddress.S();
         }
-        public int SetExpiryDate(string value)
+        public int SetMerchantAddress(string value)
         {
             return helper.W(expiryDate, value, 20);
         }
-        public string AuthCode()
+        public string MerchantCountry()
         {
-            return authCode.S();
+            return merchantCountry.S();
         }
-        public int SetAuthCode(string value)
+        public int SetMerchantCountry(string value)
         {
             return helper.D(authCode, value, 3, 3, 2);
         }
-        public string ServiceCode()
+        public string MerchantCounty()
         {
-            return serviceCode.S();
+            return merchantCounty.S();
         }
-        public int SetServiceCode(string value)
+        public int SetMerchantCounty(string value)
         {
             return helper.D(serviceCode, value, 3, 3, 1);
         }
-        public string Track2()
+        public string MerchantCity()
         {
-            return track2.S();
+            return merchantCity.S();
         }
-        public void SetTrack2(string value)
+        public void SetMerchantCity(string value)
         {
-            helper.W(track2, value, 30);
-            // This runs after every write to track2, including the empty one made by Reset.
-            track2.y();
+            helper.W(merchantCity, value, 30);
+            // This runs after every write to merchantCity, including the empty one made by Reset.
+            merchantCity.y();
         }
-        public string Cvv()
+        public string MerchantState()
         {
-            return cvv.S();
+            return merchantState.S();
         }
-        public int SetCvv(string value)
+        public int SetMerchantState(string value)
         {
             return helper.D(cvv, value, 2, 2, 1);
         }
-        public string Reference()
+        public string MerchantPostalCode()
         {
-            return reference.S();
+            return merchantPostalCode.S();
         }
-        public int SetReference(string value)
+        public int SetMerchantPostalCode(string value)
         {
             return helper.W(reference, value, 9);
         }
 
         /// <summary>
-        /// Each field is cleared through its own setter, so track2 also gets the follow-up call
-        /// made in SetTrack2.
+        /// Each field is cleared through its own setter, so merchantCity also gets the follow-up call
+        /// made in SetMerchantCity.
         /// </summary>
         public void Reset()
         {
-            SetAccountNumber("");
-            SetExpiryDate("");
-            this.SetAuthCode("");
-            this.SetServiceCode("");
-            SetTrack2("");
-            SetCvv("");
-            this.SetReference("");
+            SetMerchantName("");
+            SetMerchantAddress("");
+            this.SetMerchantCountry("");
+            this.SetMerchantCounty("");
+            SetMerchantCity("");
+            SetMerchantState("");
+            this.SetMerchantPostalCode("");
         }
         /// <summary>
         /// MemberwiseClone copies field values only. Fields holding references point to the same
@@ -1200,7 +1200,7 @@ namespace PaymentGateway
     /// <summary>
     /// This is a name and value pair. Both parts are plain strings stored exactly as given.
     /// </summary>
-    internal sealed class NameValuePair2 : System.ICloneable
+    internal class NameValuePair2 : System.ICloneable
     {
         /// <summary>
         /// MemberwiseClone copies both string references into the new pair.

@@ -53,6 +53,10 @@ namespace PaymentGateway {
 			return Put(target, Fit(text, width, '0', 2));
 		}
 
+		public static int a(object target, TextBuffer text, int width) {
+			return a(target, text.S(), width);
+		}
+
 		/// <summary>A number, zero-padded to <paramref name="width"/> digits.</summary>
 		public static int O(object target, int value, int width) {
 			return Put(target, Fit(value.ToString(), width, '0', 2));
@@ -70,6 +74,14 @@ namespace PaymentGateway {
 		/// <summary>A field of <paramref name="width"/> characters padded with <paramref name="pad"/> as <paramref name="mode"/> says (see Fit).</summary>
 		public static int L(object target, string text, int width, char pad, int mode) {
 			return Put(target, Fit(text, width, pad, mode));
+		}
+
+		public static int L(object target, TextBuffer text, int width) {
+			return L(target, text.S(), width);
+		}
+
+		public static int L(object target, TextBuffer text, int width, char pad, int mode) {
+			return L(target, text.S(), width, pad, mode);
 		}
 
 		public static int L(object target, int value, int width, char pad, int mode) {
@@ -140,6 +152,27 @@ namespace PaymentGateway {
 			return value >= '0' && value <= '9';
 		}
 
+		/// <summary>
+		/// The CVPresence value of a Global Payments request for a card's CVV presence: 0 not
+		/// provided, 1 provided, 2 illegible, 3 not on the card.
+		/// </summary>
+		public static string nq(int cvvPresence) {
+			switch (cvvPresence) {
+			case 1: return "Submitted";
+			case 2: return "Illegible";
+			case 3: return "NotPresent";
+			default: return "NotSubmitted";
+			}
+		}
+
+		/// <summary>
+		/// The EntryMode value of a Global Payments request for a card's entry data source: the
+		/// track sources (0, 1, 5, 6, 9) are swiped, the others keyed.
+		/// </summary>
+		public static string nw(int entryDataSource) {
+			return CardData2.IsCardPresentSource(entryDataSource) ? "Manual" : "Swiped";
+		}
+
 		/// <summary>Sets <paramref name="target"/>; a value longer than <paramref name="maxLength"/> is an error.</summary>
 		public static int W(TextBuffer target, string value, int maxLength) {
 			if (value != null && value.Length > maxLength) {
@@ -202,6 +235,8 @@ namespace PaymentGateway {
 		public int O(object target, int value, int width) { return FieldWriter.O(target, value, width); }
 		public int s(object target, long value, int width) { return FieldWriter.s(target, value, width); }
 		public int L(object target, string text, int width, char pad, int mode) { return FieldWriter.L(target, text, width, pad, mode); }
+		public int L(object target, TextBuffer text, int width, char pad, int mode) { return FieldWriter.L(target, text, width, pad, mode); }
+		public int a(object target, TextBuffer text, int width) { return FieldWriter.a(target, text, width); }
 		public int L(object target, int value, int width, char pad, int mode) { return FieldWriter.L(target, value, width, pad, mode); }
 		public int L(object target, long value, int width, char pad, int mode) { return FieldWriter.L(target, value, width, pad, mode); }
 		public int g(object target) { return FieldWriter.g(target); }
@@ -212,6 +247,8 @@ namespace PaymentGateway {
 		public int W(TextBuffer target, string value, int maxLength) { return FieldWriter.W(target, value, maxLength); }
 		public int B(TextBuffer target, string value, int maxLength, int type) { return FieldWriter.B(target, value, maxLength, type); }
 		public int D(TextBuffer target, string value, int minLength, int maxLength, int type) { return FieldWriter.D(target, value, minLength, maxLength, type); }
+		public bool Z(string value) { return FieldWriter.Z(value); }
+		public bool nL(char value) { return FieldWriter.nL(value); }
 	}
 }
 

@@ -393,7 +393,7 @@ namespace PaymentGateway {
 		public override int ResetState() {
 			base.ResetState();
 			this.response.LV();
-			this.card.bN();
+			this.card.ResetCard();
 			this.alternateMerchantId.q();
 			this.cardAvailableDate.q();
 			this.cardExpirationDate.q();
@@ -409,11 +409,11 @@ namespace PaymentGateway {
 			this.voidType = 0;
 			this.transactionCode = 0;
 			this.lastTransactionCode = 0;
-			this.z(30);
-			this.rk("https://staging1.datawire.net/sd/");
+			this.SetTimeout(30);
+			this.SetUrl("https://staging1.datawire.net/sd/");
 			this.SetTransactionNumber("");
 			this.lockType = 0;
-			base.u("YOUR_APP_ID");
+			base.SetAppId("YOUR_APP_ID");
 			this.checkTransNum = true;
 			this.isRetailTransaction = true;
 			this.echoBack.q();
@@ -443,7 +443,7 @@ namespace PaymentGateway {
 			else {
 				if (reader.c("ResponseData")) {
 					if (reader.y()) {
-						return ResponseStrings.c();
+						return Response.c();
 					}
 					else {
 						this.ParseResponseFields(reader.c());
@@ -694,7 +694,7 @@ namespace PaymentGateway {
 				throw new PaymentGateway.EngineException(593, "Card cannot be null.");
 			}
 			if (this.transactionCode != 10) {
-				if (!(((((PaymentGateway.IEngineAccess)(this)).D(this.card.Q()) > 0) || (((PaymentGateway.IEngineAccess)(this)).D(this.card.g()) > 0)))) {
+				if (!(((((PaymentGateway.IEngineAccess)(this)).D(this.card.Track1()) > 0) || (((PaymentGateway.IEngineAccess)(this)).D(this.card.AccountNumber()) > 0)))) {
 					throw new PaymentGateway.EngineException(593, "You must specify MagneticStripe or Number of card.");
 				}
 			}
@@ -709,10 +709,10 @@ namespace PaymentGateway {
 			if ((this.cardAvailableDate.v() > 0) && !((this.cardAvailableDate.v() == 8) && PaymentGateway.FieldWriter.Z(this.cardAvailableDate.S()))) {
 				throw new PaymentGateway.EngineException(593, "If specified, the Card Available Date must be eight numeric digits. Format is MMDDYYYY.");
 			}
-			if (base.j.c("")) {
+			if (base.MerchantNumber.c("")) {
 				throw new PaymentGateway.EngineException(593, "You must specify a MerchantNumber (MID).");
 			}
-			if (base.T.c("")) {
+			if (base.MerchantTerminal.c("")) {
 				throw new PaymentGateway.EngineException(593, "You must specify a MerchantTerminalId (TID).");
 			}
 			if (base.V.c("")) {
@@ -890,12 +890,12 @@ namespace PaymentGateway {
 			writer.r("13");
 			this.AppendDate(writer);
 			if (this.transactionCode != 10) {
-				if (((PaymentGateway.IEngineAccess)(this)).D(this.card.Q()) > 0) {
-					this.AppendToken(writer, "35", this.card.Q());
+				if (((PaymentGateway.IEngineAccess)(this)).D(this.card.Track1()) > 0) {
+					this.AppendToken(writer, "35", this.card.Track1());
 				}
 				else {
-					if (((PaymentGateway.IEngineAccess)(this)).D(this.card.g()) > 0) {
-						this.AppendToken(writer, "70", this.card.g());
+					if (((PaymentGateway.IEngineAccess)(this)).D(this.card.AccountNumber()) > 0) {
+						this.AppendToken(writer, "70", this.card.AccountNumber());
 					}
 					else {
 						throw new PaymentGateway.EngineException(-1, "Card number or magnetic stripe must be set.");
@@ -985,7 +985,7 @@ namespace PaymentGateway {
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public override int WriteRequestBody(PaymentGateway.RecordWriter2 writer) {
 			int result = ((int)((long)(0)));
-			if (!(this.isRetailTransaction) && (((PaymentGateway.IEngineAccess)(this)).D(this.card.Q()) > 0)) {
+			if (!(this.isRetailTransaction) && (((PaymentGateway.IEngineAccess)(this)).D(this.card.Track1()) > 0)) {
 				throw new PaymentGateway.EngineException(593, "MagneticStripe Data cannot be specified when IsRetailTransaction is False.");
 			}
 			this.WriteHeader(writer);
@@ -1002,7 +1002,7 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public override int OnTransactionResult(string responseText) {
-			((PaymentGateway.IMerchantSettings)(this)).r.h(responseText);
+			((PaymentGateway.IMerchantSettings)(this)).Response.h(responseText);
 			PaymentGateway.CsvSplitter splitter = new PaymentGateway.CsvSplitter();
 			byte[] separators;
 			PaymentGateway.TextBuffer field;
@@ -1013,11 +1013,11 @@ namespace PaymentGateway {
 			field = new PaymentGateway.TextBuffer();
 			field.g(splitter.O());
 			if (!field.c("40")) {
-				this.a(new PaymentGateway.EngineException(519, "Invalid Version and Format number returned in response."));
+				this.ReportError(new PaymentGateway.EngineException(519, "Invalid Version and Format number returned in response."));
 			}
 			field.g(splitter.O());
 			if (!field.c("0900")) {
-				this.a(new PaymentGateway.EngineException(519, "Invalid Response Indicator returned in response."));
+				this.ReportError(new PaymentGateway.EngineException(519, "Invalid Response Indicator returned in response."));
 			}
 			while (splitter.u()) {
 				field.g(splitter.O());
@@ -1074,7 +1074,7 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		private string DescribeResponseCode(string code) {
-			if (this.h(code, "00") == ((int)((long)(0)))) {
+			if (this.CompareText(code, "00") == ((int)((long)(0)))) {
 				return "Completed OK.";
 			}
 			switch (((PaymentGateway.IEngineAccess)(this)).W(code)) {
@@ -1220,13 +1220,13 @@ namespace PaymentGateway {
 			return "Unknown response code.";
 		}
 		private char GetEntryMode() {
-			if ((this.card.M() == 5) || (this.card.M() == 6)) {
+			if ((this.card.EntryDataSource() == 5) || (this.card.EntryDataSource() == 6)) {
 				return 'W';
 			}
-			if (this.card.S() || this.card.bI()) {
+			if (this.card.HasTrack1Data() || this.card.HasTrack2Data()) {
 				return 'M';
 			}
-			if (this.card.p()) {
+			if (this.card.IsCardPresent()) {
 				return 'E';
 			}
 			return 'U';

@@ -29,46 +29,46 @@ namespace PaymentGateway {
 			merchantInfo = ae;
 		}
 		public string GetMerchantBankId() {
-			return merchantInfo.r();
+			return merchantInfo.GetBankId();
 		}
 		public string GetMerchantCategoryCode() {
-			return merchantInfo.c();
+			return merchantInfo.GetCategoryCode();
 		}
 		public string GetMerchantName() {
-			return merchantInfo.h();
+			return merchantInfo.GetCity();
 		}
 		public string GetCountryCode() {
-			return merchantInfo.t();
+			return merchantInfo.GetCountryCode();
 		}
 		public string GetCurrencyCode() {
-			return merchantInfo.W();
+			return merchantInfo.GetCurrencyCode();
 		}
 		public string GetMerchantLanguage() {
-			return merchantInfo.D();
+			return merchantInfo.GetLanguage();
 		}
 		public string GetMerchantSiteId() {
-			return merchantInfo.k();
+			return merchantInfo.GetName();
 		}
 		public string GetMerchantNumber() {
-			return merchantInfo.ro();
+			return merchantInfo.GetNumber();
 		}
 		public string GetMerchantRegion() {
-			return merchantInfo.rr();
+			return merchantInfo.GetServicePhone();
 		}
 		public string GetMerchantChannel() {
-			return merchantInfo.rx();
+			return merchantInfo.GetState();
 		}
 		public string GetStoreNumber() {
-			return merchantInfo.rY();
+			return merchantInfo.GetStoreNumber();
 		}
 		public string GetTerminalNumber() {
-			return merchantInfo.rL();
+			return merchantInfo.GetTerminalNumber();
 		}
 		public string GetMerchantGroup() {
-			return merchantInfo.rc();
+			return merchantInfo.GetTimeZone();
 		}
 		public string GetMerchantTag() {
-			return merchantInfo.rq();
+			return merchantInfo.GetZip();
 		}
 		public string GetDeviceCode() {
 			return DeviceFields.S();
@@ -77,7 +77,7 @@ namespace PaymentGateway {
 			return this.HostFields.S();
 		}
 		public int GetPort() {
-			return this.UH();
+			return this.GetRemotePort();
 		}
 		public int GetTransactionNumber() {
 			return transactionNumber;
@@ -86,7 +86,7 @@ namespace PaymentGateway {
 			return this.HostFields.g(ae);
 		}
 		public void SetPort(int ae) {
-			FH(ae);
+			SetRemotePort(ae);
 		}
 		/// <summary>
 		/// Accepts 0..9999 inclusive; any other value throws 502 and leaves the current number
@@ -797,9 +797,9 @@ namespace PaymentGateway {
 					if (!ag) {
 						ag = !ae.y();
 						if (!ag)
-							return "" + this.UH();
+							return "" + this.GetRemotePort();
 						else {
-							FH(ae.Q());
+							SetRemotePort(ae.Q());
 							return "";
 						}
 					}

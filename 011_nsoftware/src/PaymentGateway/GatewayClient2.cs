@@ -263,21 +263,21 @@ namespace PaymentGateway
 		protected internal int GetCardTypeCode(string code)
 		{
 			int result = 0;
-			bool boolVal = !(O(code, "10") == 0);
+			bool boolVal = !(CompareText(code, "10") == 0);
 			if (!boolVal)
 			{
 				result = 1;
 			}
 			else
 			{
-				boolVal = !(O(code, "13") == 0);
+				boolVal = !(CompareText(code, "13") == 0);
 				if (!boolVal)
 				{
 					result = 2;
 				}
 				else
 				{
-					boolVal = !(O(code, "19") == 0);
+					boolVal = !(CompareText(code, "19") == 0);
 					if (!boolVal)
 					{
 						result = 3;

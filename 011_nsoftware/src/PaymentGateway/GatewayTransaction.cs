@@ -73,7 +73,7 @@ namespace PaymentGateway
 
         public EmvTagSet SubmitKeyUpdate()
         {
-            responseData.h(M());
+            responseData.h(GetReturnStatus());
             responseData.f(hE());
             return responseData;
         }
@@ -160,7 +160,7 @@ namespace PaymentGateway
 
         public string GetMerchantNumber()
         {
-            return u();
+            return GetMerchantNumber();
         }
 
         public string GetMerchantId()
@@ -258,7 +258,7 @@ namespace PaymentGateway
             }
             else
             {
-                CardData.bN();
+                CardData.ResetCard();
             }
         }
 
@@ -490,16 +490,16 @@ namespace PaymentGateway
         public override int ResetState()
         {
             base.ResetState();
-            ValidateFdmsPlatform(3);
-            CardData.bN();
+            SetPlatform(3);
+            CardData.ResetCard();
             SetPaymentType("Credit");
             SetIndustryType(1);
-            rk("https://staging1.datawire.net/sd/");
+            SetUrl("https://staging1.datawire.net/sd/");
             SetTppIdParts("YOUR_TPP_ID");
             stan.q();
             purchaseCard.jU();
-            transactionData.jX();
-            altMerchant.y();
+            transactionData.Reset();
+            altMerchant.Reset();
             referenceNumber.q();
             emvData.q();
             D("");
@@ -564,7 +564,7 @@ namespace PaymentGateway
 
         public string GetRawResponse()
         {
-            transactionData.xB(rawResponse);
+            transactionData.WriteXml(rawResponse);
             return rawResponse.S();
         }
 
@@ -576,118 +576,118 @@ namespace PaymentGateway
             }
 
             rawResponse.g(value);
-            transactionData.xt(value);
-            if (((IEngineAccess) this).D(transactionData.kC()) > 0)
+            transactionData.ReadXml(value);
+            if (((IEngineAccess) this).D(transactionData.Payment()) > 0)
             {
-                paymentType.g(transactionData.kC());
+                paymentType.g(transactionData.Payment());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kP()) > 0)
+            if (((IEngineAccess) this).D(transactionData.MerchantName()) > 0)
             {
-                altMerchant.I(transactionData.kP());
+                altMerchant.SetMerchantName(transactionData.MerchantName());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kY()) > 0)
+            if (((IEngineAccess) this).D(transactionData.MerchantAddress()) > 0)
             {
-                altMerchant.W(transactionData.kY());
+                altMerchant.SetMerchantAddress(transactionData.MerchantAddress());
             }
 
-            if (((IEngineAccess) this).D(transactionData.km()) > 0)
+            if (((IEngineAccess) this).D(transactionData.MerchantCity()) > 0)
             {
-                altMerchant.Q(transactionData.km());
+                altMerchant.SetMerchantCity(transactionData.MerchantCity());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kq()) > 0)
+            if (((IEngineAccess) this).D(transactionData.MerchantState()) > 0)
             {
-                altMerchant.p(transactionData.kq());
+                altMerchant.SetMerchantState(transactionData.MerchantState());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kA()) > 0)
+            if (((IEngineAccess) this).D(transactionData.MerchantCounty()) > 0)
             {
-                altMerchant.v(transactionData.kA());
+                altMerchant.SetMerchantCounty(transactionData.MerchantCounty());
             }
 
-            if (((IEngineAccess) this).D(transactionData.ki()) > 0)
+            if (((IEngineAccess) this).D(transactionData.MerchantPostalCode()) > 0)
             {
-                altMerchant.c(transactionData.ki());
+                altMerchant.SetMerchantPostalCode(transactionData.MerchantPostalCode());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kz()) > 0)
+            if (((IEngineAccess) this).D(transactionData.MerchantCountry()) > 0)
             {
-                altMerchant.t(transactionData.kz());
+                altMerchant.SetMerchantCountry(transactionData.MerchantCountry());
             }
 
-            if (transactionData.jj() != -1)
+            if (transactionData.BillPaymentTxnInd() != -1)
             {
-                SetBillPaymentType(transactionData.jj());
+                SetBillPaymentType(transactionData.BillPaymentTxnInd());
             }
 
-            if (((IEngineAccess) this).D(transactionData.jT()) > 0)
+            if (((IEngineAccess) this).D(transactionData.SecurityLevel()) > 0)
             {
-                SetSecurityLevel(transactionData.jT());
+                SetSecurityLevel(transactionData.SecurityLevel());
             }
 
-            if (((IEngineAccess) this).D(transactionData.jV()) > 0)
+            if (((IEngineAccess) this).D(transactionData.TokenType()) > 0)
             {
-                transArmorTokenType.g(transactionData.jV());
+                transArmorTokenType.g(transactionData.TokenType());
             }
 
-            if (((IEngineAccess) this).D(transactionData.jw()) > 0)
+            if (((IEngineAccess) this).D(transactionData.Token()) > 0)
             {
-                transArmorToken.g(transactionData.jw());
+                transArmorToken.g(transactionData.Token());
             }
 
-            if (((IEngineAccess) this).D(transactionData.jl()) > 0)
+            if (((IEngineAccess) this).D(transactionData.XCodeResponse()) > 0)
             {
-                xCodeResponse.g(transactionData.jl());
+                xCodeResponse.g(transactionData.XCodeResponse());
             }
 
-            if (((IEngineAccess) this).D(transactionData.jF()) > 0)
+            if (((IEngineAccess) this).D(transactionData.Aci()) > 0)
             {
-                aci.g(transactionData.jF());
+                aci.g(transactionData.Aci());
             }
 
-            if (((IEngineAccess) this).D(transactionData.js()) > 0)
+            if (((IEngineAccess) this).D(transactionData.AddAmtCashback()) > 0)
             {
-                cashBack.g(transactionData.js());
+                cashBack.g(transactionData.AddAmtCashback());
             }
 
             if (transactionAmount.v() <= 0)
             {
-                transactionAmount.g(transactionData.g());
+                transactionAmount.g(transactionData.TxnAmt());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kU()) > 0)
+            if (((IEngineAccess) this).D(transactionData.TxnCurrency()) > 0)
             {
-                currencyCode.g(transactionData.kU());
+                currencyCode.g(transactionData.TxnCurrency());
             }
 
-            if (((IEngineAccess) this).D(transactionData.jF()) > 0)
+            if (((IEngineAccess) this).D(transactionData.Aci()) > 0)
             {
-                aci.g(transactionData.jF());
+                aci.g(transactionData.Aci());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kw()) > 0)
+            if (((IEngineAccess) this).D(transactionData.AcctNum()) > 0)
             {
-                CardData.X(transactionData.kw());
+                CardData.SetAccountNumber(transactionData.AcctNum());
             }
 
-            if (transactionData.kl() != -1)
+            if (transactionData.ExpYear() != -1)
             {
-                CardData.r(transactionData.kl());
+                CardData.SetExpirationYear(transactionData.ExpYear());
             }
 
-            if (transactionData.kF() != -1)
+            if (transactionData.ExpMonth() != -1)
             {
-                CardData.h(transactionData.kF());
+                CardData.SetExpirationMonth(transactionData.ExpMonth());
             }
 
-            if (transactionData.kD() == -1)
+            if (transactionData.CardEntryDataSource() == -1)
             {
                 return;
             }
 
-            CardData.D(transactionData.kD());
+            CardData.D(transactionData.CardEntryDataSource());
         }
 
         protected internal override string ReadSetting(FieldReader field)
@@ -804,7 +804,7 @@ namespace PaymentGateway
 
             if (field.c("GetTransArmorToken"))
             {
-                RequestToken(CardData.M(), CardData.g(), false);
+                RequestToken(CardData.EntryDataSource(), CardData.AccountNumber(), false);
                 return "";
             }
 
@@ -1027,7 +1027,7 @@ namespace PaymentGateway
                 throw new EngineException(593, "ReferenceNumber must be specified.");
             }
 
-            if ((!paymentType.l("Prepaid") && CardData.p()) && ((IEngineAccess) this).D(CardData.g()) <= 0)
+            if ((!paymentType.l("Prepaid") && CardData.IsCardPresent()) && ((IEngineAccess) this).D(CardData.AccountNumber()) <= 0)
             {
                 throw new EngineException(593, "Card number must be specified.");
             }
@@ -1047,38 +1047,38 @@ namespace PaymentGateway
 
             if (TransactionCode == 2)
             {
-                if ((((IEngineAccess) this).D(transactionData.l()) <= 0 ||
-                     ((IEngineAccess) this).D(transactionData.h()) <= 0 ||
-                     ((IEngineAccess) this).D(transactionData.r()) <= 0 ||
-                     ((IEngineAccess) this).D(transactionData.k()) <= 0) ||
-                    ((IEngineAccess) this).D(transactionData.D()) <= 0)
+                if ((((IEngineAccess) this).D(transactionData.LocalDateTime()) <= 0 ||
+                     ((IEngineAccess) this).D(transactionData.TranDateTime()) <= 0 ||
+                     ((IEngineAccess) this).D(transactionData.Stan()) <= 0 ||
+                     ((IEngineAccess) this).D(transactionData.AuthId()) <= 0) ||
+                    ((IEngineAccess) this).D(transactionData.RespCode()) <= 0)
                 {
                     throw new EngineException(593,
                         "The OrigRespCode, OrigAuthID, OrigSTAN, OrigTranDateTime and OrigLocalDateTime must be specified.");
                 }
 
-                if (((IEngineAccess) this).D(transactionData.g()) <= 0)
+                if (((IEngineAccess) this).D(transactionData.TxnAmt()) <= 0)
                 {
                     throw new EngineException(593, "The additional amount must be specified.");
                 }
             }
             else if (TransactionCode == 7)
             {
-                if (((IEngineAccess) this).D(transactionData.l()) <= 0 ||
-                    ((IEngineAccess) this).D(transactionData.h()) <= 0 ||
-                    ((IEngineAccess) this).D(transactionData.r()) <= 0)
+                if (((IEngineAccess) this).D(transactionData.LocalDateTime()) <= 0 ||
+                    ((IEngineAccess) this).D(transactionData.TranDateTime()) <= 0 ||
+                    ((IEngineAccess) this).D(transactionData.Stan()) <= 0)
                 {
                     throw new EngineException(593,
                         "The OrigSTAN, OrigTranDateTime and OrigLocalDateTime must be specified.");
                 }
 
-                if (reversalReason != 1 && ((IEngineAccess) this).D(transactionData.D()) <= 0)
+                if (reversalReason != 1 && ((IEngineAccess) this).D(transactionData.RespCode()) <= 0)
                 {
                     throw new EngineException(593, "The OrigRespCode must be specified.");
                 }
             }
 
-            if (CardData.p() && CardData.N() == 1 && ((IEngineAccess) this).D(CardData.I()) == 0)
+            if (CardData.IsCardPresent() && CardData.CvvPresence() == 1 && ((IEngineAccess) this).D(CardData.CardholderName()) == 0)
             {
                 throw new EngineException(593, "CVVData must be specified.");
             }
@@ -1093,7 +1093,7 @@ namespace PaymentGateway
                 throw new EngineException(593, "CurrencyCode must be three digits in length.");
             }
 
-            if (TransactionCode == 4 && !CardData.p())
+            if (TransactionCode == 4 && !CardData.IsCardPresent())
             {
                 throw new EngineException(593, "Card data for VerifyCard must be manually keyed.");
             }
@@ -1136,8 +1136,8 @@ namespace PaymentGateway
             }
 
             FieldWriter.p(request, "TPPID", GetTppId());
-            FieldWriter.p(request, "TermID", base.W());
-            FieldWriter.p(request, "MerchID", u());
+            FieldWriter.p(request, "TermID", base.GetTerminalId());
+            FieldWriter.p(request, "MerchID", GetMerchantNumber());
             if (paymentType.l("Prepaid"))
             {
                 FieldWriter.p(request, "AltMerchID", GetAltMerchantId());
@@ -1157,12 +1157,12 @@ namespace PaymentGateway
                 FieldWriter.h(request, "CardCaptCap", GetTerminalCardCapability());
             }
 
-            FieldWriter.p(request, "GroupID", base.t());
+            FieldWriter.p(request, "GroupID", base.GetGroupId());
             if (((TransactionCode == 1 || TransactionCode == 2) || TransactionCode == 3) || TransactionCode == 5 ||
                 TransactionCode == 7)
             {
                 string posCondition = GetPosConditionCode();
-                if ((h(posCondition, "04") != 0 && h(posCondition, "08") != 0) && h(posCondition, "59") != 0)
+                if ((CompareText(posCondition, "04") != 0 && CompareText(posCondition, "08") != 0) && CompareText(posCondition, "59") != 0)
                 {
                     FieldWriter.p(request, "POSID", posId.S());
                 }
@@ -1190,13 +1190,13 @@ namespace PaymentGateway
                 TransactionCode == 7)
             {
                 group.g("<AltMerchNameAndAddrGrp>");
-                FieldWriter.p(group, "MerchName", altMerchant.v());
-                FieldWriter.p(group, "MerchAddr", altMerchant.B());
-                FieldWriter.p(group, "MerchCity", altMerchant.D());
-                FieldWriter.p(group, "MerchState", altMerchant.W());
-                FieldWriter.p(group, "MerchCnty", altMerchant.l());
-                FieldWriter.p(group, "MerchPostalCode", altMerchant.r());
-                FieldWriter.p(group, "MerchCtry", altMerchant.t());
+                FieldWriter.p(group, "MerchName", altMerchant.MerchantName());
+                FieldWriter.p(group, "MerchAddr", altMerchant.MerchantAddress());
+                FieldWriter.p(group, "MerchCity", altMerchant.MerchantCity());
+                FieldWriter.p(group, "MerchState", altMerchant.MerchantState());
+                FieldWriter.p(group, "MerchCnty", altMerchant.MerchantCounty());
+                FieldWriter.p(group, "MerchPostalCode", altMerchant.MerchantPostalCode());
+                FieldWriter.p(group, "MerchCtry", altMerchant.MerchantCountry());
                 group.f("</AltMerchNameAndAddrGrp>");
                 AppendGroup(request, group, "<AltMerchNameAndAddrGrp>");
             }
@@ -1208,36 +1208,36 @@ namespace PaymentGateway
             group.f("<CardGrp>");
             TextBuffer track = new TextBuffer();
             if (!((transArmor.W() == 1 || (transArmor.W() == 2 && transArmorToken.v() > 0)) &&
-                  !transactionData.ke()))
+                  !transactionData.IsComplete()))
             {
-                if (CardData.S() && paymentType.l("EBT"))
+                if (CardData.HasTrack1Data() && paymentType.l("EBT"))
                 {
                     throw new EngineException(593, "Cannot use Track1.");
                 }
 
-                if (((TransactionCode == 2 || TransactionCode == 7) && !CardData.p()) &&
-                    ((IEngineAccess) this).D(CardData.Q()) > 0)
+                if (((TransactionCode == 2 || TransactionCode == 7) && !CardData.IsCardPresent()) &&
+                    ((IEngineAccess) this).D(CardData.Track1()) > 0)
                 {
-                    CardData.bb();
+                    CardData.ReloadFromTrack1();
                 }
 
-                if (CardData.p() || TransactionCode == 2 || TransactionCode == 7)
+                if (CardData.IsCardPresent() || TransactionCode == 2 || TransactionCode == 7)
                 {
                     if (!UsesTokenization())
                     {
                         FieldWriter.p(group, "AcctNum",
-                            ((emvAccountNumber.v() > 0) ? emvAccountNumber.S() : CardData.g()));
+                            ((emvAccountNumber.v() > 0) ? emvAccountNumber.S() : CardData.AccountNumber()));
                     }
 
-                    FieldWriter.p(group, "CardExpiryDate", CardData.bH());
+                    FieldWriter.p(group, "CardExpiryDate", CardData.ExpiryWithCenturyPrefix());
                 }
-                else if (CardData.S())
+                else if (CardData.HasTrack1Data())
                 {
                     track.q();
-                    AppendTrackData(CardData.Q(), track);
+                    AppendTrackData(CardData.Track1(), track);
                     FieldWriter.p(group, "Track1Data", track.S());
                 }
-                else if (CardData.bI())
+                else if (CardData.HasTrack2Data())
                 {
                     if (emvTrack2.v() > 0)
                     {
@@ -1246,23 +1246,23 @@ namespace PaymentGateway
                     else
                     {
                         track.q();
-                        AppendTrackData(CardData.Q(), track);
+                        AppendTrackData(CardData.Track1(), track);
                     }
 
                     FieldWriter.p(group, "Track2Data", track.S());
                 }
             }
-            else if (transArmor.W() != 2 && ((IEngineAccess) this).D(CardData.g()) > 0)
+            else if (transArmor.W() != 2 && ((IEngineAccess) this).D(CardData.AccountNumber()) > 0)
             {
-                FieldWriter.p(group, "CardExpiryDate", CardData.bH());
+                FieldWriter.p(group, "CardExpiryDate", CardData.ExpiryWithCenturyPrefix());
             }
 
             if (paymentType.l("Credit"))
             {
                 TextBuffer cardTypeName = new TextBuffer();
-                if (((IEngineAccess) this).D(transactionData.kr()) > 0)
+                if (((IEngineAccess) this).D(transactionData.CardType()) > 0)
                 {
-                    cardTypeName.g(transactionData.kr());
+                    cardTypeName.g(transactionData.CardType());
                 }
                 else
                 {
@@ -1270,21 +1270,21 @@ namespace PaymentGateway
                 }
 
                 FieldWriter.p(group, "CardType", cardTypeName.S());
-                if (TransactionCode == 2 && ((IEngineAccess) this).D(transactionData.kT()) > 0)
+                if (TransactionCode == 2 && ((IEngineAccess) this).D(transactionData.AvsResultCode()) > 0)
                 {
-                    FieldWriter.p(group, "AVSResultCode", transactionData.kT());
+                    FieldWriter.p(group, "AVSResultCode", transactionData.AvsResultCode());
                 }
 
                 if ((TransactionCode == 1 || TransactionCode == 3 || TransactionCode == 4 || TransactionCode == 6) &&
-                    CardData.N() != 0)
+                    CardData.CvvPresence() != 0)
                 {
                     FieldWriter.p(group, "CCVInd", GetCcvIndicator());
-                    FieldWriter.p(group, "CCVData", CardData.I());
+                    FieldWriter.p(group, "CCVData", CardData.CardholderName());
                 }
 
-                if (TransactionCode == 2 && ((IEngineAccess) this).D(transactionData.kV()) > 0)
+                if (TransactionCode == 2 && ((IEngineAccess) this).D(transactionData.CvvResultCode()) > 0)
                 {
-                    FieldWriter.p(group, "CCVResultCode", transactionData.kV());
+                    FieldWriter.p(group, "CCVResultCode", transactionData.CvvResultCode());
                 }
             }
 
@@ -1298,9 +1298,9 @@ namespace PaymentGateway
             if (TransactionCode == 2 || (TransactionCode == 7 && reversalReason == 3))
             {
                 group.f("<AddtlAmtGrp>");
-                if (((IEngineAccess) this).D(transactionData.g()) > 0)
+                if (((IEngineAccess) this).D(transactionData.TxnAmt()) > 0)
                 {
-                    FieldWriter.p(group, "AddAmt", transactionData.g());
+                    FieldWriter.p(group, "AddAmt", transactionData.TxnAmt());
                     FieldWriter.p(group, "AddAmtCrncy", GetCurrencyCode());
                     FieldWriter.p(group, "AddAmtType", "FirstAuthAmt");
                 }
@@ -1311,9 +1311,9 @@ namespace PaymentGateway
             if (TransactionCode == 2 || TransactionCode == 7)
             {
                 group.f("<AddtlAmtGrp>");
-                if (((IEngineAccess) this).D(transactionData.g()) > 0)
+                if (((IEngineAccess) this).D(transactionData.TxnAmt()) > 0)
                 {
-                    FieldWriter.p(group, "AddAmt", transactionData.g());
+                    FieldWriter.p(group, "AddAmt", transactionData.TxnAmt());
                     FieldWriter.p(group, "AddAmtCrncy", GetCurrencyCode());
                     FieldWriter.p(group, "AddAmtType", "TotalAuthAmt");
                 }
@@ -1399,12 +1399,12 @@ namespace PaymentGateway
 
                 if (TransactionCode == 2)
                 {
-                    FieldWriter.p(group, "CardLevelResult", transactionData.jo());
+                    FieldWriter.p(group, "CardLevelResult", transactionData.CardLevelResult());
                 }
 
                 if (TransactionCode == 2 || TransactionCode == 7)
                 {
-                    FieldWriter.p(group, "TransID", transactionData.X());
+                    FieldWriter.p(group, "TransID", transactionData.TransactionId());
                 }
 
                 if (TransactionCode == 4 || TransactionCode == 6)
@@ -1450,7 +1450,7 @@ namespace PaymentGateway
                 group.g("<MCGrp>");
                 if (TransactionCode == 2 || TransactionCode == 7)
                 {
-                    FieldWriter.p(group, "BanknetData", transactionData.X());
+                    FieldWriter.p(group, "BanknetData", transactionData.TransactionId());
                 }
 
                 if (billPaymentType != 0)
@@ -1463,8 +1463,8 @@ namespace PaymentGateway
 
                 if (TransactionCode == 2 || TransactionCode == 7)
                 {
-                    FieldWriter.p(group, "CCVErrorCode", transactionData.jr());
-                    FieldWriter.p(group, "POSEntryModeChg", transactionData.jh());
+                    FieldWriter.p(group, "CCVErrorCode", transactionData.CcvErrorCode());
+                    FieldWriter.p(group, "POSEntryModeChg", transactionData.PosEntryModeChange());
                 }
 
                 if (TransactionCode != 16)
@@ -1485,12 +1485,12 @@ namespace PaymentGateway
             {
                 TextBuffer group = new TextBuffer();
                 group.g("<DSGrp>");
-                FieldWriter.p(group, "DiscProcCode", transactionData.ks());
-                FieldWriter.p(group, "DiscPOSEntry", transactionData.ko());
-                FieldWriter.p(group, "DiscRespCode", transactionData.kk());
-                FieldWriter.p(group, "DiscPOSData", transactionData.jn());
-                FieldWriter.p(group, "DiscTransQualifier", transactionData.kj());
-                FieldWriter.p(group, "DiscNRID", transactionData.X());
+                FieldWriter.p(group, "DiscProcCode", transactionData.ValidationCode());
+                FieldWriter.p(group, "DiscPOSEntry", transactionData.DiscPosEntry());
+                FieldWriter.p(group, "DiscRespCode", transactionData.DiscRespCode());
+                FieldWriter.p(group, "DiscPOSData", transactionData.PosData());
+                FieldWriter.p(group, "DiscTransQualifier", transactionData.DiscTransQualifier());
+                FieldWriter.p(group, "DiscNRID", transactionData.TransactionId());
                 group.f("</DSGrp>");
                 AppendGroup(request, group, "<DSGrp>");
             }
@@ -1504,8 +1504,8 @@ namespace PaymentGateway
                 group.g("<AmexGrp>");
                 if (TransactionCode == 2 || (TransactionCode == 7 && reversalReason != 1))
                 {
-                    FieldWriter.p(group, "AmExPOSData", transactionData.jn());
-                    FieldWriter.p(group, "AmExTranID", transactionData.X());
+                    FieldWriter.p(group, "AmExPOSData", transactionData.PosData());
+                    FieldWriter.p(group, "AmExTranID", transactionData.TransactionId());
                 }
 
                 group.f("</AmexGrp>");
@@ -1580,15 +1580,15 @@ namespace PaymentGateway
                 group.f("<OrigAuthGrp>");
                 if (reversalReason != 1)
                 {
-                    FieldWriter.p(group, "OrigAuthID", transactionData.k());
+                    FieldWriter.p(group, "OrigAuthID", transactionData.AuthId());
                 }
 
-                FieldWriter.p(group, "OrigLocalDateTime", transactionData.l());
-                FieldWriter.p(group, "OrigTranDateTime", transactionData.h());
-                FieldWriter.p(group, "OrigSTAN", transactionData.r());
+                FieldWriter.p(group, "OrigLocalDateTime", transactionData.LocalDateTime());
+                FieldWriter.p(group, "OrigTranDateTime", transactionData.TranDateTime());
+                FieldWriter.p(group, "OrigSTAN", transactionData.Stan());
                 if (!paymentType.l("Debit") || !(TransactionCode == 7 && GetIndustryType() == 1))
                 {
-                    FieldWriter.p(group, "OrigRespCode", transactionData.D());
+                    FieldWriter.p(group, "OrigRespCode", transactionData.RespCode());
                 }
 
                 group.f("</OrigAuthGrp>");
@@ -1671,16 +1671,16 @@ namespace PaymentGateway
             FieldWriter.p(body, "STAN", GetStan());
             FieldWriter.p(body, "RefNum", GetReferenceNumber());
             FieldWriter.p(body, "TPPID", GetTppId());
-            FieldWriter.p(body, "TermID", base.W());
-            FieldWriter.p(body, "MerchID", u());
-            FieldWriter.p(body, "GroupID", base.t());
+            FieldWriter.p(body, "TermID", base.GetTerminalId());
+            FieldWriter.p(body, "MerchID", GetMerchantNumber());
+            FieldWriter.p(body, "GroupID", base.GetGroupId());
             body.f("</CommonGrp>");
-            if (tokenRequest && ((IEngineAccess) this).D(CardData.g()) > 0)
+            if (tokenRequest && ((IEngineAccess) this).D(CardData.AccountNumber()) > 0)
             {
                 body.f("<CardGrp>");
                 if (transArmor.W() == 2)
                 {
-                    FieldWriter.p(body, "AcctNum", CardData.g());
+                    FieldWriter.p(body, "AcctNum", CardData.AccountNumber());
                 }
 
                 FieldWriter.p(body, "CardType", GetCardTypeName());
@@ -1721,7 +1721,7 @@ namespace PaymentGateway
         protected internal virtual void AddEmvGroup(TextBuffer request)
         {
             TextBuffer group = new TextBuffer();
-            if ((h(GetPaymentType(), "Credit") == 0 || h(GetPaymentType(), "Debit") == 0) &&
+            if ((CompareText(GetPaymentType(), "Credit") == 0 || CompareText(GetPaymentType(), "Debit") == 0) &&
                 (TransactionCode == 1 || TransactionCode == 2 || TransactionCode == 3 || TransactionCode == 4 ||
                  TransactionCode == 5 || TransactionCode == 6 || (TransactionCode == 7 && GetIndustryType() != 3)))
             {
@@ -1820,10 +1820,10 @@ namespace PaymentGateway
                 localTransactionDate.g(ResponseXmlReader.i(document, path.S(), "/CommonGrp/LocalDateTime"));
                 stan.g(ResponseXmlReader.i(document, path.S(), "/CommonGrp/STAN"));
                 responseData.BS(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TxnAmt"));
-                transactionData.Ca(ResponseXmlReader.i(document, path.S(), "/CommonGrp/RefNum"));
-                transactionData.CE(ResponseXmlReader.i(document, path.S(), "/CommonGrp/OrderNum"));
-                transactionData.S(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TxnAmt"));
-                transactionData.CB(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TxnCrncy"));
+                transactionData.SetRefNum(ResponseXmlReader.i(document, path.S(), "/CommonGrp/RefNum"));
+                transactionData.SetOrderNum(ResponseXmlReader.i(document, path.S(), "/CommonGrp/OrderNum"));
+                transactionData.SetTxnAmt(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TxnAmt"));
+                transactionData.SetTxnCurrency(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TxnCrncy"));
                 responseData.MeasureReader(ResponseXmlReader.i(document, path.S(), "/RespGrp/RespCode"));
                 responseData.B(ResponseXmlReader.i(document, path.S(), "/RespGrp/AuthID"));
                 responseData.MeasureAid(ResponseXmlReader.i(document, path.S(), "/RespGrp/AddtlRespData"));
@@ -1870,7 +1870,7 @@ namespace PaymentGateway
                 else if (document.bI(JoinPath(path.S(), "/DSGrp")))
                 {
                     responseData.l(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscProcCode"));
-                    transactionData.CV(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscPOSEntry"));
+                    transactionData.SetDiscPosEntry(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscPOSEntry"));
                     responseData.MeasureIssuer(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscRespCode"));
                     responseData.MeasureProcessing(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscPOSData"));
                     responseData.MeasureTerminal(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscTransQualifier"));
@@ -1882,8 +1882,8 @@ namespace PaymentGateway
                 transArmor.E(ResponseXmlReader.i(document, path.S(), "/TAGrp/TASctyKey"));
                 transArmor.B(ResponseXmlReader.i(document, path.S(), "/TAGrp/KeyID"));
                 transArmor.k(ResponseXmlReader.i(document, path.S(), "/TAGrp/SctyKeyUpdInd") == "U");
-                transactionData.CW(ResponseXmlReader.i(document, path.S(), "/SecrTxnGrp/CAVVResultCode"));
-                transactionData.CD(ResponseXmlReader.i(document, path.S(), "/SecrTxnGrp/Safekey"));
+                transactionData.SetCavvResultCode(ResponseXmlReader.i(document, path.S(), "/SecrTxnGrp/CAVVResultCode"));
+                transactionData.SetSafeKey(ResponseXmlReader.i(document, path.S(), "/SecrTxnGrp/Safekey"));
                 TextBuffer commercialCard = new TextBuffer();
                 commercialCard.g(ResponseXmlReader.i(document, path.S(), "/VisaGrp/TaxAmtCapablt"));
                 if (commercialCard.l("VB"))
@@ -1919,40 +1919,40 @@ namespace PaymentGateway
                 TextBuffer transactionCodeText = new TextBuffer();
                 transactionCodeText.q();
                 transactionCodeText.y(TransactionCode);
-                transactionData.CS(transactionCodeText.S());
-                transactionData.CY(paymentType.S());
-                transactionData.xE(CardData);
-                transactionData.Cl(GetCardTypeName());
-                transactionData.xY(responseData.ReadError());
-                transactionData.l(localTransactionDate.S());
+                transactionData.SetTxnType(transactionCodeText.S());
+                transactionData.SetPayment(paymentType.S());
+                transactionData.LoadFromRecord(CardData);
+                transactionData.SetCardType(GetCardTypeName());
+                transactionData.SetAthNetworkId(responseData.ReadError());
+                transactionData.SetLocalDateTime(localTransactionDate.S());
                 transactionData.D(stan.S());
                 transactionData.W(responseData.ReadReader());
-                transactionData.p(((ResponseData3) responseData).t());
-                transactionData.k(responseData.g());
-                transactionData.J(((ResponseData3) responseData).y());
-                transactionData.xp(xCodeResponse.S());
-                transactionData.xC(((ResponseData3) responseData).f());
-                transactionData.xV(responseData.tt());
-                transactionData.E(responseData.c());
-                transactionData.xl(responseData.ReadConfig());
-                transactionData.xW(responseData.ReadService());
-                transactionData.B(((ResponseData3) responseData).l());
-                transactionData.t(responseData.ReadIssuer());
-                transactionData.xD(responseData.ReadProcessing());
-                transactionData.r(responseData.ReadTerminal());
-                transactionData.Ct(altMerchant.v());
-                transactionData.CG(altMerchant.B());
-                transactionData.Cr(altMerchant.D());
-                transactionData.CH(altMerchant.W());
-                transactionData.Cm(altMerchant.l());
-                transactionData.CJ(altMerchant.r());
-                transactionData.CF(altMerchant.t());
-                transactionData.Cn(billPaymentType);
-                transactionData.Ci(GetSecurityLevel());
-                transactionData.Co(transArmorTokenType.S());
-                transactionData.CZ(transArmorToken.S());
-                transactionData.CU(cashBack.S());
-                transactionData.Ck(GetCurrencyCode());
+                transactionData.SetAuthId(((ResponseData3) responseData).t());
+                transactionData.SetAvsResultCode(responseData.g());
+                transactionData.SetCvvResultCode(((ResponseData3) responseData).y());
+                transactionData.SetXCodeResponse(xCodeResponse.S());
+                transactionData.SetAci(((ResponseData3) responseData).f());
+                transactionData.SetCardLevelResult(responseData.tt());
+                transactionData.SetTransactionId(responseData.c());
+                transactionData.SetCcvErrorCode(responseData.ReadConfig());
+                transactionData.SetPosEntryModeChange(responseData.ReadService());
+                transactionData.SetValidationCode(((ResponseData3) responseData).l());
+                transactionData.SetDiscRespCode(responseData.ReadIssuer());
+                transactionData.SetPosData(responseData.ReadProcessing());
+                transactionData.SetDiscTransQualifier(responseData.ReadTerminal());
+                transactionData.SetMerchantName(altMerchant.MerchantName());
+                transactionData.SetMerchantAddress(altMerchant.MerchantAddress());
+                transactionData.SetMerchantCity(altMerchant.MerchantCity());
+                transactionData.SetMerchantState(altMerchant.MerchantState());
+                transactionData.SetMerchantCounty(altMerchant.MerchantCounty());
+                transactionData.SetMerchantPostalCode(altMerchant.MerchantPostalCode());
+                transactionData.SetMerchantCountry(altMerchant.MerchantCountry());
+                transactionData.SetBillPaymentTxnInd(billPaymentType);
+                transactionData.SetSecurityLevel(GetSecurityLevel());
+                transactionData.SetTokenType(transArmorTokenType.S());
+                transactionData.SetToken(transArmorToken.S());
+                transactionData.SetAddAmtCashback(cashBack.S());
+                transactionData.SetAddAmtCashbackCurrency(GetCurrencyCode());
             }
             else
             {
@@ -2036,16 +2036,16 @@ namespace PaymentGateway
             request.g("<?xml version='1.0' encoding='UTF-8'?>\n");
             request.f(
                 "<Request xmlns=\"http://securetransport.dw/rcservice/xml\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" Version='3' ClientTimeout='");
-            request.y(((IMerchantSettings) this).h());
+            request.y(((IMerchantSettings) this).GetClientTimeout());
             request.f("'>\n");
             request.f("<ReqClientID>\n");
             TextBuffer auth = new TextBuffer();
-            auth.g(base.t());
-            auth.f(u());
+            auth.g(base.GetGroupId());
+            auth.f(GetMerchantNumber());
             auth.D('|');
-            auth.f(base.W());
-            FieldWriter.p(request, "DID", Q());
-            FieldWriter.p(request, "App", E());
+            auth.f(base.GetTerminalId());
+            FieldWriter.p(request, "DID", GetDeviceId());
+            FieldWriter.p(request, "App", GetAppId());
             FieldWriter.X(request, "Auth", auth);
             FieldWriter.p(request, "ClientRef", GetSummary());
             request.f("</ReqClientID>\n");
@@ -2105,39 +2105,39 @@ namespace PaymentGateway
 
         protected internal virtual void PopulateTransactionRecord()
         {
-            if (((IEngineAccess) this).D(transactionData.h()) <= 0)
+            if (((IEngineAccess) this).D(transactionData.TranDateTime()) <= 0)
             {
-                transactionData.a(GetUtcTransactionDate());
+                transactionData.SetTranDateTime(GetUtcTransactionDate());
             }
 
-            if (((IEngineAccess) this).D(transactionData.l()) <= 0)
+            if (((IEngineAccess) this).D(transactionData.LocalDateTime()) <= 0)
             {
-                transactionData.l(GetLocalTransactionDate());
+                transactionData.SetLocalDateTime(GetLocalTransactionDate());
             }
 
-            if (((IEngineAccess) this).D(transactionData.r()) <= 0)
+            if (((IEngineAccess) this).D(transactionData.Stan()) <= 0)
             {
                 transactionData.D(GetStan());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kw()) <= 0)
+            if (((IEngineAccess) this).D(transactionData.AcctNum()) <= 0)
             {
-                transactionData.xE(CardData);
+                transactionData.LoadFromRecord(CardData);
             }
 
-            if (((IEngineAccess) this).D(transactionData.g()) <= 0)
+            if (((IEngineAccess) this).D(transactionData.TxnAmt()) <= 0)
             {
-                transactionData.S(GetTransactionAmount());
+                transactionData.SetTxnAmt(GetTransactionAmount());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kX()) <= 0)
+            if (((IEngineAccess) this).D(transactionData.OrderNum()) <= 0)
             {
-                transactionData.CE(GetOrderNumber());
+                transactionData.SetOrderNum(GetOrderNumber());
             }
 
-            if (((IEngineAccess) this).D(transactionData.kb()) <= 0)
+            if (((IEngineAccess) this).D(transactionData.RefNum()) <= 0)
             {
-                transactionData.Ca(GetReferenceNumber());
+                transactionData.SetRefNum(GetReferenceNumber());
             }
 
             if (TransactionCode == 2 || TransactionCode == 16 || TransactionCode == 7)
@@ -2145,26 +2145,26 @@ namespace PaymentGateway
                 if (voiceApprovalCode.v() > 0)
                 {
                     transactionData = new TransactionData();
-                    transactionData.p(voiceApprovalCode.S());
-                    transactionData.Cq(true);
-                    transactionData.l(GetLocalTransactionDate());
-                    transactionData.a(GetUtcTransactionDate());
+                    transactionData.SetAuthId(voiceApprovalCode.S());
+                    transactionData.SetIsComplete(true);
+                    transactionData.SetLocalDateTime(GetLocalTransactionDate());
+                    transactionData.SetTranDateTime(GetUtcTransactionDate());
                     transactionData.D(GetStan());
                     transactionData.W("000");
-                    transactionData.S("000");
+                    transactionData.SetTxnAmt("000");
                 }
                 else if (rawResponse.v() > 0)
                 {
                     if (TransactionCode == 7 || TransactionCode == 2 || TransactionCode == 14)
                     {
-                        if (((IEngineAccess) this).D(transactionData.kb()) > 0)
+                        if (((IEngineAccess) this).D(transactionData.RefNum()) > 0)
                         {
-                            referenceNumber.g(transactionData.kb());
+                            referenceNumber.g(transactionData.RefNum());
                         }
 
-                        if (((IEngineAccess) this).D(transactionData.kX()) > 0)
+                        if (((IEngineAccess) this).D(transactionData.OrderNum()) > 0)
                         {
-                            orderNumber.g(transactionData.kX());
+                            orderNumber.g(transactionData.OrderNum());
                         }
                     }
                 }
@@ -2172,37 +2172,37 @@ namespace PaymentGateway
 
             if (altMerchantAddress.v() > 0)
             {
-                altMerchant.W(altMerchantAddress.S());
+                altMerchant.SetMerchantAddress(altMerchantAddress.S());
             }
 
             if (altMerchantCity.v() > 0)
             {
-                altMerchant.Q(altMerchantCity.S());
+                altMerchant.SetMerchantCity(altMerchantCity.S());
             }
 
             if (altMerchantCountryCode.v() > 0)
             {
-                altMerchant.t(altMerchantCountryCode.S());
+                altMerchant.SetMerchantCountry(altMerchantCountryCode.S());
             }
 
             if (altMerchantCounty.v() > 0)
             {
-                altMerchant.v(altMerchantCounty.S());
+                altMerchant.SetMerchantCounty(altMerchantCounty.S());
             }
 
             if (altMerchantName.v() > 0)
             {
-                altMerchant.I(altMerchantName.S());
+                altMerchant.SetMerchantName(altMerchantName.S());
             }
 
             if (altMerchantState.v() > 0)
             {
-                altMerchant.p(altMerchantState.S());
+                altMerchant.SetMerchantState(altMerchantState.S());
             }
 
             if (altMerchantZip.v() > 0)
             {
-                altMerchant.c(altMerchantZip.S());
+                altMerchant.SetMerchantPostalCode(altMerchantZip.S());
             }
 
             if (emvData.v() > 0 && IsEmvCapableEntry())
@@ -2262,7 +2262,7 @@ namespace PaymentGateway
             }
             else
             {
-                posEntryMode.g(FieldWriter.nY(CardData.M()));
+                posEntryMode.g(FieldWriter.nY(CardData.EntryDataSource()));
             }
 
             posEntryMode.f(terminalPinCapability.S());
@@ -2338,19 +2338,19 @@ namespace PaymentGateway
         protected internal void EncryptTarget(RecordWriter2 block, RecordWriter2 target)
         {
             TextBuffer clearText = new TextBuffer();
-            if (CardData.p())
+            if (CardData.IsCardPresent())
             {
-                clearText.g(CardData.g());
+                clearText.g(CardData.AccountNumber());
                 target.h("PAN");
             }
-            else if (CardData.S())
+            else if (CardData.HasTrack1Data())
             {
-                clearText.g(CardData.Q());
+                clearText.g(CardData.Track1());
                 target.h("Track1");
             }
-            else if (CardData.bI())
+            else if (CardData.HasTrack2Data())
             {
-                clearText.g(CardData.Q());
+                clearText.g(CardData.Track1());
                 target.h("Track2");
             }
             else
@@ -2368,7 +2368,7 @@ namespace PaymentGateway
             }
             else
             {
-                transArmor.u(block, clearText.S(), base.W());
+                transArmor.u(block, clearText.S(), base.GetTerminalId());
             }
         }
 
@@ -2418,7 +2418,7 @@ namespace PaymentGateway
 
         private string GetCcvIndicator()
         {
-            switch (CardData.N())
+            switch (CardData.CvvPresence())
             {
                 case 1:
                     return "Prvded";
@@ -2436,7 +2436,7 @@ namespace PaymentGateway
         public int ResetTransactionFields()
         {
             responseData.Reset();
-            ((IMerchantSettings) this).F.q();
+            ((IMerchantSettings) this).ReturnStatus.q();
             transArmor.r("");
             transArmor.t("");
             transArmor.k(false);
@@ -2460,11 +2460,11 @@ namespace PaymentGateway
 
         private void SetSecurityLevel(string value)
         {
-            if (h(value, "EncrptTknizatn") == 0)
+            if (CompareText(value, "EncrptTknizatn") == 0)
             {
                 transArmor.O(1);
             }
-            else if (h(value, "Tknizatn") == 0)
+            else if (CompareText(value, "Tknizatn") == 0)
             {
                 transArmor.O(2);
             }
@@ -2480,7 +2480,7 @@ namespace PaymentGateway
 
         protected internal bool UsesTokenization()
         {
-            return transactionData.ke() && transArmor.W() != 0;
+            return transactionData.IsComplete() && transArmor.W() != 0;
         }
 
         protected internal bool HasEmvData()

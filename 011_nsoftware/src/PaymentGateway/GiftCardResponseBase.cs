@@ -1,5 +1,5 @@
 namespace PaymentGateway {
-	internal sealed class GiftCardResponseBase : ChargeResponseData {
+	internal class GiftCardResponseBase : ChargeResponseData {
 		private string primary;
 		private string secondary;
 		private string tertiary;

@@ -2,7 +2,7 @@ namespace PaymentGateway{
 	using System;
 	
 	
-	internal sealed class GiftResponseData: ICloneable{
+	internal class GiftResponseData: ICloneable{
 		/// <summary>
 		/// MemberwiseClone makes a shallow copy: each field is copied as it stands, and neither the
 		/// constructor nor ResetAll runs for the copy.

@@ -335,14 +335,14 @@ XmlReader.g();
   private int CheckResult() {
 // Result "0" means success. Otherwise it throws "<result>: <message>", or just the message when
 // the result is empty.
-if (h("0",batchResponse.I())==0) return 0;
+if (CompareText("0",batchResponse.GetCode())==0) return 0;
     TextBuffer ae = new TextBuffer();
-    if (((IEngineAccess)this).D(batchResponse.I())>0) {
-      ae.g(batchResponse.I());
+    if (((IEngineAccess)this).D(batchResponse.GetCode())>0) {
+      ae.g(batchResponse.GetCode());
       ae.f(": "
 );
     }
-    ae.f(batchResponse.y()
+    ae.f(batchResponse.GetMessage()
 );
     throw new EngineException(-1,ae.S()
 );
@@ -384,7 +384,7 @@ if (h("0",batchResponse.I())==0) return 0;
       // so a trailing non-CardType child can leave a dangling ", ".
       for (int ah=1;ah<=ag;ah++) {
         XmlReader.bN("/ExtData/PaymentTypes/["+ah+"]");
-        if (h(XmlReader.kN(),"CardType")==0) {
+        if (CompareText(XmlReader.kN(),"CardType")==0) {
           an.f(XmlReader.kw()
 );
           if (ah!=ag) {

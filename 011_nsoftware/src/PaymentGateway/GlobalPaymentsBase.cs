@@ -77,7 +77,7 @@ IsOpen=false;
     }
     ah.f(ae);
     try {
-      base.D(ah.S());
+      base.a(ah.S());
     }
     catch (EngineException an) {
       // On failure, a SOAP fault's reason takes precedence; otherwise error 151 with a body is

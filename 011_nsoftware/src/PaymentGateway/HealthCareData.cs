@@ -1,5 +1,5 @@
 namespace PaymentGateway {
-	internal sealed class HealthCareData : ChargeResponseData {
+	internal class HealthCareData : ChargeResponseData {
 		/// <summary>
 		/// Both start empty, so the getters return null only if a setter was passed null.
 		/// </summary>

@@ -119,28 +119,28 @@ namespace PaymentGateway
 		    public HealthCareData BuildRecord()
 		    {
 			    HealthCareData temp = new HealthCareData();
-			    temp.I((this.ResponseDate()));
+			    temp.SetResponseDate((this.ResponseDate()));
 			    temp.t(ChainCode());
-			    temp.g((this.BatchTransactionCount()));
-			    temp.r((this.ResponseType()));
-			    temp.N((this.ResponseTime()));
-			    temp.bN((this.ResponseCavvCode()));
-			    temp.p((this.CvvResponseCode()));
-			    temp.S((this.BatchDetail()));
-			    temp.bI((this.BatchHeader()));
-			    temp.bb((this.ResponseCardCode()));
-			    temp.M((this.ResponseStatus()));
-			    temp.J((this.ResponseMessage()));
-			    temp.W((this.AuthorizedAmount()));
-			    temp.Q((this.ResponseAuthCode()));
-			    temp.bF((this.ResponseVelocityCode()));
-			    temp.bd((this.AvsResponseCodeValue()));
+			    temp.SetBatchTransactionCount((this.BatchTransactionCount()));
+			    temp.SetResponseType((this.ResponseType()));
+			    temp.SetResponseTime((this.ResponseTime()));
+			    temp.SetCavvCode((this.ResponseCavvCode()));
+			    temp.SetCvvResponseCode((this.CvvResponseCode()));
+			    temp.SetBatchDetail((this.BatchDetail()));
+			    temp.SetBatchHeader((this.BatchHeader()));
+			    temp.SetCardCode((this.ResponseCardCode()));
+			    temp.SetStatus((this.ResponseStatus()));
+			    temp.SetMessage((this.ResponseMessage()));
+			    temp.SetAuthorizedAmount((this.AuthorizedAmount()));
+			    temp.SetAuthCode((this.ResponseAuthCode()));
+			    temp.SetVelocityCode((this.ResponseVelocityCode()));
+			    temp.SetAvsResponseCode((this.AvsResponseCodeValue()));
 			    temp.t(ChainCode());
 			    temp.k(OrderReference());
-			    temp.bo((this.responseBalanceAmount1.S()));
-			    temp.bH((this.responseBalanceCurrency1.S()));
-			    temp.bT((this.responseBalanceAmount2.S()));
-			    temp.bU((this.responseBalanceCurrency2.S()));
+			    temp.SetBalanceAmount1((this.responseBalanceAmount1.S()));
+			    temp.SetBalanceCurrency1((this.responseBalanceCurrency1.S()));
+			    temp.SetBalanceAmount2((this.responseBalanceAmount2.S()));
+			    temp.SetBalanceCurrency2((this.responseBalanceCurrency2.S()));
 			    return temp;
 		    }
 		    public override int ValidateRequiredFields()

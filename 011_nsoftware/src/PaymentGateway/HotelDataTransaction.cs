@@ -65,7 +65,7 @@ namespace PaymentGateway
 		{ 
 			// This flag is set on the shared writer before any field is written, and it stays set
 			// after the method returns.
-			this.Writer.J(true);
+			this.Writer.O(true);
 			this.Markup.q();
 			this.Markup.f("<FDMSHotelDataAggregate>");
 			this.Writer.p(this.Markup, "ArrivalDate", this.detail.GetArrivalDate());

@@ -1,6 +1,6 @@
 namespace PaymentGateway
 {
-	   internal sealed class HotelInfo : EngineComponent
+	   internal class HotelInfo : EngineComponent
 	   {
 		    int saleCode ;
 		    int chargeDescriptor ;

@@ -240,7 +240,7 @@ namespace PaymentGateway {
 			// mode indicator is "P" for keyed cards and "Y" otherwise.
 			if(GetCardEntryMode() == 1 || GetCardEntryMode() == 7)
 			{
-				if(Card.p())
+				if(Card.IsCardPresent())
 				{
 					SetModeIndicator("P");
 				}
@@ -253,7 +253,7 @@ namespace PaymentGateway {
 			}
 			else if(GetCardEntryMode() == 2)
 			{
-				if(Card.p())
+				if(Card.IsCardPresent())
 				{
 					SetModeIndicator("P");
 				}

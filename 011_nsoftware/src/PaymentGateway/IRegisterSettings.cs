@@ -136,7 +136,7 @@ namespace PaymentGateway {
 			this.CardVerify = false;
 			this.PnRefBuffer.q();
 			this.ResponseEmvData.q();
-			this.CardData.bN();
+			this.CardData.ResetCard();
 			this.nameOnCard.q();
 			this.InvoiceNumber.q();
 			this.RegisterNumber.q();
@@ -151,7 +151,7 @@ namespace PaymentGateway {
 			if (!(this.ResultBuffer.v() != 0)) {
 				throw new EngineException(-1, "UserId is required for this transaction.");
 			}
-			if (!(this.bar.v() != 0)) {
+			if (!(this.messageBuffer.v() != 0)) {
 				throw new EngineException(-1, "Password is required for this transaction.");
 			}
 			if (!(this.ServerUrl.v() != 0)) {

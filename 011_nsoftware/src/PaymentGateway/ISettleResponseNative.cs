@@ -2,7 +2,7 @@ namespace PaymentGateway {
     using System;
     using System.Security.Cryptography.X509Certificates;
 
-    internal sealed class ISettleResponseNative : ICloneable {
+    internal class ISettleResponseNative : ICloneable {
 
 	    /// <summary>
 	    /// Shallow copy is enough: every field is an immutable string or an int, and nothing

@@ -159,8 +159,8 @@ namespace PaymentGateway {
 			this.result.KL();
 			this.XmlReader.g();
 			TextBuffer au = new TextBuffer();
-			if (!this.CardData.p()) {
-				this.CardData.bb();
+			if (!this.CardData.IsCardPresent()) {
+				this.CardData.ReloadFromTrack1();
 			}
 			this.SetSecureField(au, "TermType", this.GetTermType());
 			// The Force flag is the inverse of DuplicateChecking: checking on sends "F", checking
@@ -172,9 +172,9 @@ namespace PaymentGateway {
 			this.SetField("GlobalUserName", this.GetResultBuffer());
 			this.SetField("GlobalPassword", base.GetMessageText());
 			this.SetField("TransType", ae);
-			this.SetField("CardNum", this.CardData.g());
-			this.SetField("ExpDate", this.CardData.bC());
-			this.SetField("MagData", this.CardData.Q());
+			this.SetField("CardNum", this.CardData.AccountNumber());
+			this.SetField("ExpDate", this.CardData.ExpiryMmYy());
+			this.SetField("MagData", this.CardData.Track1());
 			this.SetField("NameOnCard", this.GetNameOnCard());
 			this.SetField("Amount", this.GetAmount());
 			this.SetField("InvNum", this.GetInvoiceNumber());
@@ -199,8 +199,8 @@ namespace PaymentGateway {
 			this.ParseResponse(this.result);
 			TextBuffer ag = new TextBuffer();
 			TextBuffer ah = new TextBuffer();
-			ag.g(this.result.u());
-			ah.g(this.result.u());
+			ag.g(this.result.GetMessageDetail());
+			ah.g(this.result.GetMessageDetail());
 			int an = ag.b("FoodStampBalanceAmount:");
 			int ap = ah.b("CashBenefitBalanceAmount:");
 			if (an == -1) {

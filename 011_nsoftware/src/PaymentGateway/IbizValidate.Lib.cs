@@ -129,11 +129,11 @@ namespace PaymentGateway {
 			if (this.ResultBuffer.v() == 0) {
 				throw new EngineException(-1, "UserId is required for this transaction.");
 			}
-			if (this.bar.v() == 0) {
+			if (this.messageBuffer.v() == 0) {
 				throw new EngineException(-1, "Password is required for this transaction.");
 			}
 			this.SetField("GlobalUserName", this.ResultBuffer.S());
-			this.SetField("GlobalPassword", this.bar.S());
+			this.SetField("GlobalPassword", this.messageBuffer.S());
 			this.SetField("CardNumber", this.GetRawResponse());
 			this.PostAndLoad("GlobalPay/validate.asmx/GetNetworkID");
 			this.networkInfo.X(((GlobalPaymentsBase)this).FieldExtractor.B(this.XmlReader, "/Response/Result"));

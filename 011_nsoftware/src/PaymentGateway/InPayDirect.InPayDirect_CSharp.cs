@@ -182,7 +182,7 @@ namespace PaymentGateway
 			base.SetProcessor(value);
 			if (value == 1)
 			{
-				this.cardData.u = false;
+				this.cardData.IncludeSentinels = false;
 			}
 			return 0;
 		}
@@ -569,11 +569,11 @@ namespace PaymentGateway
 			base.SetEncryptionMode(value);
 			if (value > 0)
 			{
-				this.cardData.ks(true);
+				this.cardData.SetSwiped(true);
 			}
 			else
 			{
-				this.cardData.ks(false);
+				this.cardData.SetSwiped(false);
 			}
 			return 0;
 		}
@@ -1009,7 +1009,7 @@ namespace PaymentGateway
 				amount.g(this.GetCardNumber());
 			}
 			record.SetProcessor(this.GetProcessor());
-			record.SetEntryDataSource(this.cardData.M());
+			record.SetEntryDataSource(this.cardData.EntryDataSource());
 			record.SetAccountDataSource(this.GetAccountDataSource());
 			record.SetAuthorizedAmount(amount.S());
 			record.SetCardholderId(this.ProcessSale());
@@ -1062,8 +1062,8 @@ namespace PaymentGateway
 				TextBuffer trackData = new TextBuffer();
 				TextBuffer expYear = new TextBuffer();
 				TextBuffer expMonth = new TextBuffer();
-				trackData.g(this.cardData.Q());
-				int entrySource = this.cardData.M();
+				trackData.g(this.cardData.Track1());
+				int entrySource = this.cardData.EntryDataSource();
 				// Track sources with empty track data are treated as keyed entry.
 				if ((entrySource == 0 || entrySource == 1 || entrySource == 6) && base.D(trackData.S()) == 0)
 				{
@@ -1073,7 +1073,7 @@ namespace PaymentGateway
 				{
 				case 0:
 				{
-					FieldWriter.a(maskedNumber, this.cardData.Q());
+					FieldWriter.a(maskedNumber, this.cardData.Track1());
 					int position = trackData.Z('^');
 					if (position != -1)
 					{
@@ -1091,7 +1091,7 @@ namespace PaymentGateway
 				case 1:
 				case 6:
 				{
-					FieldWriter.W(maskedNumber, this.cardData.Q());
+					FieldWriter.W(maskedNumber, this.cardData.Track1());
 					int position = trackData.Z('=');
 					if (position != -1 && trackData.v() >= position + 4)
 					{
@@ -1104,9 +1104,9 @@ namespace PaymentGateway
 				case 3:
 				case 4:
 				case 7:
-					maskedNumber.g(this.cardData.g());
-					expMonth.y(this.cardData.J());
-					expYear.y(this.cardData.W());
+					maskedNumber.g(this.cardData.AccountNumber());
+					expMonth.y(this.cardData.ExpirationMonth());
+					expYear.y(this.cardData.ExpirationYear());
 					break;
 				}
 				record.SetCardNumber(maskedNumber.S());
@@ -1239,19 +1239,19 @@ namespace PaymentGateway
 		public override void Reset()
 		{
 			base.Reset();
-			this.z(30);
+			this.SetTimeout(30);
 			this.SetDeviceCode("Q");
 			this.IndustryFields.g("D");
 			this.SetGenKey("0");
 			this.SetCavv("");
 			this.SetApprovalCode("7");
 			this.SetXid("");
-			this.cardData.bN();
+			this.cardData.ResetCard();
 			this.SetSharingGroup("Y");
 			this.MerchantCity("N");
 			this.transactionType = 0;
 			this.Interrupted = false;
-			this.cardData.bN();
+			this.cardData.ResetCard();
 			this.SetCustomerAddress("");
 			this.SetCustomerZip("");
 			this.requestBuffer.y();
@@ -1439,7 +1439,7 @@ namespace PaymentGateway
 			{
 				throw new EngineException(593, "A GenKey value must be set to retrieve a token.");
 			}
-			if (!this.cardData.p())
+			if (!this.cardData.IsCardPresent())
 			{
 				throw new EngineException(593, "The specified card must be manually entered to perform a RetrieveToken request.");
 			}
@@ -1743,7 +1743,7 @@ namespace PaymentGateway
 						// pass test the new separator again.
 						continue;
 					}
-					if (base.A(response.Vh(i), "007", 3) == 0)
+					if (base.ComparePrefix(response.Vh(i), "007", 3) == 0)
 					{
 						i += 3;
 						if (response.Vf(i) != '\u001d' && response.Vf(i) != '\u0003')
@@ -1757,7 +1757,7 @@ namespace PaymentGateway
 							i--;
 						}
 					}
-					else if (base.A(response.Vh(i), "017", 3) == 0)
+					else if (base.ComparePrefix(response.Vh(i), "017", 3) == 0)
 					{
 						i += 3;
 						if (response.Vf(i) == '\u001c')
@@ -1769,7 +1769,7 @@ namespace PaymentGateway
 							this.responseCavv.D(response.Vf(i));
 						}
 					}
-					else if (base.A(response.Vh(i), "022", 3) == 0)
+					else if (base.ComparePrefix(response.Vh(i), "022", 3) == 0)
 					{
 						// Group 022 holds repeated amount entries. The offsets skip fixed-width
 						// subfields. Type "10" is the approved amount and type "80" is the
@@ -1789,7 +1789,7 @@ namespace PaymentGateway
 							TextBuffer amountType = new TextBuffer();
 							amountType.g(response.Vh(i));
 							amountType.o(0, 2);
-							if (base.h(amountType.S(), "10") == 0 || base.h(amountType.S(), "80") == 0)
+							if (base.CompareText(amountType.S(), "10") == 0 || base.CompareText(amountType.S(), "80") == 0)
 							{
 								i += 7;
 								TextBuffer amount = new TextBuffer();
@@ -1798,11 +1798,11 @@ namespace PaymentGateway
 								i += 2;
 								amount.f(response.Vh(i));
 								amount.o(0, amountLength);
-								if (base.h(amountType.S(), "10") == 0)
+								if (base.CompareText(amountType.S(), "10") == 0)
 								{
 									this.primaryAccountData.g(amount.S());
 								}
-								else if (base.h(amountType.S(), "80") == 0)
+								else if (base.CompareText(amountType.S(), "80") == 0)
 								{
 									this.responseCashOverAmount.g(amount.S());
 									// For industry type 2, a zero cash-over amount is cleared
@@ -1821,7 +1821,7 @@ namespace PaymentGateway
 						}
 						while (more);
 					}
-					else if (base.A(response.Vh(i), "001", 3) == 0)
+					else if (base.ComparePrefix(response.Vh(i), "001", 3) == 0)
 					{
 						i += 3;
 						if (response.Vf(i) == '\u001c' || response.Vf(i) == '\u001d')
@@ -1855,7 +1855,7 @@ namespace PaymentGateway
 							}
 						}
 					}
-					else if (base.A(response.Vh(i), "034", 3) == 0)
+					else if (base.ComparePrefix(response.Vh(i), "034", 3) == 0)
 					{
 						i += 3;
 						if (response.Vf(i) == '\u001c' || response.Vf(i) == '\u001d' || response.Vf(i) == '\u0003')
@@ -1867,7 +1867,7 @@ namespace PaymentGateway
 							this.responseCardLevelResults.v(response.Vh(i), 2);
 						}
 					}
-					else if (base.A(response.Vh(i), "048", 3) == 0)
+					else if (base.ComparePrefix(response.Vh(i), "048", 3) == 0)
 					{
 						i += 3;
 						if (response.Vf(i) == '\u001c' || response.Vf(i) == '\u001d' || response.Vf(i) == '\u0003')
@@ -1879,7 +1879,7 @@ namespace PaymentGateway
 							this.transactionLevelData.v(response.Vh(i), 5);
 						}
 					}
-					else if (base.A(response.Vh(i), "049", 3) == 0)
+					else if (base.ComparePrefix(response.Vh(i), "049", 3) == 0)
 					{
 						i += 3;
 						if (response.Vf(i) == '\u001c' || response.Vf(i) == '\u001d' || response.Vf(i) == '\u0003')
@@ -1915,7 +1915,7 @@ namespace PaymentGateway
 							base.GenKeyFields.v(response.Vh(i), count);
 						}
 					}
-					else if (base.A(response.Vh(i), "053", 3) == 0)
+					else if (base.ComparePrefix(response.Vh(i), "053", 3) == 0)
 					{
 						i += 3;
 						if (response.Vf(i) == '\u001c' || response.Vf(i) == '\u001d' || response.Vf(i) == '\u0003')
@@ -1970,7 +1970,7 @@ namespace PaymentGateway
 							this.token.v(response.Vh(i), count);
 						}
 					}
-					else if (base.A(response.Vh(i), "055", 3) == 0)
+					else if (base.ComparePrefix(response.Vh(i), "055", 3) == 0)
 					{
 						i += 3;
 						if (response.Vf(i) == '\u001c' || response.Vf(i) == '\u001d' || response.Vf(i) == '\u0003')
@@ -2003,7 +2003,7 @@ namespace PaymentGateway
 							this.responseEmvData.v(response.Vh(i), count);
 						}
 					}
-					else if (base.A(response.Vh(i), "061", 3) == 0)
+					else if (base.ComparePrefix(response.Vh(i), "061", 3) == 0)
 					{
 						i += 3;
 						char c = response.Vf(i);
@@ -2053,7 +2053,7 @@ namespace PaymentGateway
 		public int BuildRequestHeader(string transactionCode, bool confirmation)
 		{
 			int result2;
-			switch (this.cardData.M())
+			switch (this.cardData.EntryDataSource())
 			{
 			case 0:
 			case 1:
@@ -2127,14 +2127,14 @@ namespace PaymentGateway
 				FieldWriter.Y(this.requestBuffer, this.ProcessSale(), 1);
 				// Activation and deactivation carry no card data, so the account source is a fixed
 				// "X".
-				if (base.O(transactionCode, "TA") == 0 || base.O(transactionCode, "TD") == 0)
+				if (base.CompareText(transactionCode, "TA") == 0 || base.CompareText(transactionCode, "TD") == 0)
 				{
 					FieldWriter.Y(this.requestBuffer, "X", 1);
 				}
 				else
 				{
 					TextBuffer source = new TextBuffer();
-					source.g(FieldWriter.ne(this.cardData.M()));
+					source.g(FieldWriter.ne(this.cardData.EntryDataSource()));
 					// Encrypted processor-1 requests map source "@" to "+". Any other source is
 					// replaced with the result of source.g().
 					if (this.GetProcessor() == 1 && this.GetEncryptionMode() > 0)
@@ -2176,11 +2176,11 @@ namespace PaymentGateway
 					}
 					// A token without manual entry switches the entry source to 4. The card switch
 					// below then takes the keyed path and sends the token.
-					if (this.GetProcessor() == 0 && base.D(this.GetToken()) > 0 && !this.cardData.p())
+					if (this.GetProcessor() == 0 && base.D(this.GetToken()) > 0 && !this.cardData.IsCardPresent())
 					{
-						this.cardData.D(4);
+						this.cardData.SetEntryDataSource(4);
 					}
-					switch (this.cardData.M())
+					switch (this.cardData.EntryDataSource())
 					{
 					case 0:
 					case 1:
@@ -2191,14 +2191,14 @@ namespace PaymentGateway
 						{
 							throw new EngineException(544, "Track1 or Track2 MagneticStripe data can only be sent for card present (retail) transactions.");
 						}
-						if (base.D(this.cardData.Q()) == 0)
+						if (base.D(this.cardData.Track1()) == 0)
 						{
 							throw new EngineException(544, "EntryDataSource indicates track data present, but MagneticStripe is empty.");
 						}
-						FieldWriter.B(this.requestBuffer, this.cardData.Q());
+						FieldWriter.B(this.requestBuffer, this.cardData.Track1());
 						break;
 					default:
-						if (base.D(this.cardData.g()) == 0 && base.D(this.GetToken()) == 0)
+						if (base.D(this.cardData.AccountNumber()) == 0 && base.D(this.GetToken()) == 0)
 						{
 							throw new EngineException(544, "EntryDataSource indicates a manually entry, but the card Number is empty.");
 						}
@@ -2209,15 +2209,15 @@ namespace PaymentGateway
 						else
 						{
 							// The keyed card number is padded to 22 characters with NUL fill.
-							FieldWriter.L(this.requestBuffer, this.cardData.g(), 22, '\0', 0);
+							FieldWriter.L(this.requestBuffer, this.cardData.AccountNumber(), 22, '\0', 0);
 						}
 						FieldWriter.E(this.requestBuffer, 28);
-						FieldWriter.O(this.requestBuffer, this.cardData.J(), 2);
-						FieldWriter.O(this.requestBuffer, this.cardData.W(), 2);
+						FieldWriter.O(this.requestBuffer, this.cardData.ExpirationMonth(), 2);
+						FieldWriter.O(this.requestBuffer, this.cardData.ExpirationYear(), 2);
 						FieldWriter.E(this.requestBuffer, 28);
 						if (this.GetProcessor() == 0 && base.D(this.GetTsysEtb()) > 0 && base.D(this.GetToken()) == 0)
 						{
-							FieldWriter.B(this.requestBuffer, this.cardData.I());
+							FieldWriter.B(this.requestBuffer, this.cardData.CardholderName());
 						}
 						break;
 					}
@@ -2305,7 +2305,7 @@ namespace PaymentGateway
 			// empty because group 029 carries it.
 			if (base.D(this.GetAdditionalData1()) <= 0 && base.D(this.GetAdditionalData2()) <= 0)
 			{
-				if (!this.cardData.p() && this.GetSendExtendedAvs())
+				if (!this.cardData.IsCardPresent() && this.GetSendExtendedAvs())
 				{
 					FieldWriter.E(this.requestBuffer, 28);
 				}
@@ -2394,10 +2394,10 @@ namespace PaymentGateway
 				FieldWriter.B(this.requestBuffer, "!010");
 				firstGroup = false;
 			}
-			if (this.cardData.p())
+			if (this.cardData.IsCardPresent())
 			{
 				// CVV is left out for industry 4 with cardholder ID "N" and ECI 2 or 3.
-				bool skipCvv = (this.GetIndustryType() == 4 && base.h(this.ProcessSale(), "N") == 0 && (base.h(this.GetEciCode(), "2") == 0 || base.h(this.GetEciCode(), "3") == 0));
+				bool skipCvv = (this.GetIndustryType() == 4 && base.CompareText(this.ProcessSale(), "N") == 0 && (base.CompareText(this.GetEciCode(), "2") == 0 || base.CompareText(this.GetEciCode(), "3") == 0));
 				if (!skipCvv)
 				{
 					TextBuffer cvv = new TextBuffer();
@@ -2409,7 +2409,7 @@ namespace PaymentGateway
 					}
 					else
 					{
-						cvv.g(this.cardData.I());
+						cvv.g(this.cardData.CardholderName());
 					}
 					if (cvv.v() == 0)
 					{
@@ -2442,7 +2442,7 @@ namespace PaymentGateway
 					}
 					else
 					{
-						FieldWriter.B(this.requestBuffer, FieldWriter.nJ(this.cardData.N()));
+						FieldWriter.B(this.requestBuffer, FieldWriter.nJ(this.cardData.CvvPresence()));
 						if (cvv.v() == 4)
 						{
 							FieldWriter.v(this.requestBuffer, '1');
@@ -2798,16 +2798,16 @@ namespace PaymentGateway
 			int result = 0;
 			try
 			{
-				if (!card.p())
+				if (!card.IsCardPresent())
 				{
 					CardBrand brand = new CardBrand();
-					brand.W(card.Q());
+					brand.W(card.Track1());
 					brand.nF();
 					result = brand.c();
 				}
 				else
 				{
-					result = CardBrand.O(card.g());
+					result = CardBrand.O(card.AccountNumber());
 				}
 			}
 			catch (EngineException)
@@ -3072,7 +3072,7 @@ namespace PaymentGateway
 			{
 				if (base.D(value) == 9)
 				{
-					if (base.A(value, "D", 1) == 0 || base.A(value, "C", 1) == 0)
+					if (base.ComparePrefix(value, "D", 1) == 0 || base.ComparePrefix(value, "C", 1) == 0)
 					{
 						target.g(value);
 					}

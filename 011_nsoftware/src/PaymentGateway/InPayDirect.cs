@@ -314,8 +314,8 @@ namespace PaymentGateway
 			TextBuffer message;
 			// The retrieval number and original amount are both required, because every request in
 			// this sequence carries them.
-			if (this.TextLength(this.RetrievalNumber()) == 0) throw new EngineException(593, "You must specify the RetrievalNumber of the transaction you want to adjust.");
-			if (this.TextLength(this.OriginalAmount()) == 0) throw new EngineException(593, "You must specify the OriginalAmount of the transaction you want to adjust.");
+			if (this.D(this.RetrievalNumber()) == 0) throw new EngineException(593, "You must specify the RetrievalNumber of the transaction you want to adjust.");
+			if (this.D(this.OriginalAmount()) == 0) throw new EngineException(593, "You must specify the OriginalAmount of the transaction you want to adjust.");
 			requestLog = new TextBuffer();
 			responseLog = new TextBuffer();
 			for (index = 0; index < this.LineItemCount(); index++)
@@ -383,7 +383,7 @@ namespace PaymentGateway
 		protected internal override int PrepareRequest()
 		{
 			int result = 0;
-			this.extendedData.SetStatus(this.ParseInt(this.GetResponseValue("A80")));
+			this.extendedData.SetStatus(this.W(this.GetResponseValue("A80")));
 			this.extendedData.SetResponseText(this.GetResponseValue("A81"));
 			this.extendedData.SetResponseCode(this.GetResponseValue("A82"));
 			this.extendedData.SetRetrievalNumber(this.GetResponseValue("A86"));
@@ -409,7 +409,7 @@ namespace PaymentGateway
 			FieldWriter2.f(request, "A86", this.RetrievalNumber());
 			discountFlag = new TextBuffer();
 			// The discount flag is "Y" only when the value written as B7 is non-empty and not "0".
-			if (!(this.TextLength(this.LineItemUnit(index)) != 0 && this.CompareStrings(this.LineItemUnit(index), "0") != 0))
+			if (!(this.D(this.LineItemUnit(index)) != 0 && this.CompareText(this.LineItemUnit(index), "0") != 0))
 			{
 				discountFlag.g("N");
 			}
@@ -435,7 +435,7 @@ namespace PaymentGateway
 			FieldWriter2.f(request, "B13", this.HasLineItemTax(index) ? "Y" : "N");
 			FieldWriter2.f(request, "B14", this.LineItemTaxRate(index));
 			// B15 is "D" when the value sent as B8 and B14 parses as negative, and "C" otherwise.
-			FieldWriter2.f(request, "B15", this.ParseInt(this.LineItemTaxRate(index)) < 0 ? "D" : "C");
+			FieldWriter2.f(request, "B15", this.W(this.LineItemTaxRate(index)) < 0 ? "D" : "C");
 			FieldWriter2.f(request, "B16", discountFlag.S());
 			FieldWriter2.f(request, "B17", this.LineItemNote(index));
 			request.f("</");
@@ -689,7 +689,7 @@ namespace PaymentGateway
 		{
 			int result = 0;
 			TextBuffer request = new TextBuffer();
-			if (this.TextLength(this.GetRoutingId()) == 0) throw new EngineException(593, "You must specify an AuthenticationCode.");
+			if (this.D(this.GetRoutingId()) == 0) throw new EngineException(593, "You must specify an AuthenticationCode.");
 			FieldWriter2.f(request, "A1", this.GetUserName());
 			FieldWriter2.f(request, "A2", this.GetRoutingId());
 			this.WriteMerchantInfo(request);
@@ -706,7 +706,7 @@ namespace PaymentGateway
 		{
 			int result = 0;
 			TextBuffer request = new TextBuffer();
-			if (this.TextLength(genKey) == 0) throw new EngineException(593, "You must specify the genKey parameter in order to deactivate a device.");
+			if (this.D(genKey) == 0) throw new EngineException(593, "You must specify the genKey parameter in order to deactivate a device.");
 			FieldWriter2.f(request, "A1", this.GetUserName());
 			FieldWriter2.f(request, "A3", genKey);
 			FieldWriter2.f(request, "A10", "2");
@@ -730,7 +730,7 @@ namespace PaymentGateway
 			int result = 0;
 			this.fields.SetMessageText(this.GetResponseValue("A83"));
 			this.fields.SetMessageCode(this.GetResponseValue("A85"));
-			this.fields.SetStatus(base.ParseInt(this.GetResponseValue("A80")));
+			this.fields.SetStatus(base.W(this.GetResponseValue("A80")));
 			this.fields.AddField(this.GetResponseValue("A3"));
 			return result;
 		}
@@ -740,7 +740,7 @@ namespace PaymentGateway
 			int result = 0;
 			// At least one of zip or phone must be set. Both are written, and an empty one is
 			// written as it stands.
-			if (!(this.TextLength(this.GetTerminalId()) != 0 ? true : !(this.TextLength(this.GenKeyValue()) == 0))) throw new EngineException(593, "You must specify a MerchantZip or MerchantPhone.");
+			if (!(this.D(this.GetTerminalId()) != 0 ? true : !(this.D(this.GenKeyValue()) == 0))) throw new EngineException(593, "You must specify a MerchantZip or MerchantPhone.");
 			request.D('<');
 			request.f("A4");
 			request.D('>');
@@ -759,7 +759,7 @@ namespace PaymentGateway
 		private DeviceFields fields = new DeviceFields();
 	}
 
-	internal sealed class DeviceFields : ResponseData
+	internal class DeviceFields : ResponseData
 	{
 		public DeviceFields()
 		{
@@ -848,13 +848,13 @@ namespace PaymentGateway
 		public int BuildAdjustment()
 		{
 			TextBuffer request = new TextBuffer();
-			if (this.TextLength(this.GetMerchantId()) == 0) throw new EngineException(593, "A GenKey value must be specified.");
-			if (!(this.TextLength(this.GetRawRequest()) != 0 || this.GetTransactionNumber() != 0)) throw new EngineException(593, "You must specify the RetrievalNumber or TransactionNumber of the transaction you want to adjust.");
+			if (this.D(this.GetMerchantId()) == 0) throw new EngineException(593, "A GenKey value must be specified.");
+			if (!(this.D(this.GetRawRequest()) != 0 || this.GetTransactionNumber() != 0)) throw new EngineException(593, "You must specify the RetrievalNumber or TransactionNumber of the transaction you want to adjust.");
 			FieldWriter2.f(request, "A1", this.GetUserName());
 			FieldWriter2.f(request, "A3", this.GetMerchantId());
 			FieldWriter2.f(request, "A10", "204");
 			FieldWriter2.f(request, "A19", this.GetLanguage());
-			if (!(this.TextLength(this.GetRawRequest()) <= 0))
+			if (!(this.D(this.GetRawRequest()) <= 0))
 			{
 				FieldWriter2.f(request, "A86", this.GetRawRequest());
 			}
@@ -871,7 +871,7 @@ namespace PaymentGateway
 			int result = 0;
 			this.responseFields.SetInvoiceNumber(this.GetResponseValue("A84"));
 			this.responseFields.SetPurchaseOrder(this.GetResponseValue("A97"));
-			this.responseFields.SetFreightAmount(this.ParseInt(this.GetResponseValue("A80")));
+			this.responseFields.SetFreightAmount(this.W(this.GetResponseValue("A80")));
 			this.responseFields.SetCustomerCode(this.GetResponseValue("A302"));
 			this.responseFields.SetDestinationZip(this.GetResponseValue("A303"));
 			this.responseFields.SetDestinationCountry(this.GetResponseValue("A301"));
@@ -880,9 +880,9 @@ namespace PaymentGateway
 			this.responseFields.SetShipToAddress(this.GetResponseValue("A83"));
 			this.responseFields.SetShipToCity(this.GetResponseValue("A88"));
 			this.responseFields.SetShipToState(this.GetResponseValue("A32"));
-			this.responseFields.SetDutyAmount(this.ParseInt(this.GetResponseValue("A64")));
+			this.responseFields.SetDutyAmount(this.W(this.GetResponseValue("A64")));
 			this.responseFields.SetShipToCountry(this.GetResponseValue("A60"));
-			this.responseFields.SetCommercialTaxAmount(this.ParseInt(this.GetResponseValue("A91")));
+			this.responseFields.SetCommercialTaxAmount(this.W(this.GetResponseValue("A91")));
 			this.responseFields.SetOrderDate(this.GetResponseValue("A66"));
 			this.responseFields.SetCardholderName(this.GetResponseValue("A96"));
 			// Discounted is true only for "Y", and TaxExempt is true only for "2". Any other
@@ -911,7 +911,7 @@ namespace PaymentGateway
 			path.g("A330");
 			path.f("/");
 			path.f("B1");
-			this.responseFields.SetItemAmount(this.ParseInt(this.GetResponseValue(path.S())));
+			this.responseFields.SetItemAmount(this.W(this.GetResponseValue(path.S())));
 			path.g("A330");
 			path.f("/");
 			path.f("B2");
@@ -937,7 +937,7 @@ namespace PaymentGateway
 		private TextBuffer retrievalNumber = new TextBuffer();
 	}
 
-	internal sealed class ExtendedResponseFields : BatchDetailResultCore
+	internal class ExtendedResponseFields : BatchDetailResultCore
 	{
 		public ExtendedResponseFields()
 		{
@@ -1374,7 +1374,7 @@ namespace PaymentGateway
 			this.SetApprovalCode("");
 			this.SetXid("");
 			base.SetCavv("");
-			this.cardData.Clear();
+			this.cardData.ResetCard();
 			this.SetCustomerAddress("");
 			this.SetCustomerZip("");
 			this.SetGenKey("0");
@@ -1393,11 +1393,11 @@ namespace PaymentGateway
 				this.Retry = false;
 			}
 			else this.SetBatchNumber(1);
-			if (this.cardData.IsKeyed())
+			if (this.cardData.IsCardPresent())
 			{
 				// A keyed card that has a cash-back amount or a snapshot is sent with "M" instead
 				// of "@".
-				if (!(this.TextLength(this.GetCashBackAmount()) <= 0 && !(this.TextLength(this.GetSnapshot()) > 0))) this.MerchantCity("M");
+				if (!(this.D(this.GetCashBackAmount()) <= 0 && !(this.D(this.GetSnapshot()) > 0))) this.MerchantCity("M");
 			}
 			this.Retry = false;
 			// Validation runs after these fields are set and before the base class builds and
@@ -1413,7 +1413,7 @@ namespace PaymentGateway
 			detail.ParseXml(xml);
 			// The authorized, settlement and total amounts are all overwritten with the
 			// transaction amount, but only when one is set.
-			if (this.TextLength(this.GetTransactionAmount()) > 0)
+			if (this.D(this.GetTransactionAmount()) > 0)
 			{
 				detail.SetAuthorizedAmount(this.GetTransactionAmount());
 				detail.SetSettlementAmount(this.GetTransactionAmount());
@@ -1544,12 +1544,12 @@ namespace PaymentGateway
 				default:
 					throw new EngineException(593, "Invalid ACI.");
 			}
-			if (this.cardData.AccountDataSource() == 4) throw new EngineException(593, "Specified Account Data Source is not valid for Retail transactions.");
-			if (this.TextLength(this.cardData.TrackData()) == 0 && this.TextLength(this.cardData.Number()) == 0) throw new EngineException(593, "You must specify track data or a card number to authorize a transaction.");
+			if (this.cardData.EntryDataSource() == 4) throw new EngineException(593, "Specified Account Data Source is not valid for Retail transactions.");
+			if (this.D(this.cardData.Track1()) == 0 && this.D(this.cardData.AccountNumber()) == 0) throw new EngineException(593, "You must specify track data or a card number to authorize a transaction.");
 			if (this.cardNumber.S() == 0) throw new EngineException(593, "You must send a non-zero TransactionAmount.");
 			// The three merchant fields must all be set or all be empty, and a field that is set
 			// may not start with a space.
-			if (this.TextLength(this.GetMerchantSiteId()) > 0 && this.TextLength(this.GetMerchantName()) > 0 && this.TextLength(this.GetMerchantChannel()) > 0)
+			if (this.D(this.GetMerchantSiteId()) > 0 && this.D(this.GetMerchantName()) > 0 && this.D(this.GetMerchantChannel()) > 0)
 			{
 				if (this.GetMerchantSiteId()[0] == ' ') throw new EngineException(593, "Merchant.Name cannot start with a space.");
 				if (this.GetMerchantName()[0] == ' ') throw new EngineException(593, "Merchant.City cannot start with a space.");
@@ -1557,7 +1557,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				if (!(this.TextLength(this.GetMerchantSiteId()) == 0 && this.TextLength(this.GetMerchantName()) == 0 && this.TextLength(this.GetMerchantChannel()) == 0)) throw new EngineException(593, "Merchant Name, City, and State must ALL be specified, or ALL be empty.");
+				if (!(this.D(this.GetMerchantSiteId()) == 0 && this.D(this.GetMerchantName()) == 0 && this.D(this.GetMerchantChannel()) == 0)) throw new EngineException(593, "Merchant Name, City, and State must ALL be specified, or ALL be empty.");
 			}
 			// Validation fails when TransactionNumber is zero or when TotalMedicalAmount is unset.
 			if (this.GetTransactionNumber() == 0) throw new EngineException(593, "The TransactionNumber cannot be 0.");
@@ -1582,7 +1582,7 @@ namespace PaymentGateway
 			base.Formatter.L(this.requestBuffer, this.GetCashBackAmount(), 19, '\0', 0);
 			// A single space separates the cash-back amount from the snapshot only when both are
 			// present.
-			if (!(this.TextLength(this.GetCashBackAmount()) == 0 || this.TextLength(this.GetSnapshot()) == 0))
+			if (!(this.D(this.GetCashBackAmount()) == 0 || this.D(this.GetSnapshot()) == 0))
 			{
 				this.requestBuffer.f(' ');
 			}
@@ -1599,7 +1599,7 @@ namespace PaymentGateway
 			// skipped when all three fields are empty.
 			if (this.GetIndustryType() == 4)
 			{
-				if (!(this.TextLength(this.GetMerchantSiteId()) <= 0 && this.TextLength(this.GetMerchantRegion()) <= 0 && !(this.TextLength(this.GetMerchantChannel()) > 0)))
+				if (!(this.D(this.GetMerchantSiteId()) <= 0 && this.D(this.GetMerchantRegion()) <= 0 && !(this.D(this.GetMerchantChannel()) > 0)))
 				{
 					base.Formatter.Y(this.requestBuffer, this.GetMerchantSiteId(), 25);
 					base.Formatter.Y(this.requestBuffer, this.GetMerchantRegion(), 13);
@@ -1608,7 +1608,7 @@ namespace PaymentGateway
 			}
 			else
 			{
-				if (!(this.TextLength(this.GetMerchantSiteId()) <= 0 && this.TextLength(this.GetMerchantName()) <= 0 && !(this.TextLength(this.GetMerchantChannel()) > 0)))
+				if (!(this.D(this.GetMerchantSiteId()) <= 0 && this.D(this.GetMerchantName()) <= 0 && !(this.D(this.GetMerchantChannel()) > 0)))
 				{
 					base.Formatter.Y(this.requestBuffer, this.GetMerchantSiteId(), 25);
 					base.Formatter.Y(this.requestBuffer, this.GetMerchantName(), 13);
@@ -1622,12 +1622,12 @@ namespace PaymentGateway
 			// A keyed card takes its brand from the card number and a swiped card takes it from
 			// the track. A failed track parse is swallowed, and the finally block then reads
 			// whatever brand the parser holds.
-			if (this.cardData.IsKeyed()) brand = CardBrand.O(this.cardData.Number()); else
+			if (this.cardData.IsCardPresent()) brand = CardBrand.O(this.cardData.AccountNumber()); else
 			{
 				CardBrand parser = new CardBrand();
 				try
 				{
-					parser.ParseTrack(this.cardData.TrackData());
+					parser.ParseTrack(this.cardData.Track1());
 					parser.nL();
 					brand = parser.c();
 				}
@@ -1647,10 +1647,10 @@ namespace PaymentGateway
 			this.BuildGroup00(this.requestBuffer, "4X", this.GetRentalDuration());
 			// The count starts at 1 because the 4S total is always counted, even when it is empty.
 			int amountCount = 1;
-			if (this.TextLength(this.GetCardData()) > 0) amountCount = amountCount + 1;
-			if (this.TextLength(this.Clinic()) > 0) amountCount = amountCount + 1;
-			if (this.TextLength(this.Prescription()) > 0) amountCount = amountCount + 1;
-			if (this.TextLength(this.GetRentalDuration()) > 0) amountCount = amountCount + 1;
+			if (this.D(this.GetCardData()) > 0) amountCount = amountCount + 1;
+			if (this.D(this.Clinic()) > 0) amountCount = amountCount + 1;
+			if (this.D(this.Prescription()) > 0) amountCount = amountCount + 1;
+			if (this.D(this.GetRentalDuration()) > 0) amountCount = amountCount + 1;
 			int index;
 			// Each amount group not sent is padded with five separator bytes, so the group keeps
 			// four slots. With the total plus one other amount, amountCount is 2 and two pads of
@@ -1683,7 +1683,7 @@ namespace PaymentGateway
 			this.BuildGroup020(this.requestBuffer);
 			// Group 049 is written only when a GenKey is set. Reset sets the GenKey to "0", so it
 			// is sent by default.
-			if (this.TextLength(this.GetGenKey()) > 0)
+			if (this.D(this.GetGenKey()) > 0)
 			{
 				this.requestBuffer.Z(29);
 				this.requestBuffer.r("049");
@@ -1770,7 +1770,7 @@ namespace PaymentGateway
 		private bool attended;
 	}
 
-	internal sealed class TransactionResult : DebitResponseData
+	internal class TransactionResult : DebitResponseData
 	{
 	}
 }

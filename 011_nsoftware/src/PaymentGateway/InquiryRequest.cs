@@ -28,17 +28,17 @@ namespace PaymentGateway
 
 		    public BatchData DebitKsn(){
 			    BatchData result= new BatchData();
-			    result.N(ResponseTime());
-			    result.M(ResponseStatus());
-			    result.J(ResponseMessage());
-			    ((ChargeResponseData)result).W(AuthorizedAmount());
-			    result.Q(ResponseAuthCode());
-			    result.p(this.BatchCloseDate());
+			    result.SetResponseTime(ResponseTime());
+			    result.SetStatus(ResponseStatus());
+			    result.SetMessage(ResponseMessage());
+			    ((ChargeResponseData)result).SetAuthorizedAmount(AuthorizedAmount());
+			    result.SetAuthCode(ResponseAuthCode());
+			    result.SetCvvResponseCode(this.BatchCloseDate());
 			    result.l(BatchNetAmount());
-			    result.W(BatchOpenDate());
+			    result.SetAuthorizedAmount(BatchOpenDate());
 			    result.D(GetClosedItemCount());
 			    result.a(GetOpenItemCount());
-			    result.S(ResponseDate());
+			    result.SetBatchDetail(ResponseDate());
 			    return result;
 		    }
 		    public override int ResetTransaction()

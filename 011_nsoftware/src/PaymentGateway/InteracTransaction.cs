@@ -77,7 +77,7 @@ namespace PaymentGateway {
     }
 
     public string DebitPin() {
-      return Card.Q();
+      return Card.Track1();
     }
 
     public string GetEncryptedDebitPin() {
@@ -93,7 +93,7 @@ namespace PaymentGateway {
     }
 
     public string GetCardNumber() {
-      return Card.g();
+      return Card.AccountNumber();
     }
 
     #endregion
@@ -119,8 +119,8 @@ namespace PaymentGateway {
       // An empty value clears both card fields. Non-empty data must parse as Track 2; Track 1 and
       // unreadable data throw.
       if (((IEngineAccess)this).D(pValue) == 0) {
-        Card.g("");
-        Card.X("");
+        Card.ParseTrack("");
+        Card.SetAccountNumber("");
         return rc;
       }
       tap = new CardBrand();
@@ -128,8 +128,8 @@ namespace PaymentGateway {
       tap.nF();
       if (tap.nn() == 1) throw new EngineException(593, "Cannot fill the CardTrack2Data property with Track 1 data.");
       if (tap.nn() == 0) throw new EngineException(593, "Invalid track data.");
-      Card.g(tap.X());
-      Card.X(tap.O());
+      Card.ParseTrack(tap.X());
+      Card.SetAccountNumber(tap.O());
       return rc;
     }
 
@@ -172,7 +172,7 @@ namespace PaymentGateway {
       // Runs before validation, so an invalid type still leaves PIN capability and Card.D set to
       // 1.
       SetPinCapability(1);
-      Card.D(1);
+      Card.SetEntryDataSource(1);
       switch (pValue) {
         case 27:
         case 28:
@@ -292,7 +292,7 @@ namespace PaymentGateway {
           resultString.l(MerchantNumber(), 12);
           resultString.l(TerminalNumber(), 3);
           resultString.k(TransactionCode(), 2);
-          resultString.k(Card.g(), 19);
+          resultString.k(Card.AccountNumber(), 19);
           resultString.N(TransactionAmount(), 9, '0');
           resultString.N(SequenceCounter.S(), 6, '0');
           if (PostalCode() != 0) {
@@ -627,25 +627,25 @@ namespace PaymentGateway {
 
     public void BuildRecord() {
       transactionRecord = new CanadianResponseRecord();
-      transactionRecord.I(ResponseDate());
-      transactionRecord.g(BatchTransactionCount());
-      transactionRecord.r(ResponseType());
-      transactionRecord.N(ResponseTime());
-      transactionRecord.bN(ResponseCavvCode());
-      transactionRecord.p(CvvResponseCode());
-      transactionRecord.S(BatchDetail());
-      transactionRecord.bI(BatchHeader());
-      transactionRecord.bb(ResponseCardCode());
-      transactionRecord.M(ResponseStatus());
-      transactionRecord.J(ResponseMessage());
-      transactionRecord.W(AuthorizedAmount());
-      transactionRecord.Q(ResponseAuthCode());
+      transactionRecord.SetResponseDate(ResponseDate());
+      transactionRecord.SetBatchTransactionCount(BatchTransactionCount());
+      transactionRecord.SetResponseType(ResponseType());
+      transactionRecord.SetResponseTime(ResponseTime());
+      transactionRecord.SetCavvCode(ResponseCavvCode());
+      transactionRecord.SetCvvResponseCode(CvvResponseCode());
+      transactionRecord.SetBatchDetail(BatchDetail());
+      transactionRecord.SetBatchHeader(BatchHeader());
+      transactionRecord.SetCardCode(ResponseCardCode());
+      transactionRecord.SetStatus(ResponseStatus());
+      transactionRecord.SetMessage(ResponseMessage());
+      transactionRecord.SetAuthorizedAmount(AuthorizedAmount());
+      transactionRecord.SetAuthCode(ResponseAuthCode());
 
       transactionRecord.O(GetDateTime());
       transactionRecord.X(GetMacField());
       transactionRecord.l(GetCurrentKeysA());
       transactionRecord.D(GetCurrentKeysB());
-      transactionRecord.J(GetCurrentKeysIndicator());
+      transactionRecord.SetMessage(GetCurrentKeysIndicator());
       transactionRecord.u(GetTransactionKeyData());
     }
 

@@ -4,7 +4,7 @@ namespace PaymentGateway
     /// Six text details plus a lock flag. Clone uses MemberwiseClone, so it is shallow: any
     /// reference-type field is shared by the original and the copy.
     /// </summary>
-    internal sealed class KeyDetailsCore :
+    internal class KeyDetailsCore :
     System.ICloneable
     {
         private bool isLocked;

@@ -24,6 +24,10 @@ namespace PaymentGateway {
 			return Latin1.GetString(data, start, end - start);
 		}
 
+		public static string q(string text, int start, int end) {
+			return text.Substring(start, end - start);
+		}
+
 		/// <summary>The text from <paramref name="start"/> on.</summary>
 		public static string m(string text, int start) {
 			return start >= text.Length ? "" : text.Substring(Math.Max(start, 0));

@@ -362,45 +362,45 @@ namespace PaymentGateway
 		}
 		public int SetTotalAuthorizedAmount(string value)
 		{
-			return base.Formatter.SetField(this.totalAuthorizedAmount,value,12,2);
+			return base.Formatter.B(this.totalAuthorizedAmount,value,12,2);
 		}
 		public int SetPurchaseIdentifier(string value)
 		{
-			return base.Formatter.SetField(this.purchaseIdentifier,value,25,0);
+			return base.Formatter.B(this.purchaseIdentifier,value,25,0);
 		}
 		public int SetLocalTax(string value)
 		{
 			// Uses format code 0, unlike the other amounts, which use 2. WriteHeader also compares
 			// this field with "EXEMPT".
-			return base.Formatter.SetField(localTax,value,12,0);
+			return base.Formatter.B(localTax,value,12,0);
 		}
 		public int SetNationalTax(string value)
 		{
-			return base.Formatter.SetField(this.nationalTax,value,12,2);
+			return base.Formatter.B(this.nationalTax,value,12,2);
 		}
 		public int SetPurchaseOrder(string value)
 		{
-			return base.Formatter.SetField(purchaseOrder,value,17,0);
+			return base.Formatter.B(purchaseOrder,value,17,0);
 		}
 		public int SetFreightAmount(string value)
 		{
-			return base.Formatter.SetField(freightAmount,value,12,2);
+			return base.Formatter.B(freightAmount,value,12,2);
 		}
 		public int SetDutyAmount(string value)
 		{
-			return base.Formatter.SetField(dutyAmount,value,12,2);
+			return base.Formatter.B(dutyAmount,value,12,2);
 		}
 		public int SetDestinationZip(string value)
 		{
-			return base.Formatter.SetField(destinationZip,value,10,1);
+			return base.Formatter.B(destinationZip,value,10,1);
 		}
 		public int SetShipFromZip(string value)
 		{
-			return base.Formatter.SetField(shipFromZip,value,10,1);
+			return base.Formatter.B(shipFromZip,value,10,1);
 		}
 		public int SetDestinationCountry(string value)
 		{
-			return base.Formatter.SetField(this.destinationCountry,value,3,1);
+			return base.Formatter.B(this.destinationCountry,value,3,1);
 		}
 		public int SetCardType(int value)
 		{
@@ -465,35 +465,35 @@ namespace PaymentGateway
 		}
 		public int SetMerchantTaxId(string value)
 		{
-			return base.Formatter.SetField(this.merchantTaxId,value,20,1);
+			return base.Formatter.B(this.merchantTaxId,value,20,1);
 		}
 		public int SetCustomerTaxId(string value)
 		{
-			return base.Formatter.SetField(customerTaxId,value,13,1);
+			return base.Formatter.B(customerTaxId,value,13,1);
 		}
 		public int SetCommodityCode(string value)
 		{
-			return base.Formatter.SetField(commodityCode,value,4,1);
+			return base.Formatter.B(commodityCode,value,4,1);
 		}
 		public int SetDiscountAmount(string value)
 		{
-			return base.Formatter.SetField(discountAmount,value,12,2);
+			return base.Formatter.B(discountAmount,value,12,2);
 		}
 		public int SetTaxInvoiceNumber(string value)
 		{
-			return base.Formatter.SetField(taxInvoiceNumber,value,15,1);
+			return base.Formatter.B(taxInvoiceNumber,value,15,1);
 		}
 		public int SetOrderDate(string value)
 		{
-			return base.Formatter.SetField(orderDate,value,6,2);
+			return base.Formatter.B(orderDate,value,6,2);
 		}
 		public int SetFreightTaxAmount(string value)
 		{
-			return base.Formatter.SetField(freightTaxAmount,value,12,2);
+			return base.Formatter.B(freightTaxAmount,value,12,2);
 		}
 		public int SetFreightTaxRate(string value)
 		{
-			return base.Formatter.SetField(freightTaxRate,value,4,2);
+			return base.Formatter.B(freightTaxRate,value,4,2);
 		}
 		/// <summary>
 		/// The line item accessors cast whatever Get returns for the index to LineItem; they do not
@@ -566,11 +566,11 @@ namespace PaymentGateway
 		}
 		public int SetAlternateTaxAmount(string value)
 		{
-			return base.Formatter.SetField(alternateTaxAmount,value,9,2);
+			return base.Formatter.B(alternateTaxAmount,value,9,2);
 		}
 		public int SetAlternateTaxId(string value)
 		{
-			return base.Formatter.SetField(alternateTaxId,value,15,1);
+			return base.Formatter.B(alternateTaxId,value,15,1);
 		}
 		public string GetLineItemTaxType(int index)
 		{
@@ -609,7 +609,7 @@ namespace PaymentGateway
 			RecordWriter2 itemWriter;
 			// The header record type depends only on whether a seller tax id is present; the tax
 			// id itself is appended later, after the line item count.
-			bool flag=base.StringLength(GetSellerTaxId())<=0;
+			bool flag=base.D(GetSellerTaxId())<=0;
 			if(!flag)
 			{
 			this.WriteHeader(writer,"@BBC");
@@ -618,19 +618,19 @@ namespace PaymentGateway
 			{
 			this.WriteHeader(writer,"@B@C");
 			}
-			base.Formatter.WriteAlphanumeric(writer,GetMerchantTaxId(),20);
-			base.Formatter.WriteAlphanumeric(writer,GetCustomerTaxId(),13);
-			base.Formatter.WriteAlphanumeric(writer,GetCommodityCode(),4);
-			base.Formatter.WriteNumeric(writer,GetDiscountAmount(),12);
+			base.Formatter.Y(writer,GetMerchantTaxId(),20);
+			base.Formatter.Y(writer,GetCustomerTaxId(),13);
+			base.Formatter.Y(writer,GetCommodityCode(),4);
+			base.Formatter.a(writer,GetDiscountAmount(),12);
 			WriteShippingFields(writer);
-			base.Formatter.WriteAlphanumeric(writer,GetTaxInvoiceNumber(),15);
-			base.Formatter.WriteNumeric(writer,GetOrderDate(),6);
-			base.Formatter.WriteNumeric(writer,GetFreightTaxAmount(),12);
-			base.Formatter.WriteNumeric(writer,GetFreightTaxRate(),4);
+			base.Formatter.Y(writer,GetTaxInvoiceNumber(),15);
+			base.Formatter.a(writer,GetOrderDate(),6);
+			base.Formatter.a(writer,GetFreightTaxAmount(),12);
+			base.Formatter.a(writer,GetFreightTaxRate(),4);
 			// The count is written in three digits; the line items written below are the full
 			// list, whatever its length.
-			base.Formatter.WriteInteger(writer,GetLineItemCount(),3);
-			flag=base.StringLength(GetSellerTaxId())<=0;
+			base.Formatter.O(writer,GetLineItemCount(),3);
+			flag=base.D(GetSellerTaxId())<=0;
 			if(!flag)
 			{
 			writer.r(GetSellerTaxId());
@@ -638,12 +638,12 @@ namespace PaymentGateway
 			// Written after the optional seller tax id, so the text that follows moves when a tax
 			// id is present.
 			writer.r("001");
-			base.Formatter.WriteAlphanumeric(writer,GetSellerReference(),2);
-			base.Formatter.WriteControlCode(writer,23);
-			base.Formatter.CompleteRecord(writer);
+			base.Formatter.Y(writer,GetSellerReference(),2);
+			base.Formatter.E(writer,23);
+			base.Formatter.g(writer);
 			records.Add(writer.h(),writer.J());
 			// A non-empty seller zip becomes its own entry between the header and the line items.
-			flag=base.StringLength(GetSellerZip())<=0;
+			flag=base.D(GetSellerZip())<=0;
 			if(!flag)
 			{
 			records.Add(sellerZip.S(),sellerZip.v());
@@ -654,38 +654,38 @@ namespace PaymentGateway
 			for(int index=0;index<GetLineItemCount();index++)
 			{
 			itemWriter.y();
-			base.Formatter.WriteControlCode(itemWriter,2);
-			base.Formatter.WriteChar(itemWriter,'K');
-			base.Formatter.WriteChar(itemWriter,'5');
-			base.Formatter.WriteChar(itemWriter,'.');
-			base.Formatter.WriteChar(itemWriter,'Z');
-			base.Formatter.WriteRaw(itemWriter,"L@@@@");
-			base.Formatter.WriteRaw(itemWriter,"VISA");
-			base.Formatter.WriteAlphanumeric(itemWriter,GetLineItemCommodityCode(index),12);
-			base.Formatter.WriteAlphanumeric(itemWriter,GetLineItemDescription(index),35);
-			base.Formatter.WriteAlphanumeric(itemWriter,GetLineItemProductCode(index),12);
+			base.Formatter.E(itemWriter,2);
+			base.Formatter.v(itemWriter,'K');
+			base.Formatter.v(itemWriter,'5');
+			base.Formatter.v(itemWriter,'.');
+			base.Formatter.v(itemWriter,'Z');
+			base.Formatter.B(itemWriter,"L@@@@");
+			base.Formatter.B(itemWriter,"VISA");
+			base.Formatter.Y(itemWriter,GetLineItemCommodityCode(index),12);
+			base.Formatter.Y(itemWriter,GetLineItemDescription(index),35);
+			base.Formatter.Y(itemWriter,GetLineItemProductCode(index),12);
 			// With fractional quantities the quantity fills 12 digits; otherwise it takes 8 digits
 			// and four zero digits follow, so the field stays 12 wide.
 			flag=!useFractionalQuantities;
 			if(!flag)
 			{
-			base.Formatter.WriteInteger(itemWriter,GetLineItemQuantity(index),12);
+			base.Formatter.O(itemWriter,GetLineItemQuantity(index),12);
 			}
 			else
 			{
-			base.Formatter.WriteInteger(itemWriter,GetLineItemQuantity(index),8);
-			base.Formatter.WriteInteger(itemWriter,0,4);
+			base.Formatter.O(itemWriter,GetLineItemQuantity(index),8);
+			base.Formatter.O(itemWriter,0,4);
 			}
-			base.Formatter.WriteAlphanumeric(itemWriter,GetLineItemUnits(index),12);
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemUnitCost(index),10);
+			base.Formatter.Y(itemWriter,GetLineItemUnits(index),12);
+			base.Formatter.a(itemWriter,GetLineItemUnitCost(index),10);
 			// Two literal zero digits follow the 10-digit unit cost, giving 12 characters in all.
-			base.Formatter.WriteRaw(itemWriter,"00");
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemTaxAmount(index),12);
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemTaxRate(index),4);
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemDiscountAmount(index),12);
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemTotal(index),12);
-			base.Formatter.WriteControlCode(itemWriter,23);
-			base.Formatter.CompleteRecord(itemWriter);
+			base.Formatter.B(itemWriter,"00");
+			base.Formatter.a(itemWriter,GetLineItemTaxAmount(index),12);
+			base.Formatter.a(itemWriter,GetLineItemTaxRate(index),4);
+			base.Formatter.a(itemWriter,GetLineItemDiscountAmount(index),12);
+			base.Formatter.a(itemWriter,GetLineItemTotal(index),12);
+			base.Formatter.E(itemWriter,23);
+			base.Formatter.g(itemWriter);
 			records.Add(itemWriter.h(),itemWriter.J());
 			}
 			return 0;
@@ -701,7 +701,7 @@ namespace PaymentGateway
 			char alternateTaxFlag=!(!alternateTaxAmount.c("")&&!alternateTaxAmount.c("0"))?'N':'Y';
 			RecordWriter2 itemWriter;
 			char discountFlag;
-			bool flag=base.StringLength(GetSellerTaxId())<=0;
+			bool flag=base.D(GetSellerTaxId())<=0;
 			if(!flag)
 			{
 			this.WriteHeader(writer,"@BBE");
@@ -711,18 +711,18 @@ namespace PaymentGateway
 			this.WriteHeader(writer,"@@@E");
 			}
 			WriteShippingFields(writer);
-			base.Formatter.WriteChar(writer,alternateTaxFlag);
-			base.Formatter.WriteNumeric(writer,GetAlternateTaxAmount(),9);
-			base.Formatter.WriteInteger(writer,GetLineItemCount(),3);
-			flag=base.StringLength(GetSellerTaxId())<=0;
+			base.Formatter.v(writer,alternateTaxFlag);
+			base.Formatter.a(writer,GetAlternateTaxAmount(),9);
+			base.Formatter.O(writer,GetLineItemCount(),3);
+			flag=base.D(GetSellerTaxId())<=0;
 			if(!flag)
 			{
 			writer.r(GetSellerTaxId());
 			}
-			base.Formatter.WriteControlCode(writer,23);
-			base.Formatter.CompleteRecord(writer);
+			base.Formatter.E(writer,23);
+			base.Formatter.g(writer);
 			records.Add(writer.h(),writer.J());
-			flag=base.StringLength(GetSellerZip())<=0;
+			flag=base.D(GetSellerZip())<=0;
 			if(!flag)
 			{
 			records.Add(sellerZip.S(),sellerZip.v());
@@ -732,46 +732,46 @@ namespace PaymentGateway
 			{
 			// 'Y' only when the item's discount amount is neither empty nor "0"; the amount is
 			// written after the 'D' below either way.
-			discountFlag=!(base.StringLength(GetLineItemDiscountAmount(index))!=0&&CompareStrings(GetLineItemDiscountAmount(index),"0")!=0)?'N':'Y';
+			discountFlag=!(base.D(GetLineItemDiscountAmount(index))!=0&&CompareText(GetLineItemDiscountAmount(index),"0")!=0)?'N':'Y';
 			itemWriter.y();
-			base.Formatter.WriteControlCode(itemWriter,2);
-			base.Formatter.WriteChar(itemWriter,'K');
-			base.Formatter.WriteChar(itemWriter,'5');
-			base.Formatter.WriteChar(itemWriter,'.');
-			base.Formatter.WriteChar(itemWriter,'Z');
-			base.Formatter.WriteRaw(itemWriter,"L@@@@");
-			base.Formatter.WriteRaw(itemWriter,"MCRD");
-			base.Formatter.WriteAlphanumeric(itemWriter,GetLineItemDescription(index),35);
-			base.Formatter.WriteAlphanumeric(itemWriter,GetLineItemProductCode(index),12);
+			base.Formatter.E(itemWriter,2);
+			base.Formatter.v(itemWriter,'K');
+			base.Formatter.v(itemWriter,'5');
+			base.Formatter.v(itemWriter,'.');
+			base.Formatter.v(itemWriter,'Z');
+			base.Formatter.B(itemWriter,"L@@@@");
+			base.Formatter.B(itemWriter,"MCRD");
+			base.Formatter.Y(itemWriter,GetLineItemDescription(index),35);
+			base.Formatter.Y(itemWriter,GetLineItemProductCode(index),12);
 			// The quantity is always 12 digits here; fractional quantities change only the
 			// indicator near the end of the record.
-			base.Formatter.WriteInteger(itemWriter,GetLineItemQuantity(index),12);
-			base.Formatter.WriteAlphanumeric(itemWriter,GetLineItemUnits(index),12);
+			base.Formatter.O(itemWriter,GetLineItemQuantity(index),12);
+			base.Formatter.Y(itemWriter,GetLineItemUnits(index),12);
 			// Every line item repeats the order-level alternate tax id.
-			base.Formatter.WriteAlphanumeric(itemWriter,GetAlternateTaxId(),15);
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemTaxRate(index),4);
-			base.Formatter.WriteAlphanumeric(itemWriter,GetLineItemTaxType(index),4);
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemTaxAmount(index),12);
-			base.Formatter.WriteChar(itemWriter,discountFlag);
-			base.Formatter.WriteChar(itemWriter,IsLineItemTaxIncluded(index)?'Y':'N');
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemTotal(index),9);
-			base.Formatter.WriteChar(itemWriter,'D');
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemDiscountAmount(index),12);
-			base.Formatter.WriteNumeric(itemWriter,GetLineItemDiscountRate(index),5);
+			base.Formatter.Y(itemWriter,GetAlternateTaxId(),15);
+			base.Formatter.a(itemWriter,GetLineItemTaxRate(index),4);
+			base.Formatter.Y(itemWriter,GetLineItemTaxType(index),4);
+			base.Formatter.a(itemWriter,GetLineItemTaxAmount(index),12);
+			base.Formatter.v(itemWriter,discountFlag);
+			base.Formatter.v(itemWriter,IsLineItemTaxIncluded(index)?'Y':'N');
+			base.Formatter.a(itemWriter,GetLineItemTotal(index),9);
+			base.Formatter.v(itemWriter,'D');
+			base.Formatter.a(itemWriter,GetLineItemDiscountAmount(index),12);
+			base.Formatter.a(itemWriter,GetLineItemDiscountRate(index),5);
 			// With fractional quantities the indicator is '4', otherwise a space; a second space
 			// always follows.
 			flag=!useFractionalQuantities;
 			if(!flag)
 			{
-			base.Formatter.WriteChar(itemWriter,'4');
+			base.Formatter.v(itemWriter,'4');
 			}
 			else
 			{
-			base.Formatter.WriteChar(itemWriter,' ');
+			base.Formatter.v(itemWriter,' ');
 			}
-			base.Formatter.WriteChar(itemWriter,' ');
-			base.Formatter.WriteControlCode(itemWriter,23);
-			base.Formatter.CompleteRecord(itemWriter);
+			base.Formatter.v(itemWriter,' ');
+			base.Formatter.E(itemWriter,23);
+			base.Formatter.g(itemWriter);
 			records.Add(itemWriter.h(),itemWriter.J());
 			}
 			return 0;
@@ -783,21 +783,21 @@ namespace PaymentGateway
 		private int WriteHeader(RecordWriter2 writer,string recordType)
 		{
 			// National tax flag is '0' when the amount is empty or "0", else '1'.
-			char nationalTaxFlag=!(base.StringLength(this.GetNationalTax())!=0&&CompareStrings(this.GetNationalTax(),"0")!=0)?'0':'1';
+			char nationalTaxFlag=!(base.D(this.GetNationalTax())!=0&&CompareText(this.GetNationalTax(),"0")!=0)?'0':'1';
 			char localTaxFlag='0';
 			// "EXEMPT" gives flag '2' and an amount of "0". Otherwise the flag comes from
 			// localTax.ToInt(), so a value that parses to zero gives '0'.
 			if(localTax.c("EXEMPT"))localTaxFlag='2';
 			else localTaxFlag=localTax.h()==0?'0':'1';
-			base.Formatter.WriteAlphanumeric(writer,recordType,4);
-			base.Formatter.WriteNumeric(writer,GetTotalAuthorizedAmount(),12);
-			base.Formatter.WriteChar(writer,'1');
-			base.Formatter.WriteAlphanumeric(writer,GetPurchaseIdentifier(),25);
-			base.Formatter.WriteChar(writer,localTaxFlag);
-			base.Formatter.WriteNumeric(writer,localTaxFlag=='2'?"0":GetLocalTax(),12);
-			base.Formatter.WriteChar(writer,nationalTaxFlag);
-			base.Formatter.WriteNumeric(writer,this.GetNationalTax(),12);
-			base.Formatter.WriteAlphanumeric(writer,GetPurchaseOrder(),17);
+			base.Formatter.Y(writer,recordType,4);
+			base.Formatter.a(writer,GetTotalAuthorizedAmount(),12);
+			base.Formatter.v(writer,'1');
+			base.Formatter.Y(writer,GetPurchaseIdentifier(),25);
+			base.Formatter.v(writer,localTaxFlag);
+			base.Formatter.a(writer,localTaxFlag=='2'?"0":GetLocalTax(),12);
+			base.Formatter.v(writer,nationalTaxFlag);
+			base.Formatter.a(writer,this.GetNationalTax(),12);
+			base.Formatter.Y(writer,GetPurchaseOrder(),17);
 			return 0;
 		}
 		/// <summary>
@@ -805,11 +805,11 @@ namespace PaymentGateway
 		/// </summary>
 		private int WriteShippingFields(RecordWriter2 writer)
 		{
-			base.Formatter.WriteNumeric(writer,GetFreightAmount(),12);
-			base.Formatter.WriteNumeric(writer,GetDutyAmount(),12);
-			base.Formatter.WriteAlphanumeric(writer,GetDestinationZip(),10);
-			base.Formatter.WriteAlphanumeric(writer,this.GetShipFromZip(),10);
-			base.Formatter.WriteAlphanumeric(writer,GetDestinationCountry(),3);
+			base.Formatter.a(writer,GetFreightAmount(),12);
+			base.Formatter.a(writer,GetDutyAmount(),12);
+			base.Formatter.Y(writer,GetDestinationZip(),10);
+			base.Formatter.Y(writer,this.GetShipFromZip(),10);
+			base.Formatter.Y(writer,GetDestinationCountry(),3);
 			return 0;
 		}
 		/// <summary>
@@ -820,50 +820,50 @@ namespace PaymentGateway
 		{
 			buffer.q();
 			buffer.f("<VitalModuleAggregate>\n<Level3Addendum>\n");
-			base.Formatter.WriteXmlElement(buffer,"TotalAuthorizedAmount",GetTotalAuthorizedAmount());
-			base.Formatter.WriteXmlElement(buffer,"PurchaseIdentifier",GetPurchaseIdentifier());
-			base.Formatter.WriteXmlElement(buffer,"LocalTax",GetLocalTax());
-			base.Formatter.WriteXmlElement(buffer,"NationalTax",this.GetNationalTax());
-			base.Formatter.WriteXmlElement(buffer,"PurchaseOrder",GetPurchaseOrder());
-			base.Formatter.WriteXmlElement(buffer,"FreightAmount",GetFreightAmount());
-			base.Formatter.WriteXmlElement(buffer,"DutyAmount",GetDutyAmount());
-			base.Formatter.WriteXmlElement(buffer,"DestinationZip",GetDestinationZip());
-			base.Formatter.WriteXmlElement(buffer,"ShipFromZip",this.GetShipFromZip());
-			base.Formatter.WriteXmlElement(buffer,"DestinationCountry",GetDestinationCountry());
-			base.Formatter.WriteXmlElement(buffer,"CardType",GetCardType()==0?"VISA":"MCRD");
-			base.Formatter.WriteXmlElement(buffer,"MerchantTaxId",GetMerchantTaxId());
-			base.Formatter.WriteXmlElement(buffer,"CustomerTaxId",GetCustomerTaxId());
-			base.Formatter.WriteXmlElement(buffer,"CommodityCode",GetCommodityCode());
-			base.Formatter.WriteXmlElement(buffer,"DiscountAmount",GetDiscountAmount());
-			base.Formatter.WriteXmlElement(buffer,"TaxInvoiceNumber",GetTaxInvoiceNumber());
-			base.Formatter.WriteXmlElement(buffer,"OrderDate",GetOrderDate());
-			base.Formatter.WriteXmlElement(buffer,"FreightTaxAmount",GetFreightTaxAmount());
-			base.Formatter.WriteXmlElement(buffer,"FreightTaxRate",GetFreightTaxRate());
-			base.Formatter.WriteXmlElement(buffer,"AlternateTaxAmount",GetAlternateTaxAmount());
-			base.Formatter.WriteXmlElement(buffer,"AlternateTaxId",GetAlternateTaxId());
+			base.Formatter.p(buffer,"TotalAuthorizedAmount",GetTotalAuthorizedAmount());
+			base.Formatter.p(buffer,"PurchaseIdentifier",GetPurchaseIdentifier());
+			base.Formatter.p(buffer,"LocalTax",GetLocalTax());
+			base.Formatter.p(buffer,"NationalTax",this.GetNationalTax());
+			base.Formatter.p(buffer,"PurchaseOrder",GetPurchaseOrder());
+			base.Formatter.p(buffer,"FreightAmount",GetFreightAmount());
+			base.Formatter.p(buffer,"DutyAmount",GetDutyAmount());
+			base.Formatter.p(buffer,"DestinationZip",GetDestinationZip());
+			base.Formatter.p(buffer,"ShipFromZip",this.GetShipFromZip());
+			base.Formatter.p(buffer,"DestinationCountry",GetDestinationCountry());
+			base.Formatter.p(buffer,"CardType",GetCardType()==0?"VISA":"MCRD");
+			base.Formatter.p(buffer,"MerchantTaxId",GetMerchantTaxId());
+			base.Formatter.p(buffer,"CustomerTaxId",GetCustomerTaxId());
+			base.Formatter.p(buffer,"CommodityCode",GetCommodityCode());
+			base.Formatter.p(buffer,"DiscountAmount",GetDiscountAmount());
+			base.Formatter.p(buffer,"TaxInvoiceNumber",GetTaxInvoiceNumber());
+			base.Formatter.p(buffer,"OrderDate",GetOrderDate());
+			base.Formatter.p(buffer,"FreightTaxAmount",GetFreightTaxAmount());
+			base.Formatter.p(buffer,"FreightTaxRate",GetFreightTaxRate());
+			base.Formatter.p(buffer,"AlternateTaxAmount",GetAlternateTaxAmount());
+			base.Formatter.p(buffer,"AlternateTaxId",GetAlternateTaxId());
 			// Written only when true; on load a missing element reads back as false.
 			bool flag=!useFractionalQuantities;
 			if(!flag)
 			{
-			base.Formatter.WriteXmlElement(buffer,"UseFractionalQuantities","1");
+			base.Formatter.p(buffer,"UseFractionalQuantities","1");
 			}
 			buffer.f("<LineItems>\n");
 			for(int index=0;index<GetLineItemCount();index++)
 			{
 			buffer.f("<LineItem>\n");
-			base.Formatter.WriteXmlElement(buffer,"CommodityCode",GetLineItemCommodityCode(index));
-			base.Formatter.WriteXmlElement(buffer,"Description",GetLineItemDescription(index));
-			base.Formatter.WriteXmlElement(buffer,"ProductCode",GetLineItemProductCode(index));
-			base.Formatter.WriteXmlNumber(buffer,"Quantity",GetLineItemQuantity(index));
-			base.Formatter.WriteXmlElement(buffer,"Units",GetLineItemUnits(index));
-			base.Formatter.WriteXmlElement(buffer,"UnitCost",GetLineItemUnitCost(index));
-			base.Formatter.WriteXmlElement(buffer,"TaxAmount",GetLineItemTaxAmount(index));
-			base.Formatter.WriteXmlElement(buffer,"TaxRate",GetLineItemTaxRate(index));
-			base.Formatter.WriteXmlElement(buffer,"DiscountAmount",GetLineItemDiscountAmount(index));
-			base.Formatter.WriteXmlElement(buffer,"Total",GetLineItemTotal(index));
-			base.Formatter.WriteXmlElement(buffer,"TaxType",GetLineItemTaxType(index));
-			base.Formatter.WriteXmlElement(buffer,"TaxIncluded",IsLineItemTaxIncluded(index)?"True":"False");
-			base.Formatter.WriteXmlElement(buffer,"DiscountRate",GetLineItemDiscountRate(index));
+			base.Formatter.p(buffer,"CommodityCode",GetLineItemCommodityCode(index));
+			base.Formatter.p(buffer,"Description",GetLineItemDescription(index));
+			base.Formatter.p(buffer,"ProductCode",GetLineItemProductCode(index));
+			base.Formatter.h(buffer,"Quantity",GetLineItemQuantity(index));
+			base.Formatter.p(buffer,"Units",GetLineItemUnits(index));
+			base.Formatter.p(buffer,"UnitCost",GetLineItemUnitCost(index));
+			base.Formatter.p(buffer,"TaxAmount",GetLineItemTaxAmount(index));
+			base.Formatter.p(buffer,"TaxRate",GetLineItemTaxRate(index));
+			base.Formatter.p(buffer,"DiscountAmount",GetLineItemDiscountAmount(index));
+			base.Formatter.p(buffer,"Total",GetLineItemTotal(index));
+			base.Formatter.p(buffer,"TaxType",GetLineItemTaxType(index));
+			base.Formatter.p(buffer,"TaxIncluded",IsLineItemTaxIncluded(index)?"True":"False");
+			base.Formatter.p(buffer,"DiscountRate",GetLineItemDiscountRate(index));
 			buffer.f("</LineItem>\n");
 			}
 			buffer.f("</LineItems>\n</Level3Addendum>\n</VitalModuleAggregate>");
@@ -925,7 +925,7 @@ namespace PaymentGateway
 		SetAlternateTaxAmount(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/AlternateTaxAmount"));
 		SetAlternateTaxId(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/AlternateTaxId"));
 		// Any value other than "VISA" in any case, including an empty one, gives card type 1.
-		SetCardType(CompareNoCase(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/CardType"),"VISA")==0?0:1);
+		SetCardType(CompareText(fields.B(reader,"/VitalModuleAggregate/Level3Addendum/CardType"),"VISA")==0?0:1);
 		useFractionalQuantities=fields.B(reader,"/VitalModuleAggregate/Level3Addendum/UseFractionalQuantities").Equals("1");
 		// A missing LineItems element is not an error; the method returns with the line item list
 		// left as it was.
@@ -949,7 +949,7 @@ namespace PaymentGateway
 		item.SetCommodityCode(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/CommodityCode",index));
 		item.SetDescription(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Description",index));
 		item.SetProductCode(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/ProductCode",index));
-		item.SetQuantity(ParseInt(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Quantity",index)));
+		item.SetQuantity(W(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Quantity",index)));
 		item.SetUnits(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Units",index));
 		item.SetUnitCost(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/UnitCost",index));
 		item.SetTaxAmount(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxAmount",index));
@@ -958,7 +958,7 @@ namespace PaymentGateway
 		item.SetTotal(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/Total",index));
 		item.SetTaxType(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxType",index));
 		// Only "true" in any case counts as tax included.
-		item.SetTaxIncluded(CompareNoCase(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxIncluded",index),"true")==0);
+		item.SetTaxIncluded(CompareText(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/TaxIncluded",index),"true")==0);
 		item.SetDiscountRate(fields.v(reader,"/VitalModuleAggregate/Level3Addendum/LineItems/[%i]/DiscountRate",index));
 		lineItems.Add(item);
 		}

@@ -547,13 +547,13 @@ namespace PaymentGateway
 		{
 			int result = 0;
 			base.KG();
-			this.Fw("");
-			this.FH(0);
+			this.SetRemoteHost("");
+			this.SetRemotePort(0);
 			this.Vq(3);
 			this.ReceiveBuffer.y();
 			this.Interrupted = false;
-			this.GT(2);
-			this.j.q();
+			this.SetPlatform(2);
+			this.MerchantNumber.q();
 			this.terminalId.q();
 			this.merchantNumber.q();
 			this.TransArmor.c();
@@ -596,7 +596,7 @@ namespace PaymentGateway
 					{
 						condition = !setting.y();
 						if (!condition)
-							return base.r.c();
+							return base.Response.c();
 					}
 					else
 					{
@@ -694,15 +694,15 @@ namespace PaymentGateway
 			request.f(doctype);
 			request.f(">\n");
 			request.f("<Request Version='3' ClientTimeout='");
-			request.y(this.h());
+			request.y(this.GetClientTimeout());
 			request.f("'>\n");
 			request.f("<ReqClientID>\n");
 			TextBuffer auth = new TextBuffer();
-			auth.g(base.u());
+			auth.g(base.GetMerchantNumber());
 			auth.D('|');
 			auth.f(this.MerchantNumber());
-			FieldWriter.p(request, "DID", this.Q());
-			FieldWriter.p(request, "App", this.E());
+			FieldWriter.p(request, "DID", this.GetDeviceId());
+			FieldWriter.p(request, "App", this.GetAppId());
 			FieldWriter.p(request, "Auth", auth.S());
 			FieldWriter.p(request, "ClientRef", this.ClientReference());
 			request.f("</ReqClientID>\n");
@@ -712,20 +712,20 @@ namespace PaymentGateway
 		{
 			int result = 0;
 			RecordWriter2 control = new RecordWriter2();
-			base.r.y();
-			this.Q("", 0, 0);
+			base.Response.y();
+			this.SendSessionTransaction("", 0, 0);
 			bool condition = !this.FriendlyEvents;
 			if (!condition)
 				this.SendBuffer(request);
 			else
 				this.ReceiveBytes(request.h(), request.J());
-			this.Q(request.c(), request.J(), 1);
-			this.ExpectControl(base.r.c(), 6);
+			this.SendSessionTransaction(request.c(), request.J(), 1);
+			this.ExpectControl(base.Response.c(), 6);
 			condition = !this.FriendlyEvents;
 			if (!condition)
-				this.ReceiveData(base.r.h(), base.r.J());
+				this.ReceiveData(base.Response.h(), base.Response.J());
 			else
-				this.SendBytes(base.r.h(), base.r.J());
+				this.SendBytes(base.Response.h(), base.Response.J());
 			control.y();
 			control.Z(4);
 			condition = !this.FriendlyEvents;
@@ -733,13 +733,13 @@ namespace PaymentGateway
 				this.SendBuffer(control);
 			else
 				this.ReceiveBytes(control.h(), control.J());
-			this.Q(control.c(), control.J(), 1);
+			this.SendSessionTransaction(control.c(), control.J(), 1);
 			this.FinishReceive();
 			condition = !this.FriendlyEvents;
 			if (!condition)
-				this.ReceiveData(base.r.h(), base.r.J());
+				this.ReceiveData(base.Response.h(), base.Response.J());
 			else
-				this.SendBytes(base.r.h(), base.r.J());
+				this.SendBytes(base.Response.h(), base.Response.J());
 			control.y();
 			control.Z(6);
 			condition = !this.FriendlyEvents;
@@ -747,26 +747,26 @@ namespace PaymentGateway
 				this.SendBuffer(control);
 			else
 				this.ReceiveBytes(control.h(), control.J());
-			this.Q(control.c(), control.J(), 1);
-			this.ExpectControl(base.r.c(), 4);
+			this.SendSessionTransaction(control.c(), control.J(), 1);
+			this.ExpectControl(base.Response.c(), 4);
 			condition = !this.FriendlyEvents;
 			if (!condition)
-				this.ReceiveData(base.r.h(), base.r.J());
+				this.ReceiveData(base.Response.h(), base.Response.J());
 			else
-				this.SendBytes(base.r.h(), base.r.J());
-			this.Q("", 0, 2);
+				this.SendBytes(base.Response.h(), base.Response.J());
+			this.SendSessionTransaction("", 0, 2);
 			return result;
 		}
 		public int SendRequest(RecordWriter2 request)
 		{
-			base.r.y();
+			base.Response.y();
 			this.Fi(1000);
 			RecordWriter2 control;
 			Object lockObject;
 			System.Threading.Monitor.Enter(lockObject = this.pk);
 			try
 			{
-				this.f(this.UW(), this.UH());
+				this.f(this.GetRemoteHost(), this.GetRemotePort());
 				this.FU(true);
 				this.WaitForResponse(5);
 				this.SendAndWait(request, (byte)6);
@@ -831,7 +831,7 @@ namespace PaymentGateway
 		{
 			int result = 0;
 			RecordWriter2 ack = new RecordWriter2();
-			base.r.KZ(this.ReceiveBuffer);
+			base.Response.KZ(this.ReceiveBuffer);
 			ack.Z(6);
 			try
 			{
@@ -849,12 +849,12 @@ namespace PaymentGateway
 		public int FinishReceive()
 		{
 			int result = 0;
-			int start = base.r.Kh(2);
+			int start = base.Response.Kh(2);
 			if (start == -1)
 				start = 0;
-			base.r.or(start);
+			base.Response.or(start);
 			this.ReadResponse();
-			this.KV(base.r.c());
+			this.KV(base.Response.c());
 			return result;
 		}
 		public int ExpectControl(String response, byte expected)
@@ -882,13 +882,13 @@ namespace PaymentGateway
 		public virtual int ReadResponse()
 		{
 			int result = 0;
-			int length = base.r.J();
-			this.CheckLrc(base.r.h(), length);
+			int length = base.Response.J();
+			this.CheckLrc(base.Response.h(), length);
 			return result;
 		}
 		public virtual int ValidateRequired()
 		{
-			bool condition = !(this.j.v() == 0);
+			bool condition = !(this.MerchantNumber.v() == 0);
 			if (!condition)
 				throw new EngineException(593, "You must specify a MerchantNumber (MID).");
 			condition = !(this.terminalId.v() == 0);
@@ -957,7 +957,7 @@ namespace PaymentGateway
 			FieldWriter.O(request, 4, 1);
 			this.TransArmor.Z(request);
 			FieldWriter.B(request, this.TerminalId());
-			FieldWriter.B(request, base.u());
+			FieldWriter.B(request, base.GetMerchantNumber());
 			FieldWriter.E(request, 28);
 			FieldWriter.B(request, "@");
 			FieldWriter.B(request, "0");
@@ -969,7 +969,7 @@ namespace PaymentGateway
 		private int SubmitKeyUpdate(String data, int length)
 		{
 			int result = 0;
-			bool condition = !this.j.c("");
+			bool condition = !this.MerchantNumber.c("");
 			if (!condition)
 				throw new EngineException(593, "You must specify a MerchantNumber (MID).");
 			condition = !this.terminalId.c("");

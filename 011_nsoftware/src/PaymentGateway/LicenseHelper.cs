@@ -137,5 +137,9 @@ namespace PaymentGateway {
 		public static byte[] k(string text, int codePage) {
 			return text == null ? null : GetEncoding(codePage).GetBytes(text);
 		}
+
+		public static byte[] k(string text, string charset) {
+			return text == null ? null : GetEncoding(charset).GetBytes(text);
+		}
 	}
 }

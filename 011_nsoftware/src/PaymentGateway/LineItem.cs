@@ -2,7 +2,7 @@ namespace PaymentGateway
 {
 	using System;
 
-	internal sealed class LineItem : System.ICloneable
+	internal class LineItem : System.ICloneable
 	{
 		/// <summary>
 		/// Shallow copy: priority and enabled are copied by value, but each buffer field in the

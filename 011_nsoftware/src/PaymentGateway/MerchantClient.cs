@@ -77,13 +77,13 @@ namespace PaymentGateway
             {
                 this.LogMessage("Sending Registration Request");
                 TextBuffer message;
-                bool quiet = !base.g();
+                bool quiet = !base.IsDebugTrace();
                 if (!quiet)
                     this.LogMessage(request.S());
-                this.E(request);
-                ((IProxyHost)this).a(this.LA());
+                this.SendBuffer(request);
+                ((IProxyHost)this).a(this.GetUrl());
                 this.LogMessage("Response received from server.");
-                quiet = !base.g();
+                quiet = !base.IsDebugTrace();
                 if (!quiet)
                     this.LogMessage(this.hh());
                 status = this.ParseStatusCode();
@@ -122,14 +122,14 @@ namespace PaymentGateway
         public int ActivateMerchant()
         {
             this.LogMessage("Activating Merchant.");
-            if (aqy.v() == 0)
+            if (DeviceId.v() == 0)
                 throw new EngineException(593, "You must specify the DatawireId (DID) before calling the Activate method.");
-            this.SendRequest("Activation", this.LA(), "'http://www.datawire.net/xmldtd/srs.dtd'");
+            this.SendRequest("Activation", this.GetUrl(), "'http://www.datawire.net/xmldtd/srs.dtd'");
             XmlDocumentReader document = new XmlDocumentReader((object)null, new object());
             document.p(true);
             this.LogMessage("Parsing Activation response.");
             document.g(this.hh());
-            this.Z(document);
+            this.ValidateResponse(document);
             return 0;
         }
         public int DiscoverServices(string url)
@@ -145,14 +145,14 @@ namespace PaymentGateway
             int count, index;
             target.g(url);
             serviceIdText = new TextBuffer();
-            serviceIdText.g(this.X());
+            serviceIdText.g(this.GetServiceId());
             bool check = target.q(serviceIdText.S());
             if (!check)
             {
                 check = target.q("/");
                 if (!check)
                     target.D('/');
-                target.f(this.X());
+                target.f(this.GetServiceId());
                 this.LogMessage("Appended ServiceId to url.");
             }
             TextBuffer message;
@@ -162,7 +162,7 @@ namespace PaymentGateway
             this.LogMessage(message.S());
             ((IProxyHost)this).X(target.S());
             this.LogMessage("Response received from server.");
-            check = !base.g();
+            check = !base.IsDebugTrace();
             if (!check)
                 this.LogMessage(this.hh());
             this.LogMessage("Parsing Service Discovery Response.");
@@ -176,7 +176,7 @@ namespace PaymentGateway
             {
                 throw new EngineException(519, "Service Discovery Response is invalid.");
             }
-            this.Z(document);
+            this.ValidateResponse(document);
             document.bN("/Response/ServiceDiscoveryResponse");
             count = document.kk();
             for (index = 0; index < count; index++)
@@ -206,7 +206,7 @@ namespace PaymentGateway
             this.serviceId.q();
             this.transactionTime.q();
             this.serviceUrls.c();
-            this.rk("https://support.datawire.net/production_expresso/SRS.do");
+            this.SetUrl("https://support.datawire.net/production_expresso/SRS.do");
             return 0;
         }
         public int SendRequest(string requestType, string url, string dtd)
@@ -215,14 +215,14 @@ namespace PaymentGateway
             TextBuffer request;
             request = new TextBuffer();
             this.BuildRequest(request, requestType, dtd);
-            this.E(request);
+            this.SendBuffer(request);
             this.LogMessage("Sending Request");
-            bool quiet = !base.g();
+            bool quiet = !base.IsDebugTrace();
             if (!quiet)
                 this.LogMessage(request.S());
             ((IProxyHost)this).a(url);
             this.LogMessage("Response received from server.");
-            quiet = !base.g();
+            quiet = !base.IsDebugTrace();
             if (!quiet)
                 this.LogMessage(this.hh());
             return 0;
@@ -240,7 +240,7 @@ namespace PaymentGateway
             request.D('<');
             request.f(requestType);
             request.f(">\n");
-            FieldWriter.p(request, "ServiceID", this.X());
+            FieldWriter.p(request, "ServiceID", this.GetServiceId());
             request.f("</");
             request.f(requestType);
             request.f(">\n</Request>");
@@ -256,19 +256,19 @@ namespace PaymentGateway
                 document.p(true);
                 document.g(this.hh());
                 document.bN("/Response/Status");
-                this.F.g(document.Q(0));
+                this.ReturnStatus.g(document.Q(0));
             }
             catch (System.Exception _)
             {
                 return 2;
             }
-            bool notMatched = !this.F.l("Retry");
+            bool notMatched = !this.ReturnStatus.l("Retry");
             if (!notMatched)
                 return 1;
-            notMatched = !this.F.l("OK");
+            notMatched = !this.ReturnStatus.l("OK");
             if (!notMatched)
                 return 0;
-            notMatched = !this.F.l("XMLError");
+            notMatched = !this.ReturnStatus.l("XMLError");
             if (!notMatched)
                 return 3;
             return 2;
@@ -279,8 +279,8 @@ namespace PaymentGateway
             XmlDocumentReader document = new XmlDocumentReader((object)null, new object());
             document.p(true);
             document.g(response);
-            this.Z(document);
-            this.aqy.g(ResponseXmlReader.B(document, "/Response/RespClientID/DID"));
+            this.ValidateResponse(document);
+            this.DeviceId.g(ResponseXmlReader.B(document, "/Response/RespClientID/DID"));
             this.clientRef.g(ResponseXmlReader.B(document, "/Response/RespClientID/ClientRef"));
             this.serviceId.g(ResponseXmlReader.B(document, "/Response/PingResponse/ServiceCost/ServiceId"));
             this.transactionTime.g(ResponseXmlReader.B(document, "/Response/PingResponse/ServiceCost/TransactionTimeMs"));
@@ -292,8 +292,8 @@ namespace PaymentGateway
             XmlDocumentReader document = new XmlDocumentReader((object)null, new object());
             document.p(true);
             document.g(response);
-            this.Z(document);
-            this.aqy.q();
+            this.ValidateResponse(document);
+            this.DeviceId.q();
             this.primaryUrl.q();
             this.secondaryUrl.q();
             document.bN("/Response/RegistrationResponse");
@@ -304,7 +304,7 @@ namespace PaymentGateway
             for (index = 1; index <= count; index++)
             {
                 document.bN("/Response/RegistrationResponse/[" + index + "]");
-                bool notUrl = !(this.h(document.kN(), "URL") == 0);
+                bool notUrl = !(this.CompareText(document.kN(), "URL") == 0);
                 if (!notUrl)
                 {
                     urls.l(document.kw());
@@ -312,7 +312,7 @@ namespace PaymentGateway
             }
             this.primaryUrl.g(urls.k(0));
             this.secondaryUrl.g(urls.k(1));
-            this.aqy.g(ResponseXmlReader.B(document, "/Response/RegistrationResponse/DID"));
+            this.DeviceId.g(ResponseXmlReader.B(document, "/Response/RegistrationResponse/DID"));
             return 0;
         }
         protected internal override string ReadSetting(FieldReader reader)
@@ -345,7 +345,7 @@ namespace PaymentGateway
                     {
                         other = !reader.y();
                         if (!other)
-                            return "" + this.t();
+                            return "" + this.GetGroupId();
                         this.D(reader.c());
                         return "";
                     }

@@ -1,7 +1,7 @@
 using System;
 namespace PaymentGateway
 {
-	internal sealed class MerchantData : System.ICloneable
+	internal class MerchantData : System.ICloneable
 	{
 		/// <summary>
 		/// Shallow copy. Every field is an immutable string, so calling a setter on the clone
@@ -11,21 +11,21 @@ namespace PaymentGateway
 		{
 			return MemberwiseClone();
 		}
-		private System.String batchNumber;
-		private System.String bankCode;
-		private System.String accountNumber;
-		private System.String currency;
+		private System.String bankId;
+		private System.String categoryCode;
+		private System.String city;
+		private System.String currencyCode;
 		private System.String countryCode;
-		private System.String checkDigits;
-		private System.String payee;
-		private System.String description;
-		private System.String remarks;
+		private System.String language;
+		private System.String servicePhone;
+		private System.String name;
+		private System.String number;
 		private System.String originatorName;
-		private System.String priority;
-		private System.String region;
-		private System.String branch;
-		private System.String channel;
-		private System.String taxId;
+		private System.String state;
+		private System.String storeNumber;
+		private System.String terminalNumber;
+		private System.String timeZone;
+		private System.String zip;
 		/// <summary>
 		/// Every field goes through its setter, so the defaults meet the same limits and no field
 		/// starts null. Because the setters refuse null, the getters never return null.
@@ -33,159 +33,163 @@ namespace PaymentGateway
 		public MerchantData()
 		{
 			SetCountryCode("840");
-			this.SetCurrency("840");
-			SetCheckDigits("00");
-			SetChannel("705");
-			SetBatchNumber("");
-			this.SetBankCode("");
-			SetAccountNumber("");
-			SetPayee("");
-			SetDescription("");
-			SetRemarks("");
+			this.SetCurrencyCode("840");
+			SetLanguage("00");
+			SetTimeZone("705");
+			SetBankId("");
+			this.SetCategoryCode("");
+			SetCity("");
+			SetServicePhone("");
+			SetName("");
+			SetNumber("");
 			this.SetOriginatorName("");
-			this.SetPriority("");
-			this.SetRegion("");
-			SetBranch("");
-			SetTaxId("");
+			this.SetState("");
+			this.SetStoreNumber("");
+			SetTerminalNumber("");
+			SetZip("");
 		}
-		public System.String GetBatchNumber()
+		public System.String GetBankId()
 		{
-			return batchNumber;
+			return bankId;
 		}
-		public System.String GetBankCode()
+		public System.String GetCategoryCode()
 		{
-			return bankCode;
+			return categoryCode;
 		}
-		public System.String GetAccountNumber()
+		public System.String GetCity()
 		{
-			return accountNumber;
+			return city;
 		}
-		public System.String GetCurrency()
+		public System.String GetCurrencyCode()
 		{
-			return currency;
+			return currencyCode;
 		}
 		public System.String GetCountryCode()
 		{
 			return countryCode;
 		}
-		public System.String GetCheckDigits()
+		public System.String GetLanguage()
 		{
-			return this.checkDigits;
+			return this.language;
 		}
-		public System.String GetDescription()
+		public System.String GetServicePhone()
 		{
-			return description;
+			return servicePhone;
 		}
-		public System.String GetRemarks()
+		public System.String GetName()
 		{
-			return remarks;
+			return name;
+		}
+		public System.String GetNumber()
+		{
+			return number;
 		}
 		public System.String GetOriginatorName()
 		{
 			return originatorName;
 		}
-		public System.String GetPriority()
+		public System.String GetState()
 		{
-			return priority;
+			return state;
 		}
-		public System.String GetRegion()
+		public System.String GetStoreNumber()
 		{
-			return region;
+			return storeNumber;
 		}
-		public System.String GetBranch()
+		public System.String GetTerminalNumber()
 		{
-			return branch;
+			return terminalNumber;
 		}
-		public System.String GetChannel()
+		public System.String GetTimeZone()
 		{
-			return channel;
+			return timeZone;
 		}
-		public System.String GetTaxId()
+		public System.String GetZip()
 		{
-			return taxId;
+			return zip;
 		}
-		public void SetBatchNumber(System.String value)
+		public void SetBankId(System.String value)
 		{
 			// The check runs before the assignment, so a rejected value leaves the previous one in
 			// place.
 			ValidateLength(value, 6);
-			batchNumber = value;
+			bankId = value;
 		}
-		public void SetBankCode(System.String value)
+		public void SetCategoryCode(System.String value)
 		{
 			ValidateLength(value, 4);
-			bankCode = value;
+			categoryCode = value;
 		}
-		public void SetAccountNumber(System.String value)
+		public void SetCity(System.String value)
 		{
 			ValidateLength(value, 13);
-			accountNumber = value;
+			city = value;
 		}
-		public void SetCurrency(System.String value)
+		public void SetCurrencyCode(System.String value)
 		{
 			ValidateLength(value, 3);
-			currency = value;
+			currencyCode = value;
 		}
 		public void SetCountryCode(System.String value)
 		{
 			ValidateLength(value, 3);
 			countryCode = value;
 		}
-		public void SetCheckDigits(System.String value)
+		public void SetLanguage(System.String value)
 		{
 			ValidateLength(value, 2);
-			this.checkDigits = value;
+			this.language = value;
 		}
-		public void SetPayee(System.String value)
+		public void SetServicePhone(System.String value)
 		{
 			ValidateLength(value, 13);
-			payee = value;
+			servicePhone = value;
 		}
-		public void SetDescription(System.String value)
+		public void SetName(System.String value)
 		{
 			ValidateLength(value, 25);
-			description = value;
+			name = value;
 		}
-		public void SetRemarks(System.String value)
+		public void SetNumber(System.String value)
 		{
 			ValidateLength(value, 12);
-			remarks = value;
+			number = value;
 		}
 		public void SetOriginatorName(System.String value)
 		{
 			ValidateLength(value, 13);
 			originatorName = value;
 		}
-		public void SetPriority(System.String value)
+		public void SetState(System.String value)
 		{
 			ValidateLength(value, 2);
-			priority = value;
+			state = value;
 		}
-		public void SetRegion(System.String value)
+		public void SetStoreNumber(System.String value)
 		{
 			ValidateLength(value, 4);
-			region = value;
+			storeNumber = value;
 		}
-		public void SetBranch(System.String value)
+		public void SetTerminalNumber(System.String value)
 		{
 			ValidateLength(value, 4);
-			branch = value;
+			terminalNumber = value;
 		}
-		public void SetChannel(System.String value)
+		public void SetTimeZone(System.String value)
 		{
 			ValidateLength(value, 3);
-			channel = value;
+			timeZone = value;
 		}
-		public void SetTaxId(System.String value)
+		public void SetZip(System.String value)
 		{
 			ValidateLength(value, 9);
-			taxId = value;
+			zip = value;
 		}
 		/// <summary>
 		/// This is the shared check for every setter. Null is tested first, since reading Length on
 		/// null would throw a NullReferenceException instead of the EngineException. A length equal
 		/// to maxLength passes, and an empty string always passes. For example, "1234567" has 7
-		/// chars and fails for a batch number, whose limit is 6. Both failures use code 501.
+		/// chars and fails for a bank id, whose limit is 6. Both failures use code 501.
 		/// </summary>
 		private void ValidateLength(System.String value, int maxLength)
 		{

@@ -1,7 +1,7 @@
 using System;
 namespace PaymentGateway
 {
-	internal sealed class NativeLineItem : System.ICloneable
+	internal class NativeLineItem : System.ICloneable
 	{
 		/// <summary>
 		/// A shallow copy is enough here. Every field is a value type or an immutable string, so

@@ -1,36 +1,36 @@
 namespace PaymentGateway
 {
     /// <summary>
-    /// Search criteria for a transaction query. Each text field has its own buffer, and isEnabled
-    /// and isSecure are plain flags. Clone uses MemberwiseClone, so it is shallow: if TextBuffer is
+    /// Search criteria for a transaction query. Each text field has its own buffer, and excludeVoid
+    /// and settleFlag are plain flags. Clone uses MemberwiseClone, so it is shallow: if TextBuffer is
     /// a class, the original and the copy share the same buffers.
     /// </summary>
-    internal sealed class NativeTransSearchCriteria :
+    internal class NativeTransSearchCriteria :
     System.ICloneable
     {
-        private TextBuffer invoice = new TextBuffer();
-        private TextBuffer currency = new TextBuffer();
-        private TextBuffer description = new TextBuffer();
-        private TextBuffer zip = new TextBuffer();
-        private TextBuffer street = new TextBuffer();
-        private TextBuffer reference = new TextBuffer();
-        private TextBuffer address = new TextBuffer();
-        private TextBuffer city = new TextBuffer();
+        private TextBuffer invoiceNumber = new TextBuffer();
+        private TextBuffer transactionAmount = new TextBuffer();
+        private TextBuffer settleMessage = new TextBuffer();
+        private TextBuffer excludeCardType = new TextBuffer();
+        private TextBuffer excludePaymentType = new TextBuffer();
+        private TextBuffer pnRef = new TextBuffer();
+        private TextBuffer excludeResponseCode = new TextBuffer();
+        private TextBuffer excludeTransType = new TextBuffer();
         private TextBuffer cardNumber = new TextBuffer();
-        private TextBuffer cvv = new TextBuffer();
-        private bool isEnabled;
-        private bool isSecure;
-        private TextBuffer comment = new TextBuffer();
-        private TextBuffer label = new TextBuffer();
-        private TextBuffer account = new TextBuffer();
-        private TextBuffer phone = new TextBuffer();
-        private TextBuffer email = new TextBuffer();
-        private TextBuffer memo = new TextBuffer();
+        private TextBuffer approvalCode = new TextBuffer();
+        private bool excludeVoid;
+        private bool settleFlag;
+        private TextBuffer nameOnCard = new TextBuffer();
+        private TextBuffer customerId = new TextBuffer();
+        private TextBuffer userId = new TextBuffer();
+        private TextBuffer registerNumber = new TextBuffer();
+        private TextBuffer beginDate = new TextBuffer();
+        private TextBuffer endDate = new TextBuffer();
         private TextBuffer paymentType = new TextBuffer();
-        private TextBuffer expiry = new TextBuffer();
-        private TextBuffer signature = new TextBuffer();
-        private TextBuffer region = new TextBuffer();
-        private TextBuffer code = new TextBuffer();
+        private TextBuffer settleDate = new TextBuffer();
+        private TextBuffer transactionType = new TextBuffer();
+        private TextBuffer cardType = new TextBuffer();
+        private TextBuffer responseCode = new TextBuffer();
         /// <summary>
         /// Running Reset here makes a new instance match a reset one, including the Credit payment
         /// type.
@@ -39,175 +39,175 @@ namespace PaymentGateway
         {
             this.Reset();
         }
-        public string GetInvoice()
+        public string GetInvoiceNumber()
         {
-            return invoice.S();
+            return invoiceNumber.S();
         }
-        public string GetCurrency()
+        public string GetTransactionAmount()
         {
-            return currency.S();
+            return transactionAmount.S();
         }
-        public string GetDescription()
+        public string GetSettleMessage()
         {
-            return description.S();
+            return settleMessage.S();
         }
-        public string GetZip()
+        public string GetExcludeCardType()
         {
-            return zip.S();
+            return excludeCardType.S();
         }
-        public string GetStreet()
+        public string GetExcludePaymentType()
         {
-            return this.street.S();
+            return this.excludePaymentType.S();
         }
-        public string GetReference()
+        public string GetPNRef()
         {
-            return reference.S();
+            return pnRef.S();
         }
-        public string GetAddress()
+        public string GetExcludeResponseCode()
         {
-            return address.S();
+            return excludeResponseCode.S();
         }
-        public string GetCity()
+        public string GetExcludeTransType()
         {
-            return city.S();
+            return excludeTransType.S();
         }
         public string GetCardNumber()
         {
             return cardNumber.S();
         }
-        public string GetCvv()
+        public string GetApprovalCode()
         {
-            return cvv.S();
+            return approvalCode.S();
         }
-        public bool GetIsEnabled()
+        public bool GetExcludeVoid()
         {
-            return isEnabled;
+            return excludeVoid;
         }
-        public bool GetIsSecure()
+        public bool GetSettleFlag()
         {
-            return isSecure;
+            return settleFlag;
         }
-        public string GetComment()
+        public string GetNameOnCard()
         {
-            return comment.S();
+            return nameOnCard.S();
         }
-        public string GetLabel()
+        public string GetCustomerId()
         {
-            return this.label.S();
+            return this.customerId.S();
         }
-        public string GetAccount()
+        public string GetUserId()
         {
-            return account.S();
+            return userId.S();
         }
-        public string GetPhone()
+        public string GetRegisterNumber()
         {
-            return phone.S();
+            return registerNumber.S();
         }
-        public string GetEmail()
+        public string GetBeginDate()
         {
-            return email.S();
+            return beginDate.S();
         }
-        public string GetMemo()
+        public string GetEndDate()
         {
-            return this.memo.S();
+            return this.endDate.S();
         }
         public string GetPaymentType()
         {
             return paymentType.S();
         }
-        public string GetExpiry()
+        public string GetSettleDate()
         {
-            return expiry.S();
+            return settleDate.S();
         }
-        public string GetSignature()
+        public string GetTransactionType()
         {
-            return signature.S();
+            return transactionType.S();
         }
-        public string GetRegion()
+        public string GetCardType()
         {
-            return region.S();
+            return cardType.S();
         }
-        public string GetCode()
+        public string GetResponseCode()
         {
-            return code.S();
+            return responseCode.S();
         }
         /// <summary>
         /// Text setters return whatever the buffer reports. The flag setters and an accepted
         /// SetPaymentType always return 0.
         /// </summary>
-        public int SetInvoice(string value)
+        public int SetInvoiceNumber(string value)
         {
-            return invoice.g(value);
+            return invoiceNumber.g(value);
         }
-        public int SetCurrency(string value)
+        public int SetTransactionAmount(string value)
         {
-            return currency.g(value);
+            return transactionAmount.g(value);
         }
-        public int SetDescription(string value)
+        public int SetSettleMessage(string value)
         {
-            return description.g(value);
+            return settleMessage.g(value);
         }
-        public int SetZip(string value)
+        public int SetExcludeCardType(string value)
         {
-            return zip.g(value);
+            return excludeCardType.g(value);
         }
-        public int SetStreet(string value)
+        public int SetExcludePaymentType(string value)
         {
-            return this.street.g(value);
+            return this.excludePaymentType.g(value);
         }
-        public int SetReference(string value)
+        public int SetPNRef(string value)
         {
-            return reference.g(value);
+            return pnRef.g(value);
         }
-        public int SetAddress(string value)
+        public int SetExcludeResponseCode(string value)
         {
-            return address.g(value);
+            return excludeResponseCode.g(value);
         }
-        public int SetCity(string value)
+        public int SetExcludeTransType(string value)
         {
-            return city.g(value);
+            return excludeTransType.g(value);
         }
         public int SetCardNumber(string value)
         {
             return cardNumber.g(value);
         }
-        public int SetCvv(string value)
+        public int SetApprovalCode(string value)
         {
-            return cvv.g(value);
+            return approvalCode.g(value);
         }
-        public int SetIsEnabled(bool value)
+        public int SetExcludeVoid(bool value)
         {
-            isEnabled = value;
+            excludeVoid = value;
             return 0;
         }
-        public int SetIsSecure(bool value)
+        public int SetSettleFlag(bool value)
         {
-            isSecure = value;
+            settleFlag = value;
             return 0;
         }
-        public int SetComment(string value)
+        public int SetNameOnCard(string value)
         {
-            return comment.g(value);
+            return nameOnCard.g(value);
         }
-        public int SetLabel(string value)
+        public int SetCustomerId(string value)
         {
-            return this.label.g(value);
+            return this.customerId.g(value);
         }
-        public int SetAccount(string value)
+        public int SetUserId(string value)
         {
-            return account.g(value);
+            return userId.g(value);
         }
-        public int SetPhone(string value)
+        public int SetRegisterNumber(string value)
         {
-            return phone.g(value);
+            return registerNumber.g(value);
         }
-        public int SetEmail(string value)
+        public int SetBeginDate(string value)
         {
-            return email.g(value);
+            return beginDate.g(value);
         }
-        public int SetMemo(string value)
+        public int SetEndDate(string value)
         {
-            return this.memo.g(value);
+            return this.endDate.g(value);
         }
         /// <summary>
         /// Only Credit, Debit and EBT are accepted, as the error message states.
@@ -225,21 +225,21 @@ namespace PaymentGateway
             }
             return 0;
         }
-        public int SetExpiry(string value)
+        public int SetSettleDate(string value)
         {
-            return expiry.g(value);
+            return settleDate.g(value);
         }
-        public int SetSignature(string value)
+        public int SetTransactionType(string value)
         {
-            return signature.g(value);
+            return transactionType.g(value);
         }
-        public int SetRegion(string value)
+        public int SetCardType(string value)
         {
-            return region.g(value);
+            return cardType.g(value);
         }
-        public int SetCode(string value)
+        public int SetResponseCode(string value)
         {
-            return code.g(value);
+            return responseCode.g(value);
         }
         /// <summary>
         /// Clears the text fields and both flags, and always returns 0. The payment type is set to
@@ -247,28 +247,28 @@ namespace PaymentGateway
         /// </summary>
         public int Reset()
         {
-            invoice.q();
-            currency.q();
-            description.q();
-            zip.q();
-            street.q();
-            reference.q();
-            address.q();
-            city.q();
+            invoiceNumber.q();
+            transactionAmount.q();
+            settleMessage.q();
+            excludeCardType.q();
+            excludePaymentType.q();
+            pnRef.q();
+            excludeResponseCode.q();
+            excludeTransType.q();
             cardNumber.q();
-            cvv.q();
-            isEnabled = false;
-            isSecure = false;
-            comment.q();
-            label.q();
-            account.q();
-            phone.q();
-            email.q();
-            memo.q();
+            approvalCode.q();
+            excludeVoid = false;
+            settleFlag = false;
+            nameOnCard.q();
+            customerId.q();
+            userId.q();
+            registerNumber.q();
+            beginDate.q();
+            endDate.q();
             paymentType.g("Credit");
-            expiry.q();
-            signature.q();
-            region.q();
+            settleDate.q();
+            transactionType.q();
+            cardType.q();
             return 0;
         }
         public object Clone()

@@ -128,7 +128,7 @@ namespace PaymentGateway
 		    {
 			    if (b != null)
 			    {
-				    switch (b.M())
+				    switch (b.EntryDataSource())
 				    {
 				    case 1: // Valid types are: 1,2,3,4,7
 				    case 2:
@@ -326,7 +326,7 @@ namespace PaymentGateway
 			    if (this.DuplicateIndicator() == 7) {
 				    node.k(this.ReferenceNumberText(), 8);
 				    node.Z(Convert.ToByte(0x1c));
-				    ((RecordWriter2)node).r(this.Card.g());
+				    ((RecordWriter2)node).r(this.Card.AccountNumber());
 				    node.Z(Convert.ToByte(0x1c));
 				    return 0;
 			    }
@@ -338,7 +338,7 @@ namespace PaymentGateway
 			    node.Z(Convert.ToByte(0x1c));
 			    node.Z(Convert.ToByte(0x1c));
 			    node.Z(Convert.ToByte(0x1c));
-			    if (this.Card.p()) return 0;
+			    if (this.Card.IsCardPresent()) return 0;
 			    node.Z(Convert.ToByte(0x1c));
 			    return 0;
 		    }
@@ -349,12 +349,12 @@ namespace PaymentGateway
 			    node.f('Y');
 			    node.Z(Convert.ToByte(0x1c));
 			    RequireCard();	
-			    if (this.Card.p()) {
-				    int cc = ((IEngineAccess)this).D(this.Card.I());
+			    if (this.Card.IsCardPresent()) {
+				    int cc = ((IEngineAccess)this).D(this.Card.CardholderName());
 				    if(cc > 0) {
 					    ((RecordWriter2)node).r("CVPI1VF");
 					    node.a(cc);
-					    ((RecordWriter2)node).r(this.Card.I());
+					    ((RecordWriter2)node).r(this.Card.CardholderName());
 					    node.Z(Convert.ToByte(0x1c));
 				    }
 			    }
@@ -422,20 +422,20 @@ namespace PaymentGateway
 		    public void BuildRequest()
 		    {
 			    response = new GiftCardResponseBase();
-			    response.I((this.ResponseDate()));
-			    response.r((this.ThirdPartyId()));
-			    response.g((this.BatchTransactionCount()));
-			    ((ChargeResponseData)response).r((this.ResponseType()));
-			    response.N((this.ResponseTime()));
-			    response.bN((this.ResponseCavvCode()));
-			    response.p((this.CvvResponseCode()));
-			    response.S((this.BatchDetail()));
-			    response.bI((this.BatchHeader()));
-			    response.bb((this.ResponseCardCode()));
-			    response.M((this.ResponseStatus()));
-			    response.J((this.ResponseMessage()));
-			    response.W((this.AuthorizedAmount()));
-			    response.Q((this.ResponseAuthCode()));
+			    response.SetResponseDate((this.ResponseDate()));
+			    response.SetResponseType((this.ThirdPartyId()));
+			    response.SetBatchTransactionCount((this.BatchTransactionCount()));
+			    ((ChargeResponseData)response).SetResponseType((this.ResponseType()));
+			    response.SetResponseTime((this.ResponseTime()));
+			    response.SetCavvCode((this.ResponseCavvCode()));
+			    response.SetCvvResponseCode((this.CvvResponseCode()));
+			    response.SetBatchDetail((this.BatchDetail()));
+			    response.SetBatchHeader((this.BatchHeader()));
+			    response.SetCardCode((this.ResponseCardCode()));
+			    response.SetStatus((this.ResponseStatus()));
+			    response.SetMessage((this.ResponseMessage()));
+			    response.SetAuthorizedAmount((this.AuthorizedAmount()));
+			    response.SetAuthCode((this.ResponseAuthCode()));
 			    response.c((this.ReturnedMessageA()));
 			    response.h((this.ReturnedMessageC()));
 			    response.t((this.ReturnedMessageB()));

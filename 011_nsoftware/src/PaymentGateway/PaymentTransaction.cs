@@ -836,7 +836,7 @@ namespace PaymentGateway
 			// An empty value clears the field. Otherwise only "F" or "S" is accepted, and it is
 			// sent after "RE"+"R".
 			if (base.D(rst) == 0) return this.recurringSubmissionType.q();
-			if (h(rst, "F") != 0 && h(rst, "S") != 0) throw new EngineException(593, "RecurringSubmissionType must be set to either 'F' or 'S'");
+			if (CompareText(rst, "F") != 0 && CompareText(rst, "S") != 0) throw new EngineException(593, "RecurringSubmissionType must be set to either 'F' or 'S'");
 			return this.recurringSubmissionType.g(rst);
 		}
 
@@ -1053,54 +1053,54 @@ namespace PaymentGateway
 			{
 				if (name.y())
 				{
-					return td.I() ? "True" : "False";
+					return FirewallSettings.I() ? "True" : "False";
 				}
-				td.y(name.I());
+				FirewallSettings.y(name.I());
 				return "";
 			}
 			if (name.c("FirewallHost"))
 			{
 				if (name.y())
 				{
-					return td.B();
+					return FirewallSettings.B();
 				}
-				td.O(name.c());
+				FirewallSettings.O(name.c());
 				return "";
 			}
 			if (name.c("FirewallPort"))
 			{
 				if (name.y())
 				{
-					return "" + td.t();
+					return "" + FirewallSettings.t();
 				}
-				td.p(name.Q());
+				FirewallSettings.p(name.Q());
 				return "";
 			}
 			if (name.c("FirewallType"))
 			{
 				if (name.y())
 				{
-					return "" + td.S();
+					return "" + FirewallSettings.S();
 				}
-				td.M(name.Q());
+				FirewallSettings.M(name.Q());
 				return "";
 			}
 			if (name.c("FirewallUser"))
 			{
 				if (name.y())
 				{
-					return td.l();
+					return FirewallSettings.l();
 				}
-				td.Q(name.c());
+				FirewallSettings.Q(name.c());
 				return "";
 			}
 			if (name.c("FirewallPassword"))
 			{
 				if (name.y())
 				{
-					return td.r();
+					return FirewallSettings.r();
 				}
-				td.D(name.c());
+				FirewallSettings.D(name.c());
 				return "";
 			}
 			if (name.c("FriendlyEvents"))
@@ -1413,7 +1413,7 @@ namespace PaymentGateway
 			// any record is built.
 			if (IsOffline)
 			{
-				Card.D(1);
+				Card.SetEntryDataSource(1);
 				SetPinCapability(2);
 			}
 			switch (TransactionType())
@@ -1502,7 +1502,7 @@ namespace PaymentGateway
 			if (HasDebitCard()) throw new EngineException(593, "This TransactionType does not support debit card transactions.");
 			// Online manual capture needs a card number. The invoice field takes the given amount,
 			// or AuthorizedAmount when the amount is empty.
-			if (!IsOffline && base.D(Card.g()) == 0) throw new EngineException(593, "You must set the CardNumber before attempting this transaction.");
+			if (!IsOffline && base.D(Card.AccountNumber()) == 0) throw new EngineException(593, "You must set the CardNumber before attempting this transaction.");
 			SetReferenceNumber(approvalCode);
 			SetInvoiceNumber(base.D(amount) > 0 ? amount : AuthorizedAmount());
 			SetTransactionType(4);
@@ -1535,7 +1535,7 @@ namespace PaymentGateway
 			}
 			if (debitKsn.v() == 0) throw new EngineException(546, "You must specify a DebitKSN for this transaction.");
 			if (this.debitPin.v() == 0) throw new EngineException(546, "You must specify a DebitPIN for this transaction.");
-			if (Card.M() != 1) throw new EngineException(593, "Debit cards must be sent with Track2 data.");
+			if (Card.EntryDataSource() != 1) throw new EngineException(593, "Debit cards must be sent with Track2 data.");
 			// Pin capability 0, 2 or 8 is raised to 1 for debit. Capability 9 is left unchanged.
 			switch (PinCapability())
 			{
@@ -1646,14 +1646,14 @@ namespace PaymentGateway
 
 			// Entry types 0, 1, 5 and 6 carry track data, which is parsed for the number and
 			// expiry. Types 2, 3, 4 and 7 use the stored number and expiry directly.
-			switch (Card.M())
+			switch (Card.EntryDataSource())
 			{
 			case 0:
 			case 1:
 			case 5:
 			case 6:
 				CardBrand brand = new CardBrand();
-				brand.W(Card.Q());
+				brand.W(Card.Track1());
 				brand.nF();
 				osRequest.SetCardNumber(brand.O());
 				osRequest.SetCardExpMonth(brand.J());
@@ -1663,12 +1663,12 @@ namespace PaymentGateway
 			case 3:
 			case 4:
 			case 7:
-				osRequest.SetCardExpMonth(Card.J());
-				osRequest.SetCardExpYear(Card.W());
-				osRequest.SetCardNumber(Card.g());
+				osRequest.SetCardExpMonth(Card.ExpirationMonth());
+				osRequest.SetCardExpYear(Card.ExpirationYear());
+				osRequest.SetCardNumber(Card.AccountNumber());
 				break;
 			}
-			osRequest.Hp(Card.M());
+			osRequest.Hp(Card.EntryDataSource());
 			osRequest.SetLevel2Data(Level2Info);
 			osRequest.SetHotelInfo(HotelProperty);
 			osRequest.SetDeviceId(GetDeviceId());
@@ -1716,7 +1716,7 @@ namespace PaymentGateway
 			{
 				// Industry types 1 and 2 accept only keyed card data unless the request is
 				// offline.
-				if (!(IsOffline || Card.p())) throw new EngineException(593, "Invalid EntryDataSource for this IndustryType.");
+				if (!(IsOffline || Card.IsCardPresent())) throw new EngineException(593, "Invalid EntryDataSource for this IndustryType.");
 			}
 			return 0;
 		}
@@ -1847,7 +1847,7 @@ namespace PaymentGateway
 				// Pin capability is sent as one digit by adding 48, so 2 becomes '2'. The entry
 				// source is EMVEntryDataSource when it is set and the request is online. Otherwise
 				// it is the card's entry type, or 4 when the request is offline.
-				er.k(emvEntryDataSource.v() > 0 && !IsOffline ? emvEntryDataSource.S() : FieldWriter.nu(IsOffline ? 4 : Card.M()), 2);
+				er.k(emvEntryDataSource.v() > 0 && !IsOffline ? emvEntryDataSource.S() : FieldWriter.nu(IsOffline ? 4 : Card.EntryDataSource()), 2);
 				break;
 			}
 			return 0;
@@ -1857,17 +1857,17 @@ namespace PaymentGateway
 		{
 			// Keyed data is the card number, then month and year as two zero-padded digits each.
 			// Track data is sent as a single field.
-			if (Card.p())
+			if (Card.IsCardPresent())
 			{
-				er.r(Card.g());
+				er.r(Card.AccountNumber());
 				er.Z(28);
-				er.b(Card.J(), 2, '0');
-				er.b(Card.W(), 2, '0');
+				er.b(Card.ExpirationMonth(), 2, '0');
+				er.b(Card.ExpirationYear(), 2, '0');
 				er.Z(28);
 			}
 			else
 			{
-				er.r(Card.Q());
+				er.r(Card.Track1());
 				er.Z(28);
 			}
 			return 0;
@@ -1908,15 +1908,15 @@ namespace PaymentGateway
 				{
 					if (HealthcareMode) throw new EngineException(593, "Healthcare is not supported for the Hotel/Lodging IndustryType.");
 					bcount = 0;
-					if (Card.p())
+					if (Card.IsCardPresent())
 					{
-						bcount = CardBrand.O(Card.g());
+						bcount = CardBrand.O(Card.AccountNumber());
 					}
 					else
 					{
 						try
 						{
-							SettlementEngine.W(Card.Q());
+							SettlementEngine.W(Card.Track1());
 							SettlementEngine.nF();
 							bcount = SettlementEngine.c();
 						}
@@ -2033,7 +2033,7 @@ namespace PaymentGateway
 				{
 					er.k(ReferenceNumberText(), 8);
 					er.Z(28);
-					er.r(Card.Q());
+					er.r(Card.Track1());
 					er.Z(28);
 					er.r(TransactionAmount());
 					for (ctr = 0; ctr < 8; ctr++)
@@ -2044,7 +2044,7 @@ namespace PaymentGateway
 				}
 				er.k(ReferenceNumberText(), 8);
 				er.Z(28);
-				er.r(Card.g());
+				er.r(Card.AccountNumber());
 				er.Z(28);
 				break;
 			case 2:
@@ -2101,22 +2101,22 @@ namespace PaymentGateway
 			RequireCard();
 			if (TransactionType() != 4)
 			{
-				if (Card.p())
+				if (Card.IsCardPresent())
 				{
-					int length = base.D(Card.I());
-					if (length > 0 || Card.N() == 9 || Card.N() == 2)
+					int length = base.D(Card.CardholderName());
+					if (length > 0 || Card.CvvPresence() == 9 || Card.CvvPresence() == 2)
 					{
 						er.r("CV");
 						er.r("PI");
 						// The CVV presence indicator goes out as a single digit character, for
 						// example 1 becomes '1'. The "VF" value with its length is added only when
 						// a CVV is present and the indicator is 1.
-						er.Z((byte)(Card.N() + 48));
-						if (length > 0 && Card.N() == 1)
+						er.Z((byte)(Card.CvvPresence() + 48));
+						if (length > 0 && Card.CvvPresence() == 1)
 						{
 							er.r("VF");
 							er.a(length);
-							er.r(Card.I());
+							er.r(Card.CardholderName());
 						}
 						er.Z(28);
 					}
@@ -2131,15 +2131,15 @@ namespace PaymentGateway
 					if ((TransactionType() == 0 || TransactionType() == 1) && cavvValue.v() > 0)
 					{
 						amexSplitPay = 0;
-						if (Card.p())
+						if (Card.IsCardPresent())
 						{
-							amexSplitPay = CardBrand.O(Card.g());
+							amexSplitPay = CardBrand.O(Card.AccountNumber());
 						}
 						else
 						{
 							try
 							{
-								SettlementEngine.W(Card.Q());
+								SettlementEngine.W(Card.Track1());
 								SettlementEngine.nF();
 								amexSplitPay = SettlementEngine.c();
 							}

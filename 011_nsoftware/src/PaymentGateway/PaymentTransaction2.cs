@@ -285,7 +285,7 @@ namespace PaymentGateway
 			int recurringFlag;
 			// A second status field equal to "0" sets the recurring flag. Any other value clears
 			// it.
-			if (O(ReadField(record.Vh(1), 1), "0") != 0)
+			if (CompareText(ReadField(record.Vh(1), 1), "0") != 0)
 				recurringFlag = 0;
 			else
 				recurringFlag = 1;
@@ -298,7 +298,7 @@ namespace PaymentGateway
 			// Only a recurring reply with entry mode 4, 1, 3, 2 or M derives a transaction code
 			// from the payee data. The last six characters are cut off. For example, a
 			// 16-character payee value gives a 10-character code.
-			skip = !Request.IsRecurring() || O(GetEntryMode(), "4") != 0 && O(GetEntryMode(), "1") != 0 && O(GetEntryMode(), "3") != 0 && O(GetEntryMode(), "2") != 0 && O(GetEntryMode(), "M") != 0;
+			skip = !Request.IsRecurring() || CompareText(GetEntryMode(), "4") != 0 && CompareText(GetEntryMode(), "1") != 0 && CompareText(GetEntryMode(), "3") != 0 && CompareText(GetEntryMode(), "2") != 0 && CompareText(GetEntryMode(), "M") != 0;
 			if (!skip) {
 				payee = new TextBuffer();
 				payee.g(Request.GetPayeeData());
@@ -351,7 +351,7 @@ namespace PaymentGateway
 								amount.q();
 								// A "-" in field 20 makes the amount negative. Commas are removed
 								// so that, for example, "1,234.50" is stored as "1234.50".
-								skip = !(O(ReadField(record.Vh(20), 1), "-") == 0);
+								skip = !(CompareText(ReadField(record.Vh(20), 1), "-") == 0);
 								if (!skip)
 									amount.g("-");
 								amount.f(ReadFieldText(record.Vh(4), 16, true));
@@ -414,7 +414,7 @@ namespace PaymentGateway
 				skip = field.v() <= 0;
 				if (!skip) {
 					amount.q();
-					skip = !(O(ReadField(field.tV(20), 1), "-") == 0);
+					skip = !(CompareText(ReadField(field.tV(20), 1), "-") == 0);
 					if (!skip)
 						amount.g("-");
 					amount.f(ReadFieldText(field.tV(4), 16, true));
@@ -479,7 +479,7 @@ namespace PaymentGateway
 				if (!skip) {
 					// The amount buffer is never cleared here. In ParseSection2 it is new and
 					// holds nothing at this point, so the result is the same.
-					skip = !(O(ReadField(field.tV(20), 1), "-") == 0);
+					skip = !(CompareText(ReadField(field.tV(20), 1), "-") == 0);
 					if (!skip)
 						amount.g("-");
 					amount.f(ReadFieldText(field.tV(4), 16, true));
@@ -527,7 +527,7 @@ namespace PaymentGateway
 			skip = field.v() <= 0;
 			if (!skip) {
 				amount.q();
-				skip = !(O(ReadField(field.tV(20), 1), "-") == 0);
+				skip = !(CompareText(ReadField(field.tV(20), 1), "-") == 0);
 				if (!skip)
 					amount.g("-");
 				amount.f(ReadFieldText(field.tV(4), 16, true));

@@ -95,7 +95,7 @@ namespace PaymentGateway
 					throw new EngineException(593,"OriginalPurchaseDate is required for refund transactions.");
 				}
 			}
-			boolVal = cardData.M() != 0 || GetTransactionCategory() == 3;
+			boolVal = cardData.EntryDataSource() != 0 || GetTransactionCategory() == 3;
 			if (!boolVal)
 			{
 				throw new EngineException(593,"Track1 data is only valid for prepaid cards.");

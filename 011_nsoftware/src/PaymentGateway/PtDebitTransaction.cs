@@ -45,8 +45,8 @@ namespace PaymentGateway {
     public int SetBillingPostalCode(string pValue) {
       int rc;
 
-      rc = Card.g(pValue);
-      Card.D(1);
+      rc = Card.ParseTrack(pValue);
+      Card.SetEntryDataSource(1);
       return rc;
     }
 
@@ -63,7 +63,7 @@ namespace PaymentGateway {
     }
 
     public string GetCardTrack() {
-      return Card.Q();
+      return Card.Track1();
     }
 
     public override int ResetTransaction() {
@@ -71,38 +71,38 @@ namespace PaymentGateway {
       // Industry 0 passes the check in the SetIndustryType override. PIN capability is set again
       // after the base reset.
       SetIndustryType(0);
-      Card.D(1);
+      Card.SetEntryDataSource(1);
       SetPinCapability(1);
       return 0;
     }
 
     public ChargeResponseData AvsFlag() {
       ChargeResponseData rc = new ChargeResponseData();
-      rc.I(ResponseDate());
-      rc.bC(ResponseAvsData());
-      rc.g(BatchTransactionCount());
-      rc.r(ResponseType());
+      rc.SetResponseDate(ResponseDate());
+      rc.SetAvsData(ResponseAvsData());
+      rc.SetBatchTransactionCount(BatchTransactionCount());
+      rc.SetResponseType(ResponseType());
       
-      rc.N(ResponseTime());
+      rc.SetResponseTime(ResponseTime());
       
-      rc.bN(ResponseCavvCode());
-      rc.p(CvvResponseCode());
-      rc.S(BatchDetail());
+      rc.SetCavvCode(ResponseCavvCode());
+      rc.SetCvvResponseCode(CvvResponseCode());
+      rc.SetBatchDetail(BatchDetail());
       
-      rc.bI(BatchHeader());
-      rc.bb(ResponseCardCode());
-      rc.M(ResponseStatus());
-      rc.J(ResponseMessage());
-      rc.W(AuthorizedAmount());
-      rc.Q(ResponseAuthCode());
+      rc.SetBatchHeader(BatchHeader());
+      rc.SetCardCode(ResponseCardCode());
+      rc.SetStatus(ResponseStatus());
+      rc.SetMessage(ResponseMessage());
+      rc.SetAuthorizedAmount(AuthorizedAmount());
+      rc.SetAuthCode(ResponseAuthCode());
       
-      rc.bF(ResponseVelocityCode());
-      rc.bd(AvsResponseCodeValue());
+      rc.SetVelocityCode(ResponseVelocityCode());
+      rc.SetAvsResponseCode(AvsResponseCodeValue());
       
-      rc.bo(responseBalanceAmount1.S());
-      rc.bH(responseBalanceCurrency1.S());
-      rc.bT(responseBalanceAmount2.S());
-      rc.bU(responseBalanceCurrency2.S());
+      rc.SetBalanceAmount1(responseBalanceAmount1.S());
+      rc.SetBalanceCurrency1(responseBalanceCurrency1.S());
+      rc.SetBalanceAmount2(responseBalanceAmount2.S());
+      rc.SetBalanceCurrency2(responseBalanceCurrency2.S());
       
       return rc;
     }

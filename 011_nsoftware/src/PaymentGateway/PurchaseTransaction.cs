@@ -61,13 +61,13 @@ namespace PaymentGateway {
 			// returns an empty string.
 			if(reader.c("GetTransArmorToken"))
 			{
-				if(Card.p())
+				if(Card.IsCardPresent())
 				{
-					RequestTokenDetailed(Card.M(), Card.g(), Card.J(), Card.W(), true);
+					RequestTokenDetailed(Card.EntryDataSource(), Card.AccountNumber(), Card.ExpirationMonth(), Card.ExpirationYear(), true);
 				}
 				else
 				{
-					RequestToken(Card.M(), Card.Q(), true);
+					RequestToken(Card.EntryDataSource(), Card.Track1(), true);
 				}
 
 				return "";
@@ -209,21 +209,21 @@ namespace PaymentGateway {
 		public override int ValidateRequiredFields()
 		{
 			// IndustryType 4 (Direct Marketing) accepts only manually keyed cards.
-			if(GetIndustryType() == 4 && !Card.p())
+			if(GetIndustryType() == 4 && !Card.IsCardPresent())
 			{
 				throw new EngineException(593, "Only manually keyed transactions may be sent when the IndustryType is set to Direct Marketing.");
 			}
 
-			if(Card.p())
+			if(Card.IsCardPresent())
 			{
-				if(((IEngineAccess)this).D(Card.g()) == 0)
+				if(((IEngineAccess)this).D(Card.AccountNumber()) == 0)
 				{
 					throw new EngineException(593, "You must set a CardNumber and expiration date for manually keyed transactions.");
 				}
 			}
 			else
 			{
-				if(((IEngineAccess)this).D(Card.Q()) == 0)
+				if(((IEngineAccess)this).D(Card.Track1()) == 0)
 				{
 					throw new EngineException(593, "You must set MagneticStripe data when attempting this transaction.");
 				}
@@ -307,7 +307,7 @@ namespace PaymentGateway {
 			// raises warning 599 and marks the transaction as not captured.
 			if (authControl == 0 && ResponseAvsCode.c("0000000000") && SequenceId.e("AL") && IsCaptured())
 			{
-				RaiseError(599, "Warning: This transaction was authorized for zero dollars! No funds were removed from the FSA card!");
+				OnError(599, "Warning: This transaction was authorized for zero dollars! No funds were removed from the FSA card!");
 				IsCaptured2=false;
 			}
 

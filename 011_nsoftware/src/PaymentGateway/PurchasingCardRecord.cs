@@ -482,8 +482,8 @@ namespace PaymentGateway {
 
 			// CardType and CommercialCardType pass through their range-checked setters, so
 			// out-of-range values throw 593 partway through the parse.
-			SetCardType(base.S(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/CardType")));
-			SetCommercialCardType(base.S(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/CommercialCardType")));
+			SetCardType(base.W(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/CardType")));
+			SetCommercialCardType(base.W(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/CommercialCardType")));
 			SetOrderDate(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/OrderDate"));
 			SetFreightTaxAmount(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/FreightTaxAmount"));
 			SetFreightTaxRate(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/FreightTaxRate"));

@@ -143,9 +143,9 @@ namespace PaymentGateway {
 			return k(text, width);
 		}
 
-		/// <summary>The byte at <paramref name="index"/>.</summary>
-		public int Vf(int index) {
-			return data[index];
+		/// <summary>The byte at <paramref name="index"/>, as a character.</summary>
+		public char Vf(int index) {
+			return (char)data[index];
 		}
 
 		/// <summary>The text from <paramref name="start"/> on.</summary>

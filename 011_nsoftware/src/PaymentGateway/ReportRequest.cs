@@ -108,7 +108,7 @@ namespace PaymentGateway {
     /// </summary>
     public override void Reset() {
       criteria = new NativeTransSearchCriteria();
-      criteria.tU();
+      criteria.Reset();
       summaryRows.Clear();
       detailRows.Clear();
       XmlReader.g();
@@ -178,34 +178,34 @@ namespace PaymentGateway {
       SetField("IncludeCustomFields", this.IsIncludeCustomFields() ? "TRUE" : "FALSE");
       // The flag is inverted: a true criteria value sends FALSE, so voided transactions are
       // excluded when it is set.
-      SetField("IncludeVoidedTransactions", this.criteria.l() ? "FALSE" : "TRUE");
+      SetField("IncludeVoidedTransactions", this.criteria.GetExcludeVoid() ? "FALSE" : "TRUE");
       // Same inversion as the voided flag: a true criteria value excludes non-settled
       // transactions.
-      SetField("IncludeNonSettledTransactions", this.criteria.Z() ? "FALSE" : "TRUE");
+      SetField("IncludeNonSettledTransactions", this.criteria.GetSettleFlag() ? "FALSE" : "TRUE");
       SetField("TransformType", "1");
-      SetField("PNRef", this.criteria.ta());
-      SetField("BeginDt", this.criteria.f());
-      SetField("EndDt", this.criteria.t());
+      SetField("PNRef", this.criteria.GetPNRef());
+      SetField("BeginDt", this.criteria.GetBeginDate());
+      SetField("EndDt", this.criteria.GetEndDate());
       // Transaction types go through AddQueryParam, so a list like a,b is sent as 'a','b' rather
       // than as the raw text.
-      AddQueryParam("TransactionType", this.criteria.tm());
-      SetField("ApprovalCode", this.criteria.y());
-      SetField("ResultCode", this.criteria.tV());
-      SetField("Name", this.criteria.J());
-      SetField("CardNum", this.criteria.g());
+      AddQueryParam("TransactionType", this.criteria.GetTransactionType());
+      SetField("ApprovalCode", this.criteria.GetApprovalCode());
+      SetField("ResultCode", this.criteria.GetResponseCode());
+      SetField("Name", this.criteria.GetNameOnCard());
+      SetField("CardNum", this.criteria.GetCardNumber());
       // Card type and PO number are sent only for the Credit search; Debit and EBT requests omit
       // both fields.
-      if (O(this.criteria.tn(), "Credit") == 0)
-        AddQueryParam("CardType", this.criteria.a());
-      SetField("InvoiceNumber", this.criteria.tJ());
-      if (O(this.criteria.tn(), "Credit") == 0)
+      if (CompareText(this.criteria.GetPaymentType(), "Credit") == 0)
+        AddQueryParam("CardType", this.criteria.GetCardType());
+      SetField("InvoiceNumber", this.criteria.GetInvoiceNumber());
+      if (CompareText(this.criteria.GetPaymentType(), "Credit") == 0)
         SetField("PONumber", this.GetPoNumber());
       // Customer ID is sent for every search except EBT; a non-empty customer ID set on this
       // object takes precedence over the one in the criteria.
-      if (O(this.criteria.tn(), "EBT") != 0)
-        SetField("CustomerID", (((IEngineAccess)this).D(this.GetCustomerId()) > 0) ? this.GetCustomerId() : this.criteria.tf());
+      if (CompareText(this.criteria.GetPaymentType(), "EBT") != 0)
+        SetField("CustomerID", (((IEngineAccess)this).D(this.GetCustomerId()) > 0) ? this.GetCustomerId() : this.criteria.GetCustomerId());
       SetField("BatchNumber", this.GetBatchNumber());
-      SetField("User", this.criteria.D());
+      SetField("User", this.criteria.GetUserId());
       SetField("Xsl", "");
       SetField("ColDelim", "");
       SetField("RowDelim", "");
@@ -214,10 +214,10 @@ namespace PaymentGateway {
 
       // The endpoint follows the criteria's card category; anything other than Debit or EBT,
       // including an empty value, falls through to the Credit endpoint.
-      if (O(this.criteria.tn(), "Debit") == 0) {
+      if (CompareText(this.criteria.GetPaymentType(), "Debit") == 0) {
         this.ExecuteQuery("GlobalPay/reporting.asmx/GetTransactionDebit");
       }
-      else if (O(this.criteria.tn(), "EBT") == 0) {
+      else if (CompareText(this.criteria.GetPaymentType(), "EBT") == 0) {
         this.ExecuteQuery("GlobalPay/reporting.asmx/GetTransactionEBT");
       }
       else {
@@ -237,11 +237,11 @@ namespace PaymentGateway {
       SetField("GlobalPassword", this.GetMessageText());
       SetField("TransformType", "1");
       SetField("CardBreakdown", IsCardBreakdown() ? "TRUE" : "FALSE");
-      SetField("BeginDt", this.criteria.f());
-      SetField("EndDt", this.criteria.t());
-      SetField("Username", this.criteria.D());
+      SetField("BeginDt", this.criteria.GetBeginDate());
+      SetField("EndDt", this.criteria.GetEndDate());
+      SetField("Username", this.criteria.GetUserId());
       SetField("Batch", this.GetBatchNumber());
-      SetField("Register", this.criteria.p());
+      SetField("Register", this.criteria.GetRegisterNumber());
       SetField("ColDelim", "");
       SetField("RowDelim", "");
       SetField("IncludeHeader", "");
@@ -250,10 +250,10 @@ namespace PaymentGateway {
 
       // Same endpoint choice as the detail query, using the Summary variants; unmatched categories
       // again go to Credit.
-      if (O(this.criteria.tn(), "Debit") == 0) {
+      if (CompareText(this.criteria.GetPaymentType(), "Debit") == 0) {
         this.ExecuteQuery("GlobalPay/reporting.asmx/GetTransactionDebitSummary");
       }
-      else if (O(this.criteria.tn(), "EBT") == 0) {
+      else if (CompareText(this.criteria.GetPaymentType(), "EBT") == 0) {
         this.ExecuteQuery("GlobalPay/reporting.asmx/GetTransactionEBTSummary");
       }
       else {
@@ -390,7 +390,7 @@ namespace PaymentGateway {
         acTran.Ti(base.FieldExtractor.v(XmlReader, "/Reporting/[%i]/TipAmount", i));
         // The same result field is read from SettleAmount for Credit replies and from Amount for
         // Debit and EBT replies.
-        if (O(this.criteria.tn(), "Credit") == 0)
+        if (CompareText(this.criteria.GetPaymentType(), "Credit") == 0)
           acTran.TW(base.FieldExtractor.v(XmlReader, "/Reporting/[%i]/SettleAmount", i));
         else
           acTran.TW(base.FieldExtractor.v(XmlReader, "/Reporting/[%i]/Amount", i));

@@ -163,17 +163,17 @@ namespace PaymentGateway {
 
       TerminalId(NR.IndustryType());
       // Modes "M" and "K" are turned back into "@" before being sent on the reversal.
-      if (h(NR.CardholderId(), "M") == 0 || h(NR.CardholderId(), "K") == 0)
+      if (CompareText(NR.CardholderId(), "M") == 0 || CompareText(NR.CardholderId(), "K") == 0)
         NR.SetCardholderId("@");
       
       base.MerchantCity(NR.CardholderId());
-      cardData.X(NR.CardNumber());
-      cardData.D(NR.EntryDataSource());
+      cardData.SetAccountNumber(NR.CardNumber());
+      cardData.SetEntryDataSource(NR.EntryDataSource());
       // An invalid expiry month or year is ignored so that a reversal can still be built without
       // it.
       try {
-        cardData.h(NR.CardExpMonth());
-        cardData.r(NR.CardExpYear());
+        cardData.SetExpirationMonth(NR.CardExpMonth());
+        cardData.SetExpirationYear(NR.CardExpYear());
       } catch (EngineException) {}
       SetIncrementalTransId(NR.DebitCashBack());
       uv(NR.SurchargeAmount());
@@ -536,40 +536,40 @@ namespace PaymentGateway {
         // Entry source values 0 and 1 become 2 and 3, and any value other than 2 or 3 becomes 4.
         // This applies only to retail reversals or processor 1.
         if (isRetail || this.GetProcessor() == 1) {
-          if (cardData.M() == 0)
-            cardData.D(2);
-          else if (cardData.M() == 1)
-            cardData.D(3);
-          else if (!(cardData.M() == 2 || cardData.M() == 3))
-            cardData.D(4);
+          if (cardData.EntryDataSource() == 0)
+            cardData.SetEntryDataSource(2);
+          else if (cardData.EntryDataSource() == 1)
+            cardData.SetEntryDataSource(3);
+          else if (!(cardData.EntryDataSource() == 2 || cardData.EntryDataSource() == 3))
+            cardData.SetEntryDataSource(4);
         }
 
         if (this.GetProcessor() == 0 ) {
           if (D(BE()) > 0) {
             Formatter.Y(requestBuffer, BE(), 1);
-          } else if (cardData.S() || cardData.M() == 2) {
+          } else if (cardData.HasTrack1Data() || cardData.EntryDataSource() == 2) {
             Formatter.Y(requestBuffer, "X", 1);
-          } else if (cardData.bI() || cardData.M() == 3) {
+          } else if (cardData.HasTrack2Data() || cardData.EntryDataSource() == 3) {
             Formatter.Y(requestBuffer, "T", 1);
           } else {
             Formatter.Y(requestBuffer, "@", 1);
           }
         } else
-          Formatter.Y(requestBuffer, FieldWriter.ne(cardData.M()), 1);
+          Formatter.Y(requestBuffer, FieldWriter.ne(cardData.EntryDataSource()), 1);
         
 
         // Card data is prepared from the track data when the card is not flagged by cardData.p()
         // but track data is present.
-        if (!cardData.p() && D(cardData.Q()) > 0) {
-          cardData.bb();
+        if (!cardData.IsCardPresent() && D(cardData.Track1()) > 0) {
+          cardData.ReloadFromTrack1();
         }
 
-        Formatter.L(requestBuffer, cardData.g(), 22, '\0', 0);
+        Formatter.L(requestBuffer, cardData.AccountNumber(), 22, '\0', 0);
 
         Formatter.E(requestBuffer, 28);
-        Formatter.O(requestBuffer, cardData.J(), 2);
+        Formatter.O(requestBuffer, cardData.ExpirationMonth(), 2);
 
-        Formatter.O(requestBuffer, cardData.W(), 2);
+        Formatter.O(requestBuffer, cardData.ExpirationYear(), 2);
       }
 
       Formatter.E(requestBuffer, 28);
@@ -722,7 +722,7 @@ namespace PaymentGateway {
       // Group "033" applies only when the processor is not 1, a reversal code is set and
       // CardBrand.O returns 2. It is left out for retail reversals when TreatDebitMasterCardAsVisa
       // is true.
-      if ((this.GetProcessor() != 1 && this.ReversalCode() > 0) && CardBrand.O(cardData.g()) == 2) {
+      if ((this.GetProcessor() != 1 && this.ReversalCode() > 0) && CardBrand.O(cardData.AccountNumber()) == 2) {
         if (isRetail && this.TreatDebitMasterCardAsVisa()) { // treatDebitMasterCardAsVisa = true ... we skip this field
         } else {
           requestBuffer.Z(29);

@@ -74,7 +74,7 @@ namespace PaymentGateway {
 		}
 		
 		public string PostalCode() {
-			return Card.Number();
+			return Card.AccountNumber();
 		}
 		
 		public int GetCardType() {
@@ -108,7 +108,7 @@ namespace PaymentGateway {
 		}
 		
 		public int SetCardNumber(string value) {
-			return Card.SetNumber(value);
+			return Card.SetAccountNumber(value);
 		}
 		
 		public int SetCardType(int value) {
@@ -167,14 +167,14 @@ namespace PaymentGateway {
 		/// </summary>
 		/// <returns> 0 if successful, or if failed.</returns>
 		public int SubmitReversal() {
-			if (!(((IEngineAccess) this).D(this.Amount()) != 0 && CompareString(this.Amount(), "0.00") != 0)) throw new EngineException(593, "You must set the OriginalTransactionAmount with the TransactionAmount sent in the transaction being reversed.");
+			if (!(((IEngineAccess) this).D(this.Amount()) != 0 && CompareText(this.Amount(), "0.00") != 0)) throw new EngineException(593, "You must set the OriginalTransactionAmount with the TransactionAmount sent in the transaction being reversed.");
 			if (((IEngineAccess) this).D(RecordNumber()) == 0) throw new EngineException(593, "You must set the POSRetrievalNumber to the retrieval reference number of the transaction being reversed.");
 			if (((IEngineAccess) this).D(PostalCode()) == 0) throw new EngineException(593, "You must set the CardNumber property with the number used in the transaction being reversed.");
 			if (ResponseReady && ((IEngineAccess) this).D(ApprovalCode()) == 0) throw new EngineException(593, "You must set the ApprovalCode to the value received in the authorization response of the transaction being reversed.");
 			RecordWriter2 textBuilder = new RecordWriter2();
 			ClearResponseFields();
 			SetTransactionType(0);
-			Card.SetEntryMode(4);
+			Card.SetEntryDataSource(4);
 			
 			WriteHeaderRecord(textBuilder);
 			
@@ -211,7 +211,7 @@ namespace PaymentGateway {
 		}
 		
 		public override int WriteTrailerFields(RecordWriter2 textBuilder) {
-			if (CompareValues(TransactionCode(), "09") == 0) {
+			if (CompareText(TransactionCode(), "09") == 0) {
 				textBuilder.Z(28);
 				textBuilder.Z(28);
 				textBuilder.Z(28);

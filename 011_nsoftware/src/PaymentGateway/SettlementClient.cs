@@ -230,7 +230,7 @@ public String GetMerchantCity() {
 
 public override void Reset() {
 	base.Reset();
-	z(30);
+	SetTimeout(30);
 	SetMerchantBankId("000000");
 	SetKeyBlock("000000");
 	SetPort(0);
@@ -553,7 +553,7 @@ private int AddDetail(int index, PaymentGateway.FieldList records) {
 	}
 	detail.ParseXml(GetDetailXml(index));
 	if (D(detail.TsysEtb()) > 0) {
-		if (h(lastEtb.S(), detail.TsysEtb()) != 0) AddEtbRecord(records, detail.TsysEtb());
+		if (CompareText(lastEtb.S(), detail.TsysEtb()) != 0) AddEtbRecord(records, detail.TsysEtb());
 	}
 	lastEtb.g(detail.TsysEtb());
 	if (hashingTotal + base.W(detail.SettlementAmount()) < 0) throw new PaymentGateway.EngineException(525, "Field would wrap (BatchHashingTotal).");

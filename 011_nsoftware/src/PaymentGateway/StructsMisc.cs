@@ -1,30 +1,36 @@
 using System;
 namespace PaymentGateway {
     /// <summary>
-    /// Response fields kept as strings and set through the protected internal setters. Clone gives
-    /// a field-by-field copy, so setting a field on the copy leaves the source unchanged.
+    /// The fields of a Paymentech response, kept as strings and set through the protected internal
+    /// setters; CardLevel, NetworkId, DebitTrace and DebitSurcharge are not part of this response
+    /// and stay empty. Clone gives a field-by-field copy, so setting a field on the copy leaves the
+    /// source unchanged.
     /// </summary>
     internal class ChargeResponseData : ICloneable {
-        private string title;
-        private string code;
-        private string author;
-        private string summary;
-        private string notes;
-        private string owner;
-        private string category;
-        private string region;
-        private string language;
-        private string format;
-        private string version;
-        private string created;
-        private string label;
-        private string source;
-        private string tag;
-        private string hint;
-        private string remark;
-        private string extra;
-        private string path;
-        private string url;
+        private string message;
+        private string status;
+        private string authCode;
+        private string batchTransactionCount;
+        private string avsData;
+        private string authorizedAmount;
+        private string responseType;
+        private string velocityCode;
+        private string balanceCurrency1;
+        private string cardCode;
+        private string responseTime;
+        private string responseDate;
+        private string batchHeader;
+        private string avsResponseCode;
+        private string cavvCode;
+        private string cvvResponseCode;
+        private string batchDetail;
+        private string balanceAmount1;
+        private string balanceAmount2;
+        private string balanceCurrency2;
+        private string cardLevel;
+        private string networkId;
+        private string debitTrace;
+        private string debitSurcharge;
 
         public ChargeResponseData() {}
 
@@ -32,148 +38,180 @@ namespace PaymentGateway {
             return this.MemberwiseClone();
         }
 
-        public string GetTitle() {
-            return this.title;
-        }
-
-        public string GetAuthor() {
-            return this.author;
-        }
-
-        public string GetSummary() {
-            return this.summary;
-        }
-
-        public string GetNotes() {
-            return this.notes;
-        }
-
-        public string GetOwner() {
-            return this.owner;
-        }
-
-        public string GetCategory() {
-            return this.category;
-        }
-
-        public string GetRegion() {
-            return this.region;
-        }
-
-        public string GetLanguage() {
-            return this.language;
-        }
-
-        public string GetFormat() {
-            return this.format;
-        }
-
-        public string GetVersion() {
-            return this.version;
-        }
-
-        public string GetCreated() {
-            return this.created;
-        }
-
-        public string GetLabel() {
-            return this.label;
-        }
-
-        public string GetSource() {
-            return this.source;
-        }
-
-        public string GetUrl() {
-            return this.url;
-        }
-
-        public string GetPath() {
-            return this.path;
+        public string Text() {
+            return this.message;
         }
 
         public string GetCode() {
-            return this.code;
+            return this.status;
         }
 
-        protected internal void SetTitle(string d) {
-            this.title = d;
+        public string ApprovalCode() {
+            return this.authCode;
         }
 
-        protected internal void SetAuthor(string d) {
-            this.author = d;
+        public string SequenceNumber() {
+            return this.batchTransactionCount;
         }
 
-        protected internal void SetSummary(string d) {
-            this.summary = d;
+        public string GetAvsData() {
+            return this.avsData;
         }
 
-        protected internal void SetNotes(string d) {
-            this.notes = d;
+        public string AuthorizedAmount() {
+            return this.authorizedAmount;
         }
 
-        protected internal void SetOwner(string d) {
-            this.owner = d;
+        public string AuthSource() {
+            return this.responseType;
         }
 
-        protected internal void SetCategory(string d) {
-            this.category = d;
+        public string GetVelocityCode() {
+            return this.velocityCode;
         }
 
-        protected internal void SetRegion(string d) {
-            this.region = d;
+        public string GetBalanceCurrency1() {
+            return this.balanceCurrency1;
         }
 
-        protected internal void SetLanguage(string d) {
-            this.language = d;
+        public string CardType() {
+            return this.cardCode;
         }
 
-        protected internal void SetFormat(string d) {
-            this.format = d;
+        public string GetResponseTime() {
+            return this.responseTime;
         }
 
-        protected internal void SetVersion(string d) {
-            this.version = d;
+        public string GetResponseDate() {
+            return this.responseDate;
         }
 
-        protected internal void SetCreated(string d) {
-            this.created = d;
+        public string BatchNumber() {
+            return this.batchHeader;
         }
 
-        protected internal void SetLabel(string d) {
-            this.label = d;
+        public string AVSResult() {
+            return this.avsResponseCode;
         }
 
-        protected internal void SetSource(string d) {
-            this.source = d;
+        public string GetCavvCode() {
+            return this.cavvCode;
         }
 
-        protected internal void SetCode(string d) {
-            this.code = d;
+        public string CVVResult() {
+            return this.cvvResponseCode;
         }
 
-        protected internal void SetTag(string d) {
-            this.tag = d;
+        public string RetrievalNumber() {
+            return this.batchDetail;
         }
 
-        protected internal void SetHint(string d) {
-            this.hint = d;
+        public string GetBalanceAmount1() {
+            return this.balanceAmount1;
         }
 
-        protected internal void SetRemark(string d) {
-            this.remark = d;
+        public string GetBalanceAmount2() {
+            return this.balanceAmount2;
         }
 
-        protected internal void SetExtra(string d) {
-            this.extra = d;
+        public string GetBalanceCurrency2() {
+            return this.balanceCurrency2;
         }
 
-        protected internal void SetPath(string d) {
-            this.path = d;
+        public string CardLevel() {
+            return this.cardLevel;
         }
 
-        protected internal void SetUrl(string d) {
-            this.url = d;
+        public string NetworkId() {
+            return this.networkId;
+        }
+
+        public string DebitTrace() {
+            return this.debitTrace;
+        }
+
+        public string DebitSurcharge() {
+            return this.debitSurcharge;
+        }
+
+        protected internal void SetMessage(string d) {
+            this.message = d;
+        }
+
+        protected internal void SetStatus(string d) {
+            this.status = d;
+        }
+
+        protected internal void SetAuthCode(string d) {
+            this.authCode = d;
+        }
+
+        protected internal void SetBatchTransactionCount(string d) {
+            this.batchTransactionCount = d;
+        }
+
+        protected internal void SetAvsData(string d) {
+            this.avsData = d;
+        }
+
+        protected internal void SetAuthorizedAmount(string d) {
+            this.authorizedAmount = d;
+        }
+
+        protected internal void SetResponseType(string d) {
+            this.responseType = d;
+        }
+
+        protected internal void SetVelocityCode(string d) {
+            this.velocityCode = d;
+        }
+
+        protected internal void SetBalanceCurrency1(string d) {
+            this.balanceCurrency1 = d;
+        }
+
+        protected internal void SetCardCode(string d) {
+            this.cardCode = d;
+        }
+
+        protected internal void SetResponseTime(string d) {
+            this.responseTime = d;
+        }
+
+        protected internal void SetResponseDate(string d) {
+            this.responseDate = d;
+        }
+
+        protected internal void SetBatchHeader(string d) {
+            this.batchHeader = d;
+        }
+
+        protected internal void SetAvsResponseCode(string d) {
+            this.avsResponseCode = d;
+        }
+
+        protected internal void SetCavvCode(string d) {
+            this.cavvCode = d;
+        }
+
+        protected internal void SetCvvResponseCode(string d) {
+            this.cvvResponseCode = d;
+        }
+
+        protected internal void SetBatchDetail(string d) {
+            this.batchDetail = d;
+        }
+
+        protected internal void SetBalanceAmount1(string d) {
+            this.balanceAmount1 = d;
+        }
+
+        protected internal void SetBalanceAmount2(string d) {
+            this.balanceAmount2 = d;
+        }
+
+        protected internal void SetBalanceCurrency2(string d) {
+            this.balanceCurrency2 = d;
         }
 
         /// <summary>
@@ -185,17 +223,16 @@ namespace PaymentGateway {
     }
 
     /// <summary>
-    /// Declares its own notes, source, version and created fields and getters that hide the base
-    /// ones. Which value a caller sees depends on the static type of the reference: a
-    /// ChargeResponseData reference reads the base fields.
+    /// An EBT response: the common response fields, plus the food stamp and cash balances.
+    /// GetRegion reads the base response date.
     /// </summary>
     internal sealed class BenefitResponseRecord : ChargeResponseData {
-        private string notes;
-        private string priority;
-        private string source;
-        private string version;
-        private string created;
-        private string threshold;
+        private string availableBalance;
+        private string ledgerBalance;
+        private string beginningBalance;
+        private string cashAvailableBalance;
+        private string cashLedgerBalance;
+        private string cashBeginningBalance;
 
         public BenefitResponseRecord() {}
 
@@ -203,68 +240,59 @@ namespace PaymentGateway {
             return this.MemberwiseClone();
         }
 
-        public string GetNotes() {
-            return this.notes;
+        public string GetAvailableBalance() {
+            return this.availableBalance;
         }
 
-        public string GetPriority() {
-            return this.priority;
+        public string GetLedgerBalance() {
+            return this.ledgerBalance;
         }
 
-        public string GetSource() {
-            return this.source;
+        public string GetBeginningBalance() {
+            return this.beginningBalance;
         }
 
-        public string GetVersion() {
-            return this.version;
+        public string GetCashAvailableBalance() {
+            return this.cashAvailableBalance;
         }
 
-        public string GetCreated() {
-            return this.created;
+        public string GetCashLedgerBalance() {
+            return this.cashLedgerBalance;
         }
 
-        public string GetThreshold() {
-            return this.threshold;
+        public string GetCashBeginningBalance() {
+            return this.cashBeginningBalance;
         }
 
         /// <summary>
-        /// Reads the base created field (base.GetCreated), not the region field or this record's
-        /// own created field. Through a base reference, GetRegion returns the base region instead.
+        /// Reads the base response date (base.GetResponseDate).
         /// </summary>
         public string GetRegion() {
-            return base.GetCreated();
+            return base.GetResponseDate();
         }
 
-        /// <summary>
-        /// Writes this record's notes field, not the base title. Through a base reference, SetTitle
-        /// sets title. A value set here comes back from GetNotes on this type only.
-        /// </summary>
-        protected internal void SetTitle(string d) {
-            this.notes = d;
+        protected internal void SetAvailableBalance(string d) {
+            this.availableBalance = d;
         }
 
-        protected internal void SetPriority(string d) {
-            this.priority = d;
+        protected internal void SetLedgerBalance(string d) {
+            this.ledgerBalance = d;
         }
 
-        protected internal void SetWeight(string d) {
-            this.source = d;
+        protected internal void SetBeginningBalance(string d) {
+            this.beginningBalance = d;
         }
 
-        protected internal void SetBatch(string d) {
-            this.version = d;
+        protected internal void SetCashAvailableBalance(string d) {
+            this.cashAvailableBalance = d;
         }
 
-        /// <summary>
-        /// Stores into this record's created field, which GetCreated on this type returns.
-        /// GetRegion on this type does not return it.
-        /// </summary>
-        protected internal void SetRegion(string d) {
-            this.created = d;
+        protected internal void SetCashLedgerBalance(string d) {
+            this.cashLedgerBalance = d;
         }
 
-        protected internal void SetThreshold(string d) {
-            this.threshold = d;
+        protected internal void SetCashBeginningBalance(string d) {
+            this.cashBeginningBalance = d;
         }
     }
 

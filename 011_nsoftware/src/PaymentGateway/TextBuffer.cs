@@ -171,6 +171,10 @@ namespace PaymentGateway {
 			return text.ToString().IndexOf(value ?? "", StringComparison.Ordinal);
 		}
 
+		public int b(char value) {
+			return text.ToString().IndexOf(value);
+		}
+
 		public int w(string value, int start) {
 			return start > text.Length ? -1 : text.ToString().IndexOf(value ?? "", start, StringComparison.Ordinal);
 		}

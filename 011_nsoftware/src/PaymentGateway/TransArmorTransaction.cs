@@ -104,7 +104,7 @@ namespace PaymentGateway
 		public override int ResetState()
 		{ 
 			base.ResetState();
-			this.Card.D(4);
+			this.Card.SetEntryDataSource(4);
 			this.SetIndustryType(4);
 			this.SetTransactionType(0);
 			return 0;
@@ -116,7 +116,7 @@ namespace PaymentGateway
 			// then returns an empty string.
 			if (str.c("GetTransArmorToken"))
 			{ 
-                this.RequestTokenDetailed(this.Card.M(), this.Card.g(), this.Card.J(), this.Card.W(), false);
+                this.RequestTokenDetailed(this.Card.EntryDataSource(), this.Card.AccountNumber(), this.Card.ExpirationMonth(), this.Card.ExpirationYear(), false);
                 return "";
 			}  
 			
@@ -126,7 +126,7 @@ namespace PaymentGateway
 		public override int ValidateRequiredFields()
 		{ 
 			// A CardNumber is required; when the check on it returns 0, error 593 is thrown.
-			bool flag = !(((IEngineAccess)this).D(this.Card.g()) == 0);
+			bool flag = !(((IEngineAccess)this).D(this.Card.AccountNumber()) == 0);
 			if (!flag)
 			{ 
 				throw new EngineException(593, "You must specify a CardNumber.");
@@ -134,7 +134,7 @@ namespace PaymentGateway
 			
 			// The card must be manually keyed. Any other entry raises the same error code 593 with
 			// its own message, and the base checks run only after both checks pass.
-			flag = this.Card.p();
+			flag = this.Card.IsCardPresent();
 			if (!flag)
 			{
 				throw new EngineException(593, "Direct Marketing transactions must be manually keyed.");

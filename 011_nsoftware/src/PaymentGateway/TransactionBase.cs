@@ -94,14 +94,14 @@ namespace PaymentGateway
 		public int SetCardNumber(string value)
 		{
 			int num = 0;
-			cardData.g(value);
-			cardData.D(1);
+			cardData.ParseTrack(value);
+			cardData.SetEntryDataSource(1);
 			return num;
 		}
 
 		public string GetMagneticStripe()
 		{
-			return cardData.Q();
+			return cardData.Track1();
 		}
 
 		/// <summary>
@@ -113,7 +113,7 @@ namespace PaymentGateway
 			base.Reset();
 			MerchantCity("K");
 			SetIndustryType(1);
-			cardData.bN();
+			cardData.ResetCard();
 			SetClerkId("");
 			SetStoreNumber("");
 			SetCustomerAddress("");
@@ -861,16 +861,16 @@ namespace PaymentGateway
 			ValidateMerchantInfo();
 			if (D(BW()) == 0)
 			{
-				if (cardData.p())
+				if (cardData.IsCardPresent())
 				{
-					if (D(cardData.g()) == 0)
+					if (D(cardData.AccountNumber()) == 0)
 					{
 						throw new EngineException(593, "The Card Number cannot be empty when the EntryDataSource is set to manual entry.");
 					}
 				}
 				else
 				{
-					if (D(cardData.Q()) == 0)
+					if (D(cardData.Track1()) == 0)
 					{
 						throw new EngineException(593, "The Card MagneticStripe cannot be empty when the EntryDataSource is set to edsTrack1 or edsTrack2.");
 					}
@@ -1003,7 +1003,7 @@ namespace PaymentGateway
 								}
 								balance.f(splitter.O());
 								responseBalanceAmounts.L(i, balance.S());
-								if (h(responseBalanceTypes.k(i), "10") == 0)
+								if (CompareText(responseBalanceTypes.k(i), "10") == 0)
 								{
 									responseAuthorizedAmount.g(balance.S());
 								}
@@ -1305,7 +1305,7 @@ namespace PaymentGateway
 							{
 								return "" + ((ITimeoutSettings)this).D();
 							}
-							z(setting.Q());
+							SetTimeout(setting.Q());
 							return "";
 						}
 					}

@@ -28,16 +28,16 @@ namespace PaymentGateway
             CardBrand brand = new CardBrand();
             try
             {
-                if ((this.card.IsKeyedEntry() || (((IEngineAccess) this).D(this.card.GetMagneticStripe()) <= 0)))
+                if ((this.card.IsCardPresent() || (((IEngineAccess) this).D(this.card.Track1()) <= 0)))
                 {
-                    brand.S(this.card.GetNumber());
-                    brand.v(this.card.GetExpMonth());
-                    brand.E(this.card.GetExpYear());
+                    brand.S(this.card.AccountNumber());
+                    brand.v(this.card.ExpirationMonth());
+                    brand.E(this.card.ExpirationYear());
                     brand.nL();
                 }
                 else
                 {
-                    brand.W(this.card.GetMagneticStripe());
+                    brand.W(this.card.Track1());
                     brand.nL();
                 }
             }

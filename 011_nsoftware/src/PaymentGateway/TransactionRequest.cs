@@ -371,7 +371,7 @@ namespace PaymentGateway {
             SetSurchargeAmount("");
             // CardData is cleared in place rather than replaced, so any outside reference to it is
             // cleared too.
-            CardData.Clear();
+            CardData.ResetCard();
             SetEmvData("");
             SetResponseEmvData("");
             SecondaryData.q();
@@ -600,14 +600,14 @@ namespace PaymentGateway {
             int result = 0;
             ExtendedData.SetFieldA83(GetResponseValue("A83"));
             ExtendedData.SetFieldA85(GetResponseValue("A85"));
-            ExtendedData.SetFieldA80(ToNumber(GetResponseValue("A80")));
+            ExtendedData.SetFieldA80(W(GetResponseValue("A80")));
             ExtendedData.SetFieldA81(GetResponseValue("A81"));
             ExtendedData.SetFieldA82(GetResponseValue("A82"));
             ExtendedData.SetFieldA84(GetResponseValue("A84"));
             ExtendedData.SetFieldA86(GetResponseValue("A86"));
             ExtendedData.SetFieldA87(MapCardTypeCode(GetResponseValue("A87")));
             ExtendedData.SetFieldA88(GetResponseValue("A88"));
-            ExtendedData.SetFieldA91(ToNumber(GetResponseValue("A91")));
+            ExtendedData.SetFieldA91(W(GetResponseValue("A91")));
             ExtendedData.SetFieldA93(GetResponseValue("A93"));
             ExtendedData.SetFieldA95(GetResponseValue("A95"));
             ExtendedData.SetFieldA97(GetResponseValue("A97"));
@@ -646,18 +646,18 @@ namespace PaymentGateway {
             FieldWriter2.f(buffer, "A10", "103");
             FieldWriter2.f(buffer, "A14", GetIsRepeat() ? "RPT" : "");
             FieldWriter2.f(buffer, "A15", amount);
-            bool skip = !(base.TextLength(retrievalNumber) == 0);
+            bool skip = !(base.D(retrievalNumber) == 0);
             if (!skip) {
                 FieldWriter2.u(buffer, "A17", GetTransactionNumber());
             } else {
                 FieldWriter2.f(buffer, "A86", retrievalNumber);
             }
-            skip = base.TextLength(GetToken()) <= 0;
+            skip = base.D(GetToken()) <= 0;
             if (!skip) FieldWriter2.f(buffer, "A32", "1");
             FieldWriter2.f(buffer, "A18", GetTerminalId());
             FieldWriter2.f(buffer, "A19", base.GetLanguage());
             FieldWriter2.f(buffer, "A67", GetCustomerReference());
-            skip = base.TextLength(GetToken()) <= 0;
+            skip = base.D(GetToken()) <= 0;
             if (!skip) {
                 FieldWriter2.f(buffer, "A79", GetToken());
             } else {
@@ -695,17 +695,17 @@ namespace PaymentGateway {
             bool isSpecialBrand;
             TextBuffer taxIndicator;
             bool skip;
-            switch (CardData.GetEntryDataSource()) {
+            switch (CardData.EntryDataSource()) {
             case 0:
             case 1:
-                brand.S(CardData.GetNumber());
+                brand.S(CardData.AccountNumber());
                 brand.nL();
                 skip = !(brand.c() == 3);
                 if (!skip) isSpecialBrand = true; else isSpecialBrand = false;
                 break;
             case 2:
             case 3:
-                skip = !(CardBrand.FromTrack(CardData.GetTrackData()) == 3);
+                skip = !(CardBrand.FromTrack(CardData.Track1()) == 3);
                 if (!skip) isSpecialBrand = true; else isSpecialBrand = false;
                 break;
             default:
@@ -714,7 +714,7 @@ namespace PaymentGateway {
             }
             skip = !isSpecialBrand;
             if (!skip) {
-                skip = base.TextLength(AccountData.GetDescriptor1()) <= 0 && !(base.TextLength(AccountData.GetDescriptor2()) > 0);
+                skip = base.D(AccountData.GetDescriptor1()) <= 0 && !(base.D(AccountData.GetDescriptor2()) > 0);
                 if (!skip) {
                     buffer.D('<');
                     buffer.f("A101");
@@ -727,7 +727,7 @@ namespace PaymentGateway {
                     buffer.D('>');
                 }
             } else {
-                skip = base.TextLength(AccountData.GetTaxAmount()) <= 0 && !(base.TextLength(AccountData.GetCustomerCode()) > 0);
+                skip = base.D(AccountData.GetTaxAmount()) <= 0 && !(base.D(AccountData.GetCustomerCode()) > 0);
                 if (!skip) {
                     taxIndicator = new TextBuffer();
                     skip = !AccountData.IsTaxExempt();
@@ -737,7 +737,7 @@ namespace PaymentGateway {
                     if (!skip) {
                         taxIndicator.g("2");
                     } else {
-                        skip = !(base.TextLength(AccountData.GetTaxAmount()) == 0);
+                        skip = !(base.D(AccountData.GetTaxAmount()) == 0);
                         if (!skip) {
                             taxIndicator.g("0");
                         } else {
@@ -760,11 +760,11 @@ namespace PaymentGateway {
             try {
                 if (!card.HasTrackData()) {
                     CardBrand brand = new CardBrand();
-                    brand.S(card.GetNumber());
+                    brand.S(card.AccountNumber());
                     brand.nL();
                     result = brand.c();
                 } else {
-                    result = CardBrand.FromTrack(card.GetTrackData());
+                    result = CardBrand.FromTrack(card.Track1());
                 }
             } catch (EngineException) {
                 result = 0;
@@ -803,9 +803,9 @@ namespace PaymentGateway {
         /// blanked otherwise.
         /// </summary>
         protected internal int WriteTerminalField(TextBuffer buffer, string value) {
-            buffer.g(FieldWriter.FromInt(CardData.GetDataType()));
+            buffer.g(FieldWriter.FromInt(CardData.EntryDataSource()));
             buffer.f("1");
-            if (!(CardData.GetDataType() == 1)) value = "";
+            if (!(CardData.EntryDataSource() == 1)) value = "";
             RecordWriter2 padded = new RecordWriter2();
             FieldFormatter.PadInto(padded, value, 4, ' ', 2);
             buffer.f(padded.c());
@@ -819,23 +819,23 @@ namespace PaymentGateway {
         private int FormatSurchargeAmount(TextBuffer target, string value) {
             int result = 0;
             target.q();
-            bool skip = base.TextLength(value) <= 0;
+            bool skip = base.D(value) <= 0;
             if (!skip) {
-                skip = !(base.TextLength(value) == 9);
+                skip = !(base.D(value) == 9);
                 if (!skip) {
                     skip = ComparePrefix(value, "D", 1) != 0 && ComparePrefix(value, "C", 1) != 0;
                     if (!skip) {
-                        skip = base.TextLength(value) == 9;
+                        skip = base.D(value) == 9;
                         if (!skip) throw new EngineException(502, "SurchargeAmount must be 9 characters in length. See help for format information.");
                         target.g(value);
                     }
                 } else {
-                    skip = base.TextLength(value) >= 9;
+                    skip = base.D(value) >= 9;
                     if (!skip) {
                         target.f("D");
                         // The pad count is 8 minus the input length, so the "D" prefix plus the
                         // digits always total 9 characters.
-                        for (int padding = 0; padding < 8 - base.TextLength(value); padding++) {
+                        for (int padding = 0; padding < 8 - base.D(value); padding++) {
                             target.f("0");
                         }
                         skip = FieldFormatter.IsNumeric(value);
@@ -913,7 +913,7 @@ namespace PaymentGateway {
         /// </summary>
         protected internal int ValidateEntryDataSource() {
             int result = 0;
-            switch (CardData.GetEntryDataSource()) {
+            switch (CardData.EntryDataSource()) {
             case 0:
             case 1:
             case 2:
@@ -924,7 +924,7 @@ namespace PaymentGateway {
             case 7:
                 break;
             default:
-                if (base.TextLength(GetToken()) == 0) throw new EngineException(593, "Invalid EntryDataSource value specified.  Please see help file for valid values for TSYS.");
+                if (base.D(GetToken()) == 0) throw new EngineException(593, "Invalid EntryDataSource value specified.  Please see help file for valid values for TSYS.");
                 break;
             }
             return result;

@@ -110,7 +110,7 @@ namespace PaymentGateway
 			// Type 10 rejects entry sources 0, 1 and 6, so a voucher must be keyed.
 			if (GetDebitTransactionType() == 10)
 			{
-				switch (cardData.M())
+				switch (cardData.EntryDataSource())
 				{
 				case 0:
 				case 1:

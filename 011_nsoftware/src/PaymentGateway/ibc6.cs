@@ -61,13 +61,13 @@
  return this.AuthSourceField.S();
  }
  public int GetCardExpMonth() {
- return card.J();
+ return card.ExpirationMonth();
  }
  public int GetCardExpYear() {
- return card.W();
+ return card.ExpirationYear();
  }
  public string GetCardNumber() {
- return card.g();
+ return card.AccountNumber();
  }
  public string GetCardType() {
  return CardTypeField.S();
@@ -76,7 +76,7 @@
  return this.EciField.S();
  }
  public int GetEntryDataSource() {
- return card.M();
+ return card.EntryDataSource();
  }
  public int GetGoodsIndicator() {
  return GoodsIndicator;
@@ -237,18 +237,18 @@
  return this.stringHelper.W(this.ServerNumberField, value, 8);
  }
  public int SetCardNumber(string value) {
- int result = this.card.X(value);
+ int result = this.card.SetAccountNumber(value);
  ResolveCardBrand();
  return result;
  }
  public int SetCardExpMonth(int value) {
- return this.card.h(value);
+ return this.card.SetExpirationMonth(value);
  }
  public int SetCardExpYear(int value) {
- return this.card.r(value);
+ return this.card.SetExpirationYear(value);
  }
  public int SetEntryDataSource(int value) {
- return this.card.D(value);
+ return this.card.SetEntryDataSource(value);
  }
  public int SetIndustryType(int value) {
  // Only industry types 0 through 4 are accepted; anything else throws error 511.
@@ -367,7 +367,7 @@
  this.SetGoodsIndicator(0);
  this.SetSequenceNumber(0);
  this.level2Data.a();
- this.card.bN();
+ this.card.ResetCard();
  this.hotelInfo.Reset();
  this.AidField.q();
  this.CardAuthCodeField.q();
@@ -541,11 +541,11 @@
  // An AmountStatus of 0 is sent as 'A'; any other value, which the setter limits to 1, is sent as
  // 'C'.
  writer.f(this.GetAmountStatus()==0 ? 'A' : 'C');
- ((RecordWriter2)writer).r(FieldWriter.nu(this.card.M()));
- ((RecordWriter2)writer).r(this.card.g());
+ ((RecordWriter2)writer).r(FieldWriter.nu(this.card.EntryDataSource()));
+ ((RecordWriter2)writer).r(this.card.AccountNumber());
  writer.Z(28);
- writer.b(this.card.J(), 2, '0');
- writer.b(this.card.W(), 2, '0');
+ writer.b(this.card.ExpirationMonth(), 2, '0');
+ writer.b(this.card.ExpirationYear(), 2, '0');
  ((RecordWriter2)writer).r(this.GetSettlementAmount());
  writer.Z(28);
  writer.Z(28);
@@ -1103,32 +1103,32 @@
  public ECommerceResponseBase GoodsIndicator() {
  // Builds a new response object from the current response values each time it is called.
  ECommerceResponseBase response = new ECommerceResponseBase();
- response.I(this.ResponseDate());
- response.bC(this.ResponseAvsData());
- response.g(this.BatchTransactionCount());
- response.r(this.ResponseType());
- response.N(this.ResponseTime());
- response.bN(this.ResponseCavvCode());
- response.p(this.CvvResponseCode());
- response.S(this.BatchDetail());
- response.bI(this.BatchHeader());
- response.bb(this.ResponseCardCode());
- response.M(this.ResponseStatus());
- response.J(this.ResponseMessage());
- response.W(this.AuthorizedAmount());
- response.Q(this.ResponseAuthCode());
- response.bF(this.ResponseVelocityCode());
- response.bd(this.AvsResponseCodeValue());
- response.bo(this.responseBalanceAmount1.S());
- response.bH(this.responseBalanceCurrency1.S());
- response.bT(this.responseBalanceAmount2.S());
- response.bU(this.responseBalanceCurrency2.S());
+ response.SetResponseDate(this.ResponseDate());
+ response.SetAvsData(this.ResponseAvsData());
+ response.SetBatchTransactionCount(this.BatchTransactionCount());
+ response.SetResponseType(this.ResponseType());
+ response.SetResponseTime(this.ResponseTime());
+ response.SetCavvCode(this.ResponseCavvCode());
+ response.SetCvvResponseCode(this.CvvResponseCode());
+ response.SetBatchDetail(this.BatchDetail());
+ response.SetBatchHeader(this.BatchHeader());
+ response.SetCardCode(this.ResponseCardCode());
+ response.SetStatus(this.ResponseStatus());
+ response.SetMessage(this.ResponseMessage());
+ response.SetAuthorizedAmount(this.AuthorizedAmount());
+ response.SetAuthCode(this.ResponseAuthCode());
+ response.SetVelocityCode(this.ResponseVelocityCode());
+ response.SetAvsResponseCode(this.AvsResponseCodeValue());
+ response.SetBalanceAmount1(this.responseBalanceAmount1.S());
+ response.SetBalanceCurrency1(this.responseBalanceCurrency1.S());
+ response.SetBalanceAmount2(this.responseBalanceAmount2.S());
+ response.SetBalanceCurrency2(this.responseBalanceCurrency2.S());
  return response;
  }
  public override int ValidateRequiredFields() {
  // The card number may be empty only when IsOffline is set. The amount may be empty only for
  // transaction type 4.
- bool valid = this.IsOffline||((IEngineAccess)this).D(this.Card.g())!=0;
+ bool valid = this.IsOffline||((IEngineAccess)this).D(this.Card.AccountNumber())!=0;
  if (!valid) throw new EngineException(593, "You must set the card number.");
  valid = ((IEngineAccess)this).D(this.TransactionAmount())!=0||this.TransactionType()==4;
  if (!valid) throw new EngineException(593, "You must set the TransactionAmount before attempting this transaction.");
@@ -1160,7 +1160,7 @@
  throw new EngineException(508, "Void type is not known.  Ensure that a Sale or Credit transaction was performed prior to calling VoidTransaction.");
  }
  // Besides those checks, this path requires the card's MagneticStripe value to be non-empty.
- valid = !(((IEngineAccess)this).D(this.Card.Q())==0);
+ valid = !(((IEngineAccess)this).D(this.Card.Track1())==0);
  if (!valid) throw new EngineException(593, "You must set the card MagneticStripe.");
  }
  return base.ValidateRequiredFields();

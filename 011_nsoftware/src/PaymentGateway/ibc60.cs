@@ -188,7 +188,7 @@ namespace PaymentGateway
 				// Capture.
 			case 0:
 			
-				if ((((FieldLengthChecker)this).D(this.GetEntryMode()) > 0)&&(this.O(this.GetEntryMode(),"4") != 0))
+				if ((((FieldLengthChecker)this).D(this.GetEntryMode()) > 0)&&(this.CompareText(this.GetEntryMode(),"4") != 0))
 				{
 					throw new EngineException(593,"Only AuthOnly transactions can be captured.");
 				}
@@ -203,12 +203,12 @@ namespace PaymentGateway
 				// Void.
 			case 3:
 
-				if (this.O(this.GetEntryMode(),"4") == 0)
+				if (this.CompareText(this.GetEntryMode(),"4") == 0)
 				{
 					// AuthOnly transaction.  No revision number required.
 					this.SetCardType(0);
 				}
-				else if ((this.O(this.GetEntryMode(),"3") == 0)||(this.O(this.GetEntryMode(),"2") == 0)||(this.O(this.GetEntryMode(),"1") == 0))
+				else if ((this.CompareText(this.GetEntryMode(),"3") == 0)||(this.CompareText(this.GetEntryMode(),"2") == 0)||(this.CompareText(this.GetEntryMode(),"1") == 0))
 				{
 					// Sale, Refund, or Capture transaction.  Must have revision number.
 					if (this.GetRevisionNumber() == 0)
@@ -221,7 +221,7 @@ namespace PaymentGateway
 					TextBuffer transactCode = new TextBuffer();
 					Transaction.t(transactCode,Transaction.Y.S(),"/OmahaDetailAggregate/TransactionCode");
 
-					if ((this.O(transactCode.S(),"4") == 0)&&(revisionNum > 0))
+					if ((this.CompareText(transactCode.S(),"4") == 0)&&(revisionNum > 0))
 					{
 						// AuthOnly was revised.  Need to account for this.
 						revisionNum -= 1;
@@ -247,7 +247,7 @@ namespace PaymentGateway
 					throw new EngineException(593,"RevisionNumber must be greater than or equal to 1 when revising a transaction.");
 				}
 			
-				if ((this.O(Transaction.cj(),"1") != 0)&&(this.O(Transaction.cj(),"2") != 0)&&(this.O(Transaction.cj(),"3") != 0))
+				if ((this.CompareText(Transaction.cj(),"1") != 0)&&(this.CompareText(Transaction.cj(),"2") != 0)&&(this.CompareText(Transaction.cj(),"3") != 0))
 				{
 					throw new EngineException(593,"Only Sale, Refund, and Capture transactions can be revised.");
 				}
@@ -272,19 +272,19 @@ namespace PaymentGateway
 				break;
 
 			case 3:
-				if (this.O(this.GetEntryMode(),"1") == 0)
+				if (this.CompareText(this.GetEntryMode(),"1") == 0)
 				{
 					this.SetEntryMode("5"); // Void Sale.
 				}
-				else if (this.O(this.GetEntryMode(),"4") == 0)
+				else if (this.CompareText(this.GetEntryMode(),"4") == 0)
 				{
 					this.SetEntryMode("8"); // Void AuthOnly.
 				}
-				else if (this.O(this.GetEntryMode(),"3") == 0)
+				else if (this.CompareText(this.GetEntryMode(),"3") == 0)
 				{
 					this.SetEntryMode("7"); // Void Capture.
 				}
-				else if (this.O(this.GetEntryMode(),"2") == 0)
+				else if (this.CompareText(this.GetEntryMode(),"2") == 0)
 				{
 					this.SetEntryMode("6"); // Void Refund.
 				}
@@ -305,7 +305,7 @@ namespace PaymentGateway
 			TextBuffer transactCode = new TextBuffer();
 			Transaction.t(transactCode,Transaction.Y.S(),"/OmahaDetailAggregate/TransactionCode");
 
-			if ((this.O(transactCode.S(),"4") == 0)&&(revisionNum > 0))
+			if ((this.CompareText(transactCode.S(),"4") == 0)&&(revisionNum > 0))
 			{
 				// AuthOnly was revised.  Need to account for this.
 				revisionNum -= 1;
@@ -318,7 +318,7 @@ namespace PaymentGateway
 				this.SetCardType(0);
 				break;
 			case 3: // Void.
-				if (this.O(this.GetEntryMode(),"4") == 0)
+				if (this.CompareText(this.GetEntryMode(),"4") == 0)
 				{
 					this.SetCardType(0);
 				}
@@ -531,7 +531,7 @@ namespace PaymentGateway
 
 	#region INTERNAL Protocols
 
-    internal sealed class TransactionData2
+    internal class TransactionData2
 	{
 		#region Private Variables
 		private int revisionNumber = 0;
@@ -910,11 +910,11 @@ namespace PaymentGateway
 		{
 			int result = 0;
 
-			if (this.O(this.GetTransactionTypeCode(),"P") == 0)
+			if (this.CompareText(this.GetTransactionTypeCode(),"P") == 0)
 			{
 				this.SetEntryMode("V"); // Balance Inquiry.
 			}
-			else if ((this.O(this.GetTransactionTypeCode(),"B") == 0)||(this.O(this.GetTransactionTypeCode(),"F") == 0))
+			else if ((this.CompareText(this.GetTransactionTypeCode(),"B") == 0)||(this.CompareText(this.GetTransactionTypeCode(),"F") == 0))
 			{
 				this.SetEntryMode("B"); // Balance Inquiry.
 			}
@@ -981,7 +981,7 @@ namespace PaymentGateway
 		public int Withdraw()
 		{
 			int result = 0;
-			if (this.O(this.GetTransactionTypeCode(),"B") != 0)
+			if (this.CompareText(this.GetTransactionTypeCode(),"B") != 0)
 			{
 				throw new EngineException(593, "Withdraw is only available for EBT Cash Benefit cards.");
 			}
@@ -1105,11 +1105,11 @@ namespace PaymentGateway
 		{
 			int result = 0;
 
-			if (this.O(this.GetTransactionTypeCode(),"P") == 0)
+			if (this.CompareText(this.GetTransactionTypeCode(),"P") == 0)
 			{
 				this.SetEntryMode("V"); // Balance Inquiry.
 			}
-			else if ((this.O(this.GetTransactionTypeCode(),"B") == 0)||(this.O(this.GetTransactionTypeCode(),"F") == 0))
+			else if ((this.CompareText(this.GetTransactionTypeCode(),"B") == 0)||(this.CompareText(this.GetTransactionTypeCode(),"F") == 0))
 			{
 				this.SetEntryMode("B"); // Balance Inquiry.
 			}
@@ -1180,7 +1180,7 @@ namespace PaymentGateway
 		public int Withdraw()
 		{
 			int result = 0;
-			if (this.O(this.GetTransactionTypeCode(),"B") != 0)
+			if (this.CompareText(this.GetTransactionTypeCode(),"B") != 0)
 			{
 				throw new EngineException(593, "Withdraw is only available for EBT Cash Benefit cards.");
 			}

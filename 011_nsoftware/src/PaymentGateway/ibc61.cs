@@ -106,7 +106,7 @@ namespace PaymentGateway
 		{
 			base.ResetState();
 			this.SetPaymentType("Debit");
-			this.CardData.D(1);
+			this.CardData.SetEntryDataSource(1);
 			this.SetIndustryType(0);
 			return 0;
 		}
@@ -540,9 +540,9 @@ namespace PaymentGateway
 			rec.g("/GMF/CreditResponse/SecrTxnGrp");
 			if (res.bI(rec.S()))
 			{
-                this.GetTransactionNumber().xS(this.xid.S());
-				this.GetTransactionNumber().CD(XmlPath.i(res, rec.S(), "/Safekey"));
-				this.GetTransactionNumber().CW(XmlPath.i(res, rec.S(), "/CAVVResultCode"));
+                this.GetTransactionNumber().SetAmexXid(this.xid.S());
+				this.GetTransactionNumber().SetSafeKey(XmlPath.i(res, rec.S(), "/Safekey"));
+				this.GetTransactionNumber().SetCavvResultCode(XmlPath.i(res, rec.S(), "/CAVVResultCode"));
 			}
 			return base.OnTransactionResult(response);
 		}
@@ -550,9 +550,9 @@ namespace PaymentGateway
         protected internal override void PopulateTransactionRecord()
         {
             base.PopulateTransactionRecord();
-            if (((FieldLengthChecker)this).D(this.GetTransactionNumber().jg()) > 0)
+            if (((FieldLengthChecker)this).D(this.GetTransactionNumber().AmexXid()) > 0)
             {
-                this.xid.g(this.GetTransactionNumber().jg());
+                this.xid.g(this.GetTransactionNumber().AmexXid());
             }
         }
 
@@ -610,7 +610,7 @@ namespace PaymentGateway
 						}
 						if ((this.IsPartialReversal() == true))
 						{
-							FieldWriter.p(rec, "CAVVResultCode", this.GetTransactionNumber().kh());
+							FieldWriter.p(rec, "CAVVResultCode", this.GetTransactionNumber().CavvResultCode());
 						}
 				
 						if ((this.GetCardTypeCode() == MerchCatInd.American_Express))
@@ -623,7 +623,7 @@ namespace PaymentGateway
 						}
 						if ((this.IsPartialReversal() == true))
 						{
-							FieldWriter.p(rec, "Safekey", this.GetTransactionNumber().kn());
+							FieldWriter.p(rec, "Safekey", this.GetTransactionNumber().SafeKey());
 						}
 
 						if ((this.GetCardTypeCode() == MerchCatInd.MasterCard))
@@ -637,8 +637,8 @@ namespace PaymentGateway
 					}
 					else
 					{
-						FieldWriter.p(rec, "CAVVResultCode", this.GetTransactionNumber().kh());
-						FieldWriter.p(rec, "Safekey", this.GetTransactionNumber().kn());
+						FieldWriter.p(rec, "CAVVResultCode", this.GetTransactionNumber().CavvResultCode());
+						FieldWriter.p(rec, "Safekey", this.GetTransactionNumber().SafeKey());
 					}
 				}
 				rec.f("");

@@ -459,7 +459,7 @@ namespace PaymentGateway
 			int padding;
 			if (h.bI())
 			{
-				base.t();
+				base.GetGroupId();
 			}
 			// A reversal keeps the previous date, time and base state so it can name the original
 			// transaction. Every other type clears them for a new one.
@@ -471,8 +471,8 @@ namespace PaymentGateway
 			}
 			writer.f('E');
 			writer.f('.');
-			FieldWriter.a(writer, ((IMerchantSettings)this).u(), 12);
-			FieldWriter.Y(writer, W(), 6);
+			FieldWriter.a(writer, ((IMerchantSettings)this).GetMerchantNumber(), 12);
+			FieldWriter.Y(writer, GetTerminalId(), 6);
 			writer.Z(28);
 			WriteFlags(writer);
 			writer.Z(28);
@@ -787,7 +787,7 @@ namespace PaymentGateway
 
 namespace PaymentGateway
 {
-	internal sealed class BalanceAmounts : TransactionBase3
+	internal class BalanceAmounts : TransactionBase3
 	{
 		private TextBuffer primaryBalance = new TextBuffer();
 		private TextBuffer secondaryBalance = new TextBuffer();

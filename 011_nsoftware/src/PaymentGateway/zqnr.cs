@@ -175,7 +175,7 @@ namespace PaymentGateway
 			c(0);
 
 			SetSecureField(sb, "TermType", base.GetTermType());
-			SetSecureField(sb, "CVPresence", FieldWriter.nq(bbh.N()));
+			SetSecureField(sb, "CVPresence", FieldWriter.nq(CardData.CvvPresence()));
 			SetSecureField(sb, "TipAmt", GetTipAmount());
 			SetSecureField(sb, "PONum", GetPoNumber());
 			SetSecureField(sb, "TaxAmt", GetTaxAmount());
@@ -191,7 +191,7 @@ namespace PaymentGateway
 			SetField("NameOnCard", "");
 			// An empty amount is sent as "0" so the field is never blank; a non-empty amount is
 			// passed as given.
-			SetField("Amount", ((IEngineAccess)this).D(KY()) > 0 ? KY() : "0");
+			SetField("Amount", ((IEngineAccess)this).D(GetAmount()) > 0 ? GetAmount() : "0");
 			SetField("InvNum", "");
 			SetField("PNRef", pnRef);
 			SetField("Zip", "");
@@ -212,20 +212,20 @@ namespace PaymentGateway
 			
 			// IVR entry is downgraded to manual before validation, so ValidateCardData and the
 			// EntryMode field both see the manual value.
-			if (bbh.M() == EntrySourceIvr)
-				bbh.D(EntrySourceManual);
+			if (CardData.EntryDataSource() == EntrySourceIvr)
+				CardData.SetEntryDataSource(EntrySourceManual);
 
-			if (!bbh.p())
-				bbh.bb();
+			if (!CardData.IsCardPresent())
+				CardData.ReloadFromTrack1();
 
 			ValidateCardData();
 
 			SetSecureField(sb, "TermType", base.GetTermType());
 			SetSecureField(sb, "CustomerID", GetTermType());
-			SetSecureField(sb, "EntryMode", FieldWriter.nw(bbh.M()));
+			SetSecureField(sb, "EntryMode", FieldWriter.nw(CardData.EntryDataSource()));
 			// The flag is inverted on the wire: when i is true the gateway receives "F", otherwise
 			// "T".
-			SetSecureField(sb, "Force", i ? "F" : "T");
+			SetSecureField(sb, "Force", DuplicateChecking ? "F" : "T");
 			SetSecureField(sb, "PONum", GetPoNumber());
 			SetSecureField(sb, "TaxAmt", GetTaxAmount());
 
@@ -234,11 +234,11 @@ namespace PaymentGateway
 			SetField("GlobalUserName", GetResultBuffer());
 			SetField("GlobalPassword", GetMessageText());
 			SetField("TransType", "Return");
-			SetField("CardNum", bbh.g());
-			SetField("ExpDate", bbh.bC());
-			SetField("MagData", bbh.Q());
+			SetField("CardNum", CardData.AccountNumber());
+			SetField("ExpDate", CardData.ExpiryMmYy());
+			SetField("MagData", CardData.Track1());
 			SetField("NameOnCard", GetNameOnCard());
-			SetField("Amount", KY());
+			SetField("Amount", GetAmount());
 			SetField("InvNum", "");
 			SetField("PNRef", "");
 			SetField("Zip", "");
@@ -262,7 +262,7 @@ namespace PaymentGateway
 
 			// An empty amount, "0" and "0.00" are all rejected; other spellings of zero such as
 			// "0.0" pass this check.
-			if (s.v() == 0 || s.c("0") || s.c("0.00"))
+			if (TransactionAmount.v() == 0 || TransactionAmount.c("0") || TransactionAmount.c("0.00"))
 				throw new EngineException(-1, "The TransactionAmount property is required for Refund transactions.");
 
 			SetSecureField(sb, "TermType", base.GetTermType());
@@ -274,7 +274,7 @@ namespace PaymentGateway
 			SetField("ExpDate", "");
 			SetField("MagData", "");
 			SetField("NameOnCard", "");
-			SetField("Amount", KY());
+			SetField("Amount", GetAmount());
 			SetField("InvNum", "");
 			SetField("PNRef", pnRef);
 			SetField("Zip", "");
@@ -293,18 +293,18 @@ namespace PaymentGateway
 
 			c(0);
 			
-			if (bbh == null)
+			if (CardData == null)
 				throw new EngineException(-1, "Card property cannot be null.");
 
-			if (bbh.M() == EntrySourceIvr)
-				bbh.D(EntrySourceManual);
+			if (CardData.EntryDataSource() == EntrySourceIvr)
+				CardData.SetEntryDataSource(EntrySourceManual);
 
 			// Force needs a keyed card; the IVR remap just above lets IVR entry through this
 			// check.
-			if (bbh.M() != EntrySourceManual)
+			if (CardData.EntryDataSource() != EntrySourceManual)
 				throw new EngineException(-1, "Card must be manually entered for Force transactions.");
 
-			if (((IEngineAccess)this).D(bbh.g()) == 0)
+			if (((IEngineAccess)this).D(CardData.AccountNumber()) == 0)
 				throw new EngineException(-1, "Card number and expiration date are required for a Force transaction.");
 
 			if (((IEngineAccess)this).D(authCode) == 0)
@@ -312,31 +312,31 @@ namespace PaymentGateway
 
 			// Unlike Refund and Sale, only an empty amount is rejected here; "0" and "0.00" are
 			// allowed.
-			if (s.v() == 0)
+			if (TransactionAmount.v() == 0)
 				throw new EngineException(-1, "The TransactionAmount property is required for Force transactions.");
 			
 			SetSecureField(sb, "TermType", base.GetTermType());
 			SetSecureField(sb, "CustomerID", GetTermType());
-			SetSecureField(sb, "EntryMode", FieldWriter.nw(bbh.M()));
+			SetSecureField(sb, "EntryMode", FieldWriter.nw(CardData.EntryDataSource()));
 			SetSecureField(sb, "ServerID", GetServerId());
-			SetSecureField(sb, "RegisterNum", Ko());
+			SetSecureField(sb, "RegisterNum", GetRegisterNumber());
 			SetSecureField(sb, "TipAmt", GetTipAmount());
 			SetSecureField(sb, "PONum", GetPoNumber());
 			SetSecureField(sb, "TaxAmt", GetTaxAmount());
 			SetSecureField(sb, "AuthCode", authCode);
-			SetSecureField(sb, "Force", i ? "F" : "T");
+			SetSecureField(sb, "Force", DuplicateChecking ? "F" : "T");
 
 			AppendPresentation(sb);
 			
 			SetField("GlobalUserName", GetResultBuffer());
 			SetField("GlobalPassword", GetMessageText());
 			SetField("TransType", "Force");
-			SetField("CardNum", bbh.g());
-			SetField("ExpDate", bbh.bC());
+			SetField("CardNum", CardData.AccountNumber());
+			SetField("ExpDate", CardData.ExpiryMmYy());
 			SetField("MagData", "");
-			SetField("NameOnCard", KA());
-			SetField("Amount", KY());
-			SetField("InvNum", Kq());
+			SetField("NameOnCard", base.GetNameOnCard());
+			SetField("Amount", GetAmount());
+			SetField("InvNum", GetInvoiceNumber());
 			SetField("PNRef", "");
 			SetField("Zip", "");
 			SetField("Street", "");
@@ -390,7 +390,7 @@ namespace PaymentGateway
                 throw new EngineException(-1, "The PNRef parameter is required for RepeatSale transactions.");
 
 			SetSecureField(sb, "TermType", base.GetTermType());
-			SetSecureField(sb, "Force", i ? "F" : "T");
+			SetSecureField(sb, "Force", DuplicateChecking ? "F" : "T");
 
 			SetField("GlobalUserName", GetResultBuffer());
 			SetField("GlobalPassword", GetMessageText());
@@ -399,8 +399,8 @@ namespace PaymentGateway
 			SetField("ExpDate", "");
 			SetField("MagData", "");
 			SetField("NameOnCard", "");
-			SetField("Amount", KY());
-			SetField("InvNum", Kq());
+			SetField("Amount", GetAmount());
+			SetField("InvNum", GetInvoiceNumber());
 			SetField("PNRef", pnRef);
 			SetField("Zip", "");
 			SetField("Street", "");
@@ -418,13 +418,13 @@ namespace PaymentGateway
 			
 			c(0);
 
-			if (bbh == null)
+			if (CardData == null)
 				throw new EngineException(-1, "Card property cannot be null.");
 			
-			if (!bbh.p())
-				bbh.bb();
+			if (!CardData.IsCardPresent())
+				CardData.ReloadFromTrack1();
 
-			if (((IEngineAccess)this).D(bbh.g()) == 0)
+			if (((IEngineAccess)this).D(CardData.AccountNumber()) == 0)
 				throw new EngineException(-1, "Card number and expiration date are required for AVSOnly transactions.");
 
 			if (zip.v() == 0)
@@ -435,26 +435,26 @@ namespace PaymentGateway
 			SetField("GlobalUserName", GetResultBuffer());
 			SetField("GlobalPassword", GetMessageText());
 			// When u is set, the same request is sent as a CardVerify instead of an AVSOnly.
-			SetField("TransType", u ? "CardVerify" : "AVSOnly");
-			SetField("CardNum", bbh.g());
-			SetField("ExpDate", bbh.bC());
+			SetField("TransType", CardVerify ? "CardVerify" : "AVSOnly");
+			SetField("CardNum", CardData.AccountNumber());
+			SetField("ExpDate", CardData.ExpiryMmYy());
 			SetField("MagData", "");
-			SetField("NameOnCard", KA());
+			SetField("NameOnCard", base.GetNameOnCard());
 			SetField("Amount", "");
-			SetField("InvNum", Kq());
+			SetField("InvNum", GetInvoiceNumber());
 			// A PNRef is reused from bbf when one is present, so the address check can refer to an
 			// earlier transaction.
-			SetField("PNRef", ((IEngineAccess)this).D(bbf.S()) > 0 ? bbf.S() : "");
+			SetField("PNRef", ((IEngineAccess)this).D(PnRefBuffer.S()) > 0 ? PnRefBuffer.S() : "");
 			SetField("Zip", GetZip());
 			SetField("Street", GetNameOnCard());
-			SetField("CVNum", bbh.I());
+			SetField("CVNum", CardData.CardholderName());
 			SetField("ExtData", sb.S());
 			
 			SendCreditRequest();
 
 			// Stores the response value back into bbf after sending, so the next call's PNRef
 			// field can refer to this result.
-			bbf.g(requestData.D());
+			PnRefBuffer.g(requestData.GetPNRef());
 			return ret_code;
 		}
 
@@ -465,10 +465,10 @@ namespace PaymentGateway
 			
 			c(0);
 
-			if (bbh == null)
+			if (CardData == null)
 				throw new EngineException(-1, "Card property cannot be null.");
 
-			if (((IEngineAccess)this).D(bbh.g()) == 0)
+			if (((IEngineAccess)this).D(CardData.AccountNumber()) == 0)
 				throw new EngineException(-1, "Card number and expiration date are required for balance inquiry transactions.");
 
 			SetSecureField(sb, "TermType", base.GetTermType());
@@ -476,13 +476,13 @@ namespace PaymentGateway
 			SetField("GlobalUserName", GetResultBuffer());
 			SetField("GlobalPassword", GetMessageText());
 			SetField("TransType", "Inquire");
-			SetField("CardNum", bbh.g());
-			SetField("ExpDate", bbh.bC());
+			SetField("CardNum", CardData.AccountNumber());
+			SetField("ExpDate", CardData.ExpiryMmYy());
 			SetField("MagData", "");
 			SetField("NameOnCard", "");
 			SetField("Amount", "");
 			SetField("InvNum", "");
-			SetField("PNRef", ((IEngineAccess)this).D(bbf.S()) > 0 ? bbf.S() : "");
+			SetField("PNRef", ((IEngineAccess)this).D(PnRefBuffer.S()) > 0 ? PnRefBuffer.S() : "");
 			SetField("Zip", "");
 			SetField("Street", "");
 			SetField("CVNum", "");
@@ -508,7 +508,7 @@ namespace PaymentGateway
 
 			SetSecureField(sb, "TermType", base.GetTermType());
 			SetSecureField(sb, "TipAmt", gratuityAmount);
-			SetSecureField(sb, "Force", i ? "F" : "T");
+			SetSecureField(sb, "Force", DuplicateChecking ? "F" : "T");
 
 			SetField("GlobalUserName", GetResultBuffer());
 			SetField("GlobalPassword", GetMessageText());
@@ -558,11 +558,11 @@ namespace PaymentGateway
 			requestData.KL();
 			XmlReader.g();
 
-			wV();
+			ValidateSettings();
 			PostRequest("GlobalPay/transact.asmx/ProcessCreditCard");
 			// h must run after PostRequest so it fills requestData from the response just
 			// received.
-			h(requestData);
+			ParseResponse(requestData);
 
 			return ret_code;
 		}
@@ -574,31 +574,31 @@ namespace PaymentGateway
 			
 			c(0);
 
-			if (!bbh.p())
-				bbh.bb();
+			if (!CardData.IsCardPresent())
+				CardData.ReloadFromTrack1();
 
 			// Card data is validated only when bbf is empty; a transaction that reuses a stored
 			// PNRef skips the card and amount checks.
-			if (bbf.v() == 0)
+			if (PnRefBuffer.v() == 0)
 				ValidateCardData();
 
 			SetSecureField(sb, "TermType", base.GetTermType());
-			SetSecureField(sb, "Force", i ? "F" : "T");
+			SetSecureField(sb, "Force", DuplicateChecking ? "F" : "T");
 			SetSecureField(sb, "CustomerID", GetTermType());
-			SetSecureField(sb, "CVPresence", FieldWriter.nq(bbh.N()));
-			SetSecureField(sb, "EMVEnabled", R ? "True" : "False");
+			SetSecureField(sb, "CVPresence", FieldWriter.nq(CardData.CvvPresence()));
+			SetSecureField(sb, "EMVEnabled", EmvCapable ? "True" : "False");
 
-			if (X.v() > 0)
+			if (EmvData.v() > 0)
 			{
-				SetSecureField(sb, "EMVData", Kj());
-				SetSecureField(sb, "Pin", Ke());
-				SetSecureField(sb, "KeySerialNumber", KT());
+				SetSecureField(sb, "EMVData", GetEmvData());
+				SetSecureField(sb, "Pin", GetEmvOnlinePin());
+				SetSecureField(sb, "KeySerialNumber", GetEmvOnlineKsn());
 
 				// h returns 0 here when transType is "Auth"; Auth accepts only the two non-kiosk
 				// EMV entry modes, while Sale also allows the two kiosk modes.
-				if (h(transType, "Auth") == 0)
+				if (CompareText(transType, "Auth") == 0)
 				{
-					switch (Kz())
+					switch (GetEmvEntryDataSource())
 					{
 						case 0: SetSecureField(sb, "EntryMode", "EMV"); break;
 						case 1: SetSecureField(sb, "EntryMode", "EMVContactless"); break;
@@ -607,7 +607,7 @@ namespace PaymentGateway
 				}
 				else
 				{
-					switch (Kz())
+					switch (GetEmvEntryDataSource())
 					{
 						case 0: SetSecureField(sb, "EntryMode", "EMV"); break;
 						case 1: SetSecureField(sb, "EntryMode", "EMVContactless"); break;
@@ -620,11 +620,11 @@ namespace PaymentGateway
 			else
 			{
 				// Without EMV data, the entry mode comes from the card's entry source.
-				SetSecureField(sb, "EntryMode", FieldWriter.nw(bbh.M()));
+				SetSecureField(sb, "EntryMode", FieldWriter.nw(CardData.EntryDataSource()));
 			}
 
 			SetSecureField(sb, "ServerID", GetServerId());
-			SetSecureField(sb, "RegisterNum", Ko());
+			SetSecureField(sb, "RegisterNum", GetRegisterNumber());
 			SetSecureField(sb, "TipAmt", GetTipAmount());
 			SetSecureField(sb, "PONum", GetPoNumber());
 			SetSecureField(sb, "TaxAmt", GetTaxAmount());
@@ -634,16 +634,16 @@ namespace PaymentGateway
 			SetField("GlobalUserName", GetResultBuffer());
 			SetField("GlobalPassword", GetMessageText());
 			SetField("TransType", transType);
-			SetField("CardNum", bbh.g());
-			SetField("ExpDate", bbh.bC());
-			SetField("MagData", bbh.Q());
-			SetField("NameOnCard", KA());
-			SetField("Amount", KY());
-			SetField("InvNum", Kq());
-			SetField("PNRef", ((IEngineAccess)this).D(bbf.S()) > 0 ? bbf.S() : "");
+			SetField("CardNum", CardData.AccountNumber());
+			SetField("ExpDate", CardData.ExpiryMmYy());
+			SetField("MagData", CardData.Track1());
+			SetField("NameOnCard", base.GetNameOnCard());
+			SetField("Amount", GetAmount());
+			SetField("InvNum", GetInvoiceNumber());
+			SetField("PNRef", ((IEngineAccess)this).D(PnRefBuffer.S()) > 0 ? PnRefBuffer.S() : "");
 			SetField("Zip", GetZip());
 			SetField("Street", GetNameOnCard());
-			SetField("CVNum", bbh.I());
+			SetField("CVNum", CardData.CardholderName());
 			SetField("ExtData", sb.S());
 			
 			// the request is sent by the caller
@@ -719,26 +719,26 @@ namespace PaymentGateway
 		private int ValidateCardData()
 		{
 
-			if (bbh == null)
+			if (CardData == null)
 				throw new EngineException(-1, "Card property cannot be null.");
 
 			// Manual and IVR entry need a card number; every other source needs magnetic stripe
 			// data.
-			if (bbh.M() == EntrySourceManual || 
-				bbh.M() == EntrySourceIvr)
+			if (CardData.EntryDataSource() == EntrySourceManual || 
+				CardData.EntryDataSource() == EntrySourceIvr)
 			{
-				if (((IEngineAccess)this).D(bbh.g()) == 0)
+				if (((IEngineAccess)this).D(CardData.AccountNumber()) == 0)
 					throw new EngineException(-1, 
 						"When the Card EntryDataSource is set to Manual or IVR, the Card Number and expiration date must be specified.");
 			}
 			else
 			{
-				if (((IEngineAccess)this).D(bbh.Q()) == 0)
+				if (((IEngineAccess)this).D(CardData.Track1()) == 0)
 					throw new EngineException(-1, 
 						"When the Card EntryDataSource is set to MagneticStripe or Kiosk, the MagneticStripe must be specified.");
 			}
 
-			if (s.v() == 0 || s.c("0") || s.c("0.00"))
+			if (TransactionAmount.v() == 0 || TransactionAmount.c("0") || TransactionAmount.c("0.00"))
 				throw new EngineException(-1, 
 						"The TransactionAmount property is required for Sale and AuthOnly transactions.");
 
@@ -897,21 +897,21 @@ namespace PaymentGateway
 
 			// Only entry sources 0 and 1 are accepted for debit; manual and IVR (4 and 8) are
 			// rejected.
-			if (bbh.M() != 0 &&
-				bbh.M() != 1) 
+			if (CardData.EntryDataSource() != 0 &&
+				CardData.EntryDataSource() != 1) 
 				throw new EngineException(-1, "Debit transactions cannot be manually entered.");
 						
-			bbh.bb();
+			CardData.ReloadFromTrack1();
 			SetSecureField(sb, "TermType", GetTermType());
-			SetSecureField(sb, "Force", i ? "F" : "T");
+			SetSecureField(sb, "Force", DuplicateChecking ? "F" : "T");
             SetSecureField(sb, "KeySerialNumber", GetResultBuffer());
-			SetSecureField(sb, "EMVEnabled", R ? "True" : "False");
+			SetSecureField(sb, "EMVEnabled", EmvCapable ? "True" : "False");
 			// EMV fields are sent only for a debit sale (type 0); returns never carry EMV data.
-			if (X.v() > 0 && type == 0)
+			if (EmvData.v() > 0 && type == 0)
 			{
-				SetSecureField(sb, "EMVData", Kj());
+				SetSecureField(sb, "EMVData", GetEmvData());
 
-				switch (Kz())
+				switch (GetEmvEntryDataSource())
 				{
 					case 0: SetSecureField(sb, "EntryMode", "EMV"); break;
 					case 1: SetSecureField(sb, "EntryMode", "EMVContactless"); break;
@@ -924,28 +924,28 @@ namespace PaymentGateway
 			SetField("GlobalUserName", base.GetResultBuffer());
 			SetField("GlobalPassword", GetMessageText());
 			SetField("TransType", type == 0 ? "Sale" : "Return");
-			SetField("CardNum", bbh.g());
-			SetField("ExpDate", bbh.bC());
-			SetField("MagData", bbh.Q());
-			SetField("NameOnCard", KA());
-			SetField("Amount", KY());
-			SetField("InvNum", Kq());
+			SetField("CardNum", CardData.AccountNumber());
+			SetField("ExpDate", CardData.ExpiryMmYy());
+			SetField("MagData", CardData.Track1());
+			SetField("NameOnCard", base.GetNameOnCard());
+			SetField("Amount", GetAmount());
+			SetField("InvNum", GetInvoiceNumber());
 			SetField("PNRef", type == 0 ? "" : pnref);
 			SetField("PIN", GetPin());
-			SetField("RegisterNum", Ko());
+			SetField("RegisterNum", GetRegisterNumber());
 			SetField("SureChargeAmt", "");
 			SetField("CashBackAmt", type == 0 ? GetRawResponse() : "");
 			SetField("ExtData", sb.S());
 			
 			base.PostRequest("GlobalPay/transact.asmx/ProcessDebitCard");
 
-			h(requestFields);
+			ParseResponse(requestFields);
 
 			return ret_code;
 		}
 	}
 
-	internal sealed class RequestFields : RequestData
+	internal class RequestFields : RequestData
 	{
 		public RequestFields() {}
 	}
@@ -974,7 +974,7 @@ namespace PaymentGateway
 			TextBuffer pair = new TextBuffer();
 			TextBuffer value = new TextBuffer();
 			int index;
-			NameValuePair pairObj;
+			NameValuePair2 pairObj;
 			qs.D(text, ","); // delimiter for pairs
 			while (qs.u())
 			{
@@ -992,7 +992,7 @@ namespace PaymentGateway
 					value.g(pair.tV(index + 1));	// extract value of pair
 					pair.ta(index);				// shorten pair to just the name
 				}
-				pairObj = new NameValuePair(pair.S(), value.S());
+				pairObj = new NameValuePair2(pair.S(), value.S());
 				items.Add(pairObj);
 			}
 
@@ -1008,9 +1008,9 @@ namespace PaymentGateway
 			int i = 0;
 			while (i < items.l())
 			{
-				NameValuePair pair = (NameValuePair)items.Get(i);
-				if (pair.k().Equals(name))
-					return pair.y();
+				NameValuePair2 pair = (NameValuePair2)items.Get(i);
+				if (pair.Name().Equals(name))
+					return pair.Value();
 				i++;
 			}
 			return "";
@@ -1023,7 +1023,7 @@ namespace PaymentGateway
 		
 		public void Add(string name, string value)
 		{
-			items.Add(new NameValuePair(name, value));
+			items.Add(new NameValuePair2(name, value));
 		}
 
 		private ObjectList items = new ObjectList();

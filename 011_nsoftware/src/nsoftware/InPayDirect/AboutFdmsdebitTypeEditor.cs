@@ -11,7 +11,7 @@ namespace nsoftware.InPayDirect {
   [ComVisible(false)]
 	public class AboutFdmsdebitTypeEditor : TypeEditorBase {
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) {
-			return ShowAbout(11, context, provider, value);
+			return I(11, context, provider, value);
 		}
 	}
 }

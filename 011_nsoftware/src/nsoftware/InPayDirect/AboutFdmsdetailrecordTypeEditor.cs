@@ -10,7 +10,7 @@ namespace nsoftware.InPayDirect {
   [ComVisible(false)]
 	public class AboutFdmsdetailrecordTypeEditor : TypeEditorBase {
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) {
-			return ShowAbout(12, context, provider, value);
+			return I(12, context, provider, value);
 		}
 	}
 }

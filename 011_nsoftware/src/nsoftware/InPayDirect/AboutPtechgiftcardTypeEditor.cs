@@ -19,7 +19,7 @@ public class AboutPtechgiftcardTypeEditor : TypeEditorBase
 	public override Object EditValue(ITypeDescriptorContext context, IServiceProvider provider, Object value)
 		{
 		// The product number 53 matches the one used by the license lookup for this component.
-		return ShowAboutDialog(53, context, provider, value);
+		return I(53, context, provider, value);
 		}
 	}
 }

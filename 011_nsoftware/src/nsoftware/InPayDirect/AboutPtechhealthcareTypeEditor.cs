@@ -11,7 +11,7 @@ namespace nsoftware.InPayDirect {
 		public override object EditValue (ITypeDescriptorContext context, IServiceProvider provider, object value) {
 			// Shows the About dialog for this component; the value passed in is handed on to the
 			// dialog.
-			return ShowAboutDialog(54, context, provider, value);
+			return I(54, context, provider, value);
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace nsoftware.InPayDirect {
 		/// through.
 		/// </summary>
 		public override object EditValue(ITypeDescriptorContext context, System.IServiceProvider provider, object value) {
-			return ShowAbout(83, context, provider, value);
+			return I(83, context, provider, value);
 		}
 	}
 }

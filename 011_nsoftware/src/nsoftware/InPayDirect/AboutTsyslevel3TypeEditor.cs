@@ -17,7 +17,7 @@ namespace nsoftware.InPayDirect {
 		{ 
 			// The same number 68 is used in every license call, so the About dialog and the
 			// license checks refer to one product.
-			return ShowAbout(68, context, provider, value); 
+			return I(68, context, provider, value); 
 		}
 	}
 }

@@ -56,7 +56,7 @@ namespace nsoftware.InPayDirect{
 			// wrapper.
 			get {
 				try {
-				return obj.I();
+				return obj.CardholderName();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -64,7 +64,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.k(value);
+				obj.SetCardholderName(value);
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -80,7 +80,7 @@ namespace nsoftware.InPayDirect{
 			get {
 				try {
 				// The integer from the engine is cast to the enum without range checks.
-				return (CCCVVPresences) obj.N();
+				return (CCCVVPresences) obj.CvvPresence();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -88,7 +88,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.l((int) value);
+				obj.SetCvvPresence((int) value);
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -103,7 +103,7 @@ namespace nsoftware.InPayDirect{
 		public EntryDataSources EntryDataSource {
 			get {
 				try {
-				return (EntryDataSources) obj.M();
+				return (EntryDataSources) obj.EntryDataSource();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -111,7 +111,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.D((int) value);
+				obj.SetEntryDataSource((int) value);
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -126,7 +126,7 @@ namespace nsoftware.InPayDirect{
 		public int ExpMonth {
 			get {
 				try {
-				return obj.J();
+				return obj.ExpirationMonth();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -134,7 +134,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.h(value);
+				obj.SetExpirationMonth(value);
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -149,7 +149,7 @@ namespace nsoftware.InPayDirect{
 		public int ExpYear {
 			get {
 				try {
-				return obj.W();
+				return obj.GetTerminalId();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -157,7 +157,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.r(value);
+				obj.SetExpirationYear(value);
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -172,7 +172,7 @@ namespace nsoftware.InPayDirect{
 		public string MagneticStripe {
 			get {
 				try {
-				return obj.Q();
+				return obj.Track1();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -182,7 +182,7 @@ namespace nsoftware.InPayDirect{
 				// Setting the stripe only forwards the string; this wrapper does not parse it or
 				// update other fields.
 				try {
-				obj.g(value);
+				obj.ParseTrack(value);
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -197,7 +197,7 @@ namespace nsoftware.InPayDirect{
 		public string Number {
 			get {
 				try {
-				return obj.g();
+				return obj.AccountNumber();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -205,7 +205,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.X(value);
+				obj.SetAccountNumber(value);
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);

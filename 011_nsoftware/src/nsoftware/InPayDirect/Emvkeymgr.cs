@@ -117,23 +117,23 @@ namespace nsoftware.InPayDirect {
       try {
         syncObj = new object();
         obj = new ComponentCore(this, syncObj);
-        ((IMerchantSettings)obj).u("");
+        ((IMerchantSettings)obj).SetAppId("");
         obj.SetUtcTransactionDate("");
-        obj.g("");
-        obj.D("");
-        obj.W("");
-        obj.p("");
-        obj.l(0);
+        obj.SetDeviceId("");
+        obj.SetGroupId("");
+        obj.SetFileCrc("");
+        obj.SetFileCreationDate("");
+        obj.SetFileSize(0);
         obj.SetTerminalCardCapabilityText("");
-        obj.t("");
+        obj.SetTerminalId("");
         obj.SetEmvData("");
         obj.SetReversalReason(0);
-        obj.a(0);
+        obj.SetSequenceNumber(0);
         obj.SetStan("");
-        obj.z(30);
+        obj.SetTimeout(30);
         obj.SetTppIdParts("");
         ((FdmsTransaction)obj).ReadTransactionField("");
-        obj.rk("https://staging1.datawire.net/sd/");
+        obj.SetUrl("https://staging1.datawire.net/sd/");
         obj.SetReferenceNumber("");
       }
       catch (EngineException) { }
@@ -201,7 +201,7 @@ namespace nsoftware.InPayDirect {
     public KeyDetailsList KeyDetails {
       get {
         try {
-          return new KeyDetailsList(obj.kj(), false);
+          return new KeyDetailsList(obj.GetCaKeys(), false);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectException(e);
@@ -214,7 +214,7 @@ namespace nsoftware.InPayDirect {
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     public object SyncRoot {
       get { return ((IEngineAccess)obj).GetSyncRoot(); }
-      set { obj.Vm(value); }
+      set { obj.SetSyncRoot(value); }
     }
       /// 
       /// <summary>
@@ -233,7 +233,7 @@ namespace nsoftware.InPayDirect {
     public nsoftware.InPayDirect.Proxy Proxy {
       get {
         try {
-          PaymentGateway.ProxyData retVal = obj.LP();
+          PaymentGateway.ProxyData retVal = obj.GetProxy();
           return retVal == null ? null : new Proxy(retVal);
         }
         catch (PaymentGateway.EngineException e) {
@@ -242,7 +242,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.rE(value == null ? null : value.Unwrap());
+          obj.SetProxy(value == null ? null : value.Unwrap());
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -268,7 +268,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLAcceptServerCert {
       get {
         try {
-          CertificateData retVal = obj.UE();
+          CertificateData retVal = obj.GetSSLAcceptServerCert();
           return retVal == null ? null : new Certificate(retVal);
         }
         catch (PaymentGateway.EngineException e) {
@@ -277,7 +277,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.Vj(value == null ? null : value.Unwrap());
+          obj.SetSSLAcceptServerCert(value == null ? null : value.Unwrap());
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -303,7 +303,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLCert {
       get {
         try {
-          CertificateData retVal = obj.VH();
+          CertificateData retVal = obj.GetSSLCert();
           return retVal == null ? null : new Certificate(retVal);
         }
         catch (PaymentGateway.EngineException e) {
@@ -312,7 +312,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.VH(value == null ? null : value.Unwrap());
+          obj.SetSSLCert(value == null ? null : value.Unwrap());
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -338,7 +338,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLServerCert {
       get {
         try {
-          CertificateData retVal = obj.Ui();
+          CertificateData retVal = obj.GetSSLServerCert();
           return retVal == null ? null : new Certificate(retVal);
         }
         catch (PaymentGateway.EngineException e) {
@@ -354,7 +354,7 @@ namespace nsoftware.InPayDirect {
     public string ApplicationId {
       get {
         try {
-          return obj.E();
+          return obj.GetAppId();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -362,7 +362,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          ((IMerchantSettings)obj).u(value);
+          ((IMerchantSettings)obj).SetAppId(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -377,7 +377,7 @@ namespace nsoftware.InPayDirect {
     public string ClientNumber {
       get {
         try {
-          return obj.X();
+          return obj.GetClientNumber();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -400,7 +400,7 @@ namespace nsoftware.InPayDirect {
     public string DatawireId {
       get {
         try {
-          return obj.Q();
+          return obj.GetDeviceId();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -408,7 +408,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.g(value);
+          obj.SetDeviceId(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -423,7 +423,7 @@ namespace nsoftware.InPayDirect {
     public string GroupId {
       get {
         try {
-          return ((IMerchantSettings)obj).t();
+          return ((IMerchantSettings)obj).GetGroupId();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -431,7 +431,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.D(value);
+          obj.SetGroupId(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -454,7 +454,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.W(value);
+          obj.SetFileCrc(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -477,7 +477,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.p(value);
+          obj.SetFileCreationDate(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -492,7 +492,7 @@ namespace nsoftware.InPayDirect {
     public int KeyFileSize {
       get {
         try {
-          return obj.l();
+          return obj.GetFileSize();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -500,7 +500,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.l(value);
+          obj.SetFileSize(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -515,7 +515,7 @@ namespace nsoftware.InPayDirect {
     public string MerchantId {
       get {
         try {
-          return obj.rt();
+          return obj.GetMerchantId();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -538,7 +538,7 @@ namespace nsoftware.InPayDirect {
     public string MerchantTerminalNumber {
       get {
         try {
-          return ((IMerchantSettings)obj).W();
+          return ((IMerchantSettings)obj).GetTerminalId();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -546,7 +546,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.t(value);
+          obj.SetTerminalId(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -561,7 +561,7 @@ namespace nsoftware.InPayDirect {
     public string Password {
       get {
         try {
-          return obj.kk();
+          return obj.GetEmvData();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -607,7 +607,7 @@ namespace nsoftware.InPayDirect {
     public int SequenceNumber {
       get {
         try {
-          return obj.g();
+          return obj.GetSequenceNumber();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -615,7 +615,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.a(value);
+          obj.SetSequenceNumber(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -661,7 +661,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.z(value);
+          obj.SetTimeout(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -739,7 +739,7 @@ namespace nsoftware.InPayDirect {
     public string URL {
       get {
         try {
-          return obj.LA();
+          return obj.GetUrl();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -747,7 +747,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.rk(value);
+          obj.SetUrl(value);
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -762,7 +762,7 @@ namespace nsoftware.InPayDirect {
     public string UserId {
       get {
         try {
-          return obj.ks();
+          return obj.GetReferenceNumber();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);
@@ -787,7 +787,7 @@ namespace nsoftware.InPayDirect {
       EmvkeymgrConnectedEventArgs e_ = null;
       if (OnConnected != null) {
       e_ = new EmvkeymgrConnectedEventArgs();
-        e_.Charset = obj.o();
+        e_.Charset = obj.GetCharset();
         e_._StatusCode = statusCode;
         e_._Description = description;
         try {
@@ -813,7 +813,7 @@ namespace nsoftware.InPayDirect {
             err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
-          obj.J(ex___);
+          obj.ReportError(ex___);
         }
       }
     }
@@ -823,7 +823,7 @@ namespace nsoftware.InPayDirect {
       EmvkeymgrDataPacketInEventArgs e_ = null;
       if (OnDataPacketIn != null) {
       e_ = new EmvkeymgrDataPacketInEventArgs();
-        e_.Charset = obj.o();
+        e_.Charset = obj.GetCharset();
         e_._DataPacketB = dataPacket;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -848,7 +848,7 @@ namespace nsoftware.InPayDirect {
             err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
-          obj.J(ex___);
+          obj.ReportError(ex___);
         }
       }
     }
@@ -858,7 +858,7 @@ namespace nsoftware.InPayDirect {
       EmvkeymgrDataPacketOutEventArgs e_ = null;
       if (OnDataPacketOut != null) {
       e_ = new EmvkeymgrDataPacketOutEventArgs();
-        e_.Charset = obj.o();
+        e_.Charset = obj.GetCharset();
         e_._DataPacketB = dataPacket;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -883,7 +883,7 @@ namespace nsoftware.InPayDirect {
             err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
-          obj.J(ex___);
+          obj.ReportError(ex___);
         }
       }
     }
@@ -893,7 +893,7 @@ namespace nsoftware.InPayDirect {
       EmvkeymgrDisconnectedEventArgs e_ = null;
       if (OnDisconnected != null) {
       e_ = new EmvkeymgrDisconnectedEventArgs();
-        e_.Charset = obj.o();
+        e_.Charset = obj.GetCharset();
         e_._StatusCode = statusCode;
         e_._Description = description;
         try {
@@ -919,7 +919,7 @@ namespace nsoftware.InPayDirect {
             err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
-          obj.J(ex___);
+          obj.ReportError(ex___);
         }
       }
     }
@@ -929,7 +929,7 @@ namespace nsoftware.InPayDirect {
       EmvkeymgrErrorEventArgs e_ = null;
       if (OnError != null) {
       e_ = new EmvkeymgrErrorEventArgs();
-        e_.Charset = obj.o();
+        e_.Charset = obj.GetCharset();
         e_._ErrorCode = errorCode;
         e_._Description = description;
         try {
@@ -949,7 +949,7 @@ namespace nsoftware.InPayDirect {
         }
         catch (Exception ex__) {
           EngineException ex___ = new EngineException(ex__, -1, "External application error: " + ex__.Message);
-          obj.J(ex___);
+          obj.ReportError(ex___);
         }
       }
     }
@@ -959,7 +959,7 @@ namespace nsoftware.InPayDirect {
       EmvkeymgrSSLServerAuthenticationEventArgs e_ = null;
       if (OnSSLServerAuthentication != null) {
       e_ = new EmvkeymgrSSLServerAuthenticationEventArgs();
-        e_.Charset = obj.o();
+        e_.Charset = obj.GetCharset();
         e_._CertEncodedB = certEncoded;
         e_._CertSubject = certSubject;
         e_._CertIssuer = certIssuer;
@@ -988,7 +988,7 @@ namespace nsoftware.InPayDirect {
             err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
-          obj.J(ex___);
+          obj.ReportError(ex___);
         }
         accept[0] = e_._Accept;
       }
@@ -999,7 +999,7 @@ namespace nsoftware.InPayDirect {
       EmvkeymgrSSLStatusEventArgs e_ = null;
       if (OnSSLStatus != null) {
       e_ = new EmvkeymgrSSLStatusEventArgs();
-        e_.Charset = obj.o();
+        e_.Charset = obj.GetCharset();
         e_._Message = message;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -1024,7 +1024,7 @@ namespace nsoftware.InPayDirect {
             err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
-          obj.J(ex___);
+          obj.ReportError(ex___);
         }
       }
     }
@@ -1034,7 +1034,7 @@ namespace nsoftware.InPayDirect {
       EmvkeymgrStatusEventArgs e_ = null;
       if (OnStatus != null) {
       e_ = new EmvkeymgrStatusEventArgs();
-        e_.Charset = obj.o();
+        e_.Charset = obj.GetCharset();
         e_._Message = message;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -1059,7 +1059,7 @@ namespace nsoftware.InPayDirect {
             err_._Description = ex___.GetDescription();
             OnError(this, err_);
           }
-          obj.J(ex___);
+          obj.ReportError(ex___);
         }
       }
     }
@@ -1074,7 +1074,7 @@ namespace nsoftware.InPayDirect {
         _rtk_pass = true;
       }
       try {
-        obj.kV();
+        obj.CheckForUpdate();
       }
       catch (PaymentGateway.EngineException e) {
         throw new InPayDirectEmvkeymgrException(e);
@@ -1103,7 +1103,7 @@ namespace nsoftware.InPayDirect {
         _rtk_pass = true;
       }
       try {
-        obj.kT();
+        obj.DownloadKeys();
       }
       catch (PaymentGateway.EngineException e) {
         throw new InPayDirectEmvkeymgrException(e);

@@ -48,20 +48,20 @@ namespace nsoftware.InPayDirect {
       
       try {
         obj = new TransArmorTransaction(this, syncObj);
-        ((IMerchantSettings) obj).u("");
+        ((IMerchantSettings) obj).SetAppId("");
         obj.SetTrack1Data("");
         obj.SetTrack2Data("");
-        ((IMerchantSettings) obj).g("");
-        obj.ValidateFdmsPlatform(0);
-        ((IMerchantSettings) obj).W("");
-        obj.t("");
+        ((IMerchantSettings) obj).SetDeviceId("");
+        obj.SetPlatform(0);
+        ((IMerchantSettings) obj).SetMerchantNumber("");
+        obj.SetTerminalId("");
         obj.SetReference("");
-        obj.z(30);
+        obj.SetTimeout(30);
         obj.SetThirdPartyIds("YOUR_TPPID");
         obj.SetTransactionAmount("");
         obj.ReadTransactionField("");
         obj.ApplyCode(0);
-        obj.rk("https://staging1.datawire.net/sd/");
+        obj.SetUrl("https://staging1.datawire.net/sd/");
         obj.SetProcessingFlagIds("");
       }
       catch (EngineException ex) {}
@@ -185,7 +185,7 @@ namespace nsoftware.InPayDirect {
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
     public Object SyncRoot {
       get { return ((IEngineAccess) obj).GetSyncRoot(); }
-      set { obj.Vm(value); }
+      set { obj.SetSyncRoot(value); }
     }
 
 
@@ -194,7 +194,7 @@ namespace nsoftware.InPayDirect {
 		public void FireConnected(int statusCode, string description) {
 		  if (OnConnected != null) {
         FdmsecommerceConnectedEventArgs e = new FdmsecommerceConnectedEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._StatusCode = statusCode;
         e._Description = description;
         try {
@@ -215,7 +215,7 @@ namespace nsoftware.InPayDirect {
         ee._Description = err.GetDescription();
             OnError(this, ee);
           }
-          obj.J(err);
+          obj.ReportError(err);
         }
       }
 		}
@@ -224,7 +224,7 @@ namespace nsoftware.InPayDirect {
 		public void FireDisconnected(int statusCode, string description) {
 		  if (OnDisconnected != null) {
         FdmsecommerceDisconnectedEventArgs e = new FdmsecommerceDisconnectedEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._StatusCode = statusCode;
         e._Description = description;
         try {
@@ -245,7 +245,7 @@ namespace nsoftware.InPayDirect {
         ee._Description = err.GetDescription();
             OnError(this, ee);
           }
-          obj.J(err);
+          obj.ReportError(err);
         }
       }
 		}
@@ -254,7 +254,7 @@ namespace nsoftware.InPayDirect {
 		public void FireError(int errorCode, string description) {
 		  if (OnError != null) {
         FdmsecommerceErrorEventArgs e = new FdmsecommerceErrorEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._ErrorCode = errorCode;
         e._Description = description;
         try {
@@ -269,7 +269,7 @@ namespace nsoftware.InPayDirect {
           }
         } catch (Exception ex) {
           EngineException err = new EngineException(ex, -1, "External application error: " + ex.Message);
-          obj.J(err);
+          obj.ReportError(err);
         }
       }
 		}
@@ -278,7 +278,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 		  if (OnSSLServerAuthentication != null) {
         FdmsecommerceSSLServerAuthenticationEventArgs e = new FdmsecommerceSSLServerAuthenticationEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._CertEncodedB = certEncoded;
         e._CertSubject = certSubject;
         e._CertIssuer = certIssuer;
@@ -304,7 +304,7 @@ namespace nsoftware.InPayDirect {
         ee._Description = err.GetDescription();
             OnError(this, ee);
           }
-          obj.J(err);
+          obj.ReportError(err);
         }
         accept[0] = e._Accept;
       }
@@ -314,7 +314,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLStatus(string message) {
 		  if (OnSSLStatus != null) {
         FdmsecommerceSSLStatusEventArgs e = new FdmsecommerceSSLStatusEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._Message = message;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -334,7 +334,7 @@ namespace nsoftware.InPayDirect {
         ee._Description = err.GetDescription();
             OnError(this, ee);
           }
-          obj.J(err);
+          obj.ReportError(err);
         }
       }
 		}
@@ -343,7 +343,7 @@ namespace nsoftware.InPayDirect {
 		public void FireStatus(string message) {
 		  if (OnStatus != null) {
         FdmsecommerceStatusEventArgs e = new FdmsecommerceStatusEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._Message = message;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -363,7 +363,7 @@ namespace nsoftware.InPayDirect {
         ee._Description = err.GetDescription();
             OnError(this, ee);
           }
-          obj.J(err);
+          obj.ReportError(err);
         }
       }
 		}
@@ -400,11 +400,11 @@ namespace nsoftware.InPayDirect {
     [Description("A set of properties related to proxy access.")]
     public Proxy Proxy  {
       get {
-        try { ProxyData arg = obj.LP();return (arg == null)?null:new Proxy(arg); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { ProxyData arg = obj.GetProxy();return (arg == null)?null:new Proxy(arg); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
       set {
-        try { obj.rE(value == null?null:value.Unwrap()); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { obj.SetProxy(value == null?null:value.Unwrap()); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -438,11 +438,11 @@ namespace nsoftware.InPayDirect {
     [Description("Instructs the component to unconditionally accept the server certificate that matches the supplied certificate.")]
     public Certificate SSLAcceptServerCert  {
       get {
-        try { CertificateData arg = obj.UE();return (arg == null)?null:new Certificate(arg); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { CertificateData arg = obj.GetSSLAcceptServerCert();return (arg == null)?null:new Certificate(arg); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
       set {
-        try { obj.Vj(value == null?null:value.Unwrap()); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { obj.SetSSLAcceptServerCert(value == null?null:value.Unwrap()); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -459,11 +459,11 @@ namespace nsoftware.InPayDirect {
     [Description("The certificate to be used during SSL negotiation.")]
     public Certificate SSLCert  {
       get {
-        try { CertificateData arg = obj.VH();return (arg == null)?null:new Certificate(arg); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { CertificateData arg = obj.GetSSLCert();return (arg == null)?null:new Certificate(arg); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
       set {
-        try { obj.VH(value == null?null:value.Unwrap()); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { obj.SetSSLCert(value == null?null:value.Unwrap()); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -480,7 +480,7 @@ namespace nsoftware.InPayDirect {
     [Browsable(true)]
     public Certificate SSLServerCert  {
       get {
-        try { CertificateData arg = obj.Ui();return (arg == null)?null:new Certificate(arg); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { CertificateData arg = obj.GetSSLServerCert();return (arg == null)?null:new Certificate(arg); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -496,11 +496,11 @@ namespace nsoftware.InPayDirect {
     [Browsable(true)]
     public String ApplicationId  {
       get {
-        try { return ((IMerchantSettings) this.obj).E(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { return ((IMerchantSettings) this.obj).GetAppId(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
       set {
-        try { ((IMerchantSettings) this.obj).u(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { ((IMerchantSettings) this.obj).SetAppId(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -547,11 +547,11 @@ namespace nsoftware.InPayDirect {
     [Description("Identifies the merchant to the Datawire System.")]
     public String DatawireId  {
       get {
-        try { return this.obj.Q(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { return this.obj.GetDeviceId(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
       set {
-        try { ((IMerchantSettings) this.obj).g(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { ((IMerchantSettings) this.obj).SetDeviceId(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -564,11 +564,11 @@ namespace nsoftware.InPayDirect {
     [Browsable(true)]
     public FdmsecommerceFDMSPlatforms FDMSPlatform {
       get {
-        try { return (FdmsecommerceFDMSPlatforms) this.obj.f(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { return (FdmsecommerceFDMSPlatforms) this.obj.GetPlatform(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
       set {
-        try { obj.ValidateFdmsPlatform((int) value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { obj.SetPlatform((int) value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -581,11 +581,11 @@ namespace nsoftware.InPayDirect {
     [Category("FDMSECommerce")]
     public String MerchantNumber {
       get {
-        try { return this.obj.u(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { return this.obj.GetMerchantNumber(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
       set {
-        try { ((IMerchantSettings) this.obj).W(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { ((IMerchantSettings) this.obj).SetMerchantNumber(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -598,11 +598,11 @@ namespace nsoftware.InPayDirect {
     [Browsable(true)]
     public String MerchantTerminalNumber {
       get {
-        try { return ((IMerchantSettings) this.obj).W(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { return ((IMerchantSettings) this.obj).GetTerminalId(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
       set {
-        try { obj.t(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { obj.SetTerminalId(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -636,7 +636,7 @@ namespace nsoftware.InPayDirect {
         
       }
       set {
-        try { obj.z(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { obj.SetTimeout(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -717,11 +717,11 @@ namespace nsoftware.InPayDirect {
     [Description("Location of the Datawire server to which transactions are sent.")]
     public String URL {
       get {
-        try { return this.obj.LA(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { return this.obj.GetUrl(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
       set {
-        try { obj.rk(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+        try { obj.SetUrl(value); }catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
         
       }
     }
@@ -794,7 +794,7 @@ namespace nsoftware.InPayDirect {
     /// <summary>Interrupt the current action.</summary>
     public void Interrupt() {
       if (!rtk_pass) { LicenseHelper.ValidateRuntimeKey(13, typeof(Fdmsecommerce), rtk); rtk_pass = true; }
-      try { obj.T(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
+      try { obj.Interrupt(); } catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsecommerceException(e); }
       
     }
 

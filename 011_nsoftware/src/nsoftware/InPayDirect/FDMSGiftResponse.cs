@@ -61,7 +61,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String Code {
             get {
-                try { return (String)obj.get_Code();}
+                try { return (String)obj.Code();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }

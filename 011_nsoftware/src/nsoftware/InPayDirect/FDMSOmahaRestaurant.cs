@@ -48,11 +48,11 @@ namespace nsoftware.InPayDirect{
 			try {
 				syncObj = new object();
 				obj = new PaymentGateway.DebitTransaction2(this, syncObj);
-					obj.SetApplicationId("");
+					obj.SetAppId("");
 					obj.SetCardPresence(0);
 					obj.SetMerchantId("");
 					obj.SetErrorMessage("");
-					obj.SetDatawireId("");
+					obj.SetDeviceId("");
 					obj.SetConfirmationNumber("");
 					obj.SetDebitKsn("");
 					obj.SetDebitPin("");
@@ -197,7 +197,7 @@ namespace nsoftware.InPayDirect{
 					ee._Description = _ex.GetDescription();
 					OnError(this, ee);
 				}
-				this.obj.HandleError(_ex);
+				this.obj.ReportError(_ex);
 			}
 			
 		}
@@ -235,7 +235,7 @@ namespace nsoftware.InPayDirect{
 					ee._Description = _ex.GetDescription();
 					OnError(this, ee);
 				}
-				this.obj.HandleError(_ex);
+				this.obj.ReportError(_ex);
 			}
 			
 		}
@@ -273,7 +273,7 @@ namespace nsoftware.InPayDirect{
 					ee._Description = _ex.GetDescription();
 					OnError(this, ee);
 				}
-				this.obj.HandleError(_ex);
+				this.obj.ReportError(_ex);
 			}
 			
 		}
@@ -312,7 +312,7 @@ namespace nsoftware.InPayDirect{
 					ee._Description = _ex.GetDescription();
 					OnError(this, ee);
 				}
-				this.obj.HandleError(_ex);
+				this.obj.ReportError(_ex);
 			}
 			
 		}
@@ -345,7 +345,7 @@ namespace nsoftware.InPayDirect{
 				}
 			} catch (System.Exception ex) {
 				EngineException _ex = new EngineException(ex, -1, "External application error: " + ex.Message);
-				this.obj.HandleError(_ex);
+				this.obj.ReportError(_ex);
 			}
 			
 		}
@@ -387,7 +387,7 @@ namespace nsoftware.InPayDirect{
 					ee._Description = _ex.GetDescription();
 					OnError(this, ee);
 				}
-				this.obj.HandleError(_ex);
+				this.obj.ReportError(_ex);
 			}
 			accept[0] = e._Accept;
 		}
@@ -425,7 +425,7 @@ namespace nsoftware.InPayDirect{
 					ee._Description = _ex.GetDescription();
 					OnError(this, ee);
 				}
-				this.obj.HandleError(_ex);
+				this.obj.ReportError(_ex);
 			}
 			
 		}
@@ -463,7 +463,7 @@ namespace nsoftware.InPayDirect{
 					ee._Description = _ex.GetDescription();
 					OnError(this, ee);
 				}
-				this.obj.HandleError(_ex);
+				this.obj.ReportError(_ex);
 			}
 			
 		}
@@ -603,7 +603,7 @@ namespace nsoftware.InPayDirect{
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData ret = obj.GetAcceptServerCert();
+					PaymentGateway.CertificateData ret = obj.GetSSLAcceptServerCert();
 					return ret == null ? null : new Certificate(ret);
 				}
 				catch(PaymentGateway.EngineException ex) {
@@ -612,7 +612,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-					obj.SetAcceptServerCert((value == null) ? null : value.Unwrap());
+					obj.SetSSLAcceptServerCert((value == null) ? null : value.Unwrap());
 				} catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsomaharestaurantException(ex);
 				}
@@ -640,7 +640,7 @@ namespace nsoftware.InPayDirect{
 		public Certificate SSLCert {
 			get {
 				try {
-					PaymentGateway.CertificateData ret = obj.GetSslCert();
+					PaymentGateway.CertificateData ret = obj.GetSSLCert();
 					return ret == null ? null : new Certificate(ret);
 				}
 				catch(PaymentGateway.EngineException ex) {
@@ -649,7 +649,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-					obj.SetSslCert((value == null) ? null : value.Unwrap());
+					obj.SetSSLCert((value == null) ? null : value.Unwrap());
 				} catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsomaharestaurantException(ex);
 				}
@@ -677,7 +677,7 @@ namespace nsoftware.InPayDirect{
 		public Certificate SSLServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData ret = obj.GetServerCert();
+					PaymentGateway.CertificateData ret = obj.GetSSLServerCert();
 					return ret == null ? null : new Certificate(ret);
 				}
 				catch(PaymentGateway.EngineException ex) {
@@ -707,7 +707,7 @@ namespace nsoftware.InPayDirect{
 		public string ApplicationId {
 			get {
 				try {
-					return ((PaymentGateway.IMerchantSettings)obj).GetApplicationId();
+					return ((PaymentGateway.IMerchantSettings)obj).GetAppId();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsomaharestaurantException(ex);
@@ -715,7 +715,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-					obj.SetApplicationId(value);
+					obj.SetAppId(value);
 				} catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsomaharestaurantException(ex);
 				}
@@ -823,7 +823,7 @@ namespace nsoftware.InPayDirect{
 		public string DatawireId {
 			get {
 				try {
-					return obj.GetDatawireId();
+					return obj.GetDeviceId();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsomaharestaurantException(ex);
@@ -831,7 +831,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-					obj.SetDatawireId(value);
+					obj.SetDeviceId(value);
 				} catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsomaharestaurantException(ex);
 				}

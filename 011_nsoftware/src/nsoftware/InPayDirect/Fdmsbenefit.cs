@@ -70,21 +70,21 @@ namespace nsoftware.InPayDirect {
 			try {
 				syncObj = new Object();
 				obj = new PaymentGateway.EbtTransaction2(this, syncObj);
-				obj.u("");
+				obj.SetAppId("");
 				obj.SetBenefitType(0);
 				obj.p("");
-				obj.g("");
+				obj.SetDeviceId("");
 				obj.W("");
-				obj.ValidateFdmsPlatform(0);
+				obj.SetPlatform(0);
 				obj.l("");
 				obj.SetFnsNumber("");
-				((PaymentGateway.IMerchantSettings)obj).W("");
-				obj.t("");
+				((PaymentGateway.IMerchantSettings)obj).SetMerchantNumber("");
+				obj.SetTerminalId("");
 				obj.a("");
-				obj.z(30);
+				obj.SetTimeout(30);
 				((PaymentGateway.BaseTransaction)obj).SetVoucherNumber("");
 				obj.ReadTransactionField("");
-				obj.rk("https://staging1.datawire.net/sd/");
+				obj.SetUrl("https://staging1.datawire.net/sd/");
 				obj.SetVoucherAuthCode("");
 				obj.SetVoucherNumber("");
 			} catch (PaymentGateway.EngineException) {}
@@ -231,7 +231,7 @@ namespace nsoftware.InPayDirect {
 		[DescriptionAttribute("Gets or sets an object that can be used to synchronize access to this component."), Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Object SyncRoot {
 			get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
-			set { obj.Vm(value); }
+			set { obj.SetSyncRoot(value); }
 		}
 
 
@@ -241,7 +241,7 @@ namespace nsoftware.InPayDirect {
 	public void FireConnected(int statusCode, string description) {
 		if (connectedHandler != null) {
 			FdmsbenefitConnectedEventArgs e = new FdmsbenefitConnectedEventArgs();
-					e.Charset = obj.o();
+					e.Charset = obj.GetCharset();
 			e._StatusCode = statusCode;
 			e._Description = description;
 			try {
@@ -262,7 +262,7 @@ namespace nsoftware.InPayDirect {
 					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
-				obj.J(obx);
+				obj.ReportError(obx);
 			}
 		}
 	}
@@ -271,7 +271,7 @@ namespace nsoftware.InPayDirect {
 	public void FireDisconnected(int statusCode, string description) {
 		if (disconnectedHandler != null) {
 			FdmsbenefitDisconnectedEventArgs e = new FdmsbenefitDisconnectedEventArgs();
-					e.Charset = obj.o();
+					e.Charset = obj.GetCharset();
 			e._StatusCode = statusCode;
 			e._Description = description;
 			try {
@@ -292,7 +292,7 @@ namespace nsoftware.InPayDirect {
 					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
-				obj.J(obx);
+				obj.ReportError(obx);
 			}
 		}
 	}
@@ -301,7 +301,7 @@ namespace nsoftware.InPayDirect {
 	public void FireError(int errorCode, string description) {
 		if (errorHandler != null) {
 			FdmsbenefitErrorEventArgs e = new FdmsbenefitErrorEventArgs();
-					e.Charset = obj.o();
+					e.Charset = obj.GetCharset();
 			e._ErrorCode = errorCode;
 			e._Description = description;
 			try {
@@ -316,7 +316,7 @@ namespace nsoftware.InPayDirect {
 				}
 			} catch (Exception ex) {
 				PaymentGateway.EngineException obx = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
-				obj.J(obx);
+				obj.ReportError(obx);
 			}
 		}
 	}
@@ -325,7 +325,7 @@ namespace nsoftware.InPayDirect {
 	public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 		if (sslServerAuthenticationHandler != null) {
 			FdmsbenefitSSLServerAuthenticationEventArgs e = new FdmsbenefitSSLServerAuthenticationEventArgs();
-					e.Charset = obj.o();
+					e.Charset = obj.GetCharset();
 			e._CertEncodedB = certEncoded;
 			e._CertSubject = certSubject;
 			e._CertIssuer = certIssuer;
@@ -349,7 +349,7 @@ namespace nsoftware.InPayDirect {
 					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
-				obj.J(obx);
+				obj.ReportError(obx);
 			}
 			accept[0] = e._Accept;
 		}
@@ -359,7 +359,7 @@ namespace nsoftware.InPayDirect {
 	public void FireSSLStatus(string message) {
 		if (sslStatusHandler != null) {
 			FdmsbenefitSSLStatusEventArgs e = new FdmsbenefitSSLStatusEventArgs();
-					e.Charset = obj.o();
+					e.Charset = obj.GetCharset();
 			e._Message = message;
 			try {
 				if(invoker!=null && invoker.InvokeRequired) {
@@ -379,7 +379,7 @@ namespace nsoftware.InPayDirect {
 					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
-				obj.J(obx);
+				obj.ReportError(obx);
 			}
 		}
 	}
@@ -388,7 +388,7 @@ namespace nsoftware.InPayDirect {
 	public void FireStatus(string message) {
 		if (statusHandler != null) {
 			FdmsbenefitStatusEventArgs e = new FdmsbenefitStatusEventArgs();
-					e.Charset = obj.o();
+					e.Charset = obj.GetCharset();
 			e._Message = message;
 			try {
 				if(invoker!=null && invoker.InvokeRequired) {
@@ -408,7 +408,7 @@ namespace nsoftware.InPayDirect {
 					errorArgs._Description = obx.GetDescription();
 					errorHandler(this, errorArgs);
 				}
-				obj.J(obx);
+				obj.ReportError(obx);
 			}
 		}
 	}
@@ -419,7 +419,7 @@ namespace nsoftware.InPayDirect {
 		public CCCard Card {
 			get { 
 				try {
-					PaymentGateway.CardData2 obx = obj.u();
+					PaymentGateway.CardData2 obx = obj.GetMerchantNumber();
 					return (obx == null) ? null : new CCCard(obx);
 				}
 				catch(PaymentGateway.EngineException ex) {
@@ -428,7 +428,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set { 
 				try {
-					obj.I((value == null) ? null : value.Unwrap());
+					obj.SetCard((value == null) ? null : value.Unwrap());
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -446,7 +446,7 @@ namespace nsoftware.InPayDirect {
 		public Proxy Proxy {
 			get { 
 				try {
-					PaymentGateway.ProxyData obx = obj.LP();
+					PaymentGateway.ProxyData obx = obj.GetProxy();
 					return (obx == null) ? null : new Proxy(obx);
 				}
 				catch(PaymentGateway.EngineException ex) {
@@ -455,7 +455,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set { 
 				try {
-					obj.rE((value == null) ? null : value.Unwrap());
+					obj.SetProxy((value == null) ? null : value.Unwrap());
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -492,7 +492,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLAcceptServerCert {
 			get { 
 				try {
-					PaymentGateway.CertificateData obx = obj.UE();
+					PaymentGateway.CertificateData obx = obj.GetSSLAcceptServerCert();
 					return (obx == null) ? null : new Certificate(obx);
 				}
 				catch(PaymentGateway.EngineException ex) {
@@ -501,7 +501,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set { 
 				try {
-					obj.Vj((value == null) ? null : value.Unwrap());
+					obj.SetSSLAcceptServerCert((value == null) ? null : value.Unwrap());
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -519,7 +519,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLCert {
 			get { 
 				try {
-					PaymentGateway.CertificateData obx = obj.VH();
+					PaymentGateway.CertificateData obx = obj.GetSSLCert();
 					return (obx == null) ? null : new Certificate(obx);
 				}
 				catch(PaymentGateway.EngineException ex) {
@@ -528,7 +528,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set { 
 				try {
-					obj.VH((value == null) ? null : value.Unwrap());
+					obj.SetSSLCert((value == null) ? null : value.Unwrap());
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -546,7 +546,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLServerCert {
 			get { 
 				try {
-					PaymentGateway.CertificateData obx = obj.Ui();
+					PaymentGateway.CertificateData obx = obj.GetSSLServerCert();
 					return (obx == null) ? null : new Certificate(obx);
 				}
 				catch(PaymentGateway.EngineException ex) {
@@ -565,7 +565,7 @@ namespace nsoftware.InPayDirect {
 		public string ApplicationId {
 			get {
 				try {
-					return ((PaymentGateway.IMerchantSettings)obj).E();
+					return ((PaymentGateway.IMerchantSettings)obj).GetAppId();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -573,7 +573,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.u(value);
+					obj.SetAppId(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -609,7 +609,7 @@ namespace nsoftware.InPayDirect {
 		public string CashBack {
 			get {
 				try {
-					return obj.M();
+					return obj.GetCashBack();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -617,7 +617,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.p(value);
+					obj.SetCashBack(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -631,7 +631,7 @@ namespace nsoftware.InPayDirect {
 		public string DatawireId {
 			get {
 				try {
-					return obj.Q();
+					return obj.GetDeviceId();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -639,7 +639,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.g(value);
+					obj.SetDeviceId(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -653,7 +653,7 @@ namespace nsoftware.InPayDirect {
 		public string EncryptedPIN {
 			get {
 				try {
-					return obj.B();
+					return obj.GetEncryptedPin();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -675,7 +675,7 @@ namespace nsoftware.InPayDirect {
 		public FdmsbenefitFDMSPlatforms FDMSPlatform {
 			get {
 				try {
-					return (FdmsbenefitFDMSPlatforms) ((PaymentGateway.IMerchantSettings)obj).f();
+					return (FdmsbenefitFDMSPlatforms) ((PaymentGateway.IMerchantSettings)obj).GetPlatform();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -683,7 +683,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.ValidateFdmsPlatform((int) value);
+					obj.SetPlatform((int) value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -741,7 +741,7 @@ namespace nsoftware.InPayDirect {
 		public string MerchantNumber {
 			get {
 				try {
-					return ((PaymentGateway.IMerchantSettings)obj).u();
+					return ((PaymentGateway.IMerchantSettings)obj).GetMerchantNumber();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -749,7 +749,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					((PaymentGateway.IMerchantSettings)obj).W(value);
+					((PaymentGateway.IMerchantSettings)obj).SetMerchantNumber(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -763,7 +763,7 @@ namespace nsoftware.InPayDirect {
 		public string MerchantTerminalNumber {
 			get {
 				try {
-					return obj.W();
+					return obj.GetTerminalId();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -771,7 +771,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.t(value);
+					obj.SetTerminalId(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -815,7 +815,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.z(value);
+					obj.SetTimeout(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -873,7 +873,7 @@ namespace nsoftware.InPayDirect {
 		public string URL {
 			get {
 				try {
-					return obj.LA();
+					return obj.GetUrl();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -881,7 +881,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.rk(value);
+					obj.SetUrl(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -917,7 +917,7 @@ namespace nsoftware.InPayDirect {
 		public string VoucherNumber {
 			get {
 				try {
-					return obj.X();
+					return obj.GetVoucherNumber();
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -1018,7 +1018,7 @@ namespace nsoftware.InPayDirect {
 				rtk_pass = true;
 			}
 			try {
-				obj.T();
+				obj.Interrupt();
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectFdmsbenefitException(ex);

@@ -95,12 +95,12 @@ namespace nsoftware.InPayDirect {
 				this.syncObj = new object();
 				obj = new PaymentGateway.FiservGatewayClient(this, syncObj);
 	obj.SetAlternateMerchantId(""); //AlternateMerchantId 
-	((PaymentGateway.IMerchantSettings)obj).SetApplicationId(""); //ApplicationId 
+	((PaymentGateway.IMerchantSettings)obj).SetAppId(""); //ApplicationId 
 	obj.SetServiceReference(""); //ClerkId 
-	obj.SetDatawireId(""); //DatawireId 
+	obj.SetDeviceId(""); //DatawireId 
 	obj.SetLockType(0); //LockType 
 	obj.SetMerchantNumber(""); //MerchantNumber 
-	obj.SetMerchantTerminalNumber(""); //MerchantTerminalNumber 
+	obj.SetTerminalId(""); //MerchantTerminalNumber 
 	obj.SetRedemptionType(0); //RedemptionType 
 	obj.ReadTransactionField(""); //ReferenceNumber 
 	obj.SetTerminalSequence(""); //TerminalId 
@@ -779,7 +779,7 @@ namespace nsoftware.InPayDirect {
 			get {
 			    try
 			    {
-			        return ((PaymentGateway.IMerchantSettings)obj).GetApplicationId();
+			        return ((PaymentGateway.IMerchantSettings)obj).GetAppId();
 			    }
 			    catch (PaymentGateway.EngineException ex)
 			    {
@@ -789,7 +789,7 @@ namespace nsoftware.InPayDirect {
 			set {
 			    try
 			    {
-			        ((PaymentGateway.IMerchantSettings)obj).SetApplicationId(value);
+			        ((PaymentGateway.IMerchantSettings)obj).SetAppId(value);
 					
 			    }
 			    catch (PaymentGateway.EngineException ex)
@@ -847,7 +847,7 @@ namespace nsoftware.InPayDirect {
 			get {
 			    try
 			    {
-			        return obj.GetDatawireId();
+			        return obj.GetDeviceId();
 			    }
 			    catch (PaymentGateway.EngineException ex)
 			    {
@@ -857,7 +857,7 @@ namespace nsoftware.InPayDirect {
 			set {
 			    try
 			    {
-			        obj.SetDatawireId(value);
+			        obj.SetDeviceId(value);
 					
 			    }
 			    catch (PaymentGateway.EngineException ex)
@@ -943,7 +943,7 @@ namespace nsoftware.InPayDirect {
 			get {
 			    try
 			    {
-			        return obj.GetMerchantTerminalNumber();
+			        return obj.GetTerminalId();
 			    }
 			    catch (PaymentGateway.EngineException ex)
 			    {
@@ -953,7 +953,7 @@ namespace nsoftware.InPayDirect {
 			set {
 			    try
 			    {
-			        obj.SetMerchantTerminalNumber(value);
+			        obj.SetTerminalId(value);
 					
 			    }
 			    catch (PaymentGateway.EngineException ex)

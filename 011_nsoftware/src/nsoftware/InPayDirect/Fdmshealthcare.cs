@@ -51,16 +51,16 @@ namespace nsoftware.InPayDirect{
 		    syncObj = new Object();
 		    obj = new PurchaseTransaction(this, syncObj);
     
-			((IMerchantSettings)obj).SetApplicationId("");
+			((IMerchantSettings)obj).SetAppId("");
 			obj.SetInvoiceNumber("");
 			obj.SetTrack1Data("");
 			obj.SetTrack2Data("");
-			((IMerchantSettings)obj).SetDatawireId("");
+			((IMerchantSettings)obj).SetDeviceId("");
 			obj.SetDccUsAmount("");
-			obj.ValidateFdmsPlatform(0);
+			obj.SetPlatform(0);
 			obj.SetIndustryType(1);
 			((IMerchantSettings)obj).SetMerchantNumber("");
-			obj.SetTerminalNumber("");
+			obj.SetTerminalId("");
 			obj.SetOrderNumber("");
 			obj.SetTimeout(30);
 			obj.SetDccIndicator("");
@@ -200,7 +200,7 @@ namespace nsoftware.InPayDirect{
 		[Description("Gets or sets an object that can be used to synchronize access to this component.")]
 		public object SyncRoot{
 			get{ return ((IEngineAccess)obj).GetSyncRoot(); }
-			set{ obj.SetSyncObject(value); }
+			set{ obj.SetSyncRoot(value); }
 		}
     
 		//FireEvent methods
@@ -558,14 +558,14 @@ namespace nsoftware.InPayDirect{
 		public string ApplicationId {
 			get {
 				try {
-					return ((IMerchantSettings)obj).GetApplicationId();
+					return ((IMerchantSettings)obj).GetAppId();
 				}catch(EngineException ex){
 					throw new InPayDirectFdmshealthcareException(ex);
 				}
 			}
 			set{
 				try{
-					((IMerchantSettings)obj).SetApplicationId(value);
+					((IMerchantSettings)obj).SetAppId(value);
 				}catch(EngineException ex){
 					throw new InPayDirectFdmshealthcareException(ex);
 				}
@@ -642,14 +642,14 @@ namespace nsoftware.InPayDirect{
 		public string DatawireId {
 			get {
 				try {
-					return obj.GetDatawireId();
+					return obj.GetDeviceId();
 				}catch(EngineException ex){
 					throw new InPayDirectFdmshealthcareException(ex);
 				}
 			}
 			set{
 				try{
-					((IMerchantSettings)obj).SetDatawireId(value);
+					((IMerchantSettings)obj).SetDeviceId(value);
 				}catch(EngineException ex){
 					throw new InPayDirectFdmshealthcareException(ex);
 				}
@@ -684,14 +684,14 @@ namespace nsoftware.InPayDirect{
 		public FdmshealthcareFDMSPlatforms FDMSPlatform {
 			get {
 				try {
-					return (FdmshealthcareFDMSPlatforms)((IMerchantSettings)obj).GetFdmsPlatform();
+					return (FdmshealthcareFDMSPlatforms)((IMerchantSettings)obj).GetPlatform();
 				}catch(EngineException ex){
 					throw new InPayDirectFdmshealthcareException(ex);
 				}
 			}
 			set{
 				try{
-					obj.ValidateFdmsPlatform((int)value);
+					obj.SetPlatform((int)value);
 				}catch(EngineException ex){
 					throw new InPayDirectFdmshealthcareException(ex);
 				}
@@ -747,14 +747,14 @@ namespace nsoftware.InPayDirect{
 		public string MerchantTerminalNumber {
 			get {
 				try {
-					return ((IMerchantSettings)obj).GetMerchantTerminalNumber();
+					return ((IMerchantSettings)obj).GetTerminalId();
 				}catch(EngineException ex){
 					throw new InPayDirectFdmshealthcareException(ex);
 				}
 			}
 			set{
 				try{
-					obj.SetTerminalNumber(value);
+					obj.SetTerminalId(value);
 				}catch(EngineException ex){
 					throw new InPayDirectFdmshealthcareException(ex);
 				}

@@ -49,18 +49,18 @@ namespace nsoftware.InPayDirect {
 			{
 				syncObj = new object();
 				this.obj = new HotelTransaction(this, syncObj);
-				((IMerchantSettings)this.obj).u("");
+				((IMerchantSettings)this.obj).SetAppId("");
 				this.obj.SetArrivalDate("");
 				this.obj.SetCardholderName("");
 				((CardTransaction4)this.obj).SetTrack1Data("");
 				this.obj.SetTrack2Data("");
-				((IMerchantSettings)this.obj).g("");
+				((IMerchantSettings)this.obj).SetDeviceId("");
 				this.obj.SetDepartureDate("");
 				this.obj.IsValidAccountNumber("0");
-				this.obj.ValidateFdmsPlatform(0);
+				this.obj.SetPlatform(0);
 				this.obj.SetDccTimeZone("");
-				((IMerchantSettings)this.obj).W("");
-				((IMerchantSettings)this.obj).t("");
+				((IMerchantSettings)this.obj).SetMerchantNumber("");
+				((IMerchantSettings)this.obj).SetTerminalId("");
 				this.obj.SetNoShow(false);
 				this.obj.SetPrestigiousIndicator(0);
 				this.obj.SetProgramIndicator(1);
@@ -69,11 +69,11 @@ namespace nsoftware.InPayDirect {
 				this.obj.SetTrack1Data("");
 				this.obj.SetAlternateReference("");
 				this.obj.SetStayDuration(1);
-				this.obj.z(30);
+				this.obj.SetTimeout(30);
 				this.obj.SetThirdPartyIds("YOUR_TPPID");
 				this.obj.SetTransactionAmount("");
 				this.obj.ReadTransactionField("");
-				this.obj.rk("https://staging1.datawire.net/sd/");
+				this.obj.SetUrl("https://staging1.datawire.net/sd/");
 				this.obj.SetProcessingFlagIds("");
 			}
 			catch(EngineException obje) {}
@@ -252,7 +252,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set
 			{
-				this.obj.Vm(value);
+				this.obj.SetSyncRoot(value);
 			}
 		}
 		
@@ -264,7 +264,7 @@ namespace nsoftware.InPayDirect {
 			if (connectedHandler == null) return;
 			
 			FdmshotelConnectedEventArgs e = new FdmshotelConnectedEventArgs();
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._StatusCode = statusCode;
 			e._Description = description;
 			try {
@@ -289,7 +289,7 @@ namespace nsoftware.InPayDirect {
 					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
-				obj.J(wme);
+				obj.ReportError(wme);
 			}
 		}
 		
@@ -299,7 +299,7 @@ namespace nsoftware.InPayDirect {
 			if (disconnectedHandler == null) return;
 			
 			FdmshotelDisconnectedEventArgs e = new FdmshotelDisconnectedEventArgs();
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._StatusCode = statusCode;
 			e._Description = description;
 			try {
@@ -324,7 +324,7 @@ namespace nsoftware.InPayDirect {
 					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
-				obj.J(wme);
+				obj.ReportError(wme);
 			}
 		}
 		
@@ -334,7 +334,7 @@ namespace nsoftware.InPayDirect {
 			if (errorHandler == null) return;
 			
 			FdmshotelErrorEventArgs e = new FdmshotelErrorEventArgs();
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._ErrorCode = errorCode;
 			e._Description = description;
 			try {
@@ -354,7 +354,7 @@ namespace nsoftware.InPayDirect {
 			}
 			catch(Exception ex) {
 				EngineException wme = new EngineException(ex, -1, "External application error: " + ex.Message);
-				obj.J(wme);
+				obj.ReportError(wme);
 			}
 		}
 		
@@ -364,7 +364,7 @@ namespace nsoftware.InPayDirect {
 			if (sslServerAuthenticationHandler == null) return;
 			
 			FdmshotelSSLServerAuthenticationEventArgs e = new FdmshotelSSLServerAuthenticationEventArgs();
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._CertEncodedB = certEncoded;
 			e._CertSubject = certSubject;
 			e._CertIssuer = certIssuer;
@@ -392,7 +392,7 @@ namespace nsoftware.InPayDirect {
 					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
-				obj.J(wme);
+				obj.ReportError(wme);
 			}
 			accept[0] = e._Accept;
 		}
@@ -403,7 +403,7 @@ namespace nsoftware.InPayDirect {
 			if (sslStatusHandler == null) return;
 			
 			FdmshotelSSLStatusEventArgs e = new FdmshotelSSLStatusEventArgs();
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._Message = message;
 			try {
 				if (invoker!=null && invoker.InvokeRequired) {
@@ -427,7 +427,7 @@ namespace nsoftware.InPayDirect {
 					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
-				obj.J(wme);
+				obj.ReportError(wme);
 			}
 		}
 		
@@ -437,7 +437,7 @@ namespace nsoftware.InPayDirect {
 			if (statusHandler == null) return;
 			
 			FdmshotelStatusEventArgs e = new FdmshotelStatusEventArgs();
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._Message = message;
 			try {
 				if (invoker!=null && invoker.InvokeRequired) {
@@ -461,7 +461,7 @@ namespace nsoftware.InPayDirect {
 					err._Description = wme.GetDescription();
 					errorHandler(this, err);
 				}
-				obj.J(wme);
+				obj.ReportError(wme);
 			}
 		}
 		#endregion
@@ -518,7 +518,7 @@ namespace nsoftware.InPayDirect {
 		public Proxy Proxy {
 			get {
 				try {
-					ProxyData gErr = obj.LP();
+					ProxyData gErr = obj.GetProxy();
 					return gErr != null ? new Proxy(gErr) : null;
 				}
 				catch (EngineException ex)
@@ -528,7 +528,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.rE(value != null ? value.Unwrap() : null);
+					obj.SetProxy(value != null ? value.Unwrap() : null);
 				}
 				catch (EngineException ex)
 				{
@@ -578,7 +578,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					CertificateData gErr = obj.UE();
+					CertificateData gErr = obj.GetSSLAcceptServerCert();
 					return gErr != null ? new Certificate(gErr) : null;
 				}
 				catch (EngineException ex)
@@ -588,7 +588,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.Vj(value != null ? value.Unwrap() : null);
+					obj.SetSSLAcceptServerCert(value != null ? value.Unwrap() : null);
 				}
 				catch (EngineException ex)
 				{
@@ -614,7 +614,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLCert {
 			get {
 				try {
-					CertificateData gErr = obj.VH();
+					CertificateData gErr = obj.GetSSLCert();
 					return gErr != null ? new Certificate(gErr) : null;
 				}
 				catch (EngineException ex)
@@ -624,7 +624,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.VH(value != null ? value.Unwrap() : null);
+					obj.SetSSLCert(value != null ? value.Unwrap() : null);
 				}
 				catch (EngineException ex)
 				{
@@ -650,7 +650,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLServerCert {
 			get {
 				try {
-					CertificateData gErr = obj.Ui();
+					CertificateData gErr = obj.GetSSLServerCert();
 					return gErr != null ? new Certificate(gErr) : null;
 				}
 				catch (EngineException ex)
@@ -673,7 +673,7 @@ namespace nsoftware.InPayDirect {
 		public string ApplicationId {
 			get {
 				try{
-					return ((IMerchantSettings)this.obj).E();
+					return ((IMerchantSettings)this.obj).GetAppId();
 				}
 				catch (EngineException ex)
 				{
@@ -682,7 +682,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					((IMerchantSettings)this.obj).u(value);
+					((IMerchantSettings)this.obj).SetAppId(value);
 				}
 				catch (EngineException ex)
 				{
@@ -798,7 +798,7 @@ namespace nsoftware.InPayDirect {
 		public string DatawireId {
 			get {
 				try{
-					return ((IMerchantSettings)this.obj).Q();
+					return ((IMerchantSettings)this.obj).GetDeviceId();
 				}
 				catch (EngineException ex)
 				{
@@ -807,7 +807,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					((IMerchantSettings)this.obj).g(value);
+					((IMerchantSettings)this.obj).SetDeviceId(value);
 				}
 				catch (EngineException ex)
 				{
@@ -874,7 +874,7 @@ namespace nsoftware.InPayDirect {
 		public FdmshotelFDMSPlatforms FDMSPlatform {
 			get {
 				try{
-					return (FdmshotelFDMSPlatforms)this.obj.f();
+					return (FdmshotelFDMSPlatforms)this.obj.GetPlatform();
 				}
 				catch (EngineException ex)
 				{
@@ -883,7 +883,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					this.obj.ValidateFdmsPlatform((int)value);
+					this.obj.SetPlatform((int)value);
 				}
 				catch (EngineException ex)
 				{
@@ -924,7 +924,7 @@ namespace nsoftware.InPayDirect {
 		public string MerchantNumber {
 			get {
 				try{
-					return ((IMerchantSettings)this.obj).u();
+					return ((IMerchantSettings)this.obj).GetMerchantNumber();
 				}
 				catch (EngineException ex)
 				{
@@ -933,7 +933,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					((IMerchantSettings)this.obj).W(value);
+					((IMerchantSettings)this.obj).SetMerchantNumber(value);
 				}
 				catch (EngineException ex)
 				{
@@ -949,7 +949,7 @@ namespace nsoftware.InPayDirect {
 		public string MerchantTerminalNumber {
 			get {
 				try{
-					return ((IMerchantSettings)this.obj).W();
+					return ((IMerchantSettings)this.obj).GetTerminalId();
 				}
 				catch (EngineException ex)
 				{
@@ -958,7 +958,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					((IMerchantSettings)this.obj).t(value);
+					((IMerchantSettings)this.obj).SetTerminalId(value);
 				}
 				catch (EngineException ex)
 				{
@@ -1183,7 +1183,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					this.obj.z(value);
+					this.obj.SetTimeout(value);
 				}
 				catch (EngineException ex)
 				{
@@ -1274,7 +1274,7 @@ namespace nsoftware.InPayDirect {
 		public string URL {
 			get {
 				try{
-					return this.obj.LA();
+					return this.obj.GetUrl();
 				}
 				catch (EngineException ex)
 				{
@@ -1283,7 +1283,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					this.obj.rk(value);
+					this.obj.SetUrl(value);
 				}
 				catch (EngineException ex)
 				{
@@ -1459,7 +1459,7 @@ namespace nsoftware.InPayDirect {
 			}
 
 			try {
-				obj.T();
+				obj.Interrupt();
 			}
 			catch (EngineException ex)
 			{

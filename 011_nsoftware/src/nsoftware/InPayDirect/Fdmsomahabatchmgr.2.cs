@@ -53,19 +53,19 @@ namespace nsoftware.InPayDirect {
       try {
         syncObj = new object();
         obj = new PaymentGateway.BatchSession(this, syncObj);
-        obj.u(""); // ApplicationId;
+        obj.SetAppId(""); // ApplicationId;
         obj.SetTransactionNumber(0); // BatchNumber;
         obj.l(""); // ClientRef;
-        ((PaymentGateway.IMerchantSettings)obj).g(""); // DatawireId;
+        ((PaymentGateway.IMerchantSettings)obj).SetDeviceId(""); // DatawireId;
         ((PaymentGateway.GatewayConnection)obj).WriteMerchantNumber(""); // DeviceId;
-        obj.FK(0); // LocalPort;
-        obj.W(""); // MerchantNumber;
+        obj.SetLocalPort(0); // LocalPort;
+        obj.SetMerchantNumber(""); // MerchantNumber;
         obj.WriteTerminalId(""); // MerchantTerminalID;
-        obj.Fw(""); // RemoteHost;
-        obj.FH(0); // RemotePort;
-        obj.z(30); // Timeout;
+        obj.SetRemoteHost(""); // RemoteHost;
+        obj.SetRemotePort(0); // RemotePort;
+        obj.SetTimeout(30); // Timeout;
         obj.SetTransactionNumber2(0); // TransactionNumber;
-        obj.rk("https://staging1.datawire.net/sd/"); // URL;
+        obj.SetUrl("https://staging1.datawire.net/sd/"); // URL;
       } catch (PaymentGateway.EngineException) {
       }
       if (PaymentGateway.IEngineAccess.IsLicenseVerified()) {
@@ -197,7 +197,7 @@ namespace nsoftware.InPayDirect {
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),Browsable(false),Description("Gets or sets an object that can be used to synchronize access to this component.")]
     public object SyncRoot {
       get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
-      set { obj.Vm(value); }
+      set { obj.SetSyncRoot(value); }
     }
 
     #endregion
@@ -208,7 +208,7 @@ namespace nsoftware.InPayDirect {
     public void FireConnected(int statusCode, string description) {
       if (OnConnected != null) {
         FdmsomahabatchmgrConnectedEventArgs e = new FdmsomahabatchmgrConnectedEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._StatusCode = statusCode;
         e._Description = description;
         try {
@@ -229,7 +229,7 @@ namespace nsoftware.InPayDirect {
             nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
-          obj.J(iI);
+          obj.ReportError(iI);
         }
       }
     }
@@ -240,7 +240,7 @@ namespace nsoftware.InPayDirect {
     public void FireDataPacketIn(byte[] dataPacket) {
       if (OnDataPacketIn != null) {
         FdmsomahabatchmgrDataPacketInEventArgs e = new FdmsomahabatchmgrDataPacketInEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._DataPacketB = dataPacket;
         try {
           if ((invoker != null) && invoker.InvokeRequired) {
@@ -260,7 +260,7 @@ namespace nsoftware.InPayDirect {
             nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
-          obj.J(iI);
+          obj.ReportError(iI);
         }
       }
     }
@@ -271,7 +271,7 @@ namespace nsoftware.InPayDirect {
     public void FireDataPacketOut(byte[] dataPacket) {
       if (OnDataPacketOut != null) {
         FdmsomahabatchmgrDataPacketOutEventArgs e = new FdmsomahabatchmgrDataPacketOutEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._DataPacketB = dataPacket;
         try {
           if ((invoker != null) && invoker.InvokeRequired) {
@@ -291,7 +291,7 @@ namespace nsoftware.InPayDirect {
             nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
-          obj.J(iI);
+          obj.ReportError(iI);
         }
       }
     }
@@ -302,7 +302,7 @@ namespace nsoftware.InPayDirect {
     public void FireDisconnected(int statusCode, string description) {
       if (OnDisconnected != null) {
         FdmsomahabatchmgrDisconnectedEventArgs e = new FdmsomahabatchmgrDisconnectedEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._StatusCode = statusCode;
         e._Description = description;
         try {
@@ -323,7 +323,7 @@ namespace nsoftware.InPayDirect {
             nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
-          obj.J(iI);
+          obj.ReportError(iI);
         }
       }
     }
@@ -334,7 +334,7 @@ namespace nsoftware.InPayDirect {
     public void FireError(int errorCode, string description) {
       if (OnError != null) {
         FdmsomahabatchmgrErrorEventArgs e = new FdmsomahabatchmgrErrorEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._ErrorCode = errorCode;
         e._Description = description;
         try {
@@ -349,7 +349,7 @@ namespace nsoftware.InPayDirect {
           }
         } catch (Exception ibI) {
           PaymentGateway.EngineException iI = new PaymentGateway.EngineException(ibI, -1, "External application error: "+ibI.Message);
-          obj.J(iI);
+          obj.ReportError(iI);
         }
       }
     }
@@ -360,7 +360,7 @@ namespace nsoftware.InPayDirect {
     public void FireRevisionInquiry(int startTransactionNumber, string[] revisionNumbers) {
       if (OnRevisionInquiry != null) {
         FdmsomahabatchmgrRevisionInquiryEventArgs e = new FdmsomahabatchmgrRevisionInquiryEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._StartTransactionNumber = startTransactionNumber;
         e._RevisionNumbers = revisionNumbers[0];
         try {
@@ -381,7 +381,7 @@ namespace nsoftware.InPayDirect {
             nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
-          obj.J(iI);
+          obj.ReportError(iI);
         }
         revisionNumbers[0] = e._RevisionNumbers;
       }
@@ -393,7 +393,7 @@ namespace nsoftware.InPayDirect {
     public void FireSpecificPoll(int transactionNumber, string[] aggregate) {
       if (OnSpecificPoll != null) {
         FdmsomahabatchmgrSpecificPollEventArgs e = new FdmsomahabatchmgrSpecificPollEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._TransactionNumber = transactionNumber;
         e._Aggregate = aggregate[0];
         try {
@@ -414,7 +414,7 @@ namespace nsoftware.InPayDirect {
             nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
-          obj.J(iI);
+          obj.ReportError(iI);
         }
         aggregate[0] = e._Aggregate;
       }
@@ -426,7 +426,7 @@ namespace nsoftware.InPayDirect {
     public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
       if (OnSSLServerAuthentication != null) {
         FdmsomahabatchmgrSSLServerAuthenticationEventArgs e = new FdmsomahabatchmgrSSLServerAuthenticationEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._CertEncodedB = certEncoded;
         e._CertSubject = certSubject;
         e._CertIssuer = certIssuer;
@@ -450,7 +450,7 @@ namespace nsoftware.InPayDirect {
             nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
-          obj.J(iI);
+          obj.ReportError(iI);
         }
         accept[0] = e._Accept;
       }
@@ -462,7 +462,7 @@ namespace nsoftware.InPayDirect {
     public void FireSSLStatus(string message) {
       if (OnSSLStatus != null) {
         FdmsomahabatchmgrSSLStatusEventArgs e = new FdmsomahabatchmgrSSLStatusEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._Message = message;
         try {
           if ((invoker != null) && invoker.InvokeRequired) {
@@ -482,7 +482,7 @@ namespace nsoftware.InPayDirect {
             nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
-          obj.J(iI);
+          obj.ReportError(iI);
         }
       }
     }
@@ -493,7 +493,7 @@ namespace nsoftware.InPayDirect {
     public void FireStatus(string message) {
       if (OnStatus != null) {
         FdmsomahabatchmgrStatusEventArgs e = new FdmsomahabatchmgrStatusEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._Message = message;
         try {
           if ((invoker != null) && invoker.InvokeRequired) {
@@ -513,7 +513,7 @@ namespace nsoftware.InPayDirect {
             nullVar_Ec._Description = iI.GetDescription();
             OnError(this, nullVar_Ec);
           }
-          obj.J(iI);
+          obj.ReportError(iI);
         }
       }
     }
@@ -544,7 +544,7 @@ namespace nsoftware.InPayDirect {
     public Proxy Proxy {
       get  {
         try {
-          PaymentGateway.ProxyData ret = obj.LP();
+          PaymentGateway.ProxyData ret = obj.GetProxy();
           return ret == null ? null : new Proxy(ret);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
@@ -552,7 +552,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.rE(value == null ? null : value.Unwrap());
+          obj.SetProxy(value == null ? null : value.Unwrap());
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -591,7 +591,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLAcceptServerCert {
       get  {
         try {
-          PaymentGateway.CertificateData ret = obj.UE();
+          PaymentGateway.CertificateData ret = obj.GetSSLAcceptServerCert();
           return ret == null ? null : new Certificate(ret);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
@@ -599,7 +599,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.Vj(value == null ? null : value.Unwrap());
+          obj.SetSSLAcceptServerCert(value == null ? null : value.Unwrap());
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -618,7 +618,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLCert {
       get  {
         try {
-          PaymentGateway.CertificateData ret = obj.VH();
+          PaymentGateway.CertificateData ret = obj.GetSSLCert();
           return ret == null ? null : new Certificate(ret);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
@@ -626,7 +626,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.VH(value == null ? null : value.Unwrap());
+          obj.SetSSLCert(value == null ? null : value.Unwrap());
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -645,7 +645,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLServerCert {
       get  {
         try {
-          PaymentGateway.CertificateData ret = obj.Ui();
+          PaymentGateway.CertificateData ret = obj.GetSSLServerCert();
           return ret == null ? null : new Certificate(ret);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
@@ -665,14 +665,14 @@ namespace nsoftware.InPayDirect {
     public string ApplicationId {
       get  {
         try {
-          return ((PaymentGateway.IMerchantSettings)obj).E();
+          return ((PaymentGateway.IMerchantSettings)obj).GetAppId();
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
       }
       set {
         try {
-          obj.u(value);
+          obj.SetAppId(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -728,14 +728,14 @@ namespace nsoftware.InPayDirect {
     public string DatawireId {
       get  {
         try {
-          return obj.Q();
+          return obj.GetDeviceId();
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
       }
       set {
         try {
-          ((PaymentGateway.IMerchantSettings)obj).g(value);
+          ((PaymentGateway.IMerchantSettings)obj).SetDeviceId(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -770,14 +770,14 @@ namespace nsoftware.InPayDirect {
     public string LocalHost {
       get  {
         try {
-          return obj.UX();
+          return obj.GetLocalHost();
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
       }
       set {
         try {
-          obj.FG(value);
+          obj.SetLocalHost(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -791,14 +791,14 @@ namespace nsoftware.InPayDirect {
     public int LocalPort {
       get  {
         try {
-          return obj.UP();
+          return obj.GetLocalPort();
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
       }
       set {
         try {
-          obj.FK(value);
+          obj.SetLocalPort(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -812,14 +812,14 @@ namespace nsoftware.InPayDirect {
     public string MerchantNumber {
       get  {
         try {
-          return ((PaymentGateway.IMerchantSettings)obj).u();
+          return ((PaymentGateway.IMerchantSettings)obj).GetMerchantNumber();
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
       }
       set {
         try {
-          obj.W(value);
+          obj.SetMerchantNumber(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -854,14 +854,14 @@ namespace nsoftware.InPayDirect {
     public string RemoteHost {
       get  {
         try {
-          return obj.UW();
+          return obj.GetRemoteHost();
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
       }
       set {
         try {
-          obj.Fw(value);
+          obj.SetRemoteHost(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -875,14 +875,14 @@ namespace nsoftware.InPayDirect {
     public int RemotePort {
       get  {
         try {
-          return obj.UH();
+          return obj.GetRemotePort();
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
       }
       set {
         try {
-          obj.FH(value);
+          obj.SetRemotePort(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -903,7 +903,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.z(value);
+          obj.SetTimeout(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
@@ -938,14 +938,14 @@ namespace nsoftware.InPayDirect {
     public string URL {
       get  {
         try {
-          return obj.LA();
+          return obj.GetUrl();
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }
       }
       set {
         try {
-          obj.rk(value);
+          obj.SetUrl(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }

@@ -483,13 +483,13 @@ namespace nsoftware.InPayDirect
                 syncObj = new object();
 				obj = new PaymentGateway.SecureCodeProcessor(this, syncObj);
 				
-				obj.SetApplicationId("");
+				obj.SetAppId("");
 				obj.SetCardPresence(0);
 				obj.SetErrorMessage("");
 				obj.SetCustomerCode("");
 				obj.SetTerminalId("");
 				obj.SetCustomerZipCode("");
-				obj.SetDatawireId("");
+				obj.SetDeviceId("");
 				((PaymentGateway.GatewayConnection) obj).WriteMerchantNumber("");
 				obj.SetTimeout(0);
 				((PaymentGateway.EbtTransaction4) obj).SetMerchantId("");
@@ -502,7 +502,7 @@ namespace nsoftware.InPayDirect
 				obj.SetRemotePort(0);
 				obj.SetAccountId("");
 				((PaymentGateway.EbtTransaction4) obj).SetDateCode("");
-				obj.SetTimeoutValue(30);
+				obj.SetTimeout(30);
 				obj.SetTrackData2("YOUR_TPPID");
 				obj.SetCashierId("");
 				obj.SetTransactionNumber(0);
@@ -739,7 +739,7 @@ namespace nsoftware.InPayDirect
 		{
 			get { 
 				try {
-					PaymentGateway.CertificateData ret = obj.GetAcceptServerCert();
+					PaymentGateway.CertificateData ret = obj.GetSSLAcceptServerCert();
 					return ret != null ? new Certificate(ret) : null;
 				}
 				catch (PaymentGateway.EngineException wex) {
@@ -748,7 +748,7 @@ namespace nsoftware.InPayDirect
 			}
 			set { 
 				try {
-					obj.SetAcceptServerCert(value != null ? (PaymentGateway.CertificateData)value.Unwrap() : null);
+					obj.SetSSLAcceptServerCert(value != null ? (PaymentGateway.CertificateData)value.Unwrap() : null);
 				}
 				catch (PaymentGateway.EngineException wex) {
 					throw new InPayDirectFdmsomahaecommerceException(wex);
@@ -779,7 +779,7 @@ namespace nsoftware.InPayDirect
 			get
 			{ 
 				try {
-					PaymentGateway.CertificateData ret = obj.GetSslCert();
+					PaymentGateway.CertificateData ret = obj.GetSSLCert();
 					return ret != null ? new Certificate(ret) : null;
 				}
 				catch (PaymentGateway.EngineException wex) {
@@ -789,7 +789,7 @@ namespace nsoftware.InPayDirect
 			set
 			{ 
 				try {
-					obj.SetSslCert(value != null ? (PaymentGateway.CertificateData)value.Unwrap() : null);
+					obj.SetSSLCert(value != null ? (PaymentGateway.CertificateData)value.Unwrap() : null);
 				}
 				catch (PaymentGateway.EngineException wex) {
 					throw new InPayDirectFdmsomahaecommerceException(wex);
@@ -820,7 +820,7 @@ namespace nsoftware.InPayDirect
 			get
 			{ 
 				try {
-					PaymentGateway.CertificateData ret = obj.GetServerCert();
+					PaymentGateway.CertificateData ret = obj.GetSSLServerCert();
 					return ret != null ? new Certificate(ret) : null;
 				}
 				catch (PaymentGateway.EngineException wex) {
@@ -850,7 +850,7 @@ namespace nsoftware.InPayDirect
 			{
 				try
 				{
-					return obj.GetApplicationId();
+					return obj.GetAppId();
 				}
 				catch (PaymentGateway.EngineException wex)
 				{
@@ -861,7 +861,7 @@ namespace nsoftware.InPayDirect
 			{
 				try
 				{
-					obj.SetApplicationId(value);
+					obj.SetAppId(value);
 				}
 				catch (PaymentGateway.EngineException wex)
 				{
@@ -1060,7 +1060,7 @@ namespace nsoftware.InPayDirect
 			{
 				try
 				{
-					return obj.GetDatawireId();
+					return obj.GetDeviceId();
 				}
 				catch (PaymentGateway.EngineException wex)
 				{
@@ -1071,7 +1071,7 @@ namespace nsoftware.InPayDirect
 			{
 				try
 				{
-					obj.SetDatawireId(value);
+					obj.SetDeviceId(value);
 				}
 				catch (PaymentGateway.EngineException wex)
 				{
@@ -1562,7 +1562,7 @@ namespace nsoftware.InPayDirect
 			{
 				try
 				{
-					obj.SetTimeoutValue(value);
+					obj.SetTimeout(value);
 				}
 				catch (PaymentGateway.EngineException wex)
 				{

@@ -58,11 +58,11 @@ namespace nsoftware.InPayDirect {
             try {
                 this.syncObj = new Object();
                 obj = new EbtTransaction3(this, syncObj);
-                obj.u("");
+                obj.SetAppId("");
                 obj.SetCardPresence(0);
                 obj.SetErrorMessage("");
                 obj.SetTerminalId("");
-                obj.g("");
+                obj.SetDeviceId("");
                 obj.SetConfirmationNumber("");
                 obj.SetDebitKsn("");
                 obj.SetDebitPin("");
@@ -71,20 +71,20 @@ namespace nsoftware.InPayDirect {
                 obj.SetVoucherCode("");
                 obj.SetVoucherNumber("");
                 obj.SetMerchantId("");
-                obj.FK(0);
-                obj.W("");
+                obj.SetLocalPort(0);
+                obj.SetMerchantNumber("");
                 ((GatewayConnection)obj).WriteTerminalId("");
                 obj.SetTrackData("");
                 obj.SetFundingSource("");
-                obj.Fw("");
-                obj.FH(0);
+                obj.SetRemoteHost("");
+                obj.SetRemotePort(0);
                 obj.SetAccountId("");
                 ((EbtTransaction4)obj).SetDateCode("");
-                obj.z(30);
+                obj.SetTimeout(30);
                 obj.SetTrackData2("VNB005");
                 obj.SetCashierId("");
                 obj.SetTransactionNumber(0);
-                obj.rk("https://staging1.datawire.net/sd/");
+                obj.SetUrl("https://staging1.datawire.net/sd/");
                 ((EbtTransaction4)obj).WriteMerchantNumber("");
             } catch (EngineException ex) {}
             if (!IEngineAccess.IsLicenseVerified())
@@ -248,14 +248,14 @@ namespace nsoftware.InPayDirect {
         public Object SyncRoot
         {
             get { return ((IEngineAccess)obj).GetSyncRoot(); }
-            set { obj.Vm(value); }
+            set { obj.SetSyncRoot(value); }
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void FireConnected(int statusCode, String description) {
             if (FdmsomaharetailConnectedEvent == null) return;
             FdmsomaharetailConnectedEventArgs e = new FdmsomaharetailConnectedEventArgs();
-            e.Charset = obj.o();
+            e.Charset = obj.GetCharset();
             
             
             e._StatusCode = statusCode;
@@ -283,7 +283,7 @@ namespace nsoftware.InPayDirect {
                     ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
-                obj.J(ge);
+                obj.ReportError(ge);
             }
         }
 
@@ -291,7 +291,7 @@ namespace nsoftware.InPayDirect {
         public void FireDataPacketIn(byte[] dataPacket) {
             if (FdmsomaharetailDataPacketInEvent == null) return;
             FdmsomaharetailDataPacketInEventArgs e = new FdmsomaharetailDataPacketInEventArgs();
-            e.Charset = obj.o();
+            e.Charset = obj.GetCharset();
             
             e._DataPacketB = dataPacket;
             try {
@@ -317,7 +317,7 @@ namespace nsoftware.InPayDirect {
                     ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
-                obj.J(ge);
+                obj.ReportError(ge);
             }
         }
 
@@ -325,7 +325,7 @@ namespace nsoftware.InPayDirect {
         public void FireDataPacketOut(byte[] dataPacket) {
             if (FdmsomaharetailDataPacketOutEvent == null) return;
             FdmsomaharetailDataPacketOutEventArgs e = new FdmsomaharetailDataPacketOutEventArgs();
-            e.Charset = obj.o();
+            e.Charset = obj.GetCharset();
             
             e._DataPacketB = dataPacket;
             try {
@@ -351,7 +351,7 @@ namespace nsoftware.InPayDirect {
                     ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
-                obj.J(ge);
+                obj.ReportError(ge);
             }
         }
 
@@ -359,7 +359,7 @@ namespace nsoftware.InPayDirect {
         public void FireDisconnected(int statusCode, String description) {
             if (FdmsomaharetailDisconnectedEvent == null) return;
             FdmsomaharetailDisconnectedEventArgs e = new FdmsomaharetailDisconnectedEventArgs();
-            e.Charset = obj.o();
+            e.Charset = obj.GetCharset();
             
             
             e._StatusCode = statusCode;
@@ -387,7 +387,7 @@ namespace nsoftware.InPayDirect {
                     ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
-                obj.J(ge);
+                obj.ReportError(ge);
             }
         }
 
@@ -395,7 +395,7 @@ namespace nsoftware.InPayDirect {
         public void FireError(int errorCode, String description) {
             if (FdmsomaharetailErrorEvent == null) return;
             FdmsomaharetailErrorEventArgs e = new FdmsomaharetailErrorEventArgs();
-            e.Charset = obj.o();
+            e.Charset = obj.GetCharset();
             
             e._ErrorCode = errorCode;
             e._Description = description;
@@ -415,7 +415,7 @@ namespace nsoftware.InPayDirect {
                         FdmsomaharetailErrorEvent(this, e);
             }  catch (Exception ee) {
                 EngineException ge = new EngineException(ee, -1, "External application error: " + ee.Message);
-                obj.J(ge);
+                obj.ReportError(ge);
             }
         }
 
@@ -423,7 +423,7 @@ namespace nsoftware.InPayDirect {
         public void FireSSLServerAuthentication(byte[] certEncoded, String certSubject, String certIssuer, String status, bool[] accept) {
             if (FdmsomaharetailSSLServerAuthenticationEvent == null) return;
             FdmsomaharetailSSLServerAuthenticationEventArgs e = new FdmsomaharetailSSLServerAuthenticationEventArgs();
-            e.Charset = obj.o();
+            e.Charset = obj.GetCharset();
             
             e._CertEncodedB = certEncoded;
             e._CertSubject = certSubject;
@@ -453,7 +453,7 @@ namespace nsoftware.InPayDirect {
                     ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
-                obj.J(ge);
+                obj.ReportError(ge);
             }
             accept[0] = e._Accept;
         }
@@ -462,7 +462,7 @@ namespace nsoftware.InPayDirect {
         public void FireSSLStatus(String message) {
             if (FdmsomaharetailSSLStatusEvent == null) return;
             FdmsomaharetailSSLStatusEventArgs e = new FdmsomaharetailSSLStatusEventArgs();
-            e.Charset = obj.o();
+            e.Charset = obj.GetCharset();
             
             e._Message = message;
             try {
@@ -488,7 +488,7 @@ namespace nsoftware.InPayDirect {
                     ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
-                obj.J(ge);
+                obj.ReportError(ge);
             }
         }
 
@@ -496,7 +496,7 @@ namespace nsoftware.InPayDirect {
         public void FireStatus(String message) {
             if (FdmsomaharetailStatusEvent == null) return;
             FdmsomaharetailStatusEventArgs e = new FdmsomaharetailStatusEventArgs();
-            e.Charset = obj.o();
+            e.Charset = obj.GetCharset();
             
             e._Message = message;
             try {
@@ -522,7 +522,7 @@ namespace nsoftware.InPayDirect {
                     ee2._Description = ge.GetDescription();
                 	FdmsomaharetailErrorEvent(this, ee2);
                 }
-                obj.J(ge);
+                obj.ReportError(ge);
             }
         }
         
@@ -556,8 +556,8 @@ namespace nsoftware.InPayDirect {
         [Description("A set of properties related to proxy access.")]
         [Category("FDMSOmahaRetail")]
         public Proxy Proxy {
-            get { try { ProxyData ret = obj.LP(); return ret == null ? null : new Proxy(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.rE(value == null ? null : value.Unwrap()); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { ProxyData ret = obj.GetProxy(); return ret == null ? null : new Proxy(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetProxy(value == null ? null : value.Unwrap()); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
         
          [EditorBrowsable(EditorBrowsableState.Never)]
@@ -587,8 +587,8 @@ namespace nsoftware.InPayDirect {
         [Description("Instructs the component to unconditionally accept the server certificate that matches the supplied certificate.")]
         [Category("FDMSOmahaRetail")]
         public Certificate SSLAcceptServerCert {
-            get { try { CertificateData ret = obj.UE(); return ret == null ? null : new Certificate(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.Vj(value == null ? null : value.Unwrap()); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { CertificateData ret = obj.GetSSLAcceptServerCert(); return ret == null ? null : new Certificate(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetSSLAcceptServerCert(value == null ? null : value.Unwrap()); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
         
          [EditorBrowsable(EditorBrowsableState.Never)]
@@ -603,8 +603,8 @@ namespace nsoftware.InPayDirect {
         [Description("The certificate to be used during SSL negotiation.")]
         [Category("FDMSOmahaRetail")]
         public Certificate SSLCert {
-            get { try { CertificateData ret = obj.VH(); return ret == null ? null : new Certificate(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.VH(value == null ? null : value.Unwrap()); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { CertificateData ret = obj.GetSSLCert(); return ret == null ? null : new Certificate(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetSSLCert(value == null ? null : value.Unwrap()); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
         
          [EditorBrowsable(EditorBrowsableState.Never)]
@@ -619,7 +619,7 @@ namespace nsoftware.InPayDirect {
         [Description("The server certificate for the last established connection.")]
         [Category("FDMSOmahaRetail")]
         public Certificate SSLServerCert {
-            get { try { CertificateData ret = obj.Ui(); return ret == null ? null : new Certificate(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { CertificateData ret = obj.GetSSLServerCert(); return ret == null ? null : new Certificate(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
             
          [EditorBrowsable(EditorBrowsableState.Never)]
@@ -635,8 +635,8 @@ namespace nsoftware.InPayDirect {
         [Description("Identifies the merchant application to the Datawire System.")]
         [Category("FDMSOmahaRetail")]
         public String ApplicationId {
-            get { try { return ((IMerchantSettings)obj).E(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.u(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { return ((IMerchantSettings)obj).GetAppId(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetAppId(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
 
         // BatchNumber
@@ -687,8 +687,8 @@ namespace nsoftware.InPayDirect {
         [Description("Identifies the merchant to the Datawire System.")]
         [Category("FDMSOmahaRetail")]
         public String DatawireId {
-            get { try { return obj.Q(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.g(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { return obj.GetDeviceId(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetDeviceId(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
 
         // DebitCashBackAmount
@@ -805,8 +805,8 @@ namespace nsoftware.InPayDirect {
         [Description("The name of the local host or user-assigned IP interface through which connections are initiated or accepted.")]
         [Category("FDMSOmahaRetail")]
         public String LocalHost {
-            get { try { return obj.UX(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.FG(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { return obj.GetLocalHost(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetLocalHost(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
 
         // LocalPort
@@ -818,8 +818,8 @@ namespace nsoftware.InPayDirect {
         [Description("The TCP port in the local host where IPPort binds.")]
         [Category("FDMSOmahaRetail")]
         public int LocalPort {
-            get { try { return obj.UP(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.FK(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { return obj.GetLocalPort(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetLocalPort(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
 
         // MerchantNumber
@@ -831,8 +831,8 @@ namespace nsoftware.InPayDirect {
         [Description("A unique number used to identify the merchant within the FDMS systems.")]
         [Category("FDMSOmahaRetail")]
         public String MerchantNumber {
-            get { try { return ((IMerchantSettings)obj).u(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.W(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { return ((IMerchantSettings)obj).GetMerchantNumber(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetMerchantNumber(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
 
         // MerchantTerminalID
@@ -883,8 +883,8 @@ namespace nsoftware.InPayDirect {
         [Description("The address of the remote host.  Domain names are resolved to IP addresses.")]
         [Category("FDMSOmahaRetail")]
         public String RemoteHost {
-            get { try { return obj.UW(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.Fw(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { return obj.GetRemoteHost(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetRemoteHost(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
 
         // RemotePort
@@ -896,8 +896,8 @@ namespace nsoftware.InPayDirect {
         [Description("The TCP port in the remote host.")]
         [Category("FDMSOmahaRetail")]
         public int RemotePort {
-            get { try { return obj.UH(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.FH(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { return obj.GetRemotePort(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetRemotePort(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
 
         // ShipToZipCode
@@ -936,7 +936,7 @@ namespace nsoftware.InPayDirect {
         [Category("FDMSOmahaRetail")]
         public int Timeout {
             get { try { return ((ITimeoutSettings)obj).D(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.z(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetTimeout(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
 
         // TPPID
@@ -987,8 +987,8 @@ namespace nsoftware.InPayDirect {
         [Description("Location of the Datawire server to which transactions are sent.")]
         [Category("FDMSOmahaRetail")]
         public String URL {
-            get { try { return obj.LA(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
-            set { try { obj.rk(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { return obj.GetUrl(); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            set { try { obj.SetUrl(value); } catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
 
         // VisaIdentifier
@@ -1092,7 +1092,7 @@ namespace nsoftware.InPayDirect {
                 rtk_pass = true;
             }
             try {
-                 return obj.g(); 
+                 return obj.IsDebugTrace(); 
             }
             catch (EngineException ex) { 
                 throw new InPayDirectFdmsomaharetailException(ex); 

@@ -46,26 +46,26 @@ namespace nsoftware.InPayDirect {
     public Fdmsrcdebit(System.ComponentModel.IContainer container, string rtk) {
       if (container != null) {  container.Add(this); }
       try { syncObj = new object(); obj = new BillPaymentTransaction(this, syncObj);
-      ((IMerchantSettings)obj).setAppId("");
+      ((IMerchantSettings)obj).SetAppId("");
       obj.SetCashBack("");
-      obj.setDatawireId("");
+      obj.SetDeviceId("");
       obj.SetEmvData("");
       obj.ReadTransactionField("");
-      obj.setGroupId("");
+      obj.SetGroupId("");
       obj.SetIndustryType(0);
       obj.SetDebitKsn("");
       obj.SetTerminalCardCapabilityText("");
-      obj.setMerchantTerminalNumber("");
+      obj.SetTerminalId("");
       obj.SetOrderNumber("");
       obj.SetReferenceNumber("");
       obj.SetReversalKind(0);
       obj.SetReversalReason(0);
       obj.SetStan("");
-      obj.setTimeout(30);
+      obj.SetTimeout(30);
       obj.SetTppIdParts("");
       obj.SetTransactionAmount("");
       ((FdmsTransaction)obj).ReadTransactionField("");
-      obj.setURL("https://staging1.datawire.net/sd/");
+      obj.SetUrl("https://staging1.datawire.net/sd/");
       obj.SetVisaParts(""); } catch (EngineException) {  }
       if (IEngineAccess.IsLicenseVerified()) {
         rtk_pass = true;
@@ -334,7 +334,7 @@ namespace nsoftware.InPayDirect {
         return ((IEngineAccess)obj).GetSyncRoot();
       }
       set {
-        obj.setSyncRoot(value);
+        obj.SetSyncRoot(value);
       }
     }
     #endregion SyncObj
@@ -345,7 +345,7 @@ namespace nsoftware.InPayDirect {
     {
       if (m_OnConnected != null) {
         FdmsrcdebitConnectedEventArgs e = new FdmsrcdebitConnectedEventArgs();
-        e.Charset = obj.getCharset();
+        e.Charset = obj.GetCharset();
         e._StatusCode = statusCode;
         e._Description = description;
         try {
@@ -368,7 +368,7 @@ namespace nsoftware.InPayDirect {
             e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
-          obj.setException(ex2);
+          obj.ReportError(ex2);
         }
       }
     }
@@ -378,7 +378,7 @@ namespace nsoftware.InPayDirect {
     {
       if (m_OnDataPacketIn != null) {
         FdmsrcdebitDataPacketInEventArgs e = new FdmsrcdebitDataPacketInEventArgs();
-        e.Charset = obj.getCharset();
+        e.Charset = obj.GetCharset();
         e._DataPacketB = dataPacket;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -400,7 +400,7 @@ namespace nsoftware.InPayDirect {
             e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
-          obj.setException(ex2);
+          obj.ReportError(ex2);
         }
       }
     }
@@ -410,7 +410,7 @@ namespace nsoftware.InPayDirect {
     {
       if (m_OnDataPacketOut != null) {
         FdmsrcdebitDataPacketOutEventArgs e = new FdmsrcdebitDataPacketOutEventArgs();
-        e.Charset = obj.getCharset();
+        e.Charset = obj.GetCharset();
         e._DataPacketB = dataPacket;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -432,7 +432,7 @@ namespace nsoftware.InPayDirect {
             e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
-          obj.setException(ex2);
+          obj.ReportError(ex2);
         }
       }
     }
@@ -442,7 +442,7 @@ namespace nsoftware.InPayDirect {
     {
       if (m_OnDisconnected != null) {
         FdmsrcdebitDisconnectedEventArgs e = new FdmsrcdebitDisconnectedEventArgs();
-        e.Charset = obj.getCharset();
+        e.Charset = obj.GetCharset();
         e._StatusCode = statusCode;
         e._Description = description;
         try {
@@ -465,7 +465,7 @@ namespace nsoftware.InPayDirect {
             e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
-          obj.setException(ex2);
+          obj.ReportError(ex2);
         }
       }
     }
@@ -475,7 +475,7 @@ namespace nsoftware.InPayDirect {
     {
       if (m_OnError != null) {
         FdmsrcdebitErrorEventArgs e = new FdmsrcdebitErrorEventArgs();
-        e.Charset = obj.getCharset();
+        e.Charset = obj.GetCharset();
         e._ErrorCode = errorCode;
         e._Description = description;
         try {
@@ -491,7 +491,7 @@ namespace nsoftware.InPayDirect {
         }
         catch(System.Exception e2) {
           EngineException ex2 = new EngineException(e2, -1, "External application error: " + e2.Message);
-          obj.setException(ex2);
+          obj.ReportError(ex2);
         }
       }
     }
@@ -501,7 +501,7 @@ namespace nsoftware.InPayDirect {
     {
       if (m_OnSSLServerAuthentication != null) {
         FdmsrcdebitSSLServerAuthenticationEventArgs e = new FdmsrcdebitSSLServerAuthenticationEventArgs();
-        e.Charset = obj.getCharset();
+        e.Charset = obj.GetCharset();
         e._CertEncodedB = certEncoded;
         e._CertSubject = certSubject;
         e._CertIssuer = certIssuer;
@@ -527,7 +527,7 @@ namespace nsoftware.InPayDirect {
             e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
-          obj.setException(ex2);
+          obj.ReportError(ex2);
         }
         accept[0] = e._Accept;
       }
@@ -538,7 +538,7 @@ namespace nsoftware.InPayDirect {
     {
       if (m_OnSSLStatus != null) {
         FdmsrcdebitSSLStatusEventArgs e = new FdmsrcdebitSSLStatusEventArgs();
-        e.Charset = obj.getCharset();
+        e.Charset = obj.GetCharset();
         e._Message = message;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -560,7 +560,7 @@ namespace nsoftware.InPayDirect {
             e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
-          obj.setException(ex2);
+          obj.ReportError(ex2);
         }
       }
     }
@@ -570,7 +570,7 @@ namespace nsoftware.InPayDirect {
     {
       if (m_OnStatus != null) {
         FdmsrcdebitStatusEventArgs e = new FdmsrcdebitStatusEventArgs();
-        e.Charset = obj.getCharset();
+        e.Charset = obj.GetCharset();
         e._Message = message;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -592,7 +592,7 @@ namespace nsoftware.InPayDirect {
             e3._Description = ex2.GetDescription();
             m_OnError(this, e3);
           }
-          obj.setException(ex2);
+          obj.ReportError(ex2);
         }
       }
     }
@@ -634,7 +634,7 @@ namespace nsoftware.InPayDirect {
     public Proxy Proxy {
       get {
         try {
-          ProxyData val = obj.getProxy();
+          ProxyData val = obj.GetProxy();
           return val == null ? null : new Proxy(val);
         }
         catch(EngineException ex) {
@@ -643,7 +643,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.setProxy(value != null ? value.Unwrap() : null);
+          obj.SetProxy(value != null ? value.Unwrap() : null);
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -686,7 +686,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLAcceptServerCert {
       get {
         try {
-          CertificateData val = obj.getSSLAcceptServerCert();
+          CertificateData val = obj.GetSSLAcceptServerCert();
           return val == null ? null : new Certificate(val);
         }
         catch(EngineException ex) {
@@ -695,7 +695,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.setSSLAcceptServerCert(value != null ? value.Unwrap() : null);
+          obj.SetSSLAcceptServerCert(value != null ? value.Unwrap() : null);
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -716,7 +716,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLCert {
       get {
         try {
-          CertificateData val = obj.getSSLCert();
+          CertificateData val = obj.GetSSLCert();
           return val == null ? null : new Certificate(val);
         }
         catch(EngineException ex) {
@@ -725,7 +725,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.setSSLCert(value != null ? value.Unwrap() : null);
+          obj.SetSSLCert(value != null ? value.Unwrap() : null);
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -746,7 +746,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLServerCert {
       get {
         try {
-          CertificateData val = obj.getSSLServerCert();
+          CertificateData val = obj.GetSSLServerCert();
           return val == null ? null : new Certificate(val);
         }
         catch(EngineException ex) {
@@ -767,7 +767,7 @@ namespace nsoftware.InPayDirect {
     public string ApplicationId {
       get {
         try {
-          return obj.getAppId();
+          return obj.GetAppId();
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -775,7 +775,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          ((IMerchantSettings)obj).setAppId(value);
+          ((IMerchantSettings)obj).SetAppId(value);
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -813,7 +813,7 @@ namespace nsoftware.InPayDirect {
     public string DatawireId {
       get {
         try {
-          return obj.getDatawireId();
+          return obj.GetDeviceId();
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -821,7 +821,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.setDatawireId(value);
+          obj.SetDeviceId(value);
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -882,7 +882,7 @@ namespace nsoftware.InPayDirect {
     public string GroupId {
       get {
         try {
-          return ((IMerchantSettings)obj).getGroupId();
+          return ((IMerchantSettings)obj).GetGroupId();
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -890,7 +890,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.setGroupId(value);
+          obj.SetGroupId(value);
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -951,7 +951,7 @@ namespace nsoftware.InPayDirect {
     public string MerchantId {
       get {
         try {
-          return obj.getMerchantId();
+          return obj.GetMerchantId();
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -974,7 +974,7 @@ namespace nsoftware.InPayDirect {
     public string MerchantTerminalNumber {
       get {
         try {
-          return ((IMerchantSettings)obj).getMerchantTerminalNumber();
+          return ((IMerchantSettings)obj).GetTerminalId();
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -982,7 +982,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.setMerchantTerminalNumber(value);
+          obj.SetTerminalId(value);
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -1112,7 +1112,7 @@ namespace nsoftware.InPayDirect {
     public int Timeout {
       get {
         try {
-          return ((ITimeoutSettings)obj).getTimeout();
+          return ((ITimeoutSettings)obj).GetTimeout();
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -1120,7 +1120,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.setTimeout(value);
+          obj.SetTimeout(value);
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -1204,7 +1204,7 @@ namespace nsoftware.InPayDirect {
     public string URL {
       get {
         try {
-          return obj.getURL();
+          return obj.GetUrl();
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -1212,7 +1212,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.setURL(value);
+          obj.SetUrl(value);
         }
         catch(EngineException ex) {
           throw new InPayDirectFdmsrcdebitException(ex);
@@ -1315,7 +1315,7 @@ namespace nsoftware.InPayDirect {
       }
 
       try {
-        obj.interrupt();
+        obj.Interrupt();
       }
       catch(EngineException ex) {
         throw new InPayDirectFdmsrcdebitException(ex);

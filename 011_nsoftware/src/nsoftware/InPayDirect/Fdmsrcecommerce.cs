@@ -46,26 +46,26 @@ namespace nsoftware.InPayDirect {
         syncObj = new object();
         obj = new PaymentGateway.CreditTransaction3(this, syncObj);
 
-        ((PaymentGateway.IMerchantSettings)obj).u("");
+        ((PaymentGateway.IMerchantSettings)obj).SetAppId("");
         obj.SetBillingAddress("");
         obj.SetBillingPostalCode("");
-        obj.g("");
-        ((PaymentGateway.IMerchantSettings)obj).D("");
+        obj.SetDeviceId("");
+        ((PaymentGateway.IMerchantSettings)obj).SetGroupId("");
         obj.SetIndustryType2(0);
         obj.SetTerminalCardCapabilityText("");
         obj.ReadTransactionField("");
-        obj.t("");
+        obj.SetTerminalId("");
         obj.SetMerchantUrl("");
         obj.SetOrderNumber("");
         obj.SetReferenceNumber("");
         obj.SetReversalKind(0);
         obj.SetReversalReason(0);
         obj.SetStan("");
-        obj.z(30);
+        obj.SetTimeout(30);
         obj.SetTppIdParts("");
         obj.SetTransactionAmount("");
         ((PaymentGateway.FdmsTransaction)obj).ReadTransactionField("");
-        obj.rk("https://staging1.datawire.net/sd/");
+        obj.SetUrl("https://staging1.datawire.net/sd/");
         obj.SetVisaParts("");
       }
       catch (PaymentGateway.EngineException) {
@@ -214,14 +214,14 @@ namespace nsoftware.InPayDirect {
   public Proxy Proxy {
     get {
       try {
-        PaymentGateway.ProxyData data = obj.LP();
+        PaymentGateway.ProxyData data = obj.GetProxy();
         return data != null ? new Proxy(data) : null;
       }
       catch (PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
     }
     set {
       try {
-        obj.rE(value != null ? value.Unwrap() : null);
+        obj.SetProxy(value != null ? value.Unwrap() : null);
       }
       catch (PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
     }
@@ -260,14 +260,14 @@ namespace nsoftware.InPayDirect {
   public Certificate SSLAcceptServerCert {
     get {
       try {
-        PaymentGateway.CertificateData data = obj.UE();
+        PaymentGateway.CertificateData data = obj.GetSSLAcceptServerCert();
         return data != null ? new Certificate(data) : null;
       }
       catch (PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
     }
     set {
       try {
-        obj.Vj(value != null ? value.Unwrap() : null);
+        obj.SetSSLAcceptServerCert(value != null ? value.Unwrap() : null);
       }
       catch (PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
     }
@@ -286,14 +286,14 @@ namespace nsoftware.InPayDirect {
   public Certificate SSLCert {
     get {
       try {
-        PaymentGateway.CertificateData data = obj.VH();
+        PaymentGateway.CertificateData data = obj.GetSSLCert();
         return data != null ? new Certificate(data) : null;
       }
       catch (PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
     }
     set {
       try {
-        obj.VH(value != null ? value.Unwrap() : null);
+        obj.SetSSLCert(value != null ? value.Unwrap() : null);
       }
       catch (PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
     }
@@ -312,7 +312,7 @@ namespace nsoftware.InPayDirect {
   public Certificate SSLServerCert {
     get {
       try {
-        PaymentGateway.CertificateData data = obj.Ui();
+        PaymentGateway.CertificateData data = obj.GetSSLServerCert();
         return data != null ? new Certificate(data) : null;
       }
       catch (PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
@@ -330,11 +330,11 @@ namespace nsoftware.InPayDirect {
     [Description("Identifies the merchant application to the Datawire System.")]
     public string ApplicationId {
       get {
-        try { return obj.E();
+        try { return obj.GetAppId();
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
       set {
-        try { ((PaymentGateway.IMerchantSettings)obj).u(value);
+        try { ((PaymentGateway.IMerchantSettings)obj).SetAppId(value);
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
     }
@@ -375,11 +375,11 @@ namespace nsoftware.InPayDirect {
     [Description("Identifies the merchant to the Datawire System.")]
     public string DatawireId {
       get {
-        try { return obj.Q();
+        try { return obj.GetDeviceId();
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
       set {
-        try { obj.g(value);
+        try { obj.SetDeviceId(value);
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
     }
@@ -390,11 +390,11 @@ namespace nsoftware.InPayDirect {
     [Description("The Id assigned by FDMS to identify the merchant or group of merchants.")]
     public string GroupId {
       get {
-        try { return ((PaymentGateway.IMerchantSettings)obj).t();
+        try { return ((PaymentGateway.IMerchantSettings)obj).GetGroupId();
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
       set {
-        try { ((PaymentGateway.IMerchantSettings)obj).D(value);
+        try { ((PaymentGateway.IMerchantSettings)obj).SetGroupId(value);
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
     }
@@ -420,7 +420,7 @@ namespace nsoftware.InPayDirect {
     [Description("A unique Id used to identify the merchant within the FDMS and Datawire systems.")]
     public string MerchantId {
       get {
-        try { return obj.rt();
+        try { return obj.GetMerchantId();
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
       set {
@@ -450,11 +450,11 @@ namespace nsoftware.InPayDirect {
     [Description("Used to identify a unique terminal within a merchant location.")]
     public string MerchantTerminalNumber {
       get {
-        try { return ((PaymentGateway.IMerchantSettings)obj).W();
+        try { return ((PaymentGateway.IMerchantSettings)obj).GetTerminalId();
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
       set {
-        try { obj.t(value);
+        try { obj.SetTerminalId(value);
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
     }
@@ -559,7 +559,7 @@ namespace nsoftware.InPayDirect {
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
       set {
-        try { obj.z(value);
+        try { obj.SetTimeout(value);
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
     }
@@ -615,11 +615,11 @@ namespace nsoftware.InPayDirect {
     [Description("Location of the Datawire server to which transactions are sent.")]
     public string URL {
       get {
-        try { return obj.LA();
+        try { return obj.GetUrl();
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
       set {
-        try { obj.rk(value);
+        try { obj.SetUrl(value);
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
     }
@@ -671,14 +671,14 @@ namespace nsoftware.InPayDirect {
     [Description("Gets or sets an object that can be used to synchronize access to this component.")]
     public object SyncRoot {
       get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
-      set { obj.Vm(value); }
+      set { obj.SetSyncRoot(value); }
     }
 
   [EditorBrowsable(EditorBrowsableState.Never)]
   public void FireConnected(int statusCode, string description) {
     if (OnConnected != null) {
       FdmsrcecommerceConnectedEventArgs e = new FdmsrcecommerceConnectedEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
 
       e._StatusCode = statusCode;
       e._Description = description;
@@ -703,7 +703,7 @@ namespace nsoftware.InPayDirect {
           ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
-        obj.J(icee);
+        obj.ReportError(icee);
       }
 
     }
@@ -713,7 +713,7 @@ namespace nsoftware.InPayDirect {
   public void FireDataPacketIn(byte[] dataPacket) {
     if (OnDataPacketIn != null) {
       FdmsrcecommerceDataPacketInEventArgs e = new FdmsrcecommerceDataPacketInEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
 
       e._DataPacketB = dataPacket;
       try {
@@ -737,7 +737,7 @@ namespace nsoftware.InPayDirect {
           ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
-        obj.J(icee);
+        obj.ReportError(icee);
       }
 
     }
@@ -747,7 +747,7 @@ namespace nsoftware.InPayDirect {
   public void FireDataPacketOut(byte[] dataPacket) {
     if (OnDataPacketOut != null) {
       FdmsrcecommerceDataPacketOutEventArgs e = new FdmsrcecommerceDataPacketOutEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
 
       e._DataPacketB = dataPacket;
       try {
@@ -771,7 +771,7 @@ namespace nsoftware.InPayDirect {
           ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
-        obj.J(icee);
+        obj.ReportError(icee);
       }
 
     }
@@ -781,7 +781,7 @@ namespace nsoftware.InPayDirect {
   public void FireDisconnected(int statusCode, string description) {
     if (OnDisconnected != null) {
       FdmsrcecommerceDisconnectedEventArgs e = new FdmsrcecommerceDisconnectedEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
 
       e._StatusCode = statusCode;
       e._Description = description;
@@ -806,7 +806,7 @@ namespace nsoftware.InPayDirect {
           ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
-        obj.J(icee);
+        obj.ReportError(icee);
       }
 
     }
@@ -816,7 +816,7 @@ namespace nsoftware.InPayDirect {
   public void FireError(int errorCode, string description) {
     if (OnError != null) {
       FdmsrcecommerceErrorEventArgs e = new FdmsrcecommerceErrorEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
 
       e._ErrorCode = errorCode;
       e._Description = description;
@@ -835,7 +835,7 @@ namespace nsoftware.InPayDirect {
       } catch(Exception ie) {
         PaymentGateway.EngineException icee = new PaymentGateway.EngineException(ie, -1, "External application error: " + ie.Message);
 
-        obj.J(icee);
+        obj.ReportError(icee);
       }
 
     }
@@ -845,7 +845,7 @@ namespace nsoftware.InPayDirect {
   public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
     if (OnSSLServerAuthentication != null) {
       FdmsrcecommerceSSLServerAuthenticationEventArgs e = new FdmsrcecommerceSSLServerAuthenticationEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
 
       e._CertEncodedB = certEncoded;
       e._CertSubject = certSubject;
@@ -873,7 +873,7 @@ namespace nsoftware.InPayDirect {
           ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
-        obj.J(icee);
+        obj.ReportError(icee);
       }
 
       accept[0] = e._Accept;
@@ -884,7 +884,7 @@ namespace nsoftware.InPayDirect {
   public void FireSSLStatus(string message) {
     if (OnSSLStatus != null) {
       FdmsrcecommerceSSLStatusEventArgs e = new FdmsrcecommerceSSLStatusEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
 
       e._Message = message;
       try {
@@ -908,7 +908,7 @@ namespace nsoftware.InPayDirect {
           ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
-        obj.J(icee);
+        obj.ReportError(icee);
       }
 
     }
@@ -918,7 +918,7 @@ namespace nsoftware.InPayDirect {
   public void FireStatus(string message) {
     if (OnStatus != null) {
       FdmsrcecommerceStatusEventArgs e = new FdmsrcecommerceStatusEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
 
       e._Message = message;
       try {
@@ -942,7 +942,7 @@ namespace nsoftware.InPayDirect {
           ee._Description = icee.GetDescription();
           OnError(this, ee);
         }
-        obj.J(icee);
+        obj.ReportError(icee);
       }
 
     }
@@ -1019,7 +1019,7 @@ namespace nsoftware.InPayDirect {
           rtk_pass = true;
         }
 
-      try { obj.T(); }
+      try { obj.Interrupt(); }
       catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
     }
 

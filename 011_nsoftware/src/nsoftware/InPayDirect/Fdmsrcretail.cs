@@ -48,16 +48,16 @@ namespace nsoftware.InPayDirect {
 					container.Add(this);
 				syncObj = new object();
 				obj = new PinpadTransaction(this, syncObj);
-				((IMerchantSettings)obj).SetApplicationId("");
+				((IMerchantSettings)obj).SetAppId("");
 				obj.SetCashBack("");
 				obj.SetBillingAddress("");
 				obj.SetBillingPostalCode("");
-				obj.SetDatawireId("");
+				obj.SetDeviceId("");
 				obj.SetEmvData("");
 				obj.SetGroupId("");
 				obj.SetIndustryType3(0);
 				obj.SetTerminalCardCapabilityText("");
-				obj.SetMerchantTerminalNumber("");
+				obj.SetTerminalId("");
 				obj.SetOrderNumber("");
 				obj.SetReferenceNumber("");
 				obj.SetReversalKind(0);
@@ -232,7 +232,7 @@ namespace nsoftware.InPayDirect {
 		]
 		public object SyncRoot {
 			get { return ((IEngineAccess)obj).GetSyncRoot(); }
-			set { obj.SetSync(value); }
+			set { obj.SetSyncRoot(value); }
 		}
 
 		/// <summary>
@@ -265,7 +265,7 @@ namespace nsoftware.InPayDirect {
 					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
-				obj.RaiseError(ibc);
+				obj.ReportError(ibc);
 			}
 		}
 		#endregion
@@ -299,7 +299,7 @@ namespace nsoftware.InPayDirect {
 					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
-				obj.RaiseError(ibc);
+				obj.ReportError(ibc);
 			}
 		}
 		#endregion
@@ -333,7 +333,7 @@ namespace nsoftware.InPayDirect {
 					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
-				obj.RaiseError(ibc);
+				obj.ReportError(ibc);
 			}
 		}
 		#endregion
@@ -368,7 +368,7 @@ namespace nsoftware.InPayDirect {
 					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
-				obj.RaiseError(ibc);
+				obj.ReportError(ibc);
 			}
 		}
 		#endregion
@@ -397,7 +397,7 @@ namespace nsoftware.InPayDirect {
 			}
 			catch (Exception ex) {
 				EngineException ibc = new EngineException(ex, -1, "External application error: " + ex.Message);
-				obj.RaiseError(ibc);
+				obj.ReportError(ibc);
 			}
 		}
 		#endregion
@@ -435,7 +435,7 @@ namespace nsoftware.InPayDirect {
 					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
-				obj.RaiseError(ibc);
+				obj.ReportError(ibc);
 			}
 			accept[0] = e._Accept;
 		}
@@ -470,7 +470,7 @@ namespace nsoftware.InPayDirect {
 					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
-				obj.RaiseError(ibc);
+				obj.ReportError(ibc);
 			}
 		}
 		#endregion
@@ -504,7 +504,7 @@ namespace nsoftware.InPayDirect {
 					ee._Description = ibc.GetDescription();
 					OnError(this, ee);
 				}
-				obj.RaiseError(ibc);
+				obj.ReportError(ibc);
 			}
 		}
 		#endregion
@@ -694,7 +694,7 @@ namespace nsoftware.InPayDirect {
 			get
 			{
 				try {
-					CertificateData retobj = obj.GetAcceptServerCert();
+					CertificateData retobj = obj.GetSSLAcceptServerCert();
 					return retobj == null ? null : new Certificate(retobj);
 				}
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
@@ -702,7 +702,7 @@ namespace nsoftware.InPayDirect {
 			set
 			{
 				try {
-					obj.SetAcceptServerCert(value == null ? null : value.Unwrap());
+					obj.SetSSLAcceptServerCert(value == null ? null : value.Unwrap());
 				}
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
 			}
@@ -731,7 +731,7 @@ namespace nsoftware.InPayDirect {
 			get
 			{
 				try {
-					CertificateData retobj = obj.GetSslCert();
+					CertificateData retobj = obj.GetSSLCert();
 					return retobj == null ? null : new Certificate(retobj);
 				}
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
@@ -739,7 +739,7 @@ namespace nsoftware.InPayDirect {
 			set
 			{
 				try {
-					obj.SetSslCert(value == null ? null : value.Unwrap());
+					obj.SetSSLCert(value == null ? null : value.Unwrap());
 				}
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
 			}
@@ -768,7 +768,7 @@ namespace nsoftware.InPayDirect {
 			get
 			{
 				try {
-					CertificateData retobj = obj.GetServerCert();
+					CertificateData retobj = obj.GetSSLServerCert();
 					return retobj == null ? null : new Certificate(retobj);
 				}
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
@@ -796,12 +796,12 @@ namespace nsoftware.InPayDirect {
 		public string ApplicationId {
 			get {
 				try {
-					return obj.GetApplicationId();
+					return obj.GetAppId();
 				}
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
 			}
 			set {
-				try { ((IMerchantSettings)obj).SetApplicationId(value); }
+				try { ((IMerchantSettings)obj).SetAppId(value); }
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
 			}
 		}
@@ -896,12 +896,12 @@ namespace nsoftware.InPayDirect {
 		public string DatawireId {
 			get {
 				try {
-					return obj.GetDatawireId();
+					return obj.GetDeviceId();
 				}
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
 			}
 			set {
-				try { obj.SetDatawireId(value); }
+				try { obj.SetDeviceId(value); }
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
 			}
 		}
@@ -1021,12 +1021,12 @@ namespace nsoftware.InPayDirect {
 		public string MerchantTerminalNumber {
 			get {
 				try {
-					return ((IMerchantSettings)obj).GetMerchantTerminalNumber();
+					return ((IMerchantSettings)obj).GetTerminalId();
 				}
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
 			}
 			set {
-				try { obj.SetMerchantTerminalNumber(value); }
+				try { obj.SetTerminalId(value); }
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
 			}
 		}

@@ -72,14 +72,14 @@ namespace nsoftware.InPayDirect {
 			try {
 				syncObj = new object();
 				obj = new MerchantClient(this, syncObj);
-				obj.u(""); //ApplicationId
-				obj.g(""); //DatawireId
-				obj.GT(0); //FDMSPlatform
-				obj.W(""); //MerchantNumber
-				obj.t(""); //MerchantTerminalNumber
-				obj.z(30); //Timeout
+				obj.SetAppId(""); //ApplicationId
+				obj.SetDeviceId(""); //DatawireId
+				obj.SetPlatform(0); //FDMSPlatform
+				obj.SetMerchantNumber(""); //MerchantNumber
+				obj.SetTerminalId(""); //MerchantTerminalNumber
+				obj.SetTimeout(30); //Timeout
 				obj.ValidateClientRef(""); //TransactionNumber
-				obj.rk("https://support.datawire.net/production_expresso/SRS.do"); //URL
+				obj.SetUrl("https://support.datawire.net/production_expresso/SRS.do"); //URL
 			}
 			catch (EngineException enar){
 			}
@@ -233,7 +233,7 @@ namespace nsoftware.InPayDirect {
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public object SyncRoot {
 			get { return ((IEngineAccess)obj).GetSyncRoot(); }
-			set { obj.Vm(value); }
+			set { obj.SetSyncRoot(value); }
 		}
 
 
@@ -241,7 +241,7 @@ namespace nsoftware.InPayDirect {
 		public void FireConnected(int statusCode, string description) {
 			if (OnConnected != null) {
 				FdmsregisterConnectedEventArgs e = new FdmsregisterConnectedEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._StatusCode = statusCode;
 				e._Description = description;
 				try
@@ -268,7 +268,7 @@ namespace nsoftware.InPayDirect {
 						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
-					obj.J(chq);
+					obj.ReportError(chq);
 				}
 			}
 		}
@@ -277,7 +277,7 @@ namespace nsoftware.InPayDirect {
 		public void FireDisconnected(int statusCode, string description) {
 			if (OnDisconnected != null) {
 				FdmsregisterDisconnectedEventArgs e = new FdmsregisterDisconnectedEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._StatusCode = statusCode;
 				e._Description = description;
 				try
@@ -304,7 +304,7 @@ namespace nsoftware.InPayDirect {
 						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
-					obj.J(chq);
+					obj.ReportError(chq);
 				}
 			}
 		}
@@ -313,7 +313,7 @@ namespace nsoftware.InPayDirect {
 		public void FireError(int errorCode, string description) {
 			if (OnError != null) {
 				FdmsregisterErrorEventArgs e = new FdmsregisterErrorEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._ErrorCode = errorCode;
 				e._Description = description;
 				try
@@ -334,7 +334,7 @@ namespace nsoftware.InPayDirect {
 				catch (Exception enar)
 				{
 					EngineException chq = new EngineException(enar, -1, "External application error: " + enar.Message);
-					obj.J(chq);
+					obj.ReportError(chq);
 				}
 			}
 		}
@@ -343,7 +343,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 			if (OnSSLServerAuthentication != null) {
 				FdmsregisterSSLServerAuthenticationEventArgs e = new FdmsregisterSSLServerAuthenticationEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._CertEncodedB = certEncoded;
 				e._CertSubject = certSubject;
 				e._CertIssuer = certIssuer;
@@ -373,7 +373,7 @@ namespace nsoftware.InPayDirect {
 						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
-					obj.J(chq);
+					obj.ReportError(chq);
 				}
 				accept[0] = e._Accept;
 			}
@@ -383,7 +383,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLStatus(string message) {
 			if (OnSSLStatus != null) {
 				FdmsregisterSSLStatusEventArgs e = new FdmsregisterSSLStatusEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;
 				try
 				{
@@ -409,7 +409,7 @@ namespace nsoftware.InPayDirect {
 						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
-					obj.J(chq);
+					obj.ReportError(chq);
 				}
 			}
 		}
@@ -418,7 +418,7 @@ namespace nsoftware.InPayDirect {
 		public void FireStatus(string message) {
 			if (OnStatus != null) {
 				FdmsregisterStatusEventArgs e = new FdmsregisterStatusEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;
 				try
 				{
@@ -444,7 +444,7 @@ namespace nsoftware.InPayDirect {
 						errorEventArgs._Description = chq.GetDescription();
 						OnError(this, errorEventArgs);
 					}
-					obj.J(chq);
+					obj.ReportError(chq);
 				}
 			}
 		}
@@ -468,7 +468,7 @@ namespace nsoftware.InPayDirect {
 		public Proxy Proxy {
 			get {
 				try {
-					ProxyData _ret = obj.LP();
+					ProxyData _ret = obj.GetProxy();
 					return _ret==null ? null : new Proxy(_ret);
 				}
 				catch (EngineException exception) {
@@ -478,11 +478,11 @@ namespace nsoftware.InPayDirect {
 			set {
 				try {
 					if (value==null) {
-						obj.rE(null);
+						obj.SetProxy(null);
 						return;
 					}
 					else {
-						obj.rE(value.Unwrap());
+						obj.SetProxy(value.Unwrap());
 					}
 				}
 				catch (EngineException exception) {
@@ -507,7 +507,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					CertificateData _ret = obj.UE();
+					CertificateData _ret = obj.GetSSLAcceptServerCert();
 					return _ret==null ? null : new Certificate(_ret);
 				}
 				catch (EngineException exception) {
@@ -517,11 +517,11 @@ namespace nsoftware.InPayDirect {
 			set {
 				try {
 					if (value==null) {
-						obj.Vj(null);
+						obj.SetSSLAcceptServerCert(null);
 						return;
 					}
 					else {
-						obj.Vj(value.Unwrap());
+						obj.SetSSLAcceptServerCert(value.Unwrap());
 					}
 				}
 				catch (EngineException exception) {
@@ -557,7 +557,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLCert {
 			get {
 				try {
-					CertificateData _ret = obj.VH();
+					CertificateData _ret = obj.GetSSLCert();
 					return _ret==null ? null : new Certificate(_ret);
 				}
 				catch (EngineException exception) {
@@ -567,11 +567,11 @@ namespace nsoftware.InPayDirect {
 			set {
 				try {
 					if (value==null) {
-						obj.VH(null);
+						obj.SetSSLCert(null);
 						return;
 					}
 					else {
-						obj.VH(value.Unwrap());
+						obj.SetSSLCert(value.Unwrap());
 					}
 				}
 				catch (EngineException exception) {
@@ -604,7 +604,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLServerCert {
 			get {
 				try {
-					CertificateData _ret = obj.Ui();
+					CertificateData _ret = obj.GetSSLServerCert();
 					return _ret==null ? null : new Certificate(_ret);
 				}
 				catch (EngineException exception) {
@@ -631,7 +631,7 @@ namespace nsoftware.InPayDirect {
 		public string ApplicationId {
 			get {
 				try {
-					return ((IMerchantSettings)obj).E();
+					return ((IMerchantSettings)obj).GetAppId();
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -639,7 +639,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.u(value);
+					obj.SetAppId(value);
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -716,7 +716,7 @@ namespace nsoftware.InPayDirect {
 		public string DatawireId {
 			get {
 				try {
-					return obj.Q();
+					return obj.GetDeviceId();
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -724,7 +724,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.g(value);
+					obj.SetDeviceId(value);
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -742,7 +742,7 @@ namespace nsoftware.InPayDirect {
 		public string DatawireReturnCode {
 			get {
 				try {
-					return obj.M();
+					return obj.GetReturnStatus();
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -793,7 +793,7 @@ namespace nsoftware.InPayDirect {
 		public FdmsregisterFDMSPlatforms FDMSPlatform {
 			get {
 				try {
-					return (FdmsregisterFDMSPlatforms) obj.f();
+					return (FdmsregisterFDMSPlatforms) obj.GetPlatform();
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -801,7 +801,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.GT((int)value);
+					obj.SetPlatform((int)value);
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -825,7 +825,7 @@ namespace nsoftware.InPayDirect {
 		public string MerchantNumber {
 			get {
 				try {
-					return obj.u();
+					return obj.GetMerchantNumber();
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -833,7 +833,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.W(value);
+					obj.SetMerchantNumber(value);
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -857,7 +857,7 @@ namespace nsoftware.InPayDirect {
 		public string MerchantTerminalNumber {
 			get {
 				try {
-					return ((IMerchantSettings)obj).W();
+					return ((IMerchantSettings)obj).GetTerminalId();
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -865,7 +865,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.t(value);
+					obj.SetTerminalId(value);
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -998,7 +998,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.z(value);
+					obj.SetTimeout(value);
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -1044,7 +1044,7 @@ namespace nsoftware.InPayDirect {
 		public string URL {
 			get {
 				try {
-					return obj.LA();
+					return obj.GetUrl();
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -1052,7 +1052,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.rk(value);
+					obj.SetUrl(value);
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);
@@ -1119,7 +1119,7 @@ namespace nsoftware.InPayDirect {
 				rtk_pass = true;
 			}
 			try {
-				obj.T();
+				obj.Interrupt();
 			}
 			catch (EngineException exception) {
 				throw new InPayDirectFdmsregisterException(exception);

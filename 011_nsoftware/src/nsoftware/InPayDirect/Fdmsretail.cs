@@ -39,19 +39,19 @@ namespace nsoftware.InPayDirect {
 				{
 					syncObj = new object();
 					obj = new PaymentGateway.DirectMarketingTransaction(this, syncObj);
-					((PaymentGateway.IMerchantSettings)obj).u("");
+					((PaymentGateway.IMerchantSettings)obj).SetAppId("");
 					obj.SetTrack1Data("");
 					obj.SetTrack2Data("");
-					((PaymentGateway.IMerchantSettings)obj).g("");
-					obj.ValidateFdmsPlatform(0);
+					((PaymentGateway.IMerchantSettings)obj).SetDeviceId("");
+					obj.SetPlatform(0);
 					obj.SetIndustryType(1);
-					((PaymentGateway.IMerchantSettings)obj).W("");
-					obj.t("");
-					obj.z(30);
+					((PaymentGateway.IMerchantSettings)obj).SetMerchantNumber("");
+					obj.SetTerminalId("");
+					obj.SetTimeout(30);
 					obj.SetThirdPartyIds("YOUR_TPPID");
 					obj.SetTransactionAmount("");
 					obj.ReadTransactionField("");
-					obj.rk("https://staging1.datawire.net/sd/");
+					obj.SetUrl("https://staging1.datawire.net/sd/");
 					obj.SetProcessingFlagIds("");
 				}
 			} catch (PaymentGateway.EngineException) {
@@ -223,7 +223,7 @@ namespace nsoftware.InPayDirect {
 		[System.ComponentModel.DesignerSerializationVisibilityAttribute(System.ComponentModel.DesignerSerializationVisibility.Hidden)]
 		public object SyncRoot {
 			get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
-			set { obj.Vm(value); }
+			set { obj.SetSyncRoot(value); }
 		}
 
 
@@ -231,7 +231,7 @@ namespace nsoftware.InPayDirect {
 		public void FireConnected(int statusCode, string description) {
 			if (connectedHandler != null) {
 				FdmsretailConnectedEventArgs args = new FdmsretailConnectedEventArgs();
-				args.Charset = obj.o();
+				args.Charset = obj.GetCharset();
 				args._StatusCode = statusCode;
 				args._Description = description;
 				try{
@@ -254,7 +254,7 @@ namespace nsoftware.InPayDirect {
 						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
-					obj.J(e2);
+					obj.ReportError(e2);
 				}
 			}
 		}
@@ -263,7 +263,7 @@ namespace nsoftware.InPayDirect {
 		public void FireDisconnected(int statusCode, string description) {
 			if (disconnectedHandler != null) {
 				FdmsretailDisconnectedEventArgs args = new FdmsretailDisconnectedEventArgs();
-				args.Charset = obj.o();
+				args.Charset = obj.GetCharset();
 				args._StatusCode = statusCode;
 				args._Description = description;
 				try{
@@ -286,7 +286,7 @@ namespace nsoftware.InPayDirect {
 						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
-					obj.J(e2);
+					obj.ReportError(e2);
 				}
 			}
 		}
@@ -295,7 +295,7 @@ namespace nsoftware.InPayDirect {
 		public void FireError(int errorCode, string description) {
 			if (errorHandler != null) {
 				FdmsretailErrorEventArgs args = new FdmsretailErrorEventArgs();
-				args.Charset = obj.o();
+				args.Charset = obj.GetCharset();
 				args._ErrorCode = errorCode;
 				args._Description = description;
 				try{
@@ -312,7 +312,7 @@ namespace nsoftware.InPayDirect {
 					}
 				} catch (Exception e) {
 					PaymentGateway.EngineException e2 = new PaymentGateway.EngineException(e, -1, "External application error: " + e.Message);
-					obj.J(e2);
+					obj.ReportError(e2);
 				}
 			}
 		}
@@ -321,7 +321,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 			if (sslServerAuthenticationHandler != null) {
 				FdmsretailSSLServerAuthenticationEventArgs args = new FdmsretailSSLServerAuthenticationEventArgs();
-				args.Charset = obj.o();
+				args.Charset = obj.GetCharset();
 				args._CertEncodedB = certEncoded;
 				args._CertSubject = certSubject;
 				args._CertIssuer = certIssuer;
@@ -347,7 +347,7 @@ namespace nsoftware.InPayDirect {
 						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
-					obj.J(e2);
+					obj.ReportError(e2);
 				}
 				accept[0] = args._Accept;
 			}
@@ -357,7 +357,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLStatus(string message) {
 			if (sslStatusHandler != null) {
 				FdmsretailSSLStatusEventArgs args = new FdmsretailSSLStatusEventArgs();
-				args.Charset = obj.o();
+				args.Charset = obj.GetCharset();
 				args._Message = message;
 				try{
 					{
@@ -379,7 +379,7 @@ namespace nsoftware.InPayDirect {
 						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
-					obj.J(e2);
+					obj.ReportError(e2);
 				}
 			}
 		}
@@ -388,7 +388,7 @@ namespace nsoftware.InPayDirect {
 		public void FireStatus(string message) {
 			if (statusHandler != null) {
 				FdmsretailStatusEventArgs args = new FdmsretailStatusEventArgs();
-				args.Charset = obj.o();
+				args.Charset = obj.GetCharset();
 				args._Message = message;
 				try{
 					{
@@ -410,7 +410,7 @@ namespace nsoftware.InPayDirect {
 						args2._Description = e2.GetDescription();
 						errorHandler(this, args2);
 					}
-					obj.J(e2);
+					obj.ReportError(e2);
 				}
 			}
 		}
@@ -446,8 +446,8 @@ namespace nsoftware.InPayDirect {
 		[System.ComponentModel.Category("FDMSRetail")]
 		[System.ComponentModel.Description("A set of properties related to proxy access.")]
 		public Proxy Proxy {
-			get { try { PaymentGateway.ProxyData proxy = obj.LP();  return proxy != null ? new Proxy(proxy) : null; } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-			set { try { obj.rE(value == null ? null : value.Unwrap()); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+			get { try { PaymentGateway.ProxyData proxy = obj.GetProxy();  return proxy != null ? new Proxy(proxy) : null; } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+			set { try { obj.SetProxy(value == null ? null : value.Unwrap()); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		bool ShouldSerializeProxy() { return this.Proxy != null; }
@@ -475,8 +475,8 @@ namespace nsoftware.InPayDirect {
 		[System.ComponentModel.Description("Instructs the component to unconditionally accept the server certificate that matches the supplied certificate.")]
 		[System.ComponentModel.Editor(typeof(CertificateUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		public Certificate SSLAcceptServerCert {
-			get { try { PaymentGateway.CertificateData cert = obj.UE();  return cert != null ? new Certificate(cert) : null; } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-			set { try { obj.Vj(value == null ? null : value.Unwrap()); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+			get { try { PaymentGateway.CertificateData cert = obj.GetSSLAcceptServerCert();  return cert != null ? new Certificate(cert) : null; } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+			set { try { obj.SetSSLAcceptServerCert(value == null ? null : value.Unwrap()); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		bool ShouldSerializeSSLAcceptServerCert() { return SSLAcceptServerCert != null; }
@@ -490,8 +490,8 @@ namespace nsoftware.InPayDirect {
 		[System.ComponentModel.Description("The certificate to be used during SSL negotiation.")]
 		[System.ComponentModel.Editor(typeof(CertificateUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		public Certificate SSLCert {
-			get { try { PaymentGateway.CertificateData cert = obj.VH();  return cert != null ? new Certificate(cert) : null; } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-			set { try { obj.VH(value == null ? null : value.Unwrap()); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+			get { try { PaymentGateway.CertificateData cert = obj.GetSSLCert();  return cert != null ? new Certificate(cert) : null; } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+			set { try { obj.SetSSLCert(value == null ? null : value.Unwrap()); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		bool ShouldSerializeSSLCert() { return SSLCert != null; }
@@ -505,7 +505,7 @@ namespace nsoftware.InPayDirect {
 		[System.ComponentModel.Category("FDMSRetail")]
 		[System.ComponentModel.Description("The server certificate for the last established connection.")]
 		public Certificate SSLServerCert {
-			get { try { PaymentGateway.CertificateData cert = obj.Ui();  return cert != null ? new Certificate(cert) : null; } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+			get { try { PaymentGateway.CertificateData cert = obj.GetSSLServerCert();  return cert != null ? new Certificate(cert) : null; } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		bool ShouldSerializeSSLServerCert() { return false; }
@@ -525,8 +525,8 @@ namespace nsoftware.InPayDirect {
 			[System.ComponentModel.Description("Identifies the merchant application to the Datawire System.")]
 			[System.ComponentModel.DefaultValue("YOUR_APPLICATION_ID")]
 			public string ApplicationId {
-				get { try { return ((PaymentGateway.IMerchantSettings)obj).E(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-				set { try { ((PaymentGateway.IMerchantSettings)obj).u(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				get { try { return ((PaymentGateway.IMerchantSettings)obj).GetAppId(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				set { try { ((PaymentGateway.IMerchantSettings)obj).SetAppId(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 			}
 
 			/// <summary>
@@ -561,8 +561,8 @@ namespace nsoftware.InPayDirect {
 			[System.ComponentModel.Description("Identifies the merchant to the Datawire System.")]
 			[System.ComponentModel.DefaultValue("")]
 			public string DatawireId {
-				get { try { return obj.Q(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-				set { try { ((PaymentGateway.IMerchantSettings)obj).g(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				get { try { return obj.GetDeviceId(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				set { try { ((PaymentGateway.IMerchantSettings)obj).SetDeviceId(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 			}
 
 			/// <summary>
@@ -573,8 +573,8 @@ namespace nsoftware.InPayDirect {
 			[System.ComponentModel.Description("Specifies the FDMS platform that the transactions will be processed on.")]
 			[System.ComponentModel.DefaultValue(FdmsretailFDMSPlatforms.fpNorth)]
 			public FdmsretailFDMSPlatforms FDMSPlatform {
-				get { try { return (FdmsretailFDMSPlatforms)obj.f(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-				set { try { obj.ValidateFdmsPlatform((int)value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				get { try { return (FdmsretailFDMSPlatforms)obj.GetPlatform(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				set { try { obj.SetPlatform((int)value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 			}
 
 			/// <summary>
@@ -597,8 +597,8 @@ namespace nsoftware.InPayDirect {
 			[System.ComponentModel.Description("A unique number used to identify the merchant within the FDMS and Datawire systems.")]
 			[System.ComponentModel.DefaultValue("")]
 			public string MerchantNumber {
-				get { try { return obj.u(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-				set { try { ((PaymentGateway.IMerchantSettings)obj).W(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				get { try { return obj.GetMerchantNumber(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				set { try { ((PaymentGateway.IMerchantSettings)obj).SetMerchantNumber(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 			}
 
 			/// <summary>
@@ -609,8 +609,8 @@ namespace nsoftware.InPayDirect {
 			[System.ComponentModel.Description("Used to identify a unique terminal within a merchant location.")]
 			[System.ComponentModel.DefaultValue("")]
 			public string MerchantTerminalNumber {
-				get { try { return ((PaymentGateway.IMerchantSettings)obj).W(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-				set { try { obj.t(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				get { try { return ((PaymentGateway.IMerchantSettings)obj).GetTerminalId(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				set { try { obj.SetTerminalId(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 			}
 
 			/// <summary>
@@ -622,7 +622,7 @@ namespace nsoftware.InPayDirect {
 			[System.ComponentModel.DefaultValue(30)]
 			public int Timeout {
 				get { try { return ((PaymentGateway.ITimeoutSettings)obj).D(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-				set { try { obj.z(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				set { try { obj.SetTimeout(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 			}
 
 			/// <summary>
@@ -669,8 +669,8 @@ namespace nsoftware.InPayDirect {
 			[System.ComponentModel.Description("Location of the Datawire server to which transactions are sent.")]
 			[System.ComponentModel.DefaultValue("https://staging1.datawire.net/sd/")]
 			public string URL {
-				get { try { return obj.LA(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
-				set { try { obj.rk(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				get { try { return obj.GetUrl(); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
+				set { try { obj.SetUrl(value); } catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); } }
 			}
 
 			/// <summary>
@@ -753,7 +753,7 @@ namespace nsoftware.InPayDirect {
 				rtk_pass = true;
 			}
 			try {
-				obj.T();
+				obj.Interrupt();
 			} catch(PaymentGateway.EngineException e) { throw new InPayDirectFdmsretailException(e); }
 		}
 

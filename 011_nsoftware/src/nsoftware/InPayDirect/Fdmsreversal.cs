@@ -60,22 +60,22 @@ namespace nsoftware.InPayDirect {
 				syncObj = new Object();
 
 				obj = new CardTransaction2(this, syncObj);
-				obj.u(""); // ApplicationId
+				obj.SetAppId(""); // ApplicationId
 				obj.IsValidAccountNumber(""); // ApprovalCode
 				obj.SetAuthorizedAmount(""); // AuthorizedAmount
-				((IMerchantSettings)obj).g(""); // DatawireId
+				((IMerchantSettings)obj).SetDeviceId(""); // DatawireId
 				obj.SetDirectMarketingType(0); // DirectMarketingType
-				obj.ValidateFdmsPlatform(0); // FDMSPlatform
+				obj.SetPlatform(0); // FDMSPlatform
 				obj.SetHealthCare(false); // HealthCare
 				obj.SetIndustryType(1); // IndustryType
-				obj.W(""); // MerchantNumber
-				obj.t(""); // MerchantTerminalNumber
+				obj.SetMerchantNumber(""); // MerchantNumber
+				obj.SetTerminalId(""); // MerchantTerminalNumber
 				obj.SetTransactionType(""); // ReturnedACI
 				obj.SetSettlementAmount(""); // SettlementAmount
-				obj.z(30); // Timeout
+				obj.SetTimeout(30); // Timeout
 				obj.SetCardNumber(""); // TransactionId
 				obj.ReadTransactionField(""); // TransactionNumber
-				obj.rk("https://staging1.datawire.net/sd/"); // URL
+				obj.SetUrl("https://staging1.datawire.net/sd/"); // URL
 				obj.SetExpirationDate(""); // ValidationCode
 			} catch (EngineException) {}
 
@@ -245,7 +245,7 @@ namespace nsoftware.InPayDirect {
 		[Description("Gets or sets an object that can be used to synchronize access to this component.")]
 		public Object SyncRoot {
 			get { return (Object)(((PaymentGateway.IEngineAccess)obj).GetSyncRoot()); }
-			set { obj.Vm(value); }
+			set { obj.SetSyncRoot(value); }
 		}
 
 		///<summary>Fires the OnConnected event.</summary>
@@ -253,7 +253,7 @@ namespace nsoftware.InPayDirect {
 		public void FireConnected(int statusCode, string description) {
 			if (OnConnected != null) {
 				FdmsreversalConnectedEventArgs e = new FdmsreversalConnectedEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._StatusCode = statusCode;
 				e._Description = description;
 
@@ -268,7 +268,7 @@ namespace nsoftware.InPayDirect {
 						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
-					obj.J(engineError);
+					obj.ReportError(engineError);
 				}
 			}
 		}
@@ -278,7 +278,7 @@ namespace nsoftware.InPayDirect {
 		public void FireDisconnected(int statusCode, string description) {
 			if (OnDisconnected != null) {
 				FdmsreversalDisconnectedEventArgs e = new FdmsreversalDisconnectedEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._StatusCode = statusCode;
 				e._Description = description;
 
@@ -293,7 +293,7 @@ namespace nsoftware.InPayDirect {
 						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
-					obj.J(engineError);
+					obj.ReportError(engineError);
 				}
 			}
 		}
@@ -303,7 +303,7 @@ namespace nsoftware.InPayDirect {
 		public void FireError(int errorCode, string description) {
 			if (OnError != null) {
 				FdmsreversalErrorEventArgs e = new FdmsreversalErrorEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._ErrorCode = errorCode;
 				e._Description = description;
 
@@ -312,7 +312,7 @@ namespace nsoftware.InPayDirect {
 				}
 				catch (Exception ex) {
 					PaymentGateway.EngineException engineError = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
-					obj.J(engineError);
+					obj.ReportError(engineError);
 				}
 			}
 		}
@@ -322,7 +322,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 			if (OnSSLServerAuthentication != null) {
 				FdmsreversalSSLServerAuthenticationEventArgs e = new FdmsreversalSSLServerAuthenticationEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._CertEncodedB = certEncoded;
 				e._CertSubject = certSubject;
 				e._CertIssuer = certIssuer;
@@ -340,7 +340,7 @@ namespace nsoftware.InPayDirect {
 						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
-					obj.J(engineError);
+					obj.ReportError(engineError);
 				}
 				accept[0] = e._Accept;
 
@@ -352,7 +352,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLStatus(string message) {
 			if (OnSSLStatus != null) {
 				FdmsreversalSSLStatusEventArgs e = new FdmsreversalSSLStatusEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;
 
 				try {
@@ -366,7 +366,7 @@ namespace nsoftware.InPayDirect {
 						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
-					obj.J(engineError);
+					obj.ReportError(engineError);
 				}
 			}
 		}
@@ -376,7 +376,7 @@ namespace nsoftware.InPayDirect {
 		public void FireStatus(string message) {
 			if (OnStatus != null) {
 				FdmsreversalStatusEventArgs e = new FdmsreversalStatusEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;
 
 				try {
@@ -390,7 +390,7 @@ namespace nsoftware.InPayDirect {
 						ee._Description = engineError.GetDescription();
 						OnError(this, ee);
 					}
-					obj.J(engineError);
+					obj.ReportError(engineError);
 				}
 			}
 		}
@@ -403,7 +403,7 @@ namespace nsoftware.InPayDirect {
 		public CCCard Card {
 			get {
 				try {
-					PaymentGateway.CardData2 ret = (PaymentGateway.CardData2) obj.u();
+					PaymentGateway.CardData2 ret = (PaymentGateway.CardData2) obj.GetMerchantNumber();
 					return ret == null ? null : new CCCard(ret); 
 				}
 				catch (PaymentGateway.EngineException e) {
@@ -412,7 +412,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.I((PaymentGateway.CardData2) ((value == null) ? null : value.Unwrap())); 
+					obj.SetCard((PaymentGateway.CardData2) ((value == null) ? null : value.Unwrap())); 
 				}
 				catch (PaymentGateway.EngineException ex) {
 					throw new nsoftware.InPayDirect.InPayDirectFdmsreversalException(ex);
@@ -440,7 +440,7 @@ namespace nsoftware.InPayDirect {
 		public Proxy Proxy {
 			get {
 				try {
-					PaymentGateway.ProxyData ret = (PaymentGateway.ProxyData) obj.LP();
+					PaymentGateway.ProxyData ret = (PaymentGateway.ProxyData) obj.GetProxy();
 					return ret == null ? null : new Proxy(ret); 
 				}
 				catch (PaymentGateway.EngineException e) {
@@ -449,7 +449,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.rE((PaymentGateway.ProxyData) ((value == null) ? null : value.Unwrap())); 
+					obj.SetProxy((PaymentGateway.ProxyData) ((value == null) ? null : value.Unwrap())); 
 				}
 				catch (PaymentGateway.EngineException ex) {
 					throw new nsoftware.InPayDirect.InPayDirectFdmsreversalException(ex);
@@ -498,7 +498,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					CertificateData ret = (CertificateData) obj.UE();
+					CertificateData ret = (CertificateData) obj.GetSSLAcceptServerCert();
 					return ret == null ? null : new Certificate(ret); 
 				}
 				catch (PaymentGateway.EngineException e) {
@@ -507,7 +507,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.Vj((CertificateData) ((value == null) ? null : value.Unwrap())); 
+					obj.SetSSLAcceptServerCert((CertificateData) ((value == null) ? null : value.Unwrap())); 
 				}
 				catch (PaymentGateway.EngineException ex) {
 					throw new nsoftware.InPayDirect.InPayDirectFdmsreversalException(ex);
@@ -534,7 +534,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLCert {
 			get {
 				try {
-					CertificateData ret = (CertificateData) obj.VH();
+					CertificateData ret = (CertificateData) obj.GetSSLCert();
 					return ret == null ? null : new Certificate(ret); 
 				}
 				catch (PaymentGateway.EngineException e) {
@@ -543,7 +543,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.VH((CertificateData) ((value == null) ? null : value.Unwrap())); 
+					obj.SetSSLCert((CertificateData) ((value == null) ? null : value.Unwrap())); 
 				}
 				catch (PaymentGateway.EngineException ex) {
 					throw new nsoftware.InPayDirect.InPayDirectFdmsreversalException(ex);
@@ -571,7 +571,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLServerCert {
 			get {
 				try {
-					CertificateData ret = (CertificateData) obj.Ui();
+					CertificateData ret = (CertificateData) obj.GetSSLServerCert();
 					return ret == null ? null : new Certificate(ret); 
 				}
 				catch (PaymentGateway.EngineException e) {
@@ -594,11 +594,11 @@ namespace nsoftware.InPayDirect {
 		[Description("Identifies the merchant application to the Datawire System.")]
 		public string ApplicationId {
 			get {
-				try { return ((IMerchantSettings)obj).E(); }
+				try { return ((IMerchantSettings)obj).GetAppId(); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 			set {
-				try { obj.u(value); }
+				try { obj.SetAppId(value); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 		}
@@ -648,11 +648,11 @@ namespace nsoftware.InPayDirect {
 		[Description("Identifies the merchant to the Datawire System.")]
 		public string DatawireId {
 			get {
-				try { return ((IMerchantSettings)obj).Q(); }
+				try { return ((IMerchantSettings)obj).GetDeviceId(); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 			set {
-				try { ((IMerchantSettings)obj).g(value); }
+				try { ((IMerchantSettings)obj).SetDeviceId(value); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 		}
@@ -687,11 +687,11 @@ namespace nsoftware.InPayDirect {
 		[Description("Specifies the FDMS platform that the transactions will be processed on.")]
 		public FdmsreversalFDMSPlatforms FDMSPlatform {
 			get {
-				try { return (FdmsreversalFDMSPlatforms)(((CardTransaction2)obj).f()); }
+				try { return (FdmsreversalFDMSPlatforms)(((CardTransaction2)obj).GetPlatform()); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 			set {
-				try { obj.ValidateFdmsPlatform((int)value); }
+				try { obj.SetPlatform((int)value); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 		}
@@ -741,11 +741,11 @@ namespace nsoftware.InPayDirect {
 		[Description("A unique number used to identify the merchant within the FDMS and Datawire systems.")]
 		public string MerchantNumber {
 			get {
-				try { return ((IMerchantSettings)obj).u(); }
+				try { return ((IMerchantSettings)obj).GetMerchantNumber(); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 			set {
-				try { obj.W(value); }
+				try { obj.SetMerchantNumber(value); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 		}
@@ -759,11 +759,11 @@ namespace nsoftware.InPayDirect {
 		[Description("Used to identify a unique terminal within a merchant location.")]
 		public string MerchantTerminalNumber {
 			get {
-				try { return ((IMerchantSettings)obj).W(); }
+				try { return ((IMerchantSettings)obj).GetTerminalId(); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 			set {
-				try { obj.t(value); }
+				try { obj.SetTerminalId(value); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 		}
@@ -817,7 +817,7 @@ namespace nsoftware.InPayDirect {
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 			set {
-				try { obj.z(value); }
+				try { obj.SetTimeout(value); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 		}
@@ -870,11 +870,11 @@ namespace nsoftware.InPayDirect {
 		[Description("Location of the Datawire server to which transactions are sent.")]
 		public string URL {
 			get {
-				try { return obj.LA(); }
+				try { return obj.GetUrl(); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 			set {
-				try { obj.rk(value); }
+				try { obj.SetUrl(value); }
 				catch (PaymentGateway.EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 			}
 		}
@@ -922,7 +922,7 @@ namespace nsoftware.InPayDirect {
 				LicenseHelper.ValidateRuntimeKey(21, typeof(nsoftware.InPayDirect.Fdmsreversal), rtk);
 				rtk_pass = true;
 			}
-			try { obj.T(); }
+			try { obj.Interrupt(); }
 			catch(EngineException e) { throw new InPayDirectFdmsreversalException(e); }
 		}
 

@@ -51,16 +51,16 @@ try {
 				syncObj = new Object();
 				obj = new PaymentGateway.FdmsSettlement(this, syncObj);
 
-				obj.u("");
+				obj.SetAppId("");
 				obj.IndexOfRequestToken("");
-				((PaymentGateway.IMerchantSettings)obj).g("");
-				obj.ValidateFdmsPlatform((int) 0);
+				((PaymentGateway.IMerchantSettings)obj).SetDeviceId("");
+				obj.SetPlatform((int) 0);
 				((PaymentGateway.FdmsTransaction)obj).SetIndustryType((int) 1);
-				((PaymentGateway.IMerchantSettings)obj).W("");
+				((PaymentGateway.IMerchantSettings)obj).SetMerchantNumber("");
 				obj.FormatMerchantField("");
-				obj.t("");
-				obj.z((int) 30);
-				obj.rk("https://staging1.datawire.net/sd/");
+				obj.SetTerminalId("");
+				obj.SetTimeout((int) 30);
+				obj.SetUrl("https://staging1.datawire.net/sd/");
 			} catch (PaymentGateway.EngineException) {
 			}
 
@@ -285,7 +285,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 				return ((PaymentGateway.IEngineAccess) obj).GetSyncRoot();
 			}
 			set {
-				obj.Vm(value);
+				obj.SetSyncRoot(value);
 			}
 		}
 
@@ -297,7 +297,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		public void FireConnected(int statusCode, String description) {
 			if(onConnectedHandler != null) {
 				FdmssettleConnectedEventArgs e = new FdmssettleConnectedEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._StatusCode = statusCode;
 				e._Description = description;
 				try {
@@ -321,7 +321,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
-					obj.J(_ge);
+					obj.ReportError(_ge);
 				}
 			}
 		}
@@ -334,7 +334,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		public void FireDisconnected(int statusCode, String description) {
 			if(onDisconnectedHandler != null) {
 				FdmssettleDisconnectedEventArgs e = new FdmssettleDisconnectedEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._StatusCode = statusCode;
 				e._Description = description;
 				try {
@@ -358,7 +358,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
-					obj.J(_ge);
+					obj.ReportError(_ge);
 				}
 			}
 		}
@@ -371,7 +371,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		public void FireError(int errorCode, String description) {
 			if(onErrorHandler != null) {
 				FdmssettleErrorEventArgs e = new FdmssettleErrorEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._ErrorCode = errorCode;
 				e._Description = description;
 				try {
@@ -389,7 +389,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 				catch (Exception err)
 				{
 					PaymentGateway.EngineException _ge = new PaymentGateway.EngineException(err, -1, "External application error: " + err.Message);
-					obj.J(_ge);
+					obj.ReportError(_ge);
 				}
 			}
 		}
@@ -402,7 +402,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		public void FireSSLServerAuthentication(byte[] certEncoded, String certSubject, String certIssuer, String status, bool[] accept) {
 			if(onSSLServerAuthenticationHandler != null) {
 				FdmssettleSSLServerAuthenticationEventArgs e = new FdmssettleSSLServerAuthenticationEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._CertEncodedB = certEncoded;
 				e._CertSubject = certSubject;
 				e._CertIssuer = certIssuer;
@@ -429,7 +429,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
-					obj.J(_ge);
+					obj.ReportError(_ge);
 				}
 				accept[0] = e._Accept;
 			}
@@ -443,7 +443,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		public void FireSSLStatus(String message) {
 			if(onSSLStatusHandler != null) {
 				FdmssettleSSLStatusEventArgs e = new FdmssettleSSLStatusEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;
 				try {
 					if(invoker!=null && invoker.InvokeRequired) {
@@ -466,7 +466,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
-					obj.J(_ge);
+					obj.ReportError(_ge);
 				}
 			}
 		}
@@ -479,7 +479,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		public void FireStatus(String message) {
 			if(onStatusHandler != null) {
 				FdmssettleStatusEventArgs e = new FdmssettleStatusEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;
 				try {
 					if(invoker!=null && invoker.InvokeRequired) {
@@ -502,7 +502,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 						err_args._Description = _ge.GetDescription();
 						onErrorHandler(this, err_args);
 					}
-					obj.J(_ge);
+					obj.ReportError(_ge);
 				}
 			}
 		}
@@ -543,7 +543,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
     public Proxy Proxy {
 			get {
 				try {
-					PaymentGateway.ProxyData ret = this.obj.LP();
+					PaymentGateway.ProxyData ret = this.obj.GetProxy();
 					return ret == null ? null : new Proxy(ret);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
@@ -552,7 +552,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					this.obj.rE((value == null) ? null : value.Unwrap());
+					this.obj.SetProxy((value == null) ? null : value.Unwrap());
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -617,7 +617,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
     public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData ret = this.obj.UE();
+					PaymentGateway.CertificateData ret = this.obj.GetSSLAcceptServerCert();
 					return ret == null ? null : new Certificate(ret);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
@@ -626,7 +626,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					this.obj.Vj((value == null) ? null : value.Unwrap());
+					this.obj.SetSSLAcceptServerCert((value == null) ? null : value.Unwrap());
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -658,7 +658,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
     public Certificate SSLCert {
 			get {
 				try {
-					PaymentGateway.CertificateData ret = this.obj.VH();
+					PaymentGateway.CertificateData ret = this.obj.GetSSLCert();
 					return ret == null ? null : new Certificate(ret);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
@@ -667,7 +667,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					this.obj.VH((value == null) ? null : value.Unwrap());
+					this.obj.SetSSLCert((value == null) ? null : value.Unwrap());
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -699,7 +699,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
     public Certificate SSLServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData ret = this.obj.Ui();
+					PaymentGateway.CertificateData ret = this.obj.GetSSLServerCert();
 					return ret == null ? null : new Certificate(ret);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
@@ -731,7 +731,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
     public string ApplicationId {
 			get {
 				try {
-					return ((PaymentGateway.IMerchantSettings)this.obj).E();
+					return ((PaymentGateway.IMerchantSettings)this.obj).GetAppId();
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -739,7 +739,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					this.obj.u(value);
+					this.obj.SetAppId(value);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -789,7 +789,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
     public string DatawireId {
 			get {
 				try {
-					return this.obj.Q();
+					return this.obj.GetDeviceId();
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -797,7 +797,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					((PaymentGateway.IMerchantSettings)this.obj).g(value);
+					((PaymentGateway.IMerchantSettings)this.obj).SetDeviceId(value);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -819,7 +819,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 		public FdmssettleFDMSPlatforms FDMSPlatform {
 			get {
 				try {
-					return (FdmssettleFDMSPlatforms) this.obj.f();
+					return (FdmssettleFDMSPlatforms) this.obj.GetPlatform();
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -827,7 +827,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					this.obj.ValidateFdmsPlatform((int)value);
+					this.obj.SetPlatform((int)value);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -882,7 +882,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
     public string MerchantNumber {
 			get {
 				try {
-					return ((PaymentGateway.IMerchantSettings)this.obj).u();
+					return ((PaymentGateway.IMerchantSettings)this.obj).GetMerchantNumber();
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -890,7 +890,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					((PaymentGateway.IMerchantSettings)this.obj).W(value);
+					((PaymentGateway.IMerchantSettings)this.obj).SetMerchantNumber(value);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -940,7 +940,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
     public string MerchantTerminalNumber {
 			get {
 				try {
-					return this.obj.W();
+					return this.obj.GetTerminalId();
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -948,7 +948,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					this.obj.t(value);
+					this.obj.SetTerminalId(value);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -977,7 +977,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					this.obj.z(value);
+					this.obj.SetTimeout(value);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -998,7 +998,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
     public string URL {
 			get {
 				try {
-					return this.obj.LA();
+					return this.obj.GetUrl();
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -1006,7 +1006,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 			}
 			set {
 				try {
-					this.obj.rk(value);
+					this.obj.SetUrl(value);
 				}
 				catch(PaymentGateway.EngineException  ibe) {
 					throw new InPayDirectFdmssettleException(ibe);
@@ -1049,7 +1049,7 @@ Fdmssettle.OnStatusHandler onStatusHandler;
 				rtk_pass = true;
 			}
 			try {
-				this.obj.T();
+				this.obj.Interrupt();
 			}
 			catch(PaymentGateway.EngineException  ibe) {
 				throw new InPayDirectFdmssettleException(ibe);

@@ -210,7 +210,7 @@ Globalbatchmgr events.
 		        // handed back to the engine, so it surfaces as a component error rather than
 		        // escaping through the event call.
 		        EngineException ex__ = new EngineException(ex_, -1, "External application error: " + ex_.Message);
-		        obj.RaiseException(ex__);
+		        obj.ReportError(ex__);
 	        }
         }
 
@@ -243,7 +243,7 @@ Globalbatchmgr events.
 			        errArgs._Description = ex__.GetDescription();
 			        OnError(this, errArgs);
 		        }
-		        obj.RaiseException(ex__);
+		        obj.ReportError(ex__);
 	        }
 	        // The handler's decision is written back into accept[0] after the try block, so the
 	        // engine sees the flag even when the handler threw and the exception was reported.
@@ -271,7 +271,7 @@ Globalbatchmgr events.
 			        errArgs._Description = ex__.GetDescription();
 			        OnError(this, errArgs);
 		        }
-		        obj.RaiseException(ex__);
+		        obj.ReportError(ex__);
 	        }
         }
 
@@ -296,7 +296,7 @@ Globalbatchmgr events.
 			        errArgs._Description = ex__.GetDescription();
 			        OnError(this, errArgs);
 		        }
-		        obj.RaiseException(ex__);
+		        obj.ReportError(ex__);
 	        }
         }
 /***********************************

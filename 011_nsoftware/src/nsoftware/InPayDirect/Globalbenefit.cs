@@ -64,16 +64,16 @@ namespace nsoftware.InPayDirect{
                 // swallowed, and construction continues with whatever was already applied.
                 obj.SetBenefitType(0);
                 obj.SetCashBack("");
-                obj.SetCustomerName("");
-                obj.SetEncryptedPin("");
+                obj.SetNameOnCard("");
+                obj.SetPin("");
                 ((PaymentGateway.IRegisterSettings)obj).SetInvoiceNumber("");
-                obj.SetKsn("");
+                obj.SetKeySerialNumber("");
                 ((PaymentGateway.GlobalPaymentsBase)obj).SetMessage("");
                 ((PaymentGateway.IRegisterSettings)obj).SendStatus("");
                 ((PaymentGateway.GlobalPaymentsBase)obj).IndexOfServerUrl("https://api.globalpay.com");
                 obj.SetTimeout(60);
-                obj.SetTransactionAmount("");
-                obj.SetUserId("");
+                obj.SetAmount("");
+                obj.IndexOfResult("");
             } catch (PaymentGateway.EngineException err){}
             
 			// License checks in priority order: an embedded runtime license, then an explicit key,
@@ -468,7 +468,7 @@ namespace nsoftware.InPayDirect{
 		public GlobalBenefitResponse Response {
 		  get {
 			try {
-			  PaymentGateway.GlobalBenefitResponseData __val = obj.GetResponse();
+			  PaymentGateway.EbtResult __val = obj.GetResult();
 			  if(__val == null) return null;
 			  // The response is rebuilt from engine data on every read and has no setter.
 			  return new GlobalBenefitResponse(__val);
@@ -499,7 +499,7 @@ namespace nsoftware.InPayDirect{
 		public Certificate SSLAcceptServerCert {
 		  get {
 			try {
-			  PaymentGateway.CertificateData __val = obj.GetSslAcceptServerCert();
+			  PaymentGateway.CertificateData __val = obj.GetSSLAcceptServerCert();
 			  if(__val == null) return null;
 			  return new Certificate(__val);
 			}
@@ -510,7 +510,7 @@ namespace nsoftware.InPayDirect{
 		  }
 		  set {
 			try {
-			  obj.SetSslAcceptServerCert((value == null) ? null : value.Unwrap());
+			  obj.SetSSLAcceptServerCert((value == null) ? null : value.Unwrap());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -537,7 +537,7 @@ namespace nsoftware.InPayDirect{
 		public Certificate SSLCert {
 		  get {
 			try {
-			  PaymentGateway.CertificateData __val = obj.GetSslCert();
+			  PaymentGateway.CertificateData __val = obj.GetSSLCert();
 			  if(__val == null) return null;
 			  return new Certificate(__val);
 			}
@@ -548,7 +548,7 @@ namespace nsoftware.InPayDirect{
 		  }
 		  set {
 			try {
-			  obj.SetSslCert((value == null) ? null : value.Unwrap());
+			  obj.SetSSLCert((value == null) ? null : value.Unwrap());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -575,7 +575,7 @@ namespace nsoftware.InPayDirect{
 		public Certificate SSLServerCert {
 		  get {
 			try {
-			  PaymentGateway.CertificateData __val = obj.GetSslServerCert();
+			  PaymentGateway.CertificateData __val = obj.GetSSLServerCert();
 			  if(__val == null) return null;
 			  return new Certificate(__val);
 			}
@@ -663,7 +663,7 @@ namespace nsoftware.InPayDirect{
 		public  string CustomerName {
 		  get {
 			try {
-			  return obj.GetCustomerName();
+			  return obj.GetNameOnCard();
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -672,7 +672,7 @@ namespace nsoftware.InPayDirect{
 		  }
 		  set {
 			try {
-			  obj.SetCustomerName(value);
+			  obj.SetNameOnCard(value);
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -700,7 +700,7 @@ namespace nsoftware.InPayDirect{
 		  }
 		  set {
 			try {
-			  obj.SetEncryptedPin(value);
+			  obj.SetPin(value);
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -747,7 +747,7 @@ namespace nsoftware.InPayDirect{
 		public  string KSN {
 		  get {
 			try {
-			  return obj.GetKsn();
+			  return obj.GetKeySerialNumber();
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -756,7 +756,7 @@ namespace nsoftware.InPayDirect{
 		  }
 		  set {
 			try {
-			  obj.SetKsn(value);
+			  obj.SetKeySerialNumber(value);
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -889,7 +889,7 @@ namespace nsoftware.InPayDirect{
 		public  string TransactionAmount {
 		  get {
 			try {
-			  return obj.GetTransactionAmount();
+			  return obj.GetAmount();
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -898,7 +898,7 @@ namespace nsoftware.InPayDirect{
 		  }
 		  set {
 			try {
-			  obj.SetTransactionAmount(value);
+			  obj.SetAmount(value);
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -917,7 +917,7 @@ namespace nsoftware.InPayDirect{
 		public  string UserId {
 		  get {
 			try {
-			  return obj.GetUserId();
+			  return obj.GetResultBuffer();
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);
@@ -926,7 +926,7 @@ namespace nsoftware.InPayDirect{
 		  }
 		  set {
 			try {
-			  obj.SetUserId(value);
+			  obj.IndexOfResult(value);
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new InPayDirectGlobalbenefitException(ex);

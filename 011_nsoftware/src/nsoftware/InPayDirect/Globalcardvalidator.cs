@@ -132,8 +132,8 @@ namespace nsoftware.InPayDirect {
 			try{
 				syncObj = new object();
 				obj = new PaymentGateway.ValidatorEngine(this, syncObj);
-				obj.SetCardExpMonth(1);
-				obj.SetCardExpYear(0);
+				obj.SetExpMonth(1);
+				obj.SetExpYear(0);
 				obj.SetMessage("");
 				((PaymentGateway.GlobalPaymentsBase)obj).SetMessage("");
 				obj.IndexOfServerUrl("https://api.globalpay.com");
@@ -296,14 +296,14 @@ namespace nsoftware.InPayDirect {
 					// Each accessor wraps EngineException in
 					// InPayDirectGlobalcardvalidatorException, so callers see one exception type;
 					// any other exception passes through unchanged.
-					return obj.GetCardExpMonth();
+					return obj.GetExpMonth();
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectGlobalcardvalidatorException(ex);
 				} 
 			}
 			set { 
 				try { 
-					obj.SetCardExpMonth(value);
+					obj.SetExpMonth(value);
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectGlobalcardvalidatorException(ex);
 				} 
@@ -333,14 +333,14 @@ namespace nsoftware.InPayDirect {
 		{
 			get { 
 				try { 
-					return obj.GetCardExpYear();
+					return obj.GetExpYear();
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectGlobalcardvalidatorException(ex);
 				} 
 			}
 			set { 
 				try { 
-					obj.SetCardExpYear(value);
+					obj.SetExpYear(value);
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectGlobalcardvalidatorException(ex);
 				} 
@@ -411,7 +411,7 @@ namespace nsoftware.InPayDirect {
 				try { 
 					// The engine's value is cast straight to the enum, so it must keep the same
 					// numbering as GlobalcardvalidatorCardTypes.
-					return (GlobalcardvalidatorCardTypes) obj.GetCardType();
+					return (GlobalcardvalidatorCardTypes) obj.GetCardTypeCode();
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectGlobalcardvalidatorException(ex);
 				} 
@@ -472,7 +472,7 @@ namespace nsoftware.InPayDirect {
 				try { 
 					// These result flags hold whatever the engine computed last, and the
 					// documentation says they are meaningful only after ValidateCard.
-					return obj.GetDateCheckPassed();
+					return obj.IsExpDateValid();
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectGlobalcardvalidatorException(ex);
 				} 
@@ -502,7 +502,7 @@ namespace nsoftware.InPayDirect {
 		{
 			get { 
 				try { 
-					return obj.GetDigitCheckPassed();
+					return obj.IsMod10Valid();
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectGlobalcardvalidatorException(ex);
 				} 
@@ -532,7 +532,7 @@ namespace nsoftware.InPayDirect {
 		{
 			get { 
 				try { 
-					return obj.GetLengthCheckPassed();
+					return obj.IsLengthValid();
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectGlobalcardvalidatorException(ex);
 				} 
@@ -911,7 +911,7 @@ namespace nsoftware.InPayDirect {
 				try { 
 					// As with CardType, the cast relies on the engine using the same numbering as
 					// GlobalcardvalidatorTrackTypes.
-					return (GlobalcardvalidatorTrackTypes) obj.GetTrackType();
+					return (GlobalcardvalidatorTrackTypes) obj.GetDataFormat();
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectGlobalcardvalidatorException(ex);
 				} 
@@ -1037,7 +1037,7 @@ namespace nsoftware.InPayDirect {
 			try {
 				// This needs Server and the credentials set beforehand, as the class remarks say,
 				// and status and SSL events may be raised while it runs.
-				obj.GetDebitNetworkInfo();
+				obj.GetNetworkId();
 			}catch(PaymentGateway.EngineException ex){
 				throw new InPayDirectGlobalcardvalidatorException(ex);
 			}

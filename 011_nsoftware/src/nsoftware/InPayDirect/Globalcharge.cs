@@ -89,7 +89,7 @@ namespace nsoftware.InPayDirect {
 				// Initialize property defaults
 				obj.SetMessage("");
 				obj.AppendCustomerId("");
-				obj.SetCustomerName("");
+				((IRegisterSettings)obj).SetNameOnCard("");
 				obj.AppendZip("");
 				obj.IndexOfServerUrl("");
 				obj.SetInvoiceNumber("");
@@ -102,8 +102,8 @@ namespace nsoftware.InPayDirect {
 				// Kept equal to the Timeout DefaultValue of 60, for the same designer
 				// serialisation reason.
 				obj.SetTimeout(60);
-				obj.SetTransactionAmount("");
-				obj.SetUserId("");
+				obj.SetAmount("");
+				obj.IndexOfResult("");
 				
 			} catch (EngineException e) { }
 
@@ -537,12 +537,12 @@ bool[] accept) {
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					CertificateData val = (obj.GetAcceptServerCert());
+					CertificateData val = (obj.GetSSLAcceptServerCert());
 					return val == null ? null : new Certificate(val); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 			set {
-				try { obj.SetAcceptServerCert(value == null? null : value.Unwrap()); }
+				try { obj.SetSSLAcceptServerCert(value == null? null : value.Unwrap()); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 		}
@@ -567,12 +567,12 @@ bool[] accept) {
 		public Certificate SSLCert {
 			get {
 				try {
-					CertificateData val = (obj.GetClientCert());
+					CertificateData val = (obj.GetSSLCert());
 					return val == null ? null : new Certificate(val); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 			set {
-				try { obj.SetClientCert(value == null? null : value.Unwrap()); }
+				try { obj.SetSSLCert(value == null? null : value.Unwrap()); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 		}
@@ -595,7 +595,7 @@ bool[] accept) {
 		public Certificate SSLServerCert {
 			get {
 				try {
-					CertificateData val = (obj.GetServerCert());
+					CertificateData val = (obj.GetSSLServerCert());
 					return val == null ? null : new Certificate(val); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
@@ -648,11 +648,11 @@ bool[] accept) {
 		[DefaultValue("")]
 		public string CustomerName {
 			get {
-				try { return obj.GetCustomerName(); }
+				try { return ((IRegisterSettings)obj).GetNameOnCard(); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 			set {
-				try { obj.SetCustomerName(value); }
+				try { ((IRegisterSettings)obj).SetNameOnCard(value); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 		}
@@ -824,11 +824,11 @@ bool[] accept) {
 		[DefaultValue("")]
 		public string TransactionAmount {
 			get {
-				try { return obj.GetTransactionAmount(); }
+				try { return obj.GetAmount(); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 			set {
-				try { obj.SetTransactionAmount(value); }
+				try { obj.SetAmount(value); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 		}
@@ -844,7 +844,7 @@ bool[] accept) {
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 			set {
-				try { obj.SetUserId(value); }
+				try { obj.IndexOfResult(value); }
 					catch (EngineException e) { throw new InPayDirectGlobalchargeException(e); }
 			}
 		}

@@ -200,10 +200,10 @@ using PaymentGateway;
 				this.obj.AppendPin("");
 				this.obj.I("");
 				this.obj.AppendKeySerial("");
-				this.obj.h("");
+				this.obj.ParseResponse("");
 				((IRegisterSettings)this.obj).SendStatus("");
 				((GlobalPaymentsBase)this.obj).IndexOfServerUrl("https://api.globalpay.com");
-				this.obj.z(60);
+				this.obj.SetTimeout(60);
 				this.obj.M("");
 				this.obj.N("");
 			} catch (EngineException ex) { }
@@ -313,7 +313,7 @@ using PaymentGateway;
 			GlobaldebitErrorEventArgs e = new GlobaldebitErrorEventArgs();
 			// The charset is copied from the engine on every raise, so that string conversions in
 			// the event arguments follow the current engine setting.
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._ErrorCode = errorCode;
 			e._Description = description;
 			try {
@@ -334,14 +334,14 @@ using PaymentGateway;
 				// handed to the engine instead of being thrown here, so a faulty handler cannot
 				// unwind straight through the engine's call stack.
 				EngineException ibcex = new EngineException(ex, -1, ("External application error: " + ex.Message));
-				this.obj.J(ibcex);
+				this.obj.ReportError(ibcex);
 			}
 		}
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 			if (sslServerAuthenticationEvent == null) return;
 			GlobaldebitSSLServerAuthenticationEventArgs e = new GlobaldebitSSLServerAuthenticationEventArgs();
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._CertEncodedB = certEncoded;
 			e._CertSubject = certSubject;
 			e._CertIssuer = certIssuer;
@@ -364,7 +364,7 @@ using PaymentGateway;
 				// directly on the current thread, not through InvokeThrough, using the wrapped
 				// code and message.
 				if (errorEvent != null) { GlobaldebitErrorEventArgs ee = new GlobaldebitErrorEventArgs(); ee._ErrorCode = ibcex.GetCode(); ee._Description = ibcex.GetDescription(); errorEvent(this, ee); }
-				this.obj.J(ibcex);
+				this.obj.ReportError(ibcex);
 			}
 			// The handler's decision is written back even when the handler threw, so in that case
 			// the value last stored in e is returned.
@@ -374,7 +374,7 @@ using PaymentGateway;
 		public void FireSSLStatus(string message) {
 			if (sslStatusEvent == null) return;
 			GlobaldebitSSLStatusEventArgs e = new GlobaldebitSSLStatusEventArgs();
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._Message = message;
 			try {
 				if (invoker != null && invoker.InvokeRequired) {
@@ -388,14 +388,14 @@ using PaymentGateway;
 			} catch (System.Exception ex) {
 				EngineException ibcex = new EngineException(ex, -1, ("External application error: " + ex.Message));
 				if (errorEvent != null) { GlobaldebitErrorEventArgs ee = new GlobaldebitErrorEventArgs(); ee._ErrorCode = ibcex.GetCode(); ee._Description = ibcex.GetDescription(); errorEvent(this, ee); }
-				this.obj.J(ibcex);
+				this.obj.ReportError(ibcex);
 			}
 		}
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void FireStatus(string message) {
 			if (statusEvent == null) return;
 			GlobaldebitStatusEventArgs e = new GlobaldebitStatusEventArgs();
-			e.Charset = this.obj.o();
+			e.Charset = this.obj.GetCharset();
 			e._Message = message;
 			try {
 				if (invoker != null && invoker.InvokeRequired) {
@@ -409,7 +409,7 @@ using PaymentGateway;
 			} catch (System.Exception ex) {
 				EngineException ibcex = new EngineException(ex, -1, ("External application error: " + ex.Message));
 				if (errorEvent != null) { GlobaldebitErrorEventArgs ee = new GlobaldebitErrorEventArgs(); ee._ErrorCode = ibcex.GetCode(); ee._Description = ibcex.GetDescription(); errorEvent(this, ee); }
-				this.obj.J(ibcex);
+				this.obj.ReportError(ibcex);
 			}
 		}
 
@@ -426,7 +426,7 @@ using PaymentGateway;
 				return ((IEngineAccess)this.obj).GetSyncRoot();
 			}
 			set {
-				obj.Vm(value);
+				obj.SetSyncRoot(value);
 			}
 		}
 
@@ -443,7 +443,7 @@ using PaymentGateway;
 		public CCCard Card { 
 			get { 
 				try {
-					CardData2 cfg = this.obj.KL();
+					CardData2 cfg = this.obj.GetCard();
 
 					// Each read wraps the engine's current data in a new CCCard, so two reads give
 					// different objects. Setting null clears the card in the engine.
@@ -452,7 +452,7 @@ using PaymentGateway;
 			}
 			set { 
 				try {
-					this.obj.c((value == null) ? (CardData2) null : value.Unwrap());
+					this.obj.SetCard((value == null) ? (CardData2) null : value.Unwrap());
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 		}
@@ -473,14 +473,14 @@ using PaymentGateway;
 		public Proxy Proxy { 
 			get { 
 				try {
-					ProxyData cfg = this.obj.LP();
+					ProxyData cfg = this.obj.GetProxy();
 
 					return (cfg == null) ? null : new Proxy(cfg);
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 			set { 
 				try {
-					this.obj.rE((value == null) ? (ProxyData) null : value.Unwrap());
+					this.obj.SetProxy((value == null) ? (ProxyData) null : value.Unwrap());
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 		}
@@ -521,14 +521,14 @@ using PaymentGateway;
 		public Certificate SSLAcceptServerCert { 
 			get { 
 				try {
-					CertificateData cfg = this.obj.UE();
+					CertificateData cfg = this.obj.GetSSLAcceptServerCert();
 
 					return (cfg == null) ? null : new Certificate(cfg);
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 			set { 
 				try {
-					this.obj.Vj((value == null) ? (CertificateData) null : value.Unwrap());
+					this.obj.SetSSLAcceptServerCert((value == null) ? (CertificateData) null : value.Unwrap());
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 		}
@@ -546,14 +546,14 @@ using PaymentGateway;
 		public Certificate SSLCert { 
 			get { 
 				try {
-					CertificateData cfg = this.obj.VH();
+					CertificateData cfg = this.obj.GetSSLCert();
 
 					return (cfg == null) ? null : new Certificate(cfg);
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 			set { 
 				try {
-					this.obj.VH((value == null) ? (CertificateData) null : value.Unwrap());
+					this.obj.SetSSLCert((value == null) ? (CertificateData) null : value.Unwrap());
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 		}
@@ -571,7 +571,7 @@ using PaymentGateway;
 		public Certificate SSLServerCert { 
 			get { 
 				try {
-					CertificateData cfg = this.obj.Ui();
+					CertificateData cfg = this.obj.GetSSLServerCert();
 
 					return (cfg == null) ? null : new Certificate(cfg);
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
@@ -614,7 +614,7 @@ using PaymentGateway;
 		public string CustomerName { 
 			get { 
 				try {
-					return this.obj.KA();
+					return this.obj.GetNameOnCard();
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 			set { 
@@ -660,12 +660,12 @@ using PaymentGateway;
 		public string InvoiceNumber { 
 			get { 
 				try {
-					return this.obj.Kq();
+					return this.obj.GetInvoiceNumber();
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 			set { 
 				try {
-					this.obj.I(value);
+					this.obj.SetInvoiceNumber(value);
 				}
 				catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
@@ -712,7 +712,7 @@ using PaymentGateway;
 			}
 			set { 
 				try {
-					this.obj.h(value);
+					this.obj.ParseResponse(value);
 				}
 				catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
@@ -728,7 +728,7 @@ using PaymentGateway;
 		public string RegisterNumber { 
 			get { 
 				try {
-					return this.obj.Ko();
+					return this.obj.GetRegisterNumber();
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 			set { 
@@ -782,7 +782,7 @@ using PaymentGateway;
 			}
 			set { 
 				try {
-					this.obj.z(value);
+					this.obj.SetTimeout(value);
 				}
 				catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
@@ -801,7 +801,7 @@ using PaymentGateway;
 		public string TransactionAmount { 
 			get { 
 				try {
-					return this.obj.KY();
+					return this.obj.GetAmount();
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 			set { 
@@ -867,7 +867,7 @@ using PaymentGateway;
 					rtk_pass = true;
 			}
 			try {
-				this.obj.r();
+				this.obj.Interrupt();
 			} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 		}
 

@@ -541,22 +541,22 @@ namespace nsoftware.InPayDirect{
 		/// loaded.
 		/// </summary>
 		public GlobalBenefitResponse() {
-			obj = new PaymentGateway.BenefitResponseData();
+			obj = new PaymentGateway.EbtResult();
 		}
 		/// <summary>
 		/// Shares the given data object rather than copying it.
 		/// </summary>
-		internal GlobalBenefitResponse(PaymentGateway.BenefitResponseData obj) {
+		internal GlobalBenefitResponse(PaymentGateway.EbtResult obj) {
 			this.obj = obj;
 		}
-		internal PaymentGateway.BenefitResponseData Unwrap() {
+		internal PaymentGateway.EbtResult Unwrap() {
 			return obj;
 		}
 		/// <summary>
 		/// Set to null only by Dispose; after that, getters fail with NullReferenceException
 		/// instead of InPayDirectException.
 		/// </summary>
-		PaymentGateway.BenefitResponseData obj =  null;
+		PaymentGateway.EbtResult obj =  null;
 		/// <summary>
 		/// Balances are strings, and "" is the designer default, so an unreported balance reads as
 		/// empty rather than zero.
@@ -568,7 +568,7 @@ namespace nsoftware.InPayDirect{
 				// exception type.
 				try {
 					
-					return obj.GetCashBenefitsBalance();
+					return obj.GetCashBenefitBalance();
 				} catch(EngineException ex){
 					throw new InPayDirectException(ex);
 				}
@@ -732,7 +732,7 @@ namespace nsoftware.InPayDirect{
 		/// The clone wraps a copied data object and shares no state with this instance.
 		/// </summary>
 		public object Clone() {
-			return new GlobalBenefitResponse((PaymentGateway.BenefitResponseData)obj.Clone());
+			return new GlobalBenefitResponse((PaymentGateway.EbtResult)obj.Clone());
 		}
 		
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -857,14 +857,14 @@ namespace nsoftware.InPayDirect{
 		/// </summary>
 		static object Wrap(object o) {
 			if (o is GlobalBenefitResponse) return o; else
-				return new GlobalBenefitResponse((PaymentGateway.BenefitResponseData)o);
+				return new GlobalBenefitResponse((PaymentGateway.EbtResult)o);
 		}
 
 		/// <summary>
 		/// Accepts either form and always yields the data object that gets stored in the list.
 		/// </summary>
 		static object Unwrap(object o) {
-			if (o is PaymentGateway.BenefitResponseData) return o; else
+			if (o is PaymentGateway.EbtResult) return o; else
 				return ((GlobalBenefitResponse)o).Unwrap();
 		}
 

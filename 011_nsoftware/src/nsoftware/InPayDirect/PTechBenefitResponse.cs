@@ -26,69 +26,69 @@ namespace nsoftware.InPayDirect {
 
 		[DefaultValue("")]
 		public string AvailableBalance {
-			get { try { return obj.t(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetAvailableBalance(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string BeginningBalance {
-			get { try { return obj.k(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetBeginningBalance(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string CashAvailableBalance {
-			get { try { return obj.E(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetCashAvailableBalance(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string CashBeginningBalance {
-			get { try { return obj.y(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetCashBeginningBalance(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string CashLedgerBalance {
-			get { try { return obj.Q(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetCashLedgerBalance(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string LedgerBalance {
-			get { try { return obj.D(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetLedgerBalance(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string ApprovalCode {
-			get { try { return obj.a(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.ApprovalCode(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string BatchNumber {
-			get { try { return obj.B(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.BatchNumber(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string Code {
-			get { try { return obj.r(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetCode(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string RetrievalNumber {
-			get { try { return obj.S(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.RetrievalNumber(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string SequenceNumber {
-			get { try { return obj.l(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.SequenceNumber(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string Text {
 			// The cast picks ChargeResponseData's t(), which is a different member from the
 			// record's own t() that AvailableBalance reads.
-			get { try { return ((PaymentGateway.ChargeResponseData)obj).t(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return ((PaymentGateway.ChargeResponseData)obj).Text(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string Trace {
-			get { try { return obj.p(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.DebitTrace(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 		/// <summary>
 		/// Disposes the record only when it implements IDisposable. Afterwards obj is null, so

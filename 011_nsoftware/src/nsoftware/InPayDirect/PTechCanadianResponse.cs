@@ -52,7 +52,7 @@ namespace nsoftware.InPayDirect {
 		public string AuthSource {
 			// The cast picks ChargeResponseData's p(). The record's own p() is a different member
 			// and backs Time.
-			get { try { return ((PaymentGateway.ChargeResponseData)obj).p(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return ((PaymentGateway.ChargeResponseData)obj).AuthSource(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
@@ -62,7 +62,7 @@ namespace nsoftware.InPayDirect {
 
 		[DefaultValue("")]
 		public string Code {
-			get { try { return obj.r(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetCode(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
@@ -78,7 +78,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
 		public string Text {
 			// The cast picks ChargeResponseData's t(). The record's own t() backs MACValue.
-			get { try { return ((PaymentGateway.ChargeResponseData)obj).t(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return ((PaymentGateway.ChargeResponseData)obj).Text(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]

@@ -164,7 +164,7 @@ namespace nsoftware.InPayDirect {
     public string Code {
       get {
         try {
-          return obj.Code();
+          return obj.GetCode();
         } catch (EngineException e) {
           throw new InPayDirectException(e);
         }

@@ -517,7 +517,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData _val = _intern.GetSslAcceptServerCert();
+					PaymentGateway.CertificateData _val = _intern.GetSSLAcceptServerCert();
 					return _val == null ? null : new Certificate(_val);
 				} catch (PaymentGateway.EngineException _ex) {
 					throw new InPayDirectPtechecommerceException(_ex);
@@ -525,7 +525,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					_intern.SetSslAcceptServerCert(value == null ? null : value.Unwrap());
+					_intern.SetSSLAcceptServerCert(value == null ? null : value.Unwrap());
 				} catch (PaymentGateway.EngineException _ex) {
 					throw new InPayDirectPtechecommerceException(_ex);
 				}
@@ -548,7 +548,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLCert {
 			get {
 				try {
-					PaymentGateway.CertificateData _val = _intern.GetSslCert();
+					PaymentGateway.CertificateData _val = _intern.GetSSLCert();
 					return _val == null ? null : new Certificate(_val);
 				} catch (PaymentGateway.EngineException _ex) {
 					throw new InPayDirectPtechecommerceException(_ex);
@@ -556,7 +556,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					_intern.SetSslCert(value == null ? null : value.Unwrap());
+					_intern.SetSSLCert(value == null ? null : value.Unwrap());
 				} catch (PaymentGateway.EngineException _ex) {
 					throw new InPayDirectPtechecommerceException(_ex);
 				}
@@ -579,7 +579,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData _val = _intern.GetSslServerCert();
+					PaymentGateway.CertificateData _val = _intern.GetSSLServerCert();
 					return _val == null ? null : new Certificate(_val);
 				} catch (PaymentGateway.EngineException _ex) {
 					throw new InPayDirectPtechecommerceException(_ex);

@@ -70,7 +70,7 @@ namespace nsoftware.InPayDirect {
 		public string AuthSource {
 			get {
 				try {
-					return obj.p();
+					return obj.AuthSource();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -125,7 +125,7 @@ namespace nsoftware.InPayDirect {
 		public string Code {
 			get {
 				try {
-					return obj.r();
+					return obj.GetCode();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -136,7 +136,7 @@ namespace nsoftware.InPayDirect {
 		public string CVVResult {
 			get {
 				try {
-					return obj.c();
+					return obj.CVVResult();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -180,7 +180,7 @@ namespace nsoftware.InPayDirect {
 		public string Text {
 			get {
 				try {
-					return obj.t();
+					return obj.Text();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}

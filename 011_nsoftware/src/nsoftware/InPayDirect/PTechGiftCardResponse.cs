@@ -101,7 +101,7 @@ namespace nsoftware.InPayDirect {
 				try {
 					// The cast selects the ChargeResponseData member of that name, which can
 					// differ from the same-named member on the gift-card record itself.
-					return ((PaymentGateway.ChargeResponseData)obj).r();
+					return ((PaymentGateway.ChargeResponseData)obj).GetCode();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -112,7 +112,7 @@ namespace nsoftware.InPayDirect {
 		public string CVVResult {
 			get {
 				try {
-					return ((PaymentGateway.ChargeResponseData)obj).c();
+					return ((PaymentGateway.ChargeResponseData)obj).CVVResult();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -145,7 +145,7 @@ namespace nsoftware.InPayDirect {
 		public string Text {
 			get {
 				try {
-					return obj.t();
+					return obj.Text();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}

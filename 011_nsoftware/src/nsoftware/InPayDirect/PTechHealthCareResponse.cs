@@ -64,7 +64,7 @@ namespace nsoftware.InPayDirect {
 		public string AuthSource {
 			get {
 				try {
-					return obj.p();
+					return obj.AuthSource();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -119,7 +119,7 @@ namespace nsoftware.InPayDirect {
 		public string Code {
 			get {
 				try {
-					return obj.r();
+					return obj.GetCode();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -132,7 +132,7 @@ namespace nsoftware.InPayDirect {
 				try {
 					// The cast picks the ChargeResponseData member, which can differ from the
 					// HealthCareData member of the same name used for AuthorizedAmount.
-					return ((PaymentGateway.ChargeResponseData)obj).c();
+					return ((PaymentGateway.ChargeResponseData)obj).CVVResult();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -176,7 +176,7 @@ namespace nsoftware.InPayDirect {
 		public string Text {
 			get {
 				try {
-					return obj.t();
+					return obj.Text();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}

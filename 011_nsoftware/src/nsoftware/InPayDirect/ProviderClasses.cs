@@ -819,31 +819,31 @@ namespace nsoftware.InPayDirect {
 	[System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public class GlobalSetupField : System.ICloneable, System.IDisposable, PaymentGateway.IDescriptiveProps {
 		public GlobalSetupField() {
-			obj = new PaymentGateway.NameValuePair();
+			obj = new PaymentGateway.NameValuePair2();
 		}
 		/// <summary>
 		/// The pair is built by the core constructor. This wrapper does not validate the name or
 		/// the value.
 		/// </summary>
 		public GlobalSetupField(string fieldName, string value) {
-			obj = new PaymentGateway.NameValuePair(fieldName, value);
+			obj = new PaymentGateway.NameValuePair2(fieldName, value);
 		}
 		
-		internal GlobalSetupField(PaymentGateway.NameValuePair obj) {
+		internal GlobalSetupField(PaymentGateway.NameValuePair2 obj) {
 			this.obj = obj;
 		}
 		
-		internal PaymentGateway.NameValuePair Unwrap() {
+		internal PaymentGateway.NameValuePair2 Unwrap() {
 			return obj;
 		}
 		
-		private PaymentGateway.NameValuePair obj = null;
+		private PaymentGateway.NameValuePair2 obj = null;
 
 		[System.ComponentModel.DefaultValue("")]
 		public string FieldName {
 			get {
 				try {
-					return obj.GetFieldName();
+					return obj.Name();
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectException(ex);
 				}
@@ -854,7 +854,7 @@ namespace nsoftware.InPayDirect {
 		public string Value {
 			get {
 				try {
-					return obj.GetValue();
+					return obj.Value();
 				} catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectException(ex);
 				}
@@ -877,7 +877,7 @@ namespace nsoftware.InPayDirect {
 
 		public object Clone()
 		{
-			return new GlobalSetupField((PaymentGateway.NameValuePair)obj.Clone());
+			return new GlobalSetupField((PaymentGateway.NameValuePair2)obj.Clone());
 		}
 
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -902,7 +902,7 @@ namespace nsoftware.InPayDirect {
 
 	}
 	/// <summary>
-	/// Same wrap, unwrap and read-only rules as the other lists, with NameValuePair as the core
+	/// Same wrap, unwrap and read-only rules as the other lists, with NameValuePair2 as the core
 	/// type.
 	/// </summary>
 	public sealed class GlobalSetupFieldList : System.ICloneable, System.Collections.Generic.IList<GlobalSetupField>, System.Collections.IList  {
@@ -1004,12 +1004,12 @@ namespace nsoftware.InPayDirect {
 		private static object Wrap(object o)
 		{
 			if (o is GlobalSetupField) return o;
-			return new GlobalSetupField((PaymentGateway.NameValuePair)o);
+			return new GlobalSetupField((PaymentGateway.NameValuePair2)o);
 		}
 
 		private static object Unwrap(object o)
 		{
-			if (o is PaymentGateway.NameValuePair) return o;
+			if (o is PaymentGateway.NameValuePair2) return o;
 			return ((GlobalSetupField)o).Unwrap();
 		}
 

@@ -288,7 +288,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
                    ee._Description = wmEx.GetDescription();
                    OnError(this, ee);
                 }
-                obj.SetEventError(wmEx);
+                obj.ReportError(wmEx);
             }
         }
     }
@@ -321,7 +321,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
                    ee._Description = wmEx.GetDescription();
                    OnError(this, ee);
                 }
-                obj.SetEventError(wmEx);
+                obj.ReportError(wmEx);
             }
         }
     }
@@ -349,7 +349,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
             }
             catch (Exception ex) {
                 PaymentGateway.EngineException wmEx = new PaymentGateway.EngineException(ex, -1, "External application error: "+ex.Message);
-                obj.SetEventError(wmEx);
+                obj.ReportError(wmEx);
             }
         }
     }
@@ -388,7 +388,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
                    ee._Description = wmEx.GetDescription();
                    OnError(this, ee);
                 }
-                obj.SetEventError(wmEx);
+                obj.ReportError(wmEx);
             }
             // The handler's value is copied back even when the handler threw, so a partial change
             // to Accept still reaches the engine.
@@ -424,7 +424,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
                    ee._Description = wmEx.GetDescription();
                    OnError(this, ee);
                 }
-                obj.SetEventError(wmEx);
+                obj.ReportError(wmEx);
             }
         }
     }
@@ -535,7 +535,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
         get {
             try {
                 PaymentGateway.CertificateData ret;
-                ret = this.obj.GetAcceptServerCert();
+                ret = this.obj.GetSSLAcceptServerCert();
                 return ret != null ? new nsoftware.InPayDirect.Certificate(ret) : null;
             }
             catch (PaymentGateway.EngineException ex) {
@@ -544,7 +544,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
         }
         set {
             try {
-                this.obj.SetAcceptServerCert(value != null ? value.Unwrap() : null);
+                this.obj.SetSSLAcceptServerCert(value != null ? value.Unwrap() : null);
             }
             catch (PaymentGateway.EngineException ex) {
                 throw new nsoftware.InPayDirect.InPayDirectPtechbenefitException(ex);
@@ -566,7 +566,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
         get {
             try {
                 PaymentGateway.CertificateData ret;
-                ret = this.obj.GetSslCert();
+                ret = this.obj.GetSSLCert();
                 return ret != null ? new nsoftware.InPayDirect.Certificate(ret) : null;
             }
             catch (PaymentGateway.EngineException ex) {
@@ -575,7 +575,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
         }
         set {
             try {
-                this.obj.SetSslCert(value != null ? value.Unwrap() : null);
+                this.obj.SetSSLCert(value != null ? value.Unwrap() : null);
             }
             catch (PaymentGateway.EngineException ex) {
                 throw new nsoftware.InPayDirect.InPayDirectPtechbenefitException(ex);
@@ -599,7 +599,7 @@ public class Ptechbenefit : System.ComponentModel.Component, PaymentGateway.ICom
                 PaymentGateway.CertificateData ret;
                 // This is the certificate from the most recent connection. It is null before any
                 // connection has been made.
-                ret = this.obj.GetServerCert();
+                ret = this.obj.GetSSLServerCert();
                 return ret != null ? new nsoftware.InPayDirect.Certificate(ret) : null;
             }
             catch (PaymentGateway.EngineException ex) {

@@ -138,7 +138,7 @@ namespace nsoftware.InPayDirect {
                 obj.SetSettlementMode((int)PtechchargeSettlementModes.smHostCapture);	// Initial value for SettlementMode
                 obj.SetTerminalNumber("");	// Initial value for TerminalNumber
                 // Timeout in seconds, matching DefaultValue(60) on Timeout.
-                obj.z(60);	// Initial value for Timeout
+                obj.SetTimeout(60);	// Initial value for Timeout
                 obj.SetTransactionAmount("");	// Initial value for TransactionAmount
                 obj.SetUserId("");	// Initial value for UserId
 			}
@@ -340,7 +340,7 @@ namespace nsoftware.InPayDirect {
                 return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot();
             }
             set {
-                obj.Vm(value);
+                obj.SetSyncRoot(value);
             }
         }
 
@@ -349,7 +349,7 @@ namespace nsoftware.InPayDirect {
 	        // With no subscriber, no event arguments are built and nothing is raised.
 	        if (this.onDataPacketIn != null) {
 		        PtechchargeDataPacketInEventArgs e = new PtechchargeDataPacketInEventArgs();
-		        e._Charset = obj.o();
+		        e._Charset = obj.GetCharset();
 
             e._DataPacketB = dataPacket;
             try {
@@ -380,7 +380,7 @@ namespace nsoftware.InPayDirect {
                 }
                 // The engine receives the wrapped error after OnError has been raised, so OnError
                 // handlers always see it first.
-                obj.J(chsex);
+                obj.ReportError(chsex);
             }
         }
         }
@@ -391,7 +391,7 @@ namespace nsoftware.InPayDirect {
 	        // routing.
 	        if (this.onDataPacketOut != null) {
 		        PtechchargeDataPacketOutEventArgs e = new PtechchargeDataPacketOutEventArgs();
-		        e._Charset = obj.o();
+		        e._Charset = obj.GetCharset();
 
             e._DataPacketB = dataPacket;
             try {
@@ -414,7 +414,7 @@ namespace nsoftware.InPayDirect {
                     exx._Description = chsex.GetDescription();
                     this.onError(this, exx);
                 }
-                obj.J(chsex);
+                obj.ReportError(chsex);
             }
         }
         }
@@ -425,7 +425,7 @@ namespace nsoftware.InPayDirect {
 	        // here.
 	        if (this.onError != null) {
 		        PtechchargeErrorEventArgs e = new PtechchargeErrorEventArgs();
-		        e._Charset = obj.o();
+		        e._Charset = obj.GetCharset();
             e._ErrorCode = errorCode;
             e._Description = description;
             try {
@@ -442,7 +442,7 @@ namespace nsoftware.InPayDirect {
             }
             catch (Exception ex) {
                 EngineException chsex = new EngineException(ex, -1, "External application error: " + ex.Message);
-                obj.J(chsex);
+                obj.ReportError(chsex);
             }
         }
         }
@@ -451,7 +451,7 @@ namespace nsoftware.InPayDirect {
         public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 	        if (this.onSSLServerAuthentication != null) {
 		        PtechchargeSSLServerAuthenticationEventArgs e = new PtechchargeSSLServerAuthenticationEventArgs();
-		        e._Charset = obj.o();
+		        e._Charset = obj.GetCharset();
 		e._CertEncodedB = certEncoded;
             e._CertSubject = certSubject;
             e._CertIssuer = certIssuer;
@@ -479,7 +479,7 @@ namespace nsoftware.InPayDirect {
                     exx._Description = chsex.GetDescription();
                     this.onError(this, exx);
                 }
-                obj.J(chsex);
+                obj.ReportError(chsex);
             }
             // The decision is copied back even when the handler threw, so a value set before the
             // throw still takes effect.
@@ -493,7 +493,7 @@ namespace nsoftware.InPayDirect {
 	        // set.
 	        if (this.onSSLStatus != null) {
 		        PtechchargeSSLStatusEventArgs e = new PtechchargeSSLStatusEventArgs();
-		        e._Charset = obj.o();
+		        e._Charset = obj.GetCharset();
             e._Message = message;
             try {
                 if ((invoker != null) && (invoker.InvokeRequired)) {
@@ -515,7 +515,7 @@ namespace nsoftware.InPayDirect {
                     exx._Description = chsex.GetDescription();
                     this.onError(this, exx);
                 }
-                obj.J(chsex);
+                obj.ReportError(chsex);
             }
         }
         }
@@ -581,7 +581,7 @@ namespace nsoftware.InPayDirect {
         public Proxy Proxy {
             get {
                 try {
-                    PaymentGateway.ProxyData val = obj.LP();
+                    PaymentGateway.ProxyData val = obj.GetProxy();
                     return (val != null) ? new Proxy(val) : null;
                 }
                 catch (PaymentGateway.EngineException e) {
@@ -590,7 +590,7 @@ namespace nsoftware.InPayDirect {
             }
             set {
                 try {
-                    obj.rE(value != null ? value.Unwrap() : null);
+                    obj.SetProxy(value != null ? value.Unwrap() : null);
                 }
                 catch (PaymentGateway.EngineException e) {
 		throw new InPayDirectPtechchargeException(e);
@@ -629,7 +629,7 @@ namespace nsoftware.InPayDirect {
         public Certificate SSLAcceptServerCert {
             get {
                 try {
-                    PaymentGateway.CertificateData val = obj.UE();
+                    PaymentGateway.CertificateData val = obj.GetSSLAcceptServerCert();
                     return (val != null) ? new Certificate(val) : null;
                 }
                 catch (PaymentGateway.EngineException e) {
@@ -638,7 +638,7 @@ namespace nsoftware.InPayDirect {
             }
             set {
                 try {
-                    obj.Vj(value != null ? value.Unwrap() : null);
+                    obj.SetSSLAcceptServerCert(value != null ? value.Unwrap() : null);
                 }
                 catch (PaymentGateway.EngineException e) {
 		throw new InPayDirectPtechchargeException(e);
@@ -655,7 +655,7 @@ namespace nsoftware.InPayDirect {
         public Certificate SSLCert {
             get {
                 try {
-                    PaymentGateway.CertificateData val = obj.VH();
+                    PaymentGateway.CertificateData val = obj.GetSSLCert();
                     return (val != null) ? new Certificate(val) : null;
                 }
                 catch (PaymentGateway.EngineException e) {
@@ -664,7 +664,7 @@ namespace nsoftware.InPayDirect {
             }
             set {
                 try {
-                    obj.VH(value != null ? value.Unwrap() : null);
+                    obj.SetSSLCert(value != null ? value.Unwrap() : null);
                 }
                 catch (PaymentGateway.EngineException e) {
 		throw new InPayDirectPtechchargeException(e);
@@ -681,7 +681,7 @@ namespace nsoftware.InPayDirect {
         public Certificate SSLServerCert {
             get {
                 try {
-                    PaymentGateway.CertificateData val = obj.Ui();
+                    PaymentGateway.CertificateData val = obj.GetSSLServerCert();
                     return (val != null) ? new Certificate(val) : null;
                 }
                 catch (PaymentGateway.EngineException e) {
@@ -1135,7 +1135,7 @@ namespace nsoftware.InPayDirect {
             }
             set {
                 try {
-                    obj.z(value);
+                    obj.SetTimeout(value);
                 }
                 catch (PaymentGateway.EngineException e) {
 		throw new InPayDirectPtechchargeException(e);
@@ -1277,7 +1277,7 @@ namespace nsoftware.InPayDirect {
             rtk_pass = true;
         }
         try {
-              obj.T();
+              obj.Interrupt();
         }
         catch (PaymentGateway.EngineException e) {
 		throw new InPayDirectPtechchargeException(e);

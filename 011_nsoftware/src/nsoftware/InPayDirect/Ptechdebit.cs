@@ -79,7 +79,7 @@ namespace nsoftware.InPayDirect{
 				obj.SetTerminalNumber("");
 				// The timeout is 60, matching the DefaultValue on Timeout. The Timeout getter
 				// reads it back through ITimeoutSettings.
-				obj.z(60);
+				obj.SetTimeout(60);
 				obj.SetTransactionAmount("");
 				obj.SetUserId("");
 			}
@@ -203,7 +203,7 @@ namespace nsoftware.InPayDirect{
 			if(onDataPacketIn != null) {
 				PtechdebitDataPacketInEventArgs e = new PtechdebitDataPacketInEventArgs();
 
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				// When InvokeThrough is set and the caller is off its thread, the handler is
 				// marshalled with BeginInvoke. The caller waits in 10 ms steps while holding
 				// syncObj, and EndInvoke rethrows any handler exception into the catch below.
@@ -229,7 +229,7 @@ namespace nsoftware.InPayDirect{
 						ee._Description = wme.GetDescription();
 						onError(this, ee);
 					}
-					obj.J(wme);
+					obj.ReportError(wme);
 				}
 			}
 		}
@@ -252,7 +252,7 @@ namespace nsoftware.InPayDirect{
 			if(onDataPacketOut != null) {
 				PtechdebitDataPacketOutEventArgs e = new PtechdebitDataPacketOutEventArgs();
 
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._DataPacketB = dataPacket;				try {
 				if(invoker != null && invoker.InvokeRequired) {
 					IAsyncResult ar; 
@@ -271,7 +271,7 @@ namespace nsoftware.InPayDirect{
 						ee._Description = wme.GetDescription();
 						onError(this, ee);
 					}
-					obj.J(wme);
+					obj.ReportError(wme);
 				}
 			}
 		}
@@ -294,7 +294,7 @@ namespace nsoftware.InPayDirect{
 			if(onError != null) {
 				PtechdebitErrorEventArgs e = new PtechdebitErrorEventArgs();
 
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._ErrorCode = errorCode;
 				// The OnError catch does not raise OnError again, which avoids recursion if the
 				// error handler itself throws.
@@ -310,7 +310,7 @@ namespace nsoftware.InPayDirect{
 					onError(this, e);
 				} catch(Exception ex) {
 					PaymentGateway.EngineException wme = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
-					obj.J(wme);
+					obj.ReportError(wme);
 				}
 			}
 		}
@@ -333,7 +333,7 @@ namespace nsoftware.InPayDirect{
 			if(onSSLServerAuthentication != null) {
 				PtechdebitSSLServerAuthenticationEventArgs e = new PtechdebitSSLServerAuthenticationEventArgs();
 
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._CertEncodedB = certEncoded;
 				e._CertSubject = certSubject;
 				e._CertIssuer = certIssuer;
@@ -358,7 +358,7 @@ namespace nsoftware.InPayDirect{
 						ee._Description = wme.GetDescription();
 						onError(this, ee);
 					}
-					obj.J(wme);
+					obj.ReportError(wme);
 				}
 			// This write-back runs after the try/catch, so a change to Accept made before a
 			// handler exception is still kept.
@@ -384,7 +384,7 @@ namespace nsoftware.InPayDirect{
 			if(onSSLStatus != null) {
 				PtechdebitSSLStatusEventArgs e = new PtechdebitSSLStatusEventArgs();
 
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;				try {
 				if(invoker != null && invoker.InvokeRequired) {
 					IAsyncResult ar; 
@@ -403,7 +403,7 @@ namespace nsoftware.InPayDirect{
 						ee._Description = wme.GetDescription();
 						onError(this, ee);
 					}
-					obj.J(wme);
+					obj.ReportError(wme);
 				}
 			}
 		}
@@ -441,7 +441,7 @@ namespace nsoftware.InPayDirect{
 			// The getter reads through IEngineAccess while the setter goes through Vm. Both refer
 			// to the transaction object's own lock target.
 			get { return ((PaymentGateway.IEngineAccess) (obj)).GetSyncRoot(); }
-			set { obj.Vm(value); }
+			set { obj.SetSyncRoot(value); }
 		}
 
 		[Browsable(true)]
@@ -468,7 +468,7 @@ namespace nsoftware.InPayDirect{
 		public Proxy Proxy {
 			get {
 				try {
-				PaymentGateway.ProxyData ret = obj.LP();
+				PaymentGateway.ProxyData ret = obj.GetProxy();
 				return ret == null ? null : new Proxy(ret);
 				}
 				catch (PaymentGateway.EngineException wme) {
@@ -477,7 +477,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.rE(value == null ? null : value.Unwrap());
+				obj.SetProxy(value == null ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException wme) {
 					throw new InPayDirectPtechdebitException(wme);
@@ -520,7 +520,7 @@ namespace nsoftware.InPayDirect{
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-				PaymentGateway.CertificateData ret = obj.UE();
+				PaymentGateway.CertificateData ret = obj.GetSSLAcceptServerCert();
 				return ret == null ? null : new Certificate(ret);
 				}
 				catch (PaymentGateway.EngineException wme) {
@@ -529,7 +529,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.Vj(value == null ? null : value.Unwrap());
+				obj.SetSSLAcceptServerCert(value == null ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException wme) {
 					throw new InPayDirectPtechdebitException(wme);
@@ -550,7 +550,7 @@ namespace nsoftware.InPayDirect{
 		public Certificate SSLCert {
 			get {
 				try {
-				PaymentGateway.CertificateData ret = obj.VH();
+				PaymentGateway.CertificateData ret = obj.GetSSLCert();
 				return ret == null ? null : new Certificate(ret);
 				}
 				catch (PaymentGateway.EngineException wme) {
@@ -559,7 +559,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.VH(value == null ? null : value.Unwrap());
+				obj.SetSSLCert(value == null ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException wme) {
 					throw new InPayDirectPtechdebitException(wme);
@@ -580,7 +580,7 @@ namespace nsoftware.InPayDirect{
 		public Certificate SSLServerCert {
 			get {
 				try {
-				PaymentGateway.CertificateData ret = obj.Ui();
+				PaymentGateway.CertificateData ret = obj.GetSSLServerCert();
 				return ret == null ? null : new Certificate(ret);
 				}
 				catch (PaymentGateway.EngineException wme) {
@@ -953,7 +953,7 @@ namespace nsoftware.InPayDirect{
 			}
 			set {
 				try {
-				obj.z(value);
+				obj.SetTimeout(value);
 				}
 				catch (PaymentGateway.EngineException wme) {
 					throw new InPayDirectPtechdebitException(wme);
@@ -1067,7 +1067,7 @@ namespace nsoftware.InPayDirect{
 				rtk_pass = true;
 			}
 			try {
-				obj.T();
+				obj.Interrupt();
 			}
 			catch (PaymentGateway.EngineException wme) {
 				throw new InPayDirectPtechdebitException(wme);

@@ -74,7 +74,7 @@ namespace nsoftware.InPayDirect {
 			try {
 				syncObj = new object();
 				obj = new PaymentGateway.AggregateXmlWrapper(this, syncObj);
-				obj.W(0);
+				obj.SetAmountStatus(0);
 				obj.g("");
 				obj.f("");
 				obj.a(1);
@@ -233,7 +233,7 @@ namespace nsoftware.InPayDirect {
 			// The getter reads the sync object from the engine and the setter sends it back to the
 			// engine.
 			get { return ((PaymentGateway.IEngineAccess)(obj)).GetSyncRoot(); }
-			set { obj.t(value); }
+			set { obj.SetSyncRoot(value); }
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -317,7 +317,7 @@ namespace nsoftware.InPayDirect {
 		public PTechLevel2 Level2Data {
 			get {
 				try {
-					PaymentGateway.Level2Data retVal = obj.dy();
+					PaymentGateway.Level2Data retVal = obj.GetLevel2Data();
 					return (retVal!=null) ? new PTechLevel2(retVal) : null;
 				}
 				catch (PaymentGateway.EngineException _ex) {
@@ -326,7 +326,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.Pa(value!=null? value.Unwrap() : null);
+					obj.SetLevel2Data(value!=null? value.Unwrap() : null);
 				}
 				catch (PaymentGateway.EngineException _ex) {
 					throw new InPayDirectPtechdetailrecordException(_ex);
@@ -353,11 +353,11 @@ public PtechdetailrecordAmountStatus AmountStatus {
     get {
         // The value is cast from the engine's int without a range check, so an out-of-range int
         // gives an unnamed enum value.
-        try { return (PtechdetailrecordAmountStatus)obj.O();}
+        try { return (PtechdetailrecordAmountStatus)obj.GetAmountStatus();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.W((int)value);}
+        try { obj.SetAmountStatus((int)value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -373,11 +373,11 @@ public PtechdetailrecordAmountStatus AmountStatus {
     ]
 public string ApprovalCode {
     get {
-        try { return obj.y();}
+        try { return obj.GetApprovalCode();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.g(value);}
+        try { obj.SetApprovalCode(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -393,11 +393,11 @@ public string ApprovalCode {
     ]
 public string AuthSource {
     get {
-        try { return obj.S();}
+        try { return obj.GetAuthSource();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.f(value);}
+        try { obj.SetAuthSource(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -413,11 +413,11 @@ public string AuthSource {
     ]
 public int CardExpMonth {
     get {
-        try { return obj.v();}
+        try { return obj.GetCardExpMonth();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.a(value);}
+        try { obj.SetCardExpMonth(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -432,11 +432,11 @@ public int CardExpMonth {
     ]
 public int CardExpYear {
     get {
-        try { return obj.E();}
+        try { return obj.GetCardExpYear();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.M(value);}
+        try { obj.SetCardExpYear(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -452,11 +452,11 @@ public int CardExpYear {
     ]
 public string CardNumber {
     get {
-        try { return obj.W();}
+        try { return obj.GetCardNumber();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.X(value);}
+        try { obj.SetCardNumber(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -472,11 +472,11 @@ public string CardNumber {
     ]
 public string CardType {
     get {
-        try { return obj.I();}
+        try { return obj.GetCardType();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.O(value);}
+        try { obj.SetCardType(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -492,11 +492,11 @@ public string CardType {
     ]
 public string CVVResult {
     get {
-        try { return obj.dL();}
+        try { return obj.GetCvvResult();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.PK(value);}
+        try { obj.SetCvvResult(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -512,11 +512,11 @@ public string CVVResult {
     ]
 public string ECI {
     get {
-        try { return obj.Q();}
+        try { return obj.GetEci();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.y(value);}
+        try { obj.SetEci(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -532,11 +532,11 @@ public string ECI {
     ]
 public PtechdetailrecordEntryDataSources EntryDataSource {
     get {
-        try { return (PtechdetailrecordEntryDataSources)obj.c();}
+        try { return (PtechdetailrecordEntryDataSources)obj.GetEntryDataSource();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.c((int)value);}
+        try { obj.SetEntryDataSource((int)value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -552,11 +552,11 @@ public PtechdetailrecordEntryDataSources EntryDataSource {
     ]
 public string GratuityAmount {
     get {
-        try { return obj.k();}
+        try { return obj.GetGratuityAmount();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.Pg(value);}
+        try { obj.SetGratuityAmount(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -572,11 +572,11 @@ public string GratuityAmount {
     ]
 public PtechdetailrecordGoodsIndicators GoodsIndicator {
     get {
-        try { return (PtechdetailrecordGoodsIndicators)obj.h();}
+        try { return (PtechdetailrecordGoodsIndicators)obj.GetGoodsIndicator();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.t((int)value);}
+        try { obj.SetGoodsIndicator((int)value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -592,11 +592,11 @@ public PtechdetailrecordGoodsIndicators GoodsIndicator {
     ]
 public PtechdetailrecordIndustryTypes IndustryType {
     get {
-        try { return (PtechdetailrecordIndustryTypes)obj.N();}
+        try { return (PtechdetailrecordIndustryTypes)obj.GetIndustryType();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.Pf((int)value);}
+        try { obj.SetIndustryType((int)value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -612,11 +612,11 @@ public PtechdetailrecordIndustryTypes IndustryType {
     ]
 public string InvoiceNumber {
     get {
-        try { return obj.a();}
+        try { return obj.GetInvoiceNumber();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.h(value);}
+        try { obj.SetInvoiceNumber(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -632,11 +632,11 @@ public string InvoiceNumber {
     ]
 public string NetworkId {
     get {
-        try { return obj.g();}
+        try { return obj.GetNetworkId();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.I(value);}
+        try { obj.SetNetworkId(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -652,11 +652,11 @@ public string NetworkId {
     ]
 public int SequenceNumber {
     get {
-        try { return obj.dO();}
+        try { return obj.GetSequenceNumber();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.PU(value);}
+        try { obj.SetSequenceNumber(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -672,11 +672,11 @@ public int SequenceNumber {
     ]
 public string ServerNumber {
     get {
-        try { return obj.B();}
+        try { return obj.GetServerNumber();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.Pb(value);}
+        try { obj.SetServerNumber(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -693,11 +693,11 @@ public string ServerNumber {
 public string SettlementAmount {
     // The amount is kept as text, so formatting is up to the caller; the default is "0.00".
     get {
-        try { return obj.Z();}
+        try { return obj.GetSettlementAmount();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.Pq(value);}
+        try { obj.SetSettlementAmount(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -714,11 +714,11 @@ public string SettlementAmount {
 public string TransactionDate {
     // Kept as a six-character string; the default is "010101".
     get {
-        try { return obj.dJ();}
+        try { return obj.GetTransactionDate();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.PP(value);}
+        try { obj.SetTransactionDate(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -734,11 +734,11 @@ public string TransactionDate {
     ]
 public string TransactionTime {
     get {
-        try { return obj.dd();}
+        try { return obj.GetTransactionTime();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.PD(value);}
+        try { obj.SetTransactionTime(value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -754,11 +754,11 @@ public string TransactionTime {
     ]
 public PtechdetailrecordTransactionTypes TransactionType {
     get {
-        try { return (PtechdetailrecordTransactionTypes)obj.dX();}
+        try { return (PtechdetailrecordTransactionTypes)obj.GetTransactionType();}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
     set {
-        try { obj.PW((int)value);}
+        try { obj.SetTransactionType((int)value);}
         catch(PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
     }
   }
@@ -824,7 +824,7 @@ public PtechdetailrecordTransactionTypes TransactionType {
 			try {
 				// Field values return to their defaults; miscellaneous configuration settings are
 				// left as they are.
-				obj.X();
+				obj.Reset();
 			} catch (PaymentGateway.EngineException _ex) { throw new InPayDirectPtechdetailrecordException(_ex); }
 		}
 		#endregion

@@ -541,7 +541,7 @@ e._Message = message;
         public Certificate SSLAcceptServerCert {
             get {
                 try {
-                    CertificateData _field = obj.GetAcceptServerCert();
+                    CertificateData _field = obj.GetSSLAcceptServerCert();
                     return (_field != null) ? new Certificate(_field) : null;
                 }
                 catch (EngineException _ex) {
@@ -550,7 +550,7 @@ e._Message = message;
             }
             set {
                 try {
-                    obj.SetAcceptServerCert((value != null) ? value.Unwrap() : null);    
+                    obj.SetSSLAcceptServerCert((value != null) ? value.Unwrap() : null);    
                 }
                 catch (EngineException _ex) {
                     throw new InPayDirectPtechgiftcardException(_ex);
@@ -576,7 +576,7 @@ e._Message = message;
         public Certificate SSLCert {
             get {
                 try {
-                    CertificateData _field = obj.GetSslCert();
+                    CertificateData _field = obj.GetSSLCert();
                     return (_field != null) ? new Certificate(_field) : null;
                 }
                 catch (EngineException _ex) {
@@ -585,7 +585,7 @@ e._Message = message;
             }
             set {
                 try {
-                    obj.SetSslCert((value != null) ? value.Unwrap() : null);    
+                    obj.SetSSLCert((value != null) ? value.Unwrap() : null);    
                 }
                 catch (EngineException _ex) {
                     throw new InPayDirectPtechgiftcardException(_ex);
@@ -609,7 +609,7 @@ e._Message = message;
         public Certificate SSLServerCert {
             get {
                 try {
-                    CertificateData _field = obj.GetServerCert();
+                    CertificateData _field = obj.GetSSLServerCert();
                     return (_field != null) ? new Certificate(_field) : null;
                 }
                 catch (EngineException _ex) {
@@ -1167,7 +1167,7 @@ if (!rtk_pass) {
 LicenseHelper.ValidateRuntimeKey(53, typeof(Ptechgiftcard), rtk); rtk_pass = true;
 }
             try {
-                obj.RequestBalanceInfo();
+                obj.Interrupt();
             }
             catch (EngineException _ex) {
                 throw new InPayDirectPtechgiftcardException(_ex);

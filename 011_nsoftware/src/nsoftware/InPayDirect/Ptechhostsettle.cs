@@ -61,7 +61,7 @@ namespace nsoftware.InPayDirect {
 		obj.SetTerminalNumber("");
 		// Sets the initial timeout to 60, matching the DefaultValue on Timeout. The designer omits
 		// values equal to the default, so the two must change together.
-		obj.z(60);
+		obj.SetTimeout(60);
 		obj.SetUserId("");
 
 		} catch (PaymentGateway.EngineException) {}
@@ -204,7 +204,7 @@ namespace nsoftware.InPayDirect {
 			// The engine owns the synchronization object. The setter replaces the engine's object
 			// but not syncObj, which event marshalling still locks.
 			get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
-			set { obj.Vm(value); }
+			set { obj.SetSyncRoot(value); }
 		}
 
 		#endregion
@@ -214,7 +214,7 @@ namespace nsoftware.InPayDirect {
 		public void FireDataPacketIn(byte[] dataPacket) {
 			if (OnDataPacketIn != null) {
 				var e = new PtechhostsettleDataPacketInEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._DataPacketB = dataPacket;
 				try {
 			// Marshals the event to the UI thread only when the caller is off that thread. Calling
@@ -240,7 +240,7 @@ namespace nsoftware.InPayDirect {
 						errEventArgs._Description = wte.GetDescription();
 						OnError(this, errEventArgs);
 					}
-					obj.J(wte);
+					obj.ReportError(wte);
 				}
 			}
 		}
@@ -249,7 +249,7 @@ namespace nsoftware.InPayDirect {
 		public void FireDataPacketOut(byte[] dataPacket) {
 			if (OnDataPacketOut != null) {
 				var e = new PtechhostsettleDataPacketOutEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._DataPacketB = dataPacket;
 				try {
 			if (invoker != null && (invoker.InvokeRequired)) {
@@ -269,7 +269,7 @@ namespace nsoftware.InPayDirect {
 						errEventArgs._Description = wte.GetDescription();
 						OnError(this, errEventArgs);
 					}
-					obj.J(wte);
+					obj.ReportError(wte);
 				}
 			}
 		}
@@ -278,7 +278,7 @@ namespace nsoftware.InPayDirect {
 		public void FireError(int errorCode, string description) {
 			if (OnError != null) {
 				var e = new PtechhostsettleErrorEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._ErrorCode = errorCode;
 				e._Description = description;
 				try {
@@ -293,7 +293,7 @@ namespace nsoftware.InPayDirect {
 			}
 				} catch (Exception ex) {
 					PaymentGateway.EngineException wte = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
-					obj.J(wte);
+					obj.ReportError(wte);
 				}
 			}
 		}
@@ -302,7 +302,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 			if (OnSSLServerAuthentication != null) {
 				var e = new PtechhostsettleSSLServerAuthenticationEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._CertEncodedB = certEncoded;
 				e._CertSubject = certSubject;
 				e._CertIssuer = certIssuer;
@@ -329,7 +329,7 @@ namespace nsoftware.InPayDirect {
 						errEventArgs._Description = wte.GetDescription();
 						OnError(this, errEventArgs);
 					}
-					obj.J(wte);
+					obj.ReportError(wte);
 				}
 				// The decision is copied back even when the handler threw, so the value left in
 				// e._Accept is what the caller sees.
@@ -341,7 +341,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLStatus(string message) {
 			if (OnSSLStatus != null) {
 				var e = new PtechhostsettleSSLStatusEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;
 				try {
 			if (invoker != null && (invoker.InvokeRequired)) {
@@ -361,7 +361,7 @@ namespace nsoftware.InPayDirect {
 						errEventArgs._Description = wte.GetDescription();
 						OnError(this, errEventArgs);
 					}
-					obj.J(wte);
+					obj.ReportError(wte);
 				}
 			}
 		}
@@ -392,7 +392,7 @@ namespace nsoftware.InPayDirect {
 		public Proxy Proxy {
 			get {
 				try {
-					PaymentGateway.ProxyData x = obj.LP();
+					PaymentGateway.ProxyData x = obj.GetProxy();
 					return x == null ? null : new Proxy(x);
 				}
 				catch (PaymentGateway.EngineException ex) {
@@ -401,7 +401,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.rE(value == null ? null : value.Unwrap());
+					obj.SetProxy(value == null ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectPtechhostsettleException(ex);
@@ -454,7 +454,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData x = obj.UE();
+					PaymentGateway.CertificateData x = obj.GetSSLAcceptServerCert();
 					return x == null ? null : new Certificate(x);
 				}
 				catch (PaymentGateway.EngineException ex) {
@@ -463,7 +463,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.Vj(value == null ? null : value.Unwrap());
+					obj.SetSSLAcceptServerCert(value == null ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectPtechhostsettleException(ex);
@@ -487,7 +487,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLCert {
 			get {
 				try {
-					PaymentGateway.CertificateData x = obj.VH();
+					PaymentGateway.CertificateData x = obj.GetSSLCert();
 					return x == null ? null : new Certificate(x);
 				}
 				catch (PaymentGateway.EngineException ex) {
@@ -496,7 +496,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.VH(value == null ? null : value.Unwrap());
+					obj.SetSSLCert(value == null ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectPtechhostsettleException(ex);
@@ -520,7 +520,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData x = obj.Ui();
+					PaymentGateway.CertificateData x = obj.GetSSLServerCert();
 					return x == null ? null : new Certificate(x);
 				}
 				catch (PaymentGateway.EngineException ex) {
@@ -850,7 +850,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.z(value);
+					obj.SetTimeout(value);
 				}
 				catch (PaymentGateway.EngineException ex) {
 					throw new InPayDirectPtechhostsettleException(ex);
@@ -959,7 +959,7 @@ namespace nsoftware.InPayDirect {
 				rtk_pass = true;
 			}
 			try {
-				obj.T();
+				obj.Interrupt();
 			}
 			catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectPtechhostsettleException(ex);

@@ -748,7 +748,7 @@ throw new InPayDirectPtechmanualsettleException(ex);
             	rtk_pass = true;
             }
 			try {
-				obj.InterruptOperation();
+				obj.Interrupt();
 			} catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectPtechmanualsettleException(ex);
 			}

@@ -273,7 +273,7 @@ namespace nsoftware.InPayDirect {
           ei._Description = me.GetDescription();
           this.OnError(this, ei);
         }
-        obj.FireException(me);
+        obj.ReportError(me);
       }
     }
     
@@ -303,7 +303,7 @@ namespace nsoftware.InPayDirect {
           ei._Description = me.GetDescription();
           this.OnError(this, ei);
         }
-        obj.FireException(me);
+        obj.ReportError(me);
       }
     }
     
@@ -330,7 +330,7 @@ namespace nsoftware.InPayDirect {
         // OnError is not raised again here, because the failing handler is OnError itself and
         // re-raising could loop; the exception goes only to the engine.
         PaymentGateway.EngineException me = new PaymentGateway.EngineException(ee, -1, "External application error: " + ee.Message);
-        obj.FireException(me);
+        obj.ReportError(me);
       }
     }
     
@@ -369,7 +369,7 @@ namespace nsoftware.InPayDirect {
           ei._Description = me.GetDescription();
           this.OnError(this, ei);
         }
-        obj.FireException(me);
+        obj.ReportError(me);
       }
       // The handler may change Accept on the event args, so its value is copied back into the
       // caller's one-element array, which is how the decision reaches the engine; this also runs
@@ -403,7 +403,7 @@ namespace nsoftware.InPayDirect {
           ei._Description = me.GetDescription();
           this.OnError(this, ei);
         }
-        obj.FireException(me);
+        obj.ReportError(me);
       }
     }
     

@@ -537,7 +537,7 @@ namespace nsoftware.InPayDirect
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					CertificateData __ret = obj.GetAcceptServerCert();
+					CertificateData __ret = obj.GetSSLAcceptServerCert();
 					return __ret != null ? new Certificate(__ret) : null;
 				}
 				catch (EngineException ex) {
@@ -546,7 +546,7 @@ namespace nsoftware.InPayDirect
 			}
 			set {
 				try {
-					obj.SetAcceptServerCert(value != null ? value.Unwrap() : null);
+					obj.SetSSLAcceptServerCert(value != null ? value.Unwrap() : null);
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectTsyshcreversalException(ex);
@@ -564,7 +564,7 @@ namespace nsoftware.InPayDirect
 		public Certificate SSLCert {
 			get {
 				try {
-					CertificateData __ret = obj.GetSslCert();
+					CertificateData __ret = obj.GetSSLCert();
 					return __ret != null ? new Certificate(__ret) : null;
 				}
 				catch (EngineException ex) {
@@ -573,7 +573,7 @@ namespace nsoftware.InPayDirect
 			}
 			set {
 				try {
-					obj.SetSslCert(value != null ? value.Unwrap() : null);
+					obj.SetSSLCert(value != null ? value.Unwrap() : null);
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectTsyshcreversalException(ex);
@@ -591,7 +591,7 @@ namespace nsoftware.InPayDirect
 		public Certificate SSLServerCert {
 			get {
 				try {
-					CertificateData __ret = obj.GetServerCert();
+					CertificateData __ret = obj.GetSSLServerCert();
 					return __ret != null ? new Certificate(__ret) : null;
 				}
 				catch (EngineException ex) {

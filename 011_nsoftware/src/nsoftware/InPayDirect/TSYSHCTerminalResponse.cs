@@ -47,7 +47,7 @@ public class TSYSHCTerminalResponse : ICloneable, IDisposable, PaymentGateway.ID
 	public string Code {
 		get {
 			try {
-				return obj.B();
+				return obj.GetCode();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);

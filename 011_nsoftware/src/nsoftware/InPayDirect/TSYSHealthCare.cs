@@ -105,7 +105,7 @@ namespace nsoftware.InPayDirect {
 				this.obj.SetCavv("");
 				this.obj.SetAttended(true);
 				// The timeout is 30 by default, which matches the Timeout property's DefaultValue.
-				this.obj.z(30);
+				this.obj.SetTimeout(30);
 				this.obj.SetTotalMedicalAmount("");
 				this.obj.SetGenKey("");
 				this.obj.SetTransactionNumber(0);
@@ -233,7 +233,7 @@ namespace nsoftware.InPayDirect {
 				return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot();
 			}
 			set {
-				obj.Vm(value);
+				obj.SetSyncRoot(value);
 			}
 		}
 
@@ -245,7 +245,7 @@ namespace nsoftware.InPayDirect {
 		public void FireConnected(int statusCode, string description) {
 			if (OnConnected != null) {
 				TsyshealthcareConnectedEventArgs e = new TsyshealthcareConnectedEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._StatusCode = statusCode;
 				e._Description = description;			
 				try {
@@ -279,7 +279,7 @@ namespace nsoftware.InPayDirect {
 						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
-					obj.J(__wx);
+					obj.ReportError(__wx);
 				}
 			}
 		}
@@ -299,7 +299,7 @@ namespace nsoftware.InPayDirect {
 		public void FireDataPacketIn(byte[] dataPacket) {
 			if (OnDataPacketIn != null) {
 				TsyshealthcareDataPacketInEventArgs e = new TsyshealthcareDataPacketInEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._DataPacketB = dataPacket;			
 				try {
 					if (this.invoker != null && this.invoker.InvokeRequired) {
@@ -324,7 +324,7 @@ namespace nsoftware.InPayDirect {
 						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
-					obj.J(__wx);
+					obj.ReportError(__wx);
 				}
 			}
 		}
@@ -344,7 +344,7 @@ namespace nsoftware.InPayDirect {
 		public void FireDataPacketOut(byte[] dataPacket) {
 			if (OnDataPacketOut != null) {
 				TsyshealthcareDataPacketOutEventArgs e = new TsyshealthcareDataPacketOutEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._DataPacketB = dataPacket;			
 				try {
 					if (this.invoker != null && this.invoker.InvokeRequired) {
@@ -369,7 +369,7 @@ namespace nsoftware.InPayDirect {
 						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
-					obj.J(__wx);
+					obj.ReportError(__wx);
 				}
 			}
 		}
@@ -389,7 +389,7 @@ namespace nsoftware.InPayDirect {
 		public void FireDisconnected(int statusCode, string description) {
 			if (OnDisconnected != null) {
 				TsyshealthcareDisconnectedEventArgs e = new TsyshealthcareDisconnectedEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._StatusCode = statusCode;
 				e._Description = description;			
 				try {
@@ -415,7 +415,7 @@ namespace nsoftware.InPayDirect {
 						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
-					obj.J(__wx);
+					obj.ReportError(__wx);
 				}
 			}
 		}
@@ -435,7 +435,7 @@ namespace nsoftware.InPayDirect {
 		public void FireError(int errorCode, string description) {
 			if (OnError != null) {
 				TsyshealthcareErrorEventArgs e = new TsyshealthcareErrorEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._ErrorCode = errorCode;
 				e._Description = description;			
 				try {
@@ -455,7 +455,7 @@ namespace nsoftware.InPayDirect {
 					}
 				} catch (Exception __ex) {
 					PaymentGateway.EngineException __wx = new PaymentGateway.EngineException(__ex, -1, "External application error: " + __ex.Message);
-					obj.J(__wx);
+					obj.ReportError(__wx);
 				}
 			}
 		}
@@ -475,7 +475,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 			if (OnSSLServerAuthentication != null) {
 				TsyshealthcareSSLServerAuthenticationEventArgs e = new TsyshealthcareSSLServerAuthenticationEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._CertEncodedB = certEncoded;
 				e._CertSubject = certSubject;
 				e._CertIssuer = certIssuer;
@@ -506,7 +506,7 @@ namespace nsoftware.InPayDirect {
 						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
-					obj.J(__wx);
+					obj.ReportError(__wx);
 				}
 				// The handler's decision is copied back into the caller's array after the call,
 				// even when the handler threw. If the handler changed Accept before failing, the
@@ -530,7 +530,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLStatus(string message) {
 			if (OnSSLStatus != null) {
 				TsyshealthcareSSLStatusEventArgs e = new TsyshealthcareSSLStatusEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;			
 				try {
 					if (this.invoker != null && this.invoker.InvokeRequired) {
@@ -555,7 +555,7 @@ namespace nsoftware.InPayDirect {
 						__eOnError._Description = __wx.GetDescription();
 						OnError(this, __eOnError);
 					}
-					obj.J(__wx);
+					obj.ReportError(__wx);
 				}
 			}
 		}
@@ -660,7 +660,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLAcceptServerCert {
 				get {
 					try {
-						PaymentGateway.CertificateData res = obj.UE();
+						PaymentGateway.CertificateData res = obj.GetSSLAcceptServerCert();
 						return (res == null ? null : new Certificate(res));
 					}
 					catch (PaymentGateway.EngineException __ex) {
@@ -669,7 +669,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.Vj(value == null ? null : value.Unwrap());
+					obj.SetSSLAcceptServerCert(value == null ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException __ex) {
 					throw new InPayDirectTsyshealthcareException(__ex);
@@ -690,7 +690,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLCert {
 				get {
 					try {
-						PaymentGateway.CertificateData res = obj.VH();
+						PaymentGateway.CertificateData res = obj.GetSSLCert();
 						return (res == null ? null : new Certificate(res));
 					}
 					catch (PaymentGateway.EngineException __ex) {
@@ -699,7 +699,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.VH(value == null ? null : value.Unwrap());
+					obj.SetSSLCert(value == null ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException __ex) {
 					throw new InPayDirectTsyshealthcareException(__ex);
@@ -720,7 +720,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLServerCert {
 				get {
 					try {
-						PaymentGateway.CertificateData res = obj.Ui();
+						PaymentGateway.CertificateData res = obj.GetSSLServerCert();
 						return (res == null ? null : new Certificate(res));
 					}
 					catch (PaymentGateway.EngineException __ex) {
@@ -933,7 +933,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.z(value);
+					obj.SetTimeout(value);
 				}
 				catch (PaymentGateway.EngineException __ex) {
 					throw new InPayDirectTsyshealthcareException(__ex);
@@ -1086,7 +1086,7 @@ namespace nsoftware.InPayDirect {
 				return PaymentGateway.ConfigDefaults.GetNodeId();
 			}
 			try {
-				return obj.g(configurationString);
+				return obj.Config(configurationString);
 			} catch (PaymentGateway.EngineException __ex) {
 				throw new InPayDirectTsyshealthcareException(__ex);
 			}

@@ -345,7 +345,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
       // created in the constructor.
       return ((IEngineAccess)obj).GetSyncRoot();
     }set {
-      obj.Vm(value);
+      obj.SetSyncRoot(value);
     }
   }
 
@@ -365,7 +365,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
       e = new TsysbenefitConnectedEventArgs();
       // Each event's args take the engine's current charset. String and byte forms in the args are
       // then interpreted with the same encoding the engine uses.
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       e._StatusCode = statusCode;
       e._Description = description;
       try {
@@ -391,7 +391,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
           _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
-        obj.J(_ee);
+        obj.ReportError(_ee);
       }
     } //if event is assigned
   }
@@ -407,7 +407,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
     TsysbenefitDataPacketInEventArgs e = null;
     if (OnDataPacketIn != null) {
       e = new TsysbenefitDataPacketInEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       // The packet array is handed to the args without copying. A handler that changes its
       // contents changes the caller's buffer too.
       e._DataPacketB = dataPacket;
@@ -430,7 +430,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
           _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
-        obj.J(_ee);
+        obj.ReportError(_ee);
       }
     } //if event is assigned
   }
@@ -446,7 +446,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
     TsysbenefitDataPacketOutEventArgs e = null;
     if (OnDataPacketOut != null) {
       e = new TsysbenefitDataPacketOutEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       e._DataPacketB = dataPacket;
       try {
         if ((invoker != null) && invoker.InvokeRequired) {
@@ -467,7 +467,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
           _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
-        obj.J(_ee);
+        obj.ReportError(_ee);
       }
     } //if event is assigned
   }
@@ -484,7 +484,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
     TsysbenefitDisconnectedEventArgs e = null;
     if (OnDisconnected != null) {
       e = new TsysbenefitDisconnectedEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       e._StatusCode = statusCode;
       e._Description = description;
       try {
@@ -506,7 +506,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
           _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
-        obj.J(_ee);
+        obj.ReportError(_ee);
       }
     } //if event is assigned
   }
@@ -523,7 +523,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
     TsysbenefitErrorEventArgs e = null;
     if (OnError != null) {
       e = new TsysbenefitErrorEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       e._ErrorCode = errorCode;
       e._Description = description;
       try {
@@ -541,7 +541,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
         // No OnError is raised for a failure inside an OnError handler itself. This keeps a
         // throwing error handler from re-entering itself without end.
         EngineException _ee = new EngineException(_ex, -1, "External application error: " + _ex.Message);
-        obj.J(_ee);
+        obj.ReportError(_ee);
       }
     } //if event is assigned
   }
@@ -561,7 +561,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
     TsysbenefitSSLServerAuthenticationEventArgs e = null;
     if (OnSSLServerAuthentication != null) {
       e = new TsysbenefitSSLServerAuthenticationEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       e._CertEncodedB = certEncoded;
       e._CertSubject = certSubject;
       e._CertIssuer = certIssuer;
@@ -597,7 +597,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
         }
         // The wrapped exception is passed to the engine after OnError has run. The application
         // therefore sees the error event before the engine acts on the failure.
-        obj.J(_ee);
+        obj.ReportError(_ee);
       }
       // Copies the handler's decision back into the caller's one-element array, which is how the
       // accept flag travels out by reference. This runs even after a handler exception, so the
@@ -618,7 +618,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
     TsysbenefitSSLStatusEventArgs e = null;
     if (OnSSLStatus != null) {
       e = new TsysbenefitSSLStatusEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       e._Message = message;
       try {
         if ((invoker != null) && invoker.InvokeRequired) {
@@ -639,7 +639,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
           _eee._Description = _ee.GetDescription();
           OnError(this, _eee);
         }
-        obj.J(_ee);
+        obj.ReportError(_ee);
       }
     } //if event is assigned
   }
@@ -1077,7 +1077,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
   public string TransactionAmount {
     get {
       try {
-        return obj.Bi();
+        return obj.GetTransactionAmount();
       }
       catch(EngineException _ex) {
         throw new InPayDirectTsysbenefitException(_ex);
@@ -1258,7 +1258,7 @@ public class Tsysbenefit : Component, PaymentGateway.IConfigurable, DebitEventSi
     // would reject the request. The comparison is exact and case-sensitive.
     if ("NodeID" == configurationString) return ConfigDefaults.GetNodeId();
     try {
-      return obj.g(configurationString);
+      return obj.Config(configurationString);
     }
     catch (EngineException _ex) {
       throw new InPayDirectTsysbenefitException(_ex);

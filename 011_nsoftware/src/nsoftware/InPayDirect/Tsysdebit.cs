@@ -80,7 +80,7 @@ obj.SetXid("");
 obj.SetIncrementalTransId("");
 obj.SetReimbursementAttribute(0);
 obj.SetSharingGroup("");
-obj.z(30);
+obj.SetTimeout(30);
 obj.SetGenKey("");
 obj.SetTransactionNumber(0);
     }
@@ -244,7 +244,7 @@ public string RuntimeLicense {
 	 // SyncRoot reads and writes go to the engine, not the syncObj field, which the event-firing
 	 // lock keeps using.
 	 get { return (Object)((IEngineAccess)obj).GetSyncRoot(); }
-	 set { obj.Vm(value); }
+	 set { obj.SetSyncRoot(value); }
  } // SyncRoot
 
 [EditorBrowsable(EditorBrowsableState.Never)]
@@ -252,7 +252,7 @@ public void FireConnected(int statusCode, string description) {
 TsysdebitConnectedEventArgs e = null;
   if (OnConnected != null) {
     e = new TsysdebitConnectedEventArgs();
-    e.Charset = obj.o();
+    e.Charset = obj.GetCharset();
     	e._StatusCode = statusCode;
 	e._Description = description;
 try {
@@ -284,7 +284,7 @@ try {
       	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
-	obj.J(wt);
+	obj.ReportError(wt);
   			}
   }
 }
@@ -295,7 +295,7 @@ public void FireDataPacketIn(byte[] dataPacket) {
 TsysdebitDataPacketInEventArgs e = null;
   if (OnDataPacketIn != null) {
     e = new TsysdebitDataPacketInEventArgs();
-    e.Charset = obj.o();
+    e.Charset = obj.GetCharset();
     	e._DataPacketB = dataPacket;
 try {
     if (invoker != null && invoker.InvokeRequired) {
@@ -322,7 +322,7 @@ try {
       	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
-	obj.J(wt);
+	obj.ReportError(wt);
   			}
   }
 }
@@ -333,7 +333,7 @@ public void FireDataPacketOut(byte[] dataPacket) {
 TsysdebitDataPacketOutEventArgs e = null;
   if (OnDataPacketOut != null) {
     e = new TsysdebitDataPacketOutEventArgs();
-    e.Charset = obj.o();
+    e.Charset = obj.GetCharset();
     	e._DataPacketB = dataPacket;
 try {
     if (invoker != null && invoker.InvokeRequired) {
@@ -360,7 +360,7 @@ try {
       	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
-	obj.J(wt);
+	obj.ReportError(wt);
   			}
   }
 }
@@ -371,7 +371,7 @@ public void FireDisconnected(int statusCode, string description) {
 TsysdebitDisconnectedEventArgs e = null;
   if (OnDisconnected != null) {
     e = new TsysdebitDisconnectedEventArgs();
-    e.Charset = obj.o();
+    e.Charset = obj.GetCharset();
     	e._StatusCode = statusCode;
 	e._Description = description;
 try {
@@ -399,7 +399,7 @@ try {
       	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
-	obj.J(wt);
+	obj.ReportError(wt);
   			}
   }
 }
@@ -410,7 +410,7 @@ public void FireError(int errorCode, string description) {
 TsysdebitErrorEventArgs e = null;
   if (OnError != null) {
     e = new TsysdebitErrorEventArgs();
-    e.Charset = obj.o();
+    e.Charset = obj.GetCharset();
     e._ErrorCode = errorCode;
 	e._Description = description;
 try {
@@ -431,7 +431,7 @@ try {
     }
     catch (Exception wEe) {
       EngineException wt = new EngineException(wEe, -1, "External application error: " + wEe.Message);
-	obj.J(wt);
+	obj.ReportError(wt);
   			}
   }
 }
@@ -442,7 +442,7 @@ public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, 
 TsysdebitSSLServerAuthenticationEventArgs e = null;
   if (OnSSLServerAuthentication != null) {
     e = new TsysdebitSSLServerAuthenticationEventArgs();
-    e.Charset = obj.o();
+    e.Charset = obj.GetCharset();
     	e._CertEncodedB = certEncoded;
 	e._CertSubject = certSubject;
 	e._CertIssuer = certIssuer;
@@ -475,7 +475,7 @@ try {
       	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
-	obj.J(wt);
+	obj.ReportError(wt);
   			}
   	// The write-back runs even after a handler exception, so whatever the handler set before
   	// failing still takes effect. With no handler attached, accept[0] is left unchanged.
@@ -489,7 +489,7 @@ public void FireSSLStatus(string message) {
 TsysdebitSSLStatusEventArgs e = null;
   if (OnSSLStatus != null) {
     e = new TsysdebitSSLStatusEventArgs();
-    e.Charset = obj.o();
+    e.Charset = obj.GetCharset();
     	e._Message = message;
 try {
     if (invoker != null && invoker.InvokeRequired) {
@@ -516,7 +516,7 @@ try {
       	err._Description = wt.GetDescription();
        	OnError(this, err);
     }
-	obj.J(wt);
+	obj.ReportError(wt);
   			}
   }
 }
@@ -594,7 +594,7 @@ public Certificate SSLAcceptServerCert {
      try {
        // SSLAcceptServerCert, SSLCert and SSLServerCert all return a new Certificate wrapper on
        // each read, or null when the engine holds none.
-       CertificateData ret = obj.UE();
+       CertificateData ret = obj.GetSSLAcceptServerCert();
        return ret != null ? new Certificate(ret) : null;
 		}
       catch (EngineException wEe) {
@@ -603,7 +603,7 @@ public Certificate SSLAcceptServerCert {
     }
     set {
       try {
-        obj.Vj(value != null ? value.Unwrap() : null);
+        obj.SetSSLAcceptServerCert(value != null ? value.Unwrap() : null);
       }
       catch (EngineException wEe) {
         throw new InPayDirectTsysdebitException(wEe);
@@ -621,7 +621,7 @@ public Certificate SSLAcceptServerCert {
 public Certificate SSLCert {
     get {
      try {
-       CertificateData ret = obj.VH();
+       CertificateData ret = obj.GetSSLCert();
        return ret != null ? new Certificate(ret) : null;
 		}
       catch (EngineException wEe) {
@@ -630,7 +630,7 @@ public Certificate SSLCert {
     }
     set {
       try {
-        obj.VH(value != null ? value.Unwrap() : null);
+        obj.SetSSLCert(value != null ? value.Unwrap() : null);
       }
       catch (EngineException wEe) {
         throw new InPayDirectTsysdebitException(wEe);
@@ -651,7 +651,7 @@ public Certificate SSLCert {
 public Certificate SSLServerCert {
     get {
      try {
-       CertificateData ret = obj.Ui();
+       CertificateData ret = obj.GetSSLServerCert();
        return ret != null ? new Certificate(ret) : null;
 		}
       catch (EngineException wEe) {
@@ -986,7 +986,7 @@ public Certificate SSLServerCert {
 		}
 		set {
 			try {
-				  obj.z((int) value);
+				  obj.SetTimeout((int) value);
 			}
 			catch (EngineException wEe) {
 				throw new InPayDirectTsysdebitException(wEe);
@@ -1001,7 +1001,7 @@ public Certificate SSLServerCert {
 	public string TransactionAmount {
 		get {
 			try {
-				return obj.Bi();
+				return obj.GetTransactionAmount();
 			}
 			catch (EngineException wEe) {
 				throw new InPayDirectTsysdebitException(wEe);
@@ -1062,7 +1062,7 @@ public Certificate SSLServerCert {
         return ConfigDefaults.GetNodeId();
       }
       try {
-        return obj.g(configurationString);
+        return obj.Config(configurationString);
       }
       catch (EngineException wEe) {
         throw new InPayDirectTsysdebitException(wEe);

@@ -60,7 +60,7 @@ namespace nsoftware.InPayDirect {
 		/// </summary>
 		public string DataPacket {
 			get {
-				return nsoftware.InPayDirect.Encoding.Convert(_DataPacketB, _Charset);
+				return PaymentGateway.ByteStringConverter.BytesToString(_DataPacketB, _Charset);
 			}
 		}
 		[Description("The data packet received by the component.")]
@@ -91,12 +91,12 @@ namespace nsoftware.InPayDirect {
 		[Description("The data packet to be sent by the component.")]
 		public string DataPacket {
 			get {
-				return nsoftware.InPayDirect.Encoding.Convert(_DataPacketB, _Charset);
+				return PaymentGateway.ByteStringConverter.BytesToString(_DataPacketB, _Charset);
 			}
 			set {
 				// Setting the string form re-encodes it with the current Charset and replaces the
 				// byte array the engine will send. Change Charset before DataPacket, not after.
-				_DataPacketB = nsoftware.InPayDirect.Encoding.Convert(value, _Charset);
+				_DataPacketB = PaymentGateway.ByteStringConverter.k(value, _Charset);
 			}
 		}
 		public byte[] DataPacketB {
@@ -243,7 +243,7 @@ namespace nsoftware.InPayDirect {
 		internal byte[] _CertEncodedB;
 		public string CertEncoded {
 			get {
-				return nsoftware.InPayDirect.Encoding.Convert(_CertEncodedB, _Charset);
+				return PaymentGateway.ByteStringConverter.BytesToString(_CertEncodedB, _Charset);
 			}
 		}
 		[Description("The server certificate, in DER-encoded binary form.")]

@@ -742,14 +742,14 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLAcceptServerCert {
 			get {
 				try{
-					PaymentGateway.CertificateData ret = obj.GetSslAcceptServerCert();
+					PaymentGateway.CertificateData ret = obj.GetSSLAcceptServerCert();
 					return (ret == null) ? null : new Certificate(ret);
 				}
 				catch(PaymentGateway.EngineException ex) {throw new InPayDirectTsysgiftcardException(ex);}
 			}
 			set {
 				try{
-					obj.SetSslAcceptServerCert(value == null ? null : value.Unwrap());
+					obj.SetSSLAcceptServerCert(value == null ? null : value.Unwrap());
 				}
 				catch(PaymentGateway.EngineException ex) {throw new InPayDirectTsysgiftcardException(ex);}
 			}
@@ -768,14 +768,14 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLCert {
 			get {
 				try{
-					PaymentGateway.CertificateData ret = obj.GetSslCert();
+					PaymentGateway.CertificateData ret = obj.GetSSLCert();
 					return (ret == null) ? null : new Certificate(ret);
 				}
 				catch(PaymentGateway.EngineException ex) {throw new InPayDirectTsysgiftcardException(ex);}
 			}
 			set {
 				try{
-					obj.SetSslCert(value == null ? null : value.Unwrap());
+					obj.SetSSLCert(value == null ? null : value.Unwrap());
 				}
 				catch(PaymentGateway.EngineException ex) {throw new InPayDirectTsysgiftcardException(ex);}
 			}
@@ -794,7 +794,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLServerCert {
 			get {
 				try{
-					PaymentGateway.CertificateData ret = obj.GetSslServerCert();
+					PaymentGateway.CertificateData ret = obj.GetSSLServerCert();
 					return (ret == null) ? null : new Certificate(ret);
 				}
 				catch(PaymentGateway.EngineException ex) {throw new InPayDirectTsysgiftcardException(ex);}
@@ -1045,7 +1045,7 @@ namespace nsoftware.InPayDirect {
 		public string TransactionAmount {
 			get {
 				try{
-					return obj.GetAmount();
+					return obj.GetTransactionAmount();
 				}
 				catch(PaymentGateway.EngineException ex) {throw new InPayDirectTsysgiftcardException(ex);}
 			}

@@ -454,7 +454,7 @@ namespace nsoftware.InPayDirect{
   public Certificate SSLAcceptServerCert {
    get { 
      try {
-       PaymentGateway.CertificateData obj2 = obj.GetAcceptServerCert();
+       PaymentGateway.CertificateData obj2 = obj.GetSSLAcceptServerCert();
        return obj2==null ? (Certificate)null : new Certificate(obj2);
      }catch(EngineException e){
        throw new InPayDirectTsyshcadjustmentException(e);
@@ -462,7 +462,7 @@ namespace nsoftware.InPayDirect{
    }
    set { 
      try {
-       obj.SetAcceptServerCert(value==null ? (PaymentGateway.CertificateData)null : value.Unwrap());
+       obj.SetSSLAcceptServerCert(value==null ? (PaymentGateway.CertificateData)null : value.Unwrap());
      }catch(EngineException e){
        throw new InPayDirectTsyshcadjustmentException(e);
      }
@@ -486,7 +486,7 @@ namespace nsoftware.InPayDirect{
   public Certificate SSLCert {
    get { 
      try {
-       PaymentGateway.CertificateData obj2 = obj.GetSslCert();
+       PaymentGateway.CertificateData obj2 = obj.GetSSLCert();
        return obj2==null ? (Certificate)null : new Certificate(obj2);
      }catch(EngineException e){
        throw new InPayDirectTsyshcadjustmentException(e);
@@ -494,7 +494,7 @@ namespace nsoftware.InPayDirect{
    }
    set { 
      try {
-       obj.SetSslCert(value==null ? (PaymentGateway.CertificateData)null : value.Unwrap());
+       obj.SetSSLCert(value==null ? (PaymentGateway.CertificateData)null : value.Unwrap());
      }catch(EngineException e){
        throw new InPayDirectTsyshcadjustmentException(e);
      }
@@ -524,7 +524,7 @@ namespace nsoftware.InPayDirect{
   public Certificate SSLServerCert {
    get { 
      try {
-       PaymentGateway.CertificateData obj2 = obj.GetServerCert();
+       PaymentGateway.CertificateData obj2 = obj.GetSSLServerCert();
        return obj2==null ? (Certificate)null : new Certificate(obj2);
      }catch(EngineException e){
        throw new InPayDirectTsyshcadjustmentException(e);
@@ -881,7 +881,7 @@ namespace nsoftware.InPayDirect{
  public class AboutTsyshcadjustmentTypeEditor : PaymentGateway.TypeEditorBase {
   public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value) {
    // 75 is the same product number used for every license check in this component.
-   return ShowAbout(75,context, provider, value);
+   return I(75,context, provider, value);
   }
  } 
 }

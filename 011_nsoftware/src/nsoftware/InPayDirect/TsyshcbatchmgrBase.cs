@@ -216,7 +216,7 @@ namespace nsoftware.InPayDirect {
     public void FireError(int errorCode, string description) {
       if (OnError != null) {
         TsyshcbatchmgrErrorEventArgs e = new TsyshcbatchmgrErrorEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._ErrorCode = errorCode;
         e._Description = description;
         try {
@@ -238,7 +238,7 @@ namespace nsoftware.InPayDirect {
           // Handler exceptions are wrapped with code -1 and passed to the engine instead of
           // reaching the caller's thread directly.
           EngineException _ex = new EngineException(ex, -1, "External application error: " + ex.Message);
-          obj.J(_ex);
+          obj.ReportError(_ex);
         }
       }
     }
@@ -248,7 +248,7 @@ namespace nsoftware.InPayDirect {
     public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
       if (OnSSLServerAuthentication != null) {
         TsyshcbatchmgrSSLServerAuthenticationEventArgs e = new TsyshcbatchmgrSSLServerAuthenticationEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._CertEncodedB = certEncoded;
         e._CertSubject = certSubject;
         e._CertIssuer = certIssuer;
@@ -278,7 +278,7 @@ namespace nsoftware.InPayDirect {
             _e._Description = _ex.GetDescription();
             OnError(this, _e);
           }
-          obj.J(_ex);
+          obj.ReportError(_ex);
         }
         // This runs even when the handler threw, so any Accept value set before the exception
         // still takes effect.
@@ -291,7 +291,7 @@ namespace nsoftware.InPayDirect {
     public void FireSSLStatus(string message) {
       if (OnSSLStatus != null) {
         TsyshcbatchmgrSSLStatusEventArgs e = new TsyshcbatchmgrSSLStatusEventArgs();
-        e.Charset = obj.o();
+        e.Charset = obj.GetCharset();
         e._Message = message;
         try {
           if (invoker != null && invoker.InvokeRequired) {
@@ -315,7 +315,7 @@ namespace nsoftware.InPayDirect {
             _e._Description = _ex.GetDescription();
             OnError(this, _e);
           }
-          obj.J(_ex);
+          obj.ReportError(_ex);
         }
       }
     }
@@ -328,7 +328,7 @@ namespace nsoftware.InPayDirect {
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     [Description("Gets or sets an object that can be used to synchronize access to this component.")]
     [Browsable(false)]
-    public object SyncRoot { get { return ((IEngineAccess)obj).GetSyncRoot(); } set { obj.Vm(value); } }
+    public object SyncRoot { get { return ((IEngineAccess)obj).GetSyncRoot(); } set { obj.SetSyncRoot(value); } }
 
     /// <summary>
     ///   A collection of basic transaction details within a batch.
@@ -386,7 +386,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLAcceptServerCert {
       get {
         try {
-          CertificateData ret = obj.UE();
+          CertificateData ret = obj.GetSSLAcceptServerCert();
           return (ret != null) ? new Certificate(ret) : null;
         }
         catch(EngineException _ex) {
@@ -395,7 +395,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.Vj((value != null) ? value.Unwrap() : null);
+          obj.SetSSLAcceptServerCert((value != null) ? value.Unwrap() : null);
         }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
@@ -421,7 +421,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLCert {
       get {
         try {
-          CertificateData ret = obj.VH();
+          CertificateData ret = obj.GetSSLCert();
           return (ret != null) ? new Certificate(ret) : null;
         }
         catch(EngineException _ex) {
@@ -430,7 +430,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.VH((value != null) ? value.Unwrap() : null);
+          obj.SetSSLCert((value != null) ? value.Unwrap() : null);
         }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
@@ -453,7 +453,7 @@ namespace nsoftware.InPayDirect {
     public Certificate SSLServerCert {
       get {
         try {
-          CertificateData ret = obj.Ui();
+          CertificateData ret = obj.GetSSLServerCert();
           return (ret != null) ? new Certificate(ret) : null;
         }
         catch(EngineException _ex) {
@@ -536,13 +536,13 @@ namespace nsoftware.InPayDirect {
     [Category("TSYSHCBatchMgr")]
     public string MerchantId {
       get {
-        try { return obj.l(); }
+        try { return obj.GetMerchantId(); }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
         }
       }
       set {
-        try { obj.t(value); }
+        try { obj.SetMerchantId(value); }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
         }
@@ -596,7 +596,7 @@ namespace nsoftware.InPayDirect {
     [Description("The Routing ID assigned to the merchant by TSYS.")]
     public string RoutingId {
       get {
-        try { return obj.O(); }
+        try { return obj.GetRoutingId(); }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
         }
@@ -623,7 +623,7 @@ namespace nsoftware.InPayDirect {
         }
       }
       set {
-        try { obj.z(value); }
+        try { obj.SetTimeout(value); }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
         }
@@ -703,7 +703,7 @@ namespace nsoftware.InPayDirect {
         LicenseHelper.ValidateRuntimeKey(76, typeof(Tsyshcbatchmgr), rtk);
         rtk_pass = true;
       }
-      try { obj.T(); }
+      try { obj.Interrupt(); }
       catch(EngineException _ex) {
         throw new InPayDirectTsyshcbatchmgrException(_ex);
       }
@@ -753,7 +753,7 @@ namespace nsoftware.InPayDirect {
         obj.t("");
         obj.SetRawResponse("");
         obj.a("");
-        obj.z(30);
+        obj.SetTimeout(30);
       }
       catch(EngineException) {}
       // The licence check order is: an engine-level pass first, then an explicit key, then a

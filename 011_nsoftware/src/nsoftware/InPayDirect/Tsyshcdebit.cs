@@ -50,7 +50,7 @@ namespace nsoftware.InPayDirect {
 				((GatewayClient2)obj).SetUserName("");
 				obj.SetRoutingId("");
 				// Sets the default timeout of 30, matching the DefaultValue on Timeout.
-				obj.z(30);
+				obj.SetTimeout(30);
 				obj.SetDeveloperId("");
 				obj.SetRawResponse("");
 				obj.SetTransactionNumber(0);
@@ -222,7 +222,7 @@ namespace nsoftware.InPayDirect {
 		public object SyncRoot { get { return ((IEngineAccess)obj).GetSyncRoot(); }
 			// Replaces the lock object used by the engine; the getter returns whatever was set
 			// last.
-			set { obj.Vm(value); }
+			set { obj.SetSyncRoot(value); }
 		}
 
 
@@ -231,7 +231,7 @@ namespace nsoftware.InPayDirect {
 		public void FireError(int errorCode, string description) {
 				if (onError != null) {
 					TsyshcdebitErrorEventArgs e = new TsyshcdebitErrorEventArgs();
-					e.Charset = obj.o(); 
+					e.Charset = obj.GetCharset(); 
 					e._ErrorCode = errorCode;
 					e._Description = description;
 					try {
@@ -253,7 +253,7 @@ namespace nsoftware.InPayDirect {
 						}
 					} catch (Exception ex) {
 						EngineException engineEx = new EngineException(ex, -1, "External application error: " + ex.Message);
-						obj.J(engineEx);
+						obj.ReportError(engineEx);
 					}
 				}
 			}
@@ -263,7 +263,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 				if (onSSLServerAuthentication != null) {
 					TsyshcdebitSSLServerAuthenticationEventArgs e = new TsyshcdebitSSLServerAuthenticationEventArgs();
-					e.Charset = obj.o(); 
+					e.Charset = obj.GetCharset(); 
 					e._CertEncodedB = certEncoded;
 					e._CertSubject = certSubject;
 					e._CertIssuer = certIssuer;
@@ -293,7 +293,7 @@ namespace nsoftware.InPayDirect {
 						error._Description = engineEx.GetDescription();
 						onError(this, error);
 					}
-						obj.J(engineEx);
+						obj.ReportError(engineEx);
 					}
 					// Written back even after a handler exception, so the last Accept value set
 					// before the throw still counts.
@@ -306,7 +306,7 @@ namespace nsoftware.InPayDirect {
 		public void FireSSLStatus(string message) {
 				if (onSSLStatus != null) {
 					TsyshcdebitSSLStatusEventArgs e = new TsyshcdebitSSLStatusEventArgs();
-					e.Charset = obj.o(); 
+					e.Charset = obj.GetCharset(); 
 					e._Message = message;
 					try {
 						if (invoker != null && invoker.InvokeRequired) {
@@ -328,7 +328,7 @@ namespace nsoftware.InPayDirect {
 						error._Description = engineEx.GetDescription();
 						onError(this, error);
 					}
-						obj.J(engineEx);
+						obj.ReportError(engineEx);
 					}
 				}
 			}
@@ -363,13 +363,13 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLAcceptServerCert { 
 			get {
 				try {
-					CertificateData ret = obj.UE(); return ret != null ? new Certificate(ret) : null;
+					CertificateData ret = obj.GetSSLAcceptServerCert(); return ret != null ? new Certificate(ret) : null;
 				} catch (EngineException e) { throw new InPayDirectTsyshcdebitException(e); }
 			}
 			set {
 				try {
 					// Null clears the accepted certificate.
-					obj.Vj(value != null ? value.Unwrap() : null);
+					obj.SetSSLAcceptServerCert(value != null ? value.Unwrap() : null);
 				} catch (EngineException e) { throw new InPayDirectTsyshcdebitException(e); }
 			}
 		}
@@ -385,12 +385,12 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLCert { 
 			get {
 				try {
-					CertificateData ret = obj.VH(); return ret != null ? new Certificate(ret) : null;
+					CertificateData ret = obj.GetSSLCert(); return ret != null ? new Certificate(ret) : null;
 				} catch (EngineException e) { throw new InPayDirectTsyshcdebitException(e); }
 			}
 			set {
 				try {
-					obj.VH(value != null ? value.Unwrap() : null);
+					obj.SetSSLCert(value != null ? value.Unwrap() : null);
 				} catch (EngineException e) { throw new InPayDirectTsyshcdebitException(e); }
 			}
 		}
@@ -406,7 +406,7 @@ namespace nsoftware.InPayDirect {
 		public Certificate SSLServerCert { 
 			get {
 				try {
-					CertificateData ret = obj.Ui(); return ret != null ? new Certificate(ret) : null;
+					CertificateData ret = obj.GetSSLServerCert(); return ret != null ? new Certificate(ret) : null;
 				} catch (EngineException e) { throw new InPayDirectTsyshcdebitException(e); }
 			}
 		}
@@ -591,7 +591,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.z(value);
+					obj.SetTimeout(value);
 				} catch (EngineException e) { throw new InPayDirectTsyshcdebitException(e); }
 			}
 		}
@@ -709,7 +709,7 @@ namespace nsoftware.InPayDirect {
 
 			try {
 			  // Cancels an operation in progress; it still goes through the licence check first.
-			  obj.T();
+			  obj.Interrupt();
 			} catch (EngineException e) {
 				throw new InPayDirectTsyshcdebitException(e);
 			}

@@ -83,7 +83,7 @@ namespace nsoftware.InPayDirect {
 				obj.SetTokenValue("");
 				// 30 matches [DefaultValue(30)] on Timeout. The designer treats that value as
 				// unchanged only while the two agree.
-				obj.z(30);
+				obj.SetTimeout(30);
 			} catch (PaymentGateway.EngineException e) { }
 
 			// Licensing is checked in a fixed order: engine-level access first, then an explicit
@@ -224,14 +224,14 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 			// SyncRoot reads and replaces the engine's sync object. Event marshalling keeps
 			// locking the syncObj field, which this setter does not change.
 			get { return ((PaymentGateway.IEngineAccess)obj).GetSyncRoot(); }
-			set { obj.Vm(value); }
+			set { obj.SetSyncRoot(value); }
 		}	
 		
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void FireError(int errorCode, string description) {
 			if (OnError != null) {
 				Tsyshclevel3ErrorEventArgs e = new Tsyshclevel3ErrorEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._ErrorCode = errorCode;
 				e._Description = description;
 				try {
@@ -260,7 +260,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 					// -1 and given to the engine through J, which decides how the running
 					// operation fails.
 					PaymentGateway.EngineException exc = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
-					obj.J(exc);
+					obj.ReportError(exc);
 				}
 
 			}
@@ -270,7 +270,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 		public void FireSSLServerAuthentication(byte[] certEncoded, string certSubject, string certIssuer, string status, bool[] accept) {
 			if (OnSSLServerAuthentication != null) {
 				Tsyshclevel3SSLServerAuthenticationEventArgs e = new Tsyshclevel3SSLServerAuthenticationEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._CertEncodedB = certEncoded;
 				e._CertSubject = certSubject;
 				e._CertIssuer = certIssuer;
@@ -303,7 +303,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 						ee._Description = exc.GetDescription();
 						OnError(this, ee);
 					}
-					obj.J(exc);
+					obj.ReportError(exc);
 				}
 				// The handler's choice is copied back into the caller's one-element array, the
 				// only way the decision leaves this method. This copy also runs after a handler
@@ -316,7 +316,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 		public void FireSSLStatus(string message) {
 			if (OnSSLStatus != null) {
 				Tsyshclevel3SSLStatusEventArgs e = new Tsyshclevel3SSLStatusEventArgs();
-				e.Charset = obj.o();
+				e.Charset = obj.GetCharset();
 				e._Message = message;
 				try {
 					if (invoker != null && invoker.InvokeRequired) {
@@ -342,7 +342,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 						ee._Description = exc.GetDescription();
 						OnError(this, ee);
 					}
-					obj.J(exc);
+					obj.ReportError(exc);
 				}
 
 			}
@@ -412,7 +412,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 		public Certificate SSLAcceptServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData retval = obj.UE();
+					PaymentGateway.CertificateData retval = obj.GetSSLAcceptServerCert();
 					return retval != null ? new Certificate(retval) : null;
 				}
 				catch (PaymentGateway.EngineException e) {
@@ -423,7 +423,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 				try {
 					// Null clears the accepted certificate; otherwise the wrapped engine data is
 					// passed on.
-					obj.Vj((value == null) ? null : value.Unwrap());
+					obj.SetSSLAcceptServerCert((value == null) ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException e) {
 					throw new InPayDirectTsyshclevel3Exception(e);
@@ -448,7 +448,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 		public Certificate SSLCert {
 			get {
 				try {
-					PaymentGateway.CertificateData retval = obj.VH();
+					PaymentGateway.CertificateData retval = obj.GetSSLCert();
 					return retval != null ? new Certificate(retval) : null;
 				}
 				catch (PaymentGateway.EngineException e) {
@@ -457,7 +457,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 			}
 			set {
 				try {
-					obj.VH((value == null) ? null : value.Unwrap());
+					obj.SetSSLCert((value == null) ? null : value.Unwrap());
 				}
 				catch (PaymentGateway.EngineException e) {
 					throw new InPayDirectTsyshclevel3Exception(e);
@@ -481,7 +481,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 		public Certificate SSLServerCert {
 			get {
 				try {
-					PaymentGateway.CertificateData retval = obj.Ui();
+					PaymentGateway.CertificateData retval = obj.GetSSLServerCert();
 					return retval != null ? new Certificate(retval) : null;
 				}
 				catch (PaymentGateway.EngineException e) {
@@ -1078,7 +1078,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 			}
 			set {
 				try {
-					obj.z(value);
+					obj.SetTimeout(value);
 				}
 				catch (PaymentGateway.EngineException e) {
 					throw new InPayDirectTsyshclevel3Exception(e);
@@ -1144,7 +1144,7 @@ rtk = PaymentGateway.LicenseHelper.GetRuntimeKey(81, typeof(Tsyshclevel3),  ref 
 			try {
 				// Same lazy license check as the other public methods, then the engine stops any
 				// running operation.
-				obj.T();
+				obj.Interrupt();
 			}
 			catch (PaymentGateway.EngineException e) {
 				throw new InPayDirectTsyshclevel3Exception(e);

@@ -563,7 +563,7 @@ internal sealed class TsyshctransactiondetailsExtraValues : LicenseProvider {
 public class AboutTsyshctransactiondetailsTypeEditor : PaymentGateway.TypeEditorBase {
 
   public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) {
-    return ShowAbout(85, context, provider, value);
+    return I(85, context, provider, value);
   }
 }
 }

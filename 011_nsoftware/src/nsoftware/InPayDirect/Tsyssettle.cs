@@ -77,12 +77,12 @@ public Tsyssettle(System.ComponentModel.IContainer container, string rtk) {
     obj.SetKeyBlock("000000");
     obj.SetPort(0);
     // 1 is the engine value behind the IndustryType default declared on that property.
-    obj.W(1);
+    obj.SetIndustryType(1);
     obj.SetTerminalId("");
     obj.SetMerchantCode("00000001");
 
     // Default Property Settings
-    obj.z(30);                 
+    obj.SetTimeout(30);                 
     } catch (PaymentGateway.EngineException e) { }
    System.ComponentModel.LicenseContext ctx;
     // Licensing is settled in one of four ways, checked in this order: an engine-level pass, an
@@ -240,7 +240,7 @@ private void MyDispose() {
     // Getter and setter go through different engine members; assigning a value is not shown here
     // to change syncObj, which event marshalling keeps using.
     get { return ((PaymentGateway.IEngineAccess) obj).GetSyncRoot(); }
-    set { obj.Vm(value); }
+    set { obj.SetSyncRoot(value); }
   }
 
   #region Event Firing Methods
@@ -252,7 +252,7 @@ private void MyDispose() {
 
     if (OnConnected != null) {
       TsyssettleConnectedEventArgs e = new TsyssettleConnectedEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       
       e._StatusCode = (int) statusCode;
       e._Description = (string) description;
@@ -282,7 +282,7 @@ private void MyDispose() {
           ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
-        obj.J(exc);
+        obj.ReportError(exc);
       }
     }
   }
@@ -293,7 +293,7 @@ private void MyDispose() {
 
     if (OnDataPacketIn != null) {
       TsyssettleDataPacketInEventArgs e = new TsyssettleDataPacketInEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       
       e._DataPacketB = (byte[]) dataPacket;
       try {
@@ -314,7 +314,7 @@ private void MyDispose() {
           ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
-        obj.J(exc);
+        obj.ReportError(exc);
       }
     }
   }
@@ -325,7 +325,7 @@ private void MyDispose() {
 
     if (OnDataPacketOut != null) {
       TsyssettleDataPacketOutEventArgs e = new TsyssettleDataPacketOutEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       
       e._DataPacketB = (byte[]) dataPacket;
       try {
@@ -346,7 +346,7 @@ private void MyDispose() {
           ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
-        obj.J(exc);
+        obj.ReportError(exc);
       }
     }
   }
@@ -358,7 +358,7 @@ private void MyDispose() {
 
     if (OnDisconnected != null) {
       TsyssettleDisconnectedEventArgs e = new TsyssettleDisconnectedEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       
       e._StatusCode = (int) statusCode;
       e._Description = (string) description;
@@ -380,7 +380,7 @@ private void MyDispose() {
           ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
-        obj.J(exc);
+        obj.ReportError(exc);
       }
     }
   }
@@ -392,7 +392,7 @@ private void MyDispose() {
 
     if (OnError != null) {
       TsyssettleErrorEventArgs e = new TsyssettleErrorEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       
       e._ErrorCode = (int) errorCode;
       e._Description = (string) description;
@@ -408,7 +408,7 @@ private void MyDispose() {
         } // else
       } catch (Exception ex) {
         PaymentGateway.EngineException exc = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
-        obj.J(exc);
+        obj.ReportError(exc);
       }
     }
   }
@@ -423,7 +423,7 @@ private void MyDispose() {
 
     if (OnSSLServerAuthentication != null) {
       TsyssettleSSLServerAuthenticationEventArgs e = new TsyssettleSSLServerAuthenticationEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       
       e._CertEncodedB = (byte[]) certEncoded;
       e._CertSubject = (string) certSubject;
@@ -450,7 +450,7 @@ private void MyDispose() {
           ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
-        obj.J(exc);
+        obj.ReportError(exc);
       }
       // The handler's choice is written back into the one-element array even if the handler threw,
       // so the caller always reads accept[0] after the event; with no handler attached, accept[0]
@@ -465,7 +465,7 @@ private void MyDispose() {
 
     if (OnSSLStatus != null) {
       TsyssettleSSLStatusEventArgs e = new TsyssettleSSLStatusEventArgs();
-      e.Charset = obj.o();
+      e.Charset = obj.GetCharset();
       
       e._Message = (string) message;
       try {
@@ -486,7 +486,7 @@ private void MyDispose() {
           ee._Description = exc.GetDescription();
           OnError(this, ee);
         }
-        obj.J(exc);
+        obj.ReportError(exc);
       }
     }
   }
@@ -575,7 +575,7 @@ private void MyDispose() {
   public TSYSMerchant Merchant {
     get {
       try {
-        MerchantData retVal__ = obj.wH();
+        MerchantData retVal__ = obj.GetMerchantInfo();
 
         return ((retVal__ != null) ? (new TSYSMerchant(retVal__)) : null);
 
@@ -585,7 +585,7 @@ private void MyDispose() {
       try {
 
         // Null is passed through to the engine, letting the merchant setup be cleared.
-        obj.r((value != null) ? value.Unwrap() : null);
+        obj.SetMerchantInfo((value != null) ? value.Unwrap() : null);
 
       } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyssettleException(e); }
     }
@@ -639,7 +639,7 @@ private void MyDispose() {
       try {
 
         // Null clears the certificate to accept.
-        obj.Vj((value != null) ? value.Unwrap() : null);
+        obj.SetSSLAcceptServerCert((value != null) ? value.Unwrap() : null);
 
       } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyssettleException(e); }
     }
@@ -659,7 +659,7 @@ private void MyDispose() {
   public Certificate SSLCert {
     get {
       try {
-        CertificateData retVal__ = obj.VH();
+        CertificateData retVal__ = obj.GetSSLCert();
 
         return ((retVal__ != null) ? (new Certificate(retVal__)) : null);
 
@@ -668,7 +668,7 @@ private void MyDispose() {
     set {
       try {
 
-        obj.VH((value != null) ? value.Unwrap() : null);
+        obj.SetSSLCert((value != null) ? value.Unwrap() : null);
 
       } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyssettleException(e); }
     }
@@ -688,7 +688,7 @@ private void MyDispose() {
   public Certificate SSLServerCert {
     get {
       try {
-        CertificateData retVal__ = obj.Ui();
+        CertificateData retVal__ = obj.GetSSLServerCert();
 
         return ((retVal__ != null) ? (new Certificate(retVal__)) : null);
 
@@ -775,14 +775,14 @@ private void MyDispose() {
   public TsyssettleIndustryTypes IndustryType {
     get {
       try {
-        return (TsyssettleIndustryTypes) obj.wz();
+        return (TsyssettleIndustryTypes) obj.GetIndustryType();
 
       } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyssettleException(e); }
     }
     set {
       try {
 
-        obj.W((int) value);
+        obj.SetIndustryType((int) value);
 
       } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyssettleException(e); }
     }
@@ -848,7 +848,7 @@ private void MyDispose() {
     set {
       try {
 
-        obj.z(value);
+        obj.SetTimeout(value);
 
       } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyssettleException(e); }
     }
@@ -885,7 +885,7 @@ private void MyDispose() {
     try {
 
     // Engine call that stops an operation in progress.
-    obj.T();
+    obj.Interrupt();
 
     } catch (PaymentGateway.EngineException e) { throw new InPayDirectTsyssettleException(e); }
   }

@@ -74,7 +74,7 @@ namespace nsoftware.InPayDirect {
     internal byte[] _CertEncodedB;
     private string _CertEncoded {
       get {
-        return Utils.BytesToString(_CertEncodedB, Charset);
+        return PaymentGateway.ByteStringConverter.BytesToString(_CertEncodedB, Charset);
       }
     }
     public string CertEncoded {

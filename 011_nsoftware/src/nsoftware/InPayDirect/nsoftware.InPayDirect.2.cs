@@ -492,7 +492,7 @@ public class PTechSettleResponse : System.ICloneable, System.IDisposable, Paymen
 	public string Code {
 		get {
 			try {
-				return  (string) (obj.r());
+				return  (string) (obj.GetCode());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -528,7 +528,7 @@ public class PTechSettleResponse : System.ICloneable, System.IDisposable, Paymen
 	public string Text {
 		get {
 			try {
-				return  (string) (obj.t());
+				return  (string) (obj.Text());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);

@@ -60,7 +60,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 			obj.SetTerminalId("");
 			obj.SetMerchantZip("");
 			obj.SetRoutingId("");
-			obj.z(30);
+			obj.SetTimeout(30);
 		} catch (EngineException ) { }
 
 		// Licence checks are skipped when the engine reports it already has access. Otherwise an
@@ -187,7 +187,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		// The getter and setter go through different engine members, so the value read may not be
 		// the same object that was last assigned.
 		get { return ((IEngineAccess)obj).GetSyncRoot(); }
-		set {	obj.Vm(value); }
+		set {	obj.SetSyncRoot(value); }
 	}
 #endregion
 	[EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -195,7 +195,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		OnErrorHandler fireE = OnError;
 		if (fireE != null) {
 			TsyshcterminalmgrErrorEventArgs e = new TsyshcterminalmgrErrorEventArgs();
-			e.Charset = obj.o();
+			e.Charset = obj.GetCharset();
 			e._ErrorCode = errorCode;
 			e._Description = description;
 			try {
@@ -214,7 +214,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 				// A handler exception never reaches the caller of FireError. It is wrapped with
 				// code -1 and passed to the engine instead.
 				EngineException se = new EngineException(ex, -1, "External application error: " + ex.Message);
-				obj.J(se);
+				obj.ReportError(se);
 			}
 		}
 	}
@@ -224,7 +224,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		OnSSLServerAuthenticationHandler fireE = OnSSLServerAuthentication;
 		if (fireE != null) {
 			TsyshcterminalmgrSSLServerAuthenticationEventArgs e = new TsyshcterminalmgrSSLServerAuthenticationEventArgs();
-			e.Charset = obj.o();
+			e.Charset = obj.GetCharset();
 			e._CertEncodedB = certEncoded;
 			e._CertSubject = certSubject;
 			e._CertIssuer = certIssuer;
@@ -252,7 +252,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 					ee._Description = se.GetDescription();
 					OnError(this, ee);
 				}
-				obj.J(se);
+				obj.ReportError(se);
 			}
 			// Copies the handler's decision back into the one-element array, which is how the
 			// caller receives the accept flag. This runs even when the handler threw, so any value
@@ -266,7 +266,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		OnSSLStatusHandler fireE = OnSSLStatus;
 		if (fireE != null) {
 			TsyshcterminalmgrSSLStatusEventArgs e = new TsyshcterminalmgrSSLStatusEventArgs();
-			e.Charset = obj.o();
+			e.Charset = obj.GetCharset();
 			e._Message = message;
 			try {
 				if (invoker != null && invoker.InvokeRequired) {
@@ -288,7 +288,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 					ee._Description = se.GetDescription();
 					OnError(this, ee);
 				}
-				obj.J(se);
+				obj.ReportError(se);
 			}
 		}
 	}
@@ -317,7 +317,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 	public Certificate SSLAcceptServerCert {
 		get {
 			try {
-				CertificateData ret = obj.UE();
+				CertificateData ret = obj.GetSSLAcceptServerCert();
 				return ret != null ? new Certificate(ret) : null;
 			} catch(EngineException ex) { 
 				throw new InPayDirectTsyshcterminalmgrException(ex); 
@@ -325,7 +325,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		}
 		set {
 			try {
-				obj.Vj((value != null ? value.Unwrap() : null));
+				obj.SetSSLAcceptServerCert((value != null ? value.Unwrap() : null));
 			} catch(EngineException ex) { 
 				throw new InPayDirectTsyshcterminalmgrException(ex); 
 			}
@@ -340,7 +340,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 	public Certificate SSLCert {
 		get {
 			try {
-				CertificateData ret = obj.VH();
+				CertificateData ret = obj.GetSSLCert();
 				return ret != null ? new Certificate(ret) : null;
 			} catch(EngineException ex) { 
 				throw new InPayDirectTsyshcterminalmgrException(ex); 
@@ -348,7 +348,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		}
 		set {
 			try {
-				obj.VH((value != null ? value.Unwrap() : null));
+				obj.SetSSLCert((value != null ? value.Unwrap() : null));
 			} catch(EngineException ex) { 
 				throw new InPayDirectTsyshcterminalmgrException(ex); 
 			}
@@ -360,7 +360,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 	public Certificate SSLServerCert {
 		get {
 			try {
-				CertificateData ret = obj.Ui();
+				CertificateData ret = obj.GetSSLServerCert();
 				return ret != null ? new Certificate(ret) : null;
 			} catch(EngineException ex) { 
 				throw new InPayDirectTsyshcterminalmgrException(ex); 
@@ -470,7 +470,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		}
 		set {
 			try {
-				obj.z(value);
+				obj.SetTimeout(value);
 			} catch(EngineException ex) { 
 				throw new InPayDirectTsyshcterminalmgrException(ex); 
 			}
@@ -529,7 +529,7 @@ public class Tsyshcterminalmgr : System.ComponentModel.Component, ITerminalCompo
 		}
 
 		try {
-			obj.T();
+			obj.Interrupt();
 		} catch(EngineException ex) { 
 				throw new InPayDirectTsyshcterminalmgrException(ex); 
 		}

@@ -46,7 +46,7 @@ namespace nsoftware.InPayDirect {
 		}
 
 		private string ByteArrayToString(byte[] ba) {
-			return Tools.BytesToString(ba, this.Charset);
+			return PaymentGateway.ByteStringConverter.BytesToString(ba, this.Charset);
 		}
 	}
 
@@ -87,7 +87,7 @@ namespace nsoftware.InPayDirect {
 		}
 
 		private string ByteArrayToString(byte[] ba) {
-			return Tools.BytesToString(ba, this.Charset);
+			return PaymentGateway.ByteStringConverter.BytesToString(ba, this.Charset);
 		}
 	}
 
@@ -261,7 +261,7 @@ namespace nsoftware.InPayDirect {
 		}
 
 		private string ByteArrayToString(byte[] ba) {
-			return Tools.BytesToString(ba, this.Charset);
+			return PaymentGateway.ByteStringConverter.BytesToString(ba, this.Charset);
 		}
 	}
 
@@ -1448,7 +1448,7 @@ namespace nsoftware.InPayDirect {
 				rtk_pass = true;
 			}
 			try {
-				obj.RequestBalanceInfo();
+				obj.Interrupt();
 			} catch (PaymentGateway.EngineException e) {
 				throw new InPayDirectPtechcanadiandebitException(e);
 			}

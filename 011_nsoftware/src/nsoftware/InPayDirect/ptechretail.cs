@@ -1460,7 +1460,7 @@ return null;
 				rtk_pass = true;
 			}
 			try {
-				obj.RequestBalanceInfo();
+				obj.Interrupt();
 			}
 			catch (EngineException e) {
 				InPayDirectPtechretailException icbe = new InPayDirectPtechretailException(e);

@@ -350,7 +350,7 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
                 // Handler exceptions are wrapped with code -1 and handed to the engine. FireError
                 // does not raise OnError again for them, which avoids an error loop.
                 EngineException mex = new EngineException(ex,-1,"External application error: " + ex.Message);
-                obj.ThrowException(mex);
+                obj.ReportError(mex);
             }
 		}
 	}
@@ -394,7 +394,7 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
                         err._Description = mex.GetDescription();
 						OnError(this,err);
                     }
-                    obj.ThrowException(mex);
+                    obj.ReportError(mex);
                 }
 				// The decision is copied back only if ThrowException returned. When it throws,
 				// accept[0] keeps its incoming value.
@@ -434,7 +434,7 @@ public class Tsyshcbenefit : System.ComponentModel.Component, IPaymentComponent7
                     err._Description = mex.GetDescription();
 					OnError(this,err);
                 }
-                obj.ThrowException(mex);
+                obj.ReportError(mex);
             }
 		}
 	}
