@@ -5,8 +5,10 @@ using System.ServiceProcess;
 
 namespace ZalnoRo.Services.Integration {
     static class Program {
+        // Mono reports UserInteractive false for every process, so there service mode is taken
+        // only under its service host, mono-service, which runs Main in a domain of its own.
         private static bool IsServiceMode {
-            get { return !Environment.UserInteractive; }
+            get { return !Environment.UserInteractive && (Type.GetType("Mono.Runtime") == null || !AppDomain.CurrentDomain.IsDefaultAppDomain()); }
         }
         
         private static int HeartbeatInterval { get; set; }

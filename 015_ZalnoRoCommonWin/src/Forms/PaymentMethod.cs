@@ -19,9 +19,9 @@ namespace ZalnoRo.Common.Win.Forms
     public enum PaymentMethod
     {
         Cash,
-        Credit,
-        GiftCard,
+        CreditCard,
+        Giftcard,
         Other,
-        DepositCredit
+        CustomerDepositCredit
     }
 }

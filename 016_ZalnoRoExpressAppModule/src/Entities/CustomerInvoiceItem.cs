@@ -940,7 +940,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
         }
 
         [ModelDefault("AllowEdit", "False")]
-        [Appearance("CustomerInvoiceItem.ItemPointsSubtotalMultiple_HiddenWhenNotSubtotalMultiple", Criteria = "PointsType != 'SubtotalMultiple'", Visibility = ViewItemVisibility.Hide)]
+        [Appearance("CustomerInvoiceItem.ItemPointsSubtotalMultiple_HiddenWhenNotSubtotalMultiple", Criteria = "ItemPointsType != 'SubtotalMultiple'", Visibility = ViewItemVisibility.Hide)]
         [Browsable(false)]
         [VisibleInDetailView(false)]
         [VisibleInListView(false)]
@@ -952,7 +952,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
         }
 
         [ModelDefault("AllowEdit", "False")]
-        [Appearance("CustomerInvoiceItem.PointsCustom_HiddenWhenNotCustom", Criteria = "PointsType != 'Custom'", Visibility = ViewItemVisibility.Hide)]
+        [Appearance("CustomerInvoiceItem.PointsCustom_HiddenWhenNotCustom", Criteria = "ItemPointsType != 'Custom'", Visibility = ViewItemVisibility.Hide)]
         [Browsable(false)]
         [VisibleInDetailView(false)]
         [VisibleInListView(false)]

@@ -225,7 +225,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        [Appearance("GiftCardPointsSubtotalMultipleHidden", Visibility = ViewItemVisibility.Hide, Criteria = "PointsType != 'SubtotalMultiple'")]
+        [Appearance("GiftCardPointsSubtotalMultipleHidden", Visibility = ViewItemVisibility.Hide, Criteria = "GiftCardPointsType != 'SubtotalMultiple'")]
         public double GiftCardPointsSubtotalMultiple {
             get => fGiftCardPointsSubtotalMultiple;
             set => SetPropertyValue(nameof(GiftCardPointsSubtotalMultiple), ref fGiftCardPointsSubtotalMultiple, value);
@@ -236,7 +236,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
         [VisibleInListView(false)]
         [VisibleInLookupListView(false)]
         [VisibleInDetailView(false)]
-        [Appearance("GiftCardPointsCustomHidden", Visibility = ViewItemVisibility.Hide, Criteria = "PointsType != 'Custom'")]
+        [Appearance("GiftCardPointsCustomHidden", Visibility = ViewItemVisibility.Hide, Criteria = "GiftCardPointsType != 'Custom'")]
         public double GiftCardPointsCustom {
             get => fGiftCardPointsCustom;
             set => SetPropertyValue(nameof(GiftCardPointsCustom), ref fGiftCardPointsCustom, value);

@@ -98,8 +98,13 @@ namespace DevExpress.ExpressApp
 			view = newView;
 			if(view != null) view.ControlsCreated += View_ControlsCreated;
 			ViewChanged?.Invoke(this, EventArgs.Empty);
-			foreach(ActionBase a in Actions) a.UpdateState(view);
-			Active.SetItemValue("ViewType", view != null && Fits(view));
+			bool fits = view != null && Fits(view);
+			foreach(ActionBase a in Actions)
+			{
+				a.Active.SetItemValue("ControllerTarget", fits);
+				a.UpdateState(view);
+			}
+			Active.SetItemValue("ViewType", fits);
 			Active.SetItemValue("View", view != null);
 			OnViewChanged();
 		}

@@ -42,10 +42,11 @@ namespace DevExpress.ExpressApp
 			}
 		}
 
-		/// <summary>The public, non-abstract controller classes of the module, plus AdditionalControllerTypes.</summary>
+		/// <summary>The public, non-abstract controller classes of the module, plus AdditionalControllerTypes. Dialog controllers are made by whoever opens the dialog.</summary>
 		public virtual IEnumerable<Type> GetControllerTypes()
 		{
 			return OwnTypes.Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters
+				&& !typeof(SystemModule.DialogController).IsAssignableFrom(t)
 				&& t.GetConstructor(Type.EmptyTypes) != null).Concat(AdditionalControllerTypes).Distinct();
 		}
 

@@ -122,7 +122,7 @@ namespace DevExpress.ExpressApp
 		public abstract object FindObject(Type type, CriteriaOperator criteria, bool inTransaction);
 		public IList<T> GetObjects<T>() { return GetObjects<T>(null, false); }
 		public IList<T> GetObjects<T>(CriteriaOperator criteria) { return GetObjects<T>(criteria, false); }
-		public IList<T> GetObjects<T>(CriteriaOperator criteria, bool inTransaction) { return GetObjects(typeof(T), criteria, inTransaction).Cast<T>().ToList(); }
+		public virtual IList<T> GetObjects<T>(CriteriaOperator criteria, bool inTransaction) { return GetObjects(typeof(T), criteria, inTransaction).Cast<T>().ToList(); }
 		/// <summary>The objects sorted by each sort property in turn (its expression evaluated on the object).</summary>
 		public IList<T> GetObjects<T>(CriteriaOperator criteria, IList<DevExpress.Xpo.SortProperty> sorting, bool inTransaction)
 		{

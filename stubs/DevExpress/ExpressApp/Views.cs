@@ -241,7 +241,7 @@ namespace DevExpress.ExpressApp.Editors
 	public enum ViewItemVisibility { Show, Hide, ShowEmptySpace }
 	public enum ViewEditMode { View, Edit }
 
-	public abstract class ViewItem
+	public abstract partial class ViewItem
 	{
 		protected ViewItem(Type objectType, string id) { ObjectType = objectType; Id = id; }
 		public string Id { get; }
@@ -251,7 +251,7 @@ namespace DevExpress.ExpressApp.Editors
 		public object CurrentObject { get { return View?.CurrentObject; } }
 	}
 
-	public class PropertyEditor : ViewItem
+	public partial class PropertyEditor : ViewItem
 	{
 		public PropertyEditor(View view, IMemberInfo member) : base(view.ObjectTypeInfo.Type, member.Name)
 		{

@@ -46,7 +46,7 @@ namespace DevExpress.ExpressApp
 
 	public class SetupEventArgs : EventArgs { }
 
-	public abstract class XafApplication : Component
+	public abstract partial class XafApplication : Component
 	{
 		readonly List<Type> controllerTypes = new List<Type>();
 		readonly TypesInfo typesInfo = (TypesInfo)XafTypesInfo.Instance;
@@ -102,6 +102,7 @@ namespace DevExpress.ExpressApp
 		{
 			if(IsSetupComplete) return;
 			CurrentUserIdOperator.Register();
+			GetEnumCaptionOperator.Register();
 			LoadRequiredModules();
 			// Types info: the exported business classes of every module.
 			foreach(ModuleBase module in Modules)
@@ -392,6 +393,16 @@ namespace DevExpress.ExpressApp
 			var args = new CustomHandleExceptionEventArgs(e);
 			CustomHandleException?.Invoke(this, args);
 			return args.Handled;
+		}
+		/// <summary>Closing the application logs its user off and leaves no security system behind.</summary>
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing && Security is SecurityStrategyBase strategy)
+			{
+				if(strategy.IsAuthenticated) strategy.Logoff();
+				if(SecuritySystem.Instance == Security) SecuritySystem.SetInstance(null);
+			}
+			base.Dispose(disposing);
 		}
 		protected virtual string GetModulesVersionInfoFilePath() { return null; }
 		protected virtual string GetModelAssemblyFilePath() { return null; }

@@ -176,11 +176,8 @@ namespace DevExpress.Xpo
             var member = ClassInfo.GetMember(propertyName);
             if (member.IsManyToManyAlias)
             {
-                // the targets of the link objects, read-only
-                var links = (IEnumerable)ClassInfo.GetMember(member.ManyToManyAlias.OneToManyCollectionName).GetValue(this);
-                return links.Cast<PersistentBase>()
-                    .Select(l => l.ClassInfo.GetMember(member.ManyToManyAlias.ReferenceInTheIntermediateTableName).GetValue(l))
-                    .OfType<T>().ToList().AsReadOnly();
+                var links = (XPBaseCollection)ClassInfo.GetMember(member.ManyToManyAlias.OneToManyCollectionName).GetValue(this);
+                return new ManyToManyAliasList<T>(links, member.ManyToManyAlias.ReferenceInTheIntermediateTableName);
             }
             return GetCollection<T>(propertyName);
         }
@@ -319,5 +316,49 @@ namespace DevExpress.Xpo
             if (type == typeof(Guid)) return new Guid(text);
             return type == null ? text : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
+    }
+
+    /// <summary>
+    /// The targets of a collection of link objects: adding a target makes a link object, removing
+    /// one deletes its link object.
+    /// </summary>
+    sealed class ManyToManyAliasList<T> : IList<T>
+    {
+        readonly XPBaseCollection links;
+        readonly string reference;
+
+        public ManyToManyAliasList(XPBaseCollection links, string reference) { this.links = links; this.reference = reference; }
+
+        object Target(object link) { return ((PersistentBase)link).ClassInfo.GetMember(reference).GetValue(link); }
+        List<T> Targets => links.Cast<object>().Select(Target).OfType<T>().ToList();
+
+        public void Add(T item)
+        {
+            if (item == null) return;
+            var link = (PersistentBase)links.Session.GetClassInfo(links.ObjectType).CreateNewObject(links.Session);
+            link.ClassInfo.GetMember(reference).SetValue(link, item);
+            links.BaseAdd(link);
+        }
+
+        public bool Remove(T item)
+        {
+            var link = links.Cast<object>().FirstOrDefault(l => Equals(Target(l), item));
+            if (link == null) return false;
+            links.BaseRemove(link);
+            links.Session.Delete(link);
+            return true;
+        }
+
+        public T this[int index] { get => Targets[index]; set => throw new NotSupportedException(); }
+        public int Count => Targets.Count;
+        public bool IsReadOnly => false;
+        public void Clear() { foreach (var t in Targets) Remove(t); }
+        public bool Contains(T item) { return Targets.Contains(item); }
+        public void CopyTo(T[] array, int arrayIndex) { Targets.CopyTo(array, arrayIndex); }
+        public IEnumerator<T> GetEnumerator() { return Targets.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+        public int IndexOf(T item) { return Targets.IndexOf(item); }
+        public void Insert(int index, T item) { Add(item); }
+        public void RemoveAt(int index) { Remove(Targets[index]); }
     }
 }

@@ -701,7 +701,7 @@ namespace DevExpress.Xpo
         }
     }
 
-    public class UnitOfWork : Session
+    public partial class UnitOfWork : Session
     {
         public UnitOfWork() { }
         public UnitOfWork(IDataLayer layer) : base(layer) { }

@@ -68,7 +68,12 @@ namespace DevExpress.Xpo
         public CriteriaOperator Criteria
         {
             get => criteria;
-            set { criteria = value; if (owner == null) Reset(); }
+            set
+            {
+                criteria = value;
+                if (owner == null) Reset();
+                else { view = null; Changed(ListChangedType.Reset, -1); }
+            }
         }
 
         public CriteriaOperator Filter
@@ -116,7 +121,8 @@ namespace DevExpress.Xpo
             {
                 Load();
                 if (view != null) return view;
-                var v = ReferenceEquals(filter, null) ? items.ToList() : items.Where(o => CriteriaEvaluator.Fit(filter, o, Session)).ToList();
+                // an association collection applies its Criteria to its members
+                var v = items.Where(o => (owner == null || CriteriaEvaluator.Fit(criteria, o, Session)) && CriteriaEvaluator.Fit(filter, o, Session)).ToList();
                 v = Session.Sort(v, sorting, Session);
                 if (TopReturnedObjects > 0) v = v.Take(TopReturnedObjects).ToList();
                 return view = v;

@@ -9,6 +9,9 @@ using ZalnoRo.Cloud.Calendar;
 
 namespace ZalnoRo.Tests.CloudCalendar
 {
+	// CloudCalendar.BASEURI is process-wide: these run apart from the integration service's tests,
+	// which upload through it too.
+	[Collection("XafApplication")]
 	public class CloudCalendarTests : IDisposable
 	{
 		public class Row

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Security;
+using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Xpo;
 using RENSATIX.CardConnect.Activities;
 using Xunit;
@@ -13,6 +14,7 @@ using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Helpers;
 using ZalnoRo.ExpressApp.Module.Security;
 using ZalnoRo.ExpressApp.Module.Services;
+using ZalnoRo.ExpressApp.Module.ViewControllers;
 using ZalnoRo.Tests.Xaf;
 
 namespace ZalnoRo.Tests.Module
@@ -26,8 +28,26 @@ namespace ZalnoRo.Tests.Module
 		static void LogOn(XafApplication app, string password = "", string locationName = "My Studio")
 		{
 			var security = new SecurityStrategyComplex(typeof(Employee), typeof(ZalnoRoRole), new ZalnoRoAuthentication());
+			// As the program does: the role flags give the permissions that the module's processors check.
 			security.CustomizeRequestProcessors += (s, e) =>
-				e.Processors.Add(typeof(IsAdministratorPermissionRequest), new IsAdministratorPermissionRequestProcessor(new PermissionDictionary(new IOperationPermission[0])));
+			{
+				var permissions = new List<IOperationPermission>();
+				foreach(ZalnoRoRole role in ((Employee)security.User).Roles)
+				{
+					if(role.CanExport) permissions.Add(new ExportPermission());
+					if(role.CanBackdate) permissions.Add(new BackdatePermission());
+					if(role.CanPrint) permissions.Add(new PrintPermission());
+					if(role.CanSeeAllUserObjects) permissions.Add(new EntityVisibilityPermission());
+					if(role.CanSeeAllUserCalendars) permissions.Add(new SchedulerResourceVisibilityPermission());
+				}
+				var coverage = new PermissionDictionary(permissions);
+				e.Processors.Add(typeof(BackdatePermissionRequest), new BackdatePermissionRequestProcessor(coverage));
+				e.Processors.Add(typeof(ExportPermissionRequest), new ExportPermissionRequestProcessor(coverage));
+				e.Processors.Add(typeof(PrintPermissionRequest), new PrintPermissionRequestProcessor(coverage));
+				e.Processors.Add(typeof(SchedulerResourceVisibilityPermissionRequest), new SchedulerResourceVisibilityPermissionRequestProcessor(coverage));
+				e.Processors.Add(typeof(EntityVisibilityPermissionRequest), new EntityVisibilityPermissionRequestProcessor(coverage));
+				e.Processors.Add(typeof(IsAdministratorPermissionRequest), new IsAdministratorPermissionRequestProcessor(coverage));
+			};
 			app.Security = security;
 			IObjectSpace os = app.CreateObjectSpace(typeof(Location));
 			var parameters = (ZalnoRoLogonParameters)security.Authentication.LogonParameters;
@@ -334,16 +354,29 @@ namespace ZalnoRo.Tests.Module
 			}
 		}
 
+		sealed class StudioNewObjectController : MyNewObjectViewController
+		{
+			public override object OnDepositCreditCreating(IObjectSpace objectSpace) { return null; }
+		}
+
 		[Fact]
-		public void Without_a_licence_no_further_studio_is_licensed()
+		public void Without_a_licence_no_further_studio_can_be_added()
 		{
 			using(var app = new ModuleTestApplication(true))
-			using(IObjectSpace os = app.CreateObjectSpace(typeof(Location)))
 			{
+				LogOn(app);
+				IObjectSpace os = app.CreateObjectSpace(typeof(Location));
 				var studio = os.GetObjects<Location>().Single();
 				Assert.Equal(0, REV23LicenseContext.Instance.LocationCount);
 				// The multi-studio fields are hidden by this criteria.
 				Assert.True(os.IsObjectFitForCriteria(studio, CriteriaOperator.Parse("LicensedLocationCount() <= 1")));
+
+				Window window = app.CreateWindow(TemplateContext.View, new Controller[] { new StudioNewObjectController() }, false);
+				window.SetView(app.CreateListView(os, typeof(Location), true));
+				var newAction = window.GetController<NewObjectViewController>().NewObjectAction;
+				var error = Assert.Throws<REV23DesktopInvalidOperationException>(() => newAction.DoExecute(newAction.Items.First(i => (Type)i.Data == typeof(Location))));
+				Assert.Contains("0 studio location", error.Message);
+				Assert.Single(app.CreateObjectSpace(typeof(Location)).GetObjects<Location>());
 			}
 		}
 	}

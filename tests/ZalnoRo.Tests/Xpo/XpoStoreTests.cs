@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -32,6 +33,21 @@ namespace ZalnoRo.Tests.Xpo
 		public XPCollection<TestService> Services => GetCollection<TestService>();
 		[Association("EmployeeLocationM2M")]
 		public XPCollection<TestStudio> Studios => GetCollection<TestStudio>();
+		[Association]
+		protected IList<TestBooking> Bookings => GetList<TestBooking>();
+		[ManyToManyAlias(nameof(Bookings), nameof(TestBooking.Studio))]
+		public IList<TestStudio> BookedStudios => GetList<TestStudio>();
+	}
+
+	// link object behind a ManyToManyAlias, as LocationAppointment is
+	public class TestBooking : BaseObject
+	{
+		public TestBooking(Session session) : base(session) { }
+		TestEmployee employee;
+		[Association]
+		public TestEmployee Employee { get => employee; set => SetPropertyValue(nameof(Employee), ref employee, value); }
+		TestStudio studio;
+		public TestStudio Studio { get => studio; set => SetPropertyValue(nameof(Studio), ref studio, value); }
 	}
 
 	public class TestStudio : BaseObject
@@ -199,6 +215,14 @@ namespace ZalnoRo.Tests.Xpo
 				Assert.Contains(studio, employee.Studios);
 				employee.Studios.Remove(studio);
 				Assert.Empty(studio.Employees);
+
+				employee.BookedStudios.Add(studio);
+				var booking = uow.FindObject<TestBooking>(PersistentCriteriaEvaluationBehavior.InTransaction, CriteriaOperator.Parse("Employee = ? And Studio = ?", employee, studio));
+				Assert.NotNull(booking);
+				Assert.Same(studio, Assert.Single(employee.BookedStudios));
+				employee.BookedStudios.Remove(studio);
+				Assert.True(booking.IsDeleted);
+				Assert.Empty(employee.BookedStudios);
 			}
 		}
 	}

@@ -1,12 +1,12 @@
 namespace ZalnoRo.Common.Win.Forms.Appointments
 {
     /// <summary>
-    /// Choices from the free-interval dialog: book the slot, step between intervals, search again,
-    /// or cancel.
+    /// Choices from the free-interval dialog: move the appointment to the slot, step between
+    /// intervals, search again, or cancel.
     /// </summary>
     public enum FreeTimeIntervalFoundDialogResult
     {
-        CreateAppointment,
+        Reschedule,
         Previous,
         Next,
         StartOver,

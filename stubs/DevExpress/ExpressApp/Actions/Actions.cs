@@ -76,7 +76,8 @@ namespace DevExpress.ExpressApp.Actions
 				|| (SelectionDependencyType == SelectionDependencyType.RequireSingleObject ? selected.Count == 1 : selected.Count >= 1);
 			Enabled.SetItemValue("Selection", bySelection);
 			bool byCriteria = true;
-			if(!string.IsNullOrEmpty(TargetObjectsCriteria) && selected.Count > 0 && view?.ObjectSpace != null)
+			// The criteria is only checked on views the action targets, whose objects have its members.
+			if(!string.IsNullOrEmpty(TargetObjectsCriteria) && selected.Count > 0 && view?.ObjectSpace != null && Active["ViewType"] && Active["ObjectType"] && Active["ControllerTarget"])
 			{
 				CriteriaOperator criteria = CriteriaOperator.Parse(TargetObjectsCriteria);
 				var fits = selected.Cast<object>().Select(o => view.ObjectSpace.IsObjectFitForCriteria(o, criteria));

@@ -40,7 +40,7 @@ namespace DevExpress.ExpressApp.Model
 		IModelListView DefaultListView { get; set; }
 		IModelListView DefaultLookupListView { get; set; }
 	}
-	public interface IModelMember : IModelNode
+	public partial interface IModelMember : IModelNode
 	{
 		string Name { get; }
 		string Caption { get; set; }
@@ -72,7 +72,7 @@ namespace DevExpress.ExpressApp.Model
 		int Index { get; set; }
 	}
 	public interface IModelColumns : IModelList<IModelColumn> { }
-	public interface IModelListView : IModelObjectView
+	public partial interface IModelListView : IModelObjectView
 	{
 		Type EditorType { get; set; }
 		string Criteria { get; set; }

@@ -392,4 +392,21 @@ namespace DevExpress.ExpressApp.Security
 			if(CriteriaOperator.GetCustomFunction(OperatorName) == null) CriteriaOperator.RegisterCustomFunction(new CurrentUserIdOperator());
 		}
 	}
+
+	/// <summary>GetEnumCaption(value): the caption of an enum value, as XAF registers it.</summary>
+	public class GetEnumCaptionOperator : DevExpress.Data.Filtering.ICustomFunctionOperator
+	{
+		public const string OperatorName = "GetEnumCaption";
+		public string Name { get { return OperatorName; } }
+		public object Evaluate(params object[] operands)
+		{
+			object value = operands.Length > 0 ? operands[0] : null;
+			return value is Enum ? new DevExpress.ExpressApp.Utils.EnumDescriptor(value.GetType()).GetCaption(value) : value?.ToString();
+		}
+		public Type ResultType(params Type[] operands) { return typeof(string); }
+		public static void Register()
+		{
+			if(CriteriaOperator.GetCustomFunction(OperatorName) == null) CriteriaOperator.RegisterCustomFunction(new GetEnumCaptionOperator());
+		}
+	}
 }

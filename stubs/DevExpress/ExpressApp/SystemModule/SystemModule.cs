@@ -190,19 +190,6 @@ namespace DevExpress.ExpressApp.SystemModule
 		public SimpleAction ProcessCurrentObjectAction { get; }
 	}
 
-	/// <summary>Stored model differences: where the user's model changes go.</summary>
-	public static class ModelDifferenceDbStore
-	{
-		public const string EmptyXafml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><Application />";
-		public static ITypeInfo UserTypeInfo { get { return XafTypesInfo.Instance.FindTypeInfo(SecuritySystem.UserType ?? typeof(object)); } }
-		public static TypeConverter UserIdTypeConverter { get { return TypeDescriptor.GetConverter(typeof(Guid)); } }
-		public static Type GetModelDifferenceAspectType(ITypesInfo typesInfo, Type modelDifferenceType)
-		{
-			IMemberInfo aspects = typesInfo.FindTypeInfo(modelDifferenceType).FindMember("Aspects");
-			return aspects?.ListElementType ?? typeof(DevExpress.Persistent.BaseImpl.ModelDifferenceAspect);
-		}
-	}
-
 	/// <summary>The action that writes every user's model differences (CreateModelDifferences does the work).</summary>
 	public class ModelDifferenceViewController : ViewController
 	{

@@ -63,6 +63,12 @@ namespace DevExpress.ExpressApp.Xpo
 		{
 			return Session.FindObject(PersistentCriteriaEvaluationBehavior.InTransaction, type, criteria);
 		}
+		/// <summary>Persistent objects come as a live collection on this space's unit of work, as in XPO.</summary>
+		public override IList<T> GetObjects<T>(CriteriaOperator criteria, bool inTransaction)
+		{
+			if(!typeof(DevExpress.Xpo.PersistentBase).IsAssignableFrom(typeof(T))) return base.GetObjects<T>(criteria, inTransaction);
+			return new XPCollection<T>(PersistentCriteriaEvaluationBehavior.InTransaction, Session, criteria);
+		}
 		public override IList GetObjects(Type type, CriteriaOperator criteria, bool inTransaction)
 		{
 			return Session.GetObjectsInTransaction(Session.GetClassInfo(type), criteria, false).Cast<object>().ToList();

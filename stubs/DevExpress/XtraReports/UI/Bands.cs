@@ -202,7 +202,7 @@ namespace DevExpress.XtraReports.UI
         public int Level { get; set; }
     }
 
-    public class XtraReport : XtraReportBase, ISupportInitialize
+    public partial class XtraReport : XtraReportBase, ISupportInitialize
     {
         /// <summary>Evaluates binding and filter expressions; null leaves bound controls with their designer text and filters nothing.</summary>
         public static ReportExpressionEvaluator ExpressionEvaluator { get; set; } = ReportExpressions.Evaluate;

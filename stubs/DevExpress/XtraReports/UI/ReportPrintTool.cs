@@ -1,0 +1,109 @@
+// Stand-in for DevExpress XtraReports printing and preview (not served by any registry). No
+// rendering engine: a report prints the lines of XtraReport.PrintText, one per line, on a
+// System.Drawing printer; the preview is a plain form showing that text.
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraReports.UI
+{
+    public partial class XtraReport
+    {
+        public bool RequestParameters { get; set; } = true;
+        public object PrintingSystem { get; set; }
+
+        public void CreateDocument() { }
+
+        public void ExportToPdf(string path)
+        {
+            // No PDF engine: the file holds the report's printed text.
+            File.WriteAllText(path, PrintText());
+        }
+
+        public void ExportToPdf(Stream stream)
+        {
+            var writer = new StreamWriter(stream);
+            writer.Write(PrintText());
+            writer.Flush();
+        }
+    }
+
+    public class ReportPrintTool : IDisposable
+    {
+        public ReportPrintTool(XtraReport report)
+        {
+            Report = report;
+        }
+
+        public XtraReport Report { get; }
+
+        public void ShowPreviewDialog()
+        {
+            using (var form = new Form { Text = Report.DisplayName ?? "Preview", Width = 640, Height = 800 })
+            {
+                form.Controls.Add(new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Text = Report.PrintText() });
+                form.ShowDialog();
+            }
+        }
+
+        public void ShowPreview() => ShowPreviewDialog();
+
+        public void Print() => Print(null);
+
+        /// <summary>Prints on the named printer (the default one when empty); an unknown printer throws InvalidPrinterException.</summary>
+        public void Print(string printerName)
+        {
+            var settings = new PrinterSettings();
+            if (!string.IsNullOrEmpty(printerName))
+                settings.PrinterName = printerName;
+            if (!settings.IsValid)
+                throw new InvalidPrinterException(settings);
+            PrintOn(settings);
+        }
+
+        public DialogResult PrintDialog()
+        {
+            using (var dialog = new System.Windows.Forms.PrintDialog { PrinterSettings = new PrinterSettings() })
+            {
+                var result = dialog.ShowDialog();
+                if (result == DialogResult.OK)
+                    PrintOn(dialog.PrinterSettings);
+                return result;
+            }
+        }
+
+        void PrintOn(PrinterSettings settings)
+        {
+            var lines = Report.PrintText().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            using (var document = new PrintDocument { PrinterSettings = settings, DocumentName = Report.DisplayName ?? "Report" })
+            using (var font = new Font(FontFamily.GenericMonospace, 9))
+            {
+                int next = 0;
+                document.PrintPage += (s, e) =>
+                {
+                    float y = e.MarginBounds.Top;
+                    while (next < lines.Length && y + font.Height <= e.MarginBounds.Bottom)
+                    {
+                        e.Graphics.DrawString(lines[next++], font, Brushes.Black, e.MarginBounds.Left, y);
+                        y += font.Height;
+                    }
+                    e.HasMorePages = next < lines.Length;
+                };
+                document.Print();
+            }
+        }
+
+        public void Dispose() { }
+    }
+
+    public static class ReportPrintToolExtensions
+    {
+        public static void ShowPreviewDialog(this XtraReport report) => new ReportPrintTool(report).ShowPreviewDialog();
+        public static void ShowPreview(this XtraReport report) => new ReportPrintTool(report).ShowPreview();
+        public static void Print(this XtraReport report) => new ReportPrintTool(report).Print();
+        public static void Print(this XtraReport report, string printerName) => new ReportPrintTool(report).Print(printerName);
+        public static DialogResult PrintDialog(this XtraReport report) => new ReportPrintTool(report).PrintDialog();
+    }
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Windows.Forms;
+using Xunit;
+using ZalnoRo.Common.Win;
+using ZalnoRo.Common.Win.Forms;
+using ZalnoRo.Common.Win.Forms.Invoices;
+using ZalnoRo.Common.Win.Signature;
+using ZalnoRo.CreditCard;
+using System.Collections.Generic;
+
+namespace ZalnoRo.Tests.CommonWin
+{
+    public class FormsTests
+    {
+        [Fact]
+        public void HealthInspectorListsTheIssueOfAnUnreachableServer()
+        {
+            var form = new ConnectionHealthInspector(new Exception("A network-related error occurred"), "Data Source=nohost.invalid;Initial Catalog=Studio;User ID=studio;Password=pw", false);
+            form.Show();
+            var fix = Ui.Field<Button>(form, "buttonFix");
+            Assert.True(Ui.WaitFor(() => fix.Text == "Try again"));
+            var summary = Ui.Field<Label>(form, "labelControlSummary").Text;
+            Assert.Contains("SERVER NOT FOUND", summary);
+            Assert.Contains("'nohost.invalid' could not be found", summary);
+            Assert.Contains("Check the server name", summary);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void ClockInPromptReturnsTheChosenTile()
+        {
+            using (var form = new TimeEntryPromptForm(false, "Ann", true, TimeSpan.FromHours(1), TimeSpan.FromHours(30)))
+            {
+                form.Show();
+                Ui.Click(form, "Clock-in only");
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal(TimeEntryPromptForm.TimeEntryPromptFormResponseType.ClockIn, form.TimeEntryPromptFormResponse);
+                Assert.False(form.LogOn);
+            }
+        }
+
+        [Fact]
+        public void SwipeFormTurnsTrackDataIntoACard()
+        {
+            using (var form = new MagstripePaymentCardSwipeForm())
+            {
+                form.Show();
+                Ui.Type(form, Constants.CREDITCARD_MAGSTRIPE_DEMO + "\r");
+                Assert.Equal("4012000010000", form.Card.PrimaryAccountNumber);
+                Assert.Equal(PaymentCardType.Visa, form.Card.Type);
+            }
+        }
+
+        [Fact]
+        public void SwipeFormRejectsGarbage()
+        {
+            using (var form = new MagstripePaymentCardSwipeForm())
+            {
+                form.Show();
+                Ui.Type(form, "hello world\r");
+                Assert.Null(form.Card);
+                Assert.StartsWith("InvalidFormat", Ui.Field<Label>(form, "labelStatus").Text);
+            }
+        }
+
+        [Fact]
+        public void GiftCardSwipeCarriesItsBalance()
+        {
+            using (var form = new MagstripePaymentCardSwipeForm())
+            {
+                form.Show();
+                Ui.Type(form, Constants.GIFTCARD_MAGSTRIPE_DEMO + "\r");
+                Assert.Equal(PaymentCardType.GiftCard, form.Card.Type);
+                Assert.Equal(100m, form.Card.GiftCardAmount);
+            }
+        }
+
+        [Fact]
+        public void SignatureCaptureStopsWhenThePadCannotConnect()
+        {
+            var steps = new List<SignaturePadStepBase> { new SignaturePadSignStep { ID = "customer", Who = "Ann", Why = "Consent" } };
+            Exception thrown = null;
+            System.Threading.ThreadExceptionEventHandler handler = (s, e) => thrown = e.Exception;
+            Application.ThreadException += handler;
+            using (var form = new SignatureCaptureForm(steps, false))
+            {
+                try { form.Show(); } catch (Exception ex) { thrown = ex; }
+                Application.ThreadException -= handler;
+                Assert.IsType<SignaturePadConnectionException>(thrown);
+                Assert.Empty(form.Result);
+            }
+        }
+
+        [Fact]
+        public void ConnectionStringControlBuildsAndParses()
+        {
+            using (var control = new ConnectionStringControl())
+            {
+                control.ConnectionString = "Data Source=studio-server;Initial Catalog=Other;User ID=studio;Password=secret";
+                var result = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(control.ConnectionString);
+                Assert.Equal("studio-server", result.DataSource);
+                Assert.Equal("ZalnoRo.ExpressApp", result.InitialCatalog);
+                Assert.False(result.IntegratedSecurity);
+                Assert.Equal("studio", result.UserID);
+                Assert.Equal("secret", result.Password);
+
+                control.ConnectionString = "Data Source=.\\SQL;Integrated Security=True";
+                result = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(control.ConnectionString);
+                Assert.True(result.IntegratedSecurity);
+                Assert.Equal("", result.UserID);
+            }
+        }
+
+        [Fact]
+        public void OverpaymentDialogReturnsTheChosenOption()
+        {
+            using (var form = new CustomerInvoiceOverpaymentOptionsForm(12.5m, 1, true, false))
+            {
+                form.Show();
+                Ui.Click(form, "Tip (Cash now)");
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal(OverpaymentOptionResult.FullTipCash, form.OverpaymentOptionResult);
+            }
+        }
+    }
+}
