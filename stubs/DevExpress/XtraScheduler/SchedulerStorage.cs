@@ -99,7 +99,7 @@ namespace DevExpress.XtraScheduler
 
     public class AppointmentCustomFieldMappingCollection : List<AppointmentCustomFieldMapping> { }
 
-    public class AppointmentStorage : PersistentObjectStorage<Appointment>
+    public partial class AppointmentStorage : PersistentObjectStorage<Appointment>
     {
         public AppointmentMappingInfo Mappings { get; } = new AppointmentMappingInfo();
         public AppointmentCustomFieldMappingCollection CustomFieldMappings { get; } = new AppointmentCustomFieldMappingCollection();
@@ -153,7 +153,7 @@ namespace DevExpress.XtraScheduler
         }
     }
 
-    public class Appointment
+    public partial class Appointment
     {
         public object Id { get; set; }
         public DateTime Start { get; set; }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraScheduler
 {
-    public class TimeOfDayInterval
+    public partial class TimeOfDayInterval
     {
         public TimeOfDayInterval(TimeSpan start, TimeSpan end)
         {
@@ -38,7 +38,7 @@ namespace DevExpress.XtraScheduler
 
     public enum SchedulerGroupType { None, Date, Resource }
 
-    public class SchedulerControl : Control
+    public partial class SchedulerControl : Control
     {
         public WorkDaysCollection WorkDays { get; } = new WorkDaysCollection();
     }

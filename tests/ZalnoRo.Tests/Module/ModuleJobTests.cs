@@ -22,8 +22,15 @@ namespace ZalnoRo.Tests.Module
 	// The jobs of the module over a new in-memory database, through its own updater, logon and
 	// entities. The security system and the current location are process-wide, as in the program.
 	[Collection("XafApplication")]
-	public class ModuleJobTests
+	public class ModuleJobTests : IDisposable
 	{
+		/// <summary>Logs off after each test, so the next one starts with nobody logged on.</summary>
+		public void Dispose()
+		{
+			(SecuritySystem.Instance as SecurityStrategyBase)?.Logoff();
+			SecuritySystem.SetInstance(null);
+		}
+
 		/// <summary>Logs the built-in Administrator on at the named studio, with the program's request processors.</summary>
 		static void LogOn(XafApplication app, string password = "", string locationName = "My Studio")
 		{

@@ -48,6 +48,11 @@ namespace DevExpress.Data.Filtering
             return null;
         }
 
+        /// <summary>An empty date counts as null, as XPO stores it as NULL in the database.</summary>
+
+        static bool IsNullValue(object v) { return v == null || (v is DateTime d && d == DateTime.MinValue); }
+
+
         static bool ToBool(object v)
         {
             if (v == null) return false;
@@ -77,7 +82,7 @@ namespace DevExpress.Data.Filtering
                         object v = Eval(u.Operand, ctx);
                         switch (u.OperatorType)
                         {
-                            case UnaryOperatorType.IsNull: return v == null;
+                            case UnaryOperatorType.IsNull: return IsNullValue(v);
                             case UnaryOperatorType.Not: return v == null ? (object)null : !ToBool(v);
                             case UnaryOperatorType.Minus: return v == null ? null : Arithmetic(0, v, BinaryOperatorType.Minus);
                             case UnaryOperatorType.Plus: return v;
@@ -442,7 +447,7 @@ namespace DevExpress.Data.Filtering
             DateTime now = DateTime.Now;
             switch (f.OperatorType)
             {
-                case FunctionOperatorType.IsNull: return a0 == null;
+                case FunctionOperatorType.IsNull: return IsNullValue(a0);
                 case FunctionOperatorType.IsNullOrEmpty: return a0 == null || Convert.ToString(a0, ci).Length == 0;
                 case FunctionOperatorType.Trim: return (a0 as string)?.Trim();
                 case FunctionOperatorType.Len: return a0 == null ? null : (object)Convert.ToString(a0, ci).Length;

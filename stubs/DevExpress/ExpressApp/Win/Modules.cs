@@ -235,6 +235,11 @@ namespace DevExpress.ExpressApp.ReportsV2.Win
 	public sealed class ReportsWindowsFormsModuleV2 : ModuleBase
 	{
 		public ReportsWindowsFormsModuleV2() { RequiredModuleTypes.Add(typeof(ReportsModuleV2)); }
+		public override void Setup(XafApplication application)
+		{
+			base.Setup(application);
+			ReportDataProvider.Application = application;
+		}
 	}
 }
 namespace DevExpress.ExpressApp.TreeListEditors.Win
