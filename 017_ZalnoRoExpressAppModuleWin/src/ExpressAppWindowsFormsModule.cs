@@ -27,6 +27,9 @@ using ZalnoRo.ExpressApp.Module.Win.Model;
 using DevExpress.ExpressApp.Model.Core;
 using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Updating;
+using System;
+using System.Collections.Generic;
 namespace ZalnoRo.ExpressApp.Module.Win {
     [ToolboxItemFilter("Xaf.Platform.Win")]
     public sealed class ExpressAppWindowsFormsModule : ModuleBase {
@@ -51,6 +54,12 @@ namespace ZalnoRo.ExpressApp.Module.Win {
         void Application_CreateCustomUserModelDifferenceStore(object sender, CreateCustomModelDifferenceStoreEventArgs e) {
             e.Store = new DevExpress.ExpressApp.ModelDifferenceDbStore((XafApplication)sender, typeof(DevExpress.Persistent.BaseImpl.ModelDifference), false, "Windows");
             e.Handled = true;
+        }
+        /// <summary>
+        /// The Windows module's database updater (workflow definitions and template conversions).
+        /// </summary>
+        public override IEnumerable<ModuleUpdater> GetModuleUpdaters(IObjectSpace objectSpace, Version versionFromDB) {
+            return new ModuleUpdater[] { new Updater(objectSpace, versionFromDB) };
         }
         public override void ExtendModelInterfaces(ModelInterfaceExtenders extenders) {
             base.ExtendModelInterfaces(extenders);

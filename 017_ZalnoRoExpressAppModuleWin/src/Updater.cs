@@ -79,22 +79,22 @@ namespace ZalnoRo.ExpressApp.Module.Win {
             return value?.Replace("]", "]]");
         }
         protected void DeleteObjectType(string typeName) {
-            Tracing.Tracer.LogText("DeleteObjectType '{0}'", typeName);
+            Tracer.LogText("DeleteObjectType '{0}'", typeName);
             ExecuteNonQueryCommand($@"delete from XPObjectType where TypeName = '{EscapeLiteral(typeName)}' ", true);
         }
         protected void DropTable(string name, bool silent) {
-            Tracing.Tracer.LogText("DropTable '{0}'", name);
+            Tracer.LogText("DropTable '{0}'", name);
             // Dropping only after the existence check means a missing table is skipped rather than
             // reported, even when silent is false.
             if (IsTableExists(name))
                 ExecuteNonQueryCommand($@"drop table [{EscapeIdentifier(name)}]", silent);
         }
         protected void DropConstraint(string tableName, string constraintName) {
-            Tracing.Tracer.LogText("DropConstraint {0}, {1}", tableName, constraintName);
+            Tracer.LogText("DropConstraint {0}, {1}", tableName, constraintName);
             ExecuteNonQueryCommand($@"alter table [{EscapeIdentifier(tableName)}] drop constraint [{EscapeIdentifier(constraintName)}]", true);
         }
         protected void RenameTable(string sourceTableName, string destinationTableName) {
-            Tracing.Tracer.LogText("RenameTable '{0}' to '{1}'", sourceTableName, destinationTableName);
+            Tracer.LogText("RenameTable '{0}' to '{1}'", sourceTableName, destinationTableName);
             ExecuteNonQueryCommand($@"sp_rename '{EscapeLiteral(sourceTableName)}', '{EscapeLiteral(destinationTableName)}', 'OBJECT'", true);
         }
         protected void DropIndex(string tableName, string indexName) {
@@ -111,7 +111,7 @@ namespace ZalnoRo.ExpressApp.Module.Win {
             ExecuteNonQueryCommand($@"ALTER TABLE dbo.[{EscapeIdentifier(tableName)}] DROP COLUMN [{EscapeIdentifier(columnName)}]", true);
         }
         protected bool IsTableExists(string name) {
-            Tracing.Tracer.LogText("Check is table '{0}' exists", name);
+            Tracer.LogText("Check is table '{0}' exists", name);
             try {
                 // The T-SQL count(1) comes back as an int, which makes the cast valid. The -1
                 // returned on a silent failure also casts to int and gives false.
@@ -122,7 +122,7 @@ namespace ZalnoRo.ExpressApp.Module.Win {
             }
         }
         protected void UpdateXPObjectType(string oldTypeName, string newTypeName, string assemblyName) {
-            Tracing.Tracer.LogText("UpdateXPObjectType '{0}' to '{1}', assembly '{2}'", oldTypeName, newTypeName, assemblyName);
+            Tracer.LogText("UpdateXPObjectType '{0}' to '{1}', assembly '{2}'", oldTypeName, newTypeName, assemblyName);
             ExecuteNonQueryCommand($@"update XPObjectType set TypeName = '{EscapeLiteral(newTypeName)}', AssemblyName = '{EscapeLiteral(assemblyName)}' where TypeName = '{EscapeLiteral(oldTypeName)}'", true);
         }
         void PostprocessVersion() {

@@ -50,7 +50,7 @@ namespace ZalnoRo.ControlPanel.Forms
 
             // Only Application log errors (EventType 1) are kept, either from the workflow source
             // or with a message naming its namespace.
-            var query = string.Format("SELECT * FROM Win32_NTLogEvent WHERE Logfile = 'Application' And (SourceName = 'REV23WorkflowService' Or Message Like '%ZalnoRo.Services.Workflow%') And EventType = 1 AND TimeGenerated > '{0}'", dateYesterday);
+            var query = string.Format("SELECT * FROM Win32_NTLogEvent WHERE Logfile = 'Application' And (SourceName = 'REV23DesktopWorkflowService' Or Message Like '%ZalnoRo.Services.Workflow%') And EventType = 1 AND TimeGenerated > '{0}'", dateYesterday);
 
             var searcher = new ManagementObjectSearcher(query);
 

@@ -59,7 +59,7 @@ namespace ZalnoRo.ControlPanel.Modules
             return builder.ConnectionString;
         }
 
-        private readonly INetworkListManager networkListManager = (INetworkListManager)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("DCB00C01-570F-4A9B-8D69-199FDBA5723B")));
+        private readonly INetworkListManager networkListManager = new NetworkListManager();
 
         public DatabaseServiceModule()
         {
@@ -239,7 +239,7 @@ namespace ZalnoRo.ControlPanel.Modules
                     double allowedSpace = 0;
                     string sqlServerVersion;
                     string sqlInstanceServiceName;
-                    SqlTools.GetDatabaseSize(dbInfo, out databaseSize, out usedSpace, out allowedSpace, out sqlServerVersion, out sqlInstanceServiceName);
+                    SqlTools.GetDatabaseSize(dbInfo, out usedSpace, out databaseSize, out allowedSpace, out sqlServerVersion, out sqlInstanceServiceName);
                     
                     labelControlSqlVersion.Text = sqlInstanceServiceName;
                     int progress = (int)((usedSpace / allowedSpace) * 100);

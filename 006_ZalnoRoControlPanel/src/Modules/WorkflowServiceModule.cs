@@ -70,7 +70,9 @@ namespace ZalnoRo.ControlPanel.Modules
         {
             using (EventViewerForm form = new EventViewerForm())
             {
-                form.ShowDialog();
+                // A form whose event log could not be read has closed itself (and is disposed).
+                if (!form.IsDisposed)
+                    form.ShowDialog();
             }
         }
 

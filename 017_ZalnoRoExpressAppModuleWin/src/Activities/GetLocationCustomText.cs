@@ -1,5 +1,6 @@
 using System.Activities;
 using ZalnoRo.ExpressApp.Module.Entities;
+using Location = ZalnoRo.ExpressApp.Module.Entities.Location;
 
 namespace ZalnoRo.ExpressApp.Module.Win.Activities;
 

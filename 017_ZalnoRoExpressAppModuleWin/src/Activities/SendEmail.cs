@@ -3,6 +3,7 @@ using System.Activities;
 using System.IO;
 using DevExpress.Workflow.Activities;
 using ZalnoRo.ExpressApp.Module.Entities;
+using Location = ZalnoRo.ExpressApp.Module.Entities.Location;
 
 namespace ZalnoRo.ExpressApp.Module.Win.Activities;
 

@@ -2,6 +2,7 @@ using System;
 using System.Activities;
 using DevExpress.Workflow.Activities;
 using ZalnoRo.ExpressApp.Module.Entities;
+using Location = ZalnoRo.ExpressApp.Module.Entities.Location;
 
 namespace ZalnoRo.ExpressApp.Module.Win.Activities;
 

@@ -1,3 +1,4 @@
+using DevExpress.ExpressApp;
 using System;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Win.Editors;

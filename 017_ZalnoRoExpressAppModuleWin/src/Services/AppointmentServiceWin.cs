@@ -9,6 +9,7 @@ using ZalnoRo.Common.Win;
 using ZalnoRo.Common.Win.Forms.Appointments;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Services;
+using Appointment = ZalnoRo.ExpressApp.Module.Entities.Appointment;
 
 
 namespace ZalnoRo.ExpressApp.Module.Win.Services

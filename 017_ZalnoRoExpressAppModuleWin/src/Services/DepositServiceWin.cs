@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.ExpressApp;
+using View = DevExpress.ExpressApp.View;
 using System.Windows.Forms;
 using ZalnoRo.Common.Win.Signature;
 using ZalnoRo.ExpressApp.Module.Entities;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using ZalnoRo.ExpressApp.Module.Services;
 using DevExpress.ExpressApp;
+using View = DevExpress.ExpressApp.View;
 using ZalnoRo.Common.Win.Forms;
 using DevExpress.XtraSplashScreen;
 using System.Threading.Tasks;

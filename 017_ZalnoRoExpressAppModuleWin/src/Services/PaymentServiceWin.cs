@@ -543,7 +543,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                         // payments. This method does not change the balance itself.
                         var historyItem = ObjectSpace.CreateObject<GiftCardHistoryItem>();
                         historyItem.GiftCard = giftCard;
-                        historyItem.HistoryItemType = GiftCardHistoryItemType.Debit;
+                        historyItem.HistoryItemType = GiftCardHistoryItemType.FundsRemoved;
                         historyItem.AdjustmentAmount = payment.Amount ?? 0;
                         historyItem.CustomerInvoice = payment is InvoicePayment ? ObjectSpace.GetObject<CustomerInvoice>((CustomerInvoice)((InvoicePayment)payment).Invoice) : null;
                         giftCardPaymentDetail.GiftCardHistoryItem = historyItem;
@@ -945,7 +945,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
 
             if (
                 originalPayment.PaymentType?.BehaviorType == PaymentTypeBehaviorType.CreditCard &&
-                originalPayment.PaymentType?.PaymentTypeRefundType == PaymentTypeRefundType.NotNextTransaction)
+                originalPayment.PaymentType?.PaymentTypeRefundType == PaymentTypeRefundType.Default)
             {
                 if (originalPayment.CreditCardPaymentDetail != null)
                 {
@@ -1203,7 +1203,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                     refundHistoryText = string.Format("Manually refund customer card in the amount of {0:c}.", refundAmount);
                 }
             }
-            else if (originalPayment.PaymentType.BehaviorType == PaymentTypeBehaviorType.GiftCard && originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.NotNextTransaction)
+            else if (originalPayment.PaymentType.BehaviorType == PaymentTypeBehaviorType.GiftCard && originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.Default)
             {
                 #region REFUND GIFT CARD
 
@@ -1215,7 +1215,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                 // The credit history item puts the refunded amount back on the same gift card that
                 // was charged.
                 var giftCardHistoryItem = ObjectSpace.CreateObject<GiftCardHistoryItem>();
-                giftCardHistoryItem.HistoryItemType = GiftCardHistoryItemType.Credit;
+                giftCardHistoryItem.HistoryItemType = GiftCardHistoryItemType.FundsAdded;
                 giftCardHistoryItem.AdjustmentAmount = refundAmount;
                 giftCardHistoryItem.GiftCard = originalPayment.GiftCardPaymentDetail.GiftCard;
 
@@ -1231,33 +1231,33 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
 
                 #endregion
             }
-            else if ((originalPayment.PaymentType.BehaviorType == PaymentTypeBehaviorType.Cash && originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.NotNextTransaction) || originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.ManualRefund)
+            else if ((originalPayment.PaymentType.BehaviorType == PaymentTypeBehaviorType.Cash && originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.Default) || originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.Cash)
             {
                 #region REFUND CASH
 
                 refundPayment = originalPayment.CreateRefundPaymentCore(refundAmount);
-                // Both cash types and any type set to ManualRefund are refunded as cash, whatever
+                // Both cash types and any type set to the Cash refund type are refunded as cash, whatever
                 // the original payment type was.
                 refundPayment.PaymentType = PaymentType.GetCashPaymentType(((XPObjectSpace)ObjectSpace).Session);
                 refundHistoryText = string.Format("Refunded {0:c} cash.", refundPayment.Amount);
 
                 #endregion
             }
-            else if (originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.RedeemDepositCredit)
+            else if (originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.Credit)
             {
                 #region REFUND AS IN STORE CREDIT
 
                 // Refund types that redeem deposit credit create a customer in-store credit
                 // instead of a refund payment.
                 refundDepositCredit = ObjectSpace.CreateObject<DepositCredit>();
-                refundDepositCredit.SetDepositCreditType(DepositCreditType.InStoreCredit);
+                refundDepositCredit.SetDepositCreditType(DepositCreditType.Credit);
                 refundDepositCredit.Customer = customer;
                 refundDepositCredit.SetStartingBalance(refundAmount);
                 refundHistoryText = string.Format("Created in-store credit of {0:c} as a refund for {1}.", refundAmount, originalPayment.PaymentType.Name);
 
                 #endregion
             }
-            else if (originalPayment.PaymentType.BehaviorType == PaymentTypeBehaviorType.AuthorizeOnly && originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.NotNextTransaction)
+            else if (originalPayment.PaymentType.BehaviorType == PaymentTypeBehaviorType.Default && originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.Default)
             {
                 #region REFUND AUTHORIZE ONLY
 
@@ -1291,13 +1291,13 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
 
             // An in-store credit is created here only when no payment or credit was produced
             // above, a customer is given, credit was requested, and the original type is
-            // authorize-only with the NotNextTransaction refund type.
-            if (originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.NotNextTransaction &&
+            // of the Other behavior with the Default refund type.
+            if (originalPayment.PaymentType.PaymentTypeRefundType == PaymentTypeRefundType.Default &&
                 createRefundDepositCredit &&
-                customer != null && refundDepositCredit == null && refundPayment == null && originalPayment.PaymentType.BehaviorType == PaymentTypeBehaviorType.AuthorizeOnly)
+                customer != null && refundDepositCredit == null && refundPayment == null && originalPayment.PaymentType.BehaviorType == PaymentTypeBehaviorType.Default)
             {
                 refundDepositCredit = ObjectSpace.CreateObject<DepositCredit>();
-                refundDepositCredit.SetDepositCreditType(DepositCreditType.InStoreCredit);
+                refundDepositCredit.SetDepositCreditType(DepositCreditType.Credit);
                 refundDepositCredit.Customer = customer;
                 refundDepositCredit.SetStartingBalance(refundAmount);
                 refundHistoryText = string.Format("Created in-store credit of {0:c} as a refund for {1}.", refundAmount, originalPayment.PaymentType.Name);

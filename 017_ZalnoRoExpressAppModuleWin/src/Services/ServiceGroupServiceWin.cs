@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using DevExpress.ExpressApp;
+using View = DevExpress.ExpressApp.View;
 using ZalnoRo.ExpressApp.Module.Services;
 
 
@@ -19,6 +20,13 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
         {
             this.owner = owner;
             this.view = view;
+        }
+
+        /// <summary>
+        /// The service group popups of the appointment, queue and dashboard controllers create the
+        /// services themselves; this service adds nothing to them.
+        /// </summary>
+        public override void StartServiceGroup() {
         }
     }
 }

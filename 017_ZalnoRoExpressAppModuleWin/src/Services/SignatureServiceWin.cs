@@ -1,4 +1,5 @@
 using DevExpress.ExpressApp;
+using View = DevExpress.ExpressApp.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -22,6 +22,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Appointment = ZalnoRo.ExpressApp.Module.Entities.Appointment;
+using ListView = DevExpress.ExpressApp.ListView;
+using ServiceGroupService = ZalnoRo.ExpressApp.Module.HelperEntities.ServiceGroupService;
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
     /// <summary>
     /// Adds "Find Opening" to the appointment scheduler list and "Start Service Group" for an
@@ -176,7 +179,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
             }
             // The status is set only after every service was created, so it is never marked
             // started when consent was declined.
-            appointment.AppointmentServiceStatus = AppointmentServiceStatus.StartedService;
+            appointment.AppointmentServiceStatus = AppointmentServiceStatus.Started;
             objSpace.CommitChanges();
 
             // Consent forms are generated after the commit because they are built from saved

@@ -49,12 +49,12 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 					Customer customer = appointment.Customer;
 					var showSuggestion = false;
 					switch (customer.LocationContext.DepositSuggestionType) {
-						case CustomerDepositSuggestionType.AllOldNoBalance:
-						case CustomerDepositSuggestionType.AllNew:
+						case CustomerDepositSuggestionType.Default:
+						case CustomerDepositSuggestionType.Always:
 							showSuggestion = true;
 							break;
 					}
-					if (customer.LocationContext.DepositSuggestionType == CustomerDepositSuggestionType.AllOldNoBalance) {
+					if (customer.LocationContext.DepositSuggestionType == CustomerDepositSuggestionType.Default) {
 						// Deposit Suggestions should be: 
 						// 1. When customer has no deposits
 						// 2. Where customer has a deposit, but has a zero balance
@@ -114,7 +114,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 				var appointment = oAppointment;
 				if (appointment != null && appointment.Customer != null) {
 					var status = (AppointmentServiceStatus)e.NewValue;
-					if (status == AppointmentServiceStatus.Cancelled || status == AppointmentServiceStatus.NoShow) {
+					if (status == AppointmentServiceStatus.Canceled || status == AppointmentServiceStatus.NoShow) {
 						var customerCriteria = CriteriaOperator.Parse("Customer.Oid = ? And DepositCreditType = 'Deposit' And AvailableBalance > 0 And (ExpirationDate is null or ExpirationDate > LocalDateTimeToday())", appointment.Customer.Oid);
 						var depositCreditLocationCriteria = new GroupOperator(GroupOperatorType.And,
 							customerCriteria,
@@ -158,7 +158,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 			if (appointment.Employees.Count != 1) {
 				throw new REV23DesktopInvalidOperationException($"A deposit needs a single artist. The selected appointment has {appointment.Employees.Count}.");
 			}
-			var paymentService = new PaymentServiceWin(Application, os, View, View.Control);
+			var paymentService = new PaymentServiceWin(Application, os, View, (Control)View.Control);
 			paymentService.PaymentTypeSelected += (object s, PaymentTypeSelectedEventArgs e2) => {
 				if (e2.RequireDepositSignature) {
 					var depositSuggestionFormService = new DepositServiceWin(Application, View.ObjectSpace, View);
@@ -171,15 +171,15 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 
 			Employee tipTo = null;
 			switch (appointment.DefaultLocation.DepositCreditCardTipPromptMode) {
-				case DepositCreditCardTipPromptMode.Current: {
+				case DepositCreditCardTipPromptMode.CurrentEmployee: {
 					var employee = os.GetObjectByKey<Employee>(SecuritySystem.CurrentUserId);
 					tipTo = employee.IsBuiltInAccount ? null : employee;
 					break;
 				}
-				case DepositCreditCardTipPromptMode.AppointmentArtist:
+				case DepositCreditCardTipPromptMode.DepositEmployee:
 					tipTo = appointment.DefaultEmployee;
 					break;
-				case DepositCreditCardTipPromptMode.NobodyGetsTheTip:
+				case DepositCreditCardTipPromptMode.Never:
 					break;
 			}
 			var employeeContibution = new List<EmployeeContribution>();
@@ -191,7 +191,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 				Employee = appointment.DefaultEmployee,
 				Amount = appointment.DefaultEmployee.LocationContext.RecommendedDepositAmount,
 				RequireDepositSignature = appointment.DefaultLocation.RequireDepositCustomerSignature,
-				PromptForTip = appointment.DefaultLocation.DepositCreditCardTipPromptMode != DepositCreditCardTipPromptMode.NobodyGetsTheTip,
+				PromptForTip = appointment.DefaultLocation.DepositCreditCardTipPromptMode != DepositCreditCardTipPromptMode.Never,
 				EmployeeContributions = employeeContibution,
 				AllowTipShare = false,
 			});
@@ -206,9 +206,9 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 
 						if (response.NewDepositCredit != null && response.NewDepositCredit.Location != null) {
 							bool print = false;
-							if (response.NewDepositCredit.Location.DepositCreditPrinterPromptMode == PrinterPromptMode.AlwaysPrint) {
+							if (response.NewDepositCredit.Location.DepositCreditPrinterPromptMode == PrinterPromptMode.Print) {
 								print = !printed;
-							} else if (response.NewDepositCredit.Location.DepositCreditPrinterPromptMode == PrinterPromptMode.PromptForConfirmation) {
+							} else if (response.NewDepositCredit.Location.DepositCreditPrinterPromptMode == PrinterPromptMode.Prompt) {
 								print = XtraMessageBox.Show("Print Deposit/Credit Receipt?", System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
 							}
 							if (print) {

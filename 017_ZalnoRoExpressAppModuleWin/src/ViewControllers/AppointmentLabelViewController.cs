@@ -12,6 +12,8 @@ using DevExpress.XtraScheduler.Localization;
 using DevExpress.XtraScheduler.UI;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Security;
+using Appointment = ZalnoRo.ExpressApp.Module.Entities.Appointment;
+using AppointmentLabel = ZalnoRo.ExpressApp.Module.Entities.AppointmentLabel;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 	// For more typical usage scenarios, be sure to check out https://docs.devexpress.com/eXpressAppFramework/DevExpress.ExpressApp.ViewController.

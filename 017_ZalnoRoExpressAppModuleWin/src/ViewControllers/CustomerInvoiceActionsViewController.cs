@@ -19,6 +19,7 @@ using RENSATIX;
 using DevExpress.ExpressApp.Security;
 using ZalnoRo.Common.Win.Eloqua;
 using ZalnoRo.ExpressApp.Module.Win.Forms;
+using SecurityOperations = DevExpress.ExpressApp.Security.SecurityOperations;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
     public partial class CustomerInvoiceActionsViewController : DevExpress.ExpressApp.ViewController
@@ -92,7 +93,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 
                 using (var form = new Common.Win.Forms.GiftCardReadCardMethodForm()) {
                     if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                        if (form.GiftCardReadCardMethod == Common.Win.Forms.GiftCardReadCardMethod.SwipeGiftCard) {
+                        if (form.GiftCardReadCardMethod == Common.Win.Forms.GiftCardReadCardMethod.Swipe) {
                             using (var form2 = new Common.Win.Forms.Invoices.MagstripePaymentCardSwipeForm()) {
                                 form2.ShowDialog();
 
@@ -150,7 +151,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
                 }
                 else {
                     var historyItem = os.CreateObject<GiftCardHistoryItem>();
-                    historyItem.HistoryItemType = GiftCardHistoryItemType.AddFunds;
+                    historyItem.HistoryItemType = GiftCardHistoryItemType.FundsAdded;
                     historyItem.GiftCard = giftCard;
                     historyItem.CustomerInvoice = invoice;
 
@@ -186,11 +187,11 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
                 var location = invoice.Location;
                 // Tips are prompted either always or, in service mode, only when the invoice has
                 // at least one service; product-only invoices skip the prompt in that mode.
-                request.PromptForTip = location.CreditCardTipPromptMode == CreditCardTipPromptMode.Always || (location.CreditCardTipPromptMode == CreditCardTipPromptMode.WhenThereAreServices && invoice.Services.Count > 0);
+                request.PromptForTip = location.CreditCardTipPromptMode == CreditCardTipPromptMode.Always || (location.CreditCardTipPromptMode == CreditCardTipPromptMode.ServicesOnly && invoice.Services.Count > 0);
                 request.ShowTipGuidelines = location.CreditCardShowTipGuidelines;
                 // The same service-mode flag is passed on so contributions are computed
                 // consistently with whether the tip prompt was shown.
-                request.EmployeeContributions = invoice.GetEmployeeContributions(location.CreditCardTipPromptMode == CreditCardTipPromptMode.WhenThereAreServices);
+                request.EmployeeContributions = invoice.GetEmployeeContributions(location.CreditCardTipPromptMode == CreditCardTipPromptMode.ServicesOnly);
                 request.AvailableDepositsCriteria = invoice.AvailableDepositsCriteria;
 
                 var service = new PaymentServiceWin(Application, os, View, (System.Windows.Forms.Control)View.Control);
@@ -225,7 +226,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
                                 // A zero used amount writes no Used history item, avoiding empty
                                 // entries once the balance is covered.
                                 if (tempAmount > 0) {
-                                    var depositCreditHistoryItem = selectedDeposit.DepositCredit.CreateDepositCreditHistoryItem(Entities.DepositCreditHistoryItemType.Used, tempAmount);
+                                    var depositCreditHistoryItem = selectedDeposit.DepositCredit.CreateDepositCreditHistoryItem(Entities.DepositCreditHistoryItemType.FundsRemoved, tempAmount);
                                     invoice.DepositCreditHistoryItems.Add(depositCreditHistoryItem);
                                 }
 

@@ -10,6 +10,7 @@ using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Services;
 using ZalnoRo.ExpressApp.Module.Win.Properties;
 using ZalnoRo.ExpressApp.Module.Win.Services;
+using DevExpress.ExpressApp.Security;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 {
@@ -57,7 +58,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
         private void ObjectSpace_Committed(object sender, EventArgs e) => objectCommitted = true;
         /// <summary>
         /// Acts only for a new object that was saved at least once while open and has a Location.
-        /// OnceCommitted prints without asking, PromptPerObject asks each time, and any other mode
+        /// Print prints without asking, Prompt asks each time, and any other mode
         /// prints nothing.
         /// </summary>
         private void View_Closing(object sender, EventArgs e)
@@ -67,11 +68,11 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                 if (View.CurrentObject is DepositCredit d && d.Location != null)
                 {
                     bool shouldPrint = false;
-                    if (d.Location.DepositCreditPrinterPromptMode == PrinterPromptMode.OnceCommitted)
+                    if (d.Location.DepositCreditPrinterPromptMode == PrinterPromptMode.Print)
                     {
                         shouldPrint = !printed;
                     }
-                    else if (d.Location.DepositCreditPrinterPromptMode == PrinterPromptMode.PromptPerObject)
+                    else if (d.Location.DepositCreditPrinterPromptMode == PrinterPromptMode.Prompt)
                     {
                         shouldPrint = XtraMessageBox.Show("Print Deposit/Credit Receipt?", Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
                     }
@@ -79,7 +80,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                     {
                         ZalnoRo.Common.Win.Managers.PrintManager.PrintDepositCreditReceipt(View.ObjectSpace, View.CurrentObject as DepositCredit, Settings.Default.DefaultDepositCreditPrinterName);
                         // Only this path sets printed. The manual print action does not, so a
-                        // manual print does not stop the OnceCommitted print.
+                        // manual print does not stop the Print mode print.
                         printed = true;
                     }
                 }
@@ -139,7 +140,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
             e.CanCloseWindow = false;
             DepositCreditReturnRefundHistoryItem depositRefund = (DepositCreditReturnRefundHistoryItem)e.PopupWindowView.CurrentObject;
             Payment paymentToRefund = depositRefund.DepositCredit.Payment;
-            PaymentServiceWin paymentService = new PaymentServiceWin(Application, e.PopupWindowView.ObjectSpace, e.PopupWindowView, e.PopupWindowView.Control);
+            PaymentServiceWin paymentService = new PaymentServiceWin(Application, e.PopupWindowView.ObjectSpace, e.PopupWindowView, (Control)e.PopupWindowView.Control);
             var result = await paymentService.Refund(paymentToRefund, depositRefund.RefundSubtotal, depositRefund.DepositCredit.Customer, true);
             if (result != null)
             {

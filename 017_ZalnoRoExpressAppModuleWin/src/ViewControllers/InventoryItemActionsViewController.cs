@@ -9,6 +9,7 @@ using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.HelperEntities;
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
+using DevExpress.Persistent.Base.ReportsV2;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 {

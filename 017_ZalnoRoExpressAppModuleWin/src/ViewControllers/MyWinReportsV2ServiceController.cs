@@ -2,6 +2,7 @@ using DevExpress.ExpressApp.ReportsV2;
 using DevExpress.ExpressApp.ReportsV2.Win;
 using DevExpress.XtraReports.UI;
 using System;
+using DevExpress.Persistent.Base.ReportsV2;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 {

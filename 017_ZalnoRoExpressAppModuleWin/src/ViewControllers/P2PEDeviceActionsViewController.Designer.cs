@@ -17,8 +17,11 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
         }
         protected override void OnActivated() {
             base.OnActivated();
+            // Saving a terminal first tests the connection to it.
+            View.ObjectSpace.Committing += ObjectSpace_Committing;
         }
         protected override void OnDeactivated() {
+            View.ObjectSpace.Committing -= ObjectSpace_Committing;
             base.OnDeactivated();
         }
         private async void simpleActionConfigure_Execute(object sender, SimpleActionExecuteEventArgs e) {
@@ -49,7 +52,15 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                             }
                         var displayResult = await client.SendRequest<RENSATIX.CardConnect.Bolt.BoltDisplayRequest, RENSATIX.CardConnect.Bolt.BoltDisplayResponse>(RENSATIX.CardConnect.Bolt.BoltDisplayRequest.Create(device.MerchantID, device.HSN, connectResult.SessionKey, device.DisplayText));
                         var disconnectResult = await client.SendRequest<RENSATIX.CardConnect.Bolt.BoltDisconnectRequest, RENSATIX.CardConnect.Bolt.BoltDisconnectResponse>(RENSATIX.CardConnect.Bolt.BoltDisconnectRequest.Create(device.MerchantID, device.HSN, connectResult.SessionKey));
-                        e.Cancel = false;
+                        // The commit was cancelled before the first await; once the terminal
+                        // answers, the changes are saved without testing again.
+                        View.ObjectSpace.Committing -= ObjectSpace_Committing;
+                        try {
+                            View.ObjectSpace.CommitChanges();
+                        }
+                        finally {
+                            View.ObjectSpace.Committing += ObjectSpace_Committing;
+                        }
                     }
                     catch(Exception exception) {
                         DevExpress.ExpressApp.XafApplicationExtensions.ShowMessage(Application, "CardPointe connection error", exception.Message, DevExpress.ExpressApp.InformationType.Error, 2000, DevExpress.ExpressApp.WinMessageType.Alert);

@@ -18,6 +18,7 @@ using ZalnoRo.ExpressApp.Module.HelperEntities;
 using ZalnoRo.ExpressApp.Module.Security;
 using RENSATIX.CardConnect;
 using RENSATIX.CardConnect.CardPointe;
+using ListView = DevExpress.ExpressApp.ListView;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 {
@@ -88,10 +89,10 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
         private void simpleActionNoSale_Execute(
             object sender, SimpleActionExecuteEventArgs e)
         {
-            // A zero-amount cash payment with direction Decrease, recorded so each drawer opening
+            // A zero-amount cash payment with direction NoSale, recorded so each drawer opening
             // without a sale leaves an entry.
             Payment payment = View.ObjectSpace.CreateObject<Payment>();
-            payment.PaymentDirectionType = PaymentDirectionType.Decrease;
+            payment.PaymentDirectionType = PaymentDirectionType.NoSale;
             payment.Amount = default(decimal);
             payment.PaymentType = Entities.PaymentType.GetCashPaymentType(((XPObjectSpace)View.ObjectSpace).Session);
             payment.Memo = "No Sale";
@@ -212,7 +213,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
             // type exists, payment.PaymentType is null and the OpenCashDrawer check after the
             // commit throws.
             payment.PaymentType = os.FindObject<Entities.PaymentType>(
-                new BinaryOperator("BehaviorType", PaymentTypeBehaviorType.CashPayout));
+                new BinaryOperator("BehaviorType", PaymentTypeBehaviorType.Cash));
 
 
             payment.Memo = GetPaymentMemo(cashPayout);
@@ -283,7 +284,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
             PayoutPayment payment = os.CreateObject<PayoutPayment>();
 
             payment.PaymentType = os.FindObject<Entities.PaymentType>(
-                new BinaryOperator("BehaviorType", PaymentTypeBehaviorType.CashPayout));
+                new BinaryOperator("BehaviorType", PaymentTypeBehaviorType.Cash));
 
             payment.Memo = GetPaymentMemo(tipPayout);
 

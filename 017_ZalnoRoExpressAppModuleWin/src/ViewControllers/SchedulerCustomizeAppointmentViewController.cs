@@ -14,6 +14,7 @@ using ZalnoRo.ExpressApp.Module.ViewControllers;
 using ZalnoRo.ExpressApp.Module.Win.Services;
 using DevExpress.ExpressApp.Actions;
 using Appointment = DevExpress.XtraScheduler.Appointment;
+using Color = System.Drawing.Color;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 {
@@ -100,7 +101,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                         // Each entry mirrors the Enabled state of the matching action on
                         // AppointmentActionsViewController. If that action is null, the entry is
                         // disabled.
-                        startService.Enabled = Frame.GetController<AppointmentActionsViewController>().StartServiceAction?.Enabled ?? false;
+                        startService.Enabled = Frame.GetController<ZalnoRo.ExpressApp.Module.ViewControllers.AppointmentActionsViewController>().StartServiceAction?.Enabled ?? false;
                         // The fixed indexes 1 to 4 place the custom entries near the top of the
                         // scheduler's default appointment menu. The insertion order matters,
                         // because each insert shifts the items that follow it.
@@ -115,7 +116,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                         SchedulerMenuItem rescheduled = new SchedulerMenuItem("Reschedule", this.RescheduleItemClick);
                         rescheduled.BeginGroup = true;
                         rescheduled.Image = (Image)ImageLoader.Instance.GetImageInfo("State_AppointmentServiceStatus_Rescheduled").Image;
-                        rescheduled.Enabled = Frame.GetController<AppointmentActionsViewController>().RescheduleAction?.Enabled ?? false;
+                        rescheduled.Enabled = Frame.GetController<ZalnoRo.ExpressApp.Module.ViewControllers.AppointmentActionsViewController>().RescheduleAction?.Enabled ?? false;
                         e.Menu.Items.Insert(3, rescheduled);
 
                         SchedulerPopupMenu statusMenu = new SchedulerPopupMenu();
@@ -127,8 +128,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                         // item_CheckedChanged writes back.
                         foreach (AppointmentServiceStatus status in Enum.GetValues(typeof(AppointmentServiceStatus)))
                         {
-                            if (status != AppointmentServiceStatus.Deleted)
-                            { // Don't allow a status of "Deleted" here
+                            {
                                 EnumDescriptor ed = new EnumDescriptor(typeof(AppointmentServiceStatus));
                                 string caption = ed.GetCaption(status);
                                 string imageName = ed.GetImageInfo(status).ImageName;
@@ -165,7 +165,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 
         private void StartServiceItemClick(object sender, EventArgs e)
         {
-            Frame.GetController<AppointmentActionsViewController>().StartServiceAction?.DoExecute();
+            Frame.GetController<ZalnoRo.ExpressApp.Module.ViewControllers.AppointmentActionsViewController>().StartServiceAction?.DoExecute();
         }
 
         private void StartServiceGroupItemClick(object sender, EventArgs e)
@@ -182,7 +182,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
         private void RescheduleItemClick(object sender, EventArgs e)
         {
 
-            Frame.GetController<AppointmentActionsViewController>().RescheduleAction?.DoExecute();
+            Frame.GetController<ZalnoRo.ExpressApp.Module.ViewControllers.AppointmentActionsViewController>().RescheduleAction?.DoExecute();
 
         }
 
@@ -278,7 +278,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                 // Status None gets no icon. Every other status loads an image named
                 // "State_AppointmentServiceStatus_" followed by the enum name, so each status
                 // value needs an image with that name.
-                if (aptSrc.AppointmentServiceStatus != AppointmentServiceStatus.None)
+                if (aptSrc.AppointmentServiceStatus != AppointmentServiceStatus.Scheduled)
                 {
                     e.ImageInfoList.Add(new AppointmentImageInfo() { Image = this.GetAppointmentServiceStatusImage(aptSrc.AppointmentServiceStatus) });
                 }
@@ -289,16 +289,16 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                     case AppointmentServiceProgressType.New:
                         e.ImageInfoList.Add(new AppointmentImageInfo() { Image = (Image)ImageLoader.Instance.GetImageInfo("State_AppointmentServiceProgressType_New").Image });
                         break;
-                    case AppointmentServiceProgressType.PreparationStarted:
+                    case AppointmentServiceProgressType.WorkInProgress25:
                         e.ImageInfoList.Add(new AppointmentImageInfo() { Image = (Image)ImageLoader.Instance.GetImageInfo("State_AppointmentServiceProgressType_WorkInProgress-25").Image });
                         break;
-                    case AppointmentServiceProgressType.TracingStarted:
+                    case AppointmentServiceProgressType.WorkInProgress50:
                         e.ImageInfoList.Add(new AppointmentImageInfo() { Image = (Image)ImageLoader.Instance.GetImageInfo("State_AppointmentServiceProgressType_WorkInProgress-50").Image });
                         break;
-                    case AppointmentServiceProgressType.ShadingInProgress:
+                    case AppointmentServiceProgressType.WorkInProgress75:
                         e.ImageInfoList.Add(new AppointmentImageInfo() { Image = (Image)ImageLoader.Instance.GetImageInfo("State_AppointmentServiceProgressType_WorkInProgress-75").Image });
                         break;
-                    case AppointmentServiceProgressType.Finished:
+                    case AppointmentServiceProgressType.Final:
                         e.ImageInfoList.Add(new AppointmentImageInfo() { Image = (Image)ImageLoader.Instance.GetImageInfo("State_AppointmentServiceProgressType_Final").Image });
                         break;
                 }
@@ -321,7 +321,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                     e.ImageInfoList.Add(new AppointmentImageInfo() { Image = (Image)ImageLoader.Instance.GetImageInfo("BO_DepositCredit").Image });
                 }
 
-                if (aptSrc.Origin == AppointmentOriginType.MobileWeb)
+                if (aptSrc.Origin == AppointmentOriginType.GoogleCalendar)
                 {
                     e.ImageInfoList.Add(new AppointmentImageInfo() { Image = (Image)ImageLoader.Instance.GetImageInfo("Android").Image });
                 }

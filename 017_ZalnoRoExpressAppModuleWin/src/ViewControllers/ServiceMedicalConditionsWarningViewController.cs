@@ -25,7 +25,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 			var service = View.CurrentObject as Service;
 			if (service != null) {
 				// Other statuses get no warning on opening.
-				if (service.Status == ServiceStatus.Scheduled || service.Status == ServiceStatus.CheckedIn) {
+				if (service.Status == ServiceStatus.NotStarted || service.Status == ServiceStatus.InProgress) {
 					if (service.Customer != null) {
 						CheckMedicalConditions(service.Customer);
 					}

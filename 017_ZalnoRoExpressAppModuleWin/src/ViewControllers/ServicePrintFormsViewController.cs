@@ -36,6 +36,7 @@ using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.Utils;
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.Validation;
+using SecurityOperations = DevExpress.ExpressApp.Security.SecurityOperations;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 {

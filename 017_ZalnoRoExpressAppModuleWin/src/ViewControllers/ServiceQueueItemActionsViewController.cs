@@ -172,7 +172,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                 // only after the services are saved.
                 var queueItem = View.ObjectSpace.GetObject<ServiceQueueItem>(e.CurrentObject as ServiceQueueItem);
                 if (queueItem != null) {
-                    queueItem.Status = ServiceQueueItemStatus.ConvertedToService;
+                    queueItem.Status = ServiceQueueItemStatus.Started;
                     View.ObjectSpace.CommitChanges();
                 }
 

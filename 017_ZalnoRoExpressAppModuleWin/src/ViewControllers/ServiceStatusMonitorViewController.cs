@@ -44,11 +44,11 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
                     var oldStatus = (ServiceStatus)e.OldValue;
                     var newStatus = (ServiceStatus)e.NewValue;
                     // Show the ServiceCompletionForm if a Service status change to Complete
-                    if (newStatus == ServiceStatus.Complete && oldStatus != ServiceStatus.Complete) {
+                    if (newStatus == ServiceStatus.Completed && oldStatus != ServiceStatus.Completed) {
                         // The unpaid warning is skipped only when the service is invoiced and the
                         // previous status was AwaitingPayment; a service without an invoice always
                         // gets the warning check.
-                        if (service.Invoice == null || oldStatus != ServiceStatus.AwaitingPayment) {
+                        if (service.Invoice == null || oldStatus != ServiceStatus.WaitingForPayment) {
                             if (service.Location != null && service.Location.DisplayWarningWhenCompletingUnpaidService == true) {
                                 var response = XtraMessageBox.Show("This service has not been paid for yet. Are you sure you want to complete this service?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                                 if (response == DialogResult.No) {

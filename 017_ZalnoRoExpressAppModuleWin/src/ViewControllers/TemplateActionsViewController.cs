@@ -18,6 +18,7 @@ using ZalnoRo.ExpressApp.Module.Interfaces;
 using ZalnoRo.ExpressApp.Module.Managers;
 using ZalnoRo.ExpressApp.Module.Win.Forms;
 using Settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings;
+using SecurityOperations = DevExpress.ExpressApp.Security.SecurityOperations;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers 
 {

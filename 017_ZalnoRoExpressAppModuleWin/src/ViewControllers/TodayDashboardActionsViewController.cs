@@ -50,7 +50,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
             }
 
             IObjectSpace objectSpace = Application.CreateObjectSpace(typeof(Service));
-            SignatureServiceWin signatureService = new SignatureServiceWin(Application, objectSpace, View);
+            SignatureServiceWin signatureService = new SignatureServiceWin(Application, objectSpace, View, null);
 
             // Stays null unless AddToInvoice is set, and the null check below decides whether
             // services get linked to an invoice at all.

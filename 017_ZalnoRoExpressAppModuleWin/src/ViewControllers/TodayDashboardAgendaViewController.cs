@@ -4,6 +4,7 @@ using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Scheduler.Win;
 using DevExpress.XtraScheduler;
 using ZalnoRo.ExpressApp.Module.Entities;
+using Appointment = ZalnoRo.ExpressApp.Module.Entities.Appointment;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
     public partial class TodayDashboardAgendaViewController : ViewController {
@@ -11,6 +12,17 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
             TargetObjectType = typeof(Appointment);
             TargetViewNesting = Nesting.Root;
             TargetViewId = "Appointment_ListView_Agenda_Today";
+            InitializeComponent();
+            simpleActionPopoutScheduler.Execute += simpleActionPopoutScheduler_Execute;
+        }
+
+        /// <summary>
+        /// Opens the full appointment scheduler in its own window.
+        /// </summary>
+        private void simpleActionPopoutScheduler_Execute(object sender, SimpleActionExecuteEventArgs e) {
+            IObjectSpace objectSpace = Application.CreateObjectSpace(typeof(Appointment));
+            e.ShowViewParameters.CreatedView = Application.CreateListView(objectSpace, typeof(Appointment), true);
+            e.ShowViewParameters.TargetWindow = TargetWindow.NewWindow;
         }
 
         protected override void OnActivated() {

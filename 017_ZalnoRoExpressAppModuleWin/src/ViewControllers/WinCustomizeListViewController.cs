@@ -4,6 +4,7 @@ using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Templates;
 using ZalnoRo.ExpressApp.Module.Model;
+using ListView = DevExpress.ExpressApp.ListView;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
     public class WinCustomizeListViewController : ViewController {

@@ -7,6 +7,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using ZalnoRo.ExpressApp.Module.Model;
+using DevExpress.ExpressApp.Model;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
     public class WinGroupFooterViewController : ViewController<ListView> {

@@ -20,6 +20,7 @@ using ZalnoRo.ExpressApp.Module.Interfaces;
 using ListView = DevExpress.ExpressApp.ListView;
 using View = DevExpress.ExpressApp.View;
 using Settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings;
+using DevExpress.ExpressApp.Win.Templates;
 
 namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 {

@@ -22,6 +22,8 @@ namespace DevExpress.Drawing
 
     public class DXFont
     {
+        public static implicit operator DXFont(System.Drawing.Font font) => font == null ? null : new DXFont(font.Name, font.SizeInPoints, (DXFontStyle)(int)font.Style);
+
         public DXFont(string name, float size) : this(name, size, DXFontStyle.Regular) { }
 
         public DXFont(string name, float size, DXFontStyle style) : this(name, size, style, DXGraphicsUnit.Point) { }

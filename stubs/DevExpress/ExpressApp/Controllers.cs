@@ -110,7 +110,7 @@ namespace DevExpress.ExpressApp
 		}
 		protected virtual void OnViewChanging(View view) { }
 		protected virtual void OnViewChanged() { }
-		void View_ControlsCreated(object sender, EventArgs e) { OnViewControlsCreated(); ViewControlsCreated?.Invoke(this, EventArgs.Empty); }
+		void View_ControlsCreated(object sender, EventArgs e) { if(!Active) return; OnViewControlsCreated(); ViewControlsCreated?.Invoke(this, EventArgs.Empty); }
 		protected virtual void OnViewControlsCreated() { }
 
 		/// <summary>Does the view meet the controller's target rules?</summary>
@@ -189,11 +189,11 @@ namespace DevExpress.ExpressApp
 		public XafApplication Application { get; }
 		public TemplateContext Context { get; set; }
 		public View View { get; private set; }
-		public object Template { get; set; }
+		public Templates.IFrameTemplate Template { get; set; }
 		public IEnumerable<Controller> Controllers { get { return controllers.Values; } }
 		internal bool Updating;
 		public event EventHandler<ViewChangingEventArgs> ViewChanging;
-		public event EventHandler<EventArgs> ViewChanged;
+		public event EventHandler<ViewChangedEventArgs> ViewChanged;
 		public event EventHandler Disposed;
 
 		public void RegisterController(Controller controller) { RegisterControllers(new[] { controller }); }
@@ -229,7 +229,7 @@ namespace DevExpress.ExpressApp
 			foreach(Controller c in controllers.Values.ToList()) c.OnFrameViewChanged(view);
 			Updating = false;
 			foreach(Controller c in controllers.Values.ToList()) c.UpdateActivation();
-			ViewChanged?.Invoke(this, EventArgs.Empty);
+			ViewChanged?.Invoke(this, new ViewChangedEventArgs(this));
 			view?.CreateControls();
 			return true;
 		}
@@ -247,7 +247,7 @@ namespace DevExpress.ExpressApp
 	}
 
 	/// <summary>A frame shown on its own; there is no form, the main window and popups are plain objects.</summary>
-	public class Window : Frame
+	public partial class Window : Frame
 	{
 		public Window(XafApplication application, TemplateContext context, IEnumerable<Controller> controllers, bool isMain, bool activateControllersImmediately)
 			: base(application, context, null)
@@ -272,9 +272,9 @@ namespace DevExpress.ExpressApp
 
 	public class NestedFrame : Frame
 	{
-		public NestedFrame(XafApplication application, TemplateContext context, object viewItem, IEnumerable<Controller> controllers)
+		public NestedFrame(XafApplication application, TemplateContext context, Editors.ViewItem viewItem, IEnumerable<Controller> controllers)
 			: base(application, context, controllers) { ViewItem = viewItem; }
-		public object ViewItem { get; }
+		public Editors.ViewItem ViewItem { get; }
 	}
 
 	public struct TemplateContext : IEquatable<TemplateContext>
@@ -327,8 +327,8 @@ namespace DevExpress.ExpressApp
 	}
 
 	public enum InformationType { Info, Warning, Error, Success }
-	public enum InformationPosition { Top, Bottom, Left, Right }
-	public enum WinMessageType { Flyout, Alert, Toast }
+	public enum InformationPosition { Top, Bottom, Left, Right, Center }
+	public enum WinMessageType { Flyout, Alert, Toast, MessageBox }
 
 	public class MessageOptions
 	{

@@ -12,7 +12,7 @@ using DevExpress.ExpressApp.Updating;
 
 namespace DevExpress.ExpressApp
 {
-	public abstract class ModuleBase : Component
+	public abstract partial class ModuleBase : Component
 	{
 		public XafApplication Application { get; private set; }
 		public List<Type> AdditionalExportedTypes { get; } = new List<Type>();

@@ -77,7 +77,7 @@ namespace DevExpress.ExpressApp.Validation
 			foreach(object obj in os.ModifiedObjects.Cast<object>().Where(o => !os.IsDeletedObject(o)).ToList())
 			{
 				Validator.RuleSet.Validate(os, obj, ContextIdentifier.Save);
-				foreach(object aggregated in GetAggregatedObjects(obj)) Validator.RuleSet.Validate(os, aggregated, ContextIdentifier.Save);
+				foreach(object aggregated in GetAggregatedObjects(obj).Where(o => !os.IsDeletedObject(o))) Validator.RuleSet.Validate(os, aggregated, ContextIdentifier.Save);
 			}
 		}
 		IEnumerable<object> GetAggregatedObjects(object owner)

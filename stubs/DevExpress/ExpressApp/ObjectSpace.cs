@@ -43,6 +43,8 @@ namespace DevExpress.ExpressApp
 		Type GetKeyPropertyType(Type type);
 		bool IsNewObject(object obj);
 		bool IsDeletedObject(object obj);
+		/// <summary>True while Delete runs.</summary>
+		bool IsDeleting { get; }
 		bool IsObjectFitForCriteria(object obj, CriteriaOperator criteria);
 		object Evaluate(Type objectType, CriteriaOperator expression, CriteriaOperator criteria);
 		CriteriaOperator ParseCriteria(string criteria);
@@ -152,10 +154,13 @@ namespace DevExpress.ExpressApp
 		public abstract bool IsObjectFitForCriteria(object obj, CriteriaOperator criteria);
 		public abstract object Evaluate(Type objectType, CriteriaOperator expression, CriteriaOperator criteria);
 		public CriteriaOperator ParseCriteria(string criteria) { return CriteriaOperator.Parse(criteria); }
+		public bool IsDeleting { get; private set; }
 		public void Delete(object obj)
 		{
 			var objects = obj is IEnumerable list && !(obj is string) ? list.Cast<object>().ToList() : new List<object> { obj };
-			DeleteCore(objects);
+			IsDeleting = true;
+			try { DeleteCore(objects); }
+			finally { IsDeleting = false; }
 			ObjectDeleted?.Invoke(this, new ObjectsManipulatingEventArgs(objects));
 		}
 		protected abstract void DeleteCore(IList<object> objects);
@@ -205,12 +210,11 @@ namespace DevExpress.ExpressApp
 	}
 
 	/// <summary>Object space of objects that are not stored; persistent objects come from the additional spaces.</summary>
-	public class NonPersistentObjectSpace : BaseObjectSpace
+	public class NonPersistentObjectSpace : CompositeObjectSpace
 	{
 		readonly List<object> objects = new List<object>();
 		readonly List<object> modified = new List<object>();
 		public NonPersistentObjectSpace(ITypesInfo typesInfo) : base(typesInfo) { }
-		public IList<IObjectSpace> AdditionalObjectSpaces { get; } = new List<IObjectSpace>();
 		public override IList ModifiedObjects { get { return modified; } }
 		IObjectSpace Owning(Type type) { return AdditionalObjectSpaces.FirstOrDefault(os => !(os is NonPersistentObjectSpace) && TypesInfo.FindTypeInfo(type).IsPersistent); }
 		public override object CreateObject(Type type)

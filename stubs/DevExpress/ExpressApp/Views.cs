@@ -16,7 +16,7 @@ namespace DevExpress.ExpressApp
 	public enum ViewType { Any, DetailView, ListView, DashboardView }
 	public enum Nesting { Any, Root, Nested }
 
-	public abstract class View : IDisposable
+	public abstract partial class View : IDisposable
 	{
 		object currentObject;
 		protected View(string id, bool isRoot) { Id = id; IsRoot = isRoot; }
@@ -68,7 +68,7 @@ namespace DevExpress.ExpressApp
 			return true;
 		}
 		public virtual IEnumerable<ViewItem> Items { get { return Enumerable.Empty<ViewItem>(); } }
-		public IEnumerable<T> GetItems<T>() { return Items.OfType<T>(); }
+		public IList<T> GetItems<T>() { return Items.OfType<T>().ToList(); }
 		public ViewItem FindItem(string id) { return Items.FirstOrDefault(i => i.Id == id); }
 		public void Dispose()
 		{
@@ -90,10 +90,11 @@ namespace DevExpress.ExpressApp
 		public Type ObjectType { get; }
 		public override ITypeInfo ObjectTypeInfo { get { return ObjectType == null ? null : (ObjectSpace?.TypesInfo ?? XafTypesInfo.Instance).FindTypeInfo(ObjectType); } }
 		public new IModelObjectView Model { get { return base.Model as IModelObjectView; } set { base.Model = value; } }
-		public override void Refresh() { ObjectSpace?.Refresh(); }
+		/// <summary>Shows the objects' current values again; the data are not reloaded from the database.</summary>
+		public override void Refresh() { }
 	}
 
-	public class DetailView : ObjectView
+	public class DetailView : CompositeView
 	{
 		List<ViewItem> items;
 		public DetailView(string id, IObjectSpace objectSpace, object obj, bool isRoot) : base(id, objectSpace, obj?.GetType(), isRoot)

@@ -7,18 +7,13 @@ using System.Drawing;
 namespace DevExpress.LookAndFeel
 {
 	public enum TouchUIMode { Default, True, False }
-	public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
 
 	public class UserLookAndFeel
 	{
 		public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
 		public string SkinName { get; set; } = "Basic";
-		public string ActiveSkinName => UseDefaultLookAndFeel && this != Default ? Default.SkinName : SkinName;
-		public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
-		public bool UseDefaultLookAndFeel { get; set; } = true;
-		public bool UseWindowsXPTheme { get; set; }
 		public event EventHandler StyleChanged;
-		public void SetSkinStyle(string skinName) { SkinName = skinName; Style = LookAndFeelStyle.Skin; UseDefaultLookAndFeel = false; StyleChanged?.Invoke(this, EventArgs.Empty); }
+		public void SetSkinStyle(string skinName) { SkinName = skinName; StyleChanged?.Invoke(this, EventArgs.Empty); }
 		public void SetSkinStyle(string skinName, string paletteName) => SetSkinStyle(skinName);
 		public void UpdateStyleSettings() => StyleChanged?.Invoke(this, EventArgs.Empty);
 	}

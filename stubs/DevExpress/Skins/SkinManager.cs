@@ -11,10 +11,7 @@ namespace DevExpress.Skins
 		public static SkinManager Default { get; } = new SkinManager();
 		public static bool FormSkinsEnabled { get; private set; }
 		public static void EnableFormSkins() => FormSkinsEnabled = true;
-		public static void DisableFormSkins() => FormSkinsEnabled = false;
-		public static void EnableMdiFormSkins() { }
 		public List<SkinContainer> Skins { get; } = new List<SkinContainer> { new SkinContainer("Basic") };
-		public void RegisterAssembly(System.Reflection.Assembly assembly) { }
 	}
 
 	public class SkinContainer

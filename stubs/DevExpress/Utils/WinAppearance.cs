@@ -92,7 +92,6 @@ namespace DevExpress.Utils
 		/// <summary>The designer's serialized images; the placeholder resources hold none.</summary>
 		public ImageCollectionStreamer ImageStream { get; set; }
 		public Image this[int index] => index >= 0 && index < list.Images.Count ? list.Images[index] : null;
-		public void AddImage(Image image) => list.Images.Add(image);
 		public void BeginInit() { }
 		public void EndInit() { }
 		protected override void Dispose(bool disposing) { if (disposing) list.Dispose(); base.Dispose(disposing); }
@@ -185,9 +184,4 @@ namespace DevExpress.Utils.Animation
 namespace DevExpress.Utils.Drawing
 {
 	public enum ImageLayoutMode { Default, Stretch, ZoomInside, ZoomOutside, MiddleCenter, Squeeze }
-}
-
-namespace DevExpress.Utils
-{
-	public class ToolTipController : Component { }
 }

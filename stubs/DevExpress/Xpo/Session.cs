@@ -30,7 +30,8 @@ namespace DevExpress.Xpo
     public class SortingCollection : List<SortProperty>
     {
         public SortingCollection() { }
-        public SortingCollection(params SortProperty[] sortProperties) : base(sortProperties ?? new SortProperty[0]) { }
+        // The owner collection that callers may pass first (as null) is not kept.
+        public SortingCollection(params SortProperty[] sortProperties) : base((sortProperties ?? new SortProperty[0]).Where(p => p != null)) { }
     }
 
     public class ObjectManipulationEventArgs : EventArgs
@@ -124,6 +125,8 @@ namespace DevExpress.Xpo
         readonly List<PersistentBase> newObjects = new List<PersistentBase>();
         readonly List<PersistentBase> modified = new List<PersistentBase>();
         readonly List<PersistentBase> deleted = new List<PersistentBase>();
+        /// <summary>The objects in the identity map (an object space's Refresh reloads them all).</summary>
+        internal List<PersistentBase> LoadedObjects => identity.Values.ToList();
         readonly Dictionary<string, ManyToManyLinks> links = new Dictionary<string, ManyToManyLinks>();
         bool explicitTransaction;
         bool committing;

@@ -272,4 +272,27 @@ namespace DevExpress.Xpo
         public new IEnumerator<T> GetEnumerator() { return ((IEnumerable)this).Cast<T>().ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return base.GetEnumerator(); }
     }
+
+    /// <summary>One row of a view: the values of its named properties, read by name as an object's members are.</summary>
+    public class ViewRecord : CustomTypeDescriptor
+    {
+        readonly IDictionary<string, object> values;
+        public ViewRecord(IDictionary<string, object> values) { this.values = values; }
+        public object this[string name] => values[name];
+        public override PropertyDescriptorCollection GetProperties() => new PropertyDescriptorCollection(values.Keys.Select(k => (PropertyDescriptor)new Property(k)).ToArray());
+        public override PropertyDescriptorCollection GetProperties(Attribute[] attributes) => GetProperties();
+
+        sealed class Property : PropertyDescriptor
+        {
+            public Property(string name) : base(name, null) { }
+            public override Type ComponentType => typeof(ViewRecord);
+            public override Type PropertyType => typeof(object);
+            public override bool IsReadOnly => true;
+            public override object GetValue(object component) => ((ViewRecord)component)[Name];
+            public override void SetValue(object component, object value) { throw new NotSupportedException(); }
+            public override bool CanResetValue(object component) => false;
+            public override void ResetValue(object component) { }
+            public override bool ShouldSerializeValue(object component) => false;
+        }
+    }
 }

@@ -49,13 +49,11 @@ namespace DevExpress.XtraBars
 		public string Name { get; set; }
 		public object Tag { get; set; }
 		public string Caption { get => caption; set { caption = value; if (Button != null) Button.Text = value; } }
-		public string Hint { get; set; }
 		public bool Enabled { get; set; } = true;
 		public BarItemVisibility Visibility { get => visibility; set { visibility = value; if (Button != null) Button.Visible = value != BarItemVisibility.Never; } }
 		public Image Glyph { get => ImageOptions.Image; set => ImageOptions.Image = value; }
 		public Image LargeGlyph { get => ImageOptions.LargeImage; set => ImageOptions.LargeImage = value; }
 		public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions();
-		public SuperToolTip SuperTip { get; set; }
 		public event ItemClickEventHandler ItemClick;
 		public void PerformClick() => ItemClick?.Invoke(this, new ItemClickEventArgs(this, new BarItemLink(this)));
 	}
@@ -64,7 +62,6 @@ namespace DevExpress.XtraBars
 	{
 		public BarButtonItem() { }
 		public BarButtonItem(BarManager manager, string caption) : base(manager, caption) { }
-		public BarButtonStyle ButtonStyle { get; set; }
 	}
 
 	public class BarCheckItem : BarItem
@@ -72,9 +69,6 @@ namespace DevExpress.XtraBars
 		public bool Checked { get; set; }
 	}
 
-	public class BarStaticItem : BarItem { }
-
-	public enum BarButtonStyle { Default, Check, DropDown, CheckDropDown }
 
 	public class BarItems : Collection<BarItem>
 	{
@@ -145,7 +139,7 @@ namespace DevExpress.XtraBars.Ribbon
 
 	public class RibbonOptionsTouch
 	{
-		public bool TouchUI { get; set; }
+		public DevExpress.Utils.DefaultBoolean TouchUI { get; set; }
 		public bool ShowTouchUISelectorInQAT { get; set; }
 		public bool ShowTouchUISelectorVisibilityItemInQAT { get; set; }
 		public bool ShowTouchUISelectorVisibilityItemInQATMenu { get; set; }
@@ -153,8 +147,6 @@ namespace DevExpress.XtraBars.Ribbon
 		public Image TouchModeGlyph { get; set; }
 		public Image MouseModeGlyph { get; set; }
 	}
-
-	public enum RibbonControlStyle { Default, Office2007, Office2010, Office2013, Office2019, MacOffice, TabletOffice, OfficeUniversal }
 
 	/// <summary>A ToolStrip with one button per bar item added to it.</summary>
 	public class RibbonControl : ToolStrip
@@ -177,7 +169,6 @@ namespace DevExpress.XtraBars.Ribbon
 		public DefaultBoolean ShowToolbarCustomizeItem { get; set; }
 		public bool ShowPageHeadersInFormCaption { get; set; }
 		public string ApplicationButtonText { get; set; }
-		public RibbonControlStyle RibbonStyle { get; set; }
 		public bool Minimized { get; set; }
 		public int MaxItemId { get; set; }
 

@@ -35,7 +35,7 @@ namespace DevExpress.XtraBars.Docking2010
 		public object ImageUri { get; set; }
 	}
 
-	public class WindowsUIButton : IButton
+	public partial class WindowsUIButton : IButton
 	{
 		string caption;
 		bool enabled = true, visible = true;

@@ -19,6 +19,7 @@ namespace DevExpress.XtraEditors
 	public interface BaseEdit
 	{
 		RepositoryItem Properties { get; }
+		ControlBindingsCollection DataBindings { get; }
 		object EditValue { get; set; }
 		event EventHandler EditValueChanged;
 	}
@@ -33,7 +34,7 @@ namespace DevExpress.XtraEditors
 		public static string ToPlain(string text) => text == null ? null : Regex.Replace(Regex.Replace(text, @"<br\s*/?>", "\n", RegexOptions.IgnoreCase), @"</?[a-zA-Z][^<>]*>", "");
 	}
 
-	public class LabelControl : Label
+	public partial class LabelControl : Label
 	{
 		public LabelControl() { Appearance.Changed += (s, e) => ApplyAppearance(); base.AutoSize = true; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -41,24 +42,44 @@ namespace DevExpress.XtraEditors
 		public LabelAutoSizeMode AutoSizeMode
 		{
 			get => autoSizeMode;
-			set { autoSizeMode = value; base.AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal; }
+			set { autoSizeMode = value; base.AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal; FitText(); }
 		}
 		LabelAutoSizeMode autoSizeMode;
-		public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
-		public ImageAlignToText ImageAlignToText { get; set; }
 		public LabelControlImageOptions ImageOptions { get; } = new LabelControlImageOptions();
-		/// <summary>An HTML label is sized to its text without the tags.</summary>
+		/// <summary>A label sized by the vertical mode keeps its width and takes the height of its
+		/// wrapped text; an HTML label is sized to its text without the tags.</summary>
+		void FitText()
+		{
+			var plain = AllowHtmlString ? HtmlText.ToPlain(Text) : Text;
+			if (autoSizeMode == LabelAutoSizeMode.Vertical)
+				Height = TextRenderer.MeasureText(plain, Font, new Size(Width, 0), TextFormatFlags.WordBreak).Height + Padding.Vertical;
+			else if (AllowHtmlString && autoSizeMode != LabelAutoSizeMode.None)
+			{
+				base.AutoSize = false;
+				Size = TextRenderer.MeasureText(plain, Font) + Padding.Size;
+				// An <image=...;size=w,h> tag takes its room even though the image is not drawn.
+				var image = Regex.Match(Text ?? "", @"<image=[^<>]*size=(\d+),(\d+)", RegexOptions.IgnoreCase);
+				if (image.Success)
+					Size = new Size(Math.Max(Width, int.Parse(image.Groups[1].Value) + Padding.Horizontal), Math.Max(Height, int.Parse(image.Groups[2].Value) + Padding.Vertical));
+			}
+		}
+
 		protected override void OnTextChanged(EventArgs e)
 		{
 			base.OnTextChanged(e);
-			if (!AllowHtmlString || autoSizeMode == LabelAutoSizeMode.None) return;
-			base.AutoSize = false;
-			var plain = HtmlText.ToPlain(Text);
-			if (autoSizeMode == LabelAutoSizeMode.Vertical)
-				Height = TextRenderer.MeasureText(plain, Font, new Size(Width, 0), TextFormatFlags.WordBreak).Height + Padding.Vertical;
-			else
-				Size = TextRenderer.MeasureText(plain, Font) + Padding.Size;
+			FitText();
 		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			if (autoSizeMode == LabelAutoSizeMode.Vertical && Width != fittedWidth)
+			{
+				fittedWidth = Width;
+				FitText();
+			}
+		}
+		int fittedWidth;
 
 		/// <summary>The text keeps its HTML tags; the label is drawn without them.</summary>
 		protected override void OnPaint(PaintEventArgs e)
@@ -85,21 +106,7 @@ namespace DevExpress.XtraEditors
 	public class HyperlinkLabelControl : LabelControl
 	{
 		public HyperlinkLabelControl() { Cursor = Cursors.Hand; ForeColor = Color.Blue; }
-		public event HyperlinkClickEventHandler HyperlinkClick;
-		protected override void OnClick(EventArgs e)
-		{
-			base.OnClick(e);
-			var m = Regex.Match(Text ?? "", "<href=([^>]*)>(.*?)</href>");
-			HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs { Link = m.Success ? m.Groups[1].Value : null, Text = m.Success ? m.Groups[2].Value : Text });
-		}
 	}
-
-	public class HyperlinkClickEventArgs : EventArgs
-	{
-		public string Link { get; set; }
-		public string Text { get; set; }
-	}
-	public delegate void HyperlinkClickEventHandler(object sender, HyperlinkClickEventArgs e);
 
 	public class SimpleButtonImageOptions
 	{
@@ -126,8 +133,6 @@ namespace DevExpress.XtraEditors
 		public ImageAlignToText ImageToTextAlignment { get; set; }
 		public int ImageToTextIndent { get; set; }
 		public ImageLocation ImageLocation { get; set; }
-		public bool AllowFocus { get => GetStyle(ControlStyles.Selectable); set => SetStyle(ControlStyles.Selectable, value); }
-		public bool AllowHtmlDraw { get; set; }
 		public Controls.BorderStyles ButtonStyle { get; set; }
 		public UserLookAndFeelHolder LookAndFeel { get; } = new UserLookAndFeelHolder();
 	}
@@ -161,7 +166,6 @@ namespace DevExpress.XtraEditors
 			UseSystemPasswordChar = p.UseSystemPasswordChar;
 			if (p.PasswordChar != '\0') PasswordChar = p.PasswordChar;
 			base.ReadOnly = p.ReadOnly;
-			if (p.MaxLength > 0) MaxLength = p.MaxLength;
 			TextAlign = p.Appearance.TextOptions.HAlignment == HorzAlignment.Far ? HorizontalAlignment.Right : p.Appearance.TextOptions.HAlignment == HorzAlignment.Center ? HorizontalAlignment.Center : HorizontalAlignment.Left;
 		}
 		public virtual object EditValue { get => Text; set => Text = value?.ToString() ?? ""; }
@@ -175,10 +179,7 @@ namespace DevExpress.XtraEditors
 		}
 		public new bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
 		public bool IsModified { get => Modified; set => Modified = value; }
-		public bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); return !e.Cancel; }
 		public string ErrorText { get; set; }
-		public bool EnterMoveNextControl { get; set; }
-		public ToolTipController ToolTipController { get; set; }
 	}
 
 	public class ButtonEdit : TextEdit
@@ -203,7 +204,7 @@ namespace DevExpress.XtraEditors
 		protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
 	}
 
-	public class TimeSpanEdit : ButtonEdit
+	public partial class TimeSpanEdit : ButtonEdit
 	{
 		protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTimeSpanEdit();
 		public TimeSpan TimeSpan { get => TimeSpan.TryParse(Text, out var t) ? t : TimeSpan.Zero; set => Text = value.ToString(); }
@@ -269,7 +270,6 @@ namespace DevExpress.XtraEditors
 		public bool ReadOnly { get => properties.ReadOnly; set { properties.ReadOnly = value; Enabled = !value; } }
 		public event ButtonPressedEventHandler ButtonClick { add => properties.ButtonClick += value; remove => properties.ButtonClick -= value; }
 		public void ShowPopup() => DroppedDown = true;
-		public void ClosePopup() => DroppedDown = false;
 	}
 
 	public class ImageComboBoxEdit : ComboBoxEdit
@@ -284,7 +284,7 @@ namespace DevExpress.XtraEditors
 		public RepositoryItemCheckEdit Properties { get; } = new RepositoryItemCheckEdit();
 		RepositoryItem BaseEdit.Properties => Properties;
 		public override string Text { get => base.Text; set { base.Text = value; } }
-		public object EditValue { get => Checked ? Properties.ValueChecked : Properties.ValueUnchecked; set => Checked = Equals(value, Properties.ValueChecked) || value is bool b && b; }
+		public object EditValue { get => Checked; set => Checked = value is bool b && b; }
 		public event EventHandler EditValueChanged;
 		protected override void OnCheckedChanged(EventArgs e)
 		{
@@ -395,20 +395,15 @@ namespace DevExpress.XtraEditors
 		public event EventHandler EditValueChanged;
 		public event ContextItemClickEventHandler ContextButtonClick;
 		public event EventHandler PropertiesChanged { add => properties.Changed += value; remove => properties.Changed -= value; }
-		public void PerformContextButtonClick(ContextItem item) => ContextButtonClick?.Invoke(this, new ContextItemClickEventArgs(item, null));
 		public bool ReadOnly { get => properties.ReadOnly; set => properties.ReadOnly = value; }
 		public void LoadImage()
 		{
 			using (var dialog = new OpenFileDialog { Filter = "Images|*.bmp;*.gif;*.jpg;*.jpeg;*.png;*.tif;*.tiff|All files|*.*" })
 				if (dialog.ShowDialog(FindForm()) == DialogResult.OK) EditValue = Image.FromFile(dialog.FileName);
 		}
-		public void CutImage() { CopyImage(); EditValue = null; }
-		public void CopyImage() { if (Image != null) Clipboard.SetImage(Image); }
-		public void PasteImage() { if (Clipboard.ContainsImage()) EditValue = Clipboard.GetImage(); }
-		public void SaveImage() { }
 	}
 
-	public class ListBoxControl : ListBox
+	public partial class ListBoxControl : ListBox
 	{
 		public ListBoxControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();

@@ -10,26 +10,15 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors
 {
-	public class FormIconOptions
-	{
-		internal Form Owner;
-		public Image Image { get; set; }
-		public Utils.Svg.SvgImage SvgImage { get; set; }
-		public bool ShowIcon { get => Owner?.ShowIcon ?? true; set { if (Owner != null) Owner.ShowIcon = value; } }
-		public Icon Icon { get => Owner?.Icon; set { if (Owner != null) Owner.Icon = value; } }
-	}
-
 	public class XtraForm : Form
 	{
 		string htmlText;
 		public XtraForm()
 		{
 			Appearance.Changed += (s, e) => Appearance.ApplyTo(this);
-			IconOptions.Owner = this;
 		}
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
-		public FormIconOptions IconOptions { get; } = new FormIconOptions();
 		/// <summary>Caption with DevExpress HTML tags; the title bar shows it without them.</summary>
 		public string HtmlText { get => htmlText; set { htmlText = value; Text = global::DevExpress.XtraEditors.HtmlText.ToPlain(value)?.Replace("\n", " "); } }
 		public DefaultBoolean AllowFormSkin { get; set; }
@@ -50,7 +39,7 @@ namespace DevExpress.XtraEditors
 		public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 	}
 
-	public class PanelControl : Panel
+	public partial class PanelControl : Panel
 	{
 		public PanelControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -65,20 +54,9 @@ namespace DevExpress.XtraEditors
 		public bool ShowCaption { get; set; }
 	}
 
-	public class GroupControl : GroupBox
-	{
-		public GroupControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
-		public AppearanceObject Appearance { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
-		public bool ShowCaption { get; set; } = true;
-	}
-
-	public class SplitContainerControl : SplitContainer { }
-
 	/// <summary>Message boxes: the real WinForms message box.</summary>
-	public static class XtraMessageBox
+	public static partial class XtraMessageBox
 	{
-		public static bool AllowHtmlText { get; set; }
 		public static DialogResult Show(string text) => MessageBox.Show(text);
 		public static DialogResult Show(string text, string caption) => MessageBox.Show(text, caption);
 		public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(text, caption, buttons);
@@ -118,12 +96,6 @@ namespace DevExpress.XtraEditors
 	public static class WindowsFormsSettings
 	{
 		public static TouchUIMode TouchUIMode { get; set; }
-		public static float TouchScaleFactor { get; set; } = 1;
-		public static DefaultBoolean AllowDpiScale { get; set; }
-		public static bool AllowAutoFilterConditionChange { get; set; }
 		public static void LoadApplicationSettings() { }
-		public static void EnableFormSkins() { }
-		public static void SetDPIAware() { }
-		public static void ForceDirectXPaint() { }
 	}
 }

@@ -18,7 +18,7 @@ namespace DevExpress.XtraEditors.Controls
 	public enum CameraMenuItemVisibility { Auto, Always, Never }
 	public enum ProgressViewStyle { Solid, Broken }
 
-	public class EditorButton
+	public partial class EditorButton
 	{
 		public EditorButton() { }
 		public EditorButton(ButtonPredefines kind) { Kind = kind; }
@@ -75,11 +75,6 @@ namespace DevExpress.XtraEditors.Controls
 		public override string ToString() => Description;
 	}
 
-	public class ConvertEditValueEventArgs : EventArgs
-	{
-		public object Value { get; set; }
-		public bool Handled { get; set; }
-	}
 }
 
 namespace DevExpress.XtraEditors.Controls.Svg
@@ -130,9 +125,6 @@ namespace DevExpress.XtraEditors.Repository
 		protected void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
 		public string Name { get; set; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
 		public BorderStyles BorderStyle { get; set; }
 		public bool ReadOnly { get => readOnly; set { readOnly = value; OnChanged(); } }
 		public bool AllowFocused { get; set; } = true;
@@ -147,13 +139,10 @@ namespace DevExpress.XtraEditors.Repository
 		public ContextItemCollection ContextButtons { get; } = new ContextItemCollection();
 		public ContextButtonOptions ContextButtonOptions { get; } = new ContextButtonOptions();
 		public event EventHandler EditValueChanged;
-		public event ConvertEditValueEventHandler FormatEditValue;
-		public event ConvertEditValueEventHandler ParseEditValue;
 		internal void RaiseEditValueChanged(object editor) => EditValueChanged?.Invoke(editor, EventArgs.Empty);
 		public virtual void BeginInit() { }
 		public virtual void EndInit() => OnChanged();
 	}
-	public delegate void ConvertEditValueEventHandler(object sender, ConvertEditValueEventArgs e);
 
 	public class RepositoryItemTextEdit : RepositoryItem
 	{
@@ -161,8 +150,6 @@ namespace DevExpress.XtraEditors.Repository
 		char passwordChar;
 		public bool UseSystemPasswordChar { get => useSystemPasswordChar; set { useSystemPasswordChar = value; OnChanged(); } }
 		public char PasswordChar { get => passwordChar; set { passwordChar = value; OnChanged(); } }
-		public int MaxLength { get; set; }
-		public DevExpress.Utils.CharacterCasing CharacterCasing { get; set; }
 	}
 
 	public class RepositoryItemButtonEdit : RepositoryItemTextEdit
@@ -181,26 +168,23 @@ namespace DevExpress.XtraEditors.Repository
 
 	public class RepositoryItemMemoEdit : RepositoryItemTextEdit { }
 
-	public class RepositoryItemComboBox : RepositoryItemButtonEdit
+	public partial class RepositoryItemComboBox : RepositoryItemButtonEdit
 	{
 		public RepositoryItemComboBox() { Items.Changed += (s, e) => OnChanged(); }
 		public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
 		public bool Sorted { get; set; }
-		public int DropDownRows { get; set; } = 7;
 	}
 
-	public class RepositoryItemImageComboBox : RepositoryItemComboBox
+	public partial class RepositoryItemImageComboBox : RepositoryItemComboBox
 	{
 		public object SmallImages { get; set; }
 		public object LargeImages { get; set; }
 	}
 
-	public class RepositoryItemCheckEdit : RepositoryItem
+	public partial class RepositoryItemCheckEdit : RepositoryItem
 	{
 		string caption;
 		public string Caption { get => caption; set { caption = value; OnChanged(); } }
-		public object ValueChecked { get; set; } = true;
-		public object ValueUnchecked { get; set; } = false;
 	}
 
 	public class RepositoryItemToggleSwitch : RepositoryItemCheckEdit
@@ -209,7 +193,7 @@ namespace DevExpress.XtraEditors.Repository
 		public string OffText { get; set; } = "Off";
 	}
 
-	public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
+	public partial class RepositoryItemSpinEdit : RepositoryItemButtonEdit
 	{
 		public decimal MinValue { get; set; }
 		public decimal MaxValue { get; set; }
@@ -217,10 +201,10 @@ namespace DevExpress.XtraEditors.Repository
 		public bool IsFloatValue { get; set; } = true;
 	}
 
-	public class RepositoryItemDateEdit : RepositoryItemButtonEdit
+	public partial class RepositoryItemDateEdit : RepositoryItemButtonEdit
 	{
 		public CalendarView CalendarView { get; set; }
-		public bool VistaEditTime { get; set; }
+		public DevExpress.Utils.DefaultBoolean VistaEditTime { get; set; }
 		public DefaultBoolean VistaDisplayMode { get; set; }
 		public RepositoryItemTimeEdit CalendarTimeProperties { get; } = new RepositoryItemTimeEdit();
 		public DateTime MinValue { get; set; }
@@ -235,7 +219,7 @@ namespace DevExpress.XtraEditors.Repository
 		public string EditMask { get => Mask.EditMask; set => Mask.EditMask = value; }
 	}
 
-	public class RepositoryItemTimeSpanEdit : RepositoryItemButtonEdit { }
+	public partial class RepositoryItemTimeSpanEdit : RepositoryItemButtonEdit { }
 
 	public class RepositoryItemPictureEdit : RepositoryItem
 	{
@@ -244,7 +228,6 @@ namespace DevExpress.XtraEditors.Repository
 		public bool ShowMenu { get; set; } = true;
 		public CameraMenuItemVisibility ShowCameraMenuItem { get; set; }
 		public PictureEditOptionsMask OptionsMask { get; } = new PictureEditOptionsMask();
-		public DefaultBoolean ShowZoomSubMenu { get; set; }
 	}
 
 	public class PictureEditOptionsMask
@@ -252,7 +235,7 @@ namespace DevExpress.XtraEditors.Repository
 		public PictureEditMaskType MaskType { get; set; }
 	}
 
-	public class RepositoryItemRatingControl : RepositoryItem
+	public partial class RepositoryItemRatingControl : RepositoryItem
 	{
 		public int ItemCount { get; set; } = 5;
 	}
@@ -263,7 +246,7 @@ namespace DevExpress.XtraEditors.Repository
 		public bool ShowPopupCloseButton { get; set; }
 	}
 
-	public class RepositoryItemColorPickEdit : RepositoryItemButtonEdit { }
+	public partial class RepositoryItemColorPickEdit : RepositoryItemButtonEdit { }
 
 	public class RepositoryItemProgressBar : RepositoryItem
 	{
@@ -272,16 +255,11 @@ namespace DevExpress.XtraEditors.Repository
 		public ProgressViewStyle ProgressViewStyle { get; set; }
 		public Color StartColor { get; set; }
 		public Color EndColor { get; set; }
+		public bool ShowTitle { get; set; }
 	}
 
 	public class RepositoryItemMarqueeProgressBar : RepositoryItemProgressBar
 	{
 		public bool Stopped { get; set; }
-		public bool ShowTitle { get; set; }
 	}
-}
-
-namespace DevExpress.Utils
-{
-	public enum CharacterCasing { Normal, Upper, Lower }
 }

@@ -49,7 +49,7 @@ namespace DevExpress.XtraEditors
 		protected override void ClearItems() { base.ClearItems(); owner()?.Update(); }
 	}
 
-	public class TileItemFrame
+	public partial class TileItemFrame
 	{
 		internal TileItem Owner;
 		Image backgroundImage;
@@ -75,7 +75,7 @@ namespace DevExpress.XtraEditors
 		}
 	}
 
-	public class TileItem : Component
+	public partial class TileItem : Component
 	{
 		string text;
 		Image image, backgroundImage;
@@ -107,7 +107,7 @@ namespace DevExpress.XtraEditors
 		public bool AnimationStopped { get; private set; }
 		public void StopAnimation() => AnimationStopped = true;
 		public void StartAnimation() => AnimationStopped = false;
-		internal TileItemFrame CurrentFrame => Frames.Count > 0 ? Frames[Math.Max(0, Math.Min(currentFrameIndex, Frames.Count - 1))] : null;
+		public TileItemFrame CurrentFrame => Frames.Count > 0 ? Frames[Math.Max(0, Math.Min(currentFrameIndex, Frames.Count - 1))] : null;
 		public event TileItemClickEventHandler ItemClick;
 		public event TileItemClickEventHandler RightItemClick;
 		internal void Update() => Changed?.Invoke();
@@ -155,7 +155,7 @@ namespace DevExpress.XtraEditors
 		public void AddRange(TileGroup[] groups) { foreach (var g in groups) Add(g); }
 	}
 
-	public class TileControl : FlowLayoutPanel
+	public partial class TileControl : FlowLayoutPanel
 	{
 		readonly Timer frameTimer = new Timer { Interval = 3000 };
 		int itemSize = 120;

@@ -128,7 +128,7 @@ namespace DevExpress.XtraGrid.Columns
 	public class OptionsColumn
 	{
 		public bool AllowShowHide { get; set; } = true;
-		public bool AllowSort { get; set; } = true;
+		public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
 		public bool AllowEdit { get; set; } = true;
 		public bool ReadOnly { get; set; }
 	}

@@ -61,6 +61,8 @@ namespace DevExpress.XtraRichEdit.API.Native
 		public Document Document { get; }
 		public string Code { get; internal set; }
 		public string Result { get; internal set; }
+		/// <summary>Evaluates the field against the document's data.</summary>
+		public void Update() { Result = Document.EvaluateField(this); }
 	}
 
 	public class FieldCollection : IEnumerable<Field>

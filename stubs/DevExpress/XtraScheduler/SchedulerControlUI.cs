@@ -14,10 +14,10 @@ namespace DevExpress.XtraScheduler
     public enum SchedulerViewType { Day, Week, Month, Timeline, WorkWeek, FullWeek, Gantt, Agenda, Year }
     public enum TimeIndicatorVisibility { Never, TodayView, CurrentDate, Always }
     public enum UsedAppointmentType { None, Recurring, NonRecurring, All, Custom }
-    public enum SchedulerMenuItemId { DefaultMenu, AppointmentMenu, DeleteAppointment, NewAppointment, OpenAppointment, RulerMenu, Custom }
+    public enum SchedulerMenuItemId { DefaultMenu, AppointmentMenu, DeleteAppointment, NewAppointment, OpenAppointment, RulerMenu, ViewsSubMenu, Custom }
     public enum AppointmentStatusType { Free, Tentative, Busy, OutOfOffice, WorkingElsewhere, Custom }
     public enum SchedulerColorId { Default }
-    public enum FirstDayOfWeek { SystemSettings, Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday }
+    public enum FirstDayOfWeek { System, Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday }
     public enum NavigationButtonVisibility { Auto, Always, Never }
 
     public partial class TimeOfDayInterval
@@ -31,11 +31,11 @@ namespace DevExpress.XtraScheduler
         public TimeInterval(DateTime start, DateTime end) : this(start, end - start) { }
         public DateTime Start { get; set; }
         public TimeSpan Duration { get; set; }
-        public DateTime End { get { return Start + Duration; } }
+        public DateTime End { get { return Start + Duration; } set { Duration = value - Start; } }
     }
 
     public class TimeIndicatorDisplayOptions { public TimeIndicatorVisibility Visibility { get; set; } }
-    public class AppointmentDisplayOptions { public bool ShowResource { get; set; } }
+    public class AppointmentDisplayOptions { public bool ShowResource { get; set; } public bool AllowMultiLineSubject { get; set; } public bool ShowReminder { get; set; } public bool SubjectBold { get; set; } }
 
     public class SchedulerView
     {
@@ -85,7 +85,9 @@ namespace DevExpress.XtraScheduler
         public FirstDayOfWeek FirstDayOfWeek { get; set; }
         public ResourceHeaderOptions ResourceHeaders { get; } = new ResourceHeaderOptions();
     }
-    public class ResourceHeaderOptions { public int ImageSize { get; set; } public int Height { get; set; } }
+    public enum HeaderImageAlign { Left, Top, Right, Bottom }
+    public enum HeaderImageSizeMode { Normal, CenterImage, StretchImage, ZoomImage }
+    public class ResourceHeaderOptions { public Size ImageSize { get; set; } public int Height { get; set; } public HeaderImageAlign ImageAlign { get; set; } public HeaderImageSizeMode ImageSizeMode { get; set; } }
     public class CalendarButtonOptions { public bool Show { get; set; } public bool BoldAppointmentDates { get; set; } }
     public class DateNavigationBarOptions
     {
@@ -103,6 +105,8 @@ namespace DevExpress.XtraScheduler
         DateTime start = DateTime.Today;
         public SchedulerControl() { ActiveViewType = SchedulerViewType.Day; }
         public SchedulerStorage Storage { get; set; }
+        public SchedulerStorage DataStorage { get { return Storage; } set { Storage = value; } }
+        public object MenuManager { get; set; }
         public SchedulerViewRepository Views { get; } = new SchedulerViewRepository();
         public DayView DayView { get { return Views.DayView; } }
         public WorkWeekView WorkWeekView { get { return Views.WorkWeekView; } }
@@ -211,7 +215,7 @@ namespace DevExpress.XtraScheduler
         public Appointment EditedAppointment { get; }
         public bool Allow { get; set; } = true;
         public bool Handled { get; set; }
-        public DragDropEffects CopyEffect { get; set; }
+        public bool CopyEffect { get; set; }
     }
     public delegate void AppointmentDragEventHandler(object sender, AppointmentDragEventArgs e);
     public class AppointmentFlyoutShowingEventArgs : AppointmentEventArgs
@@ -252,19 +256,20 @@ namespace DevExpress.XtraScheduler
     }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 
-    public class AppointmentLabel
+    public class AppointmentLabelBase
     {
-        public AppointmentLabel(object id, Color color, string displayName, string menuCaption) { Id = id; Color = color; DisplayName = displayName; MenuCaption = menuCaption; }
+        public AppointmentLabelBase(object id, Color color, string displayName, string menuCaption) { Id = id; Color = color; DisplayName = displayName; MenuCaption = menuCaption; }
         public object Id { get; }
         public Color Color { get; set; }
         public string DisplayName { get; set; }
         public string MenuCaption { get; set; }
+        public void SetColor(Color color) { Color = color; }
     }
-    public class AppointmentLabelCollection : List<AppointmentLabel>
+    public class AppointmentLabelCollection : List<AppointmentLabelBase>
     {
-        public AppointmentLabel CreateNewLabel(object id, string displayName, string menuCaption) { return new AppointmentLabel(id, Color.Empty, displayName, menuCaption); }
-        public AppointmentLabel Add(SchedulerColorId colorId, string displayName, string menuCaption) { var l = new AppointmentLabel(Count, Color.Empty, displayName, menuCaption); Add(l); return l; }
-        public AppointmentLabel Add(int argb, string displayName) { var l = new AppointmentLabel(Count, Color.FromArgb(argb), displayName, displayName); Add(l); return l; }
+        public AppointmentLabelBase CreateNewLabel(object id, string displayName, string menuCaption) { return new AppointmentLabelBase(id, Color.Empty, displayName, menuCaption); }
+        public AppointmentLabelBase Add(SchedulerColorId colorId, string displayName, string menuCaption) { var l = new AppointmentLabelBase(Count, Color.Empty, displayName, menuCaption); Add(l); return l; }
+        public AppointmentLabelBase Add(Color color, string displayName) { var l = new AppointmentLabelBase(Count, color, displayName, displayName); Add(l); return l; }
     }
     public class AppointmentStatus
     {
@@ -274,13 +279,15 @@ namespace DevExpress.XtraScheduler
         public Color Color { get; set; }
         public string DisplayName { get; set; }
         public string MenuCaption { get; set; }
+        public Brush Brush { get; private set; }
+        public void SetBrush(Brush brush) { Brush = brush; }
     }
     public class AppointmentStatusCollection : List<AppointmentStatus>
     {
         public static Color GetDefaultStatusColor(AppointmentStatusType type) { return type == AppointmentStatusType.Busy ? Color.RoyalBlue : type == AppointmentStatusType.Tentative ? Color.LightBlue : Color.White; }
         public AppointmentStatus CreateNewStatus(object id, string displayName, string menuCaption) { return new AppointmentStatus(id, AppointmentStatusType.Custom, Color.Empty, displayName, menuCaption); }
         public AppointmentStatus Add(AppointmentStatusType type, string displayName, string menuCaption, Color color) { var s = new AppointmentStatus(Count, type, color, displayName, menuCaption); Add(s); return s; }
-        public AppointmentStatus Add(int argb, string displayName) { var s = new AppointmentStatus(Count, AppointmentStatusType.Custom, Color.FromArgb(argb), displayName, displayName); Add(s); return s; }
+        public AppointmentStatus Add(Color color, string displayName) { var s = new AppointmentStatus(Count, AppointmentStatusType.Custom, color, displayName, displayName); Add(s); return s; }
     }
     public partial class AppointmentStorage
     {

@@ -81,23 +81,24 @@ namespace DevExpress.XtraScheduler
 
     public class ResourceMappingInfo
     {
+        public string Image { get; set; }
         public string Id { get; set; }
         public string Caption { get; set; }
     }
 
-    public class AppointmentCustomFieldMapping
+    public class AppointmentCustomFieldMapping : MappingBase
     {
         public AppointmentCustomFieldMapping(string name, string member)
         {
             Name = name;
             Member = member;
         }
-
-        public string Name { get; set; }
-        public string Member { get; set; }
     }
 
-    public class AppointmentCustomFieldMappingCollection : List<AppointmentCustomFieldMapping> { }
+    public class AppointmentCustomFieldMappingCollection : List<AppointmentCustomFieldMapping>
+    {
+        public void AddRange(IEnumerable<MappingBase> mappings) { foreach (var m in mappings) Add((AppointmentCustomFieldMapping)m); }
+    }
 
     public partial class AppointmentStorage : PersistentObjectStorage<Appointment>
     {

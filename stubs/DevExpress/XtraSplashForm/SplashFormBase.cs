@@ -13,6 +13,5 @@ namespace DevExpress.XtraSplashForm
 			StartPosition = FormStartPosition.CenterParent;
 		}
 		public bool ShowOnTopMode { get; set; }
-		public virtual void ProcessCommand(System.Enum cmd, object arg) { }
 	}
 }

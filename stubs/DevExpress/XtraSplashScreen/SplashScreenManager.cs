@@ -10,7 +10,6 @@ using DevExpress.XtraWaitForm;
 namespace DevExpress.XtraSplashScreen
 {
 	public enum ParentFormState { Locked, Unlocked }
-	public enum SplashFormStartPosition { Default, Manual }
 
 	public class SplashScreenManager : Component
 	{
@@ -28,7 +27,6 @@ namespace DevExpress.XtraSplashScreen
 
 		public bool IsSplashFormVisible => form != null && !form.IsDisposed && form.Visible;
 		public Form SplashForm => form;
-		public SplashFormStartPosition SplashFormStartPosition { get; set; }
 
 		public static void ShowForm(Type type) => ShowForm(null, type, true, true, false);
 		public static void ShowForm(Form parentForm, Type type, bool useFadeIn, bool useFadeOut) => ShowForm(parentForm, type, useFadeIn, useFadeOut, false);
@@ -62,7 +60,6 @@ namespace DevExpress.XtraSplashScreen
 		}
 
 		public void ShowWaitForm() { if (!IsSplashFormVisible) { Default = null; Open(false); } }
-		public void CloseWaitForm() => Close();
 
 		public static void CloseForm() => CloseForm(false);
 		public static void CloseForm(bool throwExceptionIfAlreadyClosed)
@@ -87,7 +84,6 @@ namespace DevExpress.XtraSplashScreen
 
 		public void SetWaitFormCaption(string caption) { if (form is WaitForm w) { w.SetCaption(caption); w.Refresh(); } }
 		public void SetWaitFormDescription(string description) { if (form is WaitForm w) { w.SetDescription(description); w.Refresh(); } }
-		public void SendCommand(Enum cmd, object arg) { if (form is SplashFormBase s) { s.ProcessCommand(cmd, arg); s.Refresh(); } }
 
 		protected override void Dispose(bool disposing) { if (disposing) Close(); base.Dispose(disposing); }
 	}

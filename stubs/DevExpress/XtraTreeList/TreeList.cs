@@ -127,6 +127,7 @@ namespace DevExpress.XtraTreeList.Nodes
 		}
 		public object GetValue(Columns.TreeListColumn column) { return this[column]; }
 		public void SetValue(Columns.TreeListColumn column, object value) { this[column] = value; }
+		public void ExpandAll() { Expanded = true; foreach(TreeListNode n in Nodes) n.ExpandAll(); ViewNode?.ExpandAll(); }
 	}
 
 	public class TreeListNodes : Collection<TreeListNode>

@@ -31,8 +31,8 @@ namespace ZalnoRo.Tests.Module
 			SecuritySystem.SetInstance(null);
 		}
 
-		/// <summary>Logs the built-in Administrator on at the named studio, with the program's request processors.</summary>
-		static void LogOn(XafApplication app, string password = "", string locationName = "My Studio")
+		/// <summary>Logs the employee (the built-in Administrator unless named) on at the named studio, with the program's request processors.</summary>
+		internal static void LogOn(XafApplication app, string password = "", string locationName = "My Studio", string userName = "Administrator")
 		{
 			var security = new SecurityStrategyComplex(typeof(Employee), typeof(ZalnoRoRole), new ZalnoRoAuthentication());
 			// As the program does: the role flags give the permissions that the module's processors check.
@@ -60,13 +60,13 @@ namespace ZalnoRo.Tests.Module
 			var parameters = (ZalnoRoLogonParameters)security.Authentication.LogonParameters;
 			parameters.ObjectSpace = os;
 			parameters.Location = os.FindObject<Location>(new BinaryOperator(nameof(Location.Name), locationName));
-			parameters.Employee = os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), "Administrator"));
+			parameters.Employee = os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), userName));
 			parameters.Password = password;
 			app.Logon(parameters);
 		}
 
 		/// <summary>A stocked item on sale at the current studio, saved so that invoice lines find its price.</summary>
-		static InventoryItem SavedItem(IObjectSpace os, decimal price, Tax tax = null)
+		internal static InventoryItem SavedItem(IObjectSpace os, decimal price, Tax tax = null)
 		{
 			var item = os.CreateObject<InventoryItem>();
 			item.Name = "Ring " + price;

@@ -14,7 +14,7 @@ namespace Refit.Implementation {
     [Preserve]
     [Obfuscation(Exclude = true)]
     [EditorBrowsable(EditorBrowsableState.Never)]
-    static class GeneratedZalnoRo_Common_Win {
+    static partial class GeneratedZalnoRo_Common_Win {
         #region ZalnoRo.Common.Win.WebApi.IZalnoRoWebApiClient
 
         /// <inheritdoc />

@@ -196,6 +196,7 @@ namespace DevExpress.Data.Filtering
             }
             if (string.Equals(name, "This", StringComparison.OrdinalIgnoreCase) || name == "@This") return obj;
             if (obj is PersistentBase pb) return pb.GetMemberValueForCriteria(name);
+            if (obj is ViewRecord record) return record[name];
             return GetReflectedMember(obj, name);
         }
 

@@ -188,7 +188,7 @@ namespace DevExpress.ExpressApp.Actions
 	}
 	public delegate void SingleChoiceActionExecuteEventHandler(object sender, SingleChoiceActionExecuteEventArgs e);
 
-	public class SingleChoiceAction : ActionBase
+	public partial class SingleChoiceAction : ActionBase
 	{
 		public SingleChoiceAction() { }
 		public SingleChoiceAction(IContainer container) : base(container) { }
@@ -252,7 +252,7 @@ namespace DevExpress.ExpressApp.Actions
 	}
 	public delegate void CustomizePopupWindowParamsEventHandler(object sender, CustomizePopupWindowParamsEventArgs e);
 
-	public class PopupWindowShowActionExecuteEventArgs : SimpleActionExecuteEventArgs
+	public partial class PopupWindowShowActionExecuteEventArgs : SimpleActionExecuteEventArgs
 	{
 		public PopupWindowShowActionExecuteEventArgs(ActionBase action, ISelectionContext context, Window popupWindow) : base(action, context)
 		{

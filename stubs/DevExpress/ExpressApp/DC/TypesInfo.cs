@@ -88,7 +88,7 @@ namespace DevExpress.ExpressApp.DC
 		bool IsAssignableFrom(ITypeInfo typeInfo);
 	}
 
-	public interface IMemberInfo : IBaseInfo
+	public partial interface IMemberInfo : IBaseInfo
 	{
 		string Name { get; }
 		Type MemberType { get; }
@@ -195,7 +195,7 @@ namespace DevExpress.ExpressApp.DC
 		public override string ToString() { return FullName; }
 	}
 
-	public class XafMemberInfo : BaseInfo, IMemberInfo
+	public partial class XafMemberInfo : BaseInfo, IMemberInfo
 	{
 		readonly TypesInfo typesInfo;
 		internal XafMemberInfo(TypesInfo typesInfo, ITypeInfo owner, PropertyInfo property) { this.typesInfo = typesInfo; Owner = owner; Property = property; }
@@ -205,7 +205,7 @@ namespace DevExpress.ExpressApp.DC
 		public Type MemberType { get { return Property.PropertyType; } }
 		public ITypeInfo Owner { get; }
 		public ITypeInfo MemberTypeInfo { get { return typesInfo.FindTypeInfo(MemberType); } }
-		public bool IsList { get { return typeof(IList).IsAssignableFrom(MemberType); } }
+		public bool IsList { get { return typeof(IList).IsAssignableFrom(MemberType) || (MemberType.IsGenericType && MemberType.GetGenericTypeDefinition() == typeof(IList<>)); } }
 		public Type ListElementType
 		{
 			get { return IsList && MemberType.IsGenericType ? MemberType.GetGenericArguments()[0] : null; }

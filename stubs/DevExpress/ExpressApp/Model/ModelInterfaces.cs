@@ -59,14 +59,14 @@ namespace DevExpress.ExpressApp.Model
 		bool AllowNew { get; set; }
 		bool AllowDelete { get; set; }
 	}
-	public interface IModelViewItem : IModelNode { }
+	public partial interface IModelViewItem : IModelNode { }
 	public interface IModelViewItems : IModelList<IModelViewItem> { }
 	public interface IModelPropertyEditor : IModelViewItem
 	{
 		string PropertyName { get; set; }
 		IModelMember ModelMember { get; set; }
 	}
-	public interface IModelColumn : IModelNode
+	public partial interface IModelColumn : IModelNode
 	{
 		string PropertyName { get; set; }
 		int Index { get; set; }

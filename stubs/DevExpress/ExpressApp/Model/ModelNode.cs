@@ -13,7 +13,7 @@ using DevExpress.ExpressApp.DC;
 
 namespace DevExpress.ExpressApp.Model.Core
 {
-	public class ModelNode
+	public partial class ModelNode
 	{
 		internal readonly Dictionary<string, object> Values = new Dictionary<string, object>();
 		internal readonly List<ModelNode> Children = new List<ModelNode>();

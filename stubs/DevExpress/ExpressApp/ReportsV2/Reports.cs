@@ -14,10 +14,11 @@ using DevExpress.Persistent.BaseImpl;
 
 namespace DevExpress.ExpressApp.ReportsV2
 {
-	public sealed class ReportsModuleV2 : ModuleBase
+	public sealed partial class ReportsModuleV2 : ModuleBase
 	{
 		public ReportsModuleV2() { AdditionalExportedTypes.Add(typeof(ReportDataV2)); }
 		public Type ReportDataType { get; set; } = typeof(ReportDataV2);
+		public static ReportsModuleV2 FindReportsModule(ModuleList modules) { return modules.FindModule<ReportsModuleV2>(); }
 	}
 
 	/// <summary>A report class to store as a predefined report.</summary>

@@ -14,7 +14,7 @@ using DevExpress.Persistent.Base;
 
 namespace DevExpress.ExpressApp
 {
-	public static class SecuritySystem
+	public static partial class SecuritySystem
 	{
 		static ISecurityStrategyBase instance;
 		public static ISecurityStrategyBase Instance { get { return instance; } }

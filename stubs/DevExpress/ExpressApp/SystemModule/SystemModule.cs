@@ -26,7 +26,7 @@ namespace DevExpress.ExpressApp.SystemModule
 			CancelAction = new SimpleAction(this, "DialogCancel", PredefinedCategory.PopupActions) { Caption = "Cancel" };
 			AcceptAction.Execute += (s, e) =>
 			{
-				var args = new CancelEventArgs();
+				var args = new DialogControllerAcceptingEventArgs(e);
 				Accepting?.Invoke(this, args);
 				if(args.Cancel) return;
 				if(SaveOnAccept && Window?.View is DetailView && Window.View.ObjectSpace != null) Window.View.ObjectSpace.CommitChanges();
@@ -37,7 +37,7 @@ namespace DevExpress.ExpressApp.SystemModule
 		public SimpleAction AcceptAction { get; }
 		public SimpleAction CancelAction { get; }
 		public bool SaveOnAccept { get; set; } = true;
-		public event EventHandler<CancelEventArgs> Accepting;
+		public event EventHandler<DialogControllerAcceptingEventArgs> Accepting;
 		public event EventHandler Cancelling;
 	}
 
@@ -175,7 +175,7 @@ namespace DevExpress.ExpressApp.SystemModule
 	}
 
 	/// <summary>Opening the current object of a list view in its detail view.</summary>
-	public class ListViewProcessCurrentObjectController : ViewController<ListView>
+	public partial class ListViewProcessCurrentObjectController : ViewController<ListView>
 	{
 		public ListViewProcessCurrentObjectController()
 		{
@@ -231,7 +231,8 @@ namespace DevExpress.ExpressApp.SystemModule
 				action.Execute += (s, e) =>
 				{
 					foreach(object o in e.SelectedObjects.Cast<object>().ToList()) method.Invoke(o, null);
-					if(autoCommit) View.ObjectSpace.CommitChanges();
+					// Committed in list views; an edited detail view keeps the changes for its Save.
+					if(autoCommit && View is ListView) View.ObjectSpace.CommitChanges();
 				};
 				action.Controller = this;
 				methodActions.Add(action);

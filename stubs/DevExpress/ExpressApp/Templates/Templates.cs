@@ -3,5 +3,5 @@
 namespace DevExpress.ExpressApp.Templates
 {
 	public enum ActionItemPaintStyle { Default, Caption, Image, CaptionAndImage }
-	public enum ActionsToolbarVisibility { Default, Show, Hide }
+	public enum ActionsToolbarVisibility { Default, Show, Hide, ShowAll, DontCare }
 }

@@ -82,7 +82,7 @@ namespace DevExpress.ExpressApp.Utils
 		public bool IsEmpty { get { return string.IsNullOrEmpty(ImageName); } }
 	}
 
-	public static class CaptionHelper
+	public static partial class CaptionHelper
 	{
 		public static string ConvertCompoundName(string name)
 		{

@@ -23,13 +23,21 @@ namespace DevExpress.ExpressApp.Model
 		string DisplayFormat { get; set; }
 		string EditMask { get; set; }
 	}
+	public partial interface IModelColumn
+	{
+		IModelMember ModelMember { get; set; }
+		string DisplayFormat { get; set; }
+	}
+	public partial interface IModelViewItem
+	{
+		string Caption { get; set; }
+	}
 	/// <summary>A view item bound to a member of the view's object (property editor or column).</summary>
 	public interface IModelMemberViewItem : IModelViewItem
 	{
 		string PropertyName { get; set; }
 		IModelMember ModelMember { get; set; }
 		Type PropertyEditorType { get; set; }
-		string Caption { get; set; }
 		string DisplayFormat { get; set; }
 		string EditMask { get; set; }
 		bool AllowEdit { get; set; }
@@ -95,9 +103,10 @@ namespace DevExpress.ExpressApp.Editors
 		/// <summary>Shows the object's value in the control.</summary>
 		public void ReadValue()
 		{
-			if(Control != null) WriteToControl(PropertyValue);
+			if(Control != null) ReadValueCore();
 			ValueRead?.Invoke(this, EventArgs.Empty);
 		}
+		protected virtual void ReadValueCore() { WriteToControl(PropertyValue); }
 		/// <summary>Stores the control's value into the object.</summary>
 		public void WriteValue()
 		{
@@ -244,9 +253,11 @@ namespace DevExpress.ExpressApp.Win.Editors
 	}
 
 	/// <summary>The grid a list view shows its objects in.</summary>
-	public class GridListEditor : DevExpress.ExpressApp.Editors.ListEditor
+	public class GridListEditor : DevExpress.ExpressApp.Editors.ColumnsListEditor, ISupportUpdate
 	{
 		public GridListEditor(IModelListView model) : base(model) { }
+		public void BeginUpdate() { }
+		public void EndUpdate() { Grid.Refresh(); }
 		public DevExpress.XtraGrid.GridControl Grid { get; } = new DevExpress.XtraGrid.GridControl();
 		public DevExpress.XtraGrid.Views.Grid.GridView GridView { get { return (DevExpress.XtraGrid.Views.Grid.GridView)Grid.MainView; } }
 		public object Control { get { return Grid; } }

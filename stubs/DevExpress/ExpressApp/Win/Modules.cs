@@ -145,7 +145,7 @@ namespace DevExpress.ExpressApp.SystemModule
 		protected override void OnActivated() { base.OnActivated(); UpdateWindowStatusMessage(); }
 	}
 
-	public interface IModelApplicationNavigationItems : IModelNode { }
+	public partial interface IModelApplicationNavigationItems : IModelNode { }
 }
 
 namespace DevExpress.ExpressApp.Win.SystemModule
@@ -170,9 +170,9 @@ namespace DevExpress.ExpressApp.Win.SystemModule
 
 	public class CustomOpenObjectEventArgs : HandledEventArgs
 	{
-		public CustomOpenObjectEventArgs(object objectToOpen, ShowViewParameters showViewParameters) { ObjectToOpen = objectToOpen; ShowViewParameters = showViewParameters; }
+		public CustomOpenObjectEventArgs(object objectToOpen, SimpleActionExecuteEventArgs innerArgs) { ObjectToOpen = objectToOpen; InnerArgs = innerArgs; }
 		public object ObjectToOpen { get; }
-		public ShowViewParameters ShowViewParameters { get; }
+		public SimpleActionExecuteEventArgs InnerArgs { get; }
 	}
 	/// <summary>Opens the object that a reference property points to.</summary>
 	public class OpenObjectController : ViewController
@@ -186,7 +186,7 @@ namespace DevExpress.ExpressApp.Win.SystemModule
 		public event EventHandler<CustomOpenObjectEventArgs> CustomOpenObject;
 		void Open(SimpleActionExecuteEventArgs e)
 		{
-			var args = new CustomOpenObjectEventArgs(e.CurrentObject, e.ShowViewParameters);
+			var args = new CustomOpenObjectEventArgs(e.CurrentObject, e);
 			CustomOpenObject?.Invoke(this, args);
 			if(args.Handled || e.CurrentObject == null) return;
 			IObjectSpace os = Application.CreateObjectSpace(e.CurrentObject.GetType());
@@ -194,15 +194,13 @@ namespace DevExpress.ExpressApp.Win.SystemModule
 		}
 	}
 
-	/// <summary>The skin chooser: one item per skin.</summary>
+	/// <summary>The skin chooser; skins are not drawn here, so it offers none.</summary>
 	public class ChooseSkinController : WindowController
 	{
 		public ChooseSkinController()
 		{
 			TargetWindowType = WindowType.Main;
 			ChooseSkinAction = new SingleChoiceAction(this, "ChooseSkin", PredefinedCategory.View) { Caption = "Skin" };
-			foreach(var skin in DevExpress.Skins.SkinManager.Default.Skins)
-				ChooseSkinAction.Items.Add(new ChoiceActionItem(skin.SkinName, skin.SkinName, skin.SkinName));
 			ChooseSkinAction.Execute += (s, e) => DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName = (string)e.SelectedChoiceActionItem.Data;
 		}
 		public SingleChoiceAction ChooseSkinAction { get; }
@@ -218,10 +216,7 @@ namespace DevExpress.ExpressApp.Win.Templates
 
 namespace DevExpress.ExpressApp.Scheduler.Win
 {
-	public sealed class SchedulerWindowsFormsModule : ModuleBase
-	{
-		public SchedulerWindowsFormsModule() { RequiredModuleTypes.Add(typeof(SchedulerModuleBase)); }
-	}
+	public sealed class SchedulerWindowsFormsModule : SchedulerModuleBase { }
 }
 namespace DevExpress.ExpressApp.Reports.Win
 {
@@ -291,5 +286,25 @@ namespace DevExpress.ExpressApp
 			CreateCustomUserModelDifferenceStore?.Invoke(this, user);
 			return new[] { shared.Store, user.Store };
 		}
+	}
+}
+
+namespace DevExpress.ExpressApp
+{
+	public abstract partial class ModuleBase
+	{
+		/// <summary>Adds updaters of the nodes that the model node generators make.</summary>
+		public virtual void AddGeneratorUpdaters(ModelNodesGeneratorUpdaters updaters) { }
+		/// <summary>Localizer classes whose strings go into the model.</summary>
+		public List<Type> ResourcesExportedToModel { get; } = new List<Type>();
+	}
+}
+
+namespace DevExpress.ExpressApp.Win.Templates
+{
+	/// <summary>Settings of the office navigation bar of the main form template.</summary>
+	public interface IModelTemplateOfficeNavigationBarCustomization : IModelNode
+	{
+		bool Compact { get; set; }
 	}
 }

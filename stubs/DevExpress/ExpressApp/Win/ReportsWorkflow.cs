@@ -7,6 +7,8 @@ using System;
 using System.Activities;
 using System.ComponentModel;
 using System.IO;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp.Actions;
@@ -32,6 +34,44 @@ namespace DevExpress.ExpressApp.ReportsV2
 				if(Application == null) throw new InvalidOperationException("The reports module is not set up.");
 				return Application.CreateObjectSpace(type);
 			}
+		}
+	}
+	public sealed partial class ReportsModuleV2
+	{
+		ReportsDataSourceHelper reportsDataSourceHelper;
+		public ReportsDataSourceHelper ReportsDataSourceHelper { get { return reportsDataSourceHelper ?? (reportsDataSourceHelper = new ReportsDataSourceHelper(Application)); } }
+	}
+	/// <summary>Fills a report's collection data sources from object spaces before it prints.</summary>
+	public class ReportsDataSourceHelper
+	{
+		readonly XafApplication application;
+		public ReportsDataSourceHelper(XafApplication application) { this.application = application; }
+		public void SetupBeforePrint(XtraReport report)
+		{
+			if(!(report.DataSource is DataSourceBase dataSource) || string.IsNullOrEmpty(dataSource.ObjectTypeName)) return;
+			Type type = DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(dataSource.ObjectTypeName)?.Type;
+			if(type == null) throw new InvalidOperationException("Unknown data source type " + dataSource.ObjectTypeName);
+			IObjectSpace objectSpace = application.CreateObjectSpace(type);
+			// The criteria may name report parameters (?name), which take their current values.
+			CriteriaOperator criteria = string.IsNullOrEmpty(dataSource.CriteriaString) ? null : ReportExpressions.Parse(dataSource.CriteriaString, report);
+			IEnumerable<object> rows = objectSpace.GetObjects(type, criteria).Cast<object>();
+			foreach(var sort in dataSource.Sorting.AsEnumerable().Reverse())
+			{
+				string path = (sort.Property as OperandProperty)?.PropertyName;
+				if(path == null) continue;
+				rows = sort.Direction == DevExpress.Xpo.DB.SortingDirection.Descending
+					? rows.OrderByDescending(r => PathValue(r, path), Comparer<object>.Default)
+					: rows.OrderBy(r => PathValue(r, path), Comparer<object>.Default);
+			}
+			// A view data source hands out one record of its properties' values per object.
+			if(dataSource is ViewDataSource view && view.Properties.Count > 0)
+				rows = rows.Select(r => (object)new ViewRecord(view.Properties.ToDictionary(p => p.DisplayName, p => CriteriaEvaluator.Evaluate(CriteriaOperator.Parse(p.Expression), r))));
+			dataSource.Collection = rows.ToList();
+		}
+		static object PathValue(object row, string path)
+		{
+			foreach(string part in path.Replace("[", "").Replace("]", "").Split('.')) row = row?.GetType().GetProperty(part)?.GetValue(row);
+			return row;
 		}
 	}
 	public interface IReportObjectSpaceProvider
@@ -227,6 +267,10 @@ namespace DevExpress.ExpressApp.Workflow.Win
 	{
 		public WorkflowWindowsFormsModule() { RequiredModuleTypes.Add(typeof(WorkflowModule)); }
 	}
+}
+
+namespace DevExpress.ExpressApp.Workflow.Controllers
+{
 	/// <summary>Shows the running instances of the workflows that target the view's object.</summary>
 	public class RunningWorkflowInstanceInfoViewer : ViewController<ObjectView>
 	{
@@ -237,8 +281,6 @@ namespace DevExpress.ExpressApp.Workflow.Win
 		public SimpleAction ShowWorkflowInstancesAction { get; }
 	}
 }
-
-namespace DevExpress.ExpressApp.Workflow.Controllers { internal static class NamespaceAnchor { } }
 
 namespace DevExpress.Workflow.Activities
 {

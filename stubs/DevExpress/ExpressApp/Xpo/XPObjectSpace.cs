@@ -97,6 +97,7 @@ namespace DevExpress.ExpressApp.Xpo
 		{
 			if(parent != null) return;
 			Session.RollbackTransaction();
+			foreach(PersistentBase o in Session.LoadedObjects) Session.Reload(o);
 		}
 		public override object ReloadObject(object obj) { if(obj is PersistentBase pb) Session.Reload(pb); return obj; }
 		public override IObjectSpace CreateNestedObjectSpace() { return new XPObjectSpace(this); }

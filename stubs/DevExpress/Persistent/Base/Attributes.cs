@@ -165,7 +165,7 @@ namespace DevExpress.Persistent.Base
 		public string ImageName { get; set; }
 		public string ToolTip { get; set; }
 		public string ConfirmationMessage { get; set; }
-		public bool AutoCommit { get; set; }
+		public bool AutoCommit { get; set; } = true;
 		public string TargetObjectsCriteria { get; set; }
 		public DevExpress.ExpressApp.Actions.TargetObjectsCriteriaMode TargetObjectsCriteriaMode { get; set; }
 		public MethodActionSelectionDependencyType SelectionDependencyType { get; set; }

@@ -15,6 +15,8 @@ namespace DevExpress.Persistent.Validation
 		protected RuleBaseAttribute(string id, string targetContextIDs)
 		{
 			Id = id; TargetContextIDs = targetContextIDs;
+			// Rules skip empty values unless they require a value.
+			SkipNullOrEmptyValues = !(this is RuleRequiredFieldAttribute);
 		}
 		protected RuleBaseAttribute(string id, DefaultContexts targetContexts) : this(id, targetContexts.ToString()) { }
 		public string Id { get; set; }

@@ -235,7 +235,7 @@ namespace DevExpress.Persistent.Validation
 	}
 
 	/// <summary>The rules declared by attributes on the business classes plus those from the registered rule sources.</summary>
-	public class RuleSet
+	public partial class RuleSet
 	{
 		readonly Dictionary<Type, List<IRule>> attributeRules = new Dictionary<Type, List<IRule>>();
 		public List<IRuleSource> RuleSources { get; } = new List<IRuleSource>();

@@ -106,12 +106,15 @@ namespace DevExpress.XtraReports.UI
 
         /// <summary>
         /// The rows this level prints: the data source's rows, or for a detail report, the
-        /// collection that its DataMember (a path from the master's rows) names on the master row.
+        /// collection that its DataMember (a path from the master's rows) names on the master row
+        /// (without a DataMember, the master row itself).
         /// </summary>
         public IList<object> GetRows(XtraReportBase master, object masterRow)
         {
             IEnumerable rows;
-            if (master == null)
+            if (master != null && string.IsNullOrEmpty(DataMember))
+                rows = new[] { masterRow };
+            else if (master == null)
                 rows = (IEnumerable)(string.IsNullOrEmpty(DataMember) ? DataSource : PropertyPath.GetValue(DataSource, DataMember));
             else
             {

@@ -41,10 +41,16 @@ namespace DevExpress.XtraReports.UI
                 }
             }
 
+            return CriteriaEvaluator.Evaluate(Parse(expression, context.Report), context.Row);
+        }
+
+        /// <summary>Parses the expression with the values of the report's parameters that it names.</summary>
+        public static CriteriaOperator Parse(string expression, XtraReport report)
+        {
             var arguments = new List<object>();
             string criteria = ParameterReference.Replace(expression, m =>
             {
-                var parameter = context.Report.Parameters[m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value];
+                var parameter = report.Parameters[m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value];
                 if (parameter == null)
                     return m.Value;
                 if (parameter.MultiValue && parameter.Value is IEnumerable list && !(parameter.Value is string))
@@ -56,7 +62,7 @@ namespace DevExpress.XtraReports.UI
                 arguments.Add(parameter.Value);
                 return "?";
             });
-            return CriteriaEvaluator.Evaluate(CriteriaOperator.Parse(criteria.Replace("].[", "."), arguments.ToArray()), context.Row);
+            return CriteriaOperator.Parse(criteria.Replace("].[", "."), arguments.ToArray());
         }
 
         class FormatStringFunction : ICustomFunctionOperator

@@ -5,6 +5,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraReports.UI
@@ -15,6 +16,30 @@ namespace DevExpress.XtraReports.UI
         public object PrintingSystem { get; set; }
 
         public void CreateDocument() { }
+
+        /// <summary>Keeps a stored layout's XML (no layout engine: the bands are not rebuilt from it).</summary>
+        public void LoadLayoutFromXml(string fileName)
+        {
+            using(var stream = File.OpenRead(fileName)) LoadLayoutFromXml(stream);
+        }
+
+        public void LoadLayoutFromXml(Stream stream)
+        {
+            using(var reader = new StreamReader(stream)) Extensions["Layout"] = reader.ReadToEnd();
+        }
+
+        /// <summary>The report's printed text as CSV: one line per printed line, table cells as fields.</summary>
+        public void ExportToCsv(string path)
+        {
+            var lines = PrintText().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(line => string.Join(",", line.Split('\t').Select(CsvField)));
+            File.WriteAllLines(path, lines);
+        }
+
+        static string CsvField(string value)
+        {
+            return value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
+        }
 
         public void ExportToPdf(string path)
         {
@@ -56,6 +81,9 @@ namespace DevExpress.XtraReports.UI
         public void Print(string printerName)
         {
             var settings = new PrinterSettings();
+            // Checked against the installed printers first: Mono fails on naming a printer it lacks.
+            if (!string.IsNullOrEmpty(printerName) && !PrinterSettings.InstalledPrinters.Cast<string>().Contains(printerName))
+                throw new InvalidPrinterException(settings);
             if (!string.IsNullOrEmpty(printerName))
                 settings.PrinterName = printerName;
             if (!settings.IsValid)
@@ -100,6 +128,16 @@ namespace DevExpress.XtraReports.UI
 
     public static class ReportPrintToolExtensions
     {
+        /// <summary>Adds the styles of a style sheet file (XML elements with a Name attribute).</summary>
+        public static void LoadFromStream(this System.Collections.Generic.List<XRControlStyle> styleSheet, Stream stream)
+        {
+            if(stream == null) throw new ArgumentNullException(nameof(stream));
+            foreach(var element in System.Xml.Linq.XDocument.Load(stream).Descendants())
+            {
+                var name = (string)element.Attribute("Name");
+                if(name != null) styleSheet.Add(new XRControlStyle { Name = name });
+            }
+        }
         public static void ShowPreviewDialog(this XtraReport report) => new ReportPrintTool(report).ShowPreviewDialog();
         public static void ShowPreview(this XtraReport report) => new ReportPrintTool(report).ShowPreview();
         public static void Print(this XtraReport report) => new ReportPrintTool(report).Print();

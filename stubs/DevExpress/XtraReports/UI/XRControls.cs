@@ -192,7 +192,7 @@ namespace DevExpress.XtraReports.UI
         internal override string PrintText(PrintContext context) { return null; }
     }
 
-    public class XRPictureBox : XRControl
+    public partial class XRPictureBox : XRControl
     {
         public Image Image { get; set; }
         public ImageSizeMode Sizing { get; set; }

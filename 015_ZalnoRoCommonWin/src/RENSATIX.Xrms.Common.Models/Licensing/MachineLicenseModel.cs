@@ -1,0 +1,12 @@
+using System;
+
+namespace RENSATIX.Xrms.Common.Models.Licensing
+{
+    /// <summary>
+    /// A product licence activated on one machine.
+    /// </summary>
+    public class MachineLicenseModel
+    {
+        public Guid Id { get; set; }
+    }
+}

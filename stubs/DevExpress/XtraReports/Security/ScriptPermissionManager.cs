@@ -1,0 +1,17 @@
+// Stand-in for DevExpress XtraReports (not served by any registry): the script permission setting
+// is held; reports run no scripts here.
+namespace DevExpress.XtraReports.Security
+{
+    public enum ExecutionMode { Deny, Unrestricted }
+
+    public class ScriptPermissionManager
+    {
+        public ScriptPermissionManager(ExecutionMode executionMode)
+        {
+            ExecutionMode = executionMode;
+        }
+
+        public static ScriptPermissionManager GlobalInstance { get; set; }
+        public ExecutionMode ExecutionMode { get; }
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Security;
+using DevExpress.Persistent.BaseImpl;
+using Xunit;
+using ZalnoRo.Common.Win.Managers;
+using ZalnoRo.ExpressApp.Module.Entities;
+using ZalnoRo.Tests.Module;
+using ZalnoRo.Tests.Xaf;
+
+namespace ZalnoRo.Tests.CommonWin
+{
+    [Collection("XafApplication")]
+    public class ManagersTests : IDisposable
+    {
+        /// <summary>Logs off after each test, so the next one starts with nobody logged on.</summary>
+        public void Dispose()
+        {
+            (SecuritySystem.Instance as SecurityStrategyBase)?.Logoff();
+            SecuritySystem.SetInstance(null);
+        }
+
+        [Fact]
+        public void ReceiptsWithoutAReceiptPrinterGoThroughThePrintDialog()
+        {
+            using (var app = new ModuleTestApplication(false))
+            {
+                IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+                var location = os.CreateObject<Location>();
+                location.CustomerInvoiceReceipt = os.CreateObject<ReportData>();
+                location.DepositCreditReceipt = os.CreateObject<ReportData>();
+                var invoice = os.CreateObject<CustomerInvoice>();
+                invoice.Location = location;
+                var deposit = os.CreateObject<DepositCredit>();
+                deposit.Location = location;
+                os.CommitChanges();
+
+                var dialogs = new List<string>();
+                using (Ui.AnswerDialogs(dialogs))
+                {
+                    PrintManager.PrintCustomerInvoiceReceipt(os, invoice, null);
+                    PrintManager.PrintDepositCreditReceipt(os, deposit, "");
+                }
+
+                // Each receipt offers the print dialog (dismissed here): first the invoice's, then the deposit's.
+                Assert.Equal(2, dialogs.Count);
+                Assert.All(dialogs, d => Assert.StartsWith("Print: Printer", d));
+                Assert.True(invoice.ReceiptPrinted);
+                Assert.False(os.IsModified);
+            }
+        }
+
+        [Fact]
+        public void ConsentFormIsFilledInStoredAndExportedUnderTheCustomersName()
+        {
+            var exportPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            using (var app = new ModuleTestApplication(true))
+            {
+                // A service takes the logged-on studio as its location.
+                ModuleJobTests.LogOn(app);
+                IObjectSpace os = app.CreateObjectSpace(typeof(Service));
+                var location = os.CreateObject<Location>();
+                location.EnableConsentFormAutoExport = true;
+                location.ConsentFormAutoExportPath = exportPath;
+                location.ConsentFormFileNameGenerationMode = ConsentFormFileNameGenerationMode.LastNameFirst;
+                location.ConsentFormAutoExportCreateServiceTypeFolder = true;
+                location.ConsentFormAutoExportCreateDateTimeFolder = false;
+                var serviceType = os.CreateObject<ServiceType>();
+                serviceType.Name = "Tattoo";
+                var locationServiceType = os.CreateObject<LocationServiceType>();
+                locationServiceType.Location = location;
+                locationServiceType.ServiceType = serviceType;
+                locationServiceType.ConsentForm = os.CreateObject<Template>();
+                locationServiceType.ConsentForm.SnxBytes = Encoding.UTF8.GetBytes("I, { SNTEXT Customer.FullName }, consent to a { SNTEXT ServiceType.Name }.");
+                var customer = os.CreateObject<Customer>();
+                customer.FirstName = "Ada";
+                customer.LastName = "Lovelace";
+                var service = os.CreateObject<Service>();
+                service.Customer = customer;
+                service.ServiceType = serviceType;
+                service.Location = location;
+                os.CommitChanges();
+
+                ServiceFormsManager.GenerateConsentFormAndStoreInDatabase(null, service, os, false);
+
+                var consentForm = service.Attachments.Single();
+                Assert.Equal(ServiceFileAttachmentType.ConsentForm, consentForm.ServiceFileAttachmentType);
+                Assert.Equal("I, Ada Lovelace, consent to a Tattoo.", File.ReadAllText(Path.Combine(exportPath, "Tattoo", "Lovelace Ada.pdf")));
+            }
+            Directory.Delete(exportPath, true);
+        }
+    }
+}

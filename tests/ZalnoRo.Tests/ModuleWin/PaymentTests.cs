@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using RENSATIX.CardConnect;
+using Stubs.CardConnect;
+using Xunit;
+using ZalnoRo.Common.Win.Forms;
+using ZalnoRo.ExpressApp.Module.Entities;
+using ZalnoRo.ExpressApp.Module.Security;
+using ZalnoRo.Tests.CommonWin;
+using ZalnoRo.Tests.Module;
+
+namespace ZalnoRo.Tests.ModuleWin
+{
+	/// <summary>
+	/// Payments through the invoice's Take Payment action and PaymentServiceWin, with the card
+	/// terminal and gateway stand-in on 127.0.0.1.
+	/// </summary>
+	[Collection("XafApplication")]
+	public class PaymentTests : IDisposable
+	{
+		const string Merchant = "800000000001";
+		const string Hsn = "17101PP00000001";
+		readonly CardConnectServer server = new CardConnectServer(Merchant, Hsn);
+		readonly WinTestApplication app = new WinTestApplication();
+
+		public PaymentTests()
+		{
+			server.Start();
+			CardConnectManager.BoltBaseAddress = server.BaseAddress;
+			CardConnectManager.CardPointeBaseAddress = server.BaseAddress;
+		}
+
+		public void Dispose()
+		{
+			app.Dispose();
+			server.Dispose();
+		}
+
+		/// <summary>An invoice for one item, with the studio's terminal set up and tips always asked for.</summary>
+		CustomerInvoice NewInvoice(IObjectSpace os, decimal price)
+		{
+			var location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
+			location.CreditCardTipPromptMode = CreditCardTipPromptMode.Always;
+			var device = os.CreateObject<P2PEDevice>();
+			device.Name = "Front desk";
+			device.MerchantID = Merchant;
+			device.HSN = Hsn;
+			device.Location = location;
+			var invoice = os.CreateObject<CustomerInvoice>();
+			invoice.Customer = os.CreateObject<Customer>();
+			invoice.Customer.FirstName = "Ada";
+			invoice.Customer.LastName = "Lovelace";
+			invoice.Customer.Birthday = new DateTime(1990, 5, 17);
+			var line = os.CreateObject<CustomerInvoiceItem>();
+			invoice.Items.Add(line);
+			line.InventoryItem = ModuleJobTests.SavedItem(os, price);
+			line.Quantity = 1;
+			os.CommitChanges();
+			return invoice;
+		}
+
+		static void Choose(Form form, string method)
+		{
+			form.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<RadioButton>()).First(r => r.Text.StartsWith(method)).Checked = true;
+			Ui.Click(form, "OK");
+		}
+
+		[Fact]
+		public void Card_payment_on_the_terminal_pays_the_invoice_with_the_chosen_tip()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			CustomerInvoice invoice = NewInvoice(os, 50m);
+			Window window = app.Show(app.CreateDetailView(os, invoice, true));
+
+			using(new Dialogs(
+				(typeof(NewPaymentForm), f => Choose(f, "Credit card")),
+				(typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe"))))
+			{
+				WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+				Assert.True(Ui.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message)));
+			}
+
+			var payment = invoice.Payments.Single();
+			var transaction = server.Transactions.Values.Single();
+			// The first tip preset (18%) was chosen on the terminal.
+			Assert.Equal(9m, payment.Tip);
+			Assert.Equal(transaction.RetRef, payment.CardConnectPaymentDetail.RetRef);
+			Assert.Equal(59m, transaction.Amount);
+			Assert.Equal(0m, invoice.Balance);
+		}
+	}
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using Xunit;
+using View = DevExpress.ExpressApp.View;
+using ZalnoRo.ExpressApp.Module.Win;
+using ZalnoRo.Tests.Module;
+
+namespace ZalnoRo.Tests.ModuleWin
+{
+	// The XAF host, the security system and the card terminal addresses are process-wide, as in
+	// the program: these tests run apart from every other collection.
+	[CollectionDefinition("XafApplication", DisableParallelization = true)]
+	public class XafApplicationCollection { }
+
+	/// <summary>
+	/// The application as the Windows program sets it up: the Windows module (with the modules it
+	/// requires) over a new database, updated by the modules' updaters, the Administrator logged
+	/// on at the studio; views are shown in windows with every controller, their control on a form.
+	/// </summary>
+	sealed class WinTestApplication : XafApplication
+	{
+		readonly string file = Path.Combine(Path.GetTempPath(), "xaf-win-" + Guid.NewGuid().ToString("N") + ".xml");
+		readonly Form form = new Form();
+
+		public WinTestApplication()
+		{
+			ApplicationName = "ZalnoRo.Tests";
+			ConnectionString = "XpoProvider=InMemoryDataStore;Data Source=" + file;
+			DatabaseUpdateMode = DatabaseUpdateMode.UpdateDatabaseAlways;
+			Modules.Add(new ExpressAppWindowsFormsModule());
+			Setup();
+			CheckCompatibility();
+			ModuleJobTests.LogOn(this);
+		}
+
+		/// <summary>Shows the view in a window with all controllers; the view's control sits on a form.</summary>
+		public Window Show(View view)
+		{
+			var panel = new Panel();
+			form.Controls.Add(panel);
+			view.Control = panel;
+			Window window = CreateWindow(TemplateContext.View, null, false);
+			window.SetView(view);
+			return window;
+		}
+
+		public static T Action<T>(Frame frame, string id) where T : ActionBase
+		{
+			return (T)frame.Controllers.SelectMany(c => c.Actions).Single(a => a.Id == id);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			Logoff();
+			SecuritySystem.SetInstance(null);
+			form.Dispose();
+			base.Dispose(disposing);
+			if(File.Exists(file)) File.Delete(file);
+		}
+	}
+
+	/// <summary>Answers the modal dialogs that open while in use, each through the handler of its form type.</summary>
+	sealed class Dialogs : IDisposable
+	{
+		readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+		readonly List<Form> seen = new List<Form>();
+		public readonly List<string> Texts = new List<string>();
+
+		public Dialogs(params (Type type, Action<Form> answer)[] answers)
+		{
+			seen.AddRange(Application.OpenForms.Cast<Form>());
+			timer.Tick += (s, e) =>
+			{
+				foreach(Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !seen.Contains(f)).ToList())
+				{
+					seen.Add(form);
+					Texts.Add(form.Text + ": " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+					var answer = answers.FirstOrDefault(a => a.type.IsInstanceOfType(form)).answer;
+					if(answer != null) answer(form);
+					else form.DialogResult = DialogResult.Cancel;
+				}
+			};
+			timer.Start();
+		}
+
+		public void Dispose() { timer.Dispose(); }
+	}
+}
