@@ -10,7 +10,7 @@ namespace ZalnoRo.ExpressApp.Win
 
         internal static readonly string PRODUCT_ID = "cd0eb86b-88be-42d2-bca5-58bbf0c36606";
         internal static readonly string ADDITIONALSTUDIOS_FEATURE_ID = "3ed8c348-d90c-4dc0-90e1-f79fb13b0fb1";
-        internal static readonly string XRMS_API_BASE_URL = "https://licensing.example/api/v2";
+        internal static string XRMS_API_BASE_URL => Properties.Settings.Default.XrmsApiBaseUrl;
 
     }
 }

@@ -2,6 +2,8 @@ using System.Runtime.InteropServices;
 
 namespace ZalnoRo.ExpressApp.Win
 {
+    // The key state comes from Control.ModifierKeys, which reads the same state on Windows and
+    // also works under Mono, where user32's GetKeyState does not exist.
     static class NativeMethods
     {
         private const int KEY_PRESSED = 0x8000;
@@ -14,17 +16,17 @@ namespace ZalnoRo.ExpressApp.Win
 
         public static bool IsControlKeyDown()
         {
-            return (GetKeyState(VK_CONTROL) & KEY_PRESSED) != 0;
+            return (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) != 0;
         }
 
         public static bool IsShiftKeyDown()
         {
-            return (GetKeyState(VK_SHIFT) & KEY_PRESSED) != 0;
+            return (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift) != 0;
         }
 
         public static bool IsAltKeyDown()
         {
-            return (GetKeyState(VK_MENU) & KEY_PRESSED) != 0;
+            return (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Alt) != 0;
         }
     }
 }

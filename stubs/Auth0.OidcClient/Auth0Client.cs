@@ -18,7 +18,7 @@ namespace Auth0.OidcClient
         public IBrowser Browser { get; set; }
     }
 
-    public class Auth0Client
+    public partial class Auth0Client
     {
         public const string NoSignInMessage = "Signing in is not available: this installation has no sign-in service.";
 

@@ -9,7 +9,7 @@ namespace RENSATIX.Xrms.ApiClient.Licensing
     /// The licensing web API. The authorization value is sent as the raw Authorization header, so
     /// it carries its "Bearer " prefix.
     /// </summary>
-    public interface ILicensingClient
+    public partial interface ILicensingClient
     {
         /// <summary>
         /// The licence this machine holds for the product under the signed-in account; null when

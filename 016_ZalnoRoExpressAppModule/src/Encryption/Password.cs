@@ -32,7 +32,8 @@ namespace RENSATIX.Encryption
 
         public static string GenerateSaltedPassword(string password, int saltSize)
         {
-            var salt = new byte[saltSize];
+            // PBKDF2 takes a salt of eight bytes or more.
+            var salt = new byte[Math.Max(saltSize, 8)];
             using (var random = RandomNumberGenerator.Create())
             {
                 random.GetBytes(salt);

@@ -96,8 +96,8 @@ public class RefundPaymentResult
 }
 
 /// <summary>
-/// Raised when the payment type of a deposit is chosen, so a handler can capture the customer's
-/// signature. The handler sets Handled, or the payment is abandoned.
+/// Raised when the payment type is chosen, so a handler can capture the customer's signature
+/// for a deposit. Handled starts true; a handler clears it to abandon the payment.
 /// </summary>
 public class PaymentTypeSelectedEventArgs : EventArgs
 {
@@ -109,5 +109,5 @@ public class PaymentTypeSelectedEventArgs : EventArgs
 
     public byte[] DepositSignatureImage { get; set; }
 
-    public bool Handled { get; set; }
+    public bool Handled { get; set; } = true;
 }

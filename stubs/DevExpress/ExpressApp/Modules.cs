@@ -31,7 +31,7 @@ namespace DevExpress.ExpressApp.Validation
 		public ICollection<IRule> CreateRules() { return new List<IRule>(); }
 	}
 
-	public sealed class ValidationModule : ModuleBase
+	public sealed partial class ValidationModule : ModuleBase
 	{
 		public event EventHandler<CustomizeApplicationRuntimeRulesEventArgs> CustomizeApplicationRuntimeRules;
 		public override void Setup(XafApplication application)
@@ -212,7 +212,7 @@ namespace DevExpress.ExpressApp.ViewVariantsModule
 
 namespace DevExpress.ExpressApp.AuditTrail
 {
-	public sealed class AuditTrailModule : ModuleBase
+	public sealed partial class AuditTrailModule : ModuleBase
 	{
 		public AuditTrailModule()
 		{
@@ -244,5 +244,5 @@ namespace DevExpress.ExpressApp.Scheduler
 		public event EventHandler<ResourceDataSourceCreatedEventArgs> ResourceDataSourceCreated;
 		protected void OnResourceDataSourceCreated(object dataSource) { ResourceDataSourceCreated?.Invoke(this, new ResourceDataSourceCreatedEventArgs(dataSource)); }
 	}
-	public abstract class SchedulerModuleBase : ModuleBase { }
+	public class SchedulerModuleBase : ModuleBase { }
 }

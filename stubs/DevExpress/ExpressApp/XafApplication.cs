@@ -42,6 +42,7 @@ namespace DevExpress.ExpressApp
 		public CreateCustomLogonWindowObjectSpaceEventArgs(Type objectType) { ObjectType = objectType; }
 		public Type ObjectType { get; }
 		public IObjectSpace ObjectSpace { get; set; }
+		public object LogonParameters { get; set; }
 	}
 
 	public class SetupEventArgs : EventArgs { }
@@ -374,7 +375,7 @@ namespace DevExpress.ExpressApp
 		{
 			LoggingOn?.Invoke(this, new LogonEventArgs(logonParameters));
 			if(Security == null) throw new InvalidOperationException("No security strategy");
-			var args = new CreateCustomLogonWindowObjectSpaceEventArgs(logonParameters?.GetType());
+			var args = new CreateCustomLogonWindowObjectSpaceEventArgs(logonParameters?.GetType()) { LogonParameters = logonParameters };
 			CreateCustomLogonWindowObjectSpace?.Invoke(this, args);
 			using(IObjectSpace os = CreateObjectSpace(((SecurityStrategyBase)Security).UserType))
 			{

@@ -98,7 +98,7 @@ namespace DevExpress.XtraEditors
 	public class LabelControlImageOptions
 	{
 		public Image Image { get; set; }
-		public ImageAlignToText Alignment { get; set; }
+		public ContentAlignment Alignment { get; set; }
 		public Utils.Svg.SvgImage SvgImage { get; set; }
 		public Size SvgImageSize { get; set; }
 	}
@@ -362,7 +362,7 @@ namespace DevExpress.XtraEditors
 		protected override void OnValueChanged(EventArgs e) { base.OnValueChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
 	}
 
-	public class PictureEdit : PictureBox, BaseEdit
+	public partial class PictureEdit : PictureBox, BaseEdit
 	{
 		RepositoryItemPictureEdit properties;
 		object editValue;

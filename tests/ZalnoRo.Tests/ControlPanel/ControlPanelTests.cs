@@ -35,6 +35,31 @@ namespace ZalnoRo.Tests.ControlPanel
                 ConfigurationManager.ConnectionStrings.Add(new ConnectionStringSettings("ConnectionString", ConnectionString));
         }
 
+        /// <summary>
+        /// While in use, closes each modal dialog that opens and records its caption, the message
+        /// of a message box (Mono draws it, so it is read from the box) and its controls' text.
+        /// </summary>
+        static IDisposable AnswerDialogs(List<string> seen)
+        {
+            var open = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !open.Contains(f)).ToList())
+                {
+                    var message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
+                    seen.Add(form.Text + ": " + message + " " + string.Join(" ", All(form).Select(c => c.Text)));
+                    form.DialogResult = DialogResult.Cancel;
+                    open.Add(form);
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        static IEnumerable<Control> All(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
         static void Click(Control control) =>
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
 
@@ -75,7 +100,7 @@ namespace ZalnoRo.Tests.ControlPanel
                 Assert.True(Ui.WaitFor(() => backupTile.Appearance.BackColor == Color.FromArgb(185, 19, 26)));
 
                 var seen = new List<string>();
-                using (Ui.AnswerDialogs(seen))
+                using (AnswerDialogs(seen))
                 {
                     var modules = new[]
                     {
@@ -116,7 +141,7 @@ namespace ZalnoRo.Tests.ControlPanel
                 control.StartServiceClick += (s, e) => clicks.Add("start");
                 control.RestartServiceClick += (s, e) => clicks.Add("restart");
                 var seen = new List<string>();
-                using (Ui.AnswerDialogs(seen))
+                using (AnswerDialogs(seen))
                 {
                     foreach (var handler in new[] { "buttonStartService_Click", "buttonRestartService_Click" })
                         typeof(ServiceControlUserControl).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
@@ -187,7 +212,7 @@ namespace ZalnoRo.Tests.ControlPanel
                 Assert.EndsWith(".bak", Ui.Field<ButtonEdit>(module, "buttonEditBackupFile").Text);
                 Ui.Field<ButtonEdit>(module, "buttonEditBackupFile").Text = Path.Combine(Path.GetTempPath(), "controlpanel-test.bak");
                 var seen = new List<string>();
-                using (Ui.AnswerDialogs(seen))
+                using (AnswerDialogs(seen))
                 {
                     Click(Ui.Field<SimpleButton>(module, "buttonBackup"));
                     Click(Ui.Field<SimpleButton>(module, "buttonRestore"));
@@ -206,7 +231,7 @@ namespace ZalnoRo.Tests.ControlPanel
             using (var module = Module<DatabaseServiceModule>())
             {
                 var seen = new List<string>();
-                using (Ui.AnswerDialogs(seen))
+                using (AnswerDialogs(seen))
                 {
                     Ui.Field<ToggleSwitch>(module, "toggleSwitchSqlConnections").IsOn = true;
                     Assert.Single(seen);
@@ -223,7 +248,7 @@ namespace ZalnoRo.Tests.ControlPanel
                     }
                 }
                 Assert.Equal(2, seen.Count);
-                Assert.Contains(Environment.MachineName + @"\RENSATIX", seen[1]);
+                Assert.True(seen[1].Contains(Environment.MachineName + @"\RENSATIX"), seen[1]);
                 Assert.Contains("zalnoro", seen[1]);
             }
         }
@@ -234,7 +259,7 @@ namespace ZalnoRo.Tests.ControlPanel
             using (var module = Module<ResetAdministratorPasswordModule>())
             {
                 var seen = new List<string>();
-                using (Ui.AnswerDialogs(seen))
+                using (AnswerDialogs(seen))
                 {
                     Click(Ui.Field<SimpleButton>(module, "buttonResetPassword"));
                     Assert.True(Ui.WaitFor(() => seen.Count > 0));

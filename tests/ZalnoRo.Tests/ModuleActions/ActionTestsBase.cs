@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using Xunit;
@@ -67,7 +68,31 @@ namespace ZalnoRo.Tests.ModuleActions
 			return artist;
 		}
 
+		/// <summary>The employee of that user name, made if there is none yet.</summary>
+		protected static Employee Artist(IObjectSpace os, string userName)
+		{
+			return os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), userName)) ?? NewArtist(os, userName);
+		}
+
+		/// <summary>A tattoo by the artist, 40% of it to the studio and the rest to the artist.</summary>
+		protected static Service NewService(IObjectSpace os, Customer customer, Employee artist, decimal amount, DateTime? startOn = null)
+		{
+			var service = os.CreateObject<Service>();
+			service.Customer = customer;
+			service.ServiceType = os.GetObjects<ServiceType>().First();
+			service.Employee = artist;
+			service.StartOn = startOn ?? DateTime.Today.AddHours(12);
+			service.LocationCommissionType = CommissionType.Percent;
+			service.LocationCommissionPercent = 40m;
+			service.EmployeeCommissionType = CommissionType.Remainder;
+			service.Amount = amount;
+			return service;
+		}
+
 		/// <summary>The view that the last executed action opened in a new window.</summary>
 		protected View Shown { get { return App.ShowViewStrategy.Windows.Last().View; } }
+
+		/// <summary>Clicks OK in the dialog that the last executed action opened.</summary>
+		protected void Accept() { Action<SimpleAction>(App.ShowViewStrategy.Windows.Last(), "DialogOK").DoExecute(); }
 	}
 }

@@ -41,8 +41,7 @@ namespace ZalnoRo.Tests.ModuleActions
 			var service = (Service)Shown.CurrentObject;
 			Assert.Equal((300m, "ink", "Ada"), (service.Amount, service.Employee.UserName, service.Customer.FirstName));
 			service.ServiceType = Shown.ObjectSpace.GetObjects<ServiceType>().First();
-			Shown.ObjectSpace.CommitChanges();
-			os.Refresh();
+			Accept();
 			Assert.Equal(AppointmentServiceStatus.Started, booked.AppointmentServiceStatus);
 			// Starting it again opens the same service.
 			start.DoExecute();

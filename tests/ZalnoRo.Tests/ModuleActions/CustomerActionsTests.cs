@@ -86,7 +86,7 @@ namespace ZalnoRo.Tests.ModuleActions
 			var item = os.CreateObject<ServiceQueueItem>();
 			item.Customer = customer;
 			item.ServiceType = os.GetObjects<ServiceType>().First();
-			item.Employee = os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), "ink")) ?? NewArtist(os, "ink");
+			item.Employee = Artist(os, "ink");
 			return item;
 		}
 
@@ -103,7 +103,7 @@ namespace ZalnoRo.Tests.ModuleActions
 			Action<SimpleAction>(window, "StartServiceQueueItem").DoExecute();
 			var service = (Service)Shown.CurrentObject;
 			Assert.Equal(("Ada", ada.ServiceType.Oid, ServiceStatus.InProgress), (service.Customer.FirstName, service.ServiceType.Oid, service.Status));
-			Shown.ObjectSpace.CommitChanges();
+			Accept();
 			Assert.Equal(ServiceQueueItemStatus.Started, App.CreateObjectSpace(typeof(ServiceQueueItem)).GetObject(ada).Status);
 
 			((ListView)window.View).Select(alan);

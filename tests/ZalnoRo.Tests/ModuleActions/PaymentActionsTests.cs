@@ -15,28 +15,14 @@ namespace ZalnoRo.Tests.ModuleActions
 	{
 		static PaymentType Cash(IObjectSpace os) { return os.FindObject<PaymentType>(new BinaryOperator(nameof(PaymentType.Name), "Cash")); }
 
-		static Service CommissionedService(IObjectSpace os, Employee artist, decimal amount)
-		{
-			var service = os.CreateObject<Service>();
-			service.Customer = NewCustomer(os, "Ada", "Lovelace");
-			service.ServiceType = os.GetObjects<ServiceType>().First();
-			service.Employee = artist;
-			service.StartOn = DateTime.Today.AddHours(12);
-			service.LocationCommissionType = CommissionType.Percent;
-			service.LocationCommissionPercent = 50m;
-			service.EmployeeCommissionType = CommissionType.Remainder;
-			service.Amount = amount;
-			return service;
-		}
-
 		[Fact]
 		public void Check_payout_pays_an_artist_everything_owed_under_one_payment_and_then_owes_nothing()
 		{
 			IObjectSpace os = App.CreateObjectSpace(typeof(Payment));
 			Employee ink = NewArtist(os, "ink"), needle = NewArtist(os, "needle");
-			CommissionedService(os, ink, 200m);
-			CommissionedService(os, ink, 100m);
-			CommissionedService(os, needle, 400m);
+			NewService(os, NewCustomer(os, "Ada", "Lovelace"), ink, 200m);
+			NewService(os, NewCustomer(os, "Alan", "Turing"), ink, 100m);
+			NewService(os, NewCustomer(os, "Grace", "Hopper"), needle, 400m);
 			os.CommitChanges();
 			Window window = ShowList<Payment>(os);
 			var payout = Action<PopupWindowShowAction>(window, "CheckPayout");
@@ -47,21 +33,21 @@ namespace ZalnoRo.Tests.ModuleActions
 			check.Employee = check.ObjectSpace.GetObject(ink);
 			check.PaymentType = Cash(check.ObjectSpace);
 			check.Reference = "1001";
-			Assert.Equal((150m, 2), (check.PayoutAmount, check.Services.Count));
+			Assert.Equal((180m, 2), (check.PayoutAmount, check.Services.Count));
 			payout.DoExecute(popup);
 
 			IObjectSpace saved = App.CreateObjectSpace(typeof(Payment));
 			var payment = saved.GetObjects<PayoutPayment>().Single();
-			Assert.Equal((150m, "1001"), (payment.Amount, payment.Reference));
+			Assert.Equal((180m, "1001"), (payment.Amount, payment.Reference));
 			Assert.StartsWith("ink Artist payout through ", payment.Memo);
-			Assert.Equal(new[] { 50m, 100m }, saved.GetObjects<ServicePayout>().Select(p => p.Amount).OrderBy(a => a));
+			Assert.Equal(new[] { 60m, 120m }, saved.GetObjects<ServicePayout>().Select(p => p.Amount).OrderBy(a => a));
 
 			popup = payout.ShowPopupWindow();
 			check = (CheckPayout)popup.View.CurrentObject;
 			check.Employee = check.ObjectSpace.GetObject(ink);
 			Assert.Equal(0m, check.PayoutAmount);
 			check.Employee = check.ObjectSpace.GetObject(needle);
-			Assert.Equal(200m, check.PayoutAmount);
+			Assert.Equal(240m, check.PayoutAmount);
 		}
 
 		[Fact]

@@ -19,18 +19,7 @@ namespace ZalnoRo.Tests.ModuleActions
 		Employee[] Artists(IObjectSpace os)
 		{
 			Employee ink = NewArtist(os, "ink"), needle = NewArtist(os, "needle");
-			void Work(Employee artist, Customer customer, int day, decimal amount)
-			{
-				var service = os.CreateObject<Service>();
-				service.Customer = customer;
-				service.ServiceType = os.GetObjects<ServiceType>().First();
-				service.Employee = artist;
-				service.StartOn = Monday.AddDays(day).AddHours(12);
-				service.LocationCommissionType = CommissionType.Percent;
-				service.LocationCommissionPercent = 40m;
-				service.EmployeeCommissionType = CommissionType.Remainder;
-				service.Amount = amount;
-			}
+			void Work(Employee artist, Customer customer, int day, decimal amount) { NewService(os, customer, artist, amount, Monday.AddDays(day).AddHours(12)); }
 			Customer ada = NewCustomer(os, "Ada", "Lovelace"), alan = NewCustomer(os, "Alan", "Turing");
 			Work(ink, ada, 0, 300m);
 			Work(ink, ada, 2, 150m);
@@ -51,33 +40,55 @@ namespace ZalnoRo.Tests.ModuleActions
 			return report.PrintText();
 		}
 
+		string Commissions(DateTime start, DateTime end, params Employee[] artists)
+		{
+			return Print("Commissions", report =>
+			{
+				report.Parameters["startDate"].Value = start;
+				report.Parameters["endDate"].Value = end;
+				report.Parameters["employees"].Value = artists.Select(a => a.Oid).ToList();
+			});
+		}
+
 		[Fact]
 		public void Commissions_lists_each_chosen_artists_services_and_commission_in_the_date_range()
 		{
 			Employee[] artists = Artists(App.CreateObjectSpace(typeof(Service)));
-			string text = Print("Commissions", report =>
+			string text = Commissions(Monday, Monday.AddDays(7), artists);
+			Assert.Contains("ink Artist - Commissions", text);
+			Assert.Contains("needle Artist - Commissions", text);
+			// 60% of 300, 150 and 80 for ink; the service after the range is left out.
+			Assert.Contains($"{530m:c}\t{318m:c}", text);
+			Assert.Contains($"{500m:c}\t{300m:c}", text);
+			Assert.DoesNotContain("999", text);
+
+			Assert.DoesNotContain("needle", Commissions(Monday, Monday.AddDays(7), artists[0]));
+			// A range that ends before it starts holds no services.
+			Assert.DoesNotContain("Services", Commissions(Monday.AddDays(7), Monday, artists));
+		}
+
+		string TopClients(Employee artist, DateTime end)
+		{
+			return Print("Artist Top Clients", report =>
 			{
 				report.Parameters["startDate"].Value = Monday;
-				report.Parameters["endDate"].Value = Monday.AddDays(7);
-				report.Parameters["employees"].Value = artists.Select(a => a.Oid).ToList();
+				report.Parameters["endDate"].Value = end;
+				report.Parameters["employeeId"].Value = artist.Oid;
+				report.Parameters["showContactInfo"].Value = false;
 			});
-			Console.WriteLine(text);
-			Assert.Contains("ink Artist", text);
 		}
 
 		[Fact]
 		public void Artist_top_clients_totals_an_artists_services_by_client_in_the_date_range()
 		{
 			Employee[] artists = Artists(App.CreateObjectSpace(typeof(Service)));
-			string text = Print("Artist Top Clients", report =>
-			{
-				report.Parameters["startDate"].Value = Monday;
-				report.Parameters["endDate"].Value = Monday.AddDays(7);
-				report.Parameters["employeeId"].Value = artists[0].Oid;
-				report.Parameters["showContactInfo"].Value = false;
-			});
-			Console.WriteLine(text);
-			Assert.Contains("Ada Lovelace", text);
+			string text = TopClients(artists[0], Monday.AddDays(7));
+			Assert.Contains("ink Artist", text);
+			Assert.Contains($"Ada Lovelace\t{450m:c}", text);
+			Assert.Contains($"Alan Turing\t{80m:c}", text);
+			Assert.Contains($"Alan Turing\t{500m:c}", TopClients(artists[1], Monday.AddDays(7)));
+			// Before the range starts there is nothing to print.
+			Assert.Equal("", TopClients(artists[0], Monday.AddDays(-1)));
 		}
 	}
 }

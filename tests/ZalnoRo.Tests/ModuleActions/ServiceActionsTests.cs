@@ -12,16 +12,7 @@ namespace ZalnoRo.Tests.ModuleActions
 {
 	public class ServiceActionsTests : ActionTestsBase
 	{
-		static Service NewService(IObjectSpace os, Customer customer, decimal amount)
-		{
-			var service = os.CreateObject<Service>();
-			service.Customer = customer;
-			service.ServiceType = os.GetObjects<ServiceType>().First();
-			service.Employee = os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), "ink")) ?? NewArtist(os, "ink");
-			service.StartOn = DateTime.Today.AddHours(12);
-			service.Amount = amount;
-			return service;
-		}
+		static Service NewService(IObjectSpace os, Customer customer, decimal amount) { return NewService(os, customer, Artist(os, "ink"), amount); }
 
 		[Fact]
 		public void Sale_opens_one_invoice_for_a_service_from_its_detail_view_and_from_the_list()
@@ -52,9 +43,6 @@ namespace ZalnoRo.Tests.ModuleActions
 		{
 			IObjectSpace os = App.CreateObjectSpace(typeof(Service));
 			Service sleeve = NewService(os, NewCustomer(os, "Ada", "Lovelace"), 300m);
-			sleeve.LocationCommissionType = CommissionType.Percent;
-			sleeve.LocationCommissionPercent = 40m;
-			sleeve.EmployeeCommissionType = CommissionType.Remainder;
 			os.CommitChanges();
 			decimal balance = sleeve.EmployeePayoutBalance;
 			Assert.Equal(180m, balance);
@@ -71,9 +59,8 @@ namespace ZalnoRo.Tests.ModuleActions
 			os.CommitChanges();
 			Assert.Equal(balance, sleeve.Payouts.Single().Amount);
 			Assert.Equal(0m, sleeve.EmployeePayoutBalance);
-			((DetailView)detail.View).CurrentObject = null;
-			((DetailView)detail.View).CurrentObject = sleeve;
-			Assert.False(payout.Enabled);
+			// Nothing is left to pay out.
+			Assert.False(Action<PopupWindowShowAction>(ShowDetail(os, sleeve), "PayoutEmployee").Enabled);
 		}
 
 		[Fact]

@@ -17,11 +17,7 @@ namespace ZalnoRo.Tests.ModuleActions
 	{
 		Service CompletedService(IObjectSpace os, string artist, Customer customer)
 		{
-			var service = os.CreateObject<Service>();
-			service.Customer = customer;
-			service.ServiceType = os.GetObjects<ServiceType>().First();
-			service.Employee = os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), artist)) ?? NewArtist(os, artist);
-			service.StartOn = DateTime.Today.AddHours(12);
+			Service service = NewService(os, customer, Artist(os, artist), 100m);
 			service.EndOn = DateTime.Today.AddHours(14);
 			return service;
 		}

@@ -44,6 +44,8 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			var location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
 			location.CreditCardTipPromptMode = CreditCardTipPromptMode.Always;
+			location.CreditCardShowTipGuidelines = true;
+			location.CreditCardTipPreset1 = 18m;
 			var device = os.CreateObject<P2PEDevice>();
 			device.Name = "Front desk";
 			device.MerchantID = Merchant;
@@ -73,14 +75,15 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
 			CustomerInvoice invoice = NewInvoice(os, 50m);
-			Window window = app.Show(app.CreateDetailView(os, invoice, true));
+			// The action targets the invoice detail view where it is nested (in the dashboard).
+			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 
-			using(new Dialogs(
+			using(var dialogs = new Dialogs(
 				(typeof(NewPaymentForm), f => Choose(f, "Credit card")),
 				(typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe"))))
 			{
 				WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
-				Assert.True(Ui.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message)));
+				Assert.True(Ui.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 			}
 
 			var payment = invoice.Payments.Single();
@@ -89,7 +92,9 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Equal(9m, payment.Tip);
 			Assert.Equal(transaction.RetRef, payment.CardConnectPaymentDetail.RetRef);
 			Assert.Equal(59m, transaction.Amount);
-			Assert.Equal(0m, invoice.Balance);
+			// Saved with the invoice.
+			var saved = app.CreateObjectSpace(typeof(CustomerInvoice)).GetObject(invoice);
+			Assert.Equal(new[] { 50m, 9m, 0m }, new[] { saved.Payments.Single().Amount ?? 0m, saved.Payments.Single().Tip, saved.Balance });
 		}
 	}
 }

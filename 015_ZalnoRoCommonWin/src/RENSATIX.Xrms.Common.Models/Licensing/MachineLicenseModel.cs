@@ -5,7 +5,7 @@ namespace RENSATIX.Xrms.Common.Models.Licensing
     /// <summary>
     /// A product licence activated on one machine.
     /// </summary>
-    public class MachineLicenseModel
+    public partial class MachineLicenseModel
     {
         public Guid Id { get; set; }
     }

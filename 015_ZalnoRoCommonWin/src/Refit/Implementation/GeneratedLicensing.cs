@@ -23,7 +23,7 @@ namespace Refit.Implementation {
         [Preserve]
         [Obfuscation(Exclude = true)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        private class RENSATIXXrmsApiClientLicensingILicensingClient : ILicensingClient {
+        private partial class RENSATIXXrmsApiClientLicensingILicensingClient : ILicensingClient {
             public HttpClient Client { get; }
             readonly IRequestBuilder requestBuilder;
 

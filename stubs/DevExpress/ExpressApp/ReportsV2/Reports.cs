@@ -66,7 +66,7 @@ namespace DevExpress.ExpressApp.ReportsV2
 
 namespace DevExpress.ExpressApp.Reports
 {
-	public sealed class ReportsModule : ModuleBase
+	public sealed partial class ReportsModule : ModuleBase
 	{
 		public ReportsModule() { AdditionalExportedTypes.Add(typeof(ReportData)); }
 	}

@@ -84,13 +84,6 @@ namespace DevExpress.ExpressApp.Updating
 		public CompatibilityError Error { get; }
 	}
 
-	public class DatabaseVersionMismatchEventArgs : HandledEventArgs
-	{
-		public DatabaseVersionMismatchEventArgs(DatabaseUpdater updater, CompatibilityError error) { Updater = updater; CompatibilityError = error; }
-		public DatabaseUpdater Updater { get; }
-		public CompatibilityError CompatibilityError { get; }
-	}
-
 	public class DatabaseUpdater
 	{
 		readonly IObjectSpaceProvider provider;
@@ -160,5 +153,16 @@ namespace DevExpress.ExpressApp.Updating
 		public string Name { get { return name; } set { SetPropertyValue(nameof(Name), ref name, value); } }
 		public string Version { get { return version; } set { SetPropertyValue(nameof(Version), ref version, value); } }
 		public string AssemblyFileName { get { return assemblyFileName; } set { SetPropertyValue(nameof(AssemblyFileName), ref assemblyFileName, value); } }
+	}
+}
+
+namespace DevExpress.ExpressApp
+{
+	using DevExpress.ExpressApp.Updating;
+	public class DatabaseVersionMismatchEventArgs : HandledEventArgs
+	{
+		public DatabaseVersionMismatchEventArgs(DatabaseUpdater updater, CompatibilityError error) { Updater = updater; CompatibilityError = error; }
+		public DatabaseUpdater Updater { get; }
+		public CompatibilityError CompatibilityError { get; }
 	}
 }

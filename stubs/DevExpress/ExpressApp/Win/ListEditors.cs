@@ -10,7 +10,7 @@ using DevExpress.XtraScheduler;
 
 namespace DevExpress.ExpressApp.Utils
 {
-	public class ImageLoader
+	public partial class ImageLoader
 	{
 		readonly Dictionary<string, ImageInfo> images = new Dictionary<string, ImageInfo>();
 		public static ImageLoader Instance { get; } = new ImageLoader();

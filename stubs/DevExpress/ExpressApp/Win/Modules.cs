@@ -265,7 +265,7 @@ namespace DevExpress.ExpressApp.Validation.Win
 }
 namespace DevExpress.ExpressApp.Dashboards.Win
 {
-	public sealed class DashboardsWindowsFormsModule : ModuleBase
+	public sealed partial class DashboardsWindowsFormsModule : ModuleBase
 	{
 		public DashboardsWindowsFormsModule() { RequiredModuleTypes.Add(typeof(DashboardsModule)); }
 	}

@@ -124,7 +124,7 @@ namespace DevExpress.ExpressApp.ReportsV2.Win
 		public string ReportHandle { get; }
 	}
 	/// <summary>Shows a report's designer (here: raises CustomShowDesignForm) and its preview.</summary>
-	public class WinReportServiceController : ViewController
+	public partial class WinReportServiceController : ViewController
 	{
 		public event EventHandler<CustomShowDesignFormEventArgs> CustomShowDesignForm;
 		protected virtual void ShowWizardCore(Type reportDataType)
@@ -211,7 +211,7 @@ namespace DevExpress.Persistent.Base
 
 namespace DevExpress.ExpressApp.Workflow
 {
-	public sealed class WorkflowModule : ModuleBase
+	public sealed partial class WorkflowModule : ModuleBase
 	{
 		public WorkflowModule() { AdditionalExportedTypes.Add(typeof(Xpo.XpoWorkflowDefinition)); AdditionalExportedTypes.Add(typeof(Xpo.XpoRunningWorkflowInstanceInfo)); }
 		public Type RunningWorkflowInstanceInfoType { get; set; }
@@ -263,7 +263,7 @@ namespace DevExpress.ExpressApp.Workflow.Versioning
 
 namespace DevExpress.ExpressApp.Workflow.Win
 {
-	public sealed class WorkflowWindowsFormsModule : ModuleBase
+	public sealed partial class WorkflowWindowsFormsModule : ModuleBase
 	{
 		public WorkflowWindowsFormsModule() { RequiredModuleTypes.Add(typeof(WorkflowModule)); }
 	}

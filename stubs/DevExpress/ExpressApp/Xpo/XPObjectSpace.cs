@@ -16,7 +16,7 @@ namespace DevExpress.ExpressApp.Xpo
 {
 	public enum XPInstantFeedbackSourceMappingMode { AllProperties, RequiredProperties }
 
-	public class XPObjectSpace : BaseObjectSpace
+	public class XPObjectSpace : BaseObjectSpace, INestedObjectSpace
 	{
 		readonly XPObjectSpace parent;
 		public XPObjectSpace(ITypesInfo typesInfo, UnitOfWork unitOfWork) : base(typesInfo)

@@ -115,7 +115,8 @@ namespace DevExpress.XtraReports.UI
             if (master != null && string.IsNullOrEmpty(DataMember))
                 rows = new[] { masterRow };
             else if (master == null)
-                rows = (IEnumerable)(string.IsNullOrEmpty(DataMember) ? DataSource : PropertyPath.GetValue(DataSource, DataMember));
+                // Without a data source the report prints its detail once.
+                rows = DataSource == null && string.IsNullOrEmpty(DataMember) ? new object[] { null } : (IEnumerable)(string.IsNullOrEmpty(DataMember) ? DataSource : PropertyPath.GetValue(DataSource, DataMember));
             else
             {
                 string prefix = string.IsNullOrEmpty(master.DataMember) ? "" : master.DataMember + ".";

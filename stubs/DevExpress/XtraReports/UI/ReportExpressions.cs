@@ -1,6 +1,6 @@
 // Stand-in for DevExpress XtraReports (not served by any registry): evaluates the reports' binding
-// and filter expressions with the criteria stand-in (DevExpress.Data.Filtering). [Parameters].[x]
-// and ?x read the report's parameters (a multi-value parameter expands to a list for In), a member
+// and filter expressions with the criteria stand-in (DevExpress.Data.Filtering). [Parameters].[x],
+// [Parameters.x] and ?x read the report's parameters (a multi-value parameter expands to a list for In), a member
 // path may be written [A].[B] as well as [A.B],
 // sumSum/sumCount/sumMax/sumMin/sumAvg(expression) aggregate over the rows of the current group or
 // level, and FormatString(format, values...) formats as string.Format does.
@@ -17,7 +17,7 @@ namespace DevExpress.XtraReports.UI
     internal static class ReportExpressions
     {
         static readonly Regex Summary = new Regex(@"^\s*sum(Sum|Count|Max|Min|Avg)\((.*)\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-        static readonly Regex ParameterReference = new Regex(@"\[Parameters\]\.\[(\w+)\]|\?(\w+)");
+        static readonly Regex ParameterReference = new Regex(@"\[Parameters\]\.\[(\w+)\]|\[Parameters\.(\w+)\]|\?(\w+)");
 
         static ReportExpressions()
         {
@@ -50,7 +50,7 @@ namespace DevExpress.XtraReports.UI
             var arguments = new List<object>();
             string criteria = ParameterReference.Replace(expression, m =>
             {
-                var parameter = report.Parameters[m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value];
+                var parameter = report.Parameters[m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value];
                 if (parameter == null)
                     return m.Value;
                 if (parameter.MultiValue && parameter.Value is IEnumerable list && !(parameter.Value is string))

@@ -16,6 +16,7 @@ namespace DevExpress.XtraReports.UI
         public object PrintingSystem { get; set; }
 
         public void CreateDocument() { }
+        public void CreateDocument(bool buildPagesInBackground) { CreateDocument(); }
 
         /// <summary>Keeps a stored layout's XML (no layout engine: the bands are not rebuilt from it).</summary>
         public void LoadLayoutFromXml(string fileName)

@@ -136,6 +136,9 @@ namespace DevExpress.XtraReports.UI
             if (!IsShown(context))
                 return null;
             var text = GetBoundExpression("Text");
+            if (text == null && XtraReport.ExpressionEvaluator != null && Text != null)
+                // Parameters embedded in the text as [Parameters.name] print their values.
+                return System.Text.RegularExpressions.Regex.Replace(Text, @"\[Parameters\.\w+\]", m => Format(context.Evaluate(m.Value)));
             return text == null || XtraReport.ExpressionEvaluator == null ? Text : Format(context.Evaluate(text));
         }
 

@@ -1,0 +1,739 @@
+// Stand-in for DevExpress XAF for Windows Forms (DevExpress.ExpressApp.Win), not served by any
+// registry: the Windows application. Start checks the database, shows the logon window (a plain
+// WinForms form with one editor per logon parameter) until the security strategy logs a user on,
+// then the main window: a plain form that lists the navigation items and the main window's
+// actions as buttons. Each view opens in a plain form: a grid for a list view, one editor per
+// property for a detail view, and the view's actions as buttons. No DevExpress look is drawn.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.DC;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.Security;
+using DevExpress.ExpressApp.SystemModule;
+using DevExpress.Persistent.Base;
+
+namespace DevExpress.ExpressApp
+{
+	public enum FrameworkSettingsCompatibilityMode { Latest, v20_2, v21_1, v21_2, v22_1 }
+	public static class FrameworkSettings
+	{
+		public static FrameworkSettingsCompatibilityMode DefaultSettingsCompatibilityMode { get; set; }
+	}
+
+	public class CustomGetUserModelDifferencesPathEventArgs : EventArgs
+	{
+		public CustomGetUserModelDifferencesPathEventArgs(string path) { Path = path; }
+		public string Path { get; set; }
+	}
+
+	public abstract partial class XafApplication
+	{
+		/// <summary>The object space of the logon window, as the handlers of CreateCustomLogonWindowObjectSpace give it.</summary>
+		protected IObjectSpace CreateLogonWindowObjectSpace(object logonParameters)
+		{
+			var args = new CreateCustomLogonWindowObjectSpaceEventArgs(logonParameters?.GetType()) { LogonParameters = logonParameters };
+			CreateCustomLogonWindowObjectSpace?.Invoke(this, args);
+			return args.ObjectSpace ?? CreateObjectSpace(logonParameters?.GetType());
+		}
+	}
+}
+
+namespace DevExpress.ExpressApp
+{
+	public static class ModelCacheManager
+	{
+		public static bool UseMultithreadedLoading { get; set; }
+		public static bool SkipEmptyNodes { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Win.Utils
+{
+	public interface ISplash
+	{
+		bool IsStarted { get; }
+		void Start();
+		void Stop();
+	}
+	/// <summary>Shows a form of the given type, without a border, while the application loads.</summary>
+	public class DXSplashScreen : ISplash
+	{
+		readonly Type formType;
+		Form form;
+		public DXSplashScreen(Type splashFormType) { formType = splashFormType; }
+		public bool IsStarted { get { return form != null; } }
+		public void Start()
+		{
+			if(form != null) return;
+			form = (Form)Activator.CreateInstance(formType);
+			form.StartPosition = FormStartPosition.CenterScreen;
+			form.ShowInTaskbar = false;
+			form.Show();
+			form.Refresh();
+			Application.DoEvents();
+		}
+		public void Stop()
+		{
+			if(form == null) return;
+			form.Close();
+			form.Dispose();
+			form = null;
+		}
+	}
+}
+
+namespace DevExpress.ExpressApp.Win
+{
+	/// <summary>Shows each view in its own plain form (see WinApplication).</summary>
+	public class ShowInMultipleWindowsStrategy : ShowViewStrategyBase
+	{
+		public ShowInMultipleWindowsStrategy(XafApplication application) : base(application) { }
+		public override void ShowView(ShowViewParameters parameters, ShowViewSource showViewSource)
+		{
+			View view = parameters.CreatedView;
+			if(view == null) return;
+			if(parameters.TargetWindow == TargetWindow.Current && showViewSource?.SourceFrame is WinWindow current && current.Form != null)
+			{
+				current.SetView(view);
+				ViewForms.Fill(current);
+				return;
+			}
+			IEnumerable<Controller> list = parameters.CreateAllControllers ? Application.CreateControllers(false) : Enumerable.Empty<Controller>();
+			var window = new WinWindow(Application, parameters.Context, null, false, true);
+			window.Form = new Form { Text = view.Caption, Size = new Size(800, 560), StartPosition = FormStartPosition.CenterScreen };
+			window.RegisterControllers(list.Concat(parameters.Controllers));
+			window.SetView(view);
+			ViewForms.Fill(window);
+			window.Closed += (s, e) => Windows.Remove(window);
+			window.Form.FormClosed += (s, e) => window.Close();
+			Windows.Add(window);
+			ShowWindow(window);
+		}
+		/// <summary>Shows the window's form: modal when a modal window was asked for or no main form runs.</summary>
+		protected virtual void ShowWindow(WinWindow window)
+		{
+			if(System.Windows.Forms.Application.OpenForms.Count > 1 || ((WinApplication)Application).MainForm != null)
+				window.Form.Show();
+			else
+				window.Form.ShowDialog();
+		}
+	}
+
+	/// <summary>Builds a window's form: editors of a detail view, a grid of a list view, and the actions as buttons.</summary>
+	static class ViewForms
+	{
+		public static void Fill(WinWindow window)
+		{
+			Form form = window.Form;
+			form.SuspendLayout();
+			form.Controls.Clear();
+			var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
+			foreach(ActionBase action in ActiveActions(window)) buttons.Controls.Add(ActionButton(window, action));
+			Control body = window.View is ListView lv ? ListGrid(window, lv) : window.View is DetailView dv ? Editors(dv) : new Panel();
+			body.Dock = DockStyle.Fill;
+			form.Controls.Add(body);
+			form.Controls.Add(buttons);
+			form.Text = window.View?.Caption ?? form.Text;
+			form.ResumeLayout();
+		}
+
+		public static IEnumerable<ActionBase> ActiveActions(Frame frame)
+		{
+			return frame.Controllers.Where(c => c.Active).SelectMany(c => c.Actions).Where(a => a.Active && !(a.Controller is ShowNavigationItemController));
+		}
+
+		public static Control ActionButton(Frame frame, ActionBase action)
+		{
+			var button = new Button { Text = action.Caption ?? action.Id, AutoSize = true, Enabled = action.Enabled, Tag = action.Id };
+			button.Click += (s, e) => Run(frame, () =>
+			{
+				switch(action)
+				{
+					case SimpleAction sa: sa.DoExecute(); break;
+					case SingleChoiceAction sca:
+						var menu = new ContextMenu();
+						foreach(ChoiceActionItem item in sca.Items)
+						{
+							ChoiceActionItem chosen = item;
+							menu.MenuItems.Add(item.Caption ?? item.Id, (s2, e2) => Run(frame, () => sca.DoExecute(chosen)));
+						}
+						menu.Show(button, new Point(0, button.Height));
+						break;
+					case PopupWindowShowAction pa: pa.DoExecute(); break;
+					case ParametrizedAction pra:
+						string value = Prompt(pra.Caption ?? pra.Id);
+						if(value != null) pra.DoExecute(value);
+						break;
+				}
+			});
+			return button;
+		}
+
+		static void Run(Frame frame, Action run)
+		{
+			try { run(); }
+			catch(Exception ex)
+			{
+				if(!(frame.Application?.HandleException(ex) ?? false))
+					MessageBox.Show(ex.Message, frame.Application?.Title ?? "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+		}
+
+		static string Prompt(string caption)
+		{
+			using(var f = new Form { Text = caption, Size = new Size(320, 120), StartPosition = FormStartPosition.CenterScreen })
+			{
+				var box = new TextBox { Dock = DockStyle.Top };
+				var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+				f.Controls.Add(box); f.Controls.Add(ok); f.AcceptButton = ok;
+				return f.ShowDialog() == DialogResult.OK ? box.Text : null;
+			}
+		}
+
+		static Control ListGrid(WinWindow window, ListView view)
+		{
+			var grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoGenerateColumns = false };
+			ITypeInfo info = view.ObjectTypeInfo;
+			foreach(IMemberInfo m in info?.Members.Where(m => m.IsVisible && !m.IsList) ?? Enumerable.Empty<IMemberInfo>())
+				grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = DevExpress.ExpressApp.Utils.CaptionHelper.ConvertCompoundName(m.Name), Name = m.Name });
+			IList objects = view.CollectionSource.List;
+			foreach(object o in objects)
+				grid.Rows[grid.Rows.Add(info.Members.Where(m => m.IsVisible && !m.IsList).Select(m => (object)Convert.ToString(Safe(m, o))).ToArray())].Tag = o;
+			grid.SelectionChanged += (s, e) => view.Select(grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Tag).Where(t => t != null).ToArray());
+			grid.CellDoubleClick += (s, e) =>
+			{
+				if(e.RowIndex < 0 || grid.Rows[e.RowIndex].Tag == null) return;
+				Run(window, () =>
+				{
+					object obj = grid.Rows[e.RowIndex].Tag;
+					IObjectSpace os = window.Application.CreateObjectSpace(obj.GetType());
+					var svp = new ShowViewParameters(window.Application.CreateDetailView(os, os.GetObject(obj)));
+					window.Application.ShowViewStrategy.ShowView(svp, new ShowViewSource(window, null));
+				});
+			};
+			return grid;
+		}
+
+		static object Safe(IMemberInfo m, object o)
+		{
+			try { return m.GetValue(o); } catch(Exception) { return null; }
+		}
+
+		/// <summary>One labelled editor per visible, non-list property of the current object.</summary>
+		public static Control Editors(DetailView view)
+		{
+			var table = new TableLayoutPanel { ColumnCount = 2, AutoScroll = true, Padding = new Padding(8) };
+			table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 160));
+			table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+			object obj = view.CurrentObject;
+			if(obj == null) return table;
+			foreach(PropertyEditor editor in view.Items.OfType<PropertyEditor>().Where(p => !(p is ListPropertyEditor)))
+			{
+				Control control = Editor(view, editor);
+				if(control == null) continue;
+				control.Name = editor.PropertyName;
+				control.Dock = DockStyle.Fill;
+				table.Controls.Add(new Label { Text = editor.Caption, AutoSize = true, Anchor = AnchorStyles.Left });
+				table.Controls.Add(control);
+			}
+			return table;
+		}
+
+		static Control Editor(DetailView view, PropertyEditor editor)
+		{
+			IMemberInfo m = editor.MemberInfo;
+			object obj = view.CurrentObject;
+			Type type = Nullable.GetUnderlyingType(m.MemberType) ?? m.MemberType;
+			bool readOnly = m.IsReadOnly;
+			if(type == typeof(bool))
+			{
+				var check = new CheckBox { Checked = (bool)(Safe(m, obj) ?? false), Enabled = !readOnly };
+				check.CheckedChanged += (s, e) => m.SetValue(obj, check.Checked);
+				return check;
+			}
+			if(type.IsClass && type != typeof(string) && !type.IsArray)
+			{
+				IEnumerable source = DataSource(view, m, obj, type);
+				if(source == null) return null;
+				var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Enabled = !readOnly };
+				object current = Safe(m, obj);
+				foreach(object item in source) { combo.Items.Add(item); if(item == current) combo.SelectedItem = item; }
+				combo.DropDown += (s, e) =>
+				{
+					object selected = combo.SelectedItem;
+					combo.Items.Clear();
+					foreach(object item in DataSource(view, m, obj, type)) combo.Items.Add(item);
+					if(selected != null && combo.Items.Contains(selected)) combo.SelectedItem = selected;
+				};
+				combo.SelectionChangeCommitted += (s, e) => m.SetValue(obj, combo.SelectedItem);
+				return combo;
+			}
+			if(type.IsArray) return null;
+			var text = new TextBox { Text = Convert.ToString(Safe(m, obj)), ReadOnly = readOnly };
+			if(m.FindAttribute<PasswordPropertyTextAttribute>()?.Password == true) text.UseSystemPasswordChar = true;
+			text.Validated += (s, e) =>
+			{
+				try { m.SetValue(obj, type == typeof(string) ? text.Text : TypeDescriptor.GetConverter(type).ConvertFromString(text.Text)); }
+				catch(Exception) { text.Text = Convert.ToString(Safe(m, obj)); }
+			};
+			return text;
+		}
+
+		/// <summary>The objects a reference property may take: its DataSourceProperty list, or every object of its type.</summary>
+		static IEnumerable DataSource(DetailView view, IMemberInfo m, object obj, Type type)
+		{
+			var dsp = m.FindAttribute<DataSourcePropertyAttribute>();
+			if(dsp != null) return obj.GetType().GetProperty(dsp.DataSourceProperty)?.GetValue(obj, null) as IEnumerable ?? new object[0];
+			if(view.ObjectSpace == null || view.ObjectSpace.TypesInfo.FindTypeInfo(type)?.IsPersistent != true) return null;
+			return view.ObjectSpace.GetObjects(type);
+		}
+	}
+
+	/// <summary>The Windows Forms application (see the top of this file).</summary>
+	public class WinApplication : XafApplication
+	{
+		public bool UseLightStyle { get; set; }
+		public bool UseOldTemplates { get; set; }
+		public bool LinkNewObjectToParentImmediately { get; set; }
+		public bool OptimizedControllersCreation { get; set; }
+		public bool EnableModelCache { get; set; }
+		public IDbConnection Connection { get; set; }
+		public Utils.ISplash SplashScreen { get; set; }
+		/// <summary>The form of the main window while it is open.</summary>
+		public Form MainForm { get; private set; }
+		/// <summary>The form of the logon window while it is open.</summary>
+		public Form LogonForm { get; private set; }
+		public SettingsStorage LogonParametersStorage { get; } = new SettingsStorageOnDictionary();
+
+		protected override ShowViewStrategyBase CreateShowViewStrategy() { return new ShowInMultipleWindowsStrategy(this); }
+
+		public void StartSplash() { SplashScreen?.Start(); }
+		public void StopSplash() { SplashScreen?.Stop(); }
+
+		protected virtual List<Controller> CreateLogonWindowControllers() { return new List<Controller>(); }
+		protected virtual void OnCustomGetUserModelDifferencesPath(CustomGetUserModelDifferencesPathEventArgs args) { }
+		public string UserModelDifferenceFilePath
+		{
+			get
+			{
+				var args = new CustomGetUserModelDifferencesPathEventArgs(System.Windows.Forms.Application.LocalUserAppDataPath);
+				OnCustomGetUserModelDifferencesPath(args);
+				return args.Path;
+			}
+		}
+		protected virtual Form CreateModelEditorForm() { return new Form { Text = "Model Editor" }; }
+
+		/// <summary>Checks the database, then shows the logon window until a user logs on, then the main window until it closes.</summary>
+		public void Start()
+		{
+			Setup();
+			CheckCompatibility();
+			StartSplash();
+			while(true)
+			{
+				if(!SecuritySystem.IsAuthenticated)
+				{
+					StopSplash();
+					if(!ShowLogonWindow()) return;
+					if(!SecuritySystem.IsAuthenticated) continue;
+				}
+				StopSplash();
+				ShowMainWindowForm();
+				if(SecuritySystem.IsAuthenticated) return;
+			}
+		}
+
+		/// <summary>The logon window: the logon parameters' editors, Log In and Cancel. False when cancelled.</summary>
+		public bool ShowLogonWindow()
+		{
+			var strategy = (SecurityStrategyBase)Security;
+			object parameters = strategy.Authentication.LogonParameters;
+			IObjectSpace os = CreateLogonWindowObjectSpace(parameters);
+			(parameters as ICustomObjectSerialize)?.ReadPropertyValues(LogonParametersStorage);
+			var view = new DetailView(parameters.GetType().Name + "_DetailView", os, parameters, true) { Application = this, Caption = "Log In" };
+			var window = new WinWindow(this, TemplateContext.LogonWindow, null, false, true);
+			using(LogonForm = new Form { Text = Title ?? ApplicationName ?? "Log In", Size = new Size(420, 240), StartPosition = FormStartPosition.CenterScreen, FormBorderStyle = FormBorderStyle.FixedDialog })
+			{
+				window.Form = LogonForm;
+				window.RegisterControllers(CreateLogonWindowControllers());
+				Control editors = ViewForms.Editors(view);
+				editors.Dock = DockStyle.Fill;
+				var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
+				var cancel = new Button { Text = "Cancel", Name = "Cancel", DialogResult = DialogResult.Cancel };
+				var logon = new Button { Text = "Log In", Name = "LogIn" };
+				buttons.Controls.Add(cancel); buttons.Controls.Add(logon);
+				LogonForm.Controls.Add(editors); LogonForm.Controls.Add(buttons);
+				LogonForm.AcceptButton = logon; LogonForm.CancelButton = cancel;
+				window.SetView(view);
+				logon.Click += (s, e) =>
+				{
+					LogonForm.ValidateChildren();
+					try
+					{
+						Logon(parameters);
+						(parameters as ICustomObjectSerialize)?.WritePropertyValues(LogonParametersStorage);
+						LogonForm.DialogResult = DialogResult.OK;
+					}
+					catch(Exception ex)
+					{
+						if(!HandleException(ex)) MessageBox.Show(ex.Message, LogonForm.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					}
+				};
+				bool ok = LogonForm.ShowDialog() == DialogResult.OK;
+				window.Close();
+				LogonForm = null;
+				strategy.Authentication.ClearSecuredLogonParameters();
+				return ok;
+			}
+		}
+
+		/// <summary>The main window: the navigation items (double-click opens one) and the main window's actions as buttons.</summary>
+		void ShowMainWindowForm()
+		{
+			var window = new WinWindow(this, TemplateContext.ApplicationWindow, null, true, true);
+			MainWindow = window;
+			using(MainForm = new Form { Text = Title ?? ApplicationName, Size = new Size(900, 620), StartPosition = FormStartPosition.CenterScreen })
+			{
+				window.Form = MainForm;
+				window.RegisterControllers(CreateControllers(true));
+				var tree = new TreeView { Dock = DockStyle.Left, Width = 260, Name = "Navigation" };
+				var navigation = window.GetController<ShowNavigationItemController>();
+				if(navigation != null)
+					foreach(ChoiceActionItem group in navigation.ShowNavigationItemAction.Items)
+					{
+						TreeNode node = tree.Nodes.Add(group.Caption ?? group.Id);
+						node.Tag = group.Items.Count == 0 ? group : null;
+						foreach(ChoiceActionItem item in group.Items) node.Nodes.Add(new TreeNode(item.Caption ?? item.Id) { Tag = item });
+						node.Expand();
+					}
+				tree.NodeMouseDoubleClick += (s, e) =>
+				{
+					if(e.Node.Tag is ChoiceActionItem item)
+					{
+						try { navigation.ShowNavigationItemAction.DoExecute(item); }
+						catch(Exception ex) { if(!HandleException(ex)) MessageBox.Show(ex.Message, MainForm.Text, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+					}
+				};
+				var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
+				foreach(ActionBase action in ViewForms.ActiveActions(window)) buttons.Controls.Add(ViewForms.ActionButton(window, action));
+				var logoff = new Button { Text = "Log Off", Name = "LogOff", AutoSize = true };
+				logoff.Click += (s, e) => { Logoff(); MainForm.Close(); };
+				buttons.Controls.Add(logoff);
+				MainForm.Controls.Add(tree); MainForm.Controls.Add(buttons);
+				MainForm.Controls.Add(new Label { Dock = DockStyle.Bottom, Name = "Status", Text = SecuritySystem.CurrentUserName, AutoSize = true });
+				MainForm.FormClosed += (s, e) => window.Close();
+				System.Windows.Forms.Application.Run(MainForm);
+				foreach(Window w in ShowViewStrategy.Windows.ToList()) w.Close();
+			}
+			MainForm = null;
+			MainWindow = null;
+		}
+
+		/// <summary>Logs the user off; an open main window closes and the logon window comes back.</summary>
+		public void LogOff()
+		{
+			Logoff();
+			MainForm?.Close();
+		}
+	}
+}
+
+namespace DevExpress.ExpressApp.Security
+{
+	public sealed class SecurityModule : ModuleBase { }
+	public static class SecurityAdapterHelper
+	{
+		public static bool IsEnabled { get; private set; }
+		public static void Enable(Adapters.ReloadPermissionStrategy reloadPermissionStrategy, object securityAdapterProvider) { IsEnabled = true; }
+	}
+	public static class EditModelPermission
+	{
+		public static bool AlwaysGranted { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Security.Adapters
+{
+	public enum ReloadPermissionStrategy { NoCache, CacheOnFirstAccess, Always }
+}
+
+namespace DevExpress.ExpressApp.Security.ClientServer
+{
+	/// <summary>The client of a middle-tier application server. There is no such server here: logon and every request fail.</summary>
+	public class ServerSecurityClient : ISecurityStrategyBase
+	{
+		public ServerSecurityClient(object dataServer, ClientInfoFactory clientInfoFactory, object unused) { }
+		public bool IsSupportChangePassword { get; set; }
+		public bool IsAuthenticated { get { return false; } }
+		public bool IsGranted(IPermissionRequest permissionRequest) { return false; }
+	}
+	public class ClientInfoFactory { }
+	public class DataServerObjectSpaceProvider : IObjectSpaceProvider
+	{
+		public DataServerObjectSpaceProvider(object dataServer, ServerSecurityClient security) { }
+		public ITypesInfo TypesInfo { get { return XafTypesInfo.Instance; } }
+		public bool Handles(Type objectType) { return true; }
+		public IObjectSpace CreateObjectSpace() { throw new NotSupportedException("No middle-tier application server is available."); }
+		public IObjectSpace CreateUpdatingObjectSpace(bool allowUpdateSchema) { return CreateObjectSpace(); }
+		public void UpdateSchema() { }
+		public string ConnectionString { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Security.ClientServer.Wcf
+{
+	public static class WcfDataServerHelper
+	{
+		public static List<Type> KnownTypes { get; } = new List<Type>();
+		public static void AddKnownType(Type type) { KnownTypes.Add(type); }
+		public static object CreateDefaultBinding() { return "BasicHttpBinding"; }
+	}
+	public class WcfSecuredDataServerClient
+	{
+		public WcfSecuredDataServerClient(object binding, object address) { Address = address; }
+		public object Address { get; }
+	}
+}
+
+namespace DevExpress.ExpressApp.TreeListEditors
+{
+	public sealed class TreeListEditorsModuleBase : ModuleBase { }
+}
+namespace DevExpress.ExpressApp.PivotGrid
+{
+	public sealed class PivotGridModule : ModuleBase { }
+}
+namespace DevExpress.ExpressApp.PivotChart
+{
+	public sealed class PivotChartModuleBase : ModuleBase
+	{
+		public CollectionSourceDataAccessMode DataAccessMode { get; set; }
+		public bool ShowAdditionalNavigation { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Win.Layout { internal static class NamespaceAnchor { } }
+namespace DevExpress.ExpressApp.Update { internal static class NamespaceAnchor { } }
+
+namespace DevExpress.ExpressApp
+{
+	/// <summary>An error whose message is meant for the user as it stands.</summary>
+	public class UserFriendlyException : Exception
+	{
+		public UserFriendlyException(string message) : base(message) { }
+		public UserFriendlyException(Exception innerException) : base(innerException.Message, innerException) { }
+	}
+	/// <summary>Another user saved the same object first.</summary>
+	public class SimultaneousDataModificationException : Exception
+	{
+		public SimultaneousDataModificationException(string message) : base(message) { }
+	}
+	public enum ObjectAccessCompareMode { Default, CompareWithOwner }
+	/// <summary>Decides whether an object's access is granted for display; the program sets the comparer once.</summary>
+	public abstract class ObjectAccessComparerBase
+	{
+		public static ObjectAccessComparerBase CurrentComparer { get; private set; }
+		public static void SetCurrentComparer(ObjectAccessComparerBase comparer) { CurrentComparer = comparer; }
+	}
+	public class ObjectAccessComparer : ObjectAccessComparerBase
+	{
+		public ObjectAccessComparer(ObjectAccessCompareMode mode) { Mode = mode; }
+		public ObjectAccessCompareMode Mode { get; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Actions
+{
+	public class ActionExecutionException : Exception
+	{
+		public ActionExecutionException(ActionBase action, Exception innerException) : base(innerException.Message, innerException) { Action = action; }
+		public ActionBase Action { get; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Security
+{
+	public class UserFriendlySecurityException : UserFriendlyException
+	{
+		public UserFriendlySecurityException(string message) : base(message) { }
+	}
+}
+
+// The framework keeps Tracing in DevExpress.Persistent.Base, where a namespace of that name is
+// imported too (see NamespaceAnchors.cs); the class stands here, in a namespace the callers import.
+namespace DevExpress.ExpressApp
+{
+	public enum FileLocation { None, ApplicationFolder, CurrentUserApplicationDataFolder }
+	/// <summary>The application's log: a text file named after LogName in the chosen folder.</summary>
+	public static class Tracing
+	{
+		public static string LogName { get; set; } = "eXpressAppFramework";
+		public static string LocalUserAppDataPath { get; set; }
+		public static string LogFilePath { get; private set; }
+		public static FileLocation GetFileLocationFromSettings()
+		{
+			return Enum.TryParse(System.Configuration.ConfigurationManager.AppSettings["eXpressAppFrameworkTraceLevel.Location"], out FileLocation location) ? location : FileLocation.CurrentUserApplicationDataFolder;
+		}
+		public static void Initialize()
+		{
+			string folder = GetFileLocationFromSettings() == FileLocation.CurrentUserApplicationDataFolder && LocalUserAppDataPath != null ? LocalUserAppDataPath : AppDomain.CurrentDomain.BaseDirectory;
+			LogFilePath = System.IO.Path.Combine(folder, LogName + ".log");
+		}
+		public static void LogText(string text)
+		{
+			if(LogFilePath == null) return;
+			try { System.IO.File.AppendAllText(LogFilePath, DateTime.Now.ToString("s") + " " + text + Environment.NewLine); } catch(System.IO.IOException) { }
+		}
+	}
+}
+
+namespace DevExpress.ExpressApp.Utils
+{
+	public partial class ImageLoader
+	{
+		public bool UseSvgImages { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.ReportsV2.Win
+{
+	public partial class WinReportServiceController
+	{
+		public static bool UseNewWizard { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.ReportsV2
+{
+	public sealed partial class ReportsModuleV2
+	{
+		public bool EnableInplaceReports { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Reports
+{
+	public sealed partial class ReportsModule
+	{
+		public bool EnableInplaceReports { get; set; }
+		public Type ReportDataType { get; set; }
+		public bool ShowAdditionalNavigation { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Validation
+{
+	public sealed partial class ValidationModule
+	{
+		public bool AllowValidationDetailsAccess { get; set; } = true;
+		public bool IgnoreWarningAndInformationRules { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.AuditTrail
+{
+	public sealed partial class AuditTrailModule
+	{
+		public Type AuditDataItemPersistentType { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Dashboards.Win
+{
+	public sealed partial class DashboardsWindowsFormsModule
+	{
+		public object DesignerFormStyle { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Workflow
+{
+	public sealed partial class WorkflowModule
+	{
+		public Type WorkflowControlCommandRequestType { get; set; }
+		public Type WorkflowInstanceKeyType { get; set; }
+		public Type WorkflowInstanceType { get; set; }
+	}
+}
+
+namespace DevExpress.ExpressApp.Workflow.Xpo
+{
+	public class XpoWorkflowInstanceControlCommandRequest { }
+}
+
+namespace DevExpress.Workflow.Xpo
+{
+	public class XpoInstanceKey { }
+	public class XpoWorkflowInstance { }
+}
+
+namespace DevExpress.ExpressApp.Workflow.Win
+{
+	/// <summary>An activity the workflow designer offers in its toolbox.</summary>
+	public class ActivityInformation
+	{
+		public ActivityInformation(Type activityType, string category, string displayName, Image image)
+		{
+			ActivityType = activityType; Category = category; DisplayName = displayName; Image = image;
+		}
+		public Type ActivityType { get; }
+		public string Category { get; }
+		public string DisplayName { get; }
+		public Image Image { get; }
+	}
+	public class QueryAvailableActivitiesEventArgs : EventArgs
+	{
+		public List<ActivityInformation> ActivitiesInformation { get; } = new List<ActivityInformation>();
+	}
+	public sealed partial class WorkflowWindowsFormsModule
+	{
+		/// <summary>Raised when the designer's toolbox is filled.</summary>
+		public event EventHandler<QueryAvailableActivitiesEventArgs> QueryAvailableActivities;
+		public List<ActivityInformation> GetAvailableActivities()
+		{
+			var args = new QueryAvailableActivitiesEventArgs();
+			QueryAvailableActivities?.Invoke(this, args);
+			return args.ActivitiesInformation;
+		}
+	}
+}
+
+namespace DevExpress.XtraEditors
+{
+	public partial class PictureEdit
+	{
+		public DevExpress.Utils.DefaultBoolean UseDirectXPaint { get; set; }
+	}
+}
+
+namespace DevExpress.XtraReports.UI
+{
+	public static class XtraReportPreviewExtensions
+	{
+		public static void ShowRibbonPreviewDialog(this XtraReport report) { report.ShowPreviewDialog(); }
+	}
+}
+
+namespace DevExpress.ExpressApp.ReportsV2
+{
+	public static class ReportsDataSourceHelperExtensions
+	{
+		/// <summary>Applies the criteria and the sorting (where allowed) to the report's data source, then fills it.</summary>
+		public static void SetupBeforePrint(this ReportsDataSourceHelper helper, DevExpress.XtraReports.UI.XtraReport report, object parametersObject, DevExpress.Data.Filtering.CriteriaOperator criteria, bool canApplyCriteria, DevExpress.Xpo.SortProperty[] sortProperties, bool canApplySortProperties)
+		{
+			if(report.DataSource is DevExpress.Persistent.Base.ReportsV2.DataSourceBase dataSource)
+			{
+				if(canApplyCriteria && !ReferenceEquals(criteria, null)) dataSource.CriteriaString = criteria.ToString();
+				if(canApplySortProperties && sortProperties != null) { dataSource.Sorting.Clear(); foreach(var sort in sortProperties) dataSource.Sorting.Add(sort); }
+			}
+			helper.SetupBeforePrint(report);
+		}
+	}
+}
