@@ -41,7 +41,8 @@ namespace ZalnoRo.Common.Win
         {
             get
             {
-                var drive = System.IO.Path.GetPathRoot(Environment.SystemDirectory).TrimEnd('\\');
+                // Mono has no system directory (empty), which GetPathRoot refuses.
+                var drive = string.IsNullOrEmpty(Environment.SystemDirectory) ? string.Empty : System.IO.Path.GetPathRoot(Environment.SystemDirectory).TrimEnd('\\');
                 return QueryFirst($"SELECT VolumeSerialNumber FROM Win32_LogicalDisk WHERE DeviceID = '{drive}'", "VolumeSerialNumber") ?? string.Empty;
             }
         }

@@ -160,12 +160,17 @@ namespace ZalnoRo.Tests.ControlPanel
         }
 
         [Fact]
-        public void WorkflowModuleSavesAndReloadsQuietHours()
+        public void WorkflowModuleSavesAndReloadsQuietHoursAndItsLogEndsInTheQueryError()
         {
             KeepingSettingsFile("WorkflowServiceConfiguration.json", () =>
             {
                 using (var module = Module<WorkflowServiceModule>())
                 {
+                    var seen = new List<string>();
+                    using (AnswerDialogs(seen))
+                        typeof(WorkflowServiceModule).GetMethod("windowsUiButtonPanel1_ButtonClick_1", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(module, new object[] { null, null });
+                    Assert.Single(seen);
+
                     Ui.Field<CheckEdit>(module, "checkEditQuietHours").Checked = true;
                     Ui.Field<TimeEdit>(module, "timeEditQuietHoursStart").EditValue = DateTime.Today.AddHours(21.5);
                     Ui.Field<TimeEdit>(module, "timeEditQuietHoursEnd").EditValue = DateTime.Today.AddHours(7);
@@ -248,7 +253,7 @@ namespace ZalnoRo.Tests.ControlPanel
                     }
                 }
                 Assert.Equal(2, seen.Count);
-                Assert.True(seen[1].Contains(Environment.MachineName + @"\RENSATIX"), seen[1]);
+                Assert.Contains(Environment.MachineName + @"\RENSATIX", seen[1]);
                 Assert.Contains("zalnoro", seen[1]);
             }
         }

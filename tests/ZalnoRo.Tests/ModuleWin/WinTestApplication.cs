@@ -29,6 +29,8 @@ namespace ZalnoRo.Tests.ModuleWin
 
 		public WinTestApplication()
 		{
+			// As on the program's UI thread: awaits in actions resume on this thread's message loop.
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			ApplicationName = "ZalnoRo.Tests";
 			ConnectionString = "XpoProvider=InMemoryDataStore;Data Source=" + file;
 			DatabaseUpdateMode = DatabaseUpdateMode.UpdateDatabaseAlways;

@@ -297,8 +297,10 @@ namespace DevExpress.ExpressApp.Win
 	}
 
 	/// <summary>The Windows Forms application (see the top of this file).</summary>
-	public class WinApplication : XafApplication
+	public class WinApplication : XafApplication, ISupportInitialize
 	{
+		public void BeginInit() { }
+		public void EndInit() { }
 		public bool UseLightStyle { get; set; }
 		public bool UseOldTemplates { get; set; }
 		public bool LinkNewObjectToParentImmediately { get; set; }
