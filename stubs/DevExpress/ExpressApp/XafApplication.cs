@@ -194,7 +194,11 @@ namespace DevExpress.ExpressApp
 			CreateCustomObjectSpaceProvider?.Invoke(this, args);
 			if(args.ObjectSpaceProvider != null) ObjectSpaceProviders.Add(args.ObjectSpaceProvider);
 			ObjectSpaceProviders.AddRange(args.ObjectSpaceProviders);
-			if(ObjectSpaceProviders.Count == 0) CreateDefaultObjectSpaceProvider(args);
+			if(ObjectSpaceProviders.Count == 0)
+			{
+				CreateDefaultObjectSpaceProvider(args);
+				ObjectSpaceProviders.AddRange(args.ObjectSpaceProviders);
+			}
 			if(args.ObjectSpaceProvider != null && !ObjectSpaceProviders.Contains(args.ObjectSpaceProvider)) ObjectSpaceProviders.Add(args.ObjectSpaceProvider);
 			if(!ObjectSpaceProviders.OfType<NonPersistentObjectSpaceProvider>().Any())
 				ObjectSpaceProviders.Add(new NonPersistentObjectSpaceProvider(typesInfo, null));

@@ -98,8 +98,10 @@ namespace DevExpress.XtraEditors.DXErrorProvider
 
 	public enum ValidationMode { Default, Auto, Manual }
 
-	public class DXValidationProvider : Component
+	public class DXValidationProvider : Component, ISupportInitialize
 	{
+		public void BeginInit() { }
+		public void EndInit() { }
 		readonly List<KeyValuePair<Control, ValidationRule>> rules = new List<KeyValuePair<Control, ValidationRule>>();
 		readonly DXErrorProvider errorProvider = new DXErrorProvider();
 		public DXValidationProvider() { }

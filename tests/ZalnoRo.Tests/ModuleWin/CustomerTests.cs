@@ -6,6 +6,8 @@ using Xunit;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Win;
 using ZalnoRo.ExpressApp.Module.Win.Forms;
+using ZalnoRo.Tests.CommonWin;
+using ListView = DevExpress.ExpressApp.ListView;
 
 namespace ZalnoRo.Tests.ModuleWin
 {
@@ -46,6 +48,38 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Equal(Letters("[Unlicensed] MARILYN"), Letters(customer.FirstName));
 			Assert.Equal(Letters("[Unlicensed] MONROE"), Letters(customer.LastName));
 			Assert.Equal(Letters("[Unlicensed] LOS ANGELES"), Letters(customer.City));
+		}
+
+		[Fact]
+		public void Deleting_a_customer_needs_the_keyword_typed()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Customer));
+			var customer = os.CreateObject<Customer>();
+			customer.FirstName = "Ada";
+			customer.LastName = "Lovelace";
+			os.CommitChanges();
+			ListView list = app.CreateListView(os, typeof(Customer), true);
+			Window window = app.Show(list);
+			list.Select(customer);
+			var delete = WinTestApplication.Action<SimpleAction>(window, "Delete");
+
+			bool okEnabled = true;
+			using(new Dialogs((typeof(DeleteObjectConfirmationForm), f =>
+			{
+				okEnabled = Ui.Field<DevExpress.XtraEditors.SimpleButton>(f, "buttonOk").Enabled;
+				f.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			})))
+				delete.DoExecute();
+			Assert.False(okEnabled);
+			Assert.False(os.IsDeletedObject(customer));
+
+			using(new Dialogs((typeof(DeleteObjectConfirmationForm), f =>
+			{
+				Ui.Field<DevExpress.XtraEditors.TextEdit>(f, "textEditKeyword").Text = "customer";
+				Ui.Click(f, "Delete");
+			})))
+				delete.DoExecute();
+			Assert.Null(app.CreateObjectSpace(typeof(Customer)).GetObjectByKey<Customer>(customer.Oid));
 		}
 	}
 }

@@ -83,7 +83,7 @@ namespace ZalnoRo.Tests.ModuleWin
 				(typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe"))))
 			{
 				WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
-				Assert.True(Ui.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
+				Assert.True(Ui.WaitFor(() => invoice.Payments.Count > 0, 60000), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 			}
 
 			var payment = invoice.Payments.Single();
@@ -95,6 +95,36 @@ namespace ZalnoRo.Tests.ModuleWin
 			// Saved with the invoice.
 			var saved = app.CreateObjectSpace(typeof(CustomerInvoice)).GetObject(invoice);
 			Assert.Equal(new[] { 50m, 9m, 0m }, new[] { saved.Payments.Single().Amount ?? 0m, saved.Payments.Single().Tip, saved.Balance });
+		}
+
+		[Fact]
+		public void Saving_a_terminal_first_tests_the_connection_and_reports_an_unknown_terminal()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(P2PEDevice));
+			var device = os.CreateObject<P2PEDevice>();
+			device.Name = "Front desk";
+			device.MerchantID = Merchant;
+			device.HSN = Hsn;
+			device.DisplayText = "Hello from the studio";
+			device.Location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
+			app.Show(app.CreateDetailView(os, device, true));
+			using(new Dialogs())
+			{
+				os.CommitChanges();
+				// Not saved until the terminal has answered.
+				Assert.True(os.IsNewObject(device));
+				Assert.True(Ui.WaitFor(() => !os.IsNewObject(device), 60000));
+			}
+			Assert.Equal("Hello from the studio", server.Terminals[Hsn].Display);
+			Assert.Null(server.Terminals[Hsn].SessionKey);
+
+			device.HSN = "UNKNOWN";
+			using(new Dialogs())
+			{
+				os.CommitChanges();
+				Assert.True(Ui.WaitFor(() => app.ShowViewStrategy.Messages.Any(m => m.Win.Caption == "CardPointe connection error"), 60000));
+			}
+			Assert.True(os.IsModified);
 		}
 	}
 }

@@ -29,8 +29,6 @@ namespace ZalnoRo.Tests.ModuleWin
 
 		public WinTestApplication()
 		{
-			// As on the program's UI thread: awaits in actions resume on this thread's message loop.
-			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			ApplicationName = "ZalnoRo.Tests";
 			ConnectionString = "XpoProvider=InMemoryDataStore;Data Source=" + file;
 			DatabaseUpdateMode = DatabaseUpdateMode.UpdateDatabaseAlways;
@@ -66,15 +64,21 @@ namespace ZalnoRo.Tests.ModuleWin
 		}
 	}
 
-	/// <summary>Answers the modal dialogs that open while in use, each through the handler of its form type.</summary>
+	/// <summary>
+	/// Answers the modal dialogs that open while in use, each through the handler of its form type.
+	/// Meanwhile the thread is a UI thread, as in the program: awaits in actions resume on its
+	/// message loop.
+	/// </summary>
 	sealed class Dialogs : IDisposable
 	{
+		readonly System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 		readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
 		readonly List<Form> seen = new List<Form>();
 		public readonly List<string> Texts = new List<string>();
 
 		public Dialogs(params (Type type, Action<Form> answer)[] answers)
 		{
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new UiThreadContext());
 			seen.AddRange(Application.OpenForms.Cast<Form>());
 			timer.Tick += (s, e) =>
 			{
@@ -83,13 +87,28 @@ namespace ZalnoRo.Tests.ModuleWin
 					seen.Add(form);
 					Texts.Add(form.Text + ": " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
 					var answer = answers.FirstOrDefault(a => a.type.IsInstanceOfType(form)).answer;
-					if(answer != null) answer(form);
-					else form.DialogResult = DialogResult.Cancel;
+					try { answer?.Invoke(form); }
+					catch(Exception ex) { Texts.Add(ex.ToString()); }
+					if(form.Visible && form.DialogResult == DialogResult.None) form.DialogResult = DialogResult.Cancel;
 				}
 			};
 			timer.Start();
 		}
 
-		public void Dispose() { timer.Dispose(); }
+		/// <summary>Runs posted work on the thread that made it, through that thread's message loop.</summary>
+		sealed class UiThreadContext : System.Threading.SynchronizationContext
+		{
+			readonly Control marshal = new Control();
+			public UiThreadContext() { marshal.CreateControl(); }
+			public override void Post(System.Threading.SendOrPostCallback d, object state) { marshal.BeginInvoke(d, state); }
+			public override void Send(System.Threading.SendOrPostCallback d, object state) { marshal.Invoke(d, state); }
+			public override System.Threading.SynchronizationContext CreateCopy() { return this; }
+		}
+
+		public void Dispose()
+		{
+			timer.Dispose();
+			System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+		}
 	}
 }

@@ -17,6 +17,7 @@ using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.SystemModule;
+using DevExpress.ExpressApp.Utils;
 using DevExpress.Persistent.Base;
 
 namespace DevExpress.ExpressApp
@@ -136,7 +137,8 @@ namespace DevExpress.ExpressApp.Win
 			form.Controls.Clear();
 			var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
 			foreach(ActionBase action in ActiveActions(window)) buttons.Controls.Add(ActionButton(window, action));
-			Control body = window.View is ListView lv ? ListGrid(window, lv) : window.View is DetailView dv ? Editors(dv) : new Panel();
+			Action refresh = () => { foreach(Button b in buttons.Controls) b.Enabled = ((ActionBase)b.Tag).Enabled; };
+			Control body = window.View is ListView lv ? ListGrid(window, lv, refresh) : window.View is DetailView dv ? Editors(dv) : new Panel();
 			body.Dock = DockStyle.Fill;
 			form.Controls.Add(body);
 			form.Controls.Add(buttons);
@@ -151,7 +153,7 @@ namespace DevExpress.ExpressApp.Win
 
 		public static Control ActionButton(Frame frame, ActionBase action)
 		{
-			var button = new Button { Text = action.Caption ?? action.Id, AutoSize = true, Enabled = action.Enabled, Tag = action.Id };
+			var button = new Button { Text = action.Caption ?? action.Id, AutoSize = true, Enabled = action.Enabled, Tag = action, Name = action.Id };
 			button.Click += (s, e) => Run(frame, () =>
 			{
 				switch(action)
@@ -197,7 +199,7 @@ namespace DevExpress.ExpressApp.Win
 			}
 		}
 
-		static Control ListGrid(WinWindow window, ListView view)
+		static Control ListGrid(WinWindow window, ListView view, Action refresh)
 		{
 			var grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoGenerateColumns = false };
 			ITypeInfo info = view.ObjectTypeInfo;
@@ -206,7 +208,7 @@ namespace DevExpress.ExpressApp.Win
 			IList objects = view.CollectionSource.List;
 			foreach(object o in objects)
 				grid.Rows[grid.Rows.Add(info.Members.Where(m => m.IsVisible && !m.IsList).Select(m => (object)Convert.ToString(Safe(m, o))).ToArray())].Tag = o;
-			grid.SelectionChanged += (s, e) => view.Select(grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Tag).Where(t => t != null).ToArray());
+			grid.SelectionChanged += (s, e) => { view.Select(grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Tag).Where(t => t != null).ToArray()); refresh(); };
 			grid.CellDoubleClick += (s, e) =>
 			{
 				if(e.RowIndex < 0 || grid.Rows[e.RowIndex].Tag == null) return;
@@ -226,24 +228,25 @@ namespace DevExpress.ExpressApp.Win
 			try { return m.GetValue(o); } catch(Exception) { return null; }
 		}
 
-		/// <summary>One labelled editor per visible, non-list property of the current object.</summary>
+		/// <summary>One labelled editor per visible, non-list property of the current object, one row each.</summary>
 		public static Control Editors(DetailView view)
 		{
-			var table = new TableLayoutPanel { ColumnCount = 2, AutoScroll = true, Padding = new Padding(8) };
-			table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 160));
-			table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+			var panel = new Panel { AutoScroll = true, Padding = new Padding(8) };
 			object obj = view.CurrentObject;
-			if(obj == null) return table;
+			if(obj == null) return panel;
 			foreach(PropertyEditor editor in view.Items.OfType<PropertyEditor>().Where(p => !(p is ListPropertyEditor)))
 			{
 				Control control = Editor(view, editor);
 				if(control == null) continue;
 				control.Name = editor.PropertyName;
 				control.Dock = DockStyle.Fill;
-				table.Controls.Add(new Label { Text = editor.Caption, AutoSize = true, Anchor = AnchorStyles.Left });
-				table.Controls.Add(control);
+				var row = new Panel { Dock = DockStyle.Top, Height = 28, Padding = new Padding(0, 2, 0, 2) };
+				row.Controls.Add(control);
+				row.Controls.Add(new Label { Text = editor.Caption, Dock = DockStyle.Left, Width = 160, TextAlign = ContentAlignment.MiddleLeft });
+				panel.Controls.Add(row);
+				row.BringToFront();
 			}
-			return table;
+			return panel;
 		}
 
 		static Control Editor(DetailView view, PropertyEditor editor)
@@ -316,7 +319,30 @@ namespace DevExpress.ExpressApp.Win
 
 		protected override ShowViewStrategyBase CreateShowViewStrategy() { return new ShowInMultipleWindowsStrategy(this); }
 
+		/// <summary>Object spaces are secured: a commit that creates, changes or deletes an object the security strategy does not grant that for is refused.</summary>
+		protected override void OnObjectSpaceCreated(IObjectSpace objectSpace)
+		{
+			objectSpace.Committing += (s, e) => DemandModifications(objectSpace);
+			base.OnObjectSpaceCreated(objectSpace);
+		}
+		void DemandModifications(IObjectSpace objectSpace)
+		{
+			if(this.Security == null) return;
+			foreach(object obj in objectSpace.ModifiedObjects.Cast<object>().ToList())
+			{
+				string operation = objectSpace.IsDeletedObject(obj) ? DevExpress.ExpressApp.Security.SecurityOperations.Delete : objectSpace.IsNewObject(obj) ? DevExpress.ExpressApp.Security.SecurityOperations.Create : DevExpress.ExpressApp.Security.SecurityOperations.Write;
+				if(!this.Security.IsGranted(new PermissionRequest(objectSpace, obj.GetType(), operation, obj)))
+					throw new UserFriendlySecurityException(string.Format("{0} of the '{1}' object is prohibited by security rules.", operation, CaptionHelper.GetClassCaption(obj.GetType().FullName)));
+			}
+		}
+
 		public void StartSplash() { SplashScreen?.Start(); }
+		/// <summary>Shows the splash screen, then sets the application up (see XafApplication.Setup); the splash stays until the logon window or the caller stops it.</summary>
+		public new void Setup()
+		{
+			StartSplash();
+			base.Setup();
+		}
 		public void StopSplash() { SplashScreen?.Stop(); }
 
 		protected virtual List<Controller> CreateLogonWindowControllers() { return new List<Controller>(); }
@@ -634,6 +660,8 @@ namespace DevExpress.ExpressApp.Validation
 {
 	public sealed partial class ValidationModule
 	{
+		/// <summary>The Validate action's controller stands in a namespace of its own, so it is named here.</summary>
+		public ValidationModule() { AdditionalControllerTypes.Add(typeof(AllContextsView.ShowAllContextsController)); }
 		public bool AllowValidationDetailsAccess { get; set; } = true;
 		public bool IgnoreWarningAndInformationRules { get; set; }
 	}
