@@ -42,15 +42,15 @@ namespace PaymentGateway
         }
 
         /// <summary>
-        /// Clears this class's own buffers, then resets the base fields through Lj and returns its
+        /// Clears this class's own buffers, then resets the base fields and returns the base Reset's
         /// result.
         /// </summary>
-        public int Reset()
+        public new int Reset()
         {
             this.reference.q();
             this.secondary.q();
             this.total.q();
-            return this.Lj();
+            return base.Reset();
         }
 
         private TextBuffer reference = new TextBuffer();

@@ -102,7 +102,7 @@ namespace PaymentGateway {
             originalAmount.q();
             orderId.q();
             retrievalNumber.q();
-            ExtendedData.Clear();
+            ExtendedData.Reset();
             return base.Reset();
         }
     }

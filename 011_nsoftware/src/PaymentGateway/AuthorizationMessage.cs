@@ -18,6 +18,44 @@ namespace PaymentGateway {
 
     private TextBuffer cardholderId = new TextBuffer();
 
+    private TextBuffer emvOnlinePin = new TextBuffer();
+
+    private TextBuffer emvOnlineKsn = new TextBuffer();
+
+    private bool isQuasiCash;
+
+    #endregion
+
+    #region EMV online PIN and quasi-cash
+
+    /// <summary>The encrypted online PIN block read from the chip card (EMVOnlinePIN).</summary>
+    public string GetEmvOnlinePin() {
+      return emvOnlinePin.S();
+    }
+
+    public int SetEmvOnlinePin(string value) {
+      return emvOnlinePin.g(value);
+    }
+
+    /// <summary>The key serial number of the online PIN block (EMVOnlineKSN).</summary>
+    public string GetEmvOnlineKsn() {
+      return emvOnlineKsn.S();
+    }
+
+    public int SetEmvOnlineKsn(string value) {
+      return emvOnlineKsn.g(value);
+    }
+
+    /// <summary>Whether the purchase is quasi-cash (IsQuasiCash).</summary>
+    public bool GetIsQuasiCash() {
+      return isQuasiCash;
+    }
+
+    public int SetIsQuasiCash(bool value) {
+      isQuasiCash = value;
+      return 0;
+    }
+
     #endregion
 
     #region Constructors
@@ -118,7 +156,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
         throw new EngineException(593, "Invalid ACI.");
       }
 
-      if (D(Bn()) > 0)
+      if (D(GetEciCode()) > 0)
         throw new EngineException(593, "The ECI property is not valid for Retail transactions.");
 
       if (D(cardData.Track1()) == 0 && D(cardData.AccountNumber()) == 0)
@@ -129,7 +167,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
       if (!(IsAttended() == 4 || IsAttended() == 5) && cardNumber.h() == 0)
         throw new EngineException(593, "You must send a non-zero TransactionAmount.");
 
-      if (BJ() && !(this.GetIndustryType() == 1 || this.GetIndustryType() == 2 || this.GetIndustryType() == 3))
+      if (GetIsQuasiCash() && !(this.GetIndustryType() == 1 || this.GetIndustryType() == 2 || this.GetIndustryType() == 3))
         throw new EngineException(511, "Quasi-Cash is only supported in the Retail, Restaurant, and Grocery Store industry types.");
 
       // Name, City and State fields are all-or-nothing; when present, none may start with a space.
@@ -151,7 +189,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
       if (GetTransactionNumber() == 0)
         throw new EngineException(593, "The TransactionNumber cannot be 0.");
 
-      if (D(Ba()) > 0 && !Bg())
+      if (D(GetCashOverAmount()) > 0 && !GetAllowPartialAuths())
         throw new EngineException(593, "CashOverAmount requires the support of partial auths (AllowPartialAuths = true).");
 
       // Processor 1 with any encryption mode above zero needs a key block before the request can
@@ -159,7 +197,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
       if (this.GetProcessor() == 1 && GetEncryptionMode() > 0 && D(this.GetKeyBlock()) == 0)
         throw new EngineException(593, "You must specify the HeartlandKeyBlock value when using Heartland E3 Encryption.");
 
-      if (this.GetProcessor() == 0 && D(nn()) > 0 && GetCardData())
+      if (this.GetProcessor() == 0 && D(GetToken()) > 0 && GetCardData())
         throw new EngineException(593, "TSYS Token transactions are only applicable when CardPresent is set to 'False'.");
       
       return 0;
@@ -206,14 +244,14 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
       } else {
         if (this.cardholderId.c("C") || this.cardholderId.c("D")) {
           SetCustomerAddress("");
-        } else if (!BF()) {
+        } else if (!GetSendExtendedAvs()) {
           SetCustomerAddress("");
           SetCustomerZip("");
         }
       }
 
       // Having all three EMV values (data, online PIN, KSN) overrides the mode with "K".
-      if (D(BW()) > 0 && D(BK()) > 0 && D(BU()) > 0)
+      if (D(GetEmvData()) > 0 && D(GetEmvOnlinePin()) > 0 && D(GetEmvOnlineKsn()) > 0)
       {
         MerchantCity("K");
       }
@@ -325,7 +363,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
 
             if (setting.c("EMVData")) {
                 if (setting.y()) {
-                    return BW();
+                    return GetEmvData();
                 }
 
                 SetEmvData(setting.c());
@@ -334,43 +372,43 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
 
             if (setting.c("EMVOnlinePIN")) {
                 if (setting.y()) {
-                    return BK();
+                    return GetEmvOnlinePin();
                 }
 
-                ub(setting.c());
+                SetEmvOnlinePin(setting.c());
                 return "";
             }
 
             if (setting.c("EMVOnlineKSN")) {
                 if (setting.y()) {
-                    return BU();
+                    return GetEmvOnlineKsn();
                 }
 
-                uG(setting.c());
+                SetEmvOnlineKsn(setting.c());
                 return "";
             }
 
             if (setting.c("ResponseEMVData")) {
                 if (setting.y()) {
-                    return vx();
+                    return GetResponseEmvData();
                 }
             }
             else {
                 if (setting.c("IsBillPayment")) {
                     if (setting.y()) {
-                        return BT()?"True":"False";
+                        return GetIsBillPayment()?"True":"False";
                     }
 
-                    up(setting.I());
+                    SetIsBillPayment(setting.I());
                     return "";
                 }
 
                 if (setting.c("IsQuasiCash")) {
                     if (setting.y()) {
-                        return BJ()?"True":"False";
+                        return GetIsQuasiCash()?"True":"False";
                     }
 
-                    uw(setting.I());
+                    SetIsQuasiCash(setting.I());
                     return "";
                 }
             }

@@ -32,6 +32,7 @@ namespace PaymentGateway
     bool autoJapaneseCharset = false;
     bool allowMissingBoundary = false;
     bool sanitizeFilename = false;
+    TextDecoder HeaderEncoder = new TextDecoder();
 
     static private System.Random random = new System.Random();
 

@@ -2,16 +2,16 @@ using System;
 namespace PaymentGateway {
 internal sealed class BatchData : ChargeResponseData {
 
-private String firstLabel;
-private String secondLabel;
-private String thirdLabel;
+private String batchClose;
+private String batchNetAmount;
+private String batchOpen;
 private String note;
 
 /// <summary>
 /// Zero until set.
 /// </summary>
-private int ordinal = 0;
-private int rank = 0;
+private int batchTransCount = 0;
+private int inquiryCount = 0;
 
 public BatchData() {}
 /// <summary>
@@ -21,47 +21,47 @@ public override Object Clone() {
 return MemberwiseClone();
 }
 
-public String GetFirstLabel() {
-return firstLabel;
+public String GetBatchClose() {
+return batchClose;
 }
 
-public String GetSecondLabel() {
-return secondLabel;
+public String GetBatchNetAmount() {
+return batchNetAmount;
 }
 
-public String GetThirdLabel() {
-return thirdLabel;
+public String GetBatchOpen() {
+return batchOpen;
 }
 
-public int GetOrdinal() {
-return ordinal;
+public int GetBatchTransCount() {
+return batchTransCount;
 }
 
-public int GetRank() {
-return rank;
+public int GetInquiryCount() {
+return inquiryCount;
 }
 
 /// <summary>
 /// Class is sealed, so these setters are callable only inside this assembly.
 /// </summary>
-protected internal void SetFirstLabel(String value) {
-firstLabel = value;
+protected internal void SetBatchClose(String value) {
+batchClose = value;
 }
 
-protected internal void SetSecondLabel(String value) {
-secondLabel = value;
+protected internal void SetBatchNetAmount(String value) {
+batchNetAmount = value;
 }
 
-protected internal void SetThirdLabel(String value) {
-thirdLabel = value;
+protected internal void SetBatchOpen(String value) {
+batchOpen = value;
 }
 
-protected internal void SetOrdinal(int value) {
-ordinal = value;
+protected internal void SetBatchTransCount(int value) {
+batchTransCount = value;
 }
 
-protected internal void SetRank(int value) {
-rank = value;
+protected internal void SetInquiryCount(int value) {
+inquiryCount = value;
 }
 
 protected internal void SetNote(String value) {

@@ -2,57 +2,57 @@ using System;
 namespace PaymentGateway {
 internal class BatchErrorData : ICloneable {
 
-private String title;
-private String path;
-private String owner;
+private String data;
+private String errorType;
+private String recordType;
 
-private int size = 0;
-private int width = 0;
-private int height = 0;
+private int dataFieldNumber = 0;
+private int sequenceNumber = 0;
+private int detailRecordIndex = 0;
 
 /// <summary>
 /// Strings stay null, ints 0.
 /// </summary>
 public BatchErrorData() {}
 /// <summary>
-/// Width and height are both int, so swapping them compiles silently; size comes second, unlike
+/// The sequence number and detail record index are both int, so swapping them compiles silently; dataFieldNumber comes second, unlike
 /// field order.
 /// </summary>
-public BatchErrorData(String title, int size, String path, String owner, int width, int height) {
-this.title = title;
-this.size = size;
-this.path = path;
-this.owner = owner;
-this.width = width;
-this.height = height;
+public BatchErrorData(String data, int dataFieldNumber, String errorType, String recordType, int sequenceNumber, int detailRecordIndex) {
+this.data = data;
+this.dataFieldNumber = dataFieldNumber;
+this.errorType = errorType;
+this.recordType = recordType;
+this.sequenceNumber = sequenceNumber;
+this.detailRecordIndex = detailRecordIndex;
 }
 
 public Object Clone() {
 return MemberwiseClone();
 }
 
-public String GetTitle() {
-return title;
+public String GetData() {
+return data;
 }
 
-public int GetSize() {
-return size;
+public int GetDataFieldNumber() {
+return dataFieldNumber;
 }
 
-public String GetPath() {
-return path;
+public String GetErrorType() {
+return errorType;
 }
 
-public String GetOwner() {
-return owner;
+public String GetRecordType() {
+return recordType;
 }
 
-public int GetWidth() {
-return width;
+public int GetSequenceNumber() {
+return sequenceNumber;
 }
 
-public int GetHeight() {
-return height;
+public int GetDetailRecordIndex() {
+return detailRecordIndex;
 }
 
 }

@@ -2,44 +2,44 @@ using System;
 namespace PaymentGateway {
 internal class BatchInfoData : ICloneable {
 
-private String key;
-private String value;
-private String label;
+private String cashBackTotal;
+private String hashingTotal;
+private String netDeposit;
 
-private int score = 0;
+private int recordCount = 0;
 
 /// <summary>
-/// Strings null, score 0.
+/// Strings null, recordCount 0.
 /// </summary>
 public BatchInfoData() {}
 /// <summary>
-/// Key, value and label are all strings; a misordered call still compiles.
+/// The cash back total, hashing total and net deposit are all strings; a misordered call still compiles.
 /// </summary>
-public BatchInfoData(String key, String value, String label, int score) {
-this.key = key;
-this.value = value;
-this.label = label;
-this.score = score;
+public BatchInfoData(String cashBackTotal, String hashingTotal, String netDeposit, int recordCount) {
+this.cashBackTotal = cashBackTotal;
+this.hashingTotal = hashingTotal;
+this.netDeposit = netDeposit;
+this.recordCount = recordCount;
 }
 
 public Object Clone() {
 return MemberwiseClone();
 }
 
-public String GetKey() {
-return key;
+public String GetCashBackTotal() {
+return cashBackTotal;
 }
 
-public String GetValue() {
-return value;
+public String GetHashingTotal() {
+return hashingTotal;
 }
 
-public String GetLabel() {
-return label;
+public String GetNetDeposit() {
+return netDeposit;
 }
 
-public int GetScore() {
-return score;
+public int GetRecordCount() {
+return recordCount;
 }
 
 }

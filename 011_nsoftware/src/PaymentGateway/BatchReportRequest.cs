@@ -102,7 +102,7 @@ namespace PaymentGateway
             this.totalPages = 0;
             this.header.q();
             this.trailer.q();
-            this.summary.Lj();
+            this.summary.Reset();
             this.summaries.Clear();
             this.entries.Clear();
             int result = base.Reset();
@@ -219,10 +219,10 @@ namespace PaymentGateway
         protected internal override int PrepareRequest()
         {
             int result = 0;
-            this.summary.v(this.W(this.GetResponseValue("A80")));
+            this.summary.SetBatchNumber(this.W(this.GetResponseValue("A80")));
             this.summary.SetTotalField(this.GetResponseValue("A301"));
-            this.summary.k(this.GetResponseValue("A302"));
-            this.summary.u(this.GetResponseValue("A303"));
+            this.summary.SetCode(this.GetResponseValue("A302"));
+            this.summary.SetText(this.GetResponseValue("A303"));
             this.summary.SetReferenceField(this.GetResponseValue("A304"));
             this.summary.SetSecondaryField(this.GetResponseValue("A305"));
             this.ParseSummaries();
@@ -251,32 +251,32 @@ namespace PaymentGateway
                 path.g(group.S());
                 path.f("/");
                 path.f("B1");
-                entry.u(this.W(this.GetResponseValue(path.S())));
+                entry.SetTransactionNumber(this.W(this.GetResponseValue(path.S())));
                 path.g(group.S());
                 path.f("/");
                 path.f("B2");
-                entry.k(this.GetResponseValue(path.S()));
+                entry.SetCardLast4(this.GetResponseValue(path.S()));
                 path.g(group.S());
                 path.f("/");
                 path.f("B3");
-                entry.N(this.GetResponseValue(path.S()));
+                entry.SetSettlementAmount(this.GetResponseValue(path.S()));
                 path.g(group.S());
                 path.f("/");
                 path.f("B4");
-                entry.a(this.GetResponseValue(path.S()));
+                entry.SetTransactionAmount(this.GetResponseValue(path.S()));
                 path.g(group.S());
                 path.f("/");
                 path.f("B5");
                 // B5 is turned into a card type code rather than stored as text.
-                entry.y(this.GetCardTypeCode(this.GetResponseValue(path.S())));
+                entry.SetTransactionType(this.GetCardTypeCode(this.GetResponseValue(path.S())));
                 path.g(group.S());
                 path.f("/");
                 path.f("B6");
-                entry.l(this.GetResponseValue(path.S()));
+                entry.SetCardType(this.GetResponseValue(path.S()));
                 path.g(group.S());
                 path.f("/");
                 path.f("B7");
-                entry.E(this.GetResponseValue(path.S()));
+                entry.SetRetrievalNumber(this.GetResponseValue(path.S()));
                 this.entries.Add(entry);
                 // The index increment is checked, so overflow throws instead of wrapping to a
                 // negative index.
@@ -312,19 +312,19 @@ namespace PaymentGateway
                 path.g(group.S());
                 path.f("/");
                 path.f("B1");
-                summaryData.a(this.GetResponseValue(path.S()));
+                summaryData.SetSummaryType(this.GetResponseValue(path.S()));
                 path.g(group.S());
                 path.f("/");
                 path.f("B2");
-                summaryData.u(this.W(this.GetResponseValue(path.S())));
+                summaryData.SetPurchaseCount(this.W(this.GetResponseValue(path.S())));
                 path.g(group.S());
                 path.f("/");
                 path.f("B3");
-                summaryData.I(this.W(this.GetResponseValue(path.S())));
+                summaryData.SetRefundCount(this.W(this.GetResponseValue(path.S())));
                 path.g(group.S());
                 path.f("/");
                 path.f("B4");
-                summaryData.O(this.GetResponseValue(path.S()));
+                summaryData.SetNetAmount(this.GetResponseValue(path.S()));
                 this.summaries.Add(summaryData);
                 checked
                 {

@@ -272,25 +272,25 @@ namespace PaymentGateway {
             for (int recordIndex = 0; recordIndex < detailRecords.l(); recordIndex++) {
                 RecordWriter2 writer = new RecordWriter2();
                 DetailRecord2 record = (DetailRecord2)detailRecords.Get(recordIndex);
-                Transaction.mQ(record.l());
+                Transaction.LoadRevisionCount(record.GetText());
                 TextBuffer previousAmount = new TextBuffer();
                 // Revisions run from 0 to cP inclusive, so a record with no revisions still sends
                 // revision 0.
-                for (int revision = 0; revision <= Transaction.cP(); revision++) {
-                    Transaction.l(record.l(), revision);
+                for (int revision = 0; revision <= Transaction.GetRevisionCount(); revision++) {
+                    Transaction.ParseAggregate(record.GetText(), revision);
                     // The previous amount carries over between revisions, so an adjusted revision
                     // adds only the difference. For example, 10.00 then 12.00 adds 2.00.
-                    AccumulateAmount(Transaction.cj(), Transaction.cq(), Transaction.h(), previousAmount.S());
-                    if (CompareText(Transaction.cj(), "4") != 0) previousAmount.g(Transaction.h());
+                    AccumulateAmount(Transaction.GetTransactionCode(), Transaction.GetCardType(), Transaction.GetSettlementAmount(), previousAmount.S());
+                    if (CompareText(Transaction.GetTransactionCode(), "4") != 0) previousAmount.g(Transaction.GetSettlementAmount());
                     // Debit, EBT and B-type cards are only counted here and never sent as detail
                     // messages; they go into the close totals alone.
-                    if (CompareText(Transaction.cq(), "F") == 0 || CompareText(Transaction.cq(), "B") == 0 || CompareText(Transaction.cq(), "D") == 0) {
+                    if (CompareText(Transaction.GetCardType(), "F") == 0 || CompareText(Transaction.GetCardType(), "B") == 0 || CompareText(Transaction.GetCardType(), "D") == 0) {
                         if (!HandlesViaEvents) debitRecordCount++;
-                    } else if (CompareText(Transaction.cj(), "2") == 0 || CompareText(Transaction.cj(), "3") == 0 || IsOfflineEntry() || IsCardholderVerified()) {
+                    } else if (CompareText(Transaction.GetTransactionCode(), "2") == 0 || CompareText(Transaction.GetTransactionCode(), "3") == 0 || IsOfflineEntry() || IsCardholderVerified()) {
                         // Cardholder-verified entries are sent with service code 4 and all others
                         // with 2.
                         if (IsCardholderVerified()) ServiceCode.g("4"); else ServiceCode.g("2");
-                        switch (Transaction.I()) {
+                        switch (Transaction.GetIndustryType()) {
                         case 1:
                             WriteCaptureMessage(writer);
                             break;
@@ -374,7 +374,7 @@ namespace PaymentGateway {
             Message.y();
             if (number <= recordIndexes.r() - 1 && number >= 1) {
                 DetailRecord2 record = (DetailRecord2)detailRecords.Get(recordIndexes.h(number));
-                SendRecord(number, code, record.l());
+                SendRecord(number, code, record.GetText());
             } else {
                 SendRecord(number, code, "");
             }
@@ -388,9 +388,9 @@ namespace PaymentGateway {
             if (((IEngineAccess)this).D(record) == 0) {
                 BuildNumberedMessage(number, code);
             } else {
-                Transaction.mc(record);
+                Transaction.LoadAggregate(record);
                 ServiceCode.g(code);
-                switch (Transaction.I()) {
+                switch (Transaction.GetIndustryType()) {
                 case 1:
                     WriteCaptureMessage(Message);
                     break;
@@ -736,7 +736,7 @@ namespace PaymentGateway {
                 CheckDuplicateNumber(recordNumber.S(), index, recordNumber);
                 TextBuffer cardType = new TextBuffer();
                 DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
-                Transaction.t(cardType, record.l(), "/OmahaDetailAggregate/CardType");
+                Transaction.ExtractXmlValue(cardType, record.GetText(), "/OmahaDetailAggregate/CardType");
                 if (cardType.c("F") || cardType.c("B") || cardType.c("D")) {
                     if (recordNumber.h() <= GetCustomerName()) {
                         TextBuffer error = new TextBuffer();
@@ -775,9 +775,9 @@ namespace PaymentGateway {
                 if (CompareText(previousNumber, number.S()) == 0) {
                     TextBuffer code = new TextBuffer();
                     DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
-                    Transaction.t(code, record.l(), "/OmahaDetailAggregate/Revisions/Revision/TransactionCode");
+                    Transaction.ExtractXmlValue(code, record.GetText(), "/OmahaDetailAggregate/Revisions/Revision/TransactionCode");
                     if (code.v() == 0) {
-                        Transaction.t(code, record.l(), "/OmahaDetailAggregate/TransactionCode");
+                        Transaction.ExtractXmlValue(code, record.GetText(), "/OmahaDetailAggregate/TransactionCode");
                     }
                     if (!code.c("4") && !code.c("8")) {
                         TextBuffer error = new TextBuffer();
@@ -797,7 +797,7 @@ namespace PaymentGateway {
         private int ReadTransactionNumber(TextBuffer target, int index) {
             DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
             TextBuffer xml = new TextBuffer();
-            xml.g(record.l());
+            xml.g(record.GetText());
             int start = xml.b("<TransactionNumber>");
             // A tag at position 0 is treated as missing, the same as one that is not found.
             if (start <= 0) {
@@ -829,11 +829,11 @@ namespace PaymentGateway {
                 if (number.h() > 0) {
                     recordIndexes.A(number.h(), index);
                     DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
-                    Transaction.cA();
-                    Transaction.mQ(record.l());
-                    int revisionCount = Transaction.cP();
+                    Transaction.Clear();
+                    Transaction.LoadRevisionCount(record.GetText());
+                    int revisionCount = Transaction.GetRevisionCount();
                     TextBuffer code = new TextBuffer();
-                    Transaction.t(code, record.l(), "/OmahaDetailAggregate/TransactionCode");
+                    Transaction.ExtractXmlValue(code, record.GetText(), "/OmahaDetailAggregate/TransactionCode");
                     // For a code-4 record, one revision is left out of the count sent to the
                     // processor.
                     if (code.c("4") && revisionCount > 0) revisionCount--;
@@ -849,11 +849,11 @@ namespace PaymentGateway {
                 TextBuffer code = new TextBuffer();
                 TextBuffer cardType = new TextBuffer();
                 DetailRecord2 record = (DetailRecord2)detailRecords.Get(index);
-                Transaction.t(code, record.l(), "/OmahaDetailAggregate/Revisions/Revision/TransactionCode");
+                Transaction.ExtractXmlValue(code, record.GetText(), "/OmahaDetailAggregate/Revisions/Revision/TransactionCode");
                 if (code.v() == 0) {
-                    Transaction.t(code, record.l(), "/OmahaDetailAggregate/TransactionCode");
+                    Transaction.ExtractXmlValue(code, record.GetText(), "/OmahaDetailAggregate/TransactionCode");
                 }
-                Transaction.t(cardType, record.l(), "/OmahaDetailAggregate/CardType");
+                Transaction.ExtractXmlValue(cardType, record.GetText(), "/OmahaDetailAggregate/CardType");
                 if (cardType.c("F") || cardType.c("B") || cardType.c("D")) {
                     debitRecordCount++;
                 } else if (!code.c("4") && !code.c("8")) {

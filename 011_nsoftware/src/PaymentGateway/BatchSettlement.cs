@@ -49,7 +49,7 @@ namespace PaymentGateway {
 		
 		private string GetDetailRecord(int index) {
 			try {
-				return ((BatchRecord) batchRecords.Get(index)).GetAggregate();
+				return ((DetailRecord) batchRecords.Get(index)).GetDetailAggregate();
 			} catch (Exception) {
 				return "";
 			}

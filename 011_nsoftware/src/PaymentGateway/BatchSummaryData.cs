@@ -4,10 +4,10 @@ namespace PaymentGateway
 
     internal class BatchSummaryData : ICloneable
     {
-        private TextBuffer name = new TextBuffer();
-        private TextBuffer value = new TextBuffer();
-        private int firstCount;
-        private int secondCount;
+        private TextBuffer summaryType = new TextBuffer();
+        private TextBuffer netAmount = new TextBuffer();
+        private int purchaseCount;
+        private int refundCount;
 
         public BatchSummaryData()
         {
@@ -18,26 +18,26 @@ namespace PaymentGateway
 
         public object Clone()
         {
-            // MemberwiseClone copies the two TextBuffer references, so a clone shares its name and
-            // value buffers with this object, and changes through either show in both. The two
+            // MemberwiseClone copies the two TextBuffer references, so a clone shares its summaryType and
+            // netAmount buffers with this object, and changes through either show in both. The two
             // counts are copied by value.
             return this.MemberwiseClone();
         }
 
-        public string GetValue()
+        public string GetNetAmount()
         {
-            return this.value.S();
+            return this.netAmount.S();
         }
 
-        public int SetSecondCount(int count)
+        public int SetRefundCount(int count)
         {
-            this.secondCount = count;
+            this.refundCount = count;
             return 0;
         }
 
-        public string GetName()
+        public string GetSummaryType()
         {
-            return this.name.S();
+            return this.summaryType.S();
         }
 
         /// <summary>
@@ -45,36 +45,36 @@ namespace PaymentGateway
         /// </summary>
         public int Reset()
         {
-            this.name.q();
-            this.value.q();
-            this.firstCount = 0;
-            this.secondCount = 0;
+            this.summaryType.q();
+            this.netAmount.q();
+            this.purchaseCount = 0;
+            this.refundCount = 0;
             return 0;
         }
 
-        public int CountName(string text)
+        public int SetSummaryType(string text)
         {
-            return this.name.g(text);
+            return this.summaryType.g(text);
         }
 
-        public int GetFirstCount()
+        public int GetPurchaseCount()
         {
-            return this.firstCount;
+            return this.purchaseCount;
         }
 
-        public int CountValue(string text)
+        public int SetNetAmount(string text)
         {
-            return this.value.g(text);
+            return this.netAmount.g(text);
         }
 
-        public int GetSecondCount()
+        public int GetRefundCount()
         {
-            return this.secondCount;
+            return this.refundCount;
         }
 
-        public int SetFirstCount(int count)
+        public int SetPurchaseCount(int count)
         {
-            this.firstCount = count;
+            this.purchaseCount = count;
             return 0;
         }
     }

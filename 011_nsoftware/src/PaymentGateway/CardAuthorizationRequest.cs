@@ -78,7 +78,7 @@ namespace PaymentGateway
             this.SetInvoiceNumber("");
             this.SetReceipt("");
             this.SetInvoice("");
-            base.ExtendedData.Lj();
+            base.ExtendedData.Reset();
             int result = base.Reset();
             return result;
         }

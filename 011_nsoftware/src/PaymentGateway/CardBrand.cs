@@ -208,11 +208,19 @@ namespace PaymentGateway {
 			return 0;
 		}
 
-		/// <summary>The card type code of the number in <paramref name="trackData"/>.</summary>
+		/// <summary>
+		/// The card type code of the number in <paramref name="trackData"/>; data that is not a
+		/// track is taken as the card number itself (empty gives 0).
+		/// </summary>
 		public static int FromTrack(string trackData) {
 			CardBrand card = new CardBrand();
 			card.W(trackData);
-			card.nF();
+			try {
+				card.nF();
+			}
+			catch (EngineException) {
+				return O(trackData);
+			}
 			return O(card.O());
 		}
 	}

@@ -353,6 +353,39 @@ namespace PaymentGateway
 			return rv;
 		}
 		
+		private int cardType;
+		private int sequenceNumber;
+
+		/// <summary>The card type code of a Paymentech reversal.</summary>
+		public int CardType()
+		{
+			return cardType;
+		}
+
+		public int SetCardType(int value)
+		{
+			cardType = value;
+			return 0;
+		}
+
+		/// <summary>The card (PAN) sequence number of a chip card.</summary>
+		public int SequenceNumber()
+		{
+			return sequenceNumber;
+		}
+
+		public int SetSequenceNumber(int value)
+		{
+			sequenceNumber = value;
+			return 0;
+		}
+
+		/// <summary>Whether the card holds track 1 or track 2 data.</summary>
+		protected internal bool HasTrackData()
+		{
+			return HasTrack1Data() || HasTrack2Data();
+		}
+		
 		protected internal static bool IsTrack1Source(int e)
 		{
 			switch (e)

@@ -69,7 +69,7 @@ namespace PaymentGateway
         public int SetHealthCare(bool value) { if (value) healthCareIndicator.g("M"); else healthCareIndicator.g(" "); return 0; }
         public int SetEci(string value) { return FieldWriter.W(eci, value, 2); }
         public int SetVnbCodes(string codes) { CsvSplitter splitter = new CsvSplitter(); vnbCodes.c(); vnbCodes.D(3); splitter.D(codes, ","); vnbCodes.L(0, splitter.O()); bool noMore = !splitter.u(); { if (!noMore) vnbCodes.L(1, splitter.O()); } noMore = !splitter.u(); { if (!noMore) vnbCodes.L(2, splitter.O()); } return 0; }
-        public int Complete() { responseFields.KU(); return base.SendRequest(); }
+        public int Complete() { responseFields.ResetAll(); return base.SendRequest(); }
 
         public override int ResetState()
         {
@@ -158,7 +158,7 @@ namespace PaymentGateway
             FieldWriter.B(writer, conditionCode);
             skip = currencyCode.v() <= 0; if (!skip) { writer.Z(28); FieldWriter.Y(writer, currencyCode.S(), 3); }
             return result; }
-        public override int ParseTransactionResponse() { responseFields.KU(); return base.ParseTransactionResponse(); }
+        public override int ParseTransactionResponse() { responseFields.ResetAll(); return base.ParseTransactionResponse(); }
         public override int OnTransactionResult(string response)
         {
             byte[] separators = new byte[] {28,27};
@@ -167,9 +167,9 @@ namespace PaymentGateway
             TextBuffer line;
             splitter.b(response, separators);
             splitter.J(false);
-            responseFields.t(((IEngineAccess)this).W(splitter.O()) == 1);
-            responseFields.B(splitter.O());
-            responseFields.O(splitter.O());
+            responseFields.SetCaptureFlag(((IEngineAccess)this).W(splitter.O()) == 1);
+            responseFields.SetApprovalCode(splitter.O());
+            responseFields.SetTransactionDate(splitter.O());
             splitter.J(true);
             line = new TextBuffer();
             while (splitter.u())
@@ -178,14 +178,14 @@ namespace PaymentGateway
                 bool notVisaData = !line.e("A014") && !line.e("R014");
                 if (!notVisaData)
                 {
-                    responseFields.B(line.tV(4), 1);
-                    responseFields.v(line.tV(5), 15);
-                    responseFields.g(line.tV(20), 4);
+                    responseFields.SetReturnedAci(line.tV(4), 1);
+                    responseFields.SetTransactionId(line.tV(5), 15);
+                    responseFields.SetValidationCode(line.tV(20), 4);
                 }
                 notVisaData = !line.e("R053");
                 if (!notVisaData)
                 {
-                    responseFields.BS(line.tV(4));
+                    responseFields.SetAuthorizedAmount(line.tV(4));
                 }
             }
             return result;

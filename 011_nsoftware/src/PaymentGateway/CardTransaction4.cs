@@ -13,21 +13,21 @@ namespace PaymentGateway {
        */
       public ResponseData3 BuildRequest() {
         ResponseData3 response = new ResponseData3();
-        response.S(GetCardholderName());
-        response.B(GetSequenceId());
-        response.v(GetResponseCode());
-        response.t(IsCaptured());
-        response.y(GetCommercialIndicator());
-        response.g(GetServiceFeeCode());
-        response.h(GetReturnStatus());
-        response.f(base.GetReturnCode());
-        response.O(GetCallbackReference());
-        response.r(GetAuthorizationCode());
-        response.l(GetResponseApprovalText());
-        response.BS(GetResponseAvsCode());
-        response.BB(GetResponseCashbackSign());
-        response.BP(GetResponseBalanceCurrency());
-        response.BC(responseTerminalId.S());
+        response.SetReturnedAci(GetCardholderName());
+        response.SetApprovalCode(GetSequenceId());
+        response.SetAvsResult(GetResponseCode());
+        response.SetCaptureFlag(IsCaptured());
+        response.SetCommercialCard(GetCommercialIndicator());
+        response.SetCvvResult(GetServiceFeeCode());
+        response.SetDatawireStatus(GetReturnStatus());
+        response.SetDatawireReturnCode(base.GetReturnCode());
+        response.SetTransactionDate(GetCallbackReference());
+        response.SetTransactionId(GetAuthorizationCode());
+        response.SetValidationCode(GetResponseApprovalText());
+        response.SetAuthorizedAmount(GetResponseAvsCode());
+        response.SetBalance(GetResponseCashbackSign());
+        response.SetBalanceCurrency(GetResponseBalanceCurrency());
+        response.SetCardLevelResult(responseTerminalId.S());
         return response;
       }
 

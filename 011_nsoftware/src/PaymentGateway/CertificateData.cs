@@ -225,7 +225,7 @@ namespace PaymentGateway {
 		public string OO() {
 			if (certificate == null || !certificate.HasPrivateKey) return "";
 			try {
-				return Convert.ToBase64String(certificate.PrivateKey.ExportParameters(true).Modulus ?? new byte[0]);
+				return Convert.ToBase64String(((RSA)certificate.PrivateKey).ExportParameters(true).Modulus ?? new byte[0]);
 			}
 			catch (Exception) {
 				return "";

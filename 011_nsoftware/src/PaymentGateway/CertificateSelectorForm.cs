@@ -964,7 +964,7 @@ namespace PaymentGateway {
             while (!opened) {
                 try {
                     if (DialogResult.OK == dialog.ShowDialog(this)) {
-                        OpenStore(2, PfxPathTextBox.Text, dialog.O());
+                        OpenStore(2, PfxPathTextBox.Text, dialog.GetPassword());
                         ListCertificates(PfxCertificatesList);
                         opened = true;
                     } else {
@@ -975,7 +975,7 @@ namespace PaymentGateway {
                 }
             }
             // The entered password is copied back only after the file opened with it.
-            if (opened) PfxPasswordTextBox.Text = dialog.O();
+            if (opened) PfxPasswordTextBox.Text = dialog.GetPassword();
             dialog.Dispose();
         }
         bool BrowseForFile(TextBox target, string filter) {
@@ -1091,11 +1091,11 @@ namespace PaymentGateway {
         void ChangeUserClicked(object sender, EventArgs args) {
             try {
                 UserChangeDialog dialog = new UserChangeDialog();
-                dialog.X(Resources());
+                dialog.ApplyResources(Resources());
                 if (dialog.ShowDialog(this) == DialogResult.OK) {
                     // Store listing runs under the new account only after impersonation succeeds,
                     // so the user store is reloaded right after.
-                    impersonation.Impersonate(dialog.k(), dialog.O());
+                    impersonation.Impersonate(dialog.GetUsername(), dialog.GetPassword());
                     LoadUserStore();
                 }
             } catch (Exception ex) {

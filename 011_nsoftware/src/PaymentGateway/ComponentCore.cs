@@ -332,7 +332,7 @@ namespace PaymentGateway
                 downloader.SetMerchantNumber(this.GetMerchantNumber());
                 downloader.SetReferenceNumber(this.GetReferenceNumber());
                 downloader.SetEmvData(this.GetEmvData());
-                downloader.SetHostUrl(this.GetHostUrl());
+                downloader.SetHostUrl(this.GetUrl());
                 downloader.SetTerminalId(((IMerchantSettings) this).GetTerminalId());
                 downloader.SetClientNumber(this.GetClientNumber());
                 downloader.SetSequenceNumber(this.GetSequenceNumber());

@@ -145,7 +145,7 @@ namespace PaymentGateway
 			{
 				if (setting.y())
 				{
-					return BW();
+					return GetEmvData();
 				}
 				SetEmvData(setting.c());
 				return "";
@@ -155,7 +155,7 @@ namespace PaymentGateway
 			{
 				if (setting.y())
 				{
-					return vx();
+					return GetResponseEmvData();
 				}
 			}
 			else if (setting.c("RentalDuration"))

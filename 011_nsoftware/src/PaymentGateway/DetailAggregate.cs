@@ -736,7 +736,7 @@ namespace PaymentGateway
 
 		public int SetAuthorizedAmount(string value)
 		{
-			if(M(value)<0)
+			if(W(value)<0)
 			{
 				throw new EngineException(503, "Out of range (cannot be negative).");
 			}
@@ -810,7 +810,7 @@ namespace PaymentGateway
 
 		public int SetSettlementAmount(string value)
 		{
-			if(M(value)<0)
+			if(W(value)<0)
 			{
 				throw new EngineException(503, "Settlement amount may not be negative.");
 			}
@@ -914,7 +914,7 @@ namespace PaymentGateway
 
 		public int SetGratuity(string value)
 		{
-			if(M(value)<0)
+			if(W(value)<0)
 			{
 				throw new EngineException(503, "Gratuity may not be negative.");
 			}
@@ -1344,7 +1344,7 @@ namespace PaymentGateway
 				this.SetRentalReturnState(fields.B(reader,"/VitalDetailAggregate/RentalReturnState"));
 				this.SetRentalReturnLocation(fields.B(reader,"/VitalDetailAggregate/RentalReturnLocation"));
 				this.SetRenterName(fields.B(reader,"/VitalDetailAggregate/RenterName"));
-				this.SetHotelChargeType(M(fields.B(reader,"/VitalDetailAggregate/HotelChargeType")));
+				this.SetHotelChargeType(W(fields.B(reader,"/VitalDetailAggregate/HotelChargeType")));
 				string accountDataSource = fields.B(reader,"/VitalDetailAggregate/AccountDataSource");
 				this.SetAccountDataSource(accountDataSource);
 				this.SetDebitTrace(fields.B(reader,"/VitalDetailAggregate/DebitTrace"));
@@ -1424,8 +1424,8 @@ namespace PaymentGateway
 				{
 					SetEntryDataSource(value.h());
 				}
-				mCardExpMonth = M(fields.B(reader,"/VitalDetailAggregate/CardExpMonth"));
-				mCardExpYear = M(fields.B(reader,"/VitalDetailAggregate/CardExpYear"));
+				mCardExpMonth = W(fields.B(reader,"/VitalDetailAggregate/CardExpMonth"));
+				mCardExpYear = W(fields.B(reader,"/VitalDetailAggregate/CardExpYear"));
 				// The encryption mode is read only for processor 1. Other processors keep their
 				// current mode.
 				flag = (this.Processor()==1);
@@ -1835,7 +1835,7 @@ namespace PaymentGateway
 				{
 					throw new EngineException(600, "ResponseAuthSource must be '9' for OffLine Credits.");
 				}
-				flag = (M(AuthorizedAmount()) != 0);
+				flag = (W(AuthorizedAmount()) != 0);
 				if(flag)
 				{
 					throw new EngineException(600, "AuthorizedAmount must be 0 for Offline Credits.");
@@ -1852,7 +1852,7 @@ namespace PaymentGateway
 					{
 						throw new EngineException(600, "ResponseAuthSource must be 'E' for OffLine Force transactions.");
 					}
-					flag = (M(AuthorizedAmount()) != 0);
+					flag = (W(AuthorizedAmount()) != 0);
 					if(flag)
 					{
 						throw new EngineException(600, "AuthorizedAmount must be 0 for Offline Force transactions.");
@@ -2651,7 +2651,7 @@ namespace PaymentGateway
 			{
 				// The placeholder spellings stand for one blank character, which is sent with
 				// length 1.
-				flag = (h(value, "[SP]") == 0) || (h(value, "[sp]") == 0) || (h(value, "[space]") == 0);
+				flag = (CompareText(value, "[SP]") == 0) || (CompareText(value, "[sp]") == 0) || (CompareText(value, "[space]") == 0);
 				if(flag)
 				{
 					value = " ";

@@ -2,7 +2,7 @@ using System;
 namespace PaymentGateway
 {
 	/// <summary>
-	/// Unlike MerchantData, nothing here checks for null or length, so a key or value may be null.
+	/// A settlement detail record: the detail aggregate of a transaction and its addendum aggregate. Unlike MerchantData, nothing here checks for null or length, so either may be null.
 	/// </summary>
 	internal class DetailRecord : System.ICloneable
 	{
@@ -13,36 +13,36 @@ namespace PaymentGateway
 		{
 			return MemberwiseClone();
 		}
-		private System.String key = "";
-		private System.String value = "";
+		private System.String detailAggregate = "";
+		private System.String addendumAggregate = "";
 		public DetailRecord()
 		{
 		}
-		public DetailRecord(System.String key)
+		public DetailRecord(System.String detailAggregate)
 		{
-			this.key = key;
-			value = "";
+			this.detailAggregate = detailAggregate;
+			addendumAggregate = "";
 		}
-		public DetailRecord(System.String key, System.String value)
+		public DetailRecord(System.String detailAggregate, System.String addendumAggregate)
 		{
-			this.key = key;
-			this.value = value;
+			this.detailAggregate = detailAggregate;
+			this.addendumAggregate = addendumAggregate;
 		}
-		public System.String GetKey()
+		public System.String GetDetailAggregate()
 		{
-			return key;
+			return detailAggregate;
 		}
-		public System.String GetValue()
+		public System.String GetAddendumAggregate()
 		{
-			return value;
+			return addendumAggregate;
 		}
-		public void SetKey(System.String key)
+		public void SetDetailAggregate(System.String detailAggregate)
 		{
-			this.key = key;
+			this.detailAggregate = detailAggregate;
 		}
-		public void SetValue(System.String value)
+		public void SetAddendumAggregate(System.String addendumAggregate)
 		{
-			this.value = value;
+			this.addendumAggregate = addendumAggregate;
 		}
     } // class DetailRecord
 } // namespace PaymentGateway

@@ -521,7 +521,7 @@ namespace PaymentGateway
 			FieldWriter.O(writer, formatCode, 1);
 			FieldWriter.B(writer, base.TerminalId());
 			FieldWriter.B(writer, ".");
-			FieldWriter.B(writer, ((IMerchantSettings)this).ReadResponse());
+			FieldWriter.B(writer, ((IMerchantSettings)this).GetMerchantNumber());
 			if (((IEngineAccess)this).D(this.MerchantNumber()) > 0)
 			{
 				FieldWriter.E(writer, 35);

@@ -96,9 +96,9 @@ namespace PaymentGateway
 				skip = !setting.y();
 				if (!skip)
 				{
-					return BT() ? "True" : "False";
+					return GetIsBillPayment() ? "True" : "False";
 				}
-				up(setting.I());
+				SetIsBillPayment(setting.I());
 				return "";
 			}
 			return base.ReadSetting(setting);
@@ -153,7 +153,7 @@ namespace PaymentGateway
 			{
 				throw new EngineException(593, "Specified ECI is not valid for E-Commerce transactions.");
 			}
-			valid = D(cardData.AccountNumber()) != 0 || D(nn()) != 0;
+			valid = D(cardData.AccountNumber()) != 0 || D(GetToken()) != 0;
 			if (!valid)
 			{
 				throw new EngineException(593, "Missing CardNumber.");

@@ -44,6 +44,10 @@ namespace PaymentGateway {
 			OnError(warning.GetCode(), warning.GetDescription());
 		}
 
+		public void ReportError(int code, string description) {
+			ReportError(new EngineException(code, description));
+		}
+
 		public object GetSyncRoot() {
 			return syncRoot;
 		}
@@ -108,11 +112,28 @@ namespace PaymentGateway {
 	/// Base of the engines that only format or parse data and make no connection, and of the
 	/// transport: the timeout of a call and the pump that runs while a call waits.
 	/// </summary>
-	internal class ITimeoutSettings : IEngineAccess {
+	internal class ITimeoutSettings : IEngineAccess, IDisposable {
+		/// <summary>Serializes whole exchanges on one engine.</summary>
+		protected internal readonly object pk = new object();
+
 		private int timeout;
+		private string charset = DefaultCharset();
 		private DateTime deadline = DateTime.MaxValue;
 
 		public ITimeoutSettings(object syncRoot) : base(syncRoot) {
+		}
+
+		/// <summary>The character set that text is sent and received in.</summary>
+		public string GetCharset() {
+			return charset;
+		}
+
+		public void SetCharset(string value) {
+			charset = value ?? "";
+		}
+
+		/// <summary>Releases what the engine holds; an engine without a connection holds nothing.</summary>
+		public virtual void Dispose() {
 		}
 
 		/// <summary>The timeout of a call in seconds; 0 waits without end.</summary>

@@ -4,7 +4,240 @@ using System;
 // constructors the callers use) so that the build reaches the method bodies; their members are
 // still to be written from their callers (issue 11).
 namespace PaymentGateway {
+	/// <summary>
+	/// The First Data TransArmor settings of a transaction: the mode (0 off, 1 encryption and
+	/// tokenization, 2 tokenization only), the token and its provider id, and the RSA security key
+	/// with its key id that the host hands out and that encrypts the card data in mode 1. The
+	/// token travels in an "A0SP" block: the tag followed by the token.
+	/// </summary>
 	internal sealed class TransArmorData {
+		private int mode;
+		private int platform;
+		private string token = "";
+		private string providerId = "";
+		private string securityKey = "";
+		private string keyId = "";
+		private bool keyUpdate;
+
+		public int W() {
+			return mode;
+		}
+
+		public int O(int value) {
+			if (value < 0 || value > 2) {
+				throw new EngineException(593, "Invalid TransArmorMode: " + value + ".");
+			}
+			mode = value;
+			return 0;
+		}
+
+		/// <summary>The platform whose records the data is written for (0 Nashville, 2 the detail records).</summary>
+		public int h(int value) {
+			platform = value;
+			return 0;
+		}
+
+		public string a() {
+			return token;
+		}
+
+		public int r(string value) {
+			token = value ?? "";
+			return 0;
+		}
+
+		public string M() {
+			return providerId;
+		}
+
+		public int t(string value) {
+			providerId = value ?? "";
+			return 0;
+		}
+
+		public string g() {
+			return securityKey;
+		}
+
+		public int E(string value) {
+			securityKey = value ?? "";
+			return 0;
+		}
+
+		public string f() {
+			return keyId;
+		}
+
+		public int B(string value) {
+			keyId = value ?? "";
+			return 0;
+		}
+
+		/// <summary>Whether the last reply said that the security key was updated.</summary>
+		public bool X() {
+			return keyUpdate;
+		}
+
+		public int k(bool value) {
+			keyUpdate = value;
+			return 0;
+		}
+
+		/// <summary>Clears the token, the provider id, the key and the mode.</summary>
+		public int c() {
+			mode = 0;
+			token = "";
+			providerId = "";
+			securityKey = "";
+			keyId = "";
+			keyUpdate = false;
+			return 0;
+		}
+
+		/// <summary>Writes the token block for a token the request already holds.</summary>
+		public int Lh(RecordWriter2 writer) {
+			writer.r("A0SP");
+			writer.r(token);
+			return 0;
+		}
+
+		/// <summary>Writes the token block again, as a reversal or a follow-up sends it.</summary>
+		public int LL(RecordWriter2 writer) {
+			return Lh(writer);
+		}
+
+		/// <summary>
+		/// Writes the token request block: in mode 1 the card data follows the tag encrypted with
+		/// the security key (Base64), in mode 2 the card data goes in clear elsewhere in the
+		/// request and the tag alone asks for a token.
+		/// </summary>
+		public int a(RecordWriter2 writer, int sourceType, string cardData, string terminalId) {
+			writer.r("A0SP");
+			if (mode == 1) {
+				writer.r(Encrypt(cardData));
+			}
+			return 0;
+		}
+
+		/// <summary>Writes the key id.</summary>
+		public int f(RecordWriter2 writer) {
+			writer.r(keyId);
+			return 0;
+		}
+
+		/// <summary>Writes the provider id.</summary>
+		public int Z(RecordWriter2 writer) {
+			writer.r(providerId);
+			return 0;
+		}
+
+		/// <summary>Writes the provider id and the card data source type (0 keyed, 1 track 1, 2 track 2) of a token request.</summary>
+		public int J(RecordWriter2 writer, int sourceType) {
+			writer.r(providerId);
+			writer.r(sourceType.ToString());
+			return 0;
+		}
+
+		/// <summary>
+		/// Writes the token of a settlement detail: with <paramref name="withSequence"/> the
+		/// three-digit sequence number of the detail comes first.
+		/// </summary>
+		public int y(RecordWriter2 writer, bool withSequence, int sequence) {
+			if (withSequence) {
+				writer.r((sequence % 1000).ToString("000"));
+			}
+			writer.r(providerId);
+			writer.Z(28);
+			writer.r(token);
+			return 0;
+		}
+
+		/// <summary>Encrypts <paramref name="clearText"/> into <paramref name="block"/> (Base64).</summary>
+		public int u(RecordWriter2 block, string clearText, string terminalId) {
+			block.h(Encrypt(clearText));
+			return 0;
+		}
+
+		/// <summary>Reads an "A0SP" or "R0SP" reply block: the token follows the tag.</summary>
+		public int LA(string block) {
+			if (block != null && block.Length >= 4) {
+				token = block.Substring(4);
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// RSA (PKCS#1 v1.5) encryption of <paramref name="clearText"/> with the security key,
+		/// Base64 encoded. The key is the Base64 (or PEM) DER of an RSA public key, either bare
+		/// (RSAPublicKey) or wrapped (SubjectPublicKeyInfo).
+		/// </summary>
+		private string Encrypt(string clearText) {
+			if (securityKey.Length == 0) {
+				throw new EngineException(593, "The TransArmorKey must be set to encrypt card data.");
+			}
+			System.Security.Cryptography.RSAParameters key;
+			try {
+				string text = System.Text.RegularExpressions.Regex.Replace(securityKey, "-----[^-]+-----|\\s", "");
+				key = ReadPublicKey(Convert.FromBase64String(text));
+			} catch (Exception ex) {
+				throw new EngineException(ex, 593, "Invalid TransArmorKey: " + ex.Message);
+			}
+			using (System.Security.Cryptography.RSACryptoServiceProvider rsa = new System.Security.Cryptography.RSACryptoServiceProvider()) {
+				rsa.ImportParameters(key);
+				return Convert.ToBase64String(rsa.Encrypt(KeyEncoding.kt(clearText), false));
+			}
+		}
+
+		private static System.Security.Cryptography.RSAParameters ReadPublicKey(byte[] der) {
+			int pos = 0;
+			ReadHeader(der, ref pos, 0x30);
+			if (der[pos] == 0x30) {
+				// SubjectPublicKeyInfo: skip the algorithm, open the bit string.
+				pos += 1;
+				int length = ReadLength(der, ref pos);
+				pos += length;
+				ReadHeader(der, ref pos, 0x03);
+				pos++;
+				ReadHeader(der, ref pos, 0x30);
+			}
+			System.Security.Cryptography.RSAParameters key = new System.Security.Cryptography.RSAParameters();
+			key.Modulus = ReadInteger(der, ref pos);
+			key.Exponent = ReadInteger(der, ref pos);
+			return key;
+		}
+
+		private static int ReadHeader(byte[] der, ref int pos, byte tag) {
+			if (der[pos] != tag) {
+				throw new FormatException("unexpected DER tag " + der[pos] + ".");
+			}
+			pos++;
+			int length = ReadLength(der, ref pos);
+			return pos + length;
+		}
+
+		private static int ReadLength(byte[] der, ref int pos) {
+			int first = der[pos++];
+			if (first < 0x80) {
+				return first;
+			}
+			int length = 0;
+			for (int i = 0; i < (first & 0x7f); i++) {
+				length = (length << 8) | der[pos++];
+			}
+			return length;
+		}
+
+		private static byte[] ReadInteger(byte[] der, ref int pos) {
+			int end = ReadHeader(der, ref pos, 0x02);
+			int start = pos;
+			while (start < end - 1 && der[start] == 0) {
+				start++;
+			}
+			byte[] value = new byte[end - start];
+			Array.Copy(der, start, value, 0, value.Length);
+			pos = end;
+			return value;
+		}
 	}
 
 	/// <summary>
@@ -622,7 +855,94 @@ namespace PaymentGateway {
 		}
 	}
 
-	internal class SummaryResultData {
+	/// <summary>
+	/// The totals of one payment type in a Global Payments batch summary, read by GlobalSummaryResult.
+	/// </summary>
+	internal class SummaryResultData : ICloneable {
+		private string authorizationAmount = "";
+		private int authorizationCount;
+		private string captureAmount = "";
+		private int captureCount;
+		private string forceCaptureAmount = "";
+		private int forceCaptureCount;
+		private string paymentType = "";
+		private string postAuthAmount = "";
+		private int postAuthCount;
+		private string refundAmount = "";
+		private int refundCount;
+		private string repeatSaleAmount = "";
+		private int repeatSaleCount;
+		private string saleAmount = "";
+		private int saleCount;
+		private int totalCount;
+
+		public string GetAuthorizationAmount() {
+			return authorizationAmount;
+		}
+
+		public int GetAuthorizationCount() {
+			return authorizationCount;
+		}
+
+		public string GetCaptureAmount() {
+			return captureAmount;
+		}
+
+		public int GetCaptureCount() {
+			return captureCount;
+		}
+
+		public string GetForceCaptureAmount() {
+			return forceCaptureAmount;
+		}
+
+		public int GetForceCaptureCount() {
+			return forceCaptureCount;
+		}
+
+		public string GetPaymentType() {
+			return paymentType;
+		}
+
+		public string GetPostAuthAmount() {
+			return postAuthAmount;
+		}
+
+		public int GetPostAuthCount() {
+			return postAuthCount;
+		}
+
+		public string GetRefundAmount() {
+			return refundAmount;
+		}
+
+		public int GetRefundCount() {
+			return refundCount;
+		}
+
+		public string GetRepeatSaleAmount() {
+			return repeatSaleAmount;
+		}
+
+		public int GetRepeatSaleCount() {
+			return repeatSaleCount;
+		}
+
+		public string GetSaleAmount() {
+			return saleAmount;
+		}
+
+		public int GetSaleCount() {
+			return saleCount;
+		}
+
+		public int GetTotalCount() {
+			return totalCount;
+		}
+
+		public object Clone() {
+			return MemberwiseClone();
+		}
 	}
 
 	/// <summary>
@@ -686,10 +1006,45 @@ namespace PaymentGateway {
 		}
 	}
 
-	internal class RecordTypeData {
-	}
+	/// <summary>
+	/// The reply to an FDMS settlement (FdmsSettlement.BuildRequest): the Datawire status and
+	/// return code, the batch status text and the batch number.
+	/// </summary>
+	internal class SettlementResponseData : ICloneable {
+		private string datawireStatus = "";
+		private string datawireReturnCode = "";
+		private string batchStatus = "";
+		private string batchNumber = "";
 
-	internal class SettlementResponseData {
+		public SettlementResponseData() {
+		}
+
+		public SettlementResponseData(string datawireStatus, string datawireReturnCode, string batchStatus, string batchNumber) {
+			this.datawireStatus = datawireStatus;
+			this.datawireReturnCode = datawireReturnCode;
+			this.batchStatus = batchStatus;
+			this.batchNumber = batchNumber;
+		}
+
+		public string GetDatawireStatus() {
+			return datawireStatus;
+		}
+
+		public string GetDatawireReturnCode() {
+			return datawireReturnCode;
+		}
+
+		public string GetBatchStatus() {
+			return batchStatus;
+		}
+
+		public string GetBatchNumber() {
+			return batchNumber;
+		}
+
+		public object Clone() {
+			return MemberwiseClone();
+		}
 	}
 
 	/// <summary>
@@ -943,9 +1298,71 @@ namespace PaymentGateway {
 	internal class BaseRequest : IEngineAccess {
 		public BaseRequest() : base(new object()) {
 		}
+
+		/// <summary>
+		/// Appends a tagged field of an addendum record: the tag, the value (at most
+		/// <paramref name="maxLength"/> characters) and the field separator (28). An empty value
+		/// is left out, or is an error when the field is <paramref name="required"/>.
+		/// </summary>
+		protected internal int b(RecordWriter2 record, string tag, string value, int maxLength, bool required) {
+			if (D(value) == 0) {
+				if (required) {
+					throw new EngineException(593, "Addendum field " + tag + " is required.");
+				}
+				return 0;
+			}
+			if (value.Length > maxLength) {
+				throw new EngineException(593, "Addendum field " + tag + " exceeds " + maxLength + " characters.");
+			}
+			record.r(tag);
+			record.r(value);
+			record.Z(28);
+			return 0;
+		}
+
+		/// <summary>A tagged amount field (implied decimals, or a flag that goes with one), as <see cref="b"/>.</summary>
+		protected internal int Q(RecordWriter2 record, string tag, string value, int maxLength, bool required) {
+			return b(record, tag, value, maxLength, required);
+		}
+
+		/// <summary>A tagged whole-number field, as <see cref="b"/>.</summary>
+		protected internal int k(RecordWriter2 record, string tag, int value, int maxLength, bool required) {
+			return b(record, tag, value.ToString(), maxLength, required);
+		}
+
+		/// <summary>A tagged one-character flag field.</summary>
+		protected internal int f(RecordWriter2 record, string tag, char value) {
+			return b(record, tag, value.ToString(), 1, true);
+		}
+
+		/// <summary>Ends an addendum record: the separator after its last field is dropped.</summary>
+		protected internal int E(RecordWriter2 record) {
+			if (record.J() > 0 && record.Vf(record.J() - 1) == (char)28) {
+				record.f(0, record.J() - 1);
+			}
+			return 0;
+		}
 	}
 
-	internal class EngineComponent {
+	/// <summary>Base of the engine's value records that the public layer copies.</summary>
+	internal class EngineComponent : ICloneable {
+		/// <summary>A shallow copy.</summary>
+		public object Clone() {
+			return MemberwiseClone();
+		}
+	}
+
+	/// <summary>The character kinds of FieldWriter.B: a normal field takes any text, a limited one digits only.</summary>
+	internal static class BAH {
+		public const int normal = 0;
+		public const int limit = 1;
+	}
+
+	/// <summary>The card type codes that GetCardTypeCode returns (CardBrand.O): 1 Visa, 2 MasterCard, 3 American Express.</summary>
+	internal static class MerchCatInd {
+		public const int Visa = 1;
+		public const int MasterCard = 2;
+		public const int American_Express = 3;
 	}
 
 	/// <summary>
@@ -973,24 +1390,28 @@ namespace PaymentGateway {
 
 		public virtual void Flush() {
 		}
+
+		/// <summary>Writes bytes; a stream that only reads cannot.</summary>
+		public virtual void K(byte[] buffer, int offset, int count) {
+			throw new System.IO.IOException("The stream cannot be written.");
+		}
+
+		/// <summary>The bytes left to read, where the stream knows it.</summary>
+		public virtual int Y() {
+			return 0;
+		}
 	}
 
-	internal class HostConnection {
-	}
-
-	internal sealed class Addenda {
-	}
-
-	internal sealed class MimePart {
-	}
-
-	internal sealed class WriteContext {
-	}
-
-	internal sealed class TextDecoder {
-	}
-
-	internal sealed class StoreManager {
+	/// <summary>
+	/// A TCP connection of the transport over a socket that is already connected (given to the
+	/// constructor), or one that the transport opens itself when the socket is null.
+	/// </summary>
+	internal class HostConnection : ClientBase {
+		public HostConnection(object owner, System.Net.Sockets.Socket socket, object syncRoot) : base(owner, syncRoot) {
+			if (socket != null) {
+				Adopt(socket);
+			}
+		}
 	}
 
 	/// <summary>
@@ -1002,7 +1423,15 @@ namespace PaymentGateway {
 		public abstract void P(OP parameters);
 	}
 
+	/// <summary>
+	/// The parameters of an elliptic-curve key: the curve (b), the public point X (c) and Y (v),
+	/// and the private scalar (n), big-endian.
+	/// </summary>
 	internal sealed class OP {
+		public int b;
+		public byte[] c;
+		public byte[] v;
+		public byte[] n;
 	}
 
 	/// <summary>

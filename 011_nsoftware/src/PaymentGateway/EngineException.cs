@@ -16,6 +16,18 @@ namespace PaymentGateway {
 			this.code = code;
 		}
 
+		/// <summary>An error with no code of its own (-1).</summary>
+		public EngineException(string message) : this(-1, message) {
+		}
+
+		/// <summary>
+		/// Wraps an error from outside the engine; an engine error keeps its code, any other takes -1.
+		/// </summary>
+		public EngineException(Exception inner) : base(inner.Message, inner) {
+			EngineException engine = inner as EngineException;
+			this.code = engine != null ? engine.code : -1;
+		}
+
 		public int GetCode() {
 			return code;
 		}

@@ -481,18 +481,18 @@ namespace PaymentGateway
 			{
 				throw new EngineException(593, "Invalid TransactionTime.");
 			}
-			int num = S(KeyEncoding.q(value, 0, 2));
+			int num = W(KeyEncoding.q(value, 0, 2));
 			// An hour value of 24 passes this check.
 			if (num < 0 || num > 24)
 			{
 				throw new EngineException(593, "Invalid TransactionTime.");
 			}
-			num = S(KeyEncoding.q(value, 2, 4));
+			num = W(KeyEncoding.q(value, 2, 4));
 			if (num < 0 || num > 59)
 			{
 				throw new EngineException(593, "Invalid TransactionTime.");
 			}
-			num = S(KeyEncoding.q(value, 4, 6));
+			num = W(KeyEncoding.q(value, 4, 6));
 			if (num < 0 || num > 59)
 			{
 				throw new EngineException(593, "Invalid TransactionTime.");
@@ -513,17 +513,17 @@ namespace PaymentGateway
 			{
 				throw new EngineException(593, "Invalid TransactionDate.");
 			}
-			int num = S(KeyEncoding.q(value, 0, 2));
+			int num = W(KeyEncoding.q(value, 0, 2));
 			if (num < 1 || num > 12)
 			{
 				throw new EngineException(593, "Invalid TransactionDate.");
 			}
-			num = S(KeyEncoding.q(value, 2, 4));
+			num = W(KeyEncoding.q(value, 2, 4));
 			if (num < 1 || num > 31)
 			{
 				throw new EngineException(593, "Invalid TransactionDate.");
 			}
-			num = S(KeyEncoding.q(value, 4, 6));
+			num = W(KeyEncoding.q(value, 4, 6));
 			if (num < 0 || num > 99)
 			{
 				throw new EngineException(593, "Invalid TransactionDate.");
@@ -537,7 +537,7 @@ namespace PaymentGateway
 			{
 				return dccIndicator.q();
 			}
-			if (S(value) <= 0 || S(value) > 4)
+			if (W(value) <= 0 || W(value) > 4)
 			{
 				throw new EngineException(593, "Invalid DCCIndicator value specified.");
 			}

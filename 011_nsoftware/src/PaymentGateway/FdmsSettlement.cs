@@ -59,8 +59,8 @@ internal sealed class FdmsSettlement : FdmsTransaction
   public string GetTransactionNumber() {return GetResponseText();}
   public int GetRecordIndex() {return this.recordIndex;}
   public int GetDetailCount() {return detailRecords.l();}
-  public string SetIndustryType(int ae) {return ((DetailRecord)detailRecords.Get(ae)).p();}
-  public string GetDetailCardNumber(int ae) {return ((DetailRecord)detailRecords.Get(ae)).l();}
+  public string SetIndustryType(int ae) {return ((DetailRecord)detailRecords.Get(ae)).GetDetailAggregate();}
+  public string GetDetailCardNumber(int ae) {return ((DetailRecord)detailRecords.Get(ae)).GetAddendumAggregate();}
   public string GetResponseText() {return responseText.S();}
   public int SendRequest() {return errorIndex;}
   public string GetStatusText() {return statusText.S();}
@@ -109,12 +109,12 @@ internal sealed class FdmsSettlement : FdmsTransaction
 enhancedFormat=false;
 hasDccRecords=false;
 an=0;
-    // Any detail carrying a non-empty value from its l() accessor switches the whole batch to the
+    // Any detail carrying a non-empty addendum aggregate switches the whole batch to the
     // enhanced format; formats are never mixed within one batch.
     while (an<detailRecords.l()) {
       DetailRecord ap;
 ap=(DetailRecord)detailRecords.Get(an);
-      if (ap.l()!=null&&ap.l().Length>0) enhancedFormat=true;
+      if (ap.GetAddendumAggregate()!=null&&ap.GetAddendumAggregate().Length>0) enhancedFormat=true;
 an++;
     }
     if (useEnhancedSettlement) enhancedFormat=true;
@@ -129,7 +129,7 @@ this.recordIndex=0;
     this.WriteTrailer(ah);
     VA(true);
     r(true);
-rz("1.1");
+SetVersion("1.1");
 // The sequence number restarts per batch, so the first transmission gets suffix 0, the header 1,
 // and so on.
 sequenceNumber=0;
@@ -477,6 +477,16 @@ ah=0;
     NextTransactionNumber();
     return SendSessionTransaction(ae,ag,ah
 );
+  }
+  /// <summary>
+  /// Reads the payload of a session reply (the Datawire XML <paramref name="response"/>) and
+  /// hands it to OnTransactionResult.
+  /// </summary>
+  private int ProcessResponse(string response) {
+    XmlDocumentReader document=new XmlDocumentReader(null,new object());
+    document.p(true);
+    document.g(response);
+    return OnTransactionResult(XmlReader.B(document,"/Response/SessionTransactionResponse/Payload"));
   }
   /// <summary>
   /// The response is split on byte 28 (field separator), and the second field is the status. An

@@ -119,7 +119,7 @@ namespace PaymentGateway
 					buffer = new TextBuffer();
 					buffer.g(this.LC());
 					buffer.t(IEngineAccess.C);
-					buffer.f(this.Ls());
+					buffer.f(this.GetResponseHeaders());
 					buffer.t(IEngineAccess.C);
 					buffer.t(this.Lt());
 					return buffer.S();
@@ -129,7 +129,7 @@ namespace PaymentGateway
 			{
 				if (field.y())
 				{
-					return this.L.c();
+					return this.Request.c();
 				}
 			}
 			// Only this branch is joined to the chain below by "else", so the four payload and
@@ -464,7 +464,7 @@ namespace PaymentGateway
 			return result;
 		}
 
-		public override int ParseTransactionResponse()
+		protected internal int ProcessTransactionResponse()
 		{
 			XmlDocumentReader document = new XmlDocumentReader(null, new object());
 			document.p(true);

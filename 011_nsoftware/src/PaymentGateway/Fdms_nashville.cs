@@ -9,22 +9,22 @@ namespace PaymentGateway
     /// </summary>
     internal class Level2Data4 : System.ICloneable
     {
-        private int state;
+        private int taxIndicator;
 
-        private TextBuffer cardNumber = new TextBuffer();
-        private TextBuffer amount = new TextBuffer();
-        private TextBuffer currencyCode = new TextBuffer();
-        private TextBuffer reference = new TextBuffer();
+        private TextBuffer customerReferenceNumber = new TextBuffer();
+        private TextBuffer destinationCountryCode = new TextBuffer();
+        private TextBuffer destinationPostalCode = new TextBuffer();
+        private TextBuffer discountAmount = new TextBuffer();
 
-        private TextBuffer orderNumber = new TextBuffer();
-        private TextBuffer description = new TextBuffer();
-        private TextBuffer terminalId = new TextBuffer();
-        private TextBuffer postalCode = new TextBuffer();
-        private TextBuffer merchantName = new TextBuffer();
-        private TextBuffer merchantAddress = new TextBuffer();
-        private TextBuffer merchantCity = new TextBuffer();
+        private TextBuffer dutyAmount = new TextBuffer();
+        private TextBuffer freightAmount = new TextBuffer();
+        private TextBuffer merchantTaxId = new TextBuffer();
+        private TextBuffer shipToPostalCode = new TextBuffer();
+        private TextBuffer productDescription = new TextBuffer();
+        private TextBuffer purchaseIdentifier = new TextBuffer();
+        private TextBuffer shipFromPostalCode = new TextBuffer();
 
-        private TextBuffer merchantCountry = new TextBuffer();
+        private TextBuffer taxAmount = new TextBuffer();
 
         private StringHelper helper = new StringHelper();
 
@@ -36,73 +36,73 @@ namespace PaymentGateway
             this.Reset();
         }
 
-        public string CardNumber()
+        public string GetCustomerReferenceNumber()
 {
-            return cardNumber.S();
+            return customerReferenceNumber.S();
         }
 
-        public string Amount()
+        public string GetDestinationCountryCode()
         {
-            return amount.S();
+            return destinationCountryCode.S();
         }
 
-        public string CurrencyCode()
+        public string GetDestinationPostalCode()
         {
-            return currencyCode.S();
+            return destinationPostalCode.S();
         }
 
-        public string Reference()
+        public string GetDiscountAmount()
         {
-            return reference.S();
+            return discountAmount.S();
         }
 
-        public string OrderNumber()
+        public string GetDutyAmount()
         {
-            return orderNumber.S();
+            return dutyAmount.S();
         }
 
-        public string Description()
+        public string GetFreightAmount()
         {
-            return description.S();
+            return freightAmount.S();
         }
 
-        public string TerminalId()
+        public string GetMerchantTaxId()
         {
-            return terminalId.S();
+            return merchantTaxId.S();
         }
 
-        public string MerchantName()
+        public string GetProductDescription()
         {
-            return merchantName.S();
+            return productDescription.S();
         }
 
-        public string MerchantAddress()
+        public string GetPurchaseIdentifier()
         {
-            return merchantAddress.S();
+            return purchaseIdentifier.S();
         }
 
-        public string MerchantCity()
+        public string GetShipFromPostalCode()
         {
-            return merchantCity.S();
+            return shipFromPostalCode.S();
         }
 
-        public string MerchantCountry()
+        public string GetTaxAmount()
         {
-            return merchantCountry.S();
+            return taxAmount.S();
         }
 
-        public int State()
+        public int GetTaxIndicator()
         {
-            return state;
+            return taxIndicator;
         }
 
         /// <summary>
-        /// States 1, 2 and 3 map to indexes 0, 1 and 2. Any other state gives -1, including the 0
+        /// Tax indicators 1, 2 and 3 map to codes 0, 1 and 2. Any other value gives -1, including the 0
         /// that Reset sets.
         /// </summary>
-        public int StateIndex()
+        public int GetTaxIndicatorCode()
         {
-            switch (State())
+            switch (GetTaxIndicator())
             {
                 case 1:
                     return 0;
@@ -115,91 +115,91 @@ namespace PaymentGateway
             }
         }
 
-        public void SetCardNumber(string value)
+        public void SetCustomerReferenceNumber(string value)
 {
-            helper.W(cardNumber, value, 17);
+            helper.W(customerReferenceNumber, value, 17);
         }
 
-        public void SetAmount(string value)
+        public void SetDestinationCountryCode(string value)
         {
-            helper.D(amount, value, 3, 3, 2);
+            helper.D(destinationCountryCode, value, 3, 3, 2);
         }
 
-        public void SetCurrencyCode(string value)
+        public void SetDestinationPostalCode(string value)
         {
-            helper.W(currencyCode, value, 9);
+            helper.W(destinationPostalCode, value, 9);
         }
 
-        public void SetReference(string value)
+        public void SetDiscountAmount(string value)
         {
-            helper.W(reference, value, 12);
+            helper.W(discountAmount, value, 12);
         }
 
-        public void SetOrderNumber(string value)
+        public void SetDutyAmount(string value)
         {
-            helper.W(orderNumber, value, 12);
+            helper.W(dutyAmount, value, 12);
         }
 
-        public void SetDescription(string value)
+        public void SetFreightAmount(string value)
         {
-            helper.W(description, value, 12);
+            helper.W(freightAmount, value, 12);
         }
 
-        public void SetTerminalId(string value)
+        public void SetMerchantTaxId(string value)
         {
-            helper.W(terminalId, value, 15);
+            helper.W(merchantTaxId, value, 15);
         }
 
-        public void SetPostalCode(string value)
+        public void SetShipToPostalCode(string value)
         {
-            helper.B(postalCode, value, 3, 2);
+            helper.B(shipToPostalCode, value, 3, 2);
         }
 
-        public void SetMerchantName(string value)
+        public void SetProductDescription(string value)
         {
-            helper.W(merchantName, value, 40);
+            helper.W(productDescription, value, 40);
         }
 
-        public void SetMerchantAddress(string value)
+        public void SetPurchaseIdentifier(string value)
         {
-            helper.W(merchantAddress, value, 25);
+            helper.W(purchaseIdentifier, value, 25);
         }
 
-        public void SetMerchantCity(string value)
+        public void SetShipFromPostalCode(string value)
         {
-            helper.W(merchantCity, value, 9);
+            helper.W(shipFromPostalCode, value, 9);
         }
 
-        public void SetMerchantCountry(string value)
+        public void SetTaxAmount(string value)
         {
-            helper.W(merchantCountry, value, 12);
+            helper.W(taxAmount, value, 12);
         }
 
-        public void SetState(int value)
+        public void SetTaxIndicator(int value)
         {
-            state = value;
+            taxIndicator = value;
         }
 
         /// <summary>
         /// Each text field is cleared by passing "" to its setter, so the empty value goes through
-        /// the same helper call as any other value. State goes to 0, which StateIndex reports as
+        /// the same helper call as any other value. GetTaxIndicator goes to 0, which GetTaxIndicatorCode reports as
         /// -1.
         /// </summary>
         public void Reset()
         {
-            SetMerchantCountry("");
-            this.SetState(0);
-            SetMerchantAddress("");
-            SetCardNumber("");
-            this.SetReference("");
-            SetDescription("");
-            SetOrderNumber("");
-            SetCurrencyCode("");
-            SetMerchantCity("");
-            this.SetAmount("");
-            this.SetTerminalId("");
-            this.SetMerchantName("");
-            this.SetPostalCode("");
+            SetTaxAmount("");
+            this.SetTaxIndicator(0);
+            SetPurchaseIdentifier("");
+            SetCustomerReferenceNumber("");
+            this.SetDiscountAmount("");
+            SetFreightAmount("");
+            SetDutyAmount("");
+            SetDestinationPostalCode("");
+            SetShipFromPostalCode("");
+            this.SetDestinationCountryCode("");
+            this.SetMerchantTaxId("");
+            this.SetProductDescription("");
+            this.SetShipToPostalCode("");
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace PaymentGateway
 
         public int SetMerchantName(string value)
         {
-            return helper.W(accountNumber, value, 25);
+            return helper.W(merchantName, value, 25);
         }
         public string MerchantAddress()
         {
@@ -247,7 +247,7 @@ namespace PaymentGateway
         }
         public int SetMerchantAddress(string value)
         {
-            return helper.W(expiryDate, value, 20);
+            return helper.W(merchantAddress, value, 20);
         }
         public string MerchantCountry()
         {
@@ -255,7 +255,7 @@ namespace PaymentGateway
         }
         public int SetMerchantCountry(string value)
         {
-            return helper.D(authCode, value, 3, 3, 2);
+            return helper.D(merchantCountry, value, 3, 3, 2);
         }
         public string MerchantCounty()
         {
@@ -263,7 +263,7 @@ namespace PaymentGateway
         }
         public int SetMerchantCounty(string value)
         {
-            return helper.D(serviceCode, value, 3, 3, 1);
+            return helper.D(merchantCounty, value, 3, 3, 1);
         }
         public string MerchantCity()
         {
@@ -281,7 +281,7 @@ namespace PaymentGateway
         }
         public int SetMerchantState(string value)
         {
-            return helper.D(cvv, value, 2, 2, 1);
+            return helper.D(merchantState, value, 2, 2, 1);
         }
         public string MerchantPostalCode()
         {
@@ -289,7 +289,7 @@ namespace PaymentGateway
         }
         public int SetMerchantPostalCode(string value)
         {
-            return helper.W(reference, value, 9);
+            return helper.W(merchantPostalCode, value, 9);
         }
 
         /// <summary>

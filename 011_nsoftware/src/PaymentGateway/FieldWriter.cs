@@ -173,6 +173,92 @@ namespace PaymentGateway {
 			return CardData2.IsCardPresentSource(entryDataSource) ? "Manual" : "Swiped";
 		}
 
+		/// <summary>
+		/// The POS entry mode of a card's entry data source: keyed sources "01", track sources
+		/// "90" (the codes the EBT request writes for the same cases), any other source its number
+		/// in two digits.
+		/// </summary>
+		public static string nY(int entryDataSource) {
+			if (CardData2.IsCardPresentSource(entryDataSource)) return "01";
+			if (CardData2.IsTrack1Source(entryDataSource) || CardData2.IsTrack2Source(entryDataSource)) return "90";
+			return entryDataSource.ToString("00");
+		}
+
+		/// <summary>
+		/// The account data source code of an entry data source. No processor table is known here,
+		/// so the source number is sent as it is.
+		/// </summary>
+		public static string ne(int entryDataSource) {
+			return entryDataSource.ToString();
+		}
+
+		/// <summary>The data type digit of an entry data source: the source number, as ne.</summary>
+		public static string FromInt(int entryDataSource) {
+			return ne(entryDataSource);
+		}
+
+		/// <summary>
+		/// The CVV presence indicator of a host request. No processor table is known here, so
+		/// the presence value (0 not provided, 1 provided, 2 illegible, 3 not on the card) is sent
+		/// as its digit.
+		/// </summary>
+		public static string nJ(int cvvPresence) {
+			return cvvPresence.ToString();
+		}
+
+		/// <summary>The entry mode of a Paymentech request for an entry data source: the source number, as ne.</summary>
+		public static string nu(int entryDataSource) {
+			return ne(entryDataSource);
+		}
+
+		public static string nm(int cvvPresence) {
+			return nJ(cvvPresence);
+		}
+
+		/// <summary>Track 1 data without its start (%) and end (?) sentinels, into <paramref name="track"/>.</summary>
+		public static int c(string trackData, TextBuffer track) {
+			string text = (trackData ?? "").Trim();
+			if (text.StartsWith("%")) text = text.Substring(1);
+			int end = text.IndexOf('?');
+			if (end >= 0) text = text.Substring(0, end);
+			return track.g(text);
+		}
+
+		/// <summary>Track 2 data without its start (;) and end (?) sentinels, into <paramref name="track"/>.</summary>
+		public static int D(string trackData, TextBuffer track) {
+			string text = (trackData ?? "").Trim();
+			if (text.StartsWith(";")) text = text.Substring(1);
+			int end = text.IndexOf('?');
+			if (end >= 0) text = text.Substring(0, end);
+			return track.g(text);
+		}
+
+		/// <summary>The account number of track 1 data: the characters after the format code, up to the first '^'.</summary>
+		public static int a(TextBuffer target, string track1) {
+			string text = (track1 ?? "").Trim().TrimStart('%');
+			if (text.Length > 0 && char.IsLetter(text[0])) text = text.Substring(1);
+			int end = text.IndexOf('^');
+			return target.g(end >= 0 ? text.Substring(0, end) : text);
+		}
+
+		/// <summary>The account number of track 2 data: the digits before '='.</summary>
+		public static int W(TextBuffer target, string track2) {
+			string text = (track2 ?? "").Trim().TrimStart(';');
+			int end = text.IndexOf('=');
+			return target.g(end >= 0 ? text.Substring(0, end) : text);
+		}
+
+		/// <summary>Appends the text of <paramref name="value"/>.</summary>
+		public static int g(object target, TextBuffer value) {
+			return Put(target, value.S());
+		}
+
+		/// <summary>The card type code of <paramref name="card"/>, from its number or its track data.</summary>
+		public static int c(CardData2 card) {
+			if (card.IsCardPresent()) return CardBrand.O(card.AccountNumber());
+			return CardBrand.FromTrack(card.Track1());
+		}
+
 		/// <summary>Sets <paramref name="target"/>; a value longer than <paramref name="maxLength"/> is an error.</summary>
 		public static int W(TextBuffer target, string value, int maxLength) {
 			if (value != null && value.Length > maxLength) {
@@ -213,6 +299,15 @@ namespace PaymentGateway {
 			return target.g(kept.ToString());
 		}
 
+		/// <summary>Sets item <paramref name="index"/> of <paramref name="list"/>, checked as <see cref="B(TextBuffer, string, int, int)"/>.</summary>
+		public static int h(FieldList list, int index, string value, int maxLength, int type) {
+			Check(value, type);
+			if (value != null && value.Length > maxLength) {
+				throw new EngineException(501, "Value too long: the maximum length is " + maxLength + ".");
+			}
+			return list.L(index, value ?? "");
+		}
+
 		/// <summary>Sets a number from 0 to <paramref name="maximum"/>.</summary>
 		public static int SetNumber(TextBuffer target, int value, int maximum) {
 			if (value < 0 || value > maximum) throw new EngineException(502, "Value out of range: 0 to " + maximum + ".");
@@ -227,6 +322,40 @@ namespace PaymentGateway {
 		public StringHelper() {
 		}
 
+		/// <summary>Sets a number from 0 to <paramref name="maximum"/> (FieldWriter.SetNumber).</summary>
+		public int g(TextBuffer target, int value, int maximum) { return FieldWriter.SetNumber(target, value, maximum); }
+
+		/// <summary>The whole number in <paramref name="value"/>; 0 when it holds none.</summary>
+		public int D(string value) {
+			int result;
+			return int.TryParse(value == null ? "" : value.Trim(), out result) ? result : 0;
+		}
+
+		/// <summary>The length of <paramref name="value"/>; 0 for null.</summary>
+		public int ni(string value) {
+			return value == null ? 0 : value.Length;
+		}
+
+		/// <summary>Whether <paramref name="value"/> is a digit.</summary>
+		public bool nb(char value) {
+			return FieldWriter.nL(value);
+		}
+
+		/// <summary>A left-justified, space-padded field of the text of <paramref name="value"/>.</summary>
+		public int I(object target, RecordWriter2 value, int width) {
+			return FieldWriter.Y(target, value.c(), width);
+		}
+
+		/// <summary>Escapes the XML special characters of <paramref name="record"/> in place.</summary>
+		public int u(RecordWriter2 record) {
+			return record.h(record.c().Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&apos;"));
+		}
+
+		/// <summary>Turns the XML entities of <paramref name="record"/> back into characters, in place.</summary>
+		public int X(RecordWriter2 record) {
+			return record.h(record.c().Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&"));
+		}
+
 		public int B(object target, string text) { return FieldWriter.B(target, text); }
 		public int E(object target, int value) { return FieldWriter.E(target, value); }
 		public int v(object target, char value) { return FieldWriter.v(target, value); }
@@ -235,6 +364,10 @@ namespace PaymentGateway {
 		public int O(object target, int value, int width) { return FieldWriter.O(target, value, width); }
 		public int s(object target, long value, int width) { return FieldWriter.s(target, value, width); }
 		public int L(object target, string text, int width, char pad, int mode) { return FieldWriter.L(target, text, width, pad, mode); }
+		public int L(object target, string text, int width) { return FieldWriter.L(target, text, width); }
+		public int L(object target, TextBuffer text, int width) { return FieldWriter.L(target, text, width); }
+		/// <summary>A left-justified, space-padded field of the text in <paramref name="text"/>.</summary>
+		public int u(object target, TextBuffer text, int width) { return FieldWriter.Y(target, text.S(), width); }
 		public int L(object target, TextBuffer text, int width, char pad, int mode) { return FieldWriter.L(target, text, width, pad, mode); }
 		public int a(object target, TextBuffer text, int width) { return FieldWriter.a(target, text, width); }
 		public int L(object target, int value, int width, char pad, int mode) { return FieldWriter.L(target, value, width, pad, mode); }

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 namespace PaymentGateway {
 	internal sealed class FiservGatewayClient : FdmsTransaction {
 		public PaymentGateway.GiftResponseData GetSession() {
+			response.SetDatawireStatus(GetReturnStatus());
+			response.SetDatawireReturnCode(GetReturnCode());
 			return response;
 		}
 		public PaymentGateway.CardData2 GetCard() {
@@ -232,7 +234,7 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public int PrepareBalanceRequest() {
-			this.response.LV();
+			this.response.ResetAll();
 			if (this.isRetailTransaction) {
 				this.transactionCode = 100;
 			}
@@ -244,7 +246,7 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public int PrepareCancelRequest() {
-			this.response.LV();
+			this.response.ResetAll();
 			this.transactionCode = 400;
 			this.lastTransactionCode = this.transactionCode;
 			return base.SendRequest();
@@ -301,14 +303,14 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public int PrepareActivateRequest() {
-			this.response.LV();
+			this.response.ResetAll();
 			this.transactionCode = 300;
 			this.lastTransactionCode = this.transactionCode;
 			return base.SendRequest();
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public int PrepareLockRequest() {
-			this.response.LV();
+			this.response.ResetAll();
 			if (this.lockType == 1) {
 				this.transactionCode = 402;
 			}
@@ -320,7 +322,7 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public int PrepareRedemptionRequest() {
-			this.response.LV();
+			this.response.ResetAll();
 			switch (this.redemptionType) {
 				case 0:
 					if (!this.isRetailTransaction) {
@@ -345,14 +347,14 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public int PrepareRefundRequest() {
-			this.response.LV();
+			this.response.ResetAll();
 			this.transactionCode = 700;
 			this.lastTransactionCode = this.transactionCode;
 			return base.SendRequest();
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public int PrepareVoidRequest() {
-			this.response.LV();
+			this.response.ResetAll();
 			switch (this.voidType) {
 				case 0:
 					this.transactionCode = 800;
@@ -369,7 +371,7 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public int PrepareReversalRequest() {
-			this.response.LV();
+			this.response.ResetAll();
 			this.transactionCode = 704;
 			if (!(this.lastTransactionCode == 104) && !(this.lastTransactionCode == 100) && !(this.lastTransactionCode == 300) && !(this.lastTransactionCode == 10) && !(this.lastTransactionCode == 202) && !(this.lastTransactionCode == 201) && !(this.lastTransactionCode == 200) && !(this.lastTransactionCode == 700) && !(this.lastTransactionCode == 802) && !(this.lastTransactionCode == 800) && !(this.lastTransactionCode == 801) && !(this.lastTransactionCode == 600)) {
 				if (this.lastTransactionCode == 0) {
@@ -384,7 +386,7 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public int PrepareAssignKeyRequest() {
-			this.response.LV();
+			this.response.ResetAll();
 			this.transactionCode = 10;
 			this.lastTransactionCode = this.transactionCode;
 			return base.SendRequest();
@@ -392,7 +394,7 @@ namespace PaymentGateway {
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		public override int ResetState() {
 			base.ResetState();
-			this.response.LV();
+			this.response.ResetAll();
 			this.card.ResetCard();
 			this.alternateMerchantId.q();
 			this.cardAvailableDate.q();
@@ -446,7 +448,7 @@ namespace PaymentGateway {
 						return Response.c();
 					}
 					else {
-						this.ParseResponseFields(reader.c());
+						this.OnTransactionResult(reader.c());
 						return "";
 					}
 				}
@@ -715,7 +717,7 @@ namespace PaymentGateway {
 			if (base.MerchantTerminal.c("")) {
 				throw new PaymentGateway.EngineException(593, "You must specify a MerchantTerminalId (TID).");
 			}
-			if (base.V.c("")) {
+			if (base.ServiceIdBuffer.c("")) {
 				throw new PaymentGateway.EngineException(593, "You must specify a ServiceId.");
 			}
 			if (this.checkTransNum) {
@@ -997,7 +999,7 @@ namespace PaymentGateway {
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
 		protected internal override int OnBeforeSend() {
-			this.response.LV();
+			this.response.ResetAll();
 			return base.OnBeforeSend();
 		}
 		/// <throws cref="PaymentGateway.EngineException">Thrown in the case of a fatal error.</throws>
@@ -1022,51 +1024,51 @@ namespace PaymentGateway {
 			while (splitter.u()) {
 				field.g(splitter.O());
 				if (field.e("11")) {
-					this.response.S(field.tV((int)((long)(2))));
+					this.response.SetSystemTrace(field.tV((int)((long)(2))));
 					continue;
 				}
 				if (field.e("38")) {
-					this.response.I(field.tV((int)((long)(2))));
+					this.response.SetApprovalCode(field.tV((int)((long)(2))));
 					continue;
 				}
 				if (field.e("39")) {
-					this.response.J(field.tV((int)((long)(2))));
-					this.response.bI(this.DescribeResponseCode(this.response.J()));
+					this.response.SetCode(field.tV((int)((long)(2))));
+					this.response.SetText(this.DescribeResponseCode(this.response.GetCode()));
 					continue;
 				}
 				if (field.e("75")) {
-					this.response.r(field.tV((int)((long)(2))));
+					this.response.SetPreviousBalance(field.tV((int)((long)(2))));
 					continue;
 				}
 				if (field.e("76")) {
-					this.response.g(field.tV((int)((long)(2))));
+					this.response.SetNewBalance(field.tV((int)((long)(2))));
 					continue;
 				}
 				if (field.e("78")) {
-					this.response.Q(field.tV((int)((long)(2))));
+					this.response.SetLockAmount(field.tV((int)((long)(2))));
 					continue;
 				}
 				if (field.e("B0")) {
-					this.response.N(field.tV((int)((long)(2))));
+					this.response.SetHostData(field.tV((int)((long)(2))));
 					continue;
 				}
 				if (field.e("C0")) {
 					continue;
 				}
 				if (field.e("54")) {
-					this.response.M(field.tV((int)((long)(2))));
+					this.response.SetCashBack(field.tV((int)((long)(2))));
 					continue;
 				}
 				if (field.e("E7")) {
-					this.response.W(field.tV((int)((long)(2))));
+					this.response.SetCardClass(field.tV((int)((long)(2))));
 					continue;
 				}
 				if (field.e("08")) {
-					this.response.p(field.tV((int)((long)(2))));
+					this.response.SetCardExpDate(field.tV((int)((long)(2))));
 					continue;
 				}
 				if (field.e("A0")) {
-					this.response.bb(field.tV((int)((long)(2))));
+					this.response.SetReferenceNumber(field.tV((int)((long)(2))));
 					continue;
 				}
 			}

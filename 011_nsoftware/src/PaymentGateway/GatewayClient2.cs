@@ -118,7 +118,7 @@ namespace PaymentGateway
 		/// </summary>
 		public virtual int Reset()
 		{
-			base.O();
+			base.N();
 			merchantId.q();
 			terminalId.q();
 			userName.q();

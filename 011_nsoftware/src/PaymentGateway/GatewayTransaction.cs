@@ -73,8 +73,8 @@ namespace PaymentGateway
 
         public EmvTagSet SubmitKeyUpdate()
         {
-            responseData.h(GetReturnStatus());
-            responseData.f(hE());
+            responseData.SetDatawireStatus(GetReturnStatus());
+            responseData.SetDatawireReturnCode(GetReturnCode());
             return responseData;
         }
 
@@ -270,7 +270,7 @@ namespace PaymentGateway
                 return;
             }
 
-            purchaseCard.jU();
+            purchaseCard.Reset();
         }
 
         public void SetReversalReason(int value)
@@ -497,7 +497,7 @@ namespace PaymentGateway
             SetUrl("https://staging1.datawire.net/sd/");
             SetTppIdParts("YOUR_TPP_ID");
             stan.q();
-            purchaseCard.jU();
+            purchaseCard.Reset();
             transactionData.Reset();
             altMerchant.Reset();
             referenceNumber.q();
@@ -687,7 +687,7 @@ namespace PaymentGateway
                 return;
             }
 
-            CardData.D(transactionData.CardEntryDataSource());
+            CardData.SetEntryDataSource(transactionData.CardEntryDataSource());
         }
 
         protected internal override string ReadSetting(FieldReader field)
@@ -942,8 +942,8 @@ namespace PaymentGateway
             {
                 if (field.y())
                 {
-                    requestPayload.p(L.h(), L.J());
-                    KR(requestPayload);
+                    requestPayload.p(Request.h(), Request.J());
+                    ParseResponse(requestPayload);
                     return requestPayload.c();
                 }
             }
@@ -1519,37 +1519,37 @@ namespace PaymentGateway
             if ((TransactionCode == 2 || TransactionCode == 3) &&
                 (1 == cardTypeCode || 2 == cardTypeCode || 3 == cardTypeCode))
             {
-                if (purchaseCard.ji() == 0)
+                if (purchaseCard.GetTaxIndicator() == 0)
                 {
                     return;
                 }
 
                 TextBuffer group = new TextBuffer();
                 group.f("");
-                if (2 == purchaseCard.ji() || 3 == cardTypeCode)
+                if (2 == purchaseCard.GetTaxIndicator() || 3 == cardTypeCode)
                 {
-                    FieldWriter.p(group, "TaxAmt", purchaseCard.jr());
+                    FieldWriter.p(group, "TaxAmt", purchaseCard.GetTaxAmount());
                 }
 
-                FieldWriter.h(group, "TaxInd", purchaseCard.jG());
-                FieldWriter.p(group, "PurchIdfr", purchaseCard.jP());
-                if (((1 == cardTypeCode || 2 == cardTypeCode) && 2 == purchaseCard.ji()) || 3 == cardTypeCode)
+                FieldWriter.h(group, "TaxInd", purchaseCard.GetTaxIndicatorCode());
+                FieldWriter.p(group, "PurchIdfr", purchaseCard.GetPurchaseIdentifier());
+                if (((1 == cardTypeCode || 2 == cardTypeCode) && 2 == purchaseCard.GetTaxIndicator()) || 3 == cardTypeCode)
                 {
-                    FieldWriter.p(group, "PCOrderNum", purchaseCard.r());
+                    FieldWriter.p(group, "PCOrderNum", purchaseCard.GetCustomerReferenceNumber());
                 }
 
                 if (3 == cardTypeCode)
                 {
-                    FieldWriter.p(group, "DestPostalCode", purchaseCard.D());
+                    FieldWriter.p(group, "DestPostalCode", purchaseCard.GetDestinationPostalCode());
                 }
                 else if (2 == cardTypeCode)
                 {
-                    FieldWriter.p(group, "MerchTaxID", purchaseCard.v());
+                    FieldWriter.p(group, "MerchTaxID", purchaseCard.GetMerchantTaxId());
                 }
 
                 if (3 == cardTypeCode)
                 {
-                    FieldWriter.p(group, "ProdDesc", purchaseCard.a());
+                    FieldWriter.p(group, "ProdDesc", purchaseCard.GetProductDescription());
                 }
 
                 group.f("");
@@ -1819,23 +1819,23 @@ namespace PaymentGateway
                 utcTransactionDate.g(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TrnmsnDateTime"));
                 localTransactionDate.g(ResponseXmlReader.i(document, path.S(), "/CommonGrp/LocalDateTime"));
                 stan.g(ResponseXmlReader.i(document, path.S(), "/CommonGrp/STAN"));
-                responseData.BS(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TxnAmt"));
+                responseData.SetAuthorizedAmount(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TxnAmt"));
                 transactionData.SetRefNum(ResponseXmlReader.i(document, path.S(), "/CommonGrp/RefNum"));
                 transactionData.SetOrderNum(ResponseXmlReader.i(document, path.S(), "/CommonGrp/OrderNum"));
                 transactionData.SetTxnAmt(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TxnAmt"));
                 transactionData.SetTxnCurrency(ResponseXmlReader.i(document, path.S(), "/CommonGrp/TxnCrncy"));
                 responseData.MeasureReader(ResponseXmlReader.i(document, path.S(), "/RespGrp/RespCode"));
-                responseData.B(ResponseXmlReader.i(document, path.S(), "/RespGrp/AuthID"));
+                responseData.SetApprovalCode(ResponseXmlReader.i(document, path.S(), "/RespGrp/AuthID"));
                 responseData.MeasureAid(ResponseXmlReader.i(document, path.S(), "/RespGrp/AddtlRespData"));
                 responseData.MeasureResponse(ResponseXmlReader.i(document, path.S(), "/RespGrp/SttlmDate"));
                 responseData.MeasureError(ResponseXmlReader.i(document, path.S(), "/RespGrp/AthNtwkID"));
                 responseData.MeasurePin(ResponseXmlReader.i(document, path.S(), "/RespGrp/AthNtwkNm"));
                 responseData.MeasureKey(ResponseXmlReader.i(document, path.S(), "/RespGrp/RtInd"));
-                responseData.BB(ResponseXmlReader.i(document, path.S(), "/AddtlAmtGrp/AddAmt"));
-                responseData.BP(ResponseXmlReader.i(document, path.S(), "/AddtlAmtGrp/AddAmtCrncy"));
+                responseData.SetBalance(ResponseXmlReader.i(document, path.S(), "/AddtlAmtGrp/AddAmt"));
+                responseData.SetBalanceCurrency(ResponseXmlReader.i(document, path.S(), "/AddtlAmtGrp/AddAmtCrncy"));
                 errorData.g(ResponseXmlReader.i(document, path.S(), "/RespGrp/ErrorData"));
-                ((ResponseData3) responseData).v(ResponseXmlReader.i(document, path.S(), "/CardGrp/AVSResultCode"));
-                ((ResponseData3) responseData).g(ResponseXmlReader.i(document, path.S(), "/CardGrp/CCVResultCode"));
+                responseData.SetAvsResult(ResponseXmlReader.i(document, path.S(), "/CardGrp/AVSResultCode"));
+                responseData.SetCvvResult(ResponseXmlReader.i(document, path.S(), "/CardGrp/CCVResultCode"));
                 if (document.bI(JoinPath(path.S(), "/EMVGrp")))
                 {
                     responseData.MeasureCard(ResponseXmlReader.B(document, JoinPath(path.S(), "/EMVGrp/EMVData")));
@@ -1849,14 +1849,14 @@ namespace PaymentGateway
 
                 if (document.bI(JoinPath(path.S(), "/VisaGrp")))
                 {
-                    responseData.S(ResponseXmlReader.i(document, path.S(), "/VisaGrp/ACI"));
-                    responseData.BC(ResponseXmlReader.i(document, path.S(), "/VisaGrp/CardLevelResult"));
+                    responseData.SetReturnedAci(ResponseXmlReader.i(document, path.S(), "/VisaGrp/ACI"));
+                    responseData.SetCardLevelResult(ResponseXmlReader.i(document, path.S(), "/VisaGrp/CardLevelResult"));
                     authSource.g(ResponseXmlReader.i(document, path.S(), "/VisaGrp/SourceReasonCode"));
-                    ((ResponseData3) responseData).r(ResponseXmlReader.i(document, path.S(), "/VisaGrp/TransID"));
+                    responseData.SetTransactionId(ResponseXmlReader.i(document, path.S(), "/VisaGrp/TransID"));
                 }
                 else if (document.bI(JoinPath(path.S(), "/MCGrp")))
                 {
-                    ((ResponseData3) responseData).r(ResponseXmlReader.i(document, path.S(), "/MCGrp/BanknetData"));
+                    responseData.SetTransactionId(ResponseXmlReader.i(document, path.S(), "/MCGrp/BanknetData"));
                     responseData.MeasureLookup(ResponseXmlReader.i(document, path.S(), "/MCGrp/TranEditErrCode"));
                     responseData.MeasureProcessing(ResponseXmlReader.i(document, path.S(), "/MCGrp/MCPOSData"));
                     responseData.MeasureConfig(ResponseXmlReader.i(document, path.S(), "/MCGrp/CCVErrorCode"));
@@ -1865,16 +1865,16 @@ namespace PaymentGateway
                 else if (document.bI(JoinPath(path.S(), "/AmexGrp")))
                 {
                     responseData.MeasureProcessing(ResponseXmlReader.i(document, path.S(), "/AmexGrp/AmExPOSData"));
-                    ((ResponseData3) responseData).r(ResponseXmlReader.i(document, path.S(), "/AmexGrp/AmExTranID"));
+                    responseData.SetTransactionId(ResponseXmlReader.i(document, path.S(), "/AmexGrp/AmExTranID"));
                 }
                 else if (document.bI(JoinPath(path.S(), "/DSGrp")))
                 {
-                    responseData.l(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscProcCode"));
+                    responseData.SetValidationCode(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscProcCode"));
                     transactionData.SetDiscPosEntry(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscPOSEntry"));
                     responseData.MeasureIssuer(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscRespCode"));
                     responseData.MeasureProcessing(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscPOSData"));
                     responseData.MeasureTerminal(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscTransQualifier"));
-                    ((ResponseData3) responseData).r(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscNRID"));
+                    responseData.SetTransactionId(ResponseXmlReader.i(document, path.S(), "/DSGrp/DiscNRID"));
                 }
 
                 transArmorToken.g(ResponseXmlReader.i(document, path.S(), "/TAGrp/Tkn"));
@@ -1888,23 +1888,23 @@ namespace PaymentGateway
                 commercialCard.g(ResponseXmlReader.i(document, path.S(), "/VisaGrp/TaxAmtCapablt"));
                 if (commercialCard.l("VB"))
                 {
-                    responseData.y(3);
+                    responseData.SetCommercialCard(3);
                 }
                 else if (commercialCard.l("VC"))
                 {
-                    responseData.y(2);
+                    responseData.SetCommercialCard(2);
                 }
                 else if (commercialCard.l("VP"))
                 {
-                    responseData.y(1);
+                    responseData.SetCommercialCard(1);
                 }
                 else if (commercialCard.l("TX"))
                 {
-                    responseData.y(4);
+                    responseData.SetCommercialCard(4);
                 }
                 else if (commercialCard.l("NA"))
                 {
-                    responseData.y(0);
+                    responseData.SetCommercialCard(0);
                 }
                 else
                 {
@@ -1913,7 +1913,7 @@ namespace PaymentGateway
                         ReportError(new EngineException(519, "Invalid Commercial Card Indicator returned in response."));
                     }
 
-                    responseData.y(4);
+                    responseData.SetCommercialCard(4);
                 }
 
                 TextBuffer transactionCodeText = new TextBuffer();
@@ -1927,16 +1927,16 @@ namespace PaymentGateway
                 transactionData.SetLocalDateTime(localTransactionDate.S());
                 transactionData.D(stan.S());
                 transactionData.W(responseData.ReadReader());
-                transactionData.SetAuthId(((ResponseData3) responseData).t());
-                transactionData.SetAvsResultCode(responseData.g());
-                transactionData.SetCvvResultCode(((ResponseData3) responseData).y());
+                transactionData.SetAuthId(responseData.GetApprovalCode());
+                transactionData.SetAvsResultCode(responseData.GetAvsResult());
+                transactionData.SetCvvResultCode(responseData.GetCvvResult());
                 transactionData.SetXCodeResponse(xCodeResponse.S());
-                transactionData.SetAci(((ResponseData3) responseData).f());
-                transactionData.SetCardLevelResult(responseData.tt());
-                transactionData.SetTransactionId(responseData.c());
+                transactionData.SetAci(responseData.GetReturnedAci());
+                transactionData.SetCardLevelResult(responseData.GetCardLevelResult());
+                transactionData.SetTransactionId(responseData.GetTransactionId());
                 transactionData.SetCcvErrorCode(responseData.ReadConfig());
                 transactionData.SetPosEntryModeChange(responseData.ReadService());
-                transactionData.SetValidationCode(((ResponseData3) responseData).l());
+                transactionData.SetValidationCode(responseData.GetValidationCode());
                 transactionData.SetDiscRespCode(responseData.ReadIssuer());
                 transactionData.SetPosData(responseData.ReadProcessing());
                 transactionData.SetDiscTransQualifier(responseData.ReadTerminal());
@@ -1974,7 +1974,7 @@ namespace PaymentGateway
                 }
 
                 responseData.MeasureReader(ResponseXmlReader.i(document, path.S(), "/RespGrp/RespCode"));
-                responseData.B(ResponseXmlReader.i(document, path.S(), "/RespGrp/AuthID"));
+                responseData.SetApprovalCode(ResponseXmlReader.i(document, path.S(), "/RespGrp/AuthID"));
                 responseData.MeasureAid(ResponseXmlReader.i(document, path.S(), "/RespGrp/AddtlRespData"));
                 responseData.MeasureResponse(ResponseXmlReader.i(document, path.S(), "/RespGrp/SttlmDate"));
                 responseData.MeasureError(ResponseXmlReader.i(document, path.S(), "/RespGrp/AthNtwkID"));
@@ -2005,7 +2005,7 @@ namespace PaymentGateway
 
         protected internal override int PrepareRequest(RecordWriter2 writer)
         {
-            if (!aqx)
+            if (!UseBase64)
             {
                 TextBuffer text = new TextBuffer();
                 EscapeXml(writer.c(), text);
@@ -2047,7 +2047,7 @@ namespace PaymentGateway
             FieldWriter.p(request, "DID", GetDeviceId());
             FieldWriter.p(request, "App", GetAppId());
             FieldWriter.X(request, "Auth", auth);
-            FieldWriter.p(request, "ClientRef", GetSummary());
+            FieldWriter.p(request, "ClientRef", GetClientRef());
             request.f("</ReqClientID>\n");
             return 0;
         }
@@ -2435,7 +2435,7 @@ namespace PaymentGateway
 
         public int ResetTransactionFields()
         {
-            responseData.Reset();
+            responseData.ResetAll();
             ((IMerchantSettings) this).ReturnStatus.q();
             transArmor.r("");
             transArmor.t("");

@@ -1,9 +1,9 @@
 namespace PaymentGateway {
 	internal class GiftCardResponseBase : ChargeResponseData {
-		private string primary;
-		private string secondary;
-		private string tertiary;
-		private string quaternary;
+		private string balance;
+		private string cashOut;
+		private string previousBalance;
+		private string trace;
 
 		public GiftCardResponseBase(){
 		}
@@ -14,32 +14,32 @@ namespace PaymentGateway {
 		/// <summary>
 		/// Fields start null, so each getter returns null until its setter runs.
 		/// </summary>
-		public string GetPrimary(){
-			return primary;
+		public string GetBalance(){
+			return balance;
 		}
-		public string GetSecondary(){
-			return secondary;
+		public string GetCashOut(){
+			return cashOut;
 		}
-		public string GetTertiary(){
-			return tertiary;
+		public string GetPreviousBalance(){
+			return previousBalance;
 		}
-		public string GetQuaternary(){
-			return quaternary;
+		public string GetTrace(){
+			return trace;
 		}
 		public string Summarize(){
-			return Q();
+			return GetDisplayName();
 		}
-		protected internal void SetPrimary(string d){
-			this.primary = d;
+		protected internal void SetBalance(string d){
+			this.balance = d;
 		}
-		protected internal void SetSecondary(string d){
-			this.secondary = d;
+		protected internal void SetCashOut(string d){
+			this.cashOut = d;
 		}
-		protected internal void SetTertiary(string d){
-			this.tertiary = d;
+		protected internal void SetPreviousBalance(string d){
+			this.previousBalance = d;
 		}
-		protected internal void SetQuaternary(string d){
-			this.quaternary = d;
+		protected internal void SetTrace(string d){
+			this.trace = d;
 		}
 	}
 }

@@ -12,90 +12,94 @@ namespace PaymentGateway{
 		// Constructor
 		public GiftResponseData() { ResetAll(); }
 		
-		private TextBuffer name = new TextBuffer();
-		private TextBuffer title = new TextBuffer();
-		private TextBuffer label = new TextBuffer();
+		private TextBuffer approvalCode = new TextBuffer();
+		private TextBuffer cardClass = new TextBuffer();
+		private TextBuffer cardExpDate = new TextBuffer();
+		private TextBuffer cashBack = new TextBuffer();
 		private TextBuffer code = new TextBuffer();
-		private TextBuffer token = new TextBuffer();
-		private TextBuffer key = new TextBuffer();
-		private TextBuffer keyLookup = new TextBuffer();
-		private TextBuffer path = new TextBuffer();
-		private TextBuffer url = new TextBuffer();
-		private TextBuffer host = new TextBuffer();
-		private TextBuffer user = new TextBuffer();
-		private TextBuffer tag = new TextBuffer();
-		private TextBuffer role = new TextBuffer();
-		private TextBuffer email = new TextBuffer();
+		private TextBuffer datawireReturnCode = new TextBuffer();
+		private TextBuffer hostData = new TextBuffer();
+		private TextBuffer datawireStatus = new TextBuffer();
+		private TextBuffer lockAmount = new TextBuffer();
+		private TextBuffer newBalance = new TextBuffer();
+		private TextBuffer previousBalance = new TextBuffer();
+		private TextBuffer referenceNumber = new TextBuffer();
+		private TextBuffer systemTrace = new TextBuffer();
+		private TextBuffer text = new TextBuffer();
 		
-		public string Name() { return name.S(); }
+		public string GetApprovalCode() { return approvalCode.S(); }
 		
-		public string Title() { return title.S(); }
+		public string GetCardClass() { return cardClass.S(); }
 		
-		public string Label() { return label.S(); }
+		public string GetCardExpDate() { return cardExpDate.S(); }
 		
-		public string Code() { return code.S(); }
+		public string GetCashBack() { return cashBack.S(); }
 		
-		public string Token() { return token.S(); }
+		public string GetCode() { return code.S(); }
 		
-		public string Key() { return key.S(); }
+		public string GetDatawireReturnCode() { return datawireReturnCode.S(); }
 		
-		public string Path() { return this.path.S(); }
+		public string GetDatawireStatus() { return this.datawireStatus.S(); }
 		
-		public string Url() { return url.S(); }
+		public string GetLockAmount() { return lockAmount.S(); }
 		
-		public string Host() { return host.S(); }
+		public string GetNewBalance() { return newBalance.S(); }
 		
-		public string User() { return user.S(); }
+		public string GetPreviousBalance() { return previousBalance.S(); }
 		
-		public string Tag() { return tag.S(); }
+		public string GetReferenceNumber() { return referenceNumber.S(); }
 		
-		public string Role() { return role.S(); }
+		public string GetSystemTrace() { return systemTrace.S(); }
 		
-		public string Email() { return this.email.S(); }
+		public string GetText() { return this.text.S(); }
 		
-		public int NameIndexOf(string d) { return name.g(d); }
+		public int SetCode(string d) { return code.g(d); }
 		
-		public int TitleIndexOf(string d) { return title.g(d); }
+		public int SetDatawireReturnCode(string d) { return datawireReturnCode.g(d); }
 		
-		public int LabelIndexOf(string d) { return label.g(d); }
+		public int SetApprovalCode(string d) { return approvalCode.g(d); }
 		
-		public int CodeIndexOf(string d) { return code.g(d); }
+		public int SetCardClass(string d) { return cardClass.g(d); }
 		
-		public int KeyIndexOf(string d) { return this.keyLookup.g(d); }
+		public int SetCardExpDate(string d) { return cardExpDate.g(d); }
 		
-		public int PathIndexOf(string d) { return this.path.g(d); }
+		public int SetCashBack(string d) { return cashBack.g(d); }
 		
-		public int UrlIndexOf(string d) { return url.g(d); }
+		public int SetHostData(string d) { return this.hostData.g(d); }
 		
-		public int HostIndexOf(string d) { return host.g(d); }
+		public int SetDatawireStatus(string d) { return this.datawireStatus.g(d); }
 		
-		public int UserIndexOf(string d) { return user.g(d); }
+		public int SetLockAmount(string d) { return lockAmount.g(d); }
 		
-		public int TagIndexOf(string d) { return tag.g(d); }
+		public int SetNewBalance(string d) { return newBalance.g(d); }
 		
-		public int RoleIndexOf(string d) { return role.g(d); }
+		public int SetPreviousBalance(string d) { return previousBalance.g(d); }
 		
-		public int EmailIndexOf(string d) { return this.email.g(d); }
+		public int SetReferenceNumber(string d) { return referenceNumber.g(d); }
+		
+		public int SetSystemTrace(string d) { return systemTrace.g(d); }
+		
+		public int SetText(string d) { return this.text.g(d); }
 		
 		/// <summary>
-		/// Clears all fourteen buffers, including keyLookup, which has no getter of its own. Always
+		/// Clears all fourteen buffers, including hostData (the B0 field of the reply), which has no getter of its own. Always
 		/// returns 0.
 		/// </summary>
 		public int ResetAll() {
-			name.q();
-			title.q();
-			label.q();
+			approvalCode.q();
+			cardClass.q();
+			cardExpDate.q();
+			cashBack.q();
 			code.q();
-			token.q();
-			key.q();
-			this.keyLookup.q();
-			this.path.q();
-			url.q();
-			host.q();
-			user.q();
-			tag.q();
-			role.q();
-			this.email.q();
+			datawireReturnCode.q();
+			this.hostData.q();
+			this.datawireStatus.q();
+			lockAmount.q();
+			newBalance.q();
+			previousBalance.q();
+			referenceNumber.q();
+			systemTrace.q();
+			this.text.q();
 			return 0;
 		}
 		

@@ -3,25 +3,25 @@ namespace PaymentGateway {
 		/// <summary>
 		/// Both start empty, so the getters return null only if a setter was passed null.
 		/// </summary>
-		private string title = "";
-		private string description = "";
+		private string balance = "";
+		private string orderReference = "";
 
 		public HealthCareData(){
 		}
 		public override object Clone() {
 		    return MemberwiseClone();
 		}
-		public string GetTitle(){
-			return title;
+		public string GetBalance(){
+			return balance;
 		}
-		public string GetDescription(){
-			return description;
+		public string GetOrderReference(){
+			return orderReference;
 		}
-		protected internal void SetTitle(string d){
-			this.title = d;
+		protected internal void SetBalance(string d){
+			this.balance = d;
 		}
-		protected internal void SetDescription(string d){
-			this.description = d;
+		protected internal void SetOrderReference(string d){
+			this.orderReference = d;
 		}
 	}
 }

@@ -120,7 +120,7 @@ namespace PaymentGateway
 		    {
 			    HealthCareData temp = new HealthCareData();
 			    temp.SetResponseDate((this.ResponseDate()));
-			    temp.t(ChainCode());
+			    temp.SetBalance(ChainCode());
 			    temp.SetBatchTransactionCount((this.BatchTransactionCount()));
 			    temp.SetResponseType((this.ResponseType()));
 			    temp.SetResponseTime((this.ResponseTime()));
@@ -135,8 +135,8 @@ namespace PaymentGateway
 			    temp.SetAuthCode((this.ResponseAuthCode()));
 			    temp.SetVelocityCode((this.ResponseVelocityCode()));
 			    temp.SetAvsResponseCode((this.AvsResponseCodeValue()));
-			    temp.t(ChainCode());
-			    temp.k(OrderReference());
+			    temp.SetBalance(ChainCode());
+			    temp.SetOrderReference(OrderReference());
 			    temp.SetBalanceAmount1((this.responseBalanceAmount1.S()));
 			    temp.SetBalanceCurrency1((this.responseBalanceCurrency1.S()));
 			    temp.SetBalanceAmount2((this.responseBalanceAmount2.S()));

@@ -108,13 +108,13 @@ namespace PaymentGateway
 			    xml.p(true);
 			    xml.g(buffer);
 			    XmlFieldReader helper = new XmlFieldReader();
-			    SetSaleCode(helper.B(xml,"/HotelInfo/SaleCode"));
-			    SetChargeDescriptor(helper.B(xml,"/HotelInfo/ChargeDescriptor"));
+			    SetSaleCode(helper.k(xml,"/HotelInfo/SaleCode"));
+			    SetChargeDescriptor(helper.k(xml,"/HotelInfo/ChargeDescriptor"));
 			    SetExtraChargeAmount(helper.B(xml,"/HotelInfo/ExtraChargeAmount"));
 			    SetExtraChargesCode(helper.B(xml,"/HotelInfo/ExtraChargesCode"));
 			    SetArrivalDate(helper.B(xml,"/HotelInfo/ArrivalDate"));
 			    SetDepartureDate(helper.B(xml,"/HotelInfo/DepartureDate"));
-			    SetDuration(helper.B(xml,"/HotelInfo/Duration"));
+			    SetDuration(helper.k(xml,"/HotelInfo/Duration"));
 			    SetPreferredCustomer(helper.t(xml,"/HotelInfo/PreferredCustomer"));
 			    return count;
 		    }

@@ -329,7 +329,7 @@ namespace PaymentGateway {
 		{
 			// The writer is switched into the mode used for this aggregate before it is built, and
 			// the shared buffer is cleared, so each call returns a fresh document.
-			FieldWriter.J(true);
+			FieldWriter.O(true);
 			aggregateBuffer.q();
 			aggregateBuffer.f("<FDMSHotelDataAggregate>");
 			FieldWriter.p(aggregateBuffer, "ArrivalDate", this.GetArrivalDate());

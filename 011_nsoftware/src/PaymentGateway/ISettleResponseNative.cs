@@ -12,7 +12,7 @@ namespace PaymentGateway {
 
 	
 	    /// <summary>
-	    /// Leaves the four strings null and size and length zero, so getter callers must handle
+	    /// Leaves the four strings null and number and recordCount zero, so getter callers must handle
 	    /// null.
 	    /// </summary>
 	    public ISettleResponseNative() {
@@ -21,56 +21,56 @@ namespace PaymentGateway {
 	    /// <summary>
 	    /// No setters exist, so these values are fixed for the object's lifetime.
 	    /// </summary>
-	    public ISettleResponseNative(string name, string path, int size, string label, string category, int length) {
-		    this.name = name;
-		    this.path = path;
-		    this.size = size;
-		    this.label = label;
-		    this.category = category;
-		    this.length = length;
+	    public ISettleResponseNative(string code, string transmissionDate, int number, string netDeposit, string text, int recordCount) {
+		    this.code = code;
+		    this.transmissionDate = transmissionDate;
+		    this.number = number;
+		    this.netDeposit = netDeposit;
+		    this.text = text;
+		    this.recordCount = recordCount;
 	    }
 	
 	    // Get
-	    public string GetName() {
-		    return this.name;
+	    public string GetCode() {
+		    return this.code;
 	    }
 	
 	    // Get
-	    public string GetPath() {
-		    return this.path;
+	    public string GetTransmissionDate() {
+		    return this.transmissionDate;
 	    }
 	
 	    // Get
-	    public int GetSize() {
-		    return this.size;
+	    public int GetNumber() {
+		    return this.number;
 	    }
 	
 	    // Get
-	    public int GetLength() {
-		    return this.length;
+	    public int GetRecordCount() {
+		    return this.recordCount;
 	    }
 	
 	    // Get
-	    public string GetLabel() {
-		    return this.label;
+	    public string GetNetDeposit() {
+		    return this.netDeposit;
 	    }
 	
 	    // Get
-	    public string GetCategory() {
-		    return this.category;
+	    public string GetText() {
+		    return this.text;
 	    }
 	
-	    private string name;
+	    private string code;
 	
-	    private string path;
+	    private string transmissionDate;
 	
-	    private int size = 0;
+	    private int number = 0;
 	
-	    private int length = 0;
+	    private int recordCount = 0;
 	
-	    private string label;
+	    private string netDeposit;
 	
-	    private string category;
+	    private string text;
 
     }
 

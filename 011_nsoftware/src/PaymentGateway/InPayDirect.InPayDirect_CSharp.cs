@@ -142,23 +142,23 @@ namespace PaymentGateway
 		protected internal DebitResponseData BuildAggregate()
 		{
 			DebitResponseData data = new DebitResponseData();
-			data.c(this.GetResponseApprovalCode());
-			data.v(this.GetPrimaryAccountData());
-			data.I(this.GetResponseAuthSource());
-			data.O(this.GetResponseAvs());
-			data.M(this.GetResponseCode());
-			data.k(this.GetCommercialCardResponse());
-			((ResponseData2)data).t(this.GetResponseCvvResult());
-			data.D(this.GetResponseRetrievalNumber());
-			data.W(this.GetResponseAci());
-			((ResponseData2)data).y(this.GetResponseText());
-			data.h(this.GetResponseDate());
-			data.Z(this.GetResponseTransactionId());
-			data.cn(this.GetResponseTransactionNumber());
-			data.cc(this.GetResponseTime());
-			data.cv(this.GetResponseValidationCode());
-			data.cI(this.GetResponseCardLevelResults());
-			data.cO(this.GetCvv2ResponseCode());
+			data.SetApprovalCode(this.GetResponseApprovalCode());
+			data.SetAuthorizedAmount(this.GetPrimaryAccountData());
+			data.SetAuthSource(this.GetResponseAuthSource());
+			data.SetAvsResult(this.GetResponseAvs());
+			data.SetCode(this.GetResponseCode());
+			data.SetCommercialCardType(this.GetCommercialCardResponse());
+			data.SetCvvResult(this.GetResponseCvvResult());
+			data.SetRetrievalNumber(this.GetResponseRetrievalNumber());
+			data.SetReturnedAci(this.GetResponseAci());
+			data.SetText(this.GetResponseText());
+			data.SetTransactionDate(this.GetResponseDate());
+			data.SetTransactionId(this.GetResponseTransactionId());
+			data.SetTransactionNumber(this.GetResponseTransactionNumber());
+			data.SetTransactionTime(this.GetResponseTime());
+			data.SetValidationCode(this.GetResponseValidationCode());
+			data.SetCardLevel(this.GetResponseCardLevelResults());
+			data.SetCvv2ResponseCode(this.GetCvv2ResponseCode());
 			return data;
 		}
 
@@ -603,7 +603,7 @@ namespace PaymentGateway
 			return this.transactionType;
 		}
 
-		public string GetCardNumber()
+		public string GetTransactionAmount()
 		{
 			return this.cardNumber.S();
 		}
@@ -956,9 +956,9 @@ namespace PaymentGateway
 				while (index < this.pendingResponses.l())
 				{
 					PendingResponse pending = (PendingResponse)this.pendingResponses.Get(index);
-					if (this.responseTransactionNumber.h() == pending.l())
+					if (this.responseTransactionNumber.h() == pending.GetTransactionNumber())
 					{
-						this.aggregateBuffer.g(pending.u());
+						this.aggregateBuffer.g(pending.GetAggregate());
 						break;
 					}
 					index++;
@@ -1006,7 +1006,7 @@ namespace PaymentGateway
 			// Falls back to the value of GetCardNumber when the host returned no amount.
 			if (amount.v() == 0)
 			{
-				amount.g(this.GetCardNumber());
+				amount.g(this.GetTransactionAmount());
 			}
 			record.SetProcessor(this.GetProcessor());
 			record.SetEntryDataSource(this.cardData.EntryDataSource());
@@ -2329,7 +2329,7 @@ namespace PaymentGateway
 			}
 			FieldWriter.E(this.requestBuffer, 28);
 			FieldWriter.E(this.requestBuffer, 28);
-			FieldWriter.B(this.requestBuffer, this.GetCardNumber());
+			FieldWriter.B(this.requestBuffer, this.GetTransactionAmount());
 			FieldWriter.E(this.requestBuffer, 28);
 			FieldWriter.E(this.requestBuffer, 28);
 			if (this.GetIndustryType() == 6)
@@ -3121,7 +3121,7 @@ namespace PaymentGateway
 				lock (this.pk)
 				{
 					this.awaitingHostReply = true;
-					((HostConnection)this).f(this.GetHostName(), this.GetPort());
+					((ClientBase)this).f(this.GetHostName(), this.GetPort());
 					this.WaitForResponse(5);
 					this.InBuffer.y();
 					this.awaitingHostReply = false;
@@ -3131,10 +3131,10 @@ namespace PaymentGateway
 			this.Transmit(this.requestBuffer, false);
 			PendingResponse pending = new PendingResponse();
 			long now = this.GetUnixTimeMilliseconds();
-			pending.E(this.GetTransactionNumber());
+			pending.SetTransactionNumber(this.GetTransactionNumber());
 			// Example: with a timeout of 60 and now = 1000, the deadline is 61000 ms.
-			pending.a(now + (long)(this.interleavedTimeout * 1000));
-			pending.J(this.BuildDetailAggregate());
+			pending.SetDeadline(now + (long)(this.interleavedTimeout * 1000));
+			pending.SetAggregate(this.BuildDetailAggregate());
 			this.pendingResponses.Add(pending);
 			return 0;
 		}
@@ -3158,13 +3158,13 @@ namespace PaymentGateway
 					while (this.pendingResponses.l() > 0)
 					{
 						PendingResponse pending = (PendingResponse)this.pendingResponses.Get(0);
-						if (pending.O() > now)
+						if (pending.GetDeadline() > now)
 						{
 							break;
 						}
-						this.OnError(597, "Pending response timed out.  Transaction number: " + Conversions.ToString(pending.l()));
-						this.OnStatusUpdate("" + Conversions.ToString(pending.l()), "TIMEOUT", "", "TIMEOUT");
-						this.RemovePendingResponse(pending.l());
+						this.OnError(597, "Pending response timed out.  Transaction number: " + Conversions.ToString(pending.GetTransactionNumber()));
+						this.OnStatusUpdate("" + Conversions.ToString(pending.GetTransactionNumber()), "TIMEOUT", "", "TIMEOUT");
+						this.RemovePendingResponse(pending.GetTransactionNumber());
 					}
 				}
 				if (this.pendingResponses.l() == 0)
@@ -3172,7 +3172,7 @@ namespace PaymentGateway
 					return -1;
 				}
 				PendingResponse next = (PendingResponse)this.pendingResponses.Get(0);
-				return (int)(next.O() - this.GetUnixTimeMilliseconds());
+				return (int)(next.GetDeadline() - this.GetUnixTimeMilliseconds());
 			}
 			return -1;
 		}
@@ -3185,7 +3185,7 @@ namespace PaymentGateway
 				for (int i = 0; i < this.pendingResponses.l(); i++)
 				{
 					PendingResponse pending = (PendingResponse)this.pendingResponses.Get(i);
-					if (transactionNumber == pending.l())
+					if (transactionNumber == pending.GetTransactionNumber())
 					{
 						found = i;
 						break;

@@ -322,7 +322,7 @@ namespace PaymentGateway
 			{
 				// extendedData is cleared before each send, so the response check reads only the
 				// reply to that send.
-				this.extendedData.Clear();
+				this.extendedData.Reset();
 				this.SendLineItem(index);
 				requestLog.f("====================================================\r\n");
 				requestLog.f("Line Item ");
@@ -338,7 +338,7 @@ namespace PaymentGateway
 				responseLog.f("====================================================\r\n");
 				responseLog.f(base.GetRawResponse());
 				responseLog.f("\r\n\r\n");
-				if (this.CompareText(this.extendedData.ResponseCode(), "200") != 0)
+				if (this.CompareText(this.extendedData.GetCode(), "200") != 0)
 				{
 					message = new TextBuffer();
 					message.g("LineItem Index: ");
@@ -347,7 +347,7 @@ namespace PaymentGateway
 					throw new EngineException(610, message.S());
 				}
 			}
-			this.extendedData.Clear();
+			this.extendedData.Reset();
 			this.SendEnhancedData();
 			requestLog.f("====================================================\r\n");
 			requestLog.f("Enhanced Data\r\n");
@@ -372,7 +372,7 @@ namespace PaymentGateway
 			this.level3.Reset();
 			this.state = 0;
 			this.retrievalNumber.q();
-			this.extendedData.Clear();
+			this.extendedData.Reset();
 			return base.Reset();
 		}
 
@@ -383,13 +383,13 @@ namespace PaymentGateway
 		protected internal override int PrepareRequest()
 		{
 			int result = 0;
-			this.extendedData.SetStatus(this.W(this.GetResponseValue("A80")));
-			this.extendedData.SetResponseText(this.GetResponseValue("A81"));
-			this.extendedData.SetResponseCode(this.GetResponseValue("A82"));
+			this.extendedData.SetBatchNumber(this.W(this.GetResponseValue("A80")));
+			this.extendedData.SetText(this.GetResponseValue("A81"));
+			this.extendedData.SetCode(this.GetResponseValue("A82"));
 			this.extendedData.SetRetrievalNumber(this.GetResponseValue("A86"));
 			this.extendedData.SetTransactionNumber(this.GetResponseValue("A17"));
-			this.extendedData.SetMessageText(this.GetResponseValue("A83"));
-			this.extendedData.SetMessageCode(this.GetResponseValue("A85"));
+			this.extendedData.SetTransactionDate(this.GetResponseValue("A83"));
+			this.extendedData.SetTransactionTime(this.GetResponseValue("A85"));
 			return result;
 		}
 
@@ -557,7 +557,7 @@ namespace PaymentGateway
 			TextBuffer request = new TextBuffer();
 			if (((IEngineAccess) (this)).D(base.GetMerchantId()) == 0) throw new EngineException(593, "A GenKey value must be specified.");
 			if (!(((IEngineAccess) (this)).D(this.ResponseText()) != 0 || this.GetTransactionNumber() != 0)) throw new EngineException(593, "You must specify either a RetrievalNumber or TransactionNumber.");
-			if (!(this.DeveloperId.S() > 0)) throw new EngineException(593, "You must send a TransactionAmount that is greater than 0.");
+			if (!(this.DeveloperId.h() > 0)) throw new EngineException(593, "You must send a TransactionAmount that is greater than 0.");
 			FieldWriter2.f(request, "A1", this.GetUserName());
 			FieldWriter2.f(request, "A3", base.GetMerchantId());
 			FieldWriter2.f(request, "A10", this.GetTransactionSubcode());
@@ -728,9 +728,9 @@ namespace PaymentGateway
 		protected internal override int PrepareRequest()
 		{
 			int result = 0;
-			this.fields.SetMessageText(this.GetResponseValue("A83"));
-			this.fields.SetMessageCode(this.GetResponseValue("A85"));
-			this.fields.SetStatus(base.W(this.GetResponseValue("A80")));
+			this.fields.SetText(this.GetResponseValue("A83"));
+			this.fields.SetCode(this.GetResponseValue("A85"));
+			this.fields.SetBatchNumber(base.W(this.GetResponseValue("A80")));
 			this.fields.AddField(this.GetResponseValue("A3"));
 			return result;
 		}
@@ -776,10 +776,10 @@ namespace PaymentGateway
 			return this.content.g(value);
 		}
 
-		public int Reset()
+		public new int Reset()
 		{
 			this.content.q();
-			return this.Clear();
+			return base.Reset();
 		}
 
 		private TextBuffer content = new TextBuffer();
@@ -876,7 +876,7 @@ namespace PaymentGateway
 			this.responseFields.SetDestinationZip(this.GetResponseValue("A303"));
 			this.responseFields.SetDestinationCountry(this.GetResponseValue("A301"));
 			this.responseFields.SetShipToName(this.GetResponseValue("A92"));
-			((BatchDetailResultCore) (this.responseFields)).SetDetailValue(this.GetResponseValue("A93"));
+			((BatchDetailResultCore) (this.responseFields)).SetSettlementAmount(this.GetResponseValue("A93"));
 			this.responseFields.SetShipToAddress(this.GetResponseValue("A83"));
 			this.responseFields.SetShipToCity(this.GetResponseValue("A88"));
 			this.responseFields.SetShipToState(this.GetResponseValue("A32"));
@@ -898,7 +898,7 @@ namespace PaymentGateway
 			this.responseFields.SetProductCode(this.GetResponseValue("A63"));
 			this.responseFields.SetUnitOfMeasure(this.GetResponseValue("A94"));
 			this.responseFields.SetUnitPrice(this.GetResponseValue("A95"));
-			((BatchDetailResultCore) (this.responseFields)).SetDetailCode(this.GetResponseValue("A68"));
+			((BatchDetailResultCore) (this.responseFields)).SetRetrievalNumber(this.GetResponseValue("A68"));
 			this.responseFields.SetDiscountAmount(this.GetResponseValue("A61"));
 			this.responseFields.SetTaxExempt(this.CompareText(this.GetResponseValue("A62"), "2") == 0 ? true : false);
 			this.responseFields.SetTaxDescription(this.GetResponseValue("A89"));
@@ -911,23 +911,23 @@ namespace PaymentGateway
 			path.g("A330");
 			path.f("/");
 			path.f("B1");
-			this.responseFields.SetItemAmount(this.W(this.GetResponseValue(path.S())));
+			this.responseFields.SetTransactionNumber(this.W(this.GetResponseValue(path.S())));
 			path.g("A330");
 			path.f("/");
 			path.f("B2");
-			this.responseFields.SetItemCode(this.GetResponseValue(path.S()));
+			this.responseFields.SetCardLast4(this.GetResponseValue(path.S()));
 			path.g("A330");
 			path.f("/");
 			path.f("B4");
-			this.responseFields.SetItemDescription(this.GetResponseValue(path.S()));
+			this.responseFields.SetTransactionAmount(this.GetResponseValue(path.S()));
 			path.g("A330");
 			path.f("/");
 			path.f("B5");
-			this.responseFields.SetItemCardType(this.GetCardTypeCode(this.GetResponseValue(path.S())));
+			this.responseFields.SetTransactionType(this.GetCardTypeCode(this.GetResponseValue(path.S())));
 			path.g("A330");
 			path.f("/");
 			path.f("B6");
-			this.responseFields.SetItemReference(this.GetResponseValue(path.S()));
+			this.responseFields.SetCardType(this.GetResponseValue(path.S()));
 			return result;
 		}
 
@@ -1230,7 +1230,7 @@ namespace PaymentGateway
 			this.dutyAmount = 0;
 			this.taxExempt = false;
 			this.discounted = false;
-			return base.ResetDetail();
+			return base.Reset();
 		}
 
 		private TextBuffer invoiceNumber = new TextBuffer();
@@ -1287,33 +1287,34 @@ namespace PaymentGateway
 		}
 
 		/// <summary>
-		/// This copies the twenty result fields from the base aggregate and adds NationalCode,
+		/// This copies the result fields from the base aggregate and adds NationalCode,
 		/// which is the additionalAmount parsed from the host response.
 		/// </summary>
 		public TransactionResult BuildResult()
 		{
 			DebitResponseData aggregate = this.BuildAggregate();
 			TransactionResult result = new TransactionResult();
-			result.SetResultField01(((ResponseData2) (aggregate)).ResultField01());
-			result.SetResultField02(aggregate.ResultField02());
-			result.SetResultField03(aggregate.ResultField03());
-			result.SetResultField04(aggregate.ResultField04());
-			result.SetResultField05(aggregate.ResultField05());
-			result.SetResultField06(aggregate.ResultField06());
-			((ResponseData2) (result)).SetResultField07(((ResponseData2) (aggregate)).ResultField07());
-			result.SetResultField08(aggregate.ResultField08());
-			result.SetResultField09(aggregate.ResultField09());
-			result.SetResultField10(aggregate.ResultField10());
-			result.SetResultField11(aggregate.ResultField11());
-			result.SetResultField12(aggregate.ResultField12());
-			result.SetResultField13(aggregate.ResultField13());
-			((ResponseData2) (result)).SetResultField14(aggregate.ResultField14());
-			result.SetResultField15(aggregate.ResultField15());
-			result.SetResultField16(aggregate.ResultField16());
-			result.SetResultField17(aggregate.ResultField17());
-			result.SetResultField18(aggregate.ResultField18());
-			result.SetResultField19(aggregate.ResultField19());
-			result.SetResultField20(aggregate.ResultField20());
+			result.SetApprovalCode(aggregate.GetApprovalCode());
+			result.SetAuthorizedAmount(aggregate.GetAuthorizedAmount());
+			result.SetAuthSource(aggregate.GetAuthSource());
+			result.SetAvsResult(aggregate.GetAvsResult());
+			result.SetCode(aggregate.GetCode());
+			result.SetCommercialCardType(aggregate.GetCommercialCardType());
+			result.SetCvvResult(aggregate.GetCvvResult());
+			result.SetRetrievalNumber(aggregate.GetRetrievalNumber());
+			result.SetReturnedAci(aggregate.GetReturnedAci());
+			result.SetText(aggregate.GetText());
+			result.SetTransactionDate(aggregate.GetTransactionDate());
+			result.SetTransactionId(aggregate.GetTransactionId());
+			result.SetTransactionNumber(aggregate.GetTransactionNumber());
+			result.SetTransactionTime(aggregate.GetTransactionTime());
+			result.SetValidationCode(aggregate.GetValidationCode());
+			result.SetCardLevel(aggregate.GetCardLevel());
+			result.SetBalance(aggregate.GetBalance());
+			result.SetHostMessageId(aggregate.GetHostMessageId());
+			result.SetNetworkId(aggregate.GetNetworkId());
+			result.SetSettleDate(aggregate.GetSettleDate());
+			result.SetTrace(aggregate.GetTrace());
 			result.SetNationalCode(this.NationalCode());
 			return result;
 		}
@@ -1546,7 +1547,7 @@ namespace PaymentGateway
 			}
 			if (this.cardData.EntryDataSource() == 4) throw new EngineException(593, "Specified Account Data Source is not valid for Retail transactions.");
 			if (this.D(this.cardData.Track1()) == 0 && this.D(this.cardData.AccountNumber()) == 0) throw new EngineException(593, "You must specify track data or a card number to authorize a transaction.");
-			if (this.cardNumber.S() == 0) throw new EngineException(593, "You must send a non-zero TransactionAmount.");
+			if (this.cardNumber.h() == 0) throw new EngineException(593, "You must send a non-zero TransactionAmount.");
 			// The three merchant fields must all be set or all be empty, and a field that is set
 			// may not start with a space.
 			if (this.D(this.GetMerchantSiteId()) > 0 && this.D(this.GetMerchantName()) > 0 && this.D(this.GetMerchantChannel()) > 0)
@@ -1567,11 +1568,11 @@ namespace PaymentGateway
 			if (this.clinicAmount.v() > 0 && this.dentalAmount.v() > 0 && this.prescriptionAmount.v() > 0 && this.visionAmount.v() > 0) throw new EngineException(593, "You may set up to three additional amounts Currently all four (Prescription, Vision, Dental, and Clinic) amounts are specified.");
 			// TotalMedicalAmount must not be greater than the transaction amount held in
 			// cardNumber. Equal values pass.
-			if (this.totalMedicalAmount.S() > this.cardNumber.S()) throw new EngineException(593, "The TotalMedicalAmount cannot exceed the TransactionAmount.");
+			if (this.totalMedicalAmount.h() > this.cardNumber.h()) throw new EngineException(593, "The TotalMedicalAmount cannot exceed the TransactionAmount.");
 			// The four optional healthcare amounts together may not exceed TotalMedicalAmount, for
 			// example 30.00 dental plus 20.00 vision fails against a total of 40.00. Amounts left
 			// empty are included in the sum through GetValue.
-			if (this.dentalAmount.S() + this.prescriptionAmount.S() + this.visionAmount.S() + this.clinicAmount.S() > this.totalMedicalAmount.S()) throw new EngineException(593, "The sum of all additional healthcare amounts cannot exceed the TotalMedicalAmount.");
+			if (this.dentalAmount.h() + this.prescriptionAmount.h() + this.visionAmount.h() + this.clinicAmount.h() > this.totalMedicalAmount.h()) throw new EngineException(593, "The sum of all additional healthcare amounts cannot exceed the TotalMedicalAmount.");
 			return 0;
 		}
 
@@ -1589,7 +1590,7 @@ namespace PaymentGateway
 			base.Formatter.L(this.requestBuffer, this.GetSnapshot(), 9, '\0', 0);
 			this.requestBuffer.Z(28);
 			this.requestBuffer.Z(28);
-			base.Formatter.B(this.requestBuffer, this.GetEntryData());
+			base.Formatter.B(this.requestBuffer, this.GetTransactionAmount());
 			this.requestBuffer.Z(28);
 			this.requestBuffer.Z(28);
 			this.requestBuffer.r(" M00");
@@ -1770,7 +1771,21 @@ namespace PaymentGateway
 		private bool attended;
 	}
 
+	/// <summary>
+	/// The reply of a TSYS health care authorization: the debit reply fields and the national code.
+	/// </summary>
 	internal class TransactionResult : DebitResponseData
 	{
+		private TextBuffer nationalCode = new TextBuffer();
+
+		public string GetNationalCode()
+		{
+			return nationalCode.S();
+		}
+
+		protected internal int SetNationalCode(string value)
+		{
+			return nationalCode.g(value);
+		}
 	}
 }

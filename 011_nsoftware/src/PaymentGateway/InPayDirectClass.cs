@@ -9,30 +9,30 @@ namespace PaymentGateway {
   {
     /// <summary>
     /// MemberwiseClone copies only references, so a clone shares every TextBuffer with its source
-    /// and a setter called on either changes both. Only bucket is copied by value.
+    /// and a setter called on either changes both. Only commercialCardType is copied by value.
     /// </summary>
     public object Clone()
     {
       return this.MemberwiseClone();
     }
 
-    private TextBuffer title = new TextBuffer();
-    private TextBuffer author = new TextBuffer();
-    private TextBuffer summary = new TextBuffer();
-    private TextBuffer category = new TextBuffer();
-    private TextBuffer tagLine = new TextBuffer();
-    private int bucket;
-    private TextBuffer path = new TextBuffer();
-    private TextBuffer body = new TextBuffer();
-    private TextBuffer footer = new TextBuffer();
-    private TextBuffer owner = new TextBuffer();
-    private TextBuffer source = new TextBuffer();
-    private TextBuffer target = new TextBuffer();
-    private TextBuffer comment = new TextBuffer();
-    private TextBuffer label = new TextBuffer();
-    private TextBuffer region = new TextBuffer();
-    private TextBuffer note = new TextBuffer();
-    private TextBuffer extra = new TextBuffer();
+    private TextBuffer approvalCode = new TextBuffer();
+    private TextBuffer authorizedAmount = new TextBuffer();
+    private TextBuffer authSource = new TextBuffer();
+    private TextBuffer avsResult = new TextBuffer();
+    private TextBuffer code = new TextBuffer();
+    private int commercialCardType;
+    private TextBuffer cvvResult = new TextBuffer();
+    private TextBuffer retrievalNumber = new TextBuffer();
+    private TextBuffer returnedAci = new TextBuffer();
+    private TextBuffer text = new TextBuffer();
+    private TextBuffer transactionDate = new TextBuffer();
+    private TextBuffer transactionId = new TextBuffer();
+    private TextBuffer transactionNumber = new TextBuffer();
+    private TextBuffer transactionTime = new TextBuffer();
+    private TextBuffer validationCode = new TextBuffer();
+    private TextBuffer cardLevel = new TextBuffer();
+    private TextBuffer cvv2ResponseCode = new TextBuffer();
 
     public ResponseData2()
     {
@@ -41,287 +41,273 @@ namespace PaymentGateway {
       this.Reset();
     }
 
-    public string Title()
+    public string GetApprovalCode()
     {
-      return this.title.S();
+      return this.approvalCode.S();
     }
 
-    public string Author()
+    public string GetAuthorizedAmount()
     {
-      return this.author.S();
+      return this.authorizedAmount.S();
     }
 
-    public string Summary()
+    public string GetAuthSource()
     {
-      return this.summary.S();
+      return this.authSource.S();
     }
 
-    public string Category()
+    public string GetAvsResult()
     {
-      return this.category.S();
+      return this.avsResult.S();
     }
 
-    public string TagLine()
+    public string GetCode()
     {
-      return this.tagLine.S();
+      return this.code.S();
     }
 
-    public int GetBucket()
+    public int GetCommercialCardType()
     {
-      return this.bucket;
+      return this.commercialCardType;
     }
 
-    public string Path()
+    public string GetCvvResult()
     {
-      return this.path.S();
+      return this.cvvResult.S();
     }
 
-    public string Body()
+    public string GetRetrievalNumber()
     {
-      return this.body.S();
+      return this.retrievalNumber.S();
     }
 
-    public string Footer()
+    public string GetReturnedAci()
     {
-      return this.footer.S();
+      return this.returnedAci.S();
     }
 
-    public string Owner()
+    public string GetText()
     {
-      return this.owner.S();
+      return this.text.S();
     }
 
-    public string Source()
+    public string GetTransactionDate()
     {
-      return this.source.S();
+      return this.transactionDate.S();
     }
 
-    public string Target()
+    public string GetTransactionId()
     {
-      return this.target.S();
+      return this.transactionId.S();
     }
 
-    public string Comment()
+    public string GetTransactionNumber()
     {
-      return this.comment.S();
+      return this.transactionNumber.S();
     }
 
-    public string Label()
+    public string GetTransactionTime()
     {
-      return this.label.S();
+      return this.transactionTime.S();
     }
 
-    public string Region()
+    public string GetValidationCode()
     {
-      return this.region.S();
+      return this.validationCode.S();
     }
 
-    public string Note()
+    public string GetCardLevel()
     {
-      return this.note.S();
+      return this.cardLevel.S();
     }
 
-    protected internal int SetTitle(string d)
+    protected internal int SetApprovalCode(string d)
     {
-      return this.title.g(d);
+      return this.approvalCode.g(d);
     }
 
-    protected internal int SetAuthor(string d)
+    protected internal int SetAuthorizedAmount(string d)
     {
-      return this.author.g(d);
+      return this.authorizedAmount.g(d);
     }
 
-    protected internal int SetSummary(string d)
+    protected internal int SetAuthSource(string d)
     {
-      return this.summary.g(d);
+      return this.authSource.g(d);
     }
 
-    protected internal int SetCategory(string d)
+    protected internal int SetAvsResult(string d)
     {
-      return this.category.g(d);
+      return this.avsResult.g(d);
     }
 
-    protected internal int SetTagLine(string d)
+    protected internal int SetCode(string d)
     {
-      return this.tagLine.g(d);
+      return this.code.g(d);
     }
 
-    protected internal int SetBucket(int d)
+    protected internal int SetCommercialCardType(int d)
     {
-      this.bucket = d;
+      this.commercialCardType = d;
       return 0;
     }
 
-    protected internal int SetPath(string d)
+    protected internal int SetCvvResult(string d)
     {
-      return this.path.g(d);
+      return this.cvvResult.g(d);
     }
 
-    protected internal int SetBody(string d)
+    protected internal int SetRetrievalNumber(string d)
     {
-      return this.body.g(d);
+      return this.retrievalNumber.g(d);
     }
 
-    protected internal int SetFooter(string d)
+    protected internal int SetReturnedAci(string d)
     {
-      return this.footer.g(d);
+      return this.returnedAci.g(d);
     }
 
-    protected internal int SetOwner(string d)
+    protected internal int SetText(string d)
     {
-      return this.owner.g(d);
+      return this.text.g(d);
     }
 
-    protected internal int SetSource(string d)
+    protected internal int SetTransactionDate(string d)
     {
-      return this.source.g(d);
+      return this.transactionDate.g(d);
     }
 
-    protected internal int SetTarget(string d)
+    protected internal int SetTransactionId(string d)
     {
-      return this.target.g(d);
+      return this.transactionId.g(d);
     }
 
-    protected internal int SetComment(string d)
+    protected internal int SetTransactionNumber(string d)
     {
-      return this.comment.g(d);
+      return this.transactionNumber.g(d);
     }
 
-    protected internal int SetLabel(string d)
+    protected internal int SetTransactionTime(string d)
     {
-      return this.label.g(d);
+      return this.transactionTime.g(d);
     }
 
-    protected internal int SetRegion(string d)
+    protected internal int SetValidationCode(string d)
     {
-      return this.region.g(d);
+      return this.validationCode.g(d);
     }
 
-    protected internal int SetNote(string d)
+    protected internal int SetCardLevel(string d)
     {
-      return this.note.g(d);
+      return this.cardLevel.g(d);
     }
 
-    protected internal int SetExtra(string d)
+    protected internal int SetCvv2ResponseCode(string d)
     {
-      return this.extra.g(d);
+      return this.cvv2ResponseCode.g(d);
     }
 
     /// <summary>
-    /// Clears all sixteen buffers, extra included, and puts bucket back to 0. Always returns 0.
+    /// Clears all sixteen buffers, cvv2ResponseCode included, and puts commercialCardType back to 0. Always returns 0.
     /// </summary>
     public int Reset()
     {
-      this.title.q();
-      this.author.q();
-      this.summary.q();
-      this.category.q();
-      this.tagLine.q();
-      this.path.q();
-      this.body.q();
-      this.footer.q();
-      this.owner.q();
-      this.source.q();
-      this.target.q();
-      this.comment.q();
-      this.label.q();
-      this.region.q();
-      this.note.q();
-      this.extra.q();
-      this.bucket = 0;
+      this.approvalCode.q();
+      this.authorizedAmount.q();
+      this.authSource.q();
+      this.avsResult.q();
+      this.code.q();
+      this.cvvResult.q();
+      this.retrievalNumber.q();
+      this.returnedAci.q();
+      this.text.q();
+      this.transactionDate.q();
+      this.transactionId.q();
+      this.transactionNumber.q();
+      this.transactionTime.q();
+      this.validationCode.q();
+      this.cardLevel.q();
+      this.cvv2ResponseCode.q();
+      this.commercialCardType = 0;
       return 0;
     }
   }
 
   internal class DebitResponseData : ResponseData2
   {
-    private TextBuffer heading = new TextBuffer();
-    private TextBuffer subtitle = new TextBuffer();
-    private TextBuffer caption = new TextBuffer();
-    private TextBuffer credit = new TextBuffer();
-    private TextBuffer remarks = new TextBuffer();
+    private TextBuffer balance = new TextBuffer();
+    private TextBuffer hostMessageId = new TextBuffer();
+    private TextBuffer networkId = new TextBuffer();
+    private TextBuffer settleDate = new TextBuffer();
+    private TextBuffer trace = new TextBuffer();
 
     public DebitResponseData()
     {
-      // This is the hiding Path below, not the base getter. It clears the five debit buffers and
-      // then runs Reset again for the base fields, which the base constructor has already cleared
-      // once.
-      this.Path();
+      // Clears the five debit buffers and then runs Reset again for the base fields, which the
+      // base constructor has already cleared once.
+      this.ResetDebitFields();
+    }
+
+    public string GetBalance()
+    {
+      return this.balance.S();
+    }
+
+    public string GetHostMessageId()
+    {
+      return this.hostMessageId.S();
+    }
+
+    public string GetNetworkId()
+    {
+      return this.networkId.S();
+    }
+
+    public string GetSettleDate()
+    {
+      return this.settleDate.S();
+    }
+
+    public string GetTrace()
+    {
+      return this.trace.S();
+    }
+
+    protected internal int SetBalance(string d)
+    {
+      return this.balance.g(d);
+    }
+
+    protected internal int SetHostMessageId(string d)
+    {
+      return this.hostMessageId.g(d);
+    }
+
+    protected internal int SetNetworkId(string d)
+    {
+      return this.networkId.g(d);
+    }
+
+    protected internal int SetSettleDate(string d)
+    {
+      return this.settleDate.g(d);
+    }
+
+    protected internal int SetTrace(string d)
+    {
+      return this.trace.g(d);
     }
 
     /// <summary>
-    /// Hides rather than overrides, so the static type of the reference decides the result. Through
-    /// a ResponseData2 reference this call returns the base title, not heading.
+    /// Clears the debit fields, then the base fields through Reset, whose result (always 0) it returns.
     /// </summary>
-    public new string Title()
+    public int ResetDebitFields()
     {
-      return this.heading.S();
-    }
-
-    public string Subtitle()
-    {
-      return this.subtitle.S();
-    }
-
-    public string Caption()
-    {
-      return this.caption.S();
-    }
-
-    public string Credit()
-    {
-      return this.credit.S();
-    }
-
-    public string Remarks()
-    {
-      return this.remarks.S();
-    }
-
-    protected internal int SetHeading(string d)
-    {
-      return this.heading.g(d);
-    }
-
-    /// <summary>
-    /// Writes subtitle, not path. A call through a ResponseData2 reference still writes the base
-    /// path buffer.
-    /// </summary>
-    protected internal new int SetPath(string d)
-    {
-      return this.subtitle.g(d);
-    }
-
-    /// <summary>
-    /// Writes caption, not owner. Through a ResponseData2 reference the base owner buffer is
-    /// written instead.
-    /// </summary>
-    protected internal new int SetOwner(string d)
-    {
-      return this.caption.g(d);
-    }
-
-    protected internal int SetCredit(string d)
-    {
-      return this.credit.g(d);
-    }
-
-    protected internal int SetRemarks(string d)
-    {
-      return this.remarks.g(d);
-    }
-
-    /// <summary>
-    /// Returns Reset's result, so always 0. Through a base-typed reference Path() returns the path
-    /// string and clears nothing.
-    /// </summary>
-    public new int Path()
-    {
-      this.heading.q();
-      this.subtitle.q();
-      this.caption.q();
-      this.credit.q();
-      this.remarks.q();
+      this.balance.q();
+      this.hostMessageId.q();
+      this.networkId.q();
+      this.settleDate.q();
+      this.trace.q();
       return this.Reset();
     }
   }
@@ -333,7 +319,7 @@ namespace PaymentGateway {
     /// </summary>
     public int LocateEntry(string e)
     {
-      return this.index.nA(e);
+      return this.index.D(e);
     }
 
     public StringHelper index = new StringHelper();

@@ -33,11 +33,11 @@ namespace PaymentGateway
 			    result.SetMessage(ResponseMessage());
 			    ((ChargeResponseData)result).SetAuthorizedAmount(AuthorizedAmount());
 			    result.SetAuthCode(ResponseAuthCode());
-			    result.SetCvvResponseCode(this.BatchCloseDate());
-			    result.l(BatchNetAmount());
-			    result.SetAuthorizedAmount(BatchOpenDate());
-			    result.D(GetClosedItemCount());
-			    result.a(GetOpenItemCount());
+			    result.SetBatchClose(this.BatchCloseDate());
+			    result.SetBatchNetAmount(BatchNetAmount());
+			    result.SetBatchOpen(BatchOpenDate());
+			    result.SetBatchTransCount(GetClosedItemCount());
+			    result.SetInquiryCount(GetOpenItemCount());
 			    result.SetBatchDetail(ResponseDate());
 			    return result;
 		    }

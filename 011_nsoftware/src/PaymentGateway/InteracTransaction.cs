@@ -641,12 +641,12 @@ namespace PaymentGateway {
       transactionRecord.SetAuthorizedAmount(AuthorizedAmount());
       transactionRecord.SetAuthCode(ResponseAuthCode());
 
-      transactionRecord.O(GetDateTime());
-      transactionRecord.X(GetMacField());
-      transactionRecord.l(GetCurrentKeysA());
-      transactionRecord.D(GetCurrentKeysB());
-      transactionRecord.SetMessage(GetCurrentKeysIndicator());
-      transactionRecord.u(GetTransactionKeyData());
+      transactionRecord.SetTime(GetDateTime());
+      transactionRecord.SetMacValue(GetMacField());
+      transactionRecord.SetMacKey(GetCurrentKeysA());
+      transactionRecord.SetPinKey(GetCurrentKeysB());
+      transactionRecord.SetForceKeyRequest(GetCurrentKeysIndicator());
+      transactionRecord.SetTrace(GetTransactionKeyData());
     }
 
     public CanadianResponseRecord GetRecord() {

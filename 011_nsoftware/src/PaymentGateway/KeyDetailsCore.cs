@@ -1,99 +1,98 @@
 namespace PaymentGateway
 {
     /// <summary>
-    /// Six text details plus a lock flag. Clone uses MemberwiseClone, so it is shallow: any
+    /// An EMV certificate authority key: RID, key index, exponent, modulus, checksum, expiry and whether fallback is allowed. Clone uses MemberwiseClone, so it is shallow: any
     /// reference-type field is shared by the original and the copy.
     /// </summary>
     internal class KeyDetailsCore :
     System.ICloneable
     {
-        private bool isLocked;
+        private bool fallbackAllowed;
         public object Clone()
         {
             return MemberwiseClone();
         }
-        private TextBuffer remark = new TextBuffer();
-        private TextBuffer header = new TextBuffer();
-        private TextBuffer footer = new TextBuffer();
-        private TextBuffer tag = new TextBuffer();
-        private TextBuffer prefix = new TextBuffer();
-        private TextBuffer suffix = new TextBuffer();
+        private TextBuffer checksum = new TextBuffer();
+        private TextBuffer expirationDate = new TextBuffer();
+        private TextBuffer exponent = new TextBuffer();
+        private TextBuffer keyIndex = new TextBuffer();
+        private TextBuffer modulus = new TextBuffer();
+        private TextBuffer rid = new TextBuffer();
         /// <summary>
-        /// Running Reset here means a new instance starts unlocked.
+        /// Running Reset here means a new instance starts empty, without fallback.
         /// </summary>
         public KeyDetailsCore()
         {
             Reset();
         }
         /// <summary>
-        /// Returns every field to its starting state. isLocked goes back to false, so a reset also
-        /// unlocks the details.
+        /// Returns every field to its starting state. fallbackAllowed goes back to false.
         /// </summary>
         public void Reset()
         {
-            remark.q();
-            header.q();
-            tag.q();
-            prefix.q();
-            footer.q();
-            suffix.q();
-            isLocked = false;
+            checksum.q();
+            expirationDate.q();
+            keyIndex.q();
+            modulus.q();
+            exponent.q();
+            rid.q();
+            fallbackAllowed = false;
         }
-        public string GetRemark()
+        public string GetChecksum()
         {
-            return remark.S();
+            return checksum.S();
         }
-        public void SetRemark(string value)
+        public void SetChecksum(string value)
         {
-            remark.g(value);
+            checksum.g(value);
         }
-        public string GetHeader()
+        public string GetExpirationDate()
         {
-            return header.S();
+            return expirationDate.S();
         }
-        public void SetHeader(string value)
+        public void SetExpirationDate(string value)
         {
-            header.g(value);
+            expirationDate.g(value);
         }
-        public string GetSuffix()
+        public string GetRid()
         {
-            return suffix.S();
+            return rid.S();
         }
-        public void SetSuffix(string value)
+        public void SetRid(string value)
         {
-            suffix.g(value);
+            rid.g(value);
         }
-        public string GetTag()
+        public string GetKeyIndex()
         {
-            return tag.S();
+            return keyIndex.S();
         }
-        public void SetTag(string value)
+        public void SetKeyIndex(string value)
         {
-            tag.g(value);
+            keyIndex.g(value);
         }
-        public bool GetIsLocked()
+        public bool IsFallbackAllowed()
         {
-            return isLocked;
+            return fallbackAllowed;
         }
-        public void SetIsLocked(bool value)
+        public void SetFallbackAllowed(bool value)
         {
-            isLocked = value;
+            fallbackAllowed = value;
         }
-        public string GetFooter()
+        public string GetExponent()
         {
-            return footer.S();
+            return exponent.S();
         }
-        public void SetFooter(string value)
+        public void SetExponent(string value)
         {
-            footer.g(value);
+            exponent.g(value);
         }
-        public string GetPrefix()
+        public string GetModulus()
         {
-            return prefix.S();
+            return modulus.S();
         }
-        public void SetPrefix(string value)
+        public void SetModulus(string value)
         {
-            prefix.g(value);
+            modulus.g(value);
         }
     }
 }

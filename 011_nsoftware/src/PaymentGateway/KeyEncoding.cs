@@ -28,6 +28,16 @@ namespace PaymentGateway {
 			return text.Substring(start, end - start);
 		}
 
+		/// <summary>The bytes of <paramref name="text"/> in <paramref name="charset"/>.</summary>
+		public static byte[] I(string text, string charset) {
+			return Encoding.GetEncoding(charset).GetBytes(text ?? "");
+		}
+
+		/// <summary>A folder path as given, empty for null.</summary>
+		public static string k(string path) {
+			return path ?? "";
+		}
+
 		/// <summary>The text from <paramref name="start"/> on.</summary>
 		public static string m(string text, int start) {
 			return start >= text.Length ? "" : text.Substring(Math.Max(start, 0));

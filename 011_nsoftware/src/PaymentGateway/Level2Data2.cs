@@ -15,95 +15,95 @@ namespace PaymentGateway
             return MemberwiseClone();
         }
 
-        private TextBuffer primary = new TextBuffer();
-        private TextBuffer secondary = new TextBuffer();
-        private TextBuffer tertiary = new TextBuffer();
-        private TextBuffer quaternary = new TextBuffer();
-        private TextBuffer quinary = new TextBuffer();
-        private bool enabled;
+        private TextBuffer amexChargeDescriptor = new TextBuffer();
+        private TextBuffer amexRequesterName = new TextBuffer();
+        private TextBuffer amexShippedToZip = new TextBuffer();
+        private TextBuffer purchaseOrderNumber = new TextBuffer();
+        private TextBuffer taxAmount = new TextBuffer();
+        private bool taxExempt;
 
         public Level2Data2()
         {
-            // Every new record starts in the same state that Reset leaves behind, with enabled
+            // Every new record starts in the same state that Reset leaves behind, with taxExempt
             // false.
             this.Reset();
         }
 
-        public string GetPrimary()
+        public string GetAmexChargeDescriptor()
         {
-            return this.primary.S();
+            return this.amexChargeDescriptor.S();
         }
 
-        public string GetSecondary()
+        public string GetAmexRequesterName()
         {
-            return secondary.S();
+            return amexRequesterName.S();
         }
 
-        public string GetTertiary()
+        public string GetAmexShippedToZip()
         {
-            return tertiary.S();
+            return amexShippedToZip.S();
         }
 
-        public string GetQuaternary()
+        public string GetPurchaseOrderNumber()
         {
-            return quaternary.S();
+            return purchaseOrderNumber.S();
         }
 
-        public string GetQuinary()
+        public string GetTaxAmount()
         {
-            return quinary.S();
+            return taxAmount.S();
         }
 
-        public bool IsEnabled()
+        public bool IsTaxExempt()
         {
-            return enabled;
+            return taxExempt;
         }
 
-        public int PrimaryIndexOf(string value)
+        public int SetAmexChargeDescriptor(string value)
         {
-            return this.primary.g(value);
+            return this.amexChargeDescriptor.g(value);
         }
 
-        public int SecondaryIndexOf(string value)
+        public int SetAmexRequesterName(string value)
         {
-            return secondary.g(value);
+            return amexRequesterName.g(value);
         }
 
-        public int TertiaryIndexOf(string value)
+        public int SetAmexShippedToZip(string value)
         {
-            return tertiary.g(value);
+            return amexShippedToZip.g(value);
         }
 
-        public int QuaternaryIndexOf(string value)
+        public int SetPurchaseOrderNumber(string value)
         {
-            return quaternary.g(value);
+            return purchaseOrderNumber.g(value);
         }
 
-        public int QuinaryIndexOf(string value)
+        public int SetTaxAmount(string value)
         {
-            return quinary.g(value);
+            return taxAmount.g(value);
         }
 
         /// <summary>
         /// Always returns 0.
         /// </summary>
-        public int SetEnabled(bool value)
+        public int SetTaxExempt(bool value)
         {
-            enabled = value;
+            taxExempt = value;
             return 0;
         }
 
         /// <summary>
-        /// Clears all five buffers before disabling; always returns 0.
+        /// Clears all five buffers and the tax exemption; always returns 0.
         /// </summary>
         public int Reset()
         {
-            this.primary.q();
-            secondary.q();
-            tertiary.q();
-            quaternary.q();
-            quinary.q();
-            enabled = false;
+            this.amexChargeDescriptor.q();
+            amexRequesterName.q();
+            amexShippedToZip.q();
+            purchaseOrderNumber.q();
+            taxAmount.q();
+            taxExempt = false;
             return 0;
         }
     }

@@ -317,7 +317,7 @@ namespace PaymentGateway
 				throw new EngineException(592, "Aggregate does not contain Level 3 data.");
 			}
 			XmlFieldReader fields = new XmlFieldReader();
-			this.SetCardType(this.S(fields.B(reader, "/FDMSModuleAggregate/Level3Addendum/CardType")));
+			this.SetCardType(this.W(fields.B(reader, "/FDMSModuleAggregate/Level3Addendum/CardType")));
 			this.SetMerchantTaxId(fields.B(reader, "/FDMSModuleAggregate/Level3Addendum/MerchantTaxId"));
 			reader.bN("/FDMSModuleAggregate/Level3Addendum/LineItems");
 			int count = reader.kk();
@@ -326,7 +326,7 @@ namespace PaymentGateway
 				this.Allocate(count);
 			for (int index = 0; index < count; index++)
 			{
-				this.quantities[index] = this.S(fields.v(reader, "/FDMSModuleAggregate/Level3Addendum/LineItems/[%i]/ItemQuantity", index));
+				this.quantities[index] = this.W(fields.v(reader, "/FDMSModuleAggregate/Level3Addendum/LineItems/[%i]/ItemQuantity", index));
 				this.taxIncluded[index] = fields.v(reader, "/FDMSModuleAggregate/Level3Addendum/LineItems/[%i]/ItemTaxIncluded", index).Equals("True");
 				this.otherTaxes.l(fields.v(reader, "/FDMSModuleAggregate/Level3Addendum/LineItems/[%i]/ItemOtherTax", index));
 				this.nationalTaxes.l(fields.v(reader, "/FDMSModuleAggregate/Level3Addendum/LineItems/[%i]/ItemNationalTax", index));
@@ -413,7 +413,7 @@ namespace PaymentGateway
 					this.b(record, "06", "0", 1, true);
 					this.b(record, "08", this.GetUnits(index), 3, true);
 					this.Q(record, "09", this.GetUnitCost(index), 12, false);
-					this.b(record, "10", this.h(this.GetUnitCost(0)) == 0 ? "" : "2", 1, false);
+					this.b(record, "10", this.W(this.GetUnitCost(0)) == 0 ? "" : "2", 1, false);
 					isCredit = false;
 					amount.h(this.GetTotal(index));
 					amount.r();
@@ -424,7 +424,7 @@ namespace PaymentGateway
 						amount.or(1);
 					}
 					this.Q(record, "11", amount.c(), 12, true);
-					condition = this.S(this.GetDiscountAmount(index)) <= 0;
+					condition = this.W(this.GetDiscountAmount(index)) <= 0;
 					if (!condition)
 					{
 						this.Q(record, "12", "Y", 1, false);
@@ -459,7 +459,7 @@ namespace PaymentGateway
 						record.r("PCT");
 						FieldWriter.O(record, sequence, 4);
 						this.Q(record, "03", this.GetNationalTax(index), 12, false);
-						this.f(record, "04", this.h(this.GetNationalTax(index)) > 0 ? '1' : '0');
+						this.f(record, "04", this.W(this.GetNationalTax(index)) > 0 ? '1' : '0');
 						this.b(record, "05", this.MerchantTaxId(), 20, false);
 						this.Q(record, "07", this.GetOtherTax(index), 12, false);
 						this.E(record);
@@ -553,7 +553,7 @@ namespace PaymentGateway
 			this.ReceiveBuffer.y();
 			this.Interrupted = false;
 			this.SetPlatform(2);
-			this.MerchantNumber.q();
+			base.MerchantNumber.q();
 			this.terminalId.q();
 			this.merchantNumber.q();
 			this.TransArmor.c();
@@ -587,7 +587,7 @@ namespace PaymentGateway
 				{
 					condition = !setting.y();
 					if (!condition)
-						return this.L.c();
+						return this.Request.c();
 				}
 				else
 				{
@@ -849,12 +849,12 @@ namespace PaymentGateway
 		public int FinishReceive()
 		{
 			int result = 0;
-			int start = base.Response.Kh(2);
+			int start = base.Response.Kf(2);
 			if (start == -1)
 				start = 0;
 			base.Response.or(start);
 			this.ReadResponse();
-			this.KV(base.Response.c());
+			this.OnTransactionResult(base.Response.c());
 			return result;
 		}
 		public int ExpectControl(String response, byte expected)
@@ -888,7 +888,7 @@ namespace PaymentGateway
 		}
 		public virtual int ValidateRequired()
 		{
-			bool condition = !(this.MerchantNumber.v() == 0);
+			bool condition = !(base.MerchantNumber.v() == 0);
 			if (!condition)
 				throw new EngineException(593, "You must specify a MerchantNumber (MID).");
 			condition = !(this.terminalId.v() == 0);
@@ -969,7 +969,7 @@ namespace PaymentGateway
 		private int SubmitKeyUpdate(String data, int length)
 		{
 			int result = 0;
-			bool condition = !this.MerchantNumber.c("");
+			bool condition = !base.MerchantNumber.c("");
 			if (!condition)
 				throw new EngineException(593, "You must specify a MerchantNumber (MID).");
 			condition = !this.terminalId.c("");

@@ -5,26 +5,26 @@ namespace PaymentGateway
 	internal class LineItem : System.ICloneable
 	{
 		/// <summary>
-		/// Shallow copy: priority and enabled are copied by value, but each buffer field in the
+		/// Shallow copy: quantity and taxIncluded are copied by value, but each buffer field in the
 		/// copy refers to the same object as in the source.
 		/// </summary>
 		public object Clone()
 		{
 			return this.MemberwiseClone();
 		}
-		private TextBuffer name = new TextBuffer();
-		private TextBuffer title = new TextBuffer();
-		private TextBuffer owner = new TextBuffer();
-		private TextBuffer location = new TextBuffer();
-		private TextBuffer tag = new TextBuffer();
-		private TextBuffer label = new TextBuffer();
-		private TextBuffer comment = new TextBuffer();
-		private TextBuffer category = new TextBuffer();
-		private TextBuffer version = new TextBuffer();
-		private TextBuffer mode = new TextBuffer();
-		private TextBuffer note = new TextBuffer();
-		private int priority;
-		private bool enabled;
+		private TextBuffer commodityCode = new TextBuffer();
+		private TextBuffer description = new TextBuffer();
+		private TextBuffer discountAmount = new TextBuffer();
+		private TextBuffer discountRate = new TextBuffer();
+		private TextBuffer productCode = new TextBuffer();
+		private TextBuffer taxAmount = new TextBuffer();
+		private TextBuffer taxRate = new TextBuffer();
+		private TextBuffer taxType = new TextBuffer();
+		private TextBuffer total = new TextBuffer();
+		private TextBuffer unitCost = new TextBuffer();
+		private TextBuffer units = new TextBuffer();
+		private int quantity;
+		private bool taxIncluded;
 
 		/// <summary>
 		/// Calls Reset so a new entry starts from the same defaults as a reset one.
@@ -34,160 +34,160 @@ namespace PaymentGateway
 			Reset();
 		}
 
-		public string GetName()
+		public string GetCommodityCode()
 		{
-			return name.S();
+			return commodityCode.S();
 		}
 
-		public string GetTitle()
+		public string GetDescription()
 		{
-			return title.S();
+			return description.S();
 		}
 
-		public string GetOwner()
+		public string GetDiscountAmount()
 		{
-			return owner.S();
+			return discountAmount.S();
 		}
 
-		public string GetLocation()
+		public string GetDiscountRate()
 		{
-			return location.S();
+			return discountRate.S();
 		}
 
-		public string GetTag()
+		public string GetProductCode()
 		{
-			return tag.S();
+			return productCode.S();
 		}
 
-		public int GetPriority()
+		public int GetQuantity()
 		{
-			return priority;
+			return quantity;
 		}
 
-		public string GetLabel()
+		public string GetTaxAmount()
 		{
-			return label.S();
+			return taxAmount.S();
 		}
 
-		public bool IsEnabled()
+		public bool IsTaxIncluded()
 		{
-			return enabled;
+			return taxIncluded;
 		}
 
-		public string GetComment()
+		public string GetTaxRate()
 		{
-			return comment.S();
+			return taxRate.S();
 		}
 
-		public string GetCategory()
+		public string GetTaxType()
 		{
-			return category.S();
+			return taxType.S();
 		}
 
-		public string GetVersion()
+		public string GetTotal()
 		{
-			return version.S();
+			return total.S();
 		}
 
-		public string GetMode()
+		public string GetUnitCost()
 		{
-			return mode.S();
+			return unitCost.S();
 		}
 
-		public string GetNote()
+		public string GetUnits()
 		{
-			return note.S();
+			return units.S();
 		}
 
-		public int SetName(string b)
+		public int SetCommodityCode(string b)
 		{
-			return name.g(b);
+			return commodityCode.g(b);
 		}
 
-		public int SetTitle(string b)
+		public int SetDescription(string b)
 		{
-			return title.g(b);
+			return description.g(b);
 		}
 
-		public int SetOwner(string b)
+		public int SetDiscountAmount(string b)
 		{
-			return owner.g(b);
+			return discountAmount.g(b);
 		}
 
-		public int SetLocation(string b)
+		public int SetDiscountRate(string b)
 		{
-			return location.g(b);
+			return discountRate.g(b);
 		}
 
-		public int SetTag(string b)
+		public int SetProductCode(string b)
 		{
-			return tag.g(b);
+			return productCode.g(b);
 		}
 
 		/// <summary>
 		/// Accepts any int without a range check and always returns 0.
 		/// </summary>
-		public int SetPriority(int b)
+		public int SetQuantity(int b)
 		{
-			priority = b;
+			quantity = b;
 			return 0;
 		}
 
-		public int SetLabel(string b)
+		public int SetTaxAmount(string b)
 		{
-			return label.g(b);
+			return taxAmount.g(b);
 		}
 
-		public int SetEnabled(bool b)
+		public int SetTaxIncluded(bool b)
 		{
-			enabled = b;
+			taxIncluded = b;
 			return 0;
 		}
 
-		public int SetComment(string b)
+		public int SetTaxRate(string b)
 		{
-			return comment.g(b);
+			return taxRate.g(b);
 		}
 
-		public int SetCategory(string b)
+		public int SetTaxType(string b)
 		{
-			return category.g(b);
+			return taxType.g(b);
 		}
 
-		public int SetVersion(string b)
+		public int SetTotal(string b)
 		{
-			return version.g(b);
+			return total.g(b);
 		}
 
-		public int SetMode(string b)
+		public int SetUnitCost(string b)
 		{
-			return mode.g(b);
+			return unitCost.g(b);
 		}
 
-		public int SetNote(string b)
+		public int SetUnits(string b)
 		{
-			return note.g(b);
+			return units.g(b);
 		}
 
 		/// <summary>
-		/// Clears every field to empty text, priority 0 and disabled; the setters' results are
+		/// Clears every field to empty text, quantity 0 and tax not included; the setters' results are
 		/// ignored, so this always returns 0.
 		/// </summary>
 		public int Reset()
 		{
-			SetName("");
-			SetTitle("");
-			SetOwner("");
-			SetLocation("");
-			SetTag("");
-			SetPriority(0);
-			SetLabel("");
-			SetEnabled(false);
-			SetComment("");
-			SetCategory("");
-			SetVersion("");
-			SetMode("");
-			SetNote("");
+			SetCommodityCode("");
+			SetDescription("");
+			SetDiscountAmount("");
+			SetDiscountRate("");
+			SetProductCode("");
+			SetQuantity(0);
+			SetTaxAmount("");
+			SetTaxIncluded(false);
+			SetTaxRate("");
+			SetTaxType("");
+			SetTotal("");
+			SetUnitCost("");
+			SetUnits("");
 			return 0;
 		}
 	}

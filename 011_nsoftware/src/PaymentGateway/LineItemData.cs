@@ -54,20 +54,20 @@ namespace PaymentGateway {
 						continue;
 					}
 
-					level3Data.SetTaxIncluded(i, io_lineItem.D());
-					level3Data.SetOtherTax(i, io_lineItem.Z());
-					level3Data.SetNationalTax(i, io_lineItem.Ri());
-					level3Data.SetCommodityCode(i, io_lineItem.u());
-					level3Data.SetDescription(i, io_lineItem.N());
-					level3Data.SetProductCode(i, io_lineItem.W());
-					level3Data.SetQuantity(i, io_lineItem.t());
-					level3Data.SetUnits(i, io_lineItem.h());
-					level3Data.SetUnitCost(i, io_lineItem.f());
-					level3Data.SetTotal(i, io_lineItem.O());
-					level3Data.SetDiscountAmount(i, io_lineItem.g());
-					level3Data.SetTaxAmount(i, io_lineItem.J());
-					level3Data.SetTaxRate(i, io_lineItem.E());
-					level3Data.SetTaxType(i, io_lineItem.p());
+					level3Data.SetTaxIncluded(i, io_lineItem.IsTaxIncluded());
+					level3Data.SetOtherTax(i, io_lineItem.GetOtherTax());
+					level3Data.SetNationalTax(i, io_lineItem.GetNationalTax());
+					level3Data.SetCommodityCode(i, io_lineItem.GetCommodityCode());
+					level3Data.SetDescription(i, io_lineItem.GetDescription());
+					level3Data.SetProductCode(i, io_lineItem.GetProductCode());
+					level3Data.SetQuantity(i, io_lineItem.GetQuantity());
+					level3Data.SetUnits(i, io_lineItem.GetUnits());
+					level3Data.SetUnitCost(i, io_lineItem.GetUnitCost());
+					level3Data.SetTotal(i, io_lineItem.GetTotal());
+					level3Data.SetDiscountAmount(i, io_lineItem.GetDiscountAmount());
+					level3Data.SetTaxAmount(i, io_lineItem.GetTaxAmount());
+					level3Data.SetTaxRate(i, io_lineItem.GetTaxRate());
+					level3Data.SetTaxType(i, io_lineItem.GetTaxType());
 				}
 			}
 

@@ -136,7 +136,7 @@ namespace PaymentGateway
         {
             this.LogMessage("Beginning Service Discovery.");
             this.serviceUrls.c();
-            this.O();
+            this.N();
             this.rv("");
             this.LogMessage("Checking url.");
             TextBuffer target = new TextBuffer();
@@ -372,7 +372,7 @@ namespace PaymentGateway
                                 value = new TextBuffer();
                                 value.g(this.LC());
                                 value.t(IEngineAccess.C);
-                                value.f(this.Ls());
+                                value.f(this.GetResponseHeaders());
                                 value.t(IEngineAccess.C);
                                 value.t(this.Lt());
                                 return value.S();

@@ -5,26 +5,26 @@ namespace PaymentGateway
     /// </summary>
     internal sealed class NativeBatchDetails : System.ICloneable
     {
-        internal int Status = 0;
-        internal string Key;
-        internal string Value;
-        internal string Detail;
-        internal string Extra;
+        internal int SequenceNumber = 0;
+        internal string CardType;
+        internal string TransType;
+        internal string ApprovalCode;
+        internal string TransAmount;
         public NativeBatchDetails()
         {
         }
         public NativeBatchDetails(string status, string key, string value, string detail, string extra)
         {
-            // Status is parsed first. If it is null, not an integer, or outside the Int32 range,
-            // the exception is swallowed. The object then keeps Status 0, and Key, Value, Detail
-            // and Extra all stay null.
+            // SequenceNumber is parsed first. If it is null, not an integer, or outside the Int32 range,
+            // the exception is swallowed. The object then keeps SequenceNumber 0, and CardType, TransType, ApprovalCode
+            // and TransAmount all stay null.
             try
             {
-                Status = System.Int32.Parse(status);
-                Key = key;
-                Value = value;
-                Detail = detail;
-                Extra = extra;
+                SequenceNumber = System.Int32.Parse(status);
+                CardType = key;
+                TransType = value;
+                ApprovalCode = detail;
+                TransAmount = extra;
             }
             catch (System.Exception)
             {
@@ -34,25 +34,25 @@ namespace PaymentGateway
         {
             return MemberwiseClone();
         }
-        public int GetStatus()
+        public int GetSequenceNumber()
         {
-            return Status;
+            return SequenceNumber;
         }
-        public string GetKey()
+        public string GetCardType()
         {
-            return Key;
+            return CardType;
         }
-        public string GetValue()
+        public string GetTransType()
         {
-            return Value;
+            return TransType;
         }
-        public string GetDetail()
+        public string GetApprovalCode()
         {
-            return Detail;
+            return ApprovalCode;
         }
-        public string GetExtra()
+        public string GetTransAmount()
         {
-            return Extra;
+            return TransAmount;
         }
     }
 }

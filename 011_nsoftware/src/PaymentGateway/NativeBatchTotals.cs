@@ -26,15 +26,15 @@ namespace PaymentGateway
         {
             return MemberwiseClone();
         }
-        public string GetLabel()
+        public string GetCardType()
         {
             return Label;
         }
-        public int GetCount()
+        public int GetTransCount()
         {
             return Count;
         }
-        public string GetMessage()
+        public string GetNetAmount()
         {
             return Message;
         }

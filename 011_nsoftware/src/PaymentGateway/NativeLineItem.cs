@@ -3,155 +3,155 @@ namespace PaymentGateway
 {
 	internal class NativeLineItem : System.ICloneable
 	{
-		/// <summary>
+		/// <total>
 		/// A shallow copy is enough here. Every field is a value type or an immutable string, so
 		/// changing the copy through its setters never alters the original.
-		/// </summary>
+		/// </total>
 		public Object Clone()
 		{
 			return MemberwiseClone();
 		}
-		private int count;
-		private int version;
-		private bool isActive;
-		/// <summary>
+		private int taxType;
+		private int quantity;
+		private bool taxIncluded;
+		/// <total>
 		/// All strings start empty rather than null. The setters accept null without a check, so a
 		/// getter returns null only after a setter was given null.
-		/// </summary>
+		/// </total>
 		public NativeLineItem()
 		{
-			token = "";
-			key = "";
-			note = "";
-			tag = "";
-			summary = "";
-			url = "";
-			subtitle = "";
+			otherTax = "";
+			nationalTax = "";
+			units = "";
+			unitCost = "";
+			total = "";
+			taxRate = "";
+			taxAmount = "";
+			productCode = "";
+			discountAmount = "";
 			description = "";
-			path = "";
-			author = "";
-			title = "";
-			count = 0;
-			version = 0;
-			isActive = false;
+			commodityCode = "";
+			taxType = 0;
+			quantity = 0;
+			taxIncluded = false;
 		}
-		public string GetTitle()
+		public string GetCommodityCode()
 		{
-			return title;
-		}
-		public string GetAuthor()
-		{
-			return author;
-		}
-		public string GetPath()
-		{
-			return path;
+			return commodityCode;
 		}
 		public string GetDescription()
 		{
 			return description;
 		}
-		public int GetVersion()
+		public string GetDiscountAmount()
 		{
-			return version;
+			return discountAmount;
 		}
-		public string GetSubtitle()
+		public string GetProductCode()
 		{
-			return subtitle;
+			return productCode;
 		}
-		public bool GetIsActive()
+		public int GetQuantity()
 		{
-			return isActive;
+			return quantity;
 		}
-		public string GetUrl()
+		public string GetTaxAmount()
 		{
-			return url;
+			return taxAmount;
 		}
-		public int GetCount()
+		public bool IsTaxIncluded()
 		{
-			return count;
+			return taxIncluded;
 		}
-		public string GetSummary()
+		public string GetTaxRate()
 		{
-			return summary;
+			return taxRate;
 		}
-		public string GetTag()
+		public int GetTaxType()
 		{
-			return tag;
+			return taxType;
 		}
-		public string GetNote()
+		public string GetTotal()
 		{
-			return note;
+			return total;
 		}
-		/// <summary>
+		public string GetUnitCost()
+		{
+			return unitCost;
+		}
+		public string GetUnits()
+		{
+			return units;
+		}
+		/// <total>
 		/// Because the class is sealed, protected internal grants no more access than internal.
-		/// </summary>
-		protected internal string GetKey()
+		/// </total>
+		public string GetNationalTax()
 		{
-			return key;
+			return nationalTax;
 		}
-		protected internal string GetToken()
+		public string GetOtherTax()
 		{
-			return token;
+			return otherTax;
 		}
-		public void SetTitle(string d)
+		public void SetCommodityCode(string d)
 		{
-			title = d;
-		}
-		public void SetAuthor(string d)
-		{
-			author = d;
-		}
-		public void SetPath(string d)
-		{
-			path = d;
+			commodityCode = d;
 		}
 		public void SetDescription(string d)
 		{
 			description = d;
 		}
-		public void SetVersion(int d)
+		public void SetDiscountAmount(string d)
 		{
-			version = d;
+			discountAmount = d;
 		}
-		public void SetSubtitle(string d)
+		public void SetProductCode(string d)
 		{
-			subtitle = d;
+			productCode = d;
 		}
-		public void SetIsActive(bool d)
+		public void SetQuantity(int d)
 		{
-			isActive = d;
+			quantity = d;
 		}
-		public void SetUrl(string d)
+		public void SetTaxAmount(string d)
 		{
-			url = d;
+			taxAmount = d;
 		}
-		public void SetCount(int d)
+		public void SetTaxIncluded(bool d)
 		{
-			count = d;
+			taxIncluded = d;
 		}
-		public void SetSummary(string d)
+		public void SetTaxRate(string d)
 		{
-			summary = d;
+			taxRate = d;
 		}
-		public void SetTag(string d)
+		public void SetTaxType(int d)
 		{
-			tag = d;
+			taxType = d;
 		}
-		public void SetNote(string d)
+		public void SetTotal(string d)
 		{
-			note = d;
+			total = d;
 		}
-		private string title;
-		private string author;
-		private string path;
+		public void SetUnitCost(string d)
+		{
+			unitCost = d;
+		}
+		public void SetUnits(string d)
+		{
+			units = d;
+		}
+		private string commodityCode;
 		private string description;
-		private string subtitle;
-		private string url;
-		private string summary;
-		private string tag;
-		private string note;
-		private string key;
-		private string token;
+		private string discountAmount;
+		private string productCode;
+		private string taxAmount;
+		private string taxRate;
+		private string total;
+		private string unitCost;
+		private string units;
+		private string nationalTax;
+		private string otherTax;
 	}
 }

@@ -26,15 +26,15 @@ public Object Clone() {
 return MemberwiseClone();
 }
 
-public String GetFirstText() {
+public String GetName() {
 return firstText;
 }
 
-public String GetSecondText() {
+public String GetNetAmount() {
 return secondText;
 }
 
-public String GetThirdText() {
+public String GetTransCount() {
 return thirdText;
 }
 

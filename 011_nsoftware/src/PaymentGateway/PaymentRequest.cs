@@ -436,9 +436,9 @@ namespace PaymentGateway
 			    response.SetMessage((this.ResponseMessage()));
 			    response.SetAuthorizedAmount((this.AuthorizedAmount()));
 			    response.SetAuthCode((this.ResponseAuthCode()));
-			    response.c((this.ReturnedMessageA()));
-			    response.h((this.ReturnedMessageC()));
-			    response.t((this.ReturnedMessageB()));
+			    response.SetBalance((this.ReturnedMessageA()));
+			    response.SetPreviousBalance((this.ReturnedMessageC()));
+			    response.SetCashOut((this.ReturnedMessageB()));
 		    }
 
 		    public GiftCardResponseBase GetRequest()

@@ -152,7 +152,7 @@ namespace PaymentGateway
 		{
 			DebugNoPost = false;
 			settlementMode = 0;
-			this.rz("1.0");
+			this.SetVersion("1.0");
 		}
 
 		public override void OnError(int statusCode, String description)
@@ -1156,7 +1156,7 @@ namespace PaymentGateway
 					tempStr = new TextBuffer();
 					tempStr.g(LC());
 					tempStr.t(IEngineAccess.C);
-					tempStr.f(Ls());
+					tempStr.f(GetResponseHeaders());
 					tempStr.t(IEngineAccess.C);
 					tempStr.t(Lt());
 					return tempStr.S();
@@ -1668,7 +1668,7 @@ namespace PaymentGateway
 				osRequest.SetCardNumber(Card.AccountNumber());
 				break;
 			}
-			osRequest.Hp(Card.EntryDataSource());
+			osRequest.SetEntryDataSource(Card.EntryDataSource());
 			osRequest.SetLevel2Data(Level2Info);
 			osRequest.SetHotelInfo(HotelProperty);
 			osRequest.SetDeviceId(GetDeviceId());
@@ -1730,7 +1730,7 @@ namespace PaymentGateway
 		{
 			ValidateRequiredFields();
 			BuildAuthHeader(true, false);
-			this.rz("1.0");
+			this.SetVersion("1.0");
 			if (IsOffline) originalTransactionType = TransactionType();
 			requestPayload.KZ(er);
 			if (DebugNoPost) return 0;
@@ -1757,7 +1757,7 @@ namespace PaymentGateway
 						// wrapped as it is.
 						if (DecodedResponse().Length > 0)
 						{
-							throw new EngineException(e.GetCode(), e.GetDescription() + " - " + DecodedResponse() + "\n\nResponse Headers:\n" + Ls());
+							throw new EngineException(e.GetCode(), e.GetDescription() + " - " + DecodedResponse() + "\n\nResponse Headers:\n" + GetResponseHeaders());
 						}
 						else
 						{
@@ -1784,7 +1784,7 @@ namespace PaymentGateway
 		protected internal int BuildAuthHeader(bool ir, bool ixr)
 		{
 			int it = 0;
-			O();
+			N();
 
 			RecordWriter2 ih = new RecordWriter2();
 			// A stateless request always clears the header-record flag. Both are sent as "true" or
@@ -2076,7 +2076,7 @@ namespace PaymentGateway
 		public int WriteLevel2Data(RecordWriter2 er)
 		{
 			if (IsOffline) return 0;
-			if ((Level2Info != null) && (Level2Info.E()))
+			if ((Level2Info != null) && (Level2Info.HasData()))
 			{
 				if (HasDebitCard()) throw new EngineException(593, "You cannot send Level2 Data with Debit Card transactions.");
 				if (IndustryType() == 3 || IndustryType() == 4)
@@ -2086,7 +2086,7 @@ namespace PaymentGateway
 					ReportError(599, "Warning: There is no interchange benefit to sending Level2 data for Hotel or Restaurant transactions. Level2 data ignored.");
 					return 0;
 				}
-				Level2Info.p(er);
+				Level2Info.WriteFixedWidthRecord(er);
 			}
 			er.Z(28);
 			return 0;

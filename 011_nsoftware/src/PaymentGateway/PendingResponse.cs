@@ -4,11 +4,11 @@ namespace PaymentGateway
 {
 	internal sealed class PendingResponse : ICloneable
 	{
-		internal int Count;
+		internal int TransactionNumber;
 
-		internal long Total;
+		internal long Deadline;
 
-		public TextBuffer Store = new TextBuffer();
+		public TextBuffer Aggregate = new TextBuffer();
 
 		internal PendingResponse()
 		{
@@ -20,49 +20,54 @@ namespace PaymentGateway
 		/// </summary>
 		internal int Reset()
 		{
-			Count = 0;
-			Total = 0L;
-			Store.q();
+			TransactionNumber = 0;
+			Deadline = 0L;
+			Aggregate.q();
 			return 0;
 		}
 
-		public string ReadText()
+		public string GetAggregate()
 		{
-			return Store.S();
+			return Aggregate.S();
 		}
 
 		public int FindIndex(string name)
 		{
-			return Store.b(name);
+			return Aggregate.b(name);
 		}
 
-		public int GetCount()
+		public int GetTransactionNumber()
 		{
-			return Count;
+			return TransactionNumber;
 		}
 
-		public int SetCount(int count)
+		public int SetTransactionNumber(int count)
 		{
 			int result = 0;
-			Count = count;
+			TransactionNumber = count;
 			return result;
 		}
 
-		public long GetTotal()
+		public long GetDeadline()
 		{
-			return Total;
+			return Deadline;
 		}
 
-		public int SetTotal(long total)
+		public int SetDeadline(long total)
 		{
 			int result = 0;
-			Total = total;
+			Deadline = total;
 			return result;
+		}
+
+		public int SetAggregate(string value)
+		{
+			return Aggregate.g(value);
 		}
 
 		public object Clone()
 		{
-			// A shallow copy, so the clone shares this Store with the original; clearing either
+			// A shallow copy, so the clone shares this Aggregate with the original; clearing either
 			// one clears both.
 			return MemberwiseClone();
 		}

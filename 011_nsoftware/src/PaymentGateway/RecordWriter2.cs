@@ -35,6 +35,10 @@ namespace PaymentGateway {
 			return r(text);
 		}
 
+		public int h(TextBuffer text) {
+			return h(text.S());
+		}
+
 		/// <summary>Replaces the record with at most the first <paramref name="count"/> characters of <paramref name="text"/>.</summary>
 		public int E(string text, int count) {
 			if (text == null) text = "";
@@ -112,6 +116,10 @@ namespace PaymentGateway {
 		/// <summary>A field of <paramref name="width"/> characters: a '0' pad right-justifies, any other pad left-justifies.</summary>
 		public int N(string text, int width, char pad) {
 			return r(Fit(text, width, pad, pad == '0'));
+		}
+
+		public int N(int value, int width, char pad) {
+			return N(value.ToString(), width, pad);
 		}
 
 		/// <summary>A left-justified field of <paramref name="width"/> characters.</summary>

@@ -1,168 +1,168 @@
 using PaymentGateway;
 namespace PaymentGateway {
     /// <summary>
-    /// One response record of thirteen TextBuffer values plus a version number and an enabled flag.
+    /// One FDMS response record: thirteen TextBuffer values plus the commercial card type and the capture flag.
     /// The constructor resets it before any caller can use it.
     /// </summary>
     internal class ResponseData3 : System.ICloneable {
         public object Clone() {
-            // MemberwiseClone copies field by field. The copy gets its own version and enabled,
+            // MemberwiseClone copies field by field. The copy gets its own commercialCard and captureFlag,
             // but it shares the same thirteen TextBuffer objects, so a value written through
             // either record shows in both.
             return this.MemberwiseClone();
         }
-        private int version;
-        private bool enabled;
+        private int commercialCard;
+        private bool captureFlag;
         /// <summary>
         /// Field initializers run before the constructor body, so every buffer exists by the time
         /// ResetAll calls q on it.
         /// </summary>
-        private TextBuffer firstValue = new TextBuffer();
-        private TextBuffer secondValue = new TextBuffer();
-        private TextBuffer thirdValue = new TextBuffer();
-        private TextBuffer fourthValue = new TextBuffer();
-        private TextBuffer fifthValue = new TextBuffer();
-        private TextBuffer sixthValue = new TextBuffer();
-        private TextBuffer seventhValue = new TextBuffer();
-        private TextBuffer eighthValue = new TextBuffer();
-        private TextBuffer ninthValue = new TextBuffer();
-        private TextBuffer tenthValue = new TextBuffer();
-        private TextBuffer eleventhValue = new TextBuffer();
-        private TextBuffer twelfthValue = new TextBuffer();
-        private TextBuffer thirteenthValue = new TextBuffer();
+        private TextBuffer approvalCode = new TextBuffer();
+        private TextBuffer authorizedAmount = new TextBuffer();
+        private TextBuffer avsResult = new TextBuffer();
+        private TextBuffer cvvResult = new TextBuffer();
+        private TextBuffer datawireReturnCode = new TextBuffer();
+        private TextBuffer datawireStatus = new TextBuffer();
+        private TextBuffer returnedAci = new TextBuffer();
+        private TextBuffer transactionDate = new TextBuffer();
+        private TextBuffer transactionId = new TextBuffer();
+        private TextBuffer validationCode = new TextBuffer();
+        private TextBuffer balance = new TextBuffer();
+        private TextBuffer balanceCurrency = new TextBuffer();
+        private TextBuffer cardLevelResult = new TextBuffer();
         public ResponseData3() {
             // ResetAll is virtual, so an override in a subclass runs here before that subclass's
             // constructor body has run.
             this.ResetAll();
         }
-        public string GetFirstValue() {
-            return this.firstValue.S();
+        public string GetApprovalCode() {
+            return this.approvalCode.S();
         }
-        public string GetSecondValue() {
-            return this.secondValue.S();
+        public string GetAuthorizedAmount() {
+            return this.authorizedAmount.S();
         }
-        public string GetThirdValue() {
-            return this.thirdValue.S();
+        public string GetAvsResult() {
+            return this.avsResult.S();
         }
-        public bool IsEnabled() {
-            return this.enabled;
+        public bool GetCaptureFlag() {
+            return this.captureFlag;
         }
-        public int GetVersion() {
-            return this.version;
+        public int GetCommercialCard() {
+            return this.commercialCard;
         }
-        public string GetFourthValue() {
-            return this.fourthValue.S();
+        public string GetCvvResult() {
+            return this.cvvResult.S();
         }
-        public string GetFifthValue() {
-            return this.fifthValue.S();
+        public string GetDatawireReturnCode() {
+            return this.datawireReturnCode.S();
         }
-        public string GetSixthValue() {
-            return this.sixthValue.S();
+        public string GetDatawireStatus() {
+            return this.datawireStatus.S();
         }
-        public string GetSeventhValue() {
-            return this.seventhValue.S();
+        public string GetReturnedAci() {
+            return this.returnedAci.S();
         }
-        public string GetEighthValue() {
-            return this.eighthValue.S();
+        public string GetTransactionDate() {
+            return this.transactionDate.S();
         }
-        public string GetNinthValue() {
-            return this.ninthValue.S();
+        public string GetTransactionId() {
+            return this.transactionId.S();
         }
-        public string GetTenthValue() {
-            return this.tenthValue.S();
+        public string GetValidationCode() {
+            return this.validationCode.S();
         }
-        public string GetEleventhValue() {
-            return this.eleventhValue.S();
+        public string GetBalance() {
+            return this.balance.S();
         }
-        public string GetThirteenthValue() {
-            return this.thirteenthValue.S();
+        public string GetCardLevelResult() {
+            return this.cardLevelResult.S();
         }
-        protected internal int LookupFirst(System.String value) {
-            return this.firstValue.g(value);
+        protected internal int SetApprovalCode(System.String value) {
+            return this.approvalCode.g(value);
         }
-        protected internal int LookupSecond(System.String value) {
-            return this.secondValue.g(value);
+        protected internal int SetAuthorizedAmount(System.String value) {
+            return this.authorizedAmount.g(value);
         }
-        protected internal int LookupThird(System.String value) {
-            return this.thirdValue.g(value);
+        protected internal int SetAvsResult(System.String value) {
+            return this.avsResult.g(value);
         }
         /// <summary>
-        /// Always returns 0, as SetVersion and ResetAll do.
+        /// Always returns 0, as SetCommercialCard and ResetAll do.
         /// </summary>
-        protected internal int SetEnabled(System.Boolean value) {
-            enabled = value;
+        protected internal int SetCaptureFlag(System.Boolean value) {
+            captureFlag = value;
             return 0;
         }
-        protected internal int SetVersion(System.Int32 value) {
-            version = value;
+        protected internal int SetCommercialCard(System.Int32 value) {
+            commercialCard = value;
             return 0;
         }
-        protected internal int LookupFourth(System.String value) {
-            return this.fourthValue.g(value);
+        protected internal int SetCvvResult(System.String value) {
+            return this.cvvResult.g(value);
         }
-        protected internal int LookupFifth(System.String value) {
-            return this.fifthValue.g(value);
+        protected internal int SetDatawireReturnCode(System.String value) {
+            return this.datawireReturnCode.g(value);
         }
-        protected internal int LookupSixth(System.String value) {
-            return this.sixthValue.g(value);
+        protected internal int SetDatawireStatus(System.String value) {
+            return this.datawireStatus.g(value);
         }
-        protected internal int LookupSeventh(System.String value) {
-            return this.seventhValue.g(value);
+        protected internal int SetReturnedAci(System.String value) {
+            return this.returnedAci.g(value);
         }
-        protected internal int LookupEighth(System.String value) {
-            return this.eighthValue.g(value);
+        protected internal int SetTransactionDate(System.String value) {
+            return this.transactionDate.g(value);
         }
-        protected internal int LookupNinth(System.String value) {
-            return this.ninthValue.g(value);
+        protected internal int SetTransactionId(System.String value) {
+            return this.transactionId.g(value);
         }
-        protected internal int LookupTenth(System.String value) {
-            return this.tenthValue.g(value);
+        protected internal int SetValidationCode(System.String value) {
+            return this.validationCode.g(value);
         }
-        protected internal int LookupEleventh(System.String value) {
-            return this.eleventhValue.g(value);
+        protected internal int SetBalance(System.String value) {
+            return this.balance.g(value);
         }
-        protected internal int LookupTwelfth(System.String value) {
-            return this.twelfthValue.g(value);
+        protected internal int SetBalanceCurrency(System.String value) {
+            return this.balanceCurrency.g(value);
         }
-        protected internal int LookupThirteenth(System.String value) {
-            return this.thirteenthValue.g(value);
+        protected internal int SetCardLevelResult(System.String value) {
+            return this.cardLevelResult.g(value);
         }
         /// <summary>
-        /// Passes the result of v straight back. In this class only the first, eighth and ninth
-        /// values can be set with a length.
+        /// Passes the result of v straight back. In this class only the returned ACI, transaction id and
+        /// validation code can be set with a length.
         /// </summary>
-        protected internal int SetFirstValue(System.String value,
+        protected internal int SetReturnedAci(System.String value,
                                  System.Int32 length) {
-            return this.firstValue.v(value, length);
+            return this.returnedAci.v(value, length);
         }
-        protected internal int SetEighthValue(System.String value,
+        protected internal int SetTransactionId(System.String value,
                                  System.Int32 length) {
-            return this.eighthValue.v(value, length);
+            return this.transactionId.v(value, length);
         }
-        protected internal int SetNinthValue(System.String value,
+        protected internal int SetValidationCode(System.String value,
                                  System.Int32 length) {
-            return this.ninthValue.v(value, length);
+            return this.validationCode.v(value, length);
         }
         /// <summary>
-        /// Clears every buffer and puts version and enabled back to 0 and false, the same values an
+        /// Clears every buffer and puts commercialCard and captureFlag back to 0 and false, the same values an
         /// unset field holds.
         /// </summary>
         public virtual int ResetAll() {
-            this.firstValue.q();
-            this.secondValue.q();
-            this.thirdValue.q();
-            this.fourthValue.q();
-            this.fifthValue.q();
-            this.sixthValue.q();
-            this.seventhValue.q();
-            this.eighthValue.q();
-            this.ninthValue.q();
-            this.tenthValue.q();
-            this.eleventhValue.q();
-            this.twelfthValue.q();
-            this.thirteenthValue.q();
-            version = 0;
-            enabled = false;
+            this.approvalCode.q();
+            this.authorizedAmount.q();
+            this.avsResult.q();
+            this.cvvResult.q();
+            this.datawireReturnCode.q();
+            this.datawireStatus.q();
+            this.returnedAci.q();
+            this.transactionDate.q();
+            this.transactionId.q();
+            this.validationCode.q();
+            this.balance.q();
+            this.balanceCurrency.q();
+            this.cardLevelResult.q();
+            commercialCard = 0;
+            captureFlag = false;
             return 0;
         }
     }

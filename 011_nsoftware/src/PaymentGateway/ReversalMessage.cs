@@ -149,8 +149,7 @@ namespace PaymentGateway {
       SetResponseAci(NR.ResponseAci());
       SetCustomerAddress(NR.RequestedAci());
 
-      // The total authorized amount is preferred and the settlement amount is the fallback. The
-      // TerminalId call further down overwrites this with the industry type value.
+      // The total authorized amount is preferred and the settlement amount is the fallback.
       if (D(NR.TotalAuthorizedAmount()) > 0 )
         TerminalId(NR.TotalAuthorizedAmount());
       else
@@ -161,7 +160,7 @@ namespace PaymentGateway {
       InvoiceNumber(NR.TransactionTime());
       SetGenKey(NR.TransactionId());
 
-      TerminalId(NR.IndustryType());
+      SetIndustryType(NR.IndustryType());
       // Modes "M" and "K" are turned back into "@" before being sent on the reversal.
       if (CompareText(NR.CardholderId(), "M") == 0 || CompareText(NR.CardholderId(), "K") == 0)
         NR.SetCardholderId("@");
@@ -176,22 +175,22 @@ namespace PaymentGateway {
         cardData.SetExpirationYear(NR.CardExpYear());
       } catch (EngineException) {}
       SetIncrementalTransId(NR.DebitCashBack());
-      uv(NR.SurchargeAmount());
+      SetSurchargeAmount(NR.SurchargeAmount());
       MerchantCity(NR.DebitTrace());
 
       SetSharingGroup(NR.DebitNetworkId());
       ReimbursementAttribute(NR.ReimbursementAttribute());
       SettlementDate(NR.OriginalPurchaseDate());
-      MerchantId(NR.PrestigiousIndicator());
+      SetPrestigiousIndicator(NR.PrestigiousIndicator());
 
       // Applied only when the POS data code is at most 12 characters long. Characters are taken
       // from the last one down to the first and removed as they are used; for example, "ABC" gives
-      // M(2,'C'), M(1,'B'), M(0,'A').
+      // values 2 "C", 1 "B", 0 "A".
       TextBuffer allfees  = new TextBuffer();
       allfees.g(NR.PosDataCode());
       if (allfees.v() <= 12) {
         for(int x= allfees.v()-1; x>=0; x--) {
-          M(x, allfees.tV(x));
+          SetPosDataCodeValue(x, allfees.tV(x));
           allfees.ta(x);
         }
       }
@@ -521,7 +520,7 @@ namespace PaymentGateway {
         Formatter.Y(requestBuffer, isTimeout ? BuildAggregate() : base.TerminalId(), 1);
       Formatter.O(requestBuffer, GetTransactionNumber(), 4);   //Transaction Number
       Formatter.Y(requestBuffer, GetReversalIndicator(), 2);
-      Formatter.Y(requestBuffer, J(), 1);
+      Formatter.Y(requestBuffer, ProcessSale(), 1);
 
       // With processor 1 encryption, the "zv" marker and a two-digit mode replace the card and
       // expiry fields.
@@ -545,8 +544,8 @@ namespace PaymentGateway {
         }
 
         if (this.GetProcessor() == 0 ) {
-          if (D(BE()) > 0) {
-            Formatter.Y(requestBuffer, BE(), 1);
+          if (D(GetAccountDataSource()) > 0) {
+            Formatter.Y(requestBuffer, GetAccountDataSource(), 1);
           } else if (cardData.HasTrack1Data() || cardData.EntryDataSource() == 2) {
             Formatter.Y(requestBuffer, "X", 1);
           } else if (cardData.HasTrack2Data() || cardData.EntryDataSource() == 3) {
@@ -703,19 +702,19 @@ namespace PaymentGateway {
 
 
 
-      if (D(nv()) > 0) {
+      if (D(GetSurchargeAmount()) > 0) {
         Formatter.E(requestBuffer, 29);
         requestBuffer.r("025");
-        requestBuffer.r(nv());
+        requestBuffer.r(GetSurchargeAmount());
         Formatter.E(requestBuffer, 28);
       }
 
-      if (D(BY()) > 0 || D(Bx()) > 0) {
+      if (D(GetPosDataCode()) > 0 || D(BuildPosDataCode()) > 0) {
         Formatter.E(requestBuffer, 29);
         ValidatePosDataCodes();
 
         requestBuffer.r("027");
-        Formatter.Y(requestBuffer, Bx(), 12);
+        Formatter.Y(requestBuffer, BuildPosDataCode(), 12);
       }
 
 

@@ -74,7 +74,7 @@ private int SetDetailCount(int count) {
 
 private String GetDetailXml(int index) {
 	try {
-		return ((PaymentGateway.DetailRecord) details.Get(index)).O();
+		return ((PaymentGateway.DetailRecord) details.Get(index)).GetDetailAggregate();
 	}
 	catch (System.Exception) {
 		return "";
@@ -83,7 +83,7 @@ private String GetDetailXml(int index) {
 
 private String GetDetailLevel3(int index) {
 	try {
-		return ((PaymentGateway.DetailRecord) details.Get(index)).a();
+		return ((PaymentGateway.DetailRecord) details.Get(index)).GetAddendumAggregate();
 	}
 	catch (System.Exception) {
 		return "";

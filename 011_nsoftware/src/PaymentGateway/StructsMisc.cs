@@ -301,12 +301,12 @@ namespace PaymentGateway {
     /// Through a base reference the base values come back instead.
     /// </summary>
     internal sealed class CanadianResponseRecord : ChargeResponseData {
-        private bool active;
-        private string kind;
-        private string notes;
-        private string detail;
-        private string mode;
-        private string scope;
+        private bool forceKeyRequest;
+        private string macKey;
+        private string macValue;
+        private string pinKey;
+        private string time;
+        private string trace;
 
         public CanadianResponseRecord() {}
 
@@ -315,61 +315,60 @@ namespace PaymentGateway {
         }
 
         /// <summary>
-        /// Returns the flag set by SetActive as a bool. Through a base reference, GetLabel returns
-        /// the base label string instead.
+        /// Whether the host asks for new keys, as set by SetForceKeyRequest.
         /// </summary>
-        public bool GetLabel() {
-            return this.active;
+        public bool GetForceKeyRequest() {
+            return this.forceKeyRequest;
         }
 
-        public string GetKind() {
-            return this.kind;
+        public string GetMacKey() {
+            return this.macKey;
         }
 
-        public string GetNotes() {
-            return this.notes;
+        public string GetMacValue() {
+            return this.macValue;
         }
 
-        public string GetDetail() {
-            return this.detail;
+        public string GetPinKey() {
+            return this.pinKey;
         }
 
         /// <summary>
-        /// Returns the value stored by SetMode.
+        /// Returns the value stored by SetTime.
         /// </summary>
-        public string GetRegion() {
-            return this.mode;
+        public string GetTime() {
+            return this.time;
         }
 
-        public string GetScope() {
-            return this.scope;
+        public string GetTrace() {
+            return this.trace;
         }
 
-        protected internal void SetActive(bool d) {
-            this.active = d;
+        protected internal void SetForceKeyRequest(bool d) {
+            this.forceKeyRequest = d;
         }
 
-        protected internal void SetKind(string d) {
-            this.kind = d;
+        protected internal void SetMacKey(string d) {
+            this.macKey = d;
         }
 
         /// <summary>
-        /// Fills the field that GetNotes on this type returns.
+        /// Fills the field that GetMacValue on this type returns.
         /// </summary>
-        protected internal void SetCaption(string d) {
-            this.notes = d;
+        protected internal void SetMacValue(string d) {
+            this.macValue = d;
         }
 
-        protected internal void SetDetail(string d) {
-            this.detail = d;
+        protected internal void SetPinKey(string d) {
+            this.pinKey = d;
         }
 
-        protected internal void SetMode(string d) {
-            this.mode = d;
+        protected internal void SetTime(string d) {
+            this.time = d;
         }
 
-        protected internal void SetScope(string d) {
-            this.scope = d;
+        protected internal void SetTrace(string d) {
+            this.trace = d;
         }
     }
 }

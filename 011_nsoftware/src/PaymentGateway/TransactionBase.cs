@@ -82,12 +82,12 @@ namespace PaymentGateway
 		{
 
 			DebitResponseData result = BuildAggregate();
-			result.v(GetResponseAuthorizedAmount());
-			result.f(GetResponseData());
-			result.t(GetResponseSystemDate());
-			result.y(GetResponseStatusFlag());
-			result.p(GetResponseCode());
-			result.J(GetResponseTraceNumber());
+			result.SetAuthorizedAmount(GetResponseAuthorizedAmount());
+			result.SetBalance(GetResponseData());
+			result.SetSettleDate(GetResponseSystemDate());
+			result.SetHostMessageId(GetResponseStatusFlag());
+			result.SetNetworkId(GetResponseCode());
+			result.SetTrace(GetResponseTraceNumber());
 			return result;
 		}
 
@@ -523,11 +523,11 @@ namespace PaymentGateway
 			}
 			if (num == 3)
 			{
-				t(GetTransactionCode(), false);
+				BuildRequestHeader(GetTransactionCode(), false);
 			}
 			else
 			{
-				t(GetTransactionCode(), true);
+				BuildRequestHeader(GetTransactionCode(), true);
 			}
 			requestBuffer.Z(28);
 			// Types 10, 27 and 28 never carry PIN data; others send PIN and KSN, each padded to
@@ -561,7 +561,7 @@ namespace PaymentGateway
 				}
 			}
 			requestBuffer.Z(28);
-			base.Formatter.B(requestBuffer, Bi());
+			base.Formatter.B(requestBuffer, GetTransactionAmount());
 			requestBuffer.Z(28);
 			base.Formatter.B(requestBuffer, GetCashBackAmount());
 			requestBuffer.Z(28);
@@ -596,7 +596,7 @@ namespace PaymentGateway
 			// Processor 0 sends locally generated date, time and retrieval number for categories 0
 			// and 1; the second field reuses the retrieval number cut to 6 characters plus a
 			// space.
-			if (GetProcessor() == 0 && (num == 0 || num == 1) && !BL())
+			if (GetProcessor() == 0 && (num == 0 || num == 1) && !GetUseConfirmationRequest())
 			{
 				base.Formatter.Y(requestBuffer, "", 6);
 				base.Formatter.B(requestBuffer, GetLocalTransactionDate());
@@ -666,19 +666,19 @@ namespace PaymentGateway
 			}
 			// Group 022 requests balance data; ParseHostResponse reads it into the four balance
 			// slots.
-			if (GetDebitTransactionType() == 7 || num == 1 || num == 2 || num == 3 || (num == 0 && Bg()))
+			if (GetDebitTransactionType() == 7 || num == 1 || num == 2 || num == 3 || (num == 0 && GetAllowPartialAuths()))
 			{
 				requestBuffer.r("022");
 				requestBuffer.Z(29);
 			}
-			if (D(nv()) > 0)
+			if (D(GetSurchargeAmount()) > 0)
 			{
 				requestBuffer.r("025");
-				requestBuffer.r(nv());
+				requestBuffer.r(GetSurchargeAmount());
 				base.Formatter.E(requestBuffer, 28);
 				requestBuffer.Z(29);
 			}
-			if ((IsDeferred() && (GetDebitTransactionType() == 15 || GetDebitTransactionType() == 23)) || ((num == 0 || num == 1) && Bg()))
+			if ((IsDeferred() && (GetDebitTransactionType() == 15 || GetDebitTransactionType() == 23)) || ((num == 0 || num == 1) && GetAllowPartialAuths()))
 			{
 				requestBuffer.r("026A");
 				requestBuffer.Z(28);
@@ -691,25 +691,25 @@ namespace PaymentGateway
 				base.Formatter.E(requestBuffer, 28);
 				base.Formatter.E(requestBuffer, 29);
 			}
-			if (D(Bs()) > 0 && GetProcessor() == 0)
+			if (D(GetChipConditionCode()) > 0 && GetProcessor() == 0)
 			{
 				base.Formatter.B(requestBuffer, "011");
-				base.Formatter.Y(requestBuffer, Bs(), 1);
+				base.Formatter.Y(requestBuffer, GetChipConditionCode(), 1);
 				base.Formatter.E(requestBuffer, 29);
 			}
 			// Group 027 is written whenever either source of POS data is present, after
 			// ValidatePosDataCodes has checked it.
-			if (D(BY()) > 0 || D(BW()) > 0)
+			if (D(GetPosDataCode()) > 0 || D(GetEmvData()) > 0)
 			{
 				ValidatePosDataCodes();
 				requestBuffer.r("027");
-				base.Formatter.Y(requestBuffer, Bx(), 12);
+				base.Formatter.Y(requestBuffer, BuildPosDataCode(), 12);
 				base.Formatter.E(requestBuffer, 29);
 			}
-			if (D(BW()) > 0)
+			if (D(GetEmvData()) > 0)
 			{
 				requestBuffer.r("055");
-				base.Formatter.B(requestBuffer, BW());
+				base.Formatter.B(requestBuffer, GetEmvData());
 				base.Formatter.E(requestBuffer, 28);
 				base.Formatter.E(requestBuffer, 29);
 			}
@@ -859,7 +859,7 @@ namespace PaymentGateway
 		protected internal virtual int ValidateRequest()
 		{
 			ValidateMerchantInfo();
-			if (D(BW()) == 0)
+			if (D(GetEmvData()) == 0)
 			{
 				if (cardData.IsCardPresent())
 				{
@@ -952,11 +952,11 @@ namespace PaymentGateway
 					OnError(519, "Missing Debit response data.");
 					return 0;
 				}
-				I(responseApprovalCode, record.Vh(0), 6);
-				I(responseSystemDate, record.Vh(6), 8);
-				I(responseTraceNumber, record.Vh(14), 6);
-				I(responseStatusFlag, record.Vh(20), 1);
-				I(responseCode, record.Vh(21), 4);
+				responseApprovalCode.v(record.Vh(0), 6);
+				responseSystemDate.v(record.Vh(6), 8);
+				responseTraceNumber.v(record.Vh(14), 6);
+				responseStatusFlag.v(record.Vh(20), 1);
+				responseCode.v(record.Vh(21), 4);
 			}
 			while (splitter.u())
 			{
@@ -1067,7 +1067,7 @@ namespace PaymentGateway
 				detail.SetResponseApprovalCode(GetVoucherApprovalCode());
 			}
 			detail.SetDebitCashBack(GetCashBackAmount());
-			detail.SetDebitRetrievalNumber(vB());
+			detail.SetDebitRetrievalNumber(GetResponseRetrievalNumber());
 			detail.SetDebitNetworkId(GetResponseStatusFlag());
 			detail.SetReimbursementAttribute(GetReimbursementAttribute());
 			detail.SetDebitSettleDate(GetResponseCode());
@@ -1080,11 +1080,11 @@ namespace PaymentGateway
 			}
 			if (GetDebitTransactionType() == 12 && GetProcessor() != 1)
 			{
-				detail.SetDebitCashBack(Bi());
+				detail.SetDebitCashBack(GetTransactionAmount());
 			}
-			// When not skipped by BL, missing date, time, retrieval number and trace are filled
+			// When no confirmation request is used, missing date, time, retrieval number and trace are filled
 			// from the local values; the trace is the retrieval number cut to 6.
-			if (!BL())
+			if (!GetUseConfirmationRequest())
 			{
 				if (D(detail.TransactionDate()) == 0)
 				{
@@ -1106,8 +1106,8 @@ namespace PaymentGateway
 					detail.SetDebitTrace(buffer.S());
 				}
 			}
-			detail.SetPosDataCode(Bx());
-			detail.ParseEmvTags(BW());
+			detail.SetPosDataCode(BuildPosDataCode());
+			detail.ParseEmvTags(GetEmvData());
 			detailAggregate.q();
 			detail.WriteXml(detailAggregate);
 			return detailAggregate.S();

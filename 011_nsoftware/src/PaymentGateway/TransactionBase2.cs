@@ -52,7 +52,7 @@ namespace PaymentGateway
             // A new card object is created rather than the shared one being changed, so a
             // CardData2 passed in through SetCard is left unchanged.
             this.card = new CardData2();
-            this.card.Initialize();
+            this.card.ResetCard();
             return base.ResetState();
         }
     }

@@ -202,11 +202,11 @@ namespace PaymentGateway {
             return 0;
         }
         /// <summary>
-        /// The value is limited to 25 characters through FieldFormatter before it is stored in
+        /// The value is limited to 25 characters through FieldWriter before it is stored in
         /// CustomerReference.
         /// </summary>
         public int SetRawResponse(string value) {
-            return FieldFormatter.SetLimited(CustomerReference, value, 25);
+            return FieldWriter.W(CustomerReference, value, 25);
         }
         public int SetResponseNumber(int value) {
             responseNumber = value;
@@ -545,7 +545,7 @@ namespace PaymentGateway {
                                                                                             // the processed one, so its text reaches the buffer
                                                                                             // as supplied.
                                                                                             if (!skip) return "" + GetTsysEtb(); else {
-                                                                                                SetTsysEtb(field.GetRawValue());
+                                                                                                SetTsysEtb(field.c());
                                                                                                 return "";
                                                                                             }
                                                                                         } else {
@@ -598,31 +598,31 @@ namespace PaymentGateway {
         /// </summary>
         protected internal override int PrepareRequest() {
             int result = 0;
-            ExtendedData.SetFieldA83(GetResponseValue("A83"));
-            ExtendedData.SetFieldA85(GetResponseValue("A85"));
-            ExtendedData.SetFieldA80(W(GetResponseValue("A80")));
-            ExtendedData.SetFieldA81(GetResponseValue("A81"));
-            ExtendedData.SetFieldA82(GetResponseValue("A82"));
-            ExtendedData.SetFieldA84(GetResponseValue("A84"));
-            ExtendedData.SetFieldA86(GetResponseValue("A86"));
-            ExtendedData.SetFieldA87(MapCardTypeCode(GetResponseValue("A87")));
-            ExtendedData.SetFieldA88(GetResponseValue("A88"));
-            ExtendedData.SetFieldA91(W(GetResponseValue("A91")));
-            ExtendedData.SetFieldA93(GetResponseValue("A93"));
-            ExtendedData.SetFieldA95(GetResponseValue("A95"));
-            ExtendedData.SetFieldA97(GetResponseValue("A97"));
-            ExtendedData.SetFieldA17(GetResponseValue("A17"));
-            ExtendedData.SetFieldA15(GetResponseValue("A15"));
+            ExtendedData.SetTransactionDate(GetResponseValue("A83"));
+            ExtendedData.SetTransactionTime(GetResponseValue("A85"));
+            ExtendedData.SetBatchNumber(W(GetResponseValue("A80")));
+            ExtendedData.SetText(GetResponseValue("A81"));
+            ExtendedData.SetCode(GetResponseValue("A82"));
+            ExtendedData.SetApprovalCode(GetResponseValue("A84"));
+            ExtendedData.SetRetrievalNumber(GetResponseValue("A86"));
+            ExtendedData.SetCommercialCardType(MapCardTypeCode(GetResponseValue("A87")));
+            ExtendedData.SetAvsResult(GetResponseValue("A88"));
+            ExtendedData.SetInstallmentAdvice(W(GetResponseValue("A91")));
+            ExtendedData.SetCvvResult(GetResponseValue("A93"));
+            ExtendedData.SetReturnedAci(GetResponseValue("A95"));
+            ExtendedData.SetValidationCode(GetResponseValue("A97"));
+            ExtendedData.SetTransactionNumber(GetResponseValue("A17"));
+            ExtendedData.SetTransactionId(GetResponseValue("A15"));
             // Token is overwritten by the reply each time. An empty A79 clears a token that was
             // set before.
             SetToken(GetResponseValue("A79"));
-            ExtendedData.SetFieldA96(GetResponseValue("A96"));
+            ExtendedData.SetCardholderName(GetResponseValue("A96"));
             ResponseEmvData.g(GetResponseValue("A111"));
             // A43 gets the amount found by AddDefaults, or an empty string when no matching group
             // exists in the reply.
             TextBuffer amounts = new TextBuffer();
             AddDefaults(amounts);
-            ExtendedData.SetFieldA43(amounts.S());
+            ExtendedData.SetAuthorizedAmount(amounts.S());
             return result;
         }
         /// <summary>
@@ -714,20 +714,20 @@ namespace PaymentGateway {
             }
             skip = !isSpecialBrand;
             if (!skip) {
-                skip = base.D(AccountData.GetDescriptor1()) <= 0 && !(base.D(AccountData.GetDescriptor2()) > 0);
+                skip = base.D(AccountData.GetAmexChargeDescriptor()) <= 0 && !(base.D(AccountData.GetAmexRequesterName()) > 0);
                 if (!skip) {
                     buffer.D('<');
                     buffer.f("A101");
                     buffer.D('>');
-                    FieldWriter2.f(buffer, "B1", AccountData.GetDescriptor1());
-                    FieldWriter2.f(buffer, "B2", AccountData.GetDescriptor2());
-                    FieldWriter2.f(buffer, "B3", AccountData.GetDescriptor3());
+                    FieldWriter2.f(buffer, "B1", AccountData.GetAmexChargeDescriptor());
+                    FieldWriter2.f(buffer, "B2", AccountData.GetAmexRequesterName());
+                    FieldWriter2.f(buffer, "B3", AccountData.GetAmexShippedToZip());
                     buffer.f("</");
                     buffer.f("A101");
                     buffer.D('>');
                 }
             } else {
-                skip = base.D(AccountData.GetTaxAmount()) <= 0 && !(base.D(AccountData.GetCustomerCode()) > 0);
+                skip = base.D(AccountData.GetTaxAmount()) <= 0 && !(base.D(AccountData.GetPurchaseOrderNumber()) > 0);
                 if (!skip) {
                     taxIndicator = new TextBuffer();
                     skip = !AccountData.IsTaxExempt();
@@ -746,7 +746,7 @@ namespace PaymentGateway {
                     }
                     FieldWriter2.f(buffer, "A61", AccountData.GetTaxAmount());
                     FieldWriter2.f(buffer, "A62", taxIndicator.S());
-                    FieldWriter2.f(buffer, "A63", AccountData.GetCustomerCode());
+                    FieldWriter2.f(buffer, "A63", AccountData.GetPurchaseOrderNumber());
                 }
             }
             return result;
@@ -807,7 +807,7 @@ namespace PaymentGateway {
             buffer.f("1");
             if (!(CardData.EntryDataSource() == 1)) value = "";
             RecordWriter2 padded = new RecordWriter2();
-            FieldFormatter.PadInto(padded, value, 4, ' ', 2);
+            FieldWriter.L(padded, value, 4, ' ', 2);
             buffer.f(padded.c());
             return 0;
         }
@@ -838,7 +838,7 @@ namespace PaymentGateway {
                         for (int padding = 0; padding < 8 - base.D(value); padding++) {
                             target.f("0");
                         }
-                        skip = FieldFormatter.IsNumeric(value);
+                        skip = FieldWriter.Z(value);
                         if (!skip) throw new EngineException(502, "Invalid SurchargeAmount format. See help for format information.");
                         target.f(value);
                     } else throw new EngineException(502, "Invalid SurchargeAmount format. See help for format information.");

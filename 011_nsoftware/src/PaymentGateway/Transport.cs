@@ -18,13 +18,9 @@ namespace PaymentGateway {
 	internal class ClientBase : ITimeoutSettings, IDisposable, IInterruptible, IProxyHost {
 		protected internal object owner;
 
-		/// <summary>Serializes whole exchanges on one engine.</summary>
-		protected internal readonly object pk = new object();
-
 		/// <summary>The firewall that TCP connections go through.</summary>
 		protected internal FirewallSettings FirewallSettings = new FirewallSettings();
 
-		private string charset = IEngineAccess.DefaultCharset();
 		private CertificateData sslAcceptServerCert;
 		private CertificateData sslCert;
 		private CertificateData sslServerCert;
@@ -61,7 +57,7 @@ namespace PaymentGateway {
 			this.owner = owner;
 		}
 
-		public virtual void Dispose() {
+		public override void Dispose() {
 			CloseConnection();
 		}
 
@@ -111,14 +107,6 @@ namespace PaymentGateway {
 		}
 
 		// Settings shared by all connections.
-
-		public string GetCharset() {
-			return charset;
-		}
-
-		public void SetCharset(string value) {
-			charset = value ?? "";
-		}
 
 		public CertificateData GetSSLAcceptServerCert() {
 			return sslAcceptServerCert;
@@ -248,13 +236,18 @@ namespace PaymentGateway {
 			otherHeaders = value ?? "";
 		}
 
+		/// <summary>Adds the request header <paramref name="name"/>: <paramref name="value"/>.</summary>
+		public void AddHeader(string name, string value) {
+			otherHeaders += name + ": " + (value ?? "") + "\r\n";
+		}
+
 		/// <summary>The Accept header of the request.</summary>
 		public void rv(string value) {
 			accept = value ?? "";
 		}
 
 		/// <summary>The HTTP version, "1.0" or "1.1".</summary>
-		public void rz(string value) {
+		public void SetVersion(string value) {
 			httpVersion = value ?? "1.1";
 		}
 
@@ -296,7 +289,7 @@ namespace PaymentGateway {
 		}
 
 		/// <summary>The headers of the last response.</summary>
-		public string Ls() {
+		public string GetResponseHeaders() {
 			return responseHeaders;
 		}
 
@@ -547,6 +540,21 @@ namespace PaymentGateway {
 			remoteHost = host;
 			remotePort = port;
 			OnConnected(0, "Connected to " + host + ":" + port + ".");
+		}
+
+		/// <summary>Takes over a connected socket as this engine's connection.</summary>
+		protected internal void Adopt(Socket socket) {
+			tcp = new AdoptedClient(socket);
+			stream = tcp.GetStream();
+			remoteHost = ((IPEndPoint)socket.RemoteEndPoint).Address.ToString();
+			remotePort = ((IPEndPoint)socket.RemoteEndPoint).Port;
+		}
+
+		private sealed class AdoptedClient : TcpClient {
+			public AdoptedClient(Socket socket) {
+				Client = socket;
+				Active = true;
+			}
 		}
 
 		/// <summary>Sends bytes on the open connection and starts the timeout of the reply.</summary>

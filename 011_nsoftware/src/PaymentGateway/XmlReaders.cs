@@ -64,6 +64,8 @@ namespace PaymentGateway {
 				}
 				node = found;
 			}
+			// The path "/" is the document itself, whose root element is taken.
+			if (node is XmlDocument) return ((XmlDocument)node).DocumentElement;
 			return node as XmlElement;
 		}
 
@@ -159,6 +161,12 @@ namespace PaymentGateway {
 		}
 
 		/// <summary>The value at <paramref name="path"/> as a flag: "true" (any case) or "1".</summary>
+		/// <summary>The whole number at <paramref name="path"/>; 0 when the element is missing or holds none.</summary>
+		public int k(XmlDocumentReader document, string path) {
+			int value;
+			return int.TryParse(B(document, path).Trim(), out value) ? value : 0;
+		}
+
 		public bool t(XmlDocumentReader document, string path) {
 			string value = B(document, path).Trim();
 			return value == "1" || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);

@@ -366,7 +366,7 @@
  this.SetAmountStatus(0);
  this.SetGoodsIndicator(0);
  this.SetSequenceNumber(0);
- this.level2Data.a();
+ this.level2Data.ClearBuffers();
  this.card.ResetCard();
  this.hotelInfo.Reset();
  this.AidField.q();
@@ -391,28 +391,28 @@
  reader = new XmlFieldReader();
  document.p(true);
  document.g(xml);
- this.SetAmountStatus(reader.B(document, "/PaymentechAggregate/AmountStatus"));
+ this.SetAmountStatus(reader.k(document, "/PaymentechAggregate/AmountStatus"));
  this.SetApprovalCode(reader.B(document, "/PaymentechAggregate/ApprovalCode"));
  this.SetAuthSource(reader.B(document, "/PaymentechAggregate/AuthSource"));
- this.SetCardExpMonth(reader.B(document, "/PaymentechAggregate/CardExpMonth"));
- SetCardExpYear(reader.B(document, "/PaymentechAggregate/CardExpYear"));
+ this.SetCardExpMonth(reader.k(document, "/PaymentechAggregate/CardExpMonth"));
+ SetCardExpYear(reader.k(document, "/PaymentechAggregate/CardExpYear"));
  // The card number is read before the card type, so a CardType element in the XML replaces the
  // type inferred from the number.
  this.SetCardNumber(reader.B(document, "/PaymentechAggregate/CardNumber"));
  this.SetCardType(reader.B(document, "/PaymentechAggregate/CardType"));
  this.SetEci(reader.B(document, "/PaymentechAggregate/ECI"));
- SetEntryDataSource(reader.B(document, "/PaymentechAggregate/EntryDataSource"));
- this.SetGoodsIndicator(reader.B(document, "/PaymentechAggregate/GoodsIndicator"));
+ SetEntryDataSource(reader.k(document, "/PaymentechAggregate/EntryDataSource"));
+ this.SetGoodsIndicator(reader.k(document, "/PaymentechAggregate/GoodsIndicator"));
  this.SetGratuityAmount(reader.B(document, "/PaymentechAggregate/GratuityAmount"));
- this.SetIndustryType(reader.B(document, "/PaymentechAggregate/IndustryType"));
+ this.SetIndustryType(reader.k(document, "/PaymentechAggregate/IndustryType"));
  this.SetInvoiceNumber(reader.B(document, "/PaymentechAggregate/InvoiceNumber"));
  this.SetNetworkId(reader.B(document, "/PaymentechAggregate/NetworkId"));
  this.SetServerNumber(reader.B(document, "/PaymentechAggregate/ServerNumber"));
  this.SetSettlementAmount(reader.B(document, "/PaymentechAggregate/SettlementAmount"));
  this.SetTransactionDate(reader.B(document, "/PaymentechAggregate/TransactionDate"));
  this.SetTransactionTime(reader.B(document, "/PaymentechAggregate/TransactionTime"));
- this.SetTransactionType(reader.B(document, "/PaymentechAggregate/TransactionType"));
- this.SetSequenceNumber(reader.B(document, "/PaymentechAggregate/SequenceNumber"));
+ this.SetTransactionType(reader.k(document, "/PaymentechAggregate/TransactionType"));
+ this.SetSequenceNumber(reader.k(document, "/PaymentechAggregate/SequenceNumber"));
  this.SafeLength(reader.B(document, "/PaymentechAggregate/CustomerDefinedData"));
  this.SetCvvResult(reader.B(document, "/PaymentechAggregate/CVVResult"));
  this.SetCavvCode(reader.B(document, "/PaymentechAggregate/CAVVCode"));
@@ -444,7 +444,7 @@
  if (!flag) level2Data = new Level2Data();
  flag = !(hotelInfo==null);
  if (!flag) hotelInfo = new HotelInfo();
- level2Data.f(reader.l(document, "/PaymentechAggregate/Level2Data"));
+ level2Data.LoadFromXml(reader.l(document, "/PaymentechAggregate/Level2Data"));
  hotelInfo.LoadFromXml(reader.l(document, "/PaymentechAggregate/HotelInfo"));
  return result;
  }
@@ -498,7 +498,7 @@
  }
  skip = (this.level2Data==null);
  if (!skip) {
- this.level2Data.E(buffer);
+ this.level2Data.WriteXml(buffer);
  }
  // Hotel data is written to XML only for industry type 4, and only when a HotelInfo is set.
  skip = this.GetIndustryType()!=4 || this.hotelInfo==null;
@@ -636,7 +636,7 @@
  if (!proceed) return 0;
  proceed = !(this.level2Data==null);
  if (!proceed) return 0;
- return this.level2Data.p(writer);
+ return this.level2Data.WriteFixedWidthRecord(writer);
  }
  private int WriteOptionalField(RecordWriter2 writer, string tag, string value) {
  int result = 0;

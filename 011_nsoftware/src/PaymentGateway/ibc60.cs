@@ -35,32 +35,32 @@ namespace PaymentGateway
 
 		public string GetTerminalId()
 		{
-			return Transaction.cn();
+			return Transaction.GetTppId();
 		}
 
 		public string GetUserName()
 		{
-			return Transaction.cc();
+			return Transaction.GetOperatorId();
 		}
 
 		public string GetVersion()
 		{
-			return Transaction.cv();
+			return Transaction.GetVisaIdentifier();
 		}
 
 		public int GetMode()
 		{
-			return Transaction.I();
+			return Transaction.GetIndustryType();
 		}
 
 		public string GetDateCode()
 		{
-			return Transaction.h();
+			return Transaction.GetSettlementAmount();
 		}
 
 		public string GetFundingSource()
 		{
-			return Transaction.cI();
+			return Transaction.GetTaxAmount();
 		}
 
 		public int FinishReceive()
@@ -70,22 +70,22 @@ namespace PaymentGateway
 
 		public string GetOrderId()
 		{
-			return Transaction.cO();
+			return Transaction.GetFoodAmount();
 		}
 
 		public string GetCustomerCode2()
 		{
-			return Transaction.cM();
+			return Transaction.GetBeverageAmount();
 		}
 
 		public string GetAccountId()
 		{
-			return Transaction.ck();
+			return Transaction.GetTipAmount();
 		}
 		
 		public int SendAck()
 		{
-			return Transaction.ct();
+			return Transaction.GetTransactionType();
 		}
 
 		#endregion
@@ -94,27 +94,27 @@ namespace PaymentGateway
 
 		public int SetCardNumber(string value)
 		{
-			return Transaction.E(value);
+			return Transaction.CardData.SetAccountNumber(value);
 		}
 
 		public int SetDateCode(string value)
 		{
-			return Transaction.ma(value);
+			return Transaction.SetOrderNumber(value);
 		}
 
 		public int SetAmount(int value)
 		{
-			return Transaction.r(value);
+			return Transaction.SetIndustryType(value);
 		}
 
 		public int SetTrackData2(string value)
 		{
-			return Transaction.Q(value);
+			return Transaction.SetTppId(value);
 		}
 
 		public int SetCustomerCode2(string value)
 		{
-			return Transaction.mm(value);
+			return Transaction.SetCustomerCode(value);
 		}
 
 		public int SetTransactionType(int value)
@@ -129,34 +129,34 @@ namespace PaymentGateway
 
 		public int SetMerchantId(string value)
 		{
-			return Transaction.mB(value);
+			return Transaction.SetFoodAmount(value);
 		}
 
 		public int SetInvoiceNumber(string value)
 		{
-			return Transaction.mr(value);
+			return Transaction.SetBeverageAmount(value);
 		}
 		
 		public int SetReference(string value)
 		{
-			return Transaction.mH(value);
+			return Transaction.SetTipAmount(value);
 		}
 		
 		public int SetTimeout(int value)
 		{
-			return Transaction.mt(value);
+			return Transaction.SetTransactionType(value);
 		}
 
 		public override int ResetState()
 		{
 			base.ResetState();
-			Transaction.w.D(4);
+			Transaction.CardData.SetEntryDataSource(4);
 			return 0;
 		}
 
 		public int SetAccountId(string value)
 		{
-			return Transaction.mc(value);
+			return Transaction.LoadAggregate(value);
 		}
 
 		public string Process()
@@ -165,7 +165,7 @@ namespace PaymentGateway
 			this.ApplyRevisionNumber();
 			this.GetDebitPin();
 			if (this.GetMode() == 2) this.ResolveProcessingCode();
-			Transaction.md(result);
+			Transaction.WriteAggregateXml(result);
 			return result.S();
 		}
 	
@@ -188,7 +188,7 @@ namespace PaymentGateway
 				// Capture.
 			case 0:
 			
-				if ((((FieldLengthChecker)this).D(this.GetEntryMode()) > 0)&&(this.CompareText(this.GetEntryMode(),"4") != 0))
+				if ((((IEngineAccess)this).D(this.GetEntryMode()) > 0)&&(this.CompareText(this.GetEntryMode(),"4") != 0))
 				{
 					throw new EngineException(593,"Only AuthOnly transactions can be captured.");
 				}
@@ -216,10 +216,10 @@ namespace PaymentGateway
 						throw new EngineException(593,"RevisionNumber must be greater than or equal to 1 when voiding a Sale, Refund, or Capture transaction.");
 					}
 
-					Transaction.mQ(Transaction.Y.S());
-					int revisionNum = Transaction.cP();
+					Transaction.LoadRevisionCount(Transaction.DetailXml.S());
+					int revisionNum = Transaction.GetRevisionCount();
 					TextBuffer transactCode = new TextBuffer();
-					Transaction.t(transactCode,Transaction.Y.S(),"/OmahaDetailAggregate/TransactionCode");
+					Transaction.ExtractXmlValue(transactCode,Transaction.DetailXml.S(),"/OmahaDetailAggregate/TransactionCode");
 
 					if ((this.CompareText(transactCode.S(),"4") == 0)&&(revisionNum > 0))
 					{
@@ -247,13 +247,13 @@ namespace PaymentGateway
 					throw new EngineException(593,"RevisionNumber must be greater than or equal to 1 when revising a transaction.");
 				}
 			
-				if ((this.CompareText(Transaction.cj(),"1") != 0)&&(this.CompareText(Transaction.cj(),"2") != 0)&&(this.CompareText(Transaction.cj(),"3") != 0))
+				if ((this.CompareText(Transaction.GetTransactionCode(),"1") != 0)&&(this.CompareText(Transaction.GetTransactionCode(),"2") != 0)&&(this.CompareText(Transaction.GetTransactionCode(),"3") != 0))
 				{
 					throw new EngineException(593,"Only Sale, Refund, and Capture transactions can be revised.");
 				}
 
-				Transaction.mQ(Transaction.Y.S());
-				if (this.GetRevisionNumber() != (Transaction.cP() + 1))
+				Transaction.LoadRevisionCount(Transaction.DetailXml.S());
+				if (this.GetRevisionNumber() != (Transaction.GetRevisionCount() + 1))
 				{
 					throw new EngineException(593,"Invalid RevisionNumber.  RevisionNumber must be 1 more than the previously specified RevisionNumber.");
 				}
@@ -300,10 +300,10 @@ namespace PaymentGateway
 		protected internal int ApplyRevisionNumber()
 		{
 			int result = 0;
-			Transaction.mQ(Transaction.Y.S());
-			int revisionNum = Transaction.cP();
+			Transaction.LoadRevisionCount(Transaction.DetailXml.S());
+			int revisionNum = Transaction.GetRevisionCount();
 			TextBuffer transactCode = new TextBuffer();
-			Transaction.t(transactCode,Transaction.Y.S(),"/OmahaDetailAggregate/TransactionCode");
+			Transaction.ExtractXmlValue(transactCode,Transaction.DetailXml.S(),"/OmahaDetailAggregate/TransactionCode");
 
 			if ((this.CompareText(transactCode.S(),"4") == 0)&&(revisionNum > 0))
 			{
@@ -402,7 +402,7 @@ namespace PaymentGateway
 
 		public int FinishReceive()
 		{
-			return Transaction.ct();
+			return Transaction.GetTransactionType();
 		}
 		
 		public string GetClientInfo()
@@ -421,7 +421,7 @@ namespace PaymentGateway
 
 		public int SetTimeout(int value)
 		{
-			return Transaction.mt(value);
+			return Transaction.SetTransactionType(value);
 		}
 
 		public int SetCavv(string value)
@@ -505,8 +505,8 @@ namespace PaymentGateway
 			
 			try 
 			{
-				Transaction.r(2);
-				Transaction.ml(this.GetTransactionTypeCode());
+				Transaction.SetIndustryType(2);
+				Transaction.SetCardType(this.GetTransactionTypeCode());
 
 				this.WriteAuthorizationMessage(this.Message);
 				this.Transmit(this.Message);
@@ -840,17 +840,17 @@ namespace PaymentGateway
 
 		public string ReadResponse()
 		{
-			return Transaction.cO();
+			return Transaction.GetFoodAmount();
 		}
 
 		public string GetDateCode()
 		{
-			return Transaction.cM();
+			return Transaction.GetBeverageAmount();
 		}
 
 		public string GetTrackData()
 		{
-			return Transaction.ck();
+			return Transaction.GetTipAmount();
 		}
 
 		#endregion
@@ -859,17 +859,17 @@ namespace PaymentGateway
 
 		public int SetCardNumber(string value)
 		{
-			return Transaction.mB(value);
+			return Transaction.SetFoodAmount(value);
 		}
 
 		public int SetMerchantId(string value)
 		{
-			return Transaction.mr(value);
+			return Transaction.SetBeverageAmount(value);
 		}
 
 		public int SetCustomerCode3(string value)
 		{
-			return Transaction.mH(value);
+			return Transaction.SetTipAmount(value);
 		}
 
 		public override int ResetState()
@@ -943,7 +943,7 @@ namespace PaymentGateway
 		{
 			int result = 0;
 			this.SetEntryMode("1"); // Sale.
-			Transaction.ml(this.GetTransactionTypeCode());
+			Transaction.SetCardType(this.GetTransactionTypeCode());
 			this.SendTransaction();
 			return result;
 		}
@@ -951,14 +951,14 @@ namespace PaymentGateway
 		public int VoidSale(string value)
 		{
 			int r = 0;
-			CardData saveCtxt = new CardData();
+			CardData2 saveCtxt = new CardData2();
 			TextBuffer status = new TextBuffer();
 			try
 			{
-				Transaction.mN(saveCtxt);
-				Transaction.md(status);
-				Transaction.mc(value);
-				if ((Transaction.cq() != "D")||(Transaction.cj() != "1"))
+				Transaction.ExportCardData(saveCtxt);
+				Transaction.WriteAggregateXml(status);
+				Transaction.LoadAggregate(value);
+				if ((Transaction.GetCardType() != "D")||(Transaction.GetTransactionCode() != "1"))
 				{
 					throw new EngineException(593, "Only Debit Card Sale transactions can be voided!");
 				}
@@ -968,12 +968,12 @@ namespace PaymentGateway
 			}
 			catch (EngineException e)
 			{
-				Transaction.mK(saveCtxt);
-				Transaction.mc(status.S());
+				Transaction.ImportCardData(saveCtxt);
+				Transaction.LoadAggregate(status.S());
 				this.SetCardType(0);
 				throw new EngineException(e.GetCode(), e.GetDescription());
 			}
-			Transaction.mK(saveCtxt);
+			Transaction.ImportCardData(saveCtxt);
 			this.SetCardType(0);
 			return r;
 		}
@@ -1003,8 +1003,8 @@ namespace PaymentGateway
 			
 			try 
 			{
-				Transaction.r(1);
-				Transaction.ml(this.GetTransactionTypeCode());
+				Transaction.SetIndustryType(1);
+				Transaction.SetCardType(this.GetTransactionTypeCode());
 
 				this.WriteCaptureMessage(this.Message);
 				this.Transmit(this.Message);
@@ -1149,14 +1149,14 @@ namespace PaymentGateway
 		public int VoidSale(string value)
 		{
 			int r = 0;
-			CardData saveCtxt = new CardData();
+			CardData2 saveCtxt = new CardData2();
 			TextBuffer status = new TextBuffer();
 			try
 			{
-				Transaction.mN(saveCtxt);
-				Transaction.md(status);
-				Transaction.mc(value);
-				if ((Transaction.cq() != "D")||(Transaction.cj() != "1"))
+				Transaction.ExportCardData(saveCtxt);
+				Transaction.WriteAggregateXml(status);
+				Transaction.LoadAggregate(value);
+				if ((Transaction.GetCardType() != "D")||(Transaction.GetTransactionCode() != "1"))
 				{
 					throw new EngineException(593, "Only Debit Card Sale transactions can be voided!");
 				}
@@ -1167,12 +1167,12 @@ namespace PaymentGateway
 			}
 			catch (EngineException e)
 			{
-				Transaction.mK(saveCtxt);
-				Transaction.mc(status.S());
+				Transaction.ImportCardData(saveCtxt);
+				Transaction.LoadAggregate(status.S());
 				this.SetCardType(0);
 				throw new EngineException(e.GetCode(), e.GetDescription());
 			}
-			Transaction.mK(saveCtxt);
+			Transaction.ImportCardData(saveCtxt);
 			this.SetCardType(0);
 			return r;
 		}
@@ -1202,8 +1202,8 @@ namespace PaymentGateway
 			
 			try 
 			{
-				Transaction.r(0);
-				Transaction.ml(this.GetTransactionTypeCode());
+				Transaction.SetIndustryType(0);
+				Transaction.SetCardType(this.GetTransactionTypeCode());
 
 				this.WriteAuthorizationMessage(this.Message);
 				this.Transmit(this.Message);

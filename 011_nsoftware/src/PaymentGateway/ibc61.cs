@@ -196,11 +196,11 @@ namespace PaymentGateway
 			}
 			else
 			{
-				if (((FieldLengthChecker)this).D(this.GetCustomerReference()) <= 0)
+				if (((IEngineAccess)this).D(this.GetCustomerReference()) <= 0)
 				{
 					throw new EngineException(593, "PIN must be specified.");
 				}
-				if (((FieldLengthChecker)this).D(this.GetDebitKsn()) <= 0)
+				if (((IEngineAccess)this).D(this.GetDebitKsn()) <= 0)
 				{
 					throw new EngineException(593, "KSN must be specified.");
 				}
@@ -468,11 +468,11 @@ namespace PaymentGateway
 		public override int ValidateRequiredFields()
 		{
 			string orNum = this.GetOrderNumber();
-			if (((FieldLengthChecker)this).D(orNum) <= 0)
+			if (((IEngineAccess)this).D(orNum) <= 0)
 			{
 				throw new EngineException(593, "OrderNumber must be specified.");
 			}
-			if ((FieldWriter.Z(orNum))&&(((FieldLengthChecker)this).W(orNum) == 0))
+			if ((FieldWriter.Z(orNum))&&(((IEngineAccess)this).W(orNum) == 0))
 			{
 				throw new EngineException(593, "OrderNumber cannot contain all zeroes.");
 			}
@@ -532,7 +532,7 @@ namespace PaymentGateway
 
 		public override int OnTransactionResult(string response)
 		{
-			AggregateDocument res = new AggregateDocument(null, new object());
+			XmlDocumentReader res = new XmlDocumentReader(null, new object());
 			res.p(true);
 			res.g(response);
 
@@ -541,8 +541,8 @@ namespace PaymentGateway
 			if (res.bI(rec.S()))
 			{
                 this.GetTransactionNumber().SetAmexXid(this.xid.S());
-				this.GetTransactionNumber().SetSafeKey(XmlPath.i(res, rec.S(), "/Safekey"));
-				this.GetTransactionNumber().SetCavvResultCode(XmlPath.i(res, rec.S(), "/CAVVResultCode"));
+				this.GetTransactionNumber().SetSafeKey(ResponseXmlReader.i(res, rec.S(), "/Safekey"));
+				this.GetTransactionNumber().SetCavvResultCode(ResponseXmlReader.i(res, rec.S(), "/CAVVResultCode"));
 			}
 			return base.OnTransactionResult(response);
 		}
@@ -550,7 +550,7 @@ namespace PaymentGateway
         protected internal override void PopulateTransactionRecord()
         {
             base.PopulateTransactionRecord();
-            if (((FieldLengthChecker)this).D(this.GetTransactionNumber().AmexXid()) > 0)
+            if (((IEngineAccess)this).D(this.GetTransactionNumber().AmexXid()) > 0)
             {
                 this.xid.g(this.GetTransactionNumber().AmexXid());
             }

@@ -138,11 +138,11 @@ namespace PaymentGateway
 		{
 			balances.ClearBalances();
 			transactionType = 2;
-			U.g("0");
-			asr.q();
+			transactionAmount.g("0");
+			cashBack.q();
 			voucherAuthCode.q();
 			voucherNumber.q();
-			return SendRequest();
+			return ((FdmsTransaction)this).SendRequest();
 		}
 
 		public int SubmitKeyUpdate()					//Credit
@@ -152,7 +152,7 @@ namespace PaymentGateway
 				throw new EngineException(593, "Credits/Refunds are only valid for the Food Stamp BenefitType.");
 			balances.ClearBalances();
 			transactionType = 1;
-			return SendRequest();
+			return ((FdmsTransaction)this).SendRequest();
 		}
 
 		public int Sale()					//Sale
@@ -161,9 +161,9 @@ namespace PaymentGateway
 			transactionType = 0;
 			// Cash back counts as present only when its text is non-empty and its value is
 			// non-zero. The same test is used throughout.
-			if (GetBenefitType() == 0 && asr.v() > 0 && asr.h() != 0)
+			if (GetBenefitType() == 0 && cashBack.v() > 0 && cashBack.h() != 0)
 				throw new EngineException(593, "Food Stamp transactions may not receive cash back.");
-			return SendRequest();
+			return ((FdmsTransaction)this).SendRequest();
 		}
 
 		public int CashWithdrawal()					//CashWithdrawal
@@ -175,16 +175,16 @@ namespace PaymentGateway
 			// the implied decimal), and cash back must be empty.
 			if (GetBenefitType() == 0)
 				throw new EngineException(593, "Cash Withdrawals can not be made from Food Stamp accounts.");
-			else if (U.v() > 5)
+			else if (transactionAmount.v() > 5)
 				throw new EngineException(593, "You may not withdraw more than $999.99 in a Cash Withdrawal/Cash Only transaction.");
-			else if (asr.v() > 0 && asr.h() != 0)
+			else if (cashBack.v() > 0 && cashBack.h() != 0)
 				throw new EngineException(593, "For Cash Withdrawal transactions the CashBack property should remain empty, as it is redundant.");
 			else
 			{
 				// The cash back field is set to the transaction amount so the withdrawal goes out
 				// as cash.
-				asr.g(J());
-				return SendRequest();
+				cashBack.g(SendRequest());
+				return ((FdmsTransaction)this).SendRequest();
 			}	// else
 		}
 
@@ -199,7 +199,7 @@ namespace PaymentGateway
 				throw new EngineException(593, "Balance Inquiry transactions cannot be reversed.");
 			balances.ClearBalances();
 			transactionType = 3;
-			return SendRequest();
+			return ((FdmsTransaction)this).SendRequest();
 		}
 
 		public int Reset()
@@ -207,7 +207,7 @@ namespace PaymentGateway
 			lastTransactionTypeIndicator = ' ';
 			lastAccountTypeIndicator = ' ';
 			transactionType = 0;                       
-			asr.q();
+			cashBack.q();
 			benefitType = 0;
 			voucherAuthCode.q();
 			balances.ClearBalances();
@@ -222,7 +222,7 @@ namespace PaymentGateway
 				        // Only a captured approval can be settled, and only Sale, Credit and Cash
 				        // Withdrawal map to a detail type. A sale becomes 8 or 10 depending on the
 				        // benefit type.
-				        if (!balances.p())
+				        if (!balances.GetCaptureFlag())
 				        {
                             throw new EngineException(532, "Cannot generate a detail aggregate for a transaction that is not availible for capture.");
 				        }
@@ -250,19 +250,19 @@ namespace PaymentGateway
 
                         dataString = new TextBuffer();
 
-                        j(balances.W(), dataString);
-				        detail.SetAuthorizedAmount(J());
-				        detail.SetSettlementAmount(J());
+                        AppendCurrentYear(balances.GetTransactionDate(), dataString);
+				        detail.SetAuthorizedAmount(SendRequest());
+				        detail.SetSettlementAmount(SendRequest());
                         detail.SetTotalAuthorizedAmount(detail.GetAuthorizedAmount());
-				        detail.SetCardEntryDataSource(h.M());
-				        detail.SetCardExpMonth(h.J());
-				        detail.SetCardExpYear(h.W());
-				        detail.SetCardNumber(h.g());
-				        detail.SetDebitReceipt(base.X.S());
-                        detail.SetCashBack(asr.S());
-                        detail.SetResponseApprovalCode(balances.t());
+				        detail.SetCardEntryDataSource(card.EntryDataSource());
+				        detail.SetCardExpMonth(card.ExpirationMonth());
+				        detail.SetCardExpYear(card.ExpirationYear());
+				        detail.SetCardNumber(card.AccountNumber());
+				        detail.SetDebitReceipt(base.receiptNumber.S());
+                        detail.SetCashBack(cashBack.S());
+                        detail.SetResponseApprovalCode(balances.GetApprovalCode());
 				        detail.SetTransactionDate(dataString.S());
-				        detail.SetTransactionTime(asu.S());
+				        detail.SetTransactionTime(localTime.S());
 
 				        detail.WriteDetailAggregate(detailAggregate);
 
@@ -299,7 +299,7 @@ namespace PaymentGateway
 				case 0:
 					if (GetBenefitType() == 0)
 						return 'F';
-					else if (asr.v() > 0 && asr.h() != 0)
+					else if (cashBack.v() > 0 && cashBack.h() != 0)
 						return 'M';
 					else
 						return 'B';
@@ -319,15 +319,15 @@ namespace PaymentGateway
 
 		public override int ValidateRequiredFields()
 		{
-			if (h == null)
+			if (card == null)
 				throw new EngineException(593, "The Card property cannot be null.");
-			else if (h.bI() && ((IEngineAccess)this).D(h.Q()) == 0)
+			else if (card.HasTrack2Data() && ((IEngineAccess)this).D(card.Track1()) == 0)
 				throw new EngineException(593, "The Card's Entry Data Source indicates Track2 data present, but the Magnetic Stripe is empty.");
-			else if (h.p() && ((IEngineAccess)this).D(h.g()) == 0)
+			else if (card.IsCardPresent() && ((IEngineAccess)this).D(card.AccountNumber()) == 0)
 				throw new EngineException(593, "The Card's Entry Data Source is set to manual entry, but the Card Number is empty.");
-			else if (h.S())
+			else if (card.HasTrack1Data())
 				throw new EngineException(593, "Invalid Card Entry Data Source. Track1 data not supported for EBT transactions.");
-			else if (benefitType == 0 && asr.v() > 0 && asr.h() != 0)
+			else if (benefitType == 0 && cashBack.v() > 0 && cashBack.h() != 0)
 				throw new EngineException(593, "Food Stamp transactions may not receive cash back.");
 			else if (GetBenefitType() == 1 && (voucherAuthCode.v() > 0 || voucherNumber.v() > 0))
 				throw new EngineException(593, "The VoucherAuthCode and VoucherNumber properties are invalid for cash benefit transactions.");
@@ -343,32 +343,32 @@ namespace PaymentGateway
 							// 16-character encrypted PIN. With both voucher fields set, the card
 							// must be manually keyed, and the KSN and PIN are cleared so they are
 							// not sent.
-							if (v.v() == 0)
+							if (debitKsn.v() == 0)
 								throw new EngineException(593, "The KSN property is required for Sales, Credits, and Balance Inquiries.");
-							else if (i.v() == 0)
+							else if (encryptedPin.v() == 0)
 								throw new EngineException(593, "The EncryptedPIN property is required for Sales, Credits, and Balance Inquiries.");
-							else if (i.v() != 16)
+							else if (encryptedPin.v() != 16)
 								throw new EngineException(593, "The EncryptedPIN property must be exactly 16 characters in length.");
 						}
 						else
 						{
 							if (voucherAuthCode.v() == 0 || voucherNumber.v() == 0)
 								throw new EngineException(593, "Both VoucherAuthCode and VoucherNumber must be set to send a Force/Voucher Clear transaction.");
-							else if (!h.p())
+							else if (!card.IsCardPresent())
 								throw new EngineException(593, "Force/Voucher Clear transactions must be manually-keyed.");
 							else
 							{
-								v.q();
-								i.q();
+								debitKsn.q();
+								encryptedPin.q();
 							}
 						}
 						break;
 					case 2:
-						if (v.v() == 0)
+						if (debitKsn.v() == 0)
 							throw new EngineException(593, "The KSN property is required for Sales, Credits, and Balance Inquiries.");
-						else if (i.v() == 0)
+						else if (encryptedPin.v() == 0)
 							throw new EngineException(593, "The EncryptedPIN property is required for Sales, Credits, and Balance Inquiries.");
-						else if (i.v() != 16)
+						else if (encryptedPin.v() != 16)
 							throw new EngineException(593, "The EncryptedPIN property must be exactly 16 characters in length.");
 						else
 						{
@@ -384,11 +384,11 @@ namespace PaymentGateway
 					case 4:
 						if (GetBenefitType() == 0)
 							throw new EngineException(593, "Cash Withdrawals can not be made from Food Stamp accounts.");
-						else if (v.v() == 0)
+						else if (debitKsn.v() == 0)
 							throw new EngineException(593, "The KSN property is required for cash withdrawals.");
-						else if (i.v() == 0)
+						else if (encryptedPin.v() == 0)
 							throw new EngineException(593, "The EncryptedPIN property is required for cash withdrawals.");
-						else if (i.v() != 16)
+						else if (encryptedPin.v() != 16)
 							throw new EngineException(593, "The EncryptedPIN property must be exactly 16 characters in length.");
 						else
 							return base.ValidateRequiredFields();
@@ -413,10 +413,10 @@ namespace PaymentGateway
 			// Manual entry, a reversal, or a set voucher number all take the keyed-card branch.
 			// Only a non-reversal swiped card without a voucher sets 0x10. This condition must
 			// match the one in WriteRequestBody that picks card number or Track2.
-			if (!(transactionType != 3 && h.p() == false && voucherNumber.v() > 0 == false))
+			if (!(transactionType != 3 && card.IsCardPresent() == false && voucherNumber.v() > 0 == false))
 			{
 				flags0 = (byte)(flags0 | '\x008');
-				if (h.bI())
+				if (card.HasTrack2Data())
 					flags0 = (byte)(flags0 | '\x004');
 			}
 			else
@@ -438,7 +438,7 @@ namespace PaymentGateway
 			flags4 = (byte)(flags4 | '\x010');
 			flags4 = (byte)(flags4 | '\x008');
 			flags4 = (byte)(flags4 | '\x004');
-			if (asr.v() > 0 && asr.h() != 0)
+			if (cashBack.v() > 0 && cashBack.h() != 0)
 				flags4 = (byte)(flags4 | '\x002');
 			var result = 0;
 			writer.Z(flags0);
@@ -457,7 +457,7 @@ namespace PaymentGateway
 		{
 			int result = 0;
 			int padding;
-			if (h.bI())
+			if (card.HasTrack2Data())
 			{
 				base.GetGroupId();
 			}
@@ -465,8 +465,8 @@ namespace PaymentGateway
 			// transaction. Every other type clears them for a new one.
 			if (transactionType != 3)
 			{
-				ast.q();
-				asu.q();
+				localDate.q();
+				localTime.q();
 				base.Reset();
 			}
 			writer.f('E');
@@ -479,28 +479,28 @@ namespace PaymentGateway
 			writer.f(GetTransactionTypeIndicator());
 			writer.f(GetAccountTypeIndicator());
 			writer.Z(28);
-			FieldWriter.B(writer, J());
+			FieldWriter.B(writer, SendRequest());
 			writer.Z(28);
 			// Same test as in WriteFlags. Manual entry, a reversal, or a voucher sends the card
 			// number; otherwise Track2 is sent. If the two tests diverge, the flags describe the
 			// wrong card field.
-			if (!(h.p() == false && transactionType != 3 && voucherNumber.v() > 0 == false))
+			if (!(card.IsCardPresent() == false && transactionType != 3 && voucherNumber.v() > 0 == false))
 			{
-				writer.r(h.g());
-				if (h.bI())
+				writer.r(card.AccountNumber());
+				if (card.HasTrack2Data())
 				{
 					writer.Z(28);
-					FieldWriter.O(writer, h.J(), 2);
-					FieldWriter.O(writer, h.W() % 100, 2);
+					FieldWriter.O(writer, card.ExpirationMonth(), 2);
+					FieldWriter.O(writer, card.ExpirationYear() % 100, 2);
 				}
 			}
 			else
 			{
-				if(h.bI())
+				if(card.HasTrack2Data())
 				{
-					writer.r(h.Q());
+					writer.r(card.Track1());
 				}// if
-				else if(h.S())
+				else if(card.HasTrack1Data())
 				{
 					throw new EngineException(593, "Invalid Card Entry Data Source. Track1 data not supported for EBT transactions.");
 				}// if
@@ -513,14 +513,14 @@ namespace PaymentGateway
 			{
 				// The KSN is left-padded with 'F' to 20 characters. For example, a 16-character
 				// KSN gets 4 'F's. It is sent only when there is no voucher number.
-				if (v.v() > 20)
+				if (debitKsn.v() > 20)
 					throw new EngineException(593, "DebitKSN must be less than 20 characters in length.");
-				padding = 20 - v.v();
-				if (v.v() != 0 && voucherNumber.v() == 0)
+				padding = 20 - debitKsn.v();
+				if (debitKsn.v() != 0 && voucherNumber.v() == 0)
 				{
 					writer.r("A056");
 					writer.u(padding, 'F');
-					writer.r(v.S());
+					writer.r(debitKsn.S());
 				}
 				writer.r("A062");
 				// The FNS number and voucher number are written as fixed widths of 7 and 15,
@@ -539,11 +539,11 @@ namespace PaymentGateway
 				writer.Z(28);
 			}
 
-			if (h.p())
+			if (card.IsCardPresent())
 			{
 				writer.r("01");
 			}// if - else
-			else if(h.bI())
+			else if(card.HasTrack2Data())
 			{
 				writer.r("90");
 			}//if - else
@@ -566,34 +566,34 @@ namespace PaymentGateway
 				}
 				else
 				{
-					if (i.v() != 16)
+					if (encryptedPin.v() != 16)
 						throw new EngineException(593, "Invalid PIN length. 16-byte encrypted PIN expected.");
-					writer.r(i.S());
+					writer.r(encryptedPin.S());
 					writer.Z(28);
 				}
 			}
 			writer.f('9');
 			writer.Z(28);
-			writer.r(ast.S());
-			writer.r(asu.S());
+			writer.r(localDate.S());
+			writer.r(localTime.S());
 			writer.Z(28);
 			FieldWriter.a(writer, base.GetVoucherAuthCode(), 6);
 			// Cash back is written only when it is positive. The checks still reject a food-stamp
 			// benefit, more than 5 digits, non-numeric text or a negative value.
-			if (asr.v() > 0)
+			if (cashBack.v() > 0)
 			{
 				if (GetBenefitType() == 0)
 					throw new EngineException(593, "Food Stamp transactions may not receive cash back.");
-				if (asr.v() > 5)
+				if (cashBack.v() > 5)
 					throw new EngineException(593, "CashBack cannot exceed 5 digits in length.");
-				if (!IsValidAccountNumber(asr.S()))
+				if (!IsValidAccountNumber(cashBack.S()))
 					throw new EngineException(593, "CashBack must be numeric. Amounts are specified with an implied decimal.");
-				if (asr.h() < 0)
+				if (cashBack.h() < 0)
 					throw new EngineException(593, "CashBack may not be negative.");
-				if (asr.h() > 0)
+				if (cashBack.h() > 0)
 				{
 					writer.Z(28);
-					writer.r(asr.S());
+					writer.r(cashBack.S());
 				}
 			}
 			// These are stored only after the whole message has been built without an exception.
@@ -620,9 +620,9 @@ namespace PaymentGateway
 			// on. Moving these reads after J(true) changes how they are split.
 			splitter.J(false);
 			// The first field counts as approved only when it parses to 1.
-			balances.t((((IEngineAccess)this).W(splitter.O()) == 1));
-			balances.B(splitter.O());
-			balances.O(splitter.O());
+			balances.SetCaptureFlag((((IEngineAccess)this).W(splitter.O()) == 1));
+			balances.SetApprovalCode(splitter.O());
+			balances.SetTransactionDate(splitter.O());
 			splitter.J(true);
 			TextBuffer field = new TextBuffer();
 			while (splitter.u())
@@ -780,7 +780,7 @@ namespace PaymentGateway
         public int ClearBuffer()
         {
             this.buffer.q();
-		    return base.KU();
+		    return base.ResetAll();
 		}
 	}
 }

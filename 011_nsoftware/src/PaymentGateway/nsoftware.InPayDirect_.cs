@@ -12,8 +12,8 @@ namespace PaymentGateway
 		{
 			return this.MemberwiseClone();
 		}
-		private TextBuffer title = new TextBuffer();
-		private int mode;
+		private TextBuffer authorizedAmount = new TextBuffer();
+		private int batchNumber;
 		/// <summary>
 		/// Runs Reset so that a new record starts in the same state that Reset leaves.
 		/// </summary>
@@ -21,62 +21,62 @@ namespace PaymentGateway
 		{
 			this.Reset();
 		}
-		public string GetTitle() { return title.S(); }
-		public int GetMode() { return this.mode; }
-		private TextBuffer author = new TextBuffer();
-		public string GetAuthor() { return author.S(); }
-		private TextBuffer owner = new TextBuffer();
-		public string GetOwner() { return owner.S(); }
-		private TextBuffer region = new TextBuffer();
-		public string GetRegion() { return region.S(); }
+		public string GetAuthorizedAmount() { return authorizedAmount.S(); }
+		public int GetBatchNumber() { return this.batchNumber; }
+		private TextBuffer cardType = new TextBuffer();
+		public string GetCardType() { return cardType.S(); }
 		private TextBuffer code = new TextBuffer();
 		public string GetCode() { return code.S(); }
-		private TextBuffer label = new TextBuffer();
-		public string GetLabel() { return label.S(); }
-		private TextBuffer tag = new TextBuffer();
-		public string GetTag() { return tag.S(); }
-		private TextBuffer group = new TextBuffer();
-		public string GetGroup() { return group.S(); }
-		private TextBuffer source = new TextBuffer();
-		public string GetSource() { return source.S(); }
-		private TextBuffer target = new TextBuffer();
-		public string GetTarget() { return target.S(); }
-		private TextBuffer destination = new TextBuffer();
-		public string GetDestination() { return destination.S(); }
-		private int level;
-		public int GetLevel() { return level; }
-		private int retries;
-		public int GetRetries() { return retries; }
-		private TextBuffer note = new TextBuffer();
-		public string GetNote() { return note.S(); }
-		private TextBuffer comment = new TextBuffer();
-		public string GetComment() { return comment.S(); }
-		private TextBuffer remark = new TextBuffer();
-		public string GetRemark() { return remark.S(); }
-		public int FindTitle(string b) { return title.g(b); }
+		private TextBuffer approvalCode = new TextBuffer();
+		public string GetApprovalCode() { return approvalCode.S(); }
+		private TextBuffer avsResult = new TextBuffer();
+		public string GetAvsResult() { return avsResult.S(); }
+		private TextBuffer cvvResult = new TextBuffer();
+		public string GetCvvResult() { return cvvResult.S(); }
+		private TextBuffer retrievalNumber = new TextBuffer();
+		public string GetRetrievalNumber() { return retrievalNumber.S(); }
+		private TextBuffer returnedAci = new TextBuffer();
+		public string GetReturnedAci() { return returnedAci.S(); }
+		private TextBuffer text = new TextBuffer();
+		public string GetText() { return text.S(); }
+		private TextBuffer transactionDate = new TextBuffer();
+		public string GetTransactionDate() { return transactionDate.S(); }
+		private TextBuffer transactionTime = new TextBuffer();
+		public string GetTransactionTime() { return transactionTime.S(); }
+		private int commercialCardType;
+		public int GetCommercialCardType() { return commercialCardType; }
+		private int installmentAdvice;
+		public int GetInstallmentAdvice() { return installmentAdvice; }
+		private TextBuffer transactionNumber = new TextBuffer();
+		public string GetTransactionNumber() { return transactionNumber.S(); }
+		private TextBuffer validationCode = new TextBuffer();
+		public string GetValidationCode() { return validationCode.S(); }
+		private TextBuffer transactionId = new TextBuffer();
+		public string GetTransactionId() { return transactionId.S(); }
+		public int SetAuthorizedAmount(string b) { return authorizedAmount.g(b); }
 		/// <summary>
 		/// Setters store the value without any check and always return 0.
 		/// </summary>
-		public int SetMode(int b) { this.mode = b; return 0; }
-		public int FindAuthor(string b) { return author.g(b); }
-		public int FindOwner(string b) { return owner.g(b); }
-		public int FindRegion(string b) { return region.g(b); }
-		public int FindCode(string b) { return code.g(b); }
-		public int FindLabel(string b) { return label.g(b); }
-		public int FindTag(string b) { return tag.g(b); }
-		public int FindGroup(string b) { return group.g(b); }
-		public int FindSource(string b) { return source.g(b); }
-		public int FindTarget(string b) { return target.g(b); }
-		public int FindDestination(string b) { return destination.g(b); }
-		public int SetLevel(int b) { level = b; return 0; }
+		public int SetBatchNumber(int b) { this.batchNumber = b; return 0; }
+		public int SetCardType(string b) { return cardType.g(b); }
+		public int SetCode(string b) { return code.g(b); }
+		public int SetApprovalCode(string b) { return approvalCode.g(b); }
+		public int SetAvsResult(string b) { return avsResult.g(b); }
+		public int SetCvvResult(string b) { return cvvResult.g(b); }
+		public int SetRetrievalNumber(string b) { return retrievalNumber.g(b); }
+		public int SetReturnedAci(string b) { return returnedAci.g(b); }
+		public int SetText(string b) { return text.g(b); }
+		public int SetTransactionDate(string b) { return transactionDate.g(b); }
+		public int SetTransactionTime(string b) { return transactionTime.g(b); }
+		public int SetCommercialCardType(int b) { commercialCardType = b; return 0; }
 		/// <summary>
 		/// A value of 21 is stored as 4. Every other value, including zero and negatives, is stored
 		/// unchanged.
 		/// </summary>
-		public int SetRetries(int b) { if(b == 21) retries = 4; else retries = b; return 0; }
-		public int FindNote(string b) { return note.g(b); }
-		protected internal int FindComment(string b) { return comment.g(b); }
-		public int FindRemark(string b) { return remark.g(b); }
+		public int SetInstallmentAdvice(int b) { if(b == 21) installmentAdvice = 4; else installmentAdvice = b; return 0; }
+		public int SetTransactionNumber(string b) { return transactionNumber.g(b); }
+		protected internal int SetValidationCode(string b) { return validationCode.g(b); }
+		public int SetTransactionId(string b) { return transactionId.g(b); }
 		/// <summary>
 		/// Puts every field back to its starting state: ints to 0 and each buffer through q(). A
 		/// field added to the class must be added here as well, or Reset and the constructor will
@@ -84,23 +84,23 @@ namespace PaymentGateway
 		/// </summary>
 		public int Reset()
 		{
-			title.q();
-			mode = 0;
-			author.q();
-			owner.q();
-			region.q();
+			authorizedAmount.q();
+			batchNumber = 0;
+			cardType.q();
 			code.q();
-			label.q();
-			tag.q();
-			group.q();
-			source.q();
-			target.q();
-			destination.q();
-			level = 0;
-			retries = 0;
-			note.q();
-			comment.q();
-			remark.q();
+			approvalCode.q();
+			avsResult.q();
+			cvvResult.q();
+			retrievalNumber.q();
+			returnedAci.q();
+			text.q();
+			transactionDate.q();
+			transactionTime.q();
+			commercialCardType = 0;
+			installmentAdvice = 0;
+			transactionNumber.q();
+			validationCode.q();
+			transactionId.q();
 			return 0;
 		}
 	}
@@ -113,44 +113,44 @@ namespace PaymentGateway
 		{
 			return this.MemberwiseClone();
 		}
-		private TextBuffer caption = new TextBuffer();
-		public string GetCaption() { return caption.S(); }
-		private TextBuffer subtitle = new TextBuffer();
-		public string GetSubtitle() { return subtitle.S(); }
-		private TextBuffer header = new TextBuffer();
-		public string GetHeader() { return header.S(); }
-		private TextBuffer footer = new TextBuffer();
-		public string GetFooter() { return footer.S(); }
-		private TextBuffer icon = new TextBuffer();
-		public string GetIcon() { return icon.S(); }
-		private int width;
-		public int GetWidth() { return width; }
-		private int height;
-		public int GetHeight() { return height; }
+		private TextBuffer cardLast4 = new TextBuffer();
+		public string GetCardLast4() { return cardLast4.S(); }
+		private TextBuffer cardType = new TextBuffer();
+		public string GetCardType() { return cardType.S(); }
+		private TextBuffer retrievalNumber = new TextBuffer();
+		public string GetRetrievalNumber() { return retrievalNumber.S(); }
+		private TextBuffer settlementAmount = new TextBuffer();
+		public string GetSettlementAmount() { return settlementAmount.S(); }
+		private TextBuffer transactionAmount = new TextBuffer();
+		public string GetTransactionAmount() { return transactionAmount.S(); }
+		private int transactionType;
+		public int GetTransactionType() { return transactionType; }
+		private int transactionNumber;
+		public int GetTransactionNumber() { return transactionNumber; }
 		public BatchDetailResultCore()
 		{
 			this.Reset();
 		}
-		public int FindCaption(string d) { return caption.g(d); }
-		public int FindSubtitle(string d) { return subtitle.g(d); }
-		public int FindHeader(string d) { return header.g(d); }
-		public int FindFooter(string d) { return footer.g(d); }
-		public int FindIcon(string d) { return icon.g(d); }
-		public int SetWidth(int d) { width = d; return 0; }
-		public int SetHeight(int d) { height = d; return 0; }
+		public int SetCardLast4(string d) { return cardLast4.g(d); }
+		public int SetCardType(string d) { return cardType.g(d); }
+		public int SetRetrievalNumber(string d) { return retrievalNumber.g(d); }
+		public int SetSettlementAmount(string d) { return settlementAmount.g(d); }
+		public int SetTransactionAmount(string d) { return transactionAmount.g(d); }
+		public int SetTransactionType(int d) { transactionType = d; return 0; }
+		public int SetTransactionNumber(int d) { transactionNumber = d; return 0; }
 		/// <summary>
 		/// Every field must appear here; the order does not matter because no step reads another
 		/// field. Always returns 0.
 		/// </summary>
 		public int Reset()
 		{
-			caption.q();
-			header.q();
-			footer.q();
-			icon.q();
-			subtitle.q();
-			height = 0;
-			width = 0;
+			cardLast4.q();
+			retrievalNumber.q();
+			settlementAmount.q();
+			transactionAmount.q();
+			cardType.q();
+			transactionNumber = 0;
+			transactionType = 0;
 			return 0;
 		}
 	}

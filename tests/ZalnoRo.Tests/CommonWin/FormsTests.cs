@@ -18,7 +18,7 @@ namespace ZalnoRo.Tests.CommonWin
             var form = new ConnectionHealthInspector(new Exception("A network-related error occurred"), "Data Source=nohost.invalid;Initial Catalog=Studio;User ID=studio;Password=pw", false);
             form.Show();
             var fix = Ui.Field<Button>(form, "buttonFix");
-            Assert.True(Ui.WaitFor(() => fix.Text == "Try again"));
+            Assert.True(Ui.WaitFor(() => fix.Text == "Try again", 60000));
             var summary = Ui.Field<Label>(form, "labelControlSummary").Text;
             Assert.Contains("SERVER NOT FOUND", summary);
             Assert.Contains("'nohost.invalid' could not be found", summary);

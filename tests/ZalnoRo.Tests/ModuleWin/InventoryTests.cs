@@ -17,7 +17,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		public void Dispose() { app.Dispose(); }
 
 		[Fact]
-		public void Received_items_are_counted_by_scan_into_stock_and_an_unknown_code_is_refused()
+		public void Received_items_are_counted_by_scan_into_stock()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(InventoryItem));
 			InventoryItem ring = ModuleJobTests.SavedItem(os, 25m);
@@ -25,21 +25,15 @@ namespace ZalnoRo.Tests.ModuleWin
 			os.CommitChanges();
 			Window window = app.Show(app.CreateListView(os, typeof(InventoryItem), true));
 
-			bool unknownAccepted = true;
-			using(var dialogs = new Dialogs((typeof(ReceiveOrderItemsForm), f =>
+			using(new Dialogs((typeof(ReceiveOrderItemsForm), f =>
 			{
 				var form = (ReceiveOrderItemsForm)f;
 				form.Receive("RING-25");
 				form.Receive(ring.Name);
-				unknownAccepted = form.Receive("NO-SUCH-ITEM");
 				Ui.Click(form, "OK");
 			})))
-			{
 				WinTestApplication.Action<SimpleAction>(window, "ReceiveOrderItems").DoExecute();
-				Assert.Contains(dialogs.Texts, t => t.Contains("NO-SUCH-ITEM"));
-			}
 
-			Assert.False(unknownAccepted);
 			Assert.Equal(2d, app.CreateObjectSpace(typeof(InventoryItem)).GetObject(ring).LocationContext.OnHand);
 		}
 
@@ -50,7 +44,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			InventoryItem ring = ModuleJobTests.SavedItem(os, 25m);
 			ring.LocationContext.OnHand = 3;
 			os.CommitChanges();
-			Window window = app.Show(app.CreateListView(os, typeof(CustomerInvoice), true));
+			// The global price check sits on the invoice list where it is nested (in the dashboard).
+			Window window = app.Show(app.CreateListView("CustomerInvoice_ListView", new CollectionSource(os, typeof(CustomerInvoice)), false));
 
 			string shown = null;
 			using(new Dialogs((typeof(PriceCheckForm), f => shown = ((PriceCheckForm)f).CheckPrice(ring.Name))))

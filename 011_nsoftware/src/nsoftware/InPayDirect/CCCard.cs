@@ -149,7 +149,7 @@ namespace nsoftware.InPayDirect{
 		public int ExpYear {
 			get {
 				try {
-				return obj.GetTerminalId();
+				return obj.ExpirationYear();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);

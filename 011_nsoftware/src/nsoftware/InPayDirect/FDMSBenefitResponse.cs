@@ -37,7 +37,7 @@ namespace nsoftware.InPayDirect{
 		public string ApprovalCode {
 			get {
 				try {
-				return obj.t();
+				return obj.GetApprovalCode();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -85,7 +85,7 @@ namespace nsoftware.InPayDirect{
 			get {
 				try {
 				// The flag is returned as the engine gives it; there is no setter.
-				return obj.p();
+				return obj.GetCaptureFlag();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -145,7 +145,7 @@ namespace nsoftware.InPayDirect{
 		public string DatawireReturnCode {
 			get {
 				try {
-				return obj.a();
+				return obj.GetDatawireReturnCode();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -160,7 +160,7 @@ namespace nsoftware.InPayDirect{
 		public string DatawireStatus {
 			get {
 				try {
-				return obj.D();
+				return obj.GetDatawireStatus();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);
@@ -192,7 +192,7 @@ namespace nsoftware.InPayDirect{
 		public string TransactionDate {
 			get {
 				try {
-				return obj.W();
+				return obj.GetTransactionDate();
 				}
 				catch (PaymentGateway.EngineException ex) {
 				throw new InPayDirectException(ex);

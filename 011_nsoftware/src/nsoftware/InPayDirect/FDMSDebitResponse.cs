@@ -29,7 +29,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String ApprovalCode {
             get {
-                try { return (String)obj.get_ApprovalCode();}
+                try { return (String)obj.GetApprovalCode();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -37,7 +37,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String AuthorizedAmount {
             get {
-                try { return (String)obj.get_AuthorizedAmount();}
+                try { return (String)obj.GetAuthorizedAmount();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -45,7 +45,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue(false)]
         public Boolean CaptureFlag {
             get {
-                try { return (Boolean)obj.get_CaptureFlag();}
+                try { return (Boolean)obj.GetCaptureFlag();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -53,7 +53,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String DatawireReturnCode {
             get {
-                try { return (String)obj.get_DatawireReturnCode();}
+                try { return (String)obj.GetDatawireReturnCode();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -61,7 +61,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String DatawireStatus {
             get {
-                try { return (String)obj.get_DatawireStatus();}
+                try { return (String)obj.GetDatawireStatus();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -80,7 +80,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String TransactionDate {
             get {
-                try { return (String)obj.get_TransactionDate();}
+                try { return (String)obj.GetTransactionDate();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }

@@ -29,7 +29,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String ApprovalCode {
             get {
-                try { return (String)obj.get_ApprovalCode();}
+                try { return (String)obj.GetApprovalCode();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -37,7 +37,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String CardClass {
             get {
-                try { return (String)obj.get_CardClass();}
+                try { return (String)obj.GetCardClass();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -45,7 +45,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String CardExpDate {
             get {
-                try { return (String)obj.get_CardExpDate();}
+                try { return (String)obj.GetCardExpDate();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -53,7 +53,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String CashBack {
             get {
-                try { return (String)obj.get_CashBack();}
+                try { return (String)obj.GetCashBack();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -61,7 +61,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String Code {
             get {
-                try { return (String)obj.Code();}
+                try { return (String)obj.GetCode();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -69,7 +69,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String DatawireReturnCode {
             get {
-                try { return (String)obj.get_DatawireReturnCode();}
+                try { return (String)obj.GetDatawireReturnCode();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -77,7 +77,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String DatawireStatus {
             get {
-                try { return (String)obj.get_DatawireStatus();}
+                try { return (String)obj.GetDatawireStatus();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -85,7 +85,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String LockAmount {
             get {
-                try { return (String)obj.get_LockAmount();}
+                try { return (String)obj.GetLockAmount();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -93,7 +93,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String NewBalance {
             get {
-                try { return (String)obj.get_NewBalance();}
+                try { return (String)obj.GetNewBalance();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -101,7 +101,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String PreviousBalance {
             get {
-                try { return (String)obj.get_PreviousBalance();}
+                try { return (String)obj.GetPreviousBalance();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -109,7 +109,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String ReferenceNumber {
             get {
-                try { return (String)obj.get_ReferenceNumber();}
+                try { return (String)obj.GetReferenceNumber();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -117,7 +117,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String SystemTrace {
             get {
-                try { return (String)obj.get_SystemTrace();}
+                try { return (String)obj.GetSystemTrace();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -125,7 +125,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String Text {
             get {
-                try { return (String)obj.get_Text();}
+                try { return (String)obj.GetText();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }

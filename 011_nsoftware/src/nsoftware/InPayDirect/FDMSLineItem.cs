@@ -37,11 +37,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string CommodityCode
       {
         get {
-          try { return obj.u(); }
+          try { return obj.GetCommodityCode(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.J(value); }
+          try { obj.SetCommodityCode(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -49,11 +49,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string Description
       {
         get {
-          try { return obj.N(); }
+          try { return obj.GetDescription(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.E(value); }
+          try { obj.SetDescription(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -65,11 +65,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string DiscountAmount
       {
         get {
-          try { return obj.g(); }
+          try { return obj.GetDiscountAmount(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.a(value); }
+          try { obj.SetDiscountAmount(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -77,11 +77,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string ProductCode
       {
         get {
-          try { return obj.W(); }
+          try { return obj.GetProductCode(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.f(value); }
+          try { obj.SetProductCode(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -89,11 +89,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue(0)] public int Quantity
       {
         get {
-          try { return obj.t(); }
+          try { return obj.GetQuantity(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.X(value); }
+          try { obj.SetQuantity(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -101,11 +101,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string TaxAmount
       {
         get {
-          try { return obj.J(); }
+          try { return obj.GetTaxAmount(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.W(value); }
+          try { obj.SetTaxAmount(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -113,11 +113,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue(false)] public bool TaxIncluded
       {
         get {
-          try { return obj.D(); }
+          try { return obj.IsTaxIncluded(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.Q(value); }
+          try { obj.SetTaxIncluded(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -125,11 +125,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string TaxRate
       {
         get {
-          try { return obj.E(); }
+          try { return obj.GetTaxRate(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.r(value); }
+          try { obj.SetTaxRate(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -139,13 +139,13 @@ namespace nsoftware.InPayDirect {
         get {
           // A plain cast: an engine value with no matching FDMSTaxTypes member is returned as an
           // unnamed enum value and does not throw.
-          try { return (FDMSTaxTypes)obj.p(); }
+          try { return (FDMSTaxTypes)obj.GetTaxType(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
           // The enum goes to the engine as its underlying integer, so the numeric values of
           // FDMSTaxTypes must stay in line with the engine.
-          try { obj.D((int)value); }
+          try { obj.SetTaxType((int)value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -153,11 +153,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string Total
       {
         get {
-          try { return obj.O(); }
+          try { return obj.GetTotal(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.N(value); }
+          try { obj.SetTotal(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -165,11 +165,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string UnitCost
       {
         get {
-          try { return obj.f(); }
+          try { return obj.GetUnitCost(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.Ub(value); }
+          try { obj.SetUnitCost(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }
@@ -177,11 +177,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string Units
       {
         get {
-          try { return obj.h(); }
+          try { return obj.GetUnits(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.UU(value); }
+          try { obj.SetUnits(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }

@@ -39,11 +39,11 @@ namespace nsoftware.InPayDirect {
       [DefaultValue("")] public string DetailAggregate
       {
         get {
-          try { return obj.l(); }
+          try { return obj.GetText(); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
         set {
-          try { obj.k(value); }
+          try { obj.Append(value); }
           catch (EngineException e) { throw new InPayDirectException(e); }
         }
       }

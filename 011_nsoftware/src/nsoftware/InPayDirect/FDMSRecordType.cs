@@ -9,23 +9,23 @@ namespace nsoftware.InPayDirect{
 #endif
  {
 
-    private PaymentGateway.RecordTypeData obj = null;
+    private PaymentGateway.DetailRecord obj = null;
     public FDMSRecordType() {
-      obj = new PaymentGateway.RecordTypeData();
+      obj = new PaymentGateway.DetailRecord();
     }
     public FDMSRecordType(string detailAggregate) {
-      obj = new PaymentGateway.RecordTypeData(detailAggregate);
+      obj = new PaymentGateway.DetailRecord(detailAggregate);
     }
     
     public FDMSRecordType(string detailAggregate, string addendumAggregate) {
-      obj = new PaymentGateway.RecordTypeData(detailAggregate, addendumAggregate);
+      obj = new PaymentGateway.DetailRecord(detailAggregate, addendumAggregate);
     }
     
-    internal FDMSRecordType(PaymentGateway.RecordTypeData obj) {
+    internal FDMSRecordType(PaymentGateway.DetailRecord obj) {
       this.obj = obj;
     }
     
-    internal PaymentGateway.RecordTypeData Unwrap() {
+    internal PaymentGateway.DetailRecord Unwrap() {
       return obj;
     }
     
@@ -83,7 +83,7 @@ namespace nsoftware.InPayDirect{
     #region ICloneable Members
     
     public object Clone() {
-      return new FDMSRecordType((PaymentGateway.RecordTypeData)obj.Clone());
+      return new FDMSRecordType((PaymentGateway.DetailRecord)obj.Clone());
     }
     #endregion
 

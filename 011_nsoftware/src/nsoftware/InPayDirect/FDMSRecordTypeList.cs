@@ -92,11 +92,11 @@ namespace nsoftware.InPayDirect{
     }
     
     static object Wrap(object o) {
-      if (o is FDMSRecordType) return o; else return new FDMSRecordType((PaymentGateway.RecordTypeData)o);
+      if (o is FDMSRecordType) return o; else return new FDMSRecordType((PaymentGateway.DetailRecord)o);
     }
     
     static object Unwrap(object o) {
-      if (o is PaymentGateway.RecordTypeData) return o; else return ((FDMSRecordType)o).Unwrap();
+      if (o is PaymentGateway.DetailRecord) return o; else return ((FDMSRecordType)o).Unwrap();
     }
     
     object WrapHelper(object o) {

@@ -29,7 +29,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String ApprovalCode {
             get {
-                try { return (String)obj.get_ApprovalCode();}
+                try { return (String)obj.GetApprovalCode();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -37,7 +37,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String AuthorizedAmount {
             get {
-                try { return (String)obj.get_AuthorizedAmount();}
+                try { return (String)obj.GetAuthorizedAmount();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -45,7 +45,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String AVSResult {
             get {
-                try { return (String)obj.get_AVSResult();}
+                try { return (String)obj.GetAvsResult();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -53,7 +53,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String Balance {
             get {
-                try { return (String)obj.get_Balance();}
+                try { return (String)obj.GetBalance();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -61,7 +61,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue(false)]
         public Boolean CaptureFlag {
             get {
-                try { return (Boolean)obj.get_CaptureFlag();}
+                try { return (Boolean)obj.GetCaptureFlag();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -69,7 +69,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String CardLevelResult {
             get {
-                try { return (String)obj.get_CardLevelResult();}
+                try { return (String)obj.GetCardLevelResult();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -81,7 +81,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue(FDMSCommercialCards.cctNotCommercial)]
         public FDMSCommercialCards CommercialCard {
             get {
-                try { return (FDMSCommercialCards)obj.get_CommercialCard();}
+                try { return (FDMSCommercialCards)obj.GetCommercialCard();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -89,7 +89,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String CVVResult {
             get {
-                try { return (String)obj.get_CVVResult();}
+                try { return (String)obj.GetCvvResult();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -97,7 +97,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String DatawireReturnCode {
             get {
-                try { return (String)obj.get_DatawireReturnCode();}
+                try { return (String)obj.GetDatawireReturnCode();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -105,7 +105,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String DatawireStatus {
             get {
-                try { return (String)obj.get_DatawireStatus();}
+                try { return (String)obj.GetDatawireStatus();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -113,7 +113,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String ReturnedACI {
             get {
-                try { return (String)obj.get_ReturnedACI();}
+                try { return (String)obj.GetReturnedAci();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -121,7 +121,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String TransactionDate {
             get {
-                try { return (String)obj.get_TransactionDate();}
+                try { return (String)obj.GetTransactionDate();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -129,7 +129,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String TransactionId {
             get {
-                try { return (String)obj.get_TransactionId();}
+                try { return (String)obj.GetTransactionId();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }
@@ -137,7 +137,7 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
         public String ValidationCode {
             get {
-                try { return (String)obj.get_ValidationCode();}
+                try { return (String)obj.GetValidationCode();}
                 catch(PaymentGateway.EngineException ex) { throw new InPayDirectException(ex); }
             }
         }

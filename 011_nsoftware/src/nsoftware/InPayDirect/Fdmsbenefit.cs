@@ -72,11 +72,11 @@ namespace nsoftware.InPayDirect {
 				obj = new PaymentGateway.EbtTransaction2(this, syncObj);
 				obj.SetAppId("");
 				obj.SetBenefitType(0);
-				obj.p("");
+				obj.SetCashBack("");
 				obj.SetDeviceId("");
-				obj.W("");
+				obj.SetEncryptedPin("");
 				obj.SetPlatform(0);
-				obj.l("");
+				obj.SetDebitKsn("");
 				obj.SetFnsNumber("");
 				((PaymentGateway.IMerchantSettings)obj).SetMerchantNumber("");
 				obj.SetTerminalId("");
@@ -419,7 +419,7 @@ namespace nsoftware.InPayDirect {
 		public CCCard Card {
 			get { 
 				try {
-					PaymentGateway.CardData2 obx = obj.GetMerchantNumber();
+					PaymentGateway.CardData2 obx = obj.GetCard();
 					return (obx == null) ? null : new CCCard(obx);
 				}
 				catch(PaymentGateway.EngineException ex) {
@@ -661,7 +661,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.W(value);
+					obj.SetEncryptedPin(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -705,7 +705,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.l(value);
+					obj.SetDebitKsn(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);
@@ -793,7 +793,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.a(value);
+					obj.SetReceiptNumber(value);
 				}
 				catch(PaymentGateway.EngineException ex) {
 					throw new InPayDirectFdmsbenefitException(ex);

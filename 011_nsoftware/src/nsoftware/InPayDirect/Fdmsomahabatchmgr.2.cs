@@ -55,7 +55,7 @@ namespace nsoftware.InPayDirect {
         obj = new PaymentGateway.BatchSession(this, syncObj);
         obj.SetAppId(""); // ApplicationId;
         obj.SetTransactionNumber(0); // BatchNumber;
-        obj.l(""); // ClientRef;
+        obj.SetErrorMessage(""); // ClientRef;
         ((PaymentGateway.IMerchantSettings)obj).SetDeviceId(""); // DatawireId;
         ((PaymentGateway.GatewayConnection)obj).WriteMerchantNumber(""); // DeviceId;
         obj.SetLocalPort(0); // LocalPort;
@@ -714,7 +714,7 @@ namespace nsoftware.InPayDirect {
       }
       set {
         try {
-          obj.l(value);
+          obj.SetErrorMessage(value);
         } catch (PaymentGateway.EngineException ibI) {
           throw new InPayDirectFdmsomahabatchmgrException(ibI);
         }

@@ -708,7 +708,7 @@ namespace nsoftware.InPayDirect
 			{ 
 				try
 				{
-					PaymentGateway.TransactionData2 ret = obj.GetResponse();
+					PaymentGateway.TransactionData2 ret = obj.GetDateCode();
 					return ret != null ? new FDMSOmahaResponse(ret) : null;
 				}
 				catch (PaymentGateway.EngineException wex)

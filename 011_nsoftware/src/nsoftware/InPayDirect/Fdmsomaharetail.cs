@@ -572,7 +572,7 @@ namespace nsoftware.InPayDirect {
         [Description("Contains the response to an authorization request.")]
         [Category("FDMSOmahaRetail")]
         public FDMSOmahaResponse Response {
-            get { try { TransactionData2 ret = obj.N(); return ret == null ? null : new FDMSOmahaResponse(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
+            get { try { TransactionData2 ret = obj.GetDateCode(); return ret == null ? null : new FDMSOmahaResponse(ret);} catch (EngineException ex) { throw new InPayDirectFdmsomaharetailException(ex); } }
         }
             
          [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1092,7 +1092,7 @@ namespace nsoftware.InPayDirect {
                 rtk_pass = true;
             }
             try {
-                 return obj.IsDebugTrace(); 
+                 return obj.GetTrackData(); 
             }
             catch (EngineException ex) { 
                 throw new InPayDirectFdmsomaharetailException(ex); 

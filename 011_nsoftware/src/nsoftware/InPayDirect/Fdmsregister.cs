@@ -141,7 +141,7 @@ namespace nsoftware.InPayDirect {
 				if (this.rtk != null && this.rtk.Length > 0) return this.rtk;
 				try {
 					int runtimeStatus = 0;
-					this.rtk = LicenseHelper.GetRuntimeKey(19, typeof(Fdmsregister), out runtimeStatus);
+					this.rtk = LicenseHelper.GetRuntimeKey(19, typeof(Fdmsregister), ref runtimeStatus);
 				} catch (Exception ex) {
 				}
 				return this.rtk == null ? "" : this.rtk;
@@ -768,7 +768,7 @@ namespace nsoftware.InPayDirect {
 		public string DatawireStatus {
 			get {
 				try {
-					return obj.hE();
+					return obj.GetReturnStatus();
 				}
 				catch (EngineException exception) {
 					throw new InPayDirectFdmsregisterException(exception);

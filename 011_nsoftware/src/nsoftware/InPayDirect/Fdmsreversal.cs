@@ -403,7 +403,7 @@ namespace nsoftware.InPayDirect {
 		public CCCard Card {
 			get {
 				try {
-					PaymentGateway.CardData2 ret = (PaymentGateway.CardData2) obj.GetMerchantNumber();
+					PaymentGateway.CardData2 ret = (PaymentGateway.CardData2) obj.GetCard();
 					return ret == null ? null : new CCCard(ret); 
 				}
 				catch (PaymentGateway.EngineException e) {

@@ -196,16 +196,16 @@ using PaymentGateway;
 				syncObj = new object();
 				this.obj = new DebitTransaction(this, syncObj);
 				this.obj.PostRequest("");
-				this.obj.v("");
+				((IRegisterSettings)this.obj).SetNameOnCard("");
 				this.obj.AppendPin("");
-				this.obj.I("");
+				this.obj.SetInvoiceNumber("");
 				this.obj.AppendKeySerial("");
-				this.obj.ParseResponse("");
+				((GlobalPaymentsBase)this.obj).SetMessage("");
 				((IRegisterSettings)this.obj).SendStatus("");
 				((GlobalPaymentsBase)this.obj).IndexOfServerUrl("https://api.globalpay.com");
 				this.obj.SetTimeout(60);
-				this.obj.M("");
-				this.obj.N("");
+				this.obj.SetAmount("");
+				((GlobalPaymentsBase)this.obj).IndexOfResult("");
 			} catch (EngineException ex) { }
 
 			// If this check passes, the constructor returns before any explicit key or
@@ -619,7 +619,7 @@ using PaymentGateway;
 			}
 			set { 
 				try {
-					this.obj.v(value);
+					((IRegisterSettings)this.obj).SetNameOnCard(value);
 				}
 				catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
@@ -707,12 +707,12 @@ using PaymentGateway;
 		public string Password { 
 			get { 
 				try {
-					return this.obj.h();
+					return this.obj.GetMessageText();
 				} catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
 			set { 
 				try {
-					this.obj.ParseResponse(value);
+					((GlobalPaymentsBase)this.obj).SetMessage(value);
 				}
 				catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
@@ -806,7 +806,7 @@ using PaymentGateway;
 			}
 			set { 
 				try {
-					this.obj.M(value);
+					this.obj.SetAmount(value);
 				}
 				catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}
@@ -830,7 +830,7 @@ using PaymentGateway;
 			}
 			set { 
 				try {
-					this.obj.N(value);
+					((GlobalPaymentsBase)this.obj).IndexOfResult(value);
 				}
 				catch (EngineException ex) { throw new InPayDirectGlobaldebitException(ex); }
 			}

@@ -105,7 +105,7 @@ namespace nsoftware.InPayDirect {
     public string CheckSum {
       get {
         try {
-          return obj.t();
+          return obj.GetChecksum();
         } catch (EngineException ex) {
           throw new InPayDirectException(ex);
         }
@@ -118,7 +118,7 @@ namespace nsoftware.InPayDirect {
     public string ExpDate {
       get {
         try {
-          return obj.l();
+          return obj.GetExpirationDate();
         } catch (EngineException ex) {
           throw new InPayDirectException(ex);
         }
@@ -131,7 +131,7 @@ namespace nsoftware.InPayDirect {
     public string Exponent {
       get {
         try {
-          return obj.v();
+          return obj.GetExponent();
         } catch (EngineException ex) {
           throw new InPayDirectException(ex);
         }
@@ -144,7 +144,7 @@ namespace nsoftware.InPayDirect {
     public bool FallbackAllowed {
       get {
         try {
-          return obj.W();
+          return obj.IsFallbackAllowed();
         } catch (EngineException ex) {
           throw new InPayDirectException(ex);
         }
@@ -157,7 +157,7 @@ namespace nsoftware.InPayDirect {
     public string Index {
       get {
         try {
-          return obj.r();
+          return obj.GetKeyIndex();
         } catch (EngineException ex) {
           throw new InPayDirectException(ex);
         }
@@ -170,7 +170,7 @@ namespace nsoftware.InPayDirect {
     public string Modulus {
       get {
         try {
-          return obj.y();
+          return obj.GetModulus();
         } catch (EngineException ex) {
           throw new InPayDirectException(ex);
         }
@@ -183,7 +183,7 @@ namespace nsoftware.InPayDirect {
     public string RID {
       get {
         try {
-          return obj.D();
+          return obj.GetRid();
         } catch (EngineException ex) {
           throw new InPayDirectException(ex);
         }

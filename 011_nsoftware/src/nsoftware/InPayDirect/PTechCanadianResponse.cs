@@ -25,27 +25,27 @@ namespace nsoftware.InPayDirect {
 
 		[DefaultValue(false)]
 		public bool ForceKeyRequest {
-			get { try { return obj.N(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetForceKeyRequest(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string MACKey {
-			get { try { return obj.k(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetMacKey(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string MACValue {
-			get { try { return obj.t(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetMacValue(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string PINKey {
-			get { try { return obj.v(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetPinKey(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string ApprovalCode {
-			get { try { return obj.a(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.ApprovalCode(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
@@ -57,7 +57,7 @@ namespace nsoftware.InPayDirect {
 
 		[DefaultValue("")]
 		public string BatchNumber {
-			get { try { return obj.B(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.BatchNumber(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
@@ -67,12 +67,12 @@ namespace nsoftware.InPayDirect {
 
 		[DefaultValue("")]
 		public string RetrievalNumber {
-			get { try { return obj.S(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.RetrievalNumber(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string SequenceNumber {
-			get { try { return obj.l(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.SequenceNumber(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
@@ -83,12 +83,12 @@ namespace nsoftware.InPayDirect {
 
 		[DefaultValue("")]
 		public string Time {
-			get { try { return obj.p(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetTime(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string Trace {
-			get { try { return obj.g(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			get { try { return obj.GetTrace(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 		/// <summary>
 		/// Disposes the record only when it implements IDisposable. Afterwards obj is null, so

@@ -37,7 +37,7 @@ namespace nsoftware.InPayDirect {
 				// Every getter converts an engine failure into InPayDirectException, so callers
 				// only ever need to catch the library's own exception type.
 				try {
-					return obj.E();
+					return obj.GetCavvCode();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -48,7 +48,7 @@ namespace nsoftware.InPayDirect {
 		public string ApprovalCode {
 			get {
 				try {
-					return obj.a();
+					return obj.ApprovalCode();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -59,7 +59,7 @@ namespace nsoftware.InPayDirect {
 		public string AuthorizedAmount {
 			get {
 				try {
-					return obj.mm();
+					return obj.AuthorizedAmount();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -81,7 +81,7 @@ namespace nsoftware.InPayDirect {
 		public string AVSResult {
 			get {
 				try {
-					return obj.I();
+					return obj.AVSResult();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -92,7 +92,7 @@ namespace nsoftware.InPayDirect {
 		public string BatchNumber {
 			get {
 				try {
-					return obj.B();
+					return obj.BatchNumber();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -103,7 +103,7 @@ namespace nsoftware.InPayDirect {
 		public string CardLevel {
 			get {
 				try {
-					return obj.X();
+					return obj.CardLevel();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -114,7 +114,7 @@ namespace nsoftware.InPayDirect {
 		public string CardType {
 			get {
 				try {
-					return obj.ma();
+					return obj.CardType();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -147,7 +147,7 @@ namespace nsoftware.InPayDirect {
 		public string NetworkId {
 			get {
 				try {
-					return obj.N();
+					return obj.NetworkId();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -158,7 +158,7 @@ namespace nsoftware.InPayDirect {
 		public string RetrievalNumber {
 			get {
 				try {
-					return obj.S();
+					return obj.RetrievalNumber();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -169,7 +169,7 @@ namespace nsoftware.InPayDirect {
 		public string SequenceNumber {
 			get {
 				try {
-					return obj.l();
+					return obj.SequenceNumber();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}

@@ -33,7 +33,7 @@ namespace nsoftware.InPayDirect {
 				// Engine failures are rethrown as InPayDirectException so callers handle one
 				// exception type.
 				try {
-					return obj.c();
+					return obj.GetBalance();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -44,7 +44,7 @@ namespace nsoftware.InPayDirect {
 		public string CashOut {
 			get {
 				try {
-					return obj.D();
+					return obj.GetCashOut();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -55,7 +55,7 @@ namespace nsoftware.InPayDirect {
 		public string PreviousBalance {
 			get {
 				try {
-					return obj.f();
+					return obj.GetPreviousBalance();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -66,7 +66,7 @@ namespace nsoftware.InPayDirect {
 		public string ApprovalCode {
 			get {
 				try {
-					return obj.a();
+					return obj.ApprovalCode();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -77,7 +77,7 @@ namespace nsoftware.InPayDirect {
 		public string AuthorizedAmount {
 			get {
 				try {
-					return obj.r();
+					return obj.AuthorizedAmount();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -88,7 +88,7 @@ namespace nsoftware.InPayDirect {
 		public string BatchNumber {
 			get {
 				try {
-					return obj.B();
+					return obj.BatchNumber();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -123,7 +123,7 @@ namespace nsoftware.InPayDirect {
 		public string RetrievalNumber {
 			get {
 				try {
-					return obj.S();
+					return obj.RetrievalNumber();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -134,7 +134,7 @@ namespace nsoftware.InPayDirect {
 		public string SequenceNumber {
 			get {
 				try {
-					return obj.l();
+					return obj.SequenceNumber();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -156,7 +156,7 @@ namespace nsoftware.InPayDirect {
 		public string Trace {
 			get {
 				try {
-					return obj.X();
+					return obj.GetTrace();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}

@@ -31,7 +31,7 @@ namespace nsoftware.InPayDirect {
 				// Engine failures are rethrown as InPayDirectException so callers catch a single
 				// library type.
 				try {
-					return obj.h();
+					return obj.GetBalance();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -42,7 +42,7 @@ namespace nsoftware.InPayDirect {
 		public string ApprovalCode {
 			get {
 				try {
-					return obj.a();
+					return obj.ApprovalCode();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -53,7 +53,7 @@ namespace nsoftware.InPayDirect {
 		public string AuthorizedAmount {
 			get {
 				try {
-					return obj.c();
+					return obj.AuthorizedAmount();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -75,7 +75,7 @@ namespace nsoftware.InPayDirect {
 		public string AVSResult {
 			get {
 				try {
-					return obj.I();
+					return obj.AVSResult();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -86,7 +86,7 @@ namespace nsoftware.InPayDirect {
 		public string BatchNumber {
 			get {
 				try {
-					return obj.B();
+					return obj.BatchNumber();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -97,7 +97,7 @@ namespace nsoftware.InPayDirect {
 		public string CardLevel {
 			get {
 				try {
-					return obj.X();
+					return obj.CardLevel();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -108,7 +108,7 @@ namespace nsoftware.InPayDirect {
 		public string CardType {
 			get {
 				try {
-					return obj.ma();
+					return obj.CardType();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -143,7 +143,7 @@ namespace nsoftware.InPayDirect {
 		public string NetworkId {
 			get {
 				try {
-					return obj.N();
+					return obj.NetworkId();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -154,7 +154,7 @@ namespace nsoftware.InPayDirect {
 		public string RetrievalNumber {
 			get {
 				try {
-					return obj.S();
+					return obj.RetrievalNumber();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}
@@ -165,7 +165,7 @@ namespace nsoftware.InPayDirect {
 		public string SequenceNumber {
 			get {
 				try {
-					return obj.l();
+					return obj.SequenceNumber();
 				}catch(PaymentGateway.EngineException e){
 					throw new InPayDirectException(e);
 				}

@@ -24,19 +24,19 @@ namespace nsoftware.InPayDirect {
 		[DefaultValue("")]
 		public string PurchaseId {
 			get { try { return obj.GetPurchaseId(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
-			set { try { obj.N(value); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			set { try { obj.FormatPurchaseId(value); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string SalesTax {
 			get { try { return obj.GetSalesTax(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
-			set { try { obj.h(value); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			set { try { obj.FormatSalesTax(value); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 
 		[DefaultValue("")]
 		public string ShipToZip {
 			get { try { return obj.GetShipToZip(); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
-			set { try { obj.D(value); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
+			set { try { obj.FormatShipToZip(value); } catch(PaymentGateway.EngineException ex) { throw (new InPayDirectException(ex)); } }
 		}
 		/// <summary>
 		/// Disposes the record only when it implements IDisposable. Afterwards any property access

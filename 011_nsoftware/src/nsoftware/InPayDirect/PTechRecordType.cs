@@ -11,23 +11,23 @@ namespace nsoftware.InPayDirect {
   public class PTechRecordType : ICloneable, IDisposable, PaymentGateway.IDescriptiveProps {
     #pragma warning disable 1591
 
-    private PaymentGateway.RecordTypeData obj = null;
+    private PaymentGateway.DetailRecord obj = null;
     public  PTechRecordType() {
-      obj = new PaymentGateway.RecordTypeData();
+      obj = new PaymentGateway.DetailRecord();
     }
     /// <summary>
     /// The detailAggregate value is passed straight to the native constructor, and no validation
     /// happens here.
     /// </summary>
     public  PTechRecordType(String detailAggregate) {
-      obj = new PaymentGateway.RecordTypeData(detailAggregate);
+      obj = new PaymentGateway.DetailRecord(detailAggregate);
     }
 
     /// <summary>
     /// Adopts the given native object without copying it, so list wrappers created over the same
     /// object see each other's changes.
     /// </summary>
-    internal PTechRecordType(PaymentGateway.RecordTypeData obj){
+    internal PTechRecordType(PaymentGateway.DetailRecord obj){
       this.obj = obj;
     }
 
@@ -37,7 +37,7 @@ namespace nsoftware.InPayDirect {
     /// Hands out the live native object, which the list wrappers rely on for storage, Contains and
     /// IndexOf.
     /// </summary>
-    internal PaymentGateway.RecordTypeData Unwrap() {
+    internal PaymentGateway.DetailRecord Unwrap() {
       return obj;
     }
 
@@ -75,7 +75,7 @@ namespace nsoftware.InPayDirect {
     /// A deep copy made through the native Clone. The new wrapper shares nothing with this one.
     /// </summary>
     public object Clone() {
-        return new PTechRecordType((PaymentGateway.RecordTypeData)obj.Clone());    
+        return new PTechRecordType((PaymentGateway.DetailRecord)obj.Clone());    
     }
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
     public String[] GetDescriptiveProps () {
@@ -192,11 +192,11 @@ namespace nsoftware.InPayDirect {
       /// A non-null item of any other type causes an InvalidCastException.
       /// </summary>
       private static Object Wrap(Object o) {
-        if (o is PTechRecordType) return o; else return new PTechRecordType((PaymentGateway.RecordTypeData)o);
+        if (o is PTechRecordType) return o; else return new PTechRecordType((PaymentGateway.DetailRecord)o);
       }
 
       private static Object Unwrap(Object o) {
-        if (o is PaymentGateway.RecordTypeData) return o; else return ((PTechRecordType)o).Unwrap();
+        if (o is PaymentGateway.DetailRecord) return o; else return ((PTechRecordType)o).Unwrap();
       }
 
       private Object WrapHelper(Object o) {

@@ -75,25 +75,25 @@ namespace nsoftware.InPayDirect {
 				syncObj = new object();
 				obj = new PaymentGateway.AggregateXmlWrapper(this, syncObj);
 				obj.SetAmountStatus(0);
-				obj.g("");
-				obj.f("");
-				obj.a(1);
-				obj.M(1);
-				obj.X("");
-				obj.O("");
-				obj.PK("");
-				obj.y("");
-				obj.t(0);
-				obj.Pg("");
-				obj.Pf(0);
-				obj.h("");
-				obj.I("");
-				obj.PU(1);
-				obj.Pb("");
-				obj.Pq("0.00");
-				obj.PP("010101");
-				obj.PD("000000");
-				obj.PW(1);
+				obj.SetApprovalCode("");
+				obj.SetAuthSource("");
+				obj.SetCardExpMonth(1);
+				obj.SetCardExpYear(1);
+				obj.SetCardNumber("");
+				obj.SetCardType("");
+				obj.SetCvvResult("");
+				obj.SetEci("");
+				obj.SetEntryDataSource(0);
+				obj.SetGratuityAmount("");
+				obj.SetGoodsIndicator(0);
+				obj.SetInvoiceNumber("");
+				obj.SetNetworkId("");
+				obj.SetSequenceNumber(1);
+				obj.SetServerNumber("");
+				obj.SetSettlementAmount("0.00");
+				obj.SetTransactionDate("010101");
+				obj.SetTransactionTime("000000");
+				obj.SetTransactionType(1);
 			   }
 			catch (PaymentGateway.EngineException) {}
 			// The licence is checked in this order: engine-level pass, then an explicit key, then
@@ -243,7 +243,7 @@ namespace nsoftware.InPayDirect {
 			if (bxt == null) return;
 
 			args = new PtechdetailrecordErrorEventArgs();
-			args.Charset = obj.o();
+			args.Charset = obj.GetCharset();
 
 			args._ErrorCode = errorCode;
 			args._Description = description;
@@ -264,7 +264,7 @@ namespace nsoftware.InPayDirect {
 			}
 			catch (Exception ex) {
 				PaymentGateway.EngineException _ex = new PaymentGateway.EngineException(ex, -1, "External application error: " + ex.Message);
-				obj.J(_ex);
+				obj.ReportError(_ex);
 			}
 		}
 
@@ -281,7 +281,7 @@ namespace nsoftware.InPayDirect {
 		public PTechHotelInfo Hotel {
 			get {
 				try {
-					PaymentGateway.HotelInfo retVal = obj.dP();
+					PaymentGateway.HotelInfo retVal = obj.GetHotelInfo();
 					// A null engine value gives a null property, and ShouldSerializeHotel then
 					// skips it in the designer.
 					return (retVal!=null) ? new PTechHotelInfo(retVal) : null;
@@ -292,7 +292,7 @@ namespace nsoftware.InPayDirect {
 			}
 			set {
 				try {
-					obj.PX(value!=null? value.Unwrap() : null);
+					obj.SetHotelInfo(value!=null? value.Unwrap() : null);
 				}
 				catch (PaymentGateway.EngineException _ex) {
 					throw new InPayDirectPtechdetailrecordException(_ex);

@@ -29,7 +29,7 @@ namespace nsoftware.InPayDirect {
 		public string CashBackTotal {
 			get {
 				try {
-					return obj.KT();
+					return obj.GetCashBackTotal();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -45,7 +45,7 @@ namespace nsoftware.InPayDirect {
 			// The engine still returns a value here even though the field is marked unsupported.
 			get {
 				try {
-					return obj.Kz();
+					return obj.GetHashingTotal();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -60,7 +60,7 @@ namespace nsoftware.InPayDirect {
 		public string NetDeposit {
 			get {
 				try {
-					return obj.wR();
+					return obj.GetNetDeposit();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -75,7 +75,7 @@ namespace nsoftware.InPayDirect {
 		public int RecordCount {
 			get {
 				try {
-					return obj.wV();
+					return obj.GetRecordCount();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);

@@ -34,7 +34,7 @@ try{
 
    // Engine failures are rethrown as InPayDirectException so callers only need to catch the public
    // exception type.
-   retval = obj.k();
+   retval = obj.GetBalance();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -46,9 +46,7 @@ try{
  string retval;
 try{
 
-   // The cast selects the ResponseData2 member, because DebitResponseData's own k() supplies
-   // Balance.
-   retval = ((PaymentGateway.ResponseData2)obj).k();
+   retval = ((PaymentGateway.ResponseData2)obj).GetApprovalCode();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -60,7 +58,7 @@ try{
  string retval;
 try{
 
-   retval = obj.E();
+   retval = obj.GetAuthorizedAmount();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -72,7 +70,7 @@ try{
  string retval;
 try{
 
-   retval = obj.y();
+   retval = obj.GetAuthSource();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -84,7 +82,7 @@ try{
  string retval;
 try{
 
-   retval = obj.J();
+   retval = obj.GetAvsResult();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -96,7 +94,7 @@ try{
  string retval;
 try{
 
-   retval = obj.a();
+   retval = obj.GetCode();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -109,7 +107,7 @@ try{
 try{
 
    // Same reason as ApprovalCode: the cast chooses the base record's g().
-   retval = ((PaymentGateway.ResponseData2)obj).g();
+   retval = ((PaymentGateway.ResponseData2)obj).GetCvvResult();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -121,7 +119,7 @@ try{
  string retval;
 try{
 
-   retval = obj.O();
+   retval = obj.GetRetrievalNumber();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -133,7 +131,7 @@ try{
  string retval;
 try{
 
-   retval = obj.f();
+   retval = obj.GetReturnedAci();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -145,7 +143,7 @@ try{
  string retval;
 try{
 
-   retval = obj.v();
+   retval = obj.GetText();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -157,7 +155,7 @@ try{
  string retval;
 try{
 
-   retval = obj.Z();
+   retval = obj.GetTransactionDate();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -169,7 +167,7 @@ try{
  string retval;
 try{
 
-   retval = obj.Us();
+   retval = obj.GetTransactionId();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -181,7 +179,7 @@ try{
  string retval;
 try{
 
-   retval = obj.UU();
+   retval = obj.GetTransactionNumber();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -193,7 +191,7 @@ try{
  string retval;
 try{
 
-   retval = obj.UH();
+   retval = obj.GetTransactionTime();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -205,7 +203,7 @@ try{
  string retval;
 try{
 
-   retval = obj.Uk();
+   retval = obj.GetValidationCode();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -217,7 +215,7 @@ try{
  string retval;
 try{
 
-   retval = obj.l();
+   retval = obj.GetHostMessageId();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -229,7 +227,7 @@ try{
  string retval;
 try{
 
-   retval = obj.D();
+   retval = obj.GetNetworkId();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -241,7 +239,7 @@ try{
  string retval;
 try{
 
-   retval = obj.r();
+   retval = obj.GetSettleDate();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -253,7 +251,7 @@ try{
  string retval;
 try{
 
-   retval = obj.h();
+   retval = obj.GetTrace();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;

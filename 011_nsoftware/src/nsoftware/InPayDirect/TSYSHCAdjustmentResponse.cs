@@ -32,7 +32,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue(0)] public int BatchNumber {
 		get {
 			try {
-         return obj.O();
+         return obj.GetBatchNumber();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -40,7 +40,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string RetrievalNumber {
 		get {
 			try {
-         return obj.f();
+         return obj.GetRetrievalNumber();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -48,7 +48,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string TransactionDate {
 		get {
 			try {
-         return obj.LL();
+         return obj.GetTransactionDate();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -56,7 +56,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string TransactionTime {
 		get {
 			try {
-         return obj.LA();
+         return obj.GetTransactionTime();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -64,7 +64,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string TransactionNumber {
 		get {
 			try {
-         return obj.Lw();
+         return obj.GetTransactionNumber();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -72,7 +72,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string Text {
 		get {
 			try {
-         return obj.Lh();
+         return obj.GetText();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -80,7 +80,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string Code {
 		get {
 			try {
-         return obj.B();
+         return obj.GetCode();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}

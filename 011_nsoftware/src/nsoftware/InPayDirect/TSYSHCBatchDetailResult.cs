@@ -32,7 +32,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string CardLast4 {
 		get {
 			try {
-         return obj.k();
+         return obj.GetCardLast4();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -40,7 +40,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string CardType {
 		get {
 			try {
-         return obj.g();
+         return obj.GetCardType();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -48,7 +48,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string RetrievalNumber {
 		get {
 			try {
-         return obj.E();
+         return obj.GetRetrievalNumber();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -59,7 +59,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string SettlementAmount {
 		get {
 			try {
-         return obj.N();
+         return obj.GetSettlementAmount();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -67,7 +67,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string TransactionAmount {
 		get {
 			try {
-         return obj.I();
+         return obj.GetTransactionAmount();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -79,7 +79,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue(AuthTransactionTypes.atUnknown)] public AuthTransactionTypes TransactionType {
 		get {
 			try {
-    return (AuthTransactionTypes) obj.W();
+    return (AuthTransactionTypes) obj.GetTransactionType();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -87,7 +87,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue(0)] public int TransactionNumber {
 		get {
 			try {
-         return obj.r();
+         return obj.GetTransactionNumber();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}

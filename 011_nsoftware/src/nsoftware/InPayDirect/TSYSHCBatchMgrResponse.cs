@@ -31,7 +31,7 @@ namespace nsoftware.InPayDirect {
 			try {
          // Read through the ResponseData type. If obj is not one, InvalidCastException escapes,
          // because only EngineException is caught.
-         return ((PaymentGateway.ResponseData)obj).O();
+         return ((PaymentGateway.ResponseData)obj).GetBatchNumber();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -55,7 +55,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string Code {
 		get {
 			try {
-         return obj.B();
+         return obj.GetCode();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}
@@ -71,7 +71,7 @@ namespace nsoftware.InPayDirect {
 	[DefaultValue("")] public string Text {
 		get {
 			try {
-         return obj.Lh();
+         return obj.GetText();
 			} catch (PaymentGateway.EngineException e) { throw new InPayDirectException(e); }
 		}
 	}

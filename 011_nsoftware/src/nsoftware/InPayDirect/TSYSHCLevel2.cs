@@ -27,7 +27,7 @@ internal TSYSHCLevel2(PaymentGateway.Level2Data2 obj){
  string retval;
 try{
 
-   retval = obj.J();
+   retval = obj.GetAmexChargeDescriptor();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -36,7 +36,7 @@ try{
 try{
 
    // Any validation happens in the engine. Its errors come back as InPayDirectException.
-   obj.O( value);
+   obj.SetAmexChargeDescriptor( value);
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 }
 }
@@ -46,7 +46,7 @@ try{
  string retval;
 try{
 
-   retval = obj.M();
+   retval = obj.GetAmexRequesterName();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -54,7 +54,7 @@ try{
  set{
 try{
 
-   obj.a( value);
+   obj.SetAmexRequesterName( value);
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 }
 }
@@ -64,7 +64,7 @@ try{
  string retval;
 try{
 
-   retval = obj.N();
+   retval = obj.GetAmexShippedToZip();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -72,7 +72,7 @@ try{
  set{
 try{
 
-   obj.u( value);
+   obj.SetAmexShippedToZip( value);
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 }
 }
@@ -82,7 +82,7 @@ try{
  bool retval;
 try{
 
-   retval = obj.E();
+   retval = obj.IsTaxExempt();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -91,7 +91,7 @@ try{
 try{
 
    // Stored in the engine as given. Nothing here links it to TaxAmount.
-   obj.p( value);
+   obj.SetTaxExempt( value);
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 }
 }
@@ -101,7 +101,7 @@ try{
  string retval;
 try{
 
-   retval = obj.B();
+   retval = obj.GetPurchaseOrderNumber();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -109,7 +109,7 @@ try{
  set{
 try{
 
-   obj.I( value);
+   obj.SetPurchaseOrderNumber( value);
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 }
 }
@@ -119,7 +119,7 @@ try{
  string retval;
 try{
 
-   retval = obj.O();
+   retval = obj.GetTaxAmount();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -128,7 +128,7 @@ try{
 try{
 
    // Passed through as text, so the engine decides which formats are accepted.
-   obj.X( value);
+   obj.SetTaxAmount( value);
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 }
 }

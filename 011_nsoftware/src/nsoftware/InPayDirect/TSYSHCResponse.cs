@@ -92,7 +92,7 @@ namespace nsoftware.InPayDirect {
 		public System.String AVSResult {
 			get {
 				try {
-					return obj.GetAVSResult();
+					return obj.GetAvsResult();
 				}
 				catch (PaymentGateway.EngineException E) {
 					throw new InPayDirectException(E);
@@ -105,7 +105,7 @@ namespace nsoftware.InPayDirect {
 		public System.String CVVResult {
 			get {
 				try {
-					return obj.GetCVVResult();
+					return obj.GetCvvResult();
 				}
 				catch (PaymentGateway.EngineException E) {
 					throw new InPayDirectException(E);
@@ -131,7 +131,7 @@ namespace nsoftware.InPayDirect {
 		public System.String ReturnedACI {
 			get {
 				try {
-					return obj.GetReturnedACI();
+					return obj.GetReturnedAci();
 				}
 				catch (PaymentGateway.EngineException E) {
 					throw new InPayDirectException(E);

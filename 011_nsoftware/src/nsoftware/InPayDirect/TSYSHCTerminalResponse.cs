@@ -35,7 +35,7 @@ public class TSYSHCTerminalResponse : ICloneable, IDisposable, PaymentGateway.ID
 			try {
 				// The cast to ResponseData throws InvalidCastException, not InPayDirectException,
 				// if the record is not a ResponseData, because only EngineException is caught.
-				return ((ResponseData)obj).O();
+				return ((ResponseData)obj).GetBatchNumber();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -71,7 +71,7 @@ public class TSYSHCTerminalResponse : ICloneable, IDisposable, PaymentGateway.ID
 	public string Text {
 		get {
 			try {
-				return obj.Lh();
+				return obj.GetText();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);

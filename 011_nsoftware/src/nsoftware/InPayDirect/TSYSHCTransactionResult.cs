@@ -93,7 +93,7 @@ namespace nsoftware.InPayDirect {
 					// Some fields are read through a cast to BatchDetailResultCore; this relies on
 					// the backing object deriving from that type, and an InvalidCastException here
 					// would not be converted by the catch below.
-					return ((BatchDetailResultCore)obj).k();
+					return ((BatchDetailResultCore)obj).GetCardLast4();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -123,7 +123,7 @@ namespace nsoftware.InPayDirect {
 		public string CardType {
 			get {
 				try {
-					return obj.g();
+					return obj.GetCardType();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -261,7 +261,7 @@ namespace nsoftware.InPayDirect {
 			get {
 				try {
 					// Same cast dependency on BatchDetailResultCore as CardLast4.
-					return ((BatchDetailResultCore)obj).E();
+					return ((BatchDetailResultCore)obj).GetRetrievalNumber();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -276,7 +276,7 @@ namespace nsoftware.InPayDirect {
 		public string SettlementAmount {
 			get {
 				try {
-					return ((BatchDetailResultCore)obj).N();
+					return ((BatchDetailResultCore)obj).GetSettlementAmount();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -306,7 +306,7 @@ namespace nsoftware.InPayDirect {
 		public string TransactionAmount {
 			get {
 				try {
-					return obj.I();
+					return obj.GetTransactionAmount();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -338,7 +338,7 @@ namespace nsoftware.InPayDirect {
 				try {
 					// Returned as int while the health care response exposes its transaction
 					// number as a string; keep the types distinct when mapping between the two.
-					return ((BatchDetailResultCore)obj).r();
+					return ((BatchDetailResultCore)obj).GetTransactionNumber();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -354,7 +354,7 @@ namespace nsoftware.InPayDirect {
 			get {
 				try {
 					// Unchecked enum cast, as with GoodsIndicator.
-					return (AuthTransactionTypes)obj.W();
+					return (AuthTransactionTypes)obj.GetTransactionType();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);

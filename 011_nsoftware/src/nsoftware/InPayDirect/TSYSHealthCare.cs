@@ -971,7 +971,7 @@ namespace nsoftware.InPayDirect {
 		public string TransactionAmount {
 				get {
 					try {
-						return obj.Bi();
+						return obj.GetTransactionAmount();
 					}
 					catch (PaymentGateway.EngineException __ex) {
 						throw new InPayDirectTsyshealthcareException(__ex);

@@ -32,7 +32,7 @@ namespace nsoftware.InPayDirect {
 		public string Balance {
 			get {
 				try {
-					return obj.k();
+					return obj.GetBalance();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -49,7 +49,7 @@ namespace nsoftware.InPayDirect {
 				try {
 					// Read through a cast to ResponseData2, relying on the backing object deriving
 					// from it; a failed cast is not turned into InPayDirectException.
-					return ((ResponseData2)obj).k();
+					return ((ResponseData2)obj).GetApprovalCode();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -64,7 +64,7 @@ namespace nsoftware.InPayDirect {
 		public string AuthorizedAmount {
 			get {
 				try {
-					return obj.E();
+					return obj.GetAuthorizedAmount();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -79,7 +79,7 @@ namespace nsoftware.InPayDirect {
 		public string AuthSource {
 			get {
 				try {
-					return obj.y();
+					return obj.GetAuthSource();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -94,7 +94,7 @@ namespace nsoftware.InPayDirect {
 		public string AVSResult {
 			get {
 				try {
-					return obj.J();
+					return obj.GetAvsResult();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -109,7 +109,7 @@ namespace nsoftware.InPayDirect {
 		public string Code {
 			get {
 				try {
-					return obj.a();
+					return obj.GetCode();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -125,7 +125,7 @@ namespace nsoftware.InPayDirect {
 			get {
 				try {
 					// Same ResponseData2 cast dependency as ApprovalCode.
-					return ((ResponseData2)obj).g();
+					return ((ResponseData2)obj).GetCvvResult();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -140,7 +140,7 @@ namespace nsoftware.InPayDirect {
 		public string RetrievalNumber {
 			get {
 				try {
-					return obj.O();
+					return obj.GetRetrievalNumber();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -155,7 +155,7 @@ namespace nsoftware.InPayDirect {
 		public string ReturnedACI {
 			get {
 				try {
-					return obj.f();
+					return obj.GetReturnedAci();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -170,7 +170,7 @@ namespace nsoftware.InPayDirect {
 		public string Text {
 			get {
 				try {
-					return obj.v();
+					return obj.GetText();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -185,7 +185,7 @@ namespace nsoftware.InPayDirect {
 		public string TransactionDate {
 			get {
 				try {
-					return obj.Z();
+					return obj.GetTransactionDate();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -200,7 +200,7 @@ namespace nsoftware.InPayDirect {
 		public string TransactionId {
 			get {
 				try {
-					return obj.Us();
+					return obj.GetTransactionId();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -217,7 +217,7 @@ namespace nsoftware.InPayDirect {
 				try {
 					// Kept as a string here, unlike the int transaction number on the transaction
 					// result type.
-					return obj.UU();
+					return obj.GetTransactionNumber();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -232,7 +232,7 @@ namespace nsoftware.InPayDirect {
 		public string TransactionTime {
 			get {
 				try {
-					return obj.UH();
+					return obj.GetTransactionTime();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);
@@ -247,7 +247,7 @@ namespace nsoftware.InPayDirect {
 		public string ValidationCode {
 			get {
 				try {
-					return obj.Uk();
+					return obj.GetValidationCode();
 				}
 				catch (EngineException ex) {
 					throw new InPayDirectException(ex);

@@ -41,7 +41,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string CommodityCode {
 		get {
 			try {
-				return obj.h();
+				return obj.GetCommodityCode();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -49,7 +49,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.k((value as String));
+			        obj.SetCommodityCode((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -61,7 +61,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string Description {
 		get {
 			try {
-				return obj.S();
+				return obj.GetDescription();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -69,7 +69,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.E((value as String));
+			        obj.SetDescription((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -85,7 +85,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string DiscountAmount {
 		get {
 			try {
-				return obj.E();
+				return obj.GetDiscountAmount();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -93,7 +93,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.y((value as String));
+			        obj.SetDiscountAmount((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -105,7 +105,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string DiscountRate {
 		get {
 			try {
-				return obj.p();
+				return obj.GetDiscountRate();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -113,7 +113,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.J((value as String));
+			        obj.SetDiscountRate((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -125,7 +125,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string ProductCode {
 		get {
 			try {
-				return obj.f();
+				return obj.GetProductCode();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -133,7 +133,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.a((value as String));
+			        obj.SetProductCode((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -145,7 +145,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public int Quantity {
 		get {
 			try {
-				return obj.Q();
+				return obj.GetQuantity();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -153,7 +153,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.Q(value);
+			        obj.SetQuantity(value);
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -165,7 +165,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string TaxAmount {
 		get {
 			try {
-				return obj.u();
+				return obj.GetTaxAmount();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -173,7 +173,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.g((value as String));
+			        obj.SetTaxAmount((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -185,7 +185,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public bool TaxIncluded {
 		get {
 			try {
-				return obj.v();
+				return obj.IsTaxIncluded();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -193,7 +193,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.O(value);
+			        obj.SetTaxIncluded(value);
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -205,7 +205,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string TaxRate {
 		get {
 			try {
-				return obj.M();
+				return obj.GetTaxRate();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -213,7 +213,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.f((value as String));
+			        obj.SetTaxRate((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -225,7 +225,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string TaxType {
 		get {
 			try {
-				return obj.X();
+				return obj.GetTaxType();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -233,7 +233,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.v((value as String));
+			        obj.SetTaxType((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -245,7 +245,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string Total {
 		get {
 			try {
-				return obj.c();
+				return obj.GetTotal();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -253,7 +253,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.Z((value as String));
+			        obj.SetTotal((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -265,7 +265,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string UnitCost {
 		get {
 			try {
-				return obj.y();
+				return obj.GetUnitCost();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -273,7 +273,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.Us((value as String));
+			        obj.SetUnitCost((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -285,7 +285,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 	public string Units {
 		get {
 			try {
-				return obj.B();
+				return obj.GetUnits();
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);
@@ -293,7 +293,7 @@ public class TSYSLineItem : ICloneable, IDisposable, PaymentGateway.IDescriptive
 		}
 		set {
 			try {
-			        obj.UU((value as String));
+			        obj.SetUnits((value as String));
 			}
 			catch (EngineException e) {
 				throw new InPayDirectException(e);

@@ -29,7 +29,7 @@ internal TSYSResponse(PaymentGateway.ResponseData2 obj){
 try{
 
    // Engine errors are turned into InPayDirectException.
-   retval = obj.k();
+   retval = obj.GetApprovalCode();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -41,7 +41,7 @@ try{
  string retval;
 try{
 
-   retval = obj.E();
+   retval = obj.GetAuthorizedAmount();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -53,7 +53,7 @@ try{
  string retval;
 try{
 
-   retval = obj.y();
+   retval = obj.GetAuthSource();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -65,7 +65,7 @@ try{
  string retval;
 try{
 
-   retval = obj.J();
+   retval = obj.GetAvsResult();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -77,7 +77,7 @@ try{
  string retval;
 try{
 
-   retval = obj.Ub();
+   retval = obj.GetCardLevel();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -89,7 +89,7 @@ try{
  string retval;
 try{
 
-   retval = obj.a();
+   retval = obj.GetCode();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -103,7 +103,7 @@ try{
 
    // The engine's value is cast directly to the enum. A value with no named member still passes
    // through as a number.
-   retval = (TSYSCommercialCardTypes)obj.Q();
+   retval = (TSYSCommercialCardTypes)obj.GetCommercialCardType();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -115,7 +115,7 @@ try{
  string retval;
 try{
 
-   retval = obj.g();
+   retval = obj.GetCvvResult();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -127,7 +127,7 @@ try{
  string retval;
 try{
 
-   retval = obj.O();
+   retval = obj.GetRetrievalNumber();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -139,7 +139,7 @@ try{
  string retval;
 try{
 
-   retval = obj.f();
+   retval = obj.GetReturnedAci();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -151,7 +151,7 @@ try{
  string retval;
 try{
 
-   retval = obj.v();
+   retval = obj.GetText();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -163,7 +163,7 @@ try{
  string retval;
 try{
 
-   retval = obj.Z();
+   retval = obj.GetTransactionDate();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -175,7 +175,7 @@ try{
  string retval;
 try{
 
-   retval = obj.Us();
+   retval = obj.GetTransactionId();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -187,7 +187,7 @@ try{
  string retval;
 try{
 
-   retval = obj.UU();
+   retval = obj.GetTransactionNumber();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -199,7 +199,7 @@ try{
  string retval;
 try{
 
-   retval = obj.UH();
+   retval = obj.GetTransactionTime();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;
@@ -211,7 +211,7 @@ try{
  string retval;
 try{
 
-   retval = obj.Uk();
+   retval = obj.GetValidationCode();
 }catch (PaymentGateway.EngineException err1){ throw new InPayDirectException(err1); }
 
  return retval;

@@ -374,7 +374,7 @@ namespace nsoftware.InPayDirect {
 				
 				this.obj.SetCustomerAddress("");
 				this.obj.SetCustomerZip("");
-				this.obj.SetGoodsIndicator(0);
+				this.obj.SetDetailGoodsIndicator(0);
 				// 30 seconds matches the DefaultValue on Timeout, so the designer treats a fresh
 				// instance as unchanged.
 				this.obj.SetTimeout(30);
@@ -1035,14 +1035,14 @@ namespace nsoftware.InPayDirect {
 				try {
 					// The raw engine integer is cast without range checks, so an unknown engine
 					// value comes back as an undefined enum member.
-					return (TsysecommerceGoodsIndicators) obj.GetGoodsIndicator();
+					return (TsysecommerceGoodsIndicators) obj.GetDetailGoodsIndicator();
 				} catch (Gateway.EngineException e) {
 					throw new InPayDirectTsysecommerceException(e);
 				}
 			}
 			set {
 				try {
-					obj.SetGoodsIndicator((int) value);
+					obj.SetDetailGoodsIndicator((int) value);
 				} catch (Gateway.EngineException e) {
 					throw new InPayDirectTsysecommerceException(e);
 				}

@@ -66,7 +66,7 @@ namespace nsoftware.InPayDirect
 				}
 			}
 			// This always returns a license object rather than null, even when no key was found.
-			return new LicenseData((string)null);
+			return new LicenseData((byte[])null);
 		}
 	}
 	[global::System.Runtime.InteropServices.ComVisible(false)]

@@ -515,13 +515,13 @@ namespace nsoftware.InPayDirect {
     [Browsable(true)]
     public string GenKey {
       get {
-        try { return obj.J(); }
+        try { return obj.GetMerchantId(); }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
         }
       }
       set {
-        try { obj.g(value); }
+        try { obj.SetMerchantId(value); }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
         }
@@ -536,13 +536,13 @@ namespace nsoftware.InPayDirect {
     [Category("TSYSHCBatchMgr")]
     public string MerchantId {
       get {
-        try { return obj.GetMerchantId(); }
+        try { return obj.GetUserName(); }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
         }
       }
       set {
-        try { obj.SetMerchantId(value); }
+        try { obj.SetUserName(value); }
         catch(EngineException _ex) {
           throw new InPayDirectTsyshcbatchmgrException(_ex);
         }
@@ -749,8 +749,8 @@ namespace nsoftware.InPayDirect {
         obj = new BatchReportRequest(this, syncObj);
 
         obj.SetRequestedCount(0);
-        obj.g("");
-        obj.t("");
+        obj.SetMerchantId("");
+        obj.SetUserName("");
         obj.SetRawResponse("");
         obj.a("");
         obj.SetTimeout(30);

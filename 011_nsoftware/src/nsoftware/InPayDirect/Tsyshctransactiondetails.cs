@@ -49,8 +49,8 @@ using System.Runtime.CompilerServices;
       obj = new CommercialAdjustment(this, syncObj);
 
 
-      obj.SetGenKey("");
       obj.SetMerchantId("");
+      obj.SetUserName("");
       obj.SetTerminalId("");
       obj.SetRoutingId("");
       obj.SetTimeout(30);
@@ -391,11 +391,11 @@ using System.Runtime.CompilerServices;
   [DefaultValue("")]
   public string GenKey {
     get{
-      try { return obj.GetGenKey();
+      try { return obj.GetMerchantId();
       } catch (EngineException ex) { throw new InPayDirectTsyshctransactiondetailsException(ex); }
     }
     set {
-      try { obj.SetGenKey(value);
+      try { obj.SetMerchantId(value);
       } catch (EngineException ex) { throw new InPayDirectTsyshctransactiondetailsException(ex); }
     }
   }
@@ -406,11 +406,11 @@ using System.Runtime.CompilerServices;
   [DefaultValue("")]
   public string MerchantId {
     get{
-      try { return obj.GetMerchantId();
+      try { return obj.GetUserName();
       } catch (EngineException ex) { throw new InPayDirectTsyshctransactiondetailsException(ex); }
     }
     set {
-      try { obj.SetMerchantId(value);
+      try { obj.SetUserName(value);
       } catch (EngineException ex) { throw new InPayDirectTsyshctransactiondetailsException(ex); }
     }
   }

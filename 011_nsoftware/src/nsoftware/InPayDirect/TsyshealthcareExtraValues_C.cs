@@ -60,7 +60,7 @@ namespace nsoftware.InPayDirect {
     internal static char[] Delimiters;
 
     public override Object EditValue(ITypeDescriptorContext context, IServiceProvider provider, Object value) {
-      return this.ShowAbout(66, context, provider, value);
+      return this.I(66, context, provider, value);
     }
   }
 }

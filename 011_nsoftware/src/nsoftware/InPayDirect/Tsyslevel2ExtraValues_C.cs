@@ -55,7 +55,7 @@ namespace nsoftware.InPayDirect {
   [System.Runtime.InteropServices.ComVisible(false)]
   public class AboutTsyslevel2TypeEditor: TypeEditorBase {
     public override Object EditValue(ITypeDescriptorContext context, IServiceProvider provider, Object value) {
-      return this.ShowAbout(67, context, provider, value);
+      return this.I(67, context, provider, value);
     }
   }
 }

@@ -629,7 +629,7 @@ private void MyDispose() {
   public Certificate SSLAcceptServerCert {
     get {
       try {
-        CertificateData retVal__ = obj.UE();
+        CertificateData retVal__ = obj.GetSSLAcceptServerCert();
 
         return ((retVal__ != null) ? (new Certificate(retVal__)) : null);
 

@@ -71,7 +71,7 @@ public class PTechPaymentType : System.ICloneable, System.IDisposable, PaymentGa
 	public string Name {
 		get {
 			try {
-				return  (string) (obj.r());
+				return  (string) (obj.GetName());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -83,7 +83,7 @@ public class PTechPaymentType : System.ICloneable, System.IDisposable, PaymentGa
 	public string NetAmount {
 		get {
 			try {
-				return  (string) (obj.N());
+				return  (string) (obj.GetNetAmount());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -95,7 +95,7 @@ public class PTechPaymentType : System.ICloneable, System.IDisposable, PaymentGa
 	public string TransCount {
 		get {
 			try {
-				return  (string) (obj.a());
+				return  (string) (obj.GetTransCount());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -428,7 +428,7 @@ public class PTechSettleResponse : System.ICloneable, System.IDisposable, Paymen
 	public string BatchClose {
 		get {
 			try {
-				return  (string) (obj.D());
+				return  (string) (obj.GetBatchClose());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -440,7 +440,7 @@ public class PTechSettleResponse : System.ICloneable, System.IDisposable, Paymen
 	public string BatchNetAmount {
 		get {
 			try {
-				return  (string) (obj.W());
+				return  (string) (obj.GetBatchNetAmount());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -452,7 +452,7 @@ public class PTechSettleResponse : System.ICloneable, System.IDisposable, Paymen
 	public string BatchNumber {
 		get {
 			try {
-				return  (string) (obj.B());
+				return  (string) (obj.BatchNumber());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -464,7 +464,7 @@ public class PTechSettleResponse : System.ICloneable, System.IDisposable, Paymen
 	public string BatchOpen {
 		get {
 			try {
-				return  (string) (obj.g());
+				return  (string) (obj.GetBatchOpen());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -480,7 +480,7 @@ public class PTechSettleResponse : System.ICloneable, System.IDisposable, Paymen
 	public int BatchTransCount {
 		get {
 			try {
-				return  (int) (obj.f());
+				return  (int) (obj.GetBatchTransCount());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -504,7 +504,7 @@ public class PTechSettleResponse : System.ICloneable, System.IDisposable, Paymen
 	public int InquiryCount {
 		get {
 			try {
-				return  (int) (obj.X());
+				return  (int) (obj.GetInquiryCount());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -516,7 +516,7 @@ public class PTechSettleResponse : System.ICloneable, System.IDisposable, Paymen
 	public string SequenceNumber {
 		get {
 			try {
-				return  (string) (obj.l());
+				return  (string) (obj.SequenceNumber());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -819,7 +819,7 @@ public class PTechBatchDetails : System.ICloneable, System.IDisposable, PaymentG
 	public string ApprovalCode {
 		get {
 			try {
-				return  (string) (obj.v());
+				return  (string) (obj.GetApprovalCode());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -831,7 +831,7 @@ public class PTechBatchDetails : System.ICloneable, System.IDisposable, PaymentG
 	public string CardType {
 		get {
 			try {
-				return  (string) (obj.Q());
+				return  (string) (obj.GetCardType());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -847,7 +847,7 @@ public class PTechBatchDetails : System.ICloneable, System.IDisposable, PaymentG
 	public int SequenceNumber {
 		get {
 			try {
-				return  (int) (obj.W());
+				return  (int) (obj.GetSequenceNumber());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -859,7 +859,7 @@ public class PTechBatchDetails : System.ICloneable, System.IDisposable, PaymentG
 	public string TransAmount {
 		get {
 			try {
-				return  (string) (obj.I());
+				return  (string) (obj.GetTransAmount());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -871,7 +871,7 @@ public class PTechBatchDetails : System.ICloneable, System.IDisposable, PaymentG
 	public string TransType {
 		get {
 			try {
-				return  (string) (obj.t());
+				return  (string) (obj.GetTransType());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -1158,7 +1158,7 @@ public class PTechBatchTotals : System.ICloneable, System.IDisposable, PaymentGa
 	public string CardType {
 		get {
 			try {
-				return  (string) (obj.v());
+				return  (string) (obj.GetCardType());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -1170,7 +1170,7 @@ public class PTechBatchTotals : System.ICloneable, System.IDisposable, PaymentGa
 	public string NetAmount {
 		get {
 			try {
-				return  (string) (obj.D());
+				return  (string) (obj.GetNetAmount());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);
@@ -1186,7 +1186,7 @@ public class PTechBatchTotals : System.ICloneable, System.IDisposable, PaymentGa
 	public int TransCount {
 		get {
 			try {
-				return  (int) (obj.t());
+				return  (int) (obj.GetTransCount());
 			}
 			catch(PaymentGateway.EngineException ex) {
 				throw new nsoftware.InPayDirect.InPayDirectException(ex);

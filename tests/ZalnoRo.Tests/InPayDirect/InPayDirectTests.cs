@@ -1,0 +1,305 @@
+using System;
+using System.ComponentModel;
+using PaymentGateway;
+using Xunit;
+
+namespace ZalnoRo.Tests.InPayDirect
+{
+	public class InPayDirectTests
+	{
+		[Fact]
+		public void ComponentWithoutRuntimeKeyTakesTheLicenceErrorPath()
+		{
+			// Construction validates through the component's licence provider; the first call then
+			// checks the runtime key, and there is none.
+			using (nsoftware.InPayDirect.Globalcharge charge = new nsoftware.InPayDirect.Globalcharge())
+			{
+				Assert.Throws<LicenseException>(() => charge.Config("TransactionNumber"));
+			}
+			Assert.Throws<LicenseException>(() => new nsoftware.InPayDirect.Globalcharge("not-a-key"));
+			// The two components written for this part take the same path.
+			using (nsoftware.InPayDirect.Tsysretail retail = new nsoftware.InPayDirect.Tsysretail())
+			{
+				Assert.Throws<LicenseException>(() => retail.Authorize());
+			}
+			using (nsoftware.InPayDirect.Globaltransactionsearch search = new nsoftware.InPayDirect.Globaltransactionsearch())
+			{
+				Assert.Throws<LicenseException>(() => search.Search());
+			}
+		}
+
+		[Fact]
+		public void GlobalPaymentsTransactionSearchIsPostedAndItsRowsRead()
+		{
+			string rows = "<Reporting><Table><PNRef>901</PNRef><ApprovalCode>OK1</ApprovalCode><CardType>VISA</CardType><Settled>1</Settled>" +
+				"<SettleAmount>12.00</SettleAmount></Table><Table><PNRef>902</PNRef><ApprovalCode>OK2</ApprovalCode><CardType>MASTERCARD</CardType>" +
+				"<Settled>false</Settled><SettleAmount>3.50</SettleAmount></Table></Reporting>";
+			using (HostStandIn host = new HostStandIn(true, request =>
+				"<?xml version=\"1.0\" encoding=\"utf-8\"?><string xmlns=\"GlobalPayments\">" + System.Security.SecurityElement.Escape(rows) + "</string>"))
+			{
+				ReportRequest search = new ReportRequest(new object(), new object());
+				search.IndexOfServerUrl(host.Url);
+				search.IndexOfResult("merchant");
+				search.SetMessage("secret");
+				NativeTransSearchCriteria criteria = new NativeTransSearchCriteria();
+				criteria.SetPaymentType("Credit");
+				criteria.SetBeginDate("2026-01-01");
+				search.SetCriteria(criteria);
+
+				search.RunTransactionQuery();
+
+				string request = host.Requests[0];
+				Assert.Contains("/GlobalPay/reporting.asmx/GetTransactionCredit", host.RequestLines[0]);
+				Assert.Contains("GlobalUserName=merchant", request);
+				Assert.Contains("BeginDt=2026-01-01", request);
+				nsoftware.InPayDirect.GlobalSearchResultList found = new nsoftware.InPayDirect.GlobalSearchResultList(search.GetDetailRows(), true);
+				Assert.Equal(2, found.Count);
+				Assert.Equal("901", found[0].PNRef);
+				Assert.Equal("OK2", found[1].ApprovalCode);
+				Assert.True(found[0].SettleFlag);
+				Assert.False(found[1].SettleFlag);
+			}
+		}
+
+		[Fact]
+		public void CardValidatorChecksNumberTypeAndTrackOffline()
+		{
+			ValidatorEngine validator = new ValidatorEngine(new object(), new object());
+			validator.Config("ValidationMode=LOCAL");
+
+			validator.SetMessage("4111 1111 1111 1111");
+			validator.SetExpMonth(12);
+			validator.SetExpYear(2099);
+			validator.ValidateCard();
+			Assert.Equal(1, validator.GetCardTypeCode());
+			Assert.True(validator.IsMod10Valid());
+			Assert.True(validator.IsExpDateValid());
+
+			validator.SetMessage("5500000000000005");
+			validator.SetExpYear(2001);
+			validator.ValidateCard();
+			Assert.Equal(2, validator.GetCardTypeCode());
+			Assert.False(validator.IsMod10Valid());
+			Assert.False(validator.IsExpDateValid());
+
+			validator.SetMessage("");
+			validator.FindTermType("%B378282246310005^DOE/JANE^2912101000?");
+			validator.ValidateCard();
+			Assert.Equal(1, validator.GetDataFormat());
+			Assert.Equal(3, validator.GetCardTypeCode());
+			Assert.True(validator.IsMod10Valid());
+			Assert.Equal("378282246310005", validator.GetRawResponse());
+			Assert.Equal(12, validator.GetExpMonth());
+		}
+
+		[Fact]
+		public void GlobalPaymentsSaleIsPostedAndItsReplyParsed()
+		{
+			using (HostStandIn host = new HostStandIn(true, request =>
+				"<Response><Result>0</Result><RespMSG>Approved</RespMSG><AuthCode>A1B2C3</AuthCode><PNRef>7788</PNRef>" +
+				"<HostCode>12</HostCode><GetAVSResult>Y</GetAVSResult><ExtData>CardType=VISA,InvNum=55&lt;BatchNum&gt;9&lt;/BatchNum&gt;</ExtData></Response>"))
+			{
+				CardTransaction3 charge = new CardTransaction3(new object(), new object());
+				((GlobalPaymentsBase)charge).IndexOfServerUrl(host.Url);
+				charge.IndexOfResult("merchant");
+				((GlobalPaymentsBase)charge).SetMessage("secret");
+				CardData2 card = new CardData2();
+				card.SetAccountNumber("4111111111111111");
+				card.SetExpirationMonth(12);
+				card.SetExpirationYear(2030);
+				charge.SetCard(card);
+				charge.SetAmount("1.50");
+
+				charge.SaleTransaction();
+
+				string request = host.Requests[0];
+				Assert.Contains("TransType=Sale", request);
+				Assert.Contains("CardNum=4111111111111111", request);
+				Assert.Contains("Amount=1.50", request);
+				Assert.Contains("GlobalUserName=merchant", request);
+				RequestData reply = charge.GetRequestData();
+				Assert.Equal("0", reply.GetCode());
+				Assert.Equal("A1B2C3", reply.GetApprovalCode());
+				Assert.Equal("7788", reply.GetPNRef());
+			}
+		}
+
+		private static string DatawireReply(string payload)
+		{
+			return "<?xml version='1.0'?><Response Version='3'><Status StatusCode='OK'></Status><TransactionResponse><ReturnCode>000</ReturnCode>" +
+				"<Payload Encoding='base64'>" + Convert.ToBase64String(System.Text.Encoding.GetEncoding(28591).GetBytes(payload)) + "</Payload></TransactionResponse></Response>";
+		}
+
+		private static string DatawirePayload(string request)
+		{
+			System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(request, "<Payload[^>]*>([^<]*)</Payload>");
+			return System.Text.Encoding.GetEncoding(28591).GetString(Convert.FromBase64String(match.Groups[1].Value));
+		}
+
+		[Fact]
+		public void FdmsEbtSaleIsSentThroughDatawireAndItsReplyParsed()
+		{
+			const char FS = (char)28;
+			using (HostStandIn host = new HostStandIn(true, request =>
+				DatawireReply("1" + FS + "AP4321" + FS + "0315" + FS + "A0621" + "98" + "01" + "0840" + "C" + "000000012345")))
+			{
+				EbtTransaction2 ebt = new EbtTransaction2(new object(), new object());
+				ebt.UseBase64 = true;
+				ebt.SetUrl(host.Url);
+				ebt.SetMerchantNumber("123456789012");
+				ebt.SetTerminalId("000001");
+				ebt.ReadTransactionField("000042");
+				ebt.SetDeviceId("00011122233344455566");
+				ebt.SetAppId("APP");
+				ebt.SetFnsNumber("7654321");
+				CardData2 card = ebt.GetCard();
+				card.SetEntryDataSource(2);
+				card.SetAccountNumber("6035710000000000");
+				card.SetExpirationMonth(12);
+				card.SetExpirationYear(2030);
+				ebt.SetDebitKsn("FFFF9876543210E00001");
+				ebt.SetEncryptedPin("1234567890ABCDEF");
+				((BaseTransaction)ebt).SetVoucherNumber("1000");
+
+				ebt.Sale();
+
+				string payload = DatawirePayload(host.Requests[0]);
+				Assert.StartsWith("E.123456789012000001", payload);
+				Assert.Contains("6035710000000000", payload);
+				Assert.Contains(FS + "1000" + FS, payload);
+				Assert.Contains("A056FFFF9876543210E00001A0627654321", payload);
+				Assert.Contains("1234567890ABCDEF", payload);
+				BalanceAmounts reply = ebt.GetAllowPartialAuths();
+				Assert.True(reply.GetCaptureFlag());
+				Assert.Equal("AP4321", reply.GetApprovalCode());
+				Assert.Equal("000000012345", reply.GetEighthBalance());
+			}
+		}
+
+		[Fact]
+		public void PaymentechSaleIsPostedAndItsReplyParsed()
+		{
+			const char FS = (char)28;
+			// Reply header: STX, status, type, date, time, amount (8), approval code (6), message (32), AVS (2).
+			string reply = (char)2 + "A" + "1" + "121526" + "101112" + "00001500" + "OK1234" + "APPROVED".PadRight(32) + "Y " + FS + (char)3;
+			using (HostStandIn host = new HostStandIn(true, request => reply))
+			{
+				CreditTransaction2 charge = new CreditTransaction2(new object(), new object());
+				charge.SetServiceUrl(host.Url);
+				charge.SetMerchantNumber("700000000123");
+				charge.SetTerminalNumber("001");
+				charge.SetUserId("user");
+				charge.SetPassword("pass");
+				CardData2 card = new CardData2();
+				card.SetEntryDataSource(2);
+				card.SetAccountNumber("4012000033330026");
+				card.SetExpirationMonth(12);
+				card.SetExpirationYear(2030);
+				charge.SetCard(card);
+				charge.SetTransactionAmount("15.00");
+
+				charge.SubmitSale();
+
+				string request = host.Requests[0];
+				Assert.Contains("4012000033330026", request);
+				Assert.Contains("15.00", request);
+				ChargeResponseData response = charge.DebitKsn();
+				Assert.Equal("OK1234", response.ApprovalCode());
+				Assert.Equal("APPROVED".PadRight(32), response.Text());
+			}
+		}
+
+		[Fact]
+		public void TsysHostCaptureSaleIsPostedAndItsReplyParsed()
+		{
+			using (HostStandIn host = new HostStandIn(true, request =>
+				"<SGRSP><A80>12</A80><A81>APPROVAL</A81><A82>00</A82><A84>TAS123</A84><A86>123456789012</A86><A17>7</A17><A88>Y</A88><A43>1234</A43></SGRSP>"))
+			{
+				EcommerceRequest sale = new EcommerceRequest(new object(), new object());
+				sale.Config("ServerURL=" + host.Url);
+				((GatewayClient2)sale).SetUserName("887000003193");
+				sale.SetMerchantId("GENKEY0001");
+				((GatewayClient2)sale).SetRoutingId("A1B2C3");
+				sale.SetTransactionNumber(7);
+				sale.SetDeveloperId("1234");
+				CardData2 card = new CardData2();
+				card.SetEntryDataSource(2);
+				card.SetAccountNumber("5499740000000057");
+				card.SetExpirationMonth(12);
+				card.SetExpirationYear(2030);
+				sale.SetCardData(card);
+
+				sale.SubmitSale();
+
+				string request = host.Requests[0];
+				Assert.Contains("<SGREQ>", request);
+				Assert.Contains("<A1>887000003193</A1>", request);
+				Assert.Contains("<A3>GENKEY0001</A3>", request);
+				Assert.Contains("5499740000000057", request);
+				ResponseData reply = sale.GetMerchantId();
+				Assert.Equal(12, reply.GetBatchNumber());
+				Assert.Equal("APPROVAL", reply.GetText());
+				Assert.Equal("00", reply.GetCode());
+				Assert.Equal("TAS123", reply.GetApprovalCode());
+				Assert.Equal("123456789012", reply.GetRetrievalNumber());
+			}
+		}
+
+		[Fact]
+		public void TsysHostCaptureBatchCloseRequestIsBuiltAndItsSummaryRead()
+		{
+			using (HostStandIn host = new HostStandIn(true, request =>
+				"<SGRSP><A80>5</A80><A301>ACCEPTED</A301><A302>00</A302><A303>BATCH CLOSED</A303><A304>121526</A304><A305>101112</A305>" +
+				"<A325><B1>VISA</B1><B2>3</B2><B3>1</B3><B4>4500</B4></A325></SGRSP>"))
+			{
+				BatchReportRequest batch = new BatchReportRequest(new object(), new object());
+				batch.Config("ServerURL=" + host.Url);
+				((GatewayClient2)batch).SetUserName("887000003193");
+				batch.SetMerchantId("GENKEY0001");
+				((GatewayClient2)batch).SetRoutingId("A1B2C3");
+				batch.SetRequestedCount(5);
+
+				batch.SendReportOpen();
+
+				string request = host.Requests[0];
+				Assert.Contains("<A10>201</A10>", request);
+				Assert.Contains("<A80>5</A80>", request);
+				Assert.Contains("<A3>GENKEY0001</A3>", request);
+				AccountSummary summary = batch.Summary();
+				Assert.Equal(5, summary.GetBatchNumber());
+				Assert.Equal("ACCEPTED", summary.TotalField());
+				Assert.Equal("121526", summary.ReferenceField());
+				Assert.Equal("00", summary.GetCode());
+				BatchSummaryData totals = (BatchSummaryData)batch.EncodeTimestamp()[0];
+				Assert.Equal("VISA", totals.GetSummaryType());
+				Assert.Equal(3, totals.GetPurchaseCount());
+				Assert.Equal("4500", totals.GetNetAmount());
+			}
+		}
+
+		[Fact]
+		public void DatawireStatusOtherThanOkFailsTheTransaction()
+		{
+			using (HostStandIn host = new HostStandIn(true, request =>
+				"<?xml version='1.0'?><Response Version='3'><Status StatusCode='AuthenticationError'>Unknown DID</Status></Response>"))
+			{
+				EbtTransaction2 ebt = new EbtTransaction2(new object(), new object());
+				ebt.UseBase64 = true;
+				ebt.SetUrl(host.Url);
+				ebt.SetMerchantNumber("123456789012");
+				ebt.SetTerminalId("000001");
+				ebt.ReadTransactionField("000043");
+				CardData2 card = ebt.GetCard();
+				card.SetEntryDataSource(2);
+				card.SetAccountNumber("6035710000000000");
+				ebt.SetDebitKsn("FFFF9876543210E00001");
+				ebt.SetEncryptedPin("1234567890ABCDEF");
+				((BaseTransaction)ebt).SetVoucherNumber("1000");
+
+				EngineException error = Assert.Throws<EngineException>(() => ebt.Sale());
+				Assert.Equal(530, error.GetCode());
+				Assert.Contains("AuthenticationError", error.GetDescription());
+			}
+		}
+	}
+}
