@@ -76,9 +76,9 @@ namespace ZalnoRo.ExpressApp.Module.Entities
             CreditCardTipPromptMode = CreditCardTipPromptMode.ServicesOnly;
             CreditCardShowTipGuidelines = true;
             CreditCardSurcharge = 0;
-            CreditCardTipPreset1 = 0.18m;
-            CreditCardTipPreset2 = 0.20m;
-            CreditCardTipPreset3 = 0.25m;
+            CreditCardTipPreset1 = 18m;
+            CreditCardTipPreset2 = 20m;
+            CreditCardTipPreset3 = 25m;
             SetServiceEndTimeWhenAddedToInvoice = true;
 
             AftercarePrinterPromptMode = PrinterPromptMode.Prompt;

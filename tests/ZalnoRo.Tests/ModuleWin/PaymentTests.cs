@@ -28,6 +28,9 @@ namespace ZalnoRo.Tests.ModuleWin
 
 		public PaymentTests()
 		{
+			// The terminal calls and the stand-in server each take pool threads; other tests'
+			// blocking network calls must not starve them.
+			System.Threading.ThreadPool.SetMinThreads(64, 64);
 			server.Start();
 			CardConnectManager.BoltBaseAddress = server.BaseAddress;
 			CardConnectManager.CardPointeBaseAddress = server.BaseAddress;
@@ -83,7 +86,7 @@ namespace ZalnoRo.Tests.ModuleWin
 				(typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe"))))
 			{
 				WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
-				Assert.True(Ui.WaitFor(() => invoice.Payments.Count > 0, 60000), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
+				Assert.True(dialogs.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 			}
 
 			var payment = invoice.Payments.Single();
@@ -108,21 +111,21 @@ namespace ZalnoRo.Tests.ModuleWin
 			device.DisplayText = "Hello from the studio";
 			device.Location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
 			app.Show(app.CreateDetailView(os, device, true));
-			using(new Dialogs())
+			using(var dialogs = new Dialogs())
 			{
 				os.CommitChanges();
 				// Not saved until the terminal has answered.
 				Assert.True(os.IsNewObject(device));
-				Assert.True(Ui.WaitFor(() => !os.IsNewObject(device), 60000));
+				Assert.True(dialogs.WaitFor(() => !os.IsNewObject(device)));
 			}
 			Assert.Equal("Hello from the studio", server.Terminals[Hsn].Display);
 			Assert.Null(server.Terminals[Hsn].SessionKey);
 
 			device.HSN = "UNKNOWN";
-			using(new Dialogs())
+			using(var dialogs = new Dialogs())
 			{
 				os.CommitChanges();
-				Assert.True(Ui.WaitFor(() => app.ShowViewStrategy.Messages.Any(m => m.Win.Caption == "CardPointe connection error"), 60000));
+				Assert.True(dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Any(m => m.Win.Caption == "CardPointe connection error")));
 			}
 			Assert.True(os.IsModified);
 		}
