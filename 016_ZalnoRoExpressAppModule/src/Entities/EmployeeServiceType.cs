@@ -53,7 +53,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
         }
 
         [Association("EmployeeServiceTypeLocationEmployeeServiceType"), Aggregated]
-        public XPCollection<LocationEmployeeServiceType> Locations => GetCollection<LocationEmployeeServiceType>(nameof(Locations));
+        public XPCollection<LocationEmployeeServiceType> LocationEmployeeServiceTypes => GetCollection<LocationEmployeeServiceType>(nameof(LocationEmployeeServiceTypes));
 
         // The row for the current location, looked up once like ServiceType.LocationContext.
         private LocationEmployeeServiceType locationContext;
@@ -65,7 +65,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
             {
                 if (locationContext == null && SecuritySystem.IsAuthenticated)
                 {
-                    locationContext = Locations.Where(x => x.Location?.Oid == (Guid)ZalnoRoSecuritySystem.CurrentLocationId).FirstOrDefault();
+                    locationContext = LocationEmployeeServiceTypes.Where(x => x.Location?.Oid == (Guid)ZalnoRoSecuritySystem.CurrentLocationId).FirstOrDefault();
                 }
                 return locationContext;
             }

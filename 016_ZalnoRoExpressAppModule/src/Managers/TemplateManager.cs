@@ -105,9 +105,9 @@ namespace ZalnoRo.ExpressApp.Module.Managers
                 template.SnxBytes = xmlTemplate.SnxBytes;
                 foreach (XmlTemplateTranslation t in xmlTemplate.Translations)
                 {
-                    // Each translation is created on its own and is never added to
-                    // template.Translations in this method.
+                    // The template is set first: setting it copies the template's bytes.
                     var translation = objectSpace.CreateObject<TemplateTranslation>();
+                    translation.Template = template;
                     // A language name with no matching record leaves Language null.
                     translation.Language = objectSpace.FindObject<Language>(new BinaryOperator("Name", t.LanguageName));
                     translation.SnxBytes = t.SnxBytes;

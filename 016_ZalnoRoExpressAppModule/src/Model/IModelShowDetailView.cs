@@ -1,3 +1,4 @@
+using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Model;
 using System.ComponentModel;
 
@@ -9,4 +10,14 @@ namespace ZalnoRo.ExpressApp.Module.Model;
 [Category("Behavior")]
 public interface IModelShowDetailView : IModelNode {
     bool ShowDetailView { get; set; }
+}
+
+/// <summary>
+/// A list view that does not set ShowDetailView takes the Views node's DefaultShowDetailViewFromListView.
+/// </summary>
+[DomainLogic(typeof(IModelShowDetailView))]
+public static class ModelShowDetailViewLogic {
+    public static bool Get_ShowDetailView(IModelShowDetailView model) {
+        return ((IModelDefaultShowDetailView)model.Application.Views).DefaultShowDetailViewFromListView;
+    }
 }

@@ -30,7 +30,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 
         protected override void OnActivated() {
             base.OnActivated();
-            simpleActionAddHolidays.Active.SetItemValue("Security", SecuritySystem.IsGranted(new PermissionRequest(View.ObjectSpace, typeof(DevExpress.XtraScheduler.Appointment), SecurityOperations.Create)));
+            simpleActionAddHolidays.Active.SetItemValue("Security", SecuritySystem.IsGranted(new PermissionRequest(View.ObjectSpace, typeof(ZalnoRo.ExpressApp.Module.Entities.Appointment), SecurityOperations.Create)));
             simpleActionAddHolidays.Active.SetItemValue("SecurityEntities", SecuritySystem.IsGranted(new SchedulerResourceVisibilityPermissionRequest()));
             View.ControlsCreated += View_ControlsCreated;
         }

@@ -8,6 +8,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using ZalnoRo.ExpressApp.Module.HelperEntities;
 using System;
+using System.Linq;
 using System.Text;
 using ZalnoRo.Common.Win.Helpers;
 using ZalnoRo.ExpressApp.Module.Win.Forms;
@@ -260,7 +261,9 @@ namespace ZalnoRo.ExpressApp.Module.Win.WindowControllers {
         private void popupWindowShowActionEraseAuditTrail_Execute(object sender, PopupWindowShowActionExecuteEventArgs e) {
             var data = (AuditTrailEraser)e.PopupWindow.View.CurrentObject;
 
-            if(e.PopupWindow.View.ObjectSpace is DevExpress.ExpressApp.Xpo.XPObjectSpace xpos) {
+            // The eraser is non-persistent, so its object space reaches the database through its
+            // additional XPO object space.
+            if(((e.PopupWindow.View.ObjectSpace as CompositeObjectSpace)?.AdditionalObjectSpaces.OfType<DevExpress.ExpressApp.Xpo.XPObjectSpace>().FirstOrDefault() ?? e.PopupWindow.View.ObjectSpace) is DevExpress.ExpressApp.Xpo.XPObjectSpace xpos) {
                 var sb = new StringBuilder();
 
                 // Records modified before the chosen day, taken as midnight in yyyy-MM-dd form,

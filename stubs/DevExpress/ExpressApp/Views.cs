@@ -106,8 +106,26 @@ namespace DevExpress.ExpressApp
 			CurrentObject = obj;
 		}
 		public ViewEditMode ViewEditMode { get; set; } = ViewEditMode.Edit;
+		System.ComponentModel.INotifyPropertyChanged observed;
+		/// <summary>As bound controls do, the editors listen to the object and show the values it changes itself.</summary>
+		public override object CurrentObject
+		{
+			get { return base.CurrentObject; }
+			set
+			{
+				if(observed != null) observed.PropertyChanged -= ObjectPropertyChanged;
+				observed = value as System.ComponentModel.INotifyPropertyChanged;
+				if(observed != null) observed.PropertyChanged += ObjectPropertyChanged;
+				base.CurrentObject = value;
+			}
+		}
+		void ObjectPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			foreach(PropertyEditor editor in (items ?? new List<ViewItem>()).OfType<PropertyEditor>().Where(i => i.PropertyName == e.PropertyName && i.Control != null))
+				editor.ReadValue();
+		}
 		public new IModelDetailView Model { get { return base.Model as IModelDetailView; } set { base.Model = value; } }
-		/// <summary>One property editor per visible public property of the object's class.</summary>
+		/// <summary>One property editor per visible public property of the object's class (the one the model names, if any).</summary>
 		public override IEnumerable<ViewItem> Items
 		{
 			get
@@ -117,10 +135,20 @@ namespace DevExpress.ExpressApp
 					items = new List<ViewItem>();
 					if(ObjectTypeInfo != null)
 						foreach(IMemberInfo m in ObjectTypeInfo.Members.Where(m => m.IsVisible))
-							items.Add(m.IsList ? new ListPropertyEditor(this, m) : new PropertyEditor(this, m));
+							items.Add(m.IsList ? new ListPropertyEditor(this, m) : ModelEditor(m) ?? new PropertyEditor(this, m));
 				}
 				return items;
 			}
+		}
+		/// <summary>The editor whose type the view's model names for the member, with its control made.</summary>
+		PropertyEditor ModelEditor(IMemberInfo member)
+		{
+			var item = Model?.Items.OfType<IModelMemberViewItem>().FirstOrDefault(i => i.PropertyName == member.Name && i.PropertyEditorType != null);
+			if(item == null) return null;
+			var editor = (PropertyEditor)Activator.CreateInstance(item.PropertyEditorType, ObjectType, item);
+			editor.View = this;
+			editor.CreateControl();
+			return editor;
 		}
 	}
 

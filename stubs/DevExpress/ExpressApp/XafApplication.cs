@@ -177,6 +177,7 @@ namespace DevExpress.ExpressApp
 				lookup.ModelClass = modelClass; lookup.DetailView = detail;
 				modelClass.DefaultDetailView = detail; modelClass.DefaultListView = list; modelClass.DefaultLookupListView = lookup;
 			}
+			ModelDesignedDiffs.Apply(model, typesInfo, Modules.Select(m => m.GetType().Assembly));
 			return model;
 		}
 		static object ConvertModelValue(IModelNode node, string property, string value)
@@ -337,6 +338,13 @@ namespace DevExpress.ExpressApp
 			IEnumerable<Controller> all = CreateControllers(isMain);
 			if(controllers != null) all = all.Concat(controllers);
 			return new Window(this, context, all, isMain, true);
+		}
+		/// <summary>A frame for a view nested in another (a list in a detail view), with every controller; its template is the Windows nested frame control.</summary>
+		public NestedFrame CreateNestedFrame(Editors.ViewItem viewItem, TemplateContext context)
+		{
+			var frame = new NestedFrame(this, context, viewItem, CreateControllers(false)) { Template = new Win.Templates.NestedFrameTemplateV2() };
+			if(viewItem is Editors.ListPropertyEditor editor) editor.Frame = frame;
+			return frame;
 		}
 		public Window CreatePopupWindow(TemplateContext context, View view, DialogController dialogController)
 		{

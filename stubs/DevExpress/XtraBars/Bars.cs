@@ -137,9 +137,16 @@ namespace DevExpress.XtraBars.Ribbon
 		public RibbonPage this[string text] => this.FirstOrDefault(p => p.Text == text || p.Name == text);
 	}
 
+	/// <summary>Switching TouchUI (as the touch/mouse mode selector does) resizes the ribbon: touch mode is taller.</summary>
 	public class RibbonOptionsTouch
 	{
-		public DevExpress.Utils.DefaultBoolean TouchUI { get; set; }
+		internal event EventHandler TouchUIChanged;
+		DevExpress.Utils.DefaultBoolean touchUI;
+		public DevExpress.Utils.DefaultBoolean TouchUI
+		{
+			get { return touchUI; }
+			set { if(touchUI == value) return; touchUI = value; TouchUIChanged?.Invoke(this, EventArgs.Empty); }
+		}
 		public bool ShowTouchUISelectorInQAT { get; set; }
 		public bool ShowTouchUISelectorVisibilityItemInQAT { get; set; }
 		public bool ShowTouchUISelectorVisibilityItemInQATMenu { get; set; }
@@ -157,6 +164,7 @@ namespace DevExpress.XtraBars.Ribbon
 			ExpandCollapseItem = new BarButtonItem();
 			Items.CollectionChanged += (s, e) => Rebuild();
 			PageHeaderItemLinks.CollectionChanged += (s, e) => Rebuild();
+			OptionsTouch.TouchUIChanged += (s, e) => { AutoSize = false; Height = OptionsTouch.TouchUI == DefaultBoolean.True ? 48 : 25; };
 		}
 		public BarManager Manager { get; }
 		public new RibbonBarItems Items { get; } = new RibbonBarItems();

@@ -71,7 +71,7 @@ namespace DevExpress.XtraEditors
 		public static DialogResult Show(UserLookAndFeel lookAndFeel, IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(owner, text, caption, buttons, icon);
 	}
 
-	/// <summary>A small dialog with a prompt and a text box; returns the text, or null when cancelled.</summary>
+	/// <summary>A small dialog with a prompt and a text box; returns the text, or an empty string when cancelled.</summary>
 	public static class XtraInputBox
 	{
 		public static string Show(string prompt, string title, string defaultResponse) => Show(null, prompt, title, defaultResponse);
@@ -87,7 +87,7 @@ namespace DevExpress.XtraEditors
 				form.Controls.AddRange(new Control[] { label, box, ok, cancel });
 				form.AcceptButton = ok;
 				form.CancelButton = cancel;
-				return form.ShowDialog(owner) == DialogResult.OK ? box.Text : null;
+				return form.ShowDialog(owner) == DialogResult.OK ? box.Text : string.Empty;
 			}
 		}
 	}

@@ -40,7 +40,10 @@ namespace DevExpress.XtraScheduler
     public class SchedulerView
     {
         internal SchedulerView(SchedulerViewType type) { Type = type; }
+        internal SchedulerControl Control;
         public SchedulerViewType Type { get; }
+        /// <summary>Selects the time interval (and resource) in the scheduler, as a user does with the mouse.</summary>
+        public void SetSelection(TimeInterval interval, Resource resource) { Control.SelectedInterval = interval; Control.SelectedResource = resource; }
         public bool Enabled { get; set; } = true;
         public string DisplayName { get; set; }
     }
@@ -103,7 +106,9 @@ namespace DevExpress.XtraScheduler
     public partial class SchedulerControl
     {
         DateTime start = DateTime.Today;
-        public SchedulerControl() { ActiveViewType = SchedulerViewType.Day; }
+        public SchedulerControl() { ActiveViewType = SchedulerViewType.Day; foreach(SchedulerView view in Views.All) view.Control = this; }
+        public TimeInterval SelectedInterval { get; internal set; } = new TimeInterval(DateTime.Today, TimeSpan.FromHours(1));
+        public Resource SelectedResource { get; internal set; }
         public SchedulerStorage Storage { get; set; }
         public SchedulerStorage DataStorage { get { return Storage; } set { Storage = value; } }
         public object MenuManager { get; set; }

@@ -14,37 +14,13 @@ using ZalnoRo.Tests.CommonWin;
 namespace ZalnoRo.Tests.ModuleWin
 {
 	/// <summary>
-	/// Deposits taken for an appointment through its Take Deposit action and PaymentServiceWin, and
-	/// refunded through the deposit's Refund action, with the card stand-in on 127.0.0.1.
+	/// Deposits taken for an appointment through its Take Deposit action and PaymentServiceWin,
+	/// refunded, printed and signed for through the deposit's actions, with the card stand-in on
+	/// 127.0.0.1 and no signature pad.
 	/// </summary>
 	[Collection("XafApplication")]
-	public class DepositTests : IDisposable
+	public class DepositTests : CardTerminalTests
 	{
-		const string Merchant = "800000000001";
-		const string Hsn = "17101PP00000001";
-		readonly CardConnectServer server = new CardConnectServer(Merchant, Hsn);
-		readonly WinTestApplication app = new WinTestApplication();
-
-		public DepositTests()
-		{
-			System.Threading.ThreadPool.SetMinThreads(64, 64);
-			server.Start();
-			CardConnectManager.BoltBaseAddress = server.BaseAddress;
-			CardConnectManager.CardPointeBaseAddress = server.BaseAddress;
-		}
-
-		public void Dispose()
-		{
-			app.Dispose();
-			server.Dispose();
-		}
-
-		static void Choose(Form form, string method)
-		{
-			form.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<RadioButton>()).First(r => r.Text.StartsWith(method)).Checked = true;
-			Ui.Click(form, "OK");
-		}
-
 		/// <summary>Runs Take Deposit on the appointment, paying by the method; the deposit made.</summary>
 		DepositCredit TakeDeposit(IObjectSpace os, Appointment appointment, string method)
 		{
@@ -57,6 +33,16 @@ namespace ZalnoRo.Tests.ModuleWin
 				Assert.True(dialogs.WaitFor(() => appointment.DepositsCredits.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 			}
 			return appointment.DepositsCredits.Single();
+		}
+
+		/// <summary>
+		/// Under Mono the capture form's failed pad connection ends its ShowDialog with a disposed
+		/// form instead of the pad exception, and leaves a message that would end the next modal
+		/// loop: the loop takes it here, as the program's message loop would.
+		/// </summary>
+		static void AfterPadRefusal()
+		{
+			for(int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
 		}
 
 		/// <summary>An appointment of Ada's with one artist, whose recommended deposit is 100.</summary>
@@ -142,6 +128,123 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Equal(40m, refundPayment.Amount);
 			// The gateway refunded the deposit's own transaction.
 			Assert.Equal(40m, server.Transactions[retRef].Refunded);
+		}
+
+		[Fact]
+		public void Deposit_needing_a_signature_stops_at_the_missing_pad_and_takes_no_money()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			Appointment appointment = NewAppointment(os);
+			os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId).RequireDepositCustomerSignature = true;
+			os.CommitChanges();
+			Window window = app.Show(app.CreateDetailView(os, appointment, true));
+			using(var dialogs = new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Cash"))))
+			{
+				WinTestApplication.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
+				Assert.True(dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Count > 0), string.Join("; ", dialogs.Texts));
+				AfterPadRefusal();
+			}
+			Assert.StartsWith("Cannot open signature capture device.", app.ShowViewStrategy.Messages.Single().Message);
+			Assert.Empty(appointment.DepositsCredits);
+			Assert.Empty(app.CreateObjectSpace(typeof(Payment)).GetObjects<Payment>());
+		}
+
+		[Fact]
+		public void Deposit_receipt_needs_a_receipt_set_and_goes_to_the_receipt_printer()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
+			Window window = app.Show(app.CreateDetailView(os, deposit, true));
+			var print = WinTestApplication.Action<SimpleAction>(window, "PrintDepositCredit");
+			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
+			string printer = settings.DefaultDepositCreditPrinterName;
+			settings.DefaultDepositCreditPrinterName = "Receipt";
+			var shown = new System.Collections.Generic.List<string>();
+			try
+			{
+				using(new Dialogs((typeof(Form), f => shown.Add(f.Text + ": " + (f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) ?? "")))))
+				{
+					print.DoExecute();
+					deposit.Location.DepositCreditReceipt = os.CreateObject<DevExpress.Persistent.BaseImpl.ReportData>();
+					os.CommitChanges();
+					print.DoExecute();
+				}
+			}
+			finally
+			{
+				settings.DefaultDepositCreditPrinterName = printer;
+			}
+			// No printer is installed here: the receipt printer is refused and the print dialog offered.
+			Assert.Equal(3, shown.Count);
+			Assert.EndsWith(": No Deposit/Credit receipt has been defined. Please set a receipt in Studio Options.", shown[0]);
+			Assert.StartsWith("Error: Settings to access printer 'Receipt' are not valid.", shown[1]);
+			Assert.StartsWith("Print: ", shown[2]);
+		}
+
+		[Fact]
+		public void Deposit_refunds_in_cash_and_opens_the_drawer_but_not_while_its_type_refunds_as_store_credit()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
+			IObjectSpace depositSpace = app.CreateObjectSpace(typeof(DepositCredit));
+			deposit = depositSpace.GetObject(deposit);
+			PaymentType cash = deposit.Payment.PaymentType;
+			cash.PaymentTypeRefundType = PaymentTypeRefundType.Credit;
+			depositSpace.CommitChanges();
+			Window window = app.Show(app.CreateDetailView(depositSpace, deposit, true));
+			var refund = WinTestApplication.Action<PopupWindowShowAction>(window, "RefundDeposit");
+			var refused = Assert.ThrowsAny<Exception>(() => refund.ShowPopupWindow());
+			Assert.StartsWith("This deposit cannot be refunded because the refund would result in an in-store credit.", refused.Message);
+
+			cash.PaymentTypeRefundType = PaymentTypeRefundType.Default;
+			depositSpace.CommitChanges();
+			Window popup = refund.ShowPopupWindow();
+			var item = (DepositCreditReturnRefundHistoryItem)popup.View.CurrentObject;
+			item.ReturnRefundReason = popup.View.ObjectSpace.CreateObject<ReturnRefundReason>();
+			item.ReturnRefundReason.Name = "Changed mind";
+			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
+			string spool = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N")), spoolBefore = WinSpool.Spooler.SpoolDirectory, printer = settings.DefaultCashDrawerPrinterName;
+			WinSpool.Spooler.SpoolDirectory = spool;
+			settings.UseCashDrawer = true;
+			settings.DefaultCashDrawerPrinterName = "Drawer";
+			try
+			{
+				using(var dialogs = new Dialogs())
+				{
+					refund.DoExecute(popup);
+					Assert.True(dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Any(m => m.Win.Caption == "Refund")), string.Join("; ", dialogs.Texts));
+				}
+				Assert.Equal("Refunded " + 100m.ToString("c") + " cash.", app.ShowViewStrategy.Messages.Last().Message);
+				Assert.Equal(ZalnoRo.ExpressApp.Module.Win.CashDrawerSettings.CashDrawerCode, System.IO.File.ReadAllBytes(System.IO.Directory.GetFiles(System.IO.Path.Combine(spool, "Drawer")).Single()));
+			}
+			finally
+			{
+				settings.UseCashDrawer = false;
+				settings.DefaultCashDrawerPrinterName = printer;
+				WinSpool.Spooler.SpoolDirectory = spoolBefore;
+				if(System.IO.Directory.Exists(spool)) System.IO.Directory.Delete(spool, true);
+			}
+			IObjectSpace savedSpace = app.CreateObjectSpace(typeof(DepositCredit));
+			Assert.Equal(0m, savedSpace.GetObject(deposit).AvailableBalance);
+			var refundPayment = savedSpace.GetObjects<Payment>().Single(p => p.Oid != deposit.Payment.Oid);
+			Assert.Equal(PaymentTypeBehaviorType.Cash, refundPayment.PaymentType.BehaviorType);
+		}
+
+		[Fact]
+		public void Signing_for_a_deposit_without_a_pad_leaves_it_unsigned()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
+			Window window = app.Show(app.CreateDetailView(os, "DepositCredit_DetailView_NewDeposit", true, deposit));
+			using(var dialogs = new Dialogs())
+			{
+				WinTestApplication.Action<SimpleAction>(window, "SignatureCaptureDeposit").DoExecute();
+				AfterPadRefusal();
+				Assert.Empty(dialogs.Texts);
+			}
+			Assert.StartsWith("Cannot open signature capture device.", app.ShowViewStrategy.Messages.Single().Message);
+			Assert.Null(deposit.CustomerSignatureImage);
+			Assert.False(os.IsModified);
 		}
 	}
 }

@@ -19,29 +19,8 @@ namespace ZalnoRo.Tests.ModuleWin
 	/// terminal and gateway stand-in on 127.0.0.1.
 	/// </summary>
 	[Collection("XafApplication")]
-	public class PaymentTests : IDisposable
+	public class PaymentTests : CardTerminalTests
 	{
-		const string Merchant = "800000000001";
-		const string Hsn = "17101PP00000001";
-		readonly CardConnectServer server = new CardConnectServer(Merchant, Hsn);
-		readonly WinTestApplication app = new WinTestApplication();
-
-		public PaymentTests()
-		{
-			// The terminal calls and the stand-in server each take pool threads; other tests'
-			// blocking network calls must not starve them.
-			System.Threading.ThreadPool.SetMinThreads(64, 64);
-			server.Start();
-			CardConnectManager.BoltBaseAddress = server.BaseAddress;
-			CardConnectManager.CardPointeBaseAddress = server.BaseAddress;
-		}
-
-		public void Dispose()
-		{
-			app.Dispose();
-			server.Dispose();
-		}
-
 		/// <summary>An invoice for one item, with the studio's terminal set up and tips always asked for.</summary>
 		CustomerInvoice NewInvoice(IObjectSpace os, decimal price)
 		{
@@ -65,12 +44,6 @@ namespace ZalnoRo.Tests.ModuleWin
 			line.Quantity = 1;
 			os.CommitChanges();
 			return invoice;
-		}
-
-		static void Choose(Form form, string method)
-		{
-			form.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<RadioButton>()).First(r => r.Text.StartsWith(method)).Checked = true;
-			Ui.Click(form, "OK");
 		}
 
 		[Fact]

@@ -49,6 +49,20 @@ namespace ZalnoRo.Tests.ModuleWin
 			return window;
 		}
 
+		/// <summary>Shows the list of a detail view's collection in a nested frame, its control in the frame's template on the form.</summary>
+		public NestedFrame ShowNested(DevExpress.ExpressApp.Editors.ListPropertyEditor editor)
+		{
+			View view = editor.ListView;
+			NestedFrame frame = CreateNestedFrame(editor, TemplateContext.NestedFrame);
+			var template = (Control)frame.Template;
+			form.Controls.Add(template);
+			var panel = new Panel();
+			template.Controls.Add(panel);
+			view.Control = panel;
+			frame.SetView(view);
+			return frame;
+		}
+
 		public static T Action<T>(Frame frame, string id) where T : ActionBase
 		{
 			return (T)frame.Controllers.SelectMany(c => c.Actions).Single(a => a.Id == id);

@@ -17,7 +17,7 @@ namespace ZalnoRo.Tests.Net
 		/// A minimal SMTP server on 127.0.0.1 that refuses the first rejectMails senders and keeps
 		/// the text of every mail it accepts. It offers no STARTTLS.
 		/// </summary>
-		private sealed class SmtpListener : IDisposable
+		internal sealed class SmtpListener : IDisposable
 		{
 			private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			private int rejectMails;

@@ -80,6 +80,8 @@ namespace ZalnoRo.Common.Win.Forms.Appointments
                 case FreeTimeIntervalFoundDialogResult.Reschedule:
                     if (found == null)
                         return;
+                    // The opening becomes the scheduler's selection, where the caller reschedules to.
+                    schedulerControl?.ActiveView.SetSelection(new TimeInterval(found.Value, TimeSpan.FromMinutes((double)spinEditMinutes.Value)), schedulerControl.SelectedResource);
                     using (var form = new RescheduleAppointmentForm(objectSpace, TimeSpan.FromMinutes((double)spinEditMinutes.Value), null))
                     {
                         if (form.ShowDialog(this) != DialogResult.OK)

@@ -289,15 +289,17 @@ namespace DevExpress.ExpressApp.Actions
 			return popup;
 		}
 
-		/// <summary>Accepts the popup window: raises Execute with it, then shows any view the handler asked for.</summary>
+		/// <summary>Accepts the popup window: raises Execute with it, then shows any view the handler asked for; the window closes unless the handler keeps it open.</summary>
 		public void DoExecute(Window popupWindow)
 		{
+			bool canClose = true;
 			ExecuteCore(svp =>
 			{
 				var e = new PopupWindowShowActionExecuteEventArgs(this, SelectionContext, popupWindow) { ShowViewParameters = svp };
 				Execute?.Invoke(this, e);
+				canClose = e.CanCloseWindow;
 			});
-			popupWindow?.Close();
+			if(canClose) popupWindow?.Close();
 		}
 
 		/// <summary>Opens and accepts the popup in one step, as a user who clicks OK straight away.</summary>

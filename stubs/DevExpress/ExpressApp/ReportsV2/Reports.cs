@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using DevExpress.DashboardCommon;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp.Updating;
@@ -66,14 +67,21 @@ namespace DevExpress.ExpressApp.ReportsV2
 
 namespace DevExpress.ExpressApp.Reports
 {
+	using DevExpress.XtraReports.UI;
+
 	public sealed partial class ReportsModule : ModuleBase
 	{
 		public ReportsModule() { AdditionalExportedTypes.Add(typeof(ReportData)); }
 	}
 
-	/// <summary>A v1 report stored as a layout in ReportData.</summary>
+	/// <summary>
+	/// A v1 report stored as a layout in ReportData. A report with parameters or bands saves them as
+	/// XML (parameters with their values; bands and their controls' text and expression bindings)
+	/// and loads them back; other layout text is kept as it is.
+	/// </summary>
 	public class XafReport : DevExpress.XtraReports.UI.XtraReport
 	{
+		const string LayoutRoot = "XtraReportsLayoutSerializer";
 		public string ReportName { get; set; }
 		public IObjectSpace ObjectSpace { get; set; }
 		public Type DataType { get; set; }
@@ -83,12 +91,40 @@ namespace DevExpress.ExpressApp.Reports
 		{
 			if(stream == null) throw new ArgumentNullException(nameof(stream), "The report layout resource was not found.");
 			using(var reader = new StreamReader(stream)) LayoutText = reader.ReadToEnd();
+			if(!LayoutText.TrimStart().StartsWith("<" + LayoutRoot)) return;
+			XElement root = XDocument.Parse(LayoutText).Root;
+			foreach(XElement p in root.Elements("Parameters").Elements())
+			{
+				var parameter = new DevExpress.XtraReports.Parameters.Parameter { Name = (string)p.Attribute("Name"), Type = Type.GetType((string)p.Attribute("Type")) };
+				if(p.Attribute("Value") != null) parameter.ValueInfo = (string)p.Attribute("Value");
+				Parameters.Add(parameter);
+			}
+			foreach(XElement b in root.Elements("Bands").Elements()) Bands.Add((Band)ReadControl(b));
 		}
 		public void SaveLayout(Stream stream)
 		{
+			if(Bands.Count > 0 || Parameters.Count > 0)
+				LayoutText = new XElement(LayoutRoot,
+					new XElement("Parameters", Parameters.Select(p => new XElement("Item", new XAttribute("Name", p.Name), new XAttribute("Type", p.Type.FullName), p.Value == null ? null : new XAttribute("Value", p.ValueInfo)))),
+					new XElement("Bands", Bands.Select(WriteControl))).ToString();
 			var writer = new StreamWriter(stream);
 			writer.Write(LayoutText ?? "");
 			writer.Flush();
+		}
+		static XElement WriteControl(XRControl control)
+		{
+			return new XElement("Item", new XAttribute("ControlType", control.GetType().Name), new XAttribute("Text", control.Text ?? ""),
+				control.ExpressionBindings.Select(e => new XElement("ExpressionBinding", new XAttribute("EventName", e.EventName), new XAttribute("PropertyName", e.PropertyName), new XAttribute("Expression", e.Expression))),
+				new XElement("Controls", control.Controls.Select(WriteControl)));
+		}
+		static XRControl ReadControl(XElement element)
+		{
+			var control = (XRControl)Activator.CreateInstance(typeof(XRControl).Assembly.GetType("DevExpress.XtraReports.UI." + (string)element.Attribute("ControlType"), true));
+			control.Text = (string)element.Attribute("Text");
+			foreach(XElement e in element.Elements("ExpressionBinding"))
+				control.ExpressionBindings.Add(new ExpressionBinding((string)e.Attribute("EventName"), (string)e.Attribute("PropertyName"), (string)e.Attribute("Expression")));
+			control.Controls.AddRange(element.Elements("Controls").Elements().Select(ReadControl));
+			return control;
 		}
 	}
 }

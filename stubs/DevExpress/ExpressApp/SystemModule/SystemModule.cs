@@ -15,7 +15,15 @@ using DevExpress.Persistent.Base;
 
 namespace DevExpress.ExpressApp.SystemModule
 {
-	public sealed class SystemModule : ModuleBase { }
+	public sealed class SystemModule : ModuleBase
+	{
+		/// <summary>The application model gets its navigation items node.</summary>
+		public override void ExtendModelInterfaces(ModelInterfaceExtenders extenders)
+		{
+			base.ExtendModelInterfaces(extenders);
+			extenders.Add<IModelApplication, IModelApplicationNavigationItems>();
+		}
+	}
 
 	/// <summary>Accept and Cancel of a popup window.</summary>
 	public class DialogController : WindowController
@@ -174,7 +182,7 @@ namespace DevExpress.ExpressApp.SystemModule
 		public SimpleAction UnlinkAction { get; }
 	}
 
-	/// <summary>Opening the current object of a list view in its detail view.</summary>
+	/// <summary>Opening the current object of a list view in its detail view, unless a CustomProcessSelectedItem handler opens it.</summary>
 	public partial class ListViewProcessCurrentObjectController : ViewController<ListView>
 	{
 		public ListViewProcessCurrentObjectController()
@@ -183,6 +191,7 @@ namespace DevExpress.ExpressApp.SystemModule
 			{ Caption = "Open", SelectionDependencyType = SelectionDependencyType.RequireSingleObject };
 			ProcessCurrentObjectAction.Execute += (s, e) =>
 			{
+				if(ProcessSelectedItem(e)) return;
 				IObjectSpace os = Application.CreateObjectSpace(e.CurrentObject.GetType());
 				e.ShowViewParameters.CreatedView = Application.CreateDetailView(os, os.GetObject(e.CurrentObject), View);
 			};

@@ -55,15 +55,15 @@ namespace DevExpress.ExpressApp.Scheduler.Win
 	public class SchedulerListEditor : SchedulerListEditorBase
 	{
 		public SchedulerListEditor(IModelListView model) : base(model) { }
-		public SchedulerControl SchedulerControl { get; } = new SchedulerControl();
+		public SchedulerControl SchedulerControl { get; } = new SchedulerControl { Storage = new SchedulerStorage() };
 		public ResourceMappingInfo ResourcesMappings { get; } = new ResourceMappingInfo();
 		public event EventHandler ControlsCreated;
 		/// <summary>Marks the scheduler as made and raises ControlsCreated.</summary>
 		public void CreateControls() { ControlsCreated?.Invoke(this, EventArgs.Empty); }
 		public object DateNavigator { get; } = new DevExpress.XtraScheduler.DateNavigator();
 		public SourceObjectHelper SourceObjectHelper { get; } = new SourceObjectHelper();
-		public Resource SelectedResource { get; set; }
-		public TimeInterval SelectedInterval { get; set; } = new TimeInterval(DateTime.Today, TimeSpan.FromHours(1));
+		public Resource SelectedResource { get { return SchedulerControl.SelectedResource; } set { SchedulerControl.ActiveView.SetSelection(SelectedInterval, value); } }
+		public TimeInterval SelectedInterval { get { return SchedulerControl.SelectedInterval; } set { SchedulerControl.ActiveView.SetSelection(value, SelectedResource); } }
 	}
 }
 

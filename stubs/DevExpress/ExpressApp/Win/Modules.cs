@@ -216,7 +216,19 @@ namespace DevExpress.ExpressApp.Win.Templates
 
 namespace DevExpress.ExpressApp.Scheduler.Win
 {
-	public sealed class SchedulerWindowsFormsModule : SchedulerModuleBase { }
+	/// <summary>Shows the list views of events (IEvent objects) in a scheduler list editor.</summary>
+	public sealed class SchedulerWindowsFormsModule : SchedulerModuleBase
+	{
+		public override void Setup(XafApplication application)
+		{
+			base.Setup(application);
+			application.ViewCreated += (s, e) =>
+			{
+				if(e.View is ListView listView && listView.Editor == null && typeof(DevExpress.Persistent.Base.General.IEvent).IsAssignableFrom(listView.ObjectType))
+					listView.Editor = new SchedulerListEditor(listView.Model);
+			};
+		}
+	}
 }
 namespace DevExpress.ExpressApp.Reports.Win
 {

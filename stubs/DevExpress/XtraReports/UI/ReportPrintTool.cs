@@ -18,7 +18,7 @@ namespace DevExpress.XtraReports.UI
         public void CreateDocument() { }
         public void CreateDocument(bool buildPagesInBackground) { CreateDocument(); }
 
-        /// <summary>Keeps a stored layout's XML (no layout engine: the bands are not rebuilt from it).</summary>
+        /// <summary>Keeps a stored layout's XML and its root's DisplayName (no layout engine: the bands are not rebuilt from it); malformed XML throws.</summary>
         public void LoadLayoutFromXml(string fileName)
         {
             using(var stream = File.OpenRead(fileName)) LoadLayoutFromXml(stream);
@@ -27,6 +27,8 @@ namespace DevExpress.XtraReports.UI
         public void LoadLayoutFromXml(Stream stream)
         {
             using(var reader = new StreamReader(stream)) Extensions["Layout"] = reader.ReadToEnd();
+            string displayName = (string)System.Xml.Linq.XDocument.Parse(Extensions["Layout"]).Root.Attribute("DisplayName");
+            if(displayName != null) DisplayName = displayName;
         }
 
         /// <summary>The report's printed text as CSV: one line per printed line, table cells as fields.</summary>

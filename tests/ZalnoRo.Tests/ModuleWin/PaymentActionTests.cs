@@ -1,0 +1,488 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.XtraEditors;
+using RENSATIX.CardConnect;
+using Stubs.CardConnect;
+using Xunit;
+using ZalnoRo.Common.Win.Forms;
+using ZalnoRo.ExpressApp.Module.Entities;
+using ZalnoRo.ExpressApp.Module.HelperEntities;
+using ZalnoRo.ExpressApp.Module.Services;
+using ZalnoRo.ExpressApp.Module.Security;
+using ZalnoRo.ExpressApp.Module.Win.Services;
+using ZalnoRo.Tests.CommonWin;
+using ZalnoRo.Tests.Module;
+
+namespace ZalnoRo.Tests.ModuleWin
+{
+	/// <summary>
+	/// Gift-card payments, refunds, voids, no sale and payouts through the payment actions and
+	/// PaymentServiceWin, with the card terminal and gateway stand-in on 127.0.0.1.
+	/// </summary>
+	[Collection("XafApplication")]
+	public class PaymentActionTests : CardTerminalTests
+	{
+		/// <summary>An invoice for two items, with the studio's terminal set up.</summary>
+		CustomerInvoice NewInvoice(IObjectSpace os, decimal price, bool tip = false)
+		{
+			var location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
+			location.CreditCardTipPromptMode = tip ? CreditCardTipPromptMode.Always : CreditCardTipPromptMode.Never;
+			location.CreditCardTipPreset1 = 18m;
+			var device = os.CreateObject<P2PEDevice>();
+			device.Name = "Front desk";
+			device.MerchantID = Merchant;
+			device.HSN = Hsn;
+			device.Location = location;
+			var invoice = os.CreateObject<CustomerInvoice>();
+			invoice.Customer = os.CreateObject<Customer>();
+			invoice.Customer.FirstName = "Ada";
+			invoice.Customer.LastName = "Lovelace";
+			invoice.Customer.Birthday = new DateTime(1990, 5, 17);
+			foreach(decimal each in new[] { price - 10m, 10m })
+			{
+				var line = os.CreateObject<CustomerInvoiceItem>();
+				invoice.Items.Add(line);
+				line.InventoryItem = ModuleJobTests.SavedItem(os, each);
+				line.Quantity = 1;
+			}
+			os.CommitChanges();
+			return invoice;
+		}
+
+		/// <summary>Runs Take Payment on the invoice's window, paying by the method, until the invoice has a payment or a message shows.</summary>
+		Dialogs Pay(Window window, CustomerInvoice invoice, string method, params (Type, Action<Form>)[] more)
+		{
+			var dialogs = new Dialogs(new[] { (typeof(NewPaymentForm), (Action<Form>)(f => Choose(f, method))), (typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe")) }.Concat(more).ToArray());
+			int messages = app.ShowViewStrategy.Messages.Count;
+			WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+			Assert.True(dialogs.WaitFor(() => invoice.Payments.Count > 0 || app.ShowViewStrategy.Messages.Count > messages), string.Join("; ", dialogs.Texts));
+			return dialogs;
+		}
+
+		/// <summary>The invoice in its window, paid once by the method.</summary>
+		(Window, CustomerInvoice) PaidInvoice(IObjectSpace os, decimal price, string method, bool tip = false)
+		{
+			CustomerInvoice invoice = NewInvoice(os, price, tip);
+			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Pay(window, invoice, method).Dispose();
+			Assert.Single(invoice.Payments);
+			return (window, invoice);
+		}
+
+		/// <summary>The answers that type the gift card number in.</summary>
+		static (Type, Action<Form>)[] Typed(string number) => new (Type, Action<Form>)[]
+		{
+			(typeof(GiftCardReadCardMethodForm), f => Ui.Click(f, "Enter card number")),
+			(typeof(XtraForm), f => { f.Controls.OfType<TextBox>().Single().Text = number; Ui.Click(f, "OK"); })
+		};
+
+		static GiftCard NewGiftCard(IObjectSpace os, string number, decimal balance)
+		{
+			var card = os.CreateObject<GiftCard>();
+			card.GiftCardNumber = number;
+			card.StartingBalance = balance;
+			card.IsActive = true;
+			return card;
+		}
+
+		[Fact]
+		public void Gift_card_payment_takes_what_the_swiped_card_holds_after_an_unknown_number()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			CustomerInvoice invoice = NewInvoice(os, 50m);
+			GiftCard card = NewGiftCard(os, "6023456789012345", 30m);
+			os.CommitChanges();
+			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+
+			// Cancelling the number entry backs out without a word.
+			using(new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Gift card")), (typeof(GiftCardReadCardMethodForm), f => Ui.Click(f, "Enter card number")), (typeof(XtraForm), f => Ui.Click(f, "Cancel"))))
+				WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+			Assert.Empty(app.ShowViewStrategy.Messages);
+			using(Pay(window, invoice, "Gift card", Typed("7000999999999999"))) { }
+			Assert.Empty(invoice.Payments);
+			Assert.Equal("Gift card 7000999999999999 could not be found.", app.ShowViewStrategy.Messages.Last().Message);
+
+			(Type, Action<Form>) swipe = (typeof(ZalnoRo.Common.Win.Forms.Invoices.MagstripePaymentCardSwipeForm), f => Ui.Type(f, ZalnoRo.Common.Win.Constants.GIFTCARD_MAGSTRIPE_DEMO + "\r"));
+			using(var dialogs = Pay(window, invoice, "Gift card", (typeof(GiftCardReadCardMethodForm), f => Ui.Click(f, "Swipe")), swipe))
+				Assert.True(invoice.Payments.Count == 1, string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
+
+			IObjectSpace saved = app.CreateObjectSpace(typeof(CustomerInvoice));
+			var payment = saved.GetObject(invoice).Payments.Single();
+			// The payment is lowered to the card's balance; the rest stays due.
+			Assert.Equal(new[] { 30m, 20m, 0m }, new[] { payment.Amount ?? 0m, saved.GetObject(invoice).Balance, saved.GetObject(card).AvailableBalance });
+			Assert.Equal(PaymentTypeBehaviorType.GiftCard, payment.PaymentType.BehaviorType);
+			Assert.Equal(card.Oid, payment.GiftCardPaymentDetail.GiftCard.Oid);
+		}
+
+		[Theory]
+		[InlineData("inactive", "Gift card 7000111122223333 has not been activated.")]
+		[InlineData("expired", "Gift card 7000111122223333 expired on ")]
+		[InlineData("spent", "Gift card 7000111122223333 has no available balance.")]
+		[InlineData("4111111111111111", "Swiping credit cards with this device is no longer supported.")]
+		[InlineData("70OO", "70OO does not appear to be a valid payment card.")]
+		public void Gift_card_that_cannot_pay_is_refused(string card, string message)
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			CustomerInvoice invoice = NewInvoice(os, 50m);
+			GiftCard giftCard = NewGiftCard(os, "7000111122223333", 30m);
+			giftCard.IsActive = card != "inactive";
+			if(card == "expired") giftCard.ExpirationDate = DateTime.Today.AddDays(-1);
+			if(card == "spent")
+			{
+				var spent = os.CreateObject<GiftCardHistoryItem>();
+				spent.GiftCard = giftCard;
+				spent.HistoryItemType = GiftCardHistoryItemType.FundsRemoved;
+				spent.AdjustmentAmount = 30m;
+			}
+			os.CommitChanges();
+			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			string number = card.Length > 8 || card.StartsWith("7") ? card : giftCard.GiftCardNumber;
+
+			using(Pay(window, invoice, "Gift card", Typed(number))) { }
+
+			Assert.Empty(invoice.Payments);
+			Assert.StartsWith(message, app.ShowViewStrategy.Messages.Last().Message);
+			Assert.Equal(card == "spent" ? 0m : 30m, app.CreateObjectSpace(typeof(GiftCard)).GetObject(giftCard).AvailableBalance);
+		}
+
+		/// <summary>Refunds the invoice payment through the payment service of the invoice's window and saves.</summary>
+		RefundPaymentResult Refund(Window window, Payment payment, decimal amount, params (Type, Action<Form>)[] answers)
+		{
+			var service = new PaymentServiceWin(app, window.View.ObjectSpace, window.View, (Control)window.View.Control);
+			RefundPaymentResult result = null;
+			using(var dialogs = new Dialogs(answers))
+			{
+				var refund = service.Refund(payment, amount, ((CustomerInvoice)((InvoicePayment)payment).Invoice).Customer, false);
+				Assert.True(dialogs.WaitFor(() => refund.IsCompleted), string.Join("; ", dialogs.Texts));
+				result = refund.Result;
+			}
+			window.View.ObjectSpace.CommitChanges();
+			return result;
+		}
+
+		[Fact]
+		public void Refunding_a_card_payment_refunds_the_transaction_at_the_gateway()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			(Window window, CustomerInvoice invoice) = PaidInvoice(os, 50m, "Credit card");
+			Payment payment = invoice.Payments.Single();
+			string retRef = payment.CardConnectPaymentDetail.RetRef;
+
+			RefundPaymentResult result = Refund(window, payment, 20m);
+
+			Assert.True(result.Success, result.SuccessReason);
+			Assert.Matches(@"^Refunded \D*20\.00 back to card xxxx1111$", result.RefundSummary);
+			Assert.Equal(20m, server.Transactions[retRef].Refunded);
+			IObjectSpace saved = app.CreateObjectSpace(typeof(CustomerInvoice));
+			var refund = saved.GetObject(invoice).Payments.Single(p => p.PaymentDirectionType == PaymentDirectionType.Outbound);
+			Assert.Equal(20m, refund.Amount);
+			Assert.NotEqual(retRef, refund.CardConnectPaymentDetail.RetRef);
+			Assert.Equal(new[] { 20m, 30m }, new[] { saved.GetObject(payment).RefundedAmount, saved.GetObject(payment).RefundableAmount });
+		}
+
+		[Fact]
+		public void Refunding_more_than_a_cash_payment_holds_refunds_what_is_left_in_cash()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			(Window window, CustomerInvoice invoice) = PaidInvoice(os, 50m, "Cash");
+			Payment payment = invoice.Payments.Single();
+			Refund(window, payment, 30m);
+
+			RefundPaymentResult result = Refund(window, payment, 80m);
+
+			Assert.Matches(@"^Refunded \D*20\.00 cash\.$", result.RefundSummary);
+			Assert.Equal(20m, result.RefundedAmount);
+			IObjectSpace saved = app.CreateObjectSpace(typeof(CustomerInvoice));
+			var refunds = saved.GetObject(invoice).Payments.Where(p => p.PaymentDirectionType == PaymentDirectionType.Outbound).OrderBy(p => p.Amount).ToList();
+			Assert.Equal(new[] { 20m, 30m }, refunds.Select(p => p.Amount ?? 0m));
+			Assert.All(refunds, p => Assert.Equal(PaymentTypeBehaviorType.Cash, p.PaymentType.BehaviorType));
+			Assert.Matches(@"^Partial refund of \D*20\.00/\D*80\.00 Cash on ", refunds[0].Memo);
+			Assert.Equal(0m, saved.GetObject(payment).RefundableAmount);
+		}
+
+		[Fact]
+		public void Refunding_a_payment_whose_type_refunds_as_credit_gives_the_customer_store_credit()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			var barter = os.CreateObject<PaymentType>();
+			barter.Name = "Barter";
+			barter.AcceptedAsPayment = true;
+			barter.PaymentTypeRefundType = PaymentTypeRefundType.Credit;
+			CustomerInvoice invoice = NewInvoice(os, 50m);
+			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			(Type, Action<Form>) other = (typeof(NewPaymentForm), f =>
+			{
+				var types = Ui.Field<ComboBoxEdit>(f, "comboBoxEditOtherType");
+				f.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<RadioButton>()).First(r => r.Text == "Other").Checked = true;
+				types.SelectedIndex = types.Properties.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Barter");
+				Ui.Click(f, "OK");
+			});
+			using(var dialogs = new Dialogs(other))
+			{
+				WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+				Assert.True(dialogs.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
+			}
+
+			RefundPaymentResult result = Refund(window, invoice.Payments.Single(), 50m);
+
+			Assert.Null(result.RefundPayment);
+			Assert.Matches(@"^Created in-store credit of \D*50\.00 as a refund for Barter\.$", result.RefundSummary);
+			IObjectSpace saved = app.CreateObjectSpace(typeof(DepositCredit));
+			var credit = saved.GetObjects<DepositCredit>().Single();
+			Assert.Equal(DepositCreditType.Credit, credit.DepositCreditType);
+			Assert.Equal("Lovelace", credit.Customer.LastName);
+			Assert.Equal(50m, credit.AvailableBalance);
+		}
+
+		[Fact]
+		public void Refund_of_a_gift_card_payment_puts_the_amount_back_on_the_card()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			GiftCard card = NewGiftCard(os, "7000111122223333", 80m);
+			os.CommitChanges();
+			CustomerInvoice invoice = NewInvoice(os, 50m);
+			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			using(Pay(window, invoice, "Gift card", Typed(card.GiftCardNumber))) { }
+			Assert.Equal(30m, app.CreateObjectSpace(typeof(GiftCard)).GetObject(card).AvailableBalance);
+
+			RefundPaymentResult result = Refund(window, invoice.Payments.Single(), 20m);
+
+			Assert.Matches(@"^Refunded \D*20\.00 to gift card 7000111122223333\.$", result.RefundSummary);
+			Assert.Equal(50m, app.CreateObjectSpace(typeof(GiftCard)).GetObject(card).AvailableBalance);
+			Assert.Equal(PaymentTypeBehaviorType.GiftCard, result.RefundPayment.PaymentType.BehaviorType);
+		}
+
+		[Fact]
+		public void Refund_that_the_gateway_declines_records_no_refund()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			(Window window, CustomerInvoice invoice) = PaidInvoice(os, 50m, "Credit card");
+			Payment payment = invoice.Payments.Single();
+			server.Transactions[payment.CardConnectPaymentDetail.RetRef].Voided = true;
+
+			RefundPaymentResult result = Refund(window, payment, 20m);
+
+			Assert.False(result.Success);
+			Assert.StartsWith("Declined: Refund amount exceeds what is left", result.SuccessReason);
+			IObjectSpace saved = app.CreateObjectSpace(typeof(CustomerInvoice));
+			Assert.Single(saved.GetObject(invoice).Payments);
+			Assert.Equal(50m, saved.GetObject(payment).RefundableAmount);
+		}
+
+		[Fact]
+		public void Card_payment_whose_type_refunds_in_cash_is_refunded_in_cash_without_the_gateway()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			(Window window, CustomerInvoice invoice) = PaidInvoice(os, 50m, "Credit card");
+			Payment payment = invoice.Payments.Single();
+			payment.PaymentType.PaymentTypeRefundType = PaymentTypeRefundType.Cash;
+
+			RefundPaymentResult result = Refund(window, payment, 50m);
+
+			Assert.Equal(PaymentTypeBehaviorType.Cash, result.RefundPayment.PaymentType.BehaviorType);
+			Assert.Equal(0m, server.Transactions[payment.CardConnectPaymentDetail.RetRef].Refunded);
+		}
+
+		[Fact]
+		public void Refund_of_a_card_payment_from_the_previous_version_reads_the_card_on_the_terminal()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			CustomerInvoice invoice = NewInvoice(os, 50m);
+			var payment = os.CreateObject<InvoicePayment>();
+			payment.Amount = 50m;
+			payment.PaymentType = os.FindObject<PaymentType>(new BinaryOperator(nameof(PaymentType.Name), "Visa"));
+			payment.CreditCardPaymentDetail = os.CreateObject<CreditCardPaymentDetail>();
+			invoice.Payments.Add(payment);
+			os.CommitChanges();
+			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+
+			RefundPaymentResult result = Refund(window, payment, 30m, (typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe")));
+
+			Assert.True(result.Success, result.SuccessReason);
+			Assert.Matches(@"^Refunded \D*30\.00 back to card xxxx1111$", result.RefundSummary);
+			Assert.Equal(-30m, server.Transactions[result.RefundPayment.CardConnectPaymentDetail.RetRef].Amount);
+			Assert.Equal(30m, result.RefundPayment.Amount);
+			Assert.Equal("Visa", result.RefundPayment.PaymentType.Name);
+		}
+
+		/// <summary>Runs Void on the payment in its own detail view until it is voided or a message shows; the payment of that view.</summary>
+		Payment Void(Payment payment)
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
+			payment = os.GetObject(payment);
+			Window window = app.Show(app.CreateDetailView(os, payment, true));
+			int messages = app.ShowViewStrategy.Messages.Count;
+			using(var dialogs = new Dialogs())
+			{
+				WinTestApplication.Action<SimpleAction>(window, "Void").DoExecute();
+				dialogs.WaitFor(() => payment.IsVoided && !os.IsModified || app.ShowViewStrategy.Messages.Count > messages, 20000);
+			}
+			return payment;
+		}
+
+		[Fact]
+		public void Void_of_a_card_payment_voids_it_at_the_gateway_and_puts_the_balance_back()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			(_, CustomerInvoice invoice) = PaidInvoice(os, 50m, "Credit card");
+			string retRef = invoice.Payments.Single().CardConnectPaymentDetail.RetRef;
+
+			Payment payment = Void(invoice.Payments.Single());
+
+			Assert.True(payment.IsVoided, string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message)));
+			Assert.True(server.Transactions[retRef].Voided);
+			IObjectSpace saved = app.CreateObjectSpace(typeof(CustomerInvoice));
+			Assert.True(saved.GetObject(payment).IsVoided);
+			Assert.Equal(50m, saved.GetObject(invoice).Balance);
+		}
+
+		[Fact]
+		public void Void_of_a_cash_payment_needs_no_gateway_and_void_of_an_unknown_transaction_is_refused()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			(_, CustomerInvoice invoice) = PaidInvoice(os, 50m, "Cash");
+			Assert.True(Void(invoice.Payments.Single()).IsVoided);
+			Assert.Empty(server.Transactions);
+
+			var unknown = os.CreateObject<InvoicePayment>();
+			unknown.Amount = 20m;
+			unknown.PaymentType = os.FindObject<PaymentType>(new BinaryOperator(nameof(PaymentType.Name), "Visa"));
+			unknown.CardConnectPaymentDetail = os.CreateObject<CardConnectPaymentDetail>();
+			unknown.CardConnectPaymentDetail.MerchID = Merchant;
+			unknown.CardConnectPaymentDetail.RetRef = "100000000999";
+			invoice.Payments.Add(unknown);
+			os.CommitChanges();
+
+			Assert.False(Void(unknown).IsVoided);
+			Assert.Equal("Txn not found", app.ShowViewStrategy.Messages.Last(m => m.Win.Caption == "Void").Message);
+			Assert.False(app.CreateObjectSpace(typeof(Payment)).GetObject(unknown).IsVoided);
+		}
+
+		/// <summary>Runs the work with the cash drawer on, at a spooler folder of its own; the drawer kicks sent.</summary>
+		static int DrawerKicks(Action work)
+		{
+			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
+			string spool = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N")), spoolBefore = WinSpool.Spooler.SpoolDirectory;
+			string printer = settings.DefaultCashDrawerPrinterName;
+			WinSpool.Spooler.SpoolDirectory = spool;
+			settings.UseCashDrawer = true;
+			settings.DefaultCashDrawerPrinterName = "Receipt";
+			try
+			{
+				work();
+				string folder = System.IO.Path.Combine(spool, "Receipt");
+				var jobs = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0];
+				Assert.All(jobs, job => Assert.Equal(ZalnoRo.ExpressApp.Module.Win.CashDrawerSettings.CashDrawerCode, System.IO.File.ReadAllBytes(job)));
+				return jobs.Length;
+			}
+			finally
+			{
+				settings.UseCashDrawer = false;
+				settings.DefaultCashDrawerPrinterName = printer;
+				WinSpool.Spooler.SpoolDirectory = spoolBefore;
+				if(System.IO.Directory.Exists(spool)) System.IO.Directory.Delete(spool, true);
+			}
+		}
+
+		[Fact]
+		public void No_sale_records_an_empty_cash_payment_and_opens_the_drawer_as_a_new_cash_payment_does_once()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
+			Window list = app.Show(app.CreateListView(os, typeof(Payment), true));
+			Assert.Equal(1, DrawerKicks(() => WinTestApplication.Action<SimpleAction>(list, "NoSale").DoExecute()));
+			var noSale = app.CreateObjectSpace(typeof(Payment)).GetObjects<Payment>().Single();
+			Assert.Equal(new object[] { PaymentDirectionType.NoSale, 0m, "No Sale", PaymentTypeBehaviorType.Cash }, new object[] { noSale.PaymentDirectionType, noSale.Amount, noSale.Memo, noSale.PaymentType.BehaviorType });
+
+			IObjectSpace detailSpace = app.CreateObjectSpace(typeof(Payment));
+			var payment = detailSpace.CreateObject<Payment>();
+			payment.Amount = 12m;
+			payment.PaymentType = PaymentType.GetCashPaymentType(((DevExpress.ExpressApp.Xpo.XPObjectSpace)detailSpace).Session);
+			app.Show(app.CreateDetailView(detailSpace, payment, true));
+			Assert.Equal(1, DrawerKicks(() =>
+			{
+				detailSpace.CommitChanges();
+				payment.Memo = "Edited";
+				detailSpace.CommitChanges();
+			}));
+		}
+
+		/// <summary>Opens the payout action's popup from the payments list, picks the employee and accepts it; the payout saved.</summary>
+		PayoutPayment Payout(string action, Employee employee)
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
+			Window list = app.Show(app.CreateListView(os, typeof(Payment), true));
+			var payout = WinTestApplication.Action<PopupWindowShowAction>(list, action);
+			Window popup = payout.ShowPopupWindow();
+			((dynamic)popup.View.CurrentObject).Employee = popup.View.ObjectSpace.GetObject(employee);
+			payout.DoExecute(popup);
+			return app.CreateObjectSpace(typeof(Payment)).GetObjects<PayoutPayment>().Single();
+		}
+
+		[Fact]
+		public void Tip_payout_pays_the_employee_the_tip_taken_on_the_terminal()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			(_, CustomerInvoice invoice) = PaidInvoice(os, 50m, "Credit card", tip: true);
+			PaymentTip tip = invoice.Payments.Single().Tips.Single();
+			Assert.Equal(9m, tip.Amount);
+
+			PayoutPayment payout = Payout("TipPayout", tip.Employee);
+
+			Assert.Equal(9m, payout.Amount);
+			Assert.Equal(tip.Employee.FullName + " payout through " + DateTime.Now.ToShortDateString(), payout.Memo);
+			Assert.Equal(PaymentTypeBehaviorType.Cash, payout.PaymentType.BehaviorType);
+			Assert.Equal(0m, app.CreateObjectSpace(typeof(PaymentTip)).GetObject(tip).EmployeePayoutBalance);
+		}
+
+		[Fact]
+		public void Cash_payout_pays_the_artist_for_cash_paid_services_and_cash_tips_and_opens_the_drawer()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			var employee = os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), "Administrator"));
+			var invoice = os.CreateObject<CustomerInvoice>();
+			invoice.Customer = os.CreateObject<Customer>();
+			invoice.Customer.FirstName = "Ada";
+			invoice.Customer.LastName = "Lovelace";
+			invoice.Customer.Birthday = new DateTime(1990, 5, 17);
+			// A tattoo of 100, 40% of it to the studio and the rest to the artist.
+			var service = os.CreateObject<Service>();
+			service.Customer = invoice.Customer;
+			service.ServiceType = os.GetObjects<ServiceType>().First();
+			service.Employee = employee;
+			service.StartOn = DateTime.Today.AddHours(12);
+			service.LocationCommissionType = CommissionType.Percent;
+			service.LocationCommissionPercent = 40m;
+			service.EmployeeCommissionType = CommissionType.Remainder;
+			service.Amount = 100m;
+			invoice.Services.Add(service);
+			os.CommitChanges();
+			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Pay(window, invoice, "Cash").Dispose();
+			foreach((string type, decimal tip) in new[] { ("Cash", 5m), ("Visa", 7m) })
+			{
+				var payment = os.CreateObject<Payment>();
+				payment.PaymentType = os.FindObject<PaymentType>(new BinaryOperator(nameof(PaymentType.Name), type));
+				payment.Amount = 40m;
+				payment.Tip = tip;
+				var paymentTip = os.CreateObject<PaymentTip>();
+				paymentTip.Employee = employee;
+				paymentTip.Amount = tip;
+				payment.Tips.Add(paymentTip);
+			}
+			os.CommitChanges();
+
+			PayoutPayment payout = null;
+			Assert.Equal(1, DrawerKicks(() => payout = Payout("CashPayout", employee)));
+
+			Assert.Equal(65m, payout.Amount);
+			Assert.Equal(employee.FullName + " cash payout through " + DateTime.Now.ToShortDateString(), payout.Memo);
+			IObjectSpace saved = app.CreateObjectSpace(typeof(PaymentTip));
+			Assert.Equal(new[] { 0m, 7m }, saved.GetObjects<PaymentTip>().OrderBy(t => t.Amount).Select(t => t.EmployeePayoutBalance));
+			Assert.Equal(0m, saved.GetObject(service).AvailableCashPayout);
+		}
+	}
+}

@@ -1,0 +1,161 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.SystemModule;
+using DevExpress.ExpressApp.Win.Templates.ActionContainers;
+using DevExpress.ExpressApp.Win.Templates.Bars;
+using DevExpress.Utils;
+using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraEditors;
+using DevExpress.XtraNavBar;
+using Xunit;
+using ZalnoRo.ExpressApp.Module.Entities;
+using ZalnoRo.ExpressApp.Module.HelperEntities;
+using ZalnoRo.ExpressApp.Module.Security;
+using ZalnoRo.ExpressApp.Module.Win.Forms;
+using ZalnoRo.ExpressApp.Module.Win.Model;
+using ZalnoRo.ExpressApp.Module.Win.WindowControllers;
+using ZalnoRo.Tests.CommonWin;
+using ZalnoRo.Tests.Module;
+using Settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings;
+using View = DevExpress.ExpressApp.View;
+
+namespace ZalnoRo.Tests.ModuleWin
+{
+	/// <summary>The main window's jobs: device options, erasing the change history, touch mode and the navigation counters.</summary>
+	[Collection("XafApplication")]
+	public class RibbonTests : IDisposable
+	{
+		readonly WinTestApplication app = new WinTestApplication();
+
+		public void Dispose() { app.Dispose(); }
+
+		/// <summary>Logs on, in place of the Administrator, a new employee who has only the studio's Default role.</summary>
+		internal static void LogOnClerk(XafApplication app)
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Employee));
+			var clerk = os.CreateObject<Employee>();
+			clerk.UserName = "clerk";
+			clerk.FirstName = "Front";
+			clerk.LastName = "Desk";
+			var link = os.CreateObject<LocationEmployee>();
+			link.Employee = clerk;
+			link.Location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
+			link.Roles.Add(os.FindObject<ZalnoRoRole>(new BinaryOperator(nameof(ZalnoRoRole.Name), "Default")));
+			os.CommitChanges();
+			app.Logoff();
+			ModuleJobTests.LogOn(app, "", "My Studio", "clerk");
+		}
+
+		[Fact]
+		public void Device_options_are_saved_on_OK_and_discarded_on_cancel()
+		{
+			Window main = app.ShowMainWindow();
+			Settings settings = Settings.Default;
+			string before = settings.DefaultInvoicePrinterName;
+			try
+			{
+				foreach(var (printer, button) in new[] { ("Front Desk Printer", "OK"), ("Back Office Printer", "Cancel") })
+					using(new Dialogs((typeof(GlobalOptionsForm), f =>
+					{
+						((Settings)Ui.Field<PropertyGrid>(f, "propertyGridSettings").SelectedObject).DefaultInvoicePrinterName = printer;
+						Ui.Click(f, button);
+					})))
+						WinTestApplication.Action<SimpleAction>(main, "GlobalOptions").DoExecute();
+
+				Assert.Equal("Front Desk Printer", settings.DefaultInvoicePrinterName);
+				settings.Reload();
+				Assert.Equal("Front Desk Printer", settings.DefaultInvoicePrinterName);
+			}
+			finally
+			{
+				settings.DefaultInvoicePrinterName = before;
+				settings.Save();
+			}
+		}
+
+		[Fact]
+		public void Erasing_the_change_history_needs_SQL_Server_and_is_offered_to_administrators_only()
+		{
+			Window main = app.ShowMainWindow();
+			var erase = WinTestApplication.Action<PopupWindowShowAction>(main, "EraseAuditTrail");
+			Window popup = erase.ShowPopupWindow();
+			var eraser = (AuditTrailEraser)popup.View.CurrentObject;
+			Assert.Equal(DateTime.Today.AddYears(-1), eraser.DateTime);
+			eraser.DateTime = new DateTime(2020, 3, 10);
+			// The raw T-SQL batch goes straight to the database, which must be SQL Server.
+			var refused = Assert.Throws<NotSupportedException>(() => erase.DoExecute(popup));
+			Assert.Contains("needs Microsoft SQL Server: update [AuditDataItemPersistent] set GCRecord = 1 where ModifiedOn < '2020-03-10'", refused.Message);
+
+			LogOnClerk(app);
+			Assert.False(WinTestApplication.Action<PopupWindowShowAction>(app.ShowMainWindow(), "EraseAuditTrail").Active);
+		}
+
+		[Fact]
+		public void Touch_mode_switched_on_the_ribbon_changes_the_option_the_navigation_and_the_shown_view()
+		{
+			Window main = app.ShowMainWindow();
+			IObjectSpace os = app.CreateObjectSpace(typeof(Location));
+			View studio = app.CreateDetailView(os, os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId), true);
+			main.SetView(studio);
+			var form = new MainFormV2 { Ribbon = new RibbonControl() };
+			var navBar = new NavBarNavigationControl();
+			navBar.Groups.Add(new NavBarGroup { Name = "Default" });
+			form.GetContainers().Add(new NavigationActionContainer { NavigationControl = navBar });
+			main.Template = form;
+			app.OnCustomizeTemplate(form, TemplateContext.ApplicationWindow);
+			var options = ((IModelOptionsZalnoRoWinModule)app.Model.Options).ZalnoRoWinModule;
+			Assert.Equal(DefaultBoolean.False, form.Ribbon.OptionsTouch.TouchUI);
+			try
+			{
+				form.Ribbon.OptionsTouch.TouchUI = DefaultBoolean.True;
+				Assert.True(options.EnableTouchMode);
+				Assert.Equal(DevExpress.LookAndFeel.TouchUIMode.True, WindowsFormsSettings.TouchUIMode);
+				Assert.Equal(3, navBar.NavigationPaneMaxVisibleGroups);
+				Assert.Equal(NavBarGroupStyle.SmallIconsText, navBar.Groups["Default"].GroupStyle);
+				// The shown view is made again, in a new object space, for the same studio.
+				Assert.NotSame(studio, main.View);
+				Assert.NotSame(os, main.View.ObjectSpace);
+				Assert.Equal(ZalnoRoSecuritySystem.CurrentLocationId, ((Location)main.View.CurrentObject).Oid);
+			}
+			finally
+			{
+				form.Ribbon.OptionsTouch.TouchUI = DefaultBoolean.False;
+			}
+			Assert.False(options.EnableTouchMode);
+			Assert.Equal(DevExpress.LookAndFeel.TouchUIMode.False, WindowsFormsSettings.TouchUIMode);
+			Assert.Equal(NavBarGroupStyle.LargeIconsText, navBar.Groups["Default"].GroupStyle);
+		}
+
+		[Fact]
+		public void Navigation_shows_the_unread_counts_and_keeps_them_current_while_a_counted_list_is_shown()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(SystemMessage));
+			var other = os.CreateObject<Location>();
+			other.Name = "Second Studio";
+			var here = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
+			foreach(var (location, read) in new[] { (here, false), ((Location)null, false), (other, false), (here, true) })
+			{
+				var message = os.CreateObject<SystemMessage>();
+				message.Location = location;
+				message.IsRead = read;
+			}
+			os.CreateObject<NewsFeed>().Title = "New inks";
+			os.CommitChanges();
+
+			Window main = app.ShowMainWindow();
+			var navigation = main.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+			Assert.Equal("System Messages (2)", navigation.FindItemByIdPath("Default/SystemMessage_ListView").Caption);
+			Assert.Equal("News (1)", navigation.FindItemByIdPath("Default/NewsFeed_ListView").Caption);
+
+			main.SetView(app.CreateListView(os, typeof(SystemMessage), true));
+			os.CreateObject<SystemMessage>().Location = here;
+			os.CommitChanges();
+			using(var dialogs = new Dialogs())
+				Assert.True(dialogs.WaitFor(() => navigation.FindItemByIdPath("Default/SystemMessage_ListView").Caption == "System Messages (3)", 5000));
+		}
+	}
+}
