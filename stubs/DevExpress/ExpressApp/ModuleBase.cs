@@ -30,6 +30,13 @@ namespace DevExpress.ExpressApp
 		{
 			return ModuleUpdater.EmptyModuleUpdaters;
 		}
+		/// <summary>Registers the module's property editors, each for the member type its [PropertyEditor] names.</summary>
+		public virtual void RegisterEditorDescriptors(Editors.EditorDescriptorsFactory editorDescriptorsFactory)
+		{
+			foreach(Type t in OwnTypes.Where(t => typeof(Editors.PropertyEditor).IsAssignableFrom(t) && !t.IsAbstract))
+				foreach(Editors.PropertyEditorAttribute a in t.GetCustomAttributes(typeof(Editors.PropertyEditorAttribute), false))
+					editorDescriptorsFactory.RegisterPropertyEditor(a.PropertyType, t, a.IsDefaultEditor);
+		}
 
 		/// <summary>True for the framework's own modules, which share one assembly and are told apart by namespace.</summary>
 		bool IsFrameworkModule { get { return GetType().Assembly == typeof(ModuleBase).Assembly; } }

@@ -1,7 +1,8 @@
 // Stand-in for DevExpress XAF modules (Validation, CloneObject, Reports, ReportsV2, Dashboards,
 // Chart, Scheduler, AuditTrail, ViewVariants, business class library), not served by any
 // registry: the module types the project requires and the members it calls. Validation runs the
-// rules for real when a view's object space commits; cloning copies persistent members.
+// rules for real when a view's object space commits and before an action with validation contexts
+// runs; cloning copies persistent members.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,6 +40,11 @@ namespace DevExpress.ExpressApp.Validation
 			base.Setup(application);
 			application.SetupComplete += (s, e) => InitializeRuleSet();
 		}
+		public override void ExtendModelInterfaces(ModelInterfaceExtenders extenders)
+		{
+			base.ExtendModelInterfaces(extenders);
+			extenders.Add<IModelAction, IModelActionValidationContexts>();
+		}
 		/// <summary>Collects the runtime rule sources (the modules may replace them) into Validator.RuleSet.</summary>
 		public void InitializeRuleSet()
 		{
@@ -46,6 +52,38 @@ namespace DevExpress.ExpressApp.Validation
 			CustomizeApplicationRuntimeRules?.Invoke(this, new CustomizeApplicationRuntimeRulesEventArgs(sources));
 			Validator.RuleSet.RuleSources.Clear();
 			Validator.RuleSet.RuleSources.AddRange(sources);
+		}
+	}
+
+	/// <summary>The validation contexts (separated by ';') that an action's objects are checked against before it runs.</summary>
+	public interface IModelActionValidationContexts
+	{
+		string ValidationContexts { get; set; }
+	}
+
+	/// <summary>Before an action whose model names validation contexts runs, checks the objects it works on (a popup action's: the popup view's) against each; a broken rule stops the action with a ValidationException.</summary>
+	public class ActionValidationController : ViewController
+	{
+		List<ActionBase> actions = new List<ActionBase>();
+		protected override void OnActivated()
+		{
+			base.OnActivated();
+			actions = Frame.Controllers.SelectMany(c => c.Actions).ToList();
+			foreach(ActionBase action in actions) action.Executing += Action_Executing;
+		}
+		protected override void OnDeactivated()
+		{
+			foreach(ActionBase action in actions) action.Executing -= Action_Executing;
+			base.OnDeactivated();
+		}
+		void Action_Executing(object sender, CancelEventArgs e)
+		{
+			var action = (ActionBase)sender;
+			string contexts = (action.Model as IModelActionValidationContexts)?.ValidationContexts;
+			if(string.IsNullOrEmpty(contexts)) return;
+			View target = (action as PopupWindowShowAction)?.ExecutingPopupWindow?.View ?? View;
+			foreach(string context in contexts.Split(';').Select(c => c.Trim()).Where(c => c.Length > 0))
+				Validator.RuleSet.ValidateAll(target.ObjectSpace, target.SelectedObjects, context);
 		}
 	}
 

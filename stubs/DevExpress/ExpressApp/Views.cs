@@ -1,6 +1,7 @@
 // Stand-in for DevExpress XAF (DevExpress.ExpressApp), not served by any registry: views as plain
-// objects (no controls): a detail view over one object, a list view over a collection source with
-// named criteria, a dashboard view of nested view items; current and selected objects.
+// objects (no controls of their own): a detail view over one object (its property editors make
+// their controls), a list view over a collection source with named criteria, a dashboard view of
+// nested view items; current and selected objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,8 +57,11 @@ namespace DevExpress.ExpressApp
 		{
 			if(IsControlCreated) return;
 			IsControlCreated = true;
+			CreateItemControls();
 			ControlsCreated?.Invoke(this, EventArgs.Empty);
 		}
+		/// <summary>Makes the controls of the view's items that are made with the view's controls.</summary>
+		protected virtual void CreateItemControls() { }
 		public virtual void Refresh() { }
 		public virtual void RefreshDataSource() { Refresh(); }
 		public bool Close()
@@ -125,7 +129,7 @@ namespace DevExpress.ExpressApp
 				editor.ReadValue();
 		}
 		public new IModelDetailView Model { get { return base.Model as IModelDetailView; } set { base.Model = value; } }
-		/// <summary>One property editor per visible public property of the object's class (the one the model names, if any).</summary>
+		/// <summary>One property editor per visible public property of the object's class (the one the model names, else the default one registered for its type, if any).</summary>
 		public override IEnumerable<ViewItem> Items
 		{
 			get
@@ -135,7 +139,7 @@ namespace DevExpress.ExpressApp
 					items = new List<ViewItem>();
 					if(ObjectTypeInfo != null)
 						foreach(IMemberInfo m in ObjectTypeInfo.Members.Where(m => m.IsVisible))
-							items.Add(m.IsList ? new ListPropertyEditor(this, m) : ModelEditor(m) ?? new PropertyEditor(this, m));
+							items.Add(m.IsList ? new ListPropertyEditor(this, m) : ModelEditor(m) ?? DefaultEditor(m) ?? new PropertyEditor(this, m));
 				}
 				return items;
 			}
@@ -149,6 +153,23 @@ namespace DevExpress.ExpressApp
 			editor.View = this;
 			editor.CreateControl();
 			return editor;
+		}
+		readonly List<PropertyEditor> defaultEditors = new List<PropertyEditor>();
+		/// <summary>The default editor that the application's modules registered for the member's type (see EditorDescriptorsFactory), if any.</summary>
+		PropertyEditor DefaultEditor(IMemberInfo member)
+		{
+			Type editorType = Application?.EditorDescriptors?.FindDefaultPropertyEditorType(member.MemberType);
+			if(editorType == null || Model?.ModelClass == null) return null;
+			var item = Model.Items[member.Name] as IModelMemberViewItem ?? DevExpress.ExpressApp.Model.Core.ModelDesignedDiffs.AddPropertyEditor(Model, member, member.Name, member.Name);
+			var editor = (PropertyEditor)Activator.CreateInstance(editorType, ObjectType, item);
+			editor.View = this;
+			(editor as IComplexViewItem)?.Setup(ObjectSpace, Application);
+			defaultEditors.Add(editor);
+			return editor;
+		}
+		protected override void CreateItemControls()
+		{
+			foreach(PropertyEditor editor in Items.OfType<PropertyEditor>().Where(defaultEditors.Contains)) editor.CreateControl();
 		}
 	}
 

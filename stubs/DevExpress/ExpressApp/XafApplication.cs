@@ -69,6 +69,8 @@ namespace DevExpress.ExpressApp
 		public ISecurityStrategyBase Security { get; set; }
 		public IModelApplication Model { get; private set; }
 		public ITypesInfo TypesInfo { get { return typesInfo; } }
+		/// <summary>The property editors the modules registered (see ModuleBase.RegisterEditorDescriptors).</summary>
+		internal Editors.EditorDescriptorsFactory EditorDescriptors { get; private set; }
 		public bool IsSetupComplete { get; private set; }
 		public Window MainWindow { get; protected set; }
 		public IEnumerable<Type> ControllerTypes { get { return controllerTypes; } }
@@ -115,6 +117,8 @@ namespace DevExpress.ExpressApp
 			}
 			foreach(ModuleBase module in Modules) module.CustomizeTypesInfo(typesInfo);
 			Model = CreateModel();
+			EditorDescriptors = new Editors.EditorDescriptorsFactory();
+			foreach(ModuleBase module in Modules) module.RegisterEditorDescriptors(EditorDescriptors);
 			CreateObjectSpaceProviders();
 			controllerTypes.Clear();
 			foreach(ModuleBase module in Modules)

@@ -410,6 +410,52 @@ namespace ZalnoRo.Tests.ModuleWin
 			}));
 		}
 
+		[Fact]
+		public void Swipe_Gift_Card_on_the_payment_type_lookup_pays_the_payment_from_the_card_when_the_card_holds_the_amount()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
+			GiftCard card = NewGiftCard(os, "6023456789012345", 30m);
+			os.CommitChanges();
+			var payment = os.CreateObject<Payment>();
+			payment.Amount = 40m;
+			Window window = app.Show(app.CreateDetailView(os, payment, true));
+			var lookup = window.View.GetItems<DevExpress.ExpressApp.Win.Editors.LookupPropertyEditor>().Single(e => e.PropertyName == nameof(Payment.PaymentType));
+			Assert.Equal(new[] { "Swipe Gift Card", "P2PE" }, lookup.Control.Properties.Buttons.Take(2).Select(b => b.ToolTip));
+			(Type, Action<Form>)[] swipe = { (typeof(GiftCardReadCardMethodForm), f => Ui.Click(f, "Swipe")), (typeof(ZalnoRo.Common.Win.Forms.Invoices.MagstripePaymentCardSwipeForm), f => Ui.Type(f, ZalnoRo.Common.Win.Constants.GIFTCARD_MAGSTRIPE_DEMO + "\r")) };
+
+			// Here the amount is not lowered to what the card holds.
+			using(new Dialogs(swipe))
+				lookup.Control.PerformClick(lookup.Control.Properties.Buttons[0]);
+			Assert.Equal(string.Format("Transaction Failed: Gift card 6023456789012345 does not have an available balance of {0:c}. Balance remaining is {1:c}.", 40m, 30m), app.ShowViewStrategy.Messages.Select(m => m.Win.Caption + ": " + m.Message).Single());
+			Assert.True(os.IsNewObject(payment));
+
+			payment.Amount = 25m;
+			using(new Dialogs(swipe))
+				lookup.Control.PerformClick(lookup.Control.Properties.Buttons[0]);
+
+			IObjectSpace saved = app.CreateObjectSpace(typeof(Payment));
+			Payment paid = saved.GetObject(payment);
+			Assert.Equal(PaymentTypeBehaviorType.GiftCard, paid.PaymentType.BehaviorType);
+			Assert.Equal(card.Oid, paid.GiftCardPaymentDetail.GiftCard.Oid);
+			Assert.Equal(new[] { 25m, 5m }, new[] { paid.Amount ?? 0m, saved.GetObject(card).AvailableBalance });
+		}
+
+		[Fact]
+		public void Payout_without_an_employee_is_refused_by_the_payout_rules_and_its_popup_stays_open()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
+			Window list = app.Show(app.CreateListView(os, typeof(Payment), true));
+			foreach(string action in new[] { "CashPayout", "TipPayout" })
+			{
+				var payout = WinTestApplication.Action<PopupWindowShowAction>(list, action);
+				Window popup = payout.ShowPopupWindow();
+				var refused = Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => payout.DoExecute(popup));
+				Assert.Contains("\"Employee\" must not be empty.", refused.Message);
+				Assert.False(popup.IsClosed);
+			}
+			Assert.Empty(app.CreateObjectSpace(typeof(Payment)).GetObjects<PayoutPayment>());
+		}
+
 		/// <summary>Opens the payout action's popup from the payments list, picks the employee and accepts it; the payout saved.</summary>
 		PayoutPayment Payout(string action, Employee employee)
 		{

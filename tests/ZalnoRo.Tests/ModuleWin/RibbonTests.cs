@@ -131,6 +131,26 @@ namespace ZalnoRo.Tests.ModuleWin
 		}
 
 		[Fact]
+		public void Yes_no_fields_show_the_Yes_No_toggle_in_touch_mode_and_a_check_box_otherwise()
+		{
+			var options = ((IModelOptionsZalnoRoWinModule)app.Model.Options).ZalnoRoWinModule;
+			foreach(bool touch in new[] { true, false })
+			{
+				options.EnableTouchMode = touch;
+				IObjectSpace os = app.CreateObjectSpace(typeof(Location));
+				var studio = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
+				studio.UseDepositSuggestions = true;
+				Window window = app.Show(app.CreateDetailView(os, studio, true));
+				var editor = window.View.GetItems<ZalnoRo.ExpressApp.Module.Win.Editors.ZalnoRoBooleanPropertyEditor>().Single(e => e.PropertyName == nameof(Location.UseDepositSuggestions));
+				Assert.Equal(touch, editor.IsCaptionVisible);
+				if(touch)
+					Assert.Equal("Yes", Assert.IsType<ToggleSwitch>(editor.Control).Text);
+				else
+					Assert.True(Assert.IsType<CheckEdit>(editor.Control).Checked);
+			}
+		}
+
+		[Fact]
 		public void Navigation_shows_the_unread_counts_and_keeps_them_current_while_a_counted_list_is_shown()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(SystemMessage));

@@ -57,6 +57,8 @@ namespace DevExpress.ExpressApp.Actions
 		public Controller Controller { get; internal set; }
 		public XafApplication Application { get { return Controller?.Application; } }
 		public ISelectionContext SelectionContext { get; set; }
+		/// <summary>The action's node in the application model, when the model has one.</summary>
+		public DevExpress.ExpressApp.Model.IModelAction Model { get { return Application?.Model?.ActionDesign.Actions[Id]; } }
 		public event EventHandler<CancelEventArgs> Executing;
 		public event EventHandler<ActionBaseEventArgs> Executed;
 		public event EventHandler<ActionBaseEventArgs> ExecuteCompleted;
@@ -293,14 +295,21 @@ namespace DevExpress.ExpressApp.Actions
 		public void DoExecute(Window popupWindow)
 		{
 			bool canClose = true;
-			ExecuteCore(svp =>
+			ExecutingPopupWindow = popupWindow;
+			try
 			{
-				var e = new PopupWindowShowActionExecuteEventArgs(this, SelectionContext, popupWindow) { ShowViewParameters = svp };
-				Execute?.Invoke(this, e);
-				canClose = e.CanCloseWindow;
-			});
+				ExecuteCore(svp =>
+				{
+					var e = new PopupWindowShowActionExecuteEventArgs(this, SelectionContext, popupWindow) { ShowViewParameters = svp };
+					Execute?.Invoke(this, e);
+					canClose = e.CanCloseWindow;
+				});
+			}
+			finally { ExecutingPopupWindow = null; }
 			if(canClose) popupWindow?.Close();
 		}
+		/// <summary>The popup window being accepted, while Executing and Execute run.</summary>
+		internal Window ExecutingPopupWindow { get; private set; }
 
 		/// <summary>Opens and accepts the popup in one step, as a user who clicks OK straight away.</summary>
 		public void DoExecute()

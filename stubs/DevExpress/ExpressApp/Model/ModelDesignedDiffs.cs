@@ -1,6 +1,7 @@
 // Stand-in for DevExpress XAF's designed model differences (the Model.DesignedDiffs.xafml a module
 // embeds in its assembly), not served by any registry. Only the detail views' property editors
-// that name a PropertyEditorType are read; the other model settings keep their defaults.
+// that name a PropertyEditorType and the actions' ValidationContexts are read; the other model
+// settings keep their defaults.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,14 +14,23 @@ namespace DevExpress.ExpressApp.Model.Core
 {
 	static class ModelDesignedDiffs
 	{
-		/// <summary>Adds to the model the property editors named in the modules' Model.DesignedDiffs.xafml.</summary>
+		/// <summary>Adds to the model the property editors and action validation contexts named in the modules' Model.DesignedDiffs.xafml.</summary>
 		internal static void Apply(IModelApplication model, ITypesInfo typesInfo, IEnumerable<Assembly> assemblies)
 		{
 			foreach(Assembly assembly in assemblies.Distinct())
 				foreach(string resource in assembly.GetManifestResourceNames().Where(n => n.EndsWith("Model.DesignedDiffs.xafml")))
 					using(Stream stream = assembly.GetManifestResourceStream(resource))
-						foreach(XElement view in XDocument.Load(stream).Root.Elements("Views").Elements("DetailView"))
+					{
+						XElement root = XDocument.Load(stream).Root;
+						foreach(XElement view in root.Elements("Views").Elements("DetailView"))
 							ApplyDetailView(model, typesInfo, view);
+						foreach(XElement action in root.Elements("ActionDesign").Elements("Actions").Elements("Action").Where(a => a.Attribute("ValidationContexts") != null))
+						{
+							string id = (string)action.Attribute("Id");
+							var node = model.ActionDesign.Actions[id] ?? ModelApplicationBase.AddNode<IModelAction>(model.ActionDesign.Actions, id);
+							((ModelNode)node).Values["ValidationContexts"] = (string)action.Attribute("ValidationContexts");
+						}
+					}
 		}
 
 		static void ApplyDetailView(IModelApplication model, ITypesInfo typesInfo, XElement view)
@@ -32,21 +42,27 @@ namespace DevExpress.ExpressApp.Model.Core
 			foreach(XElement editor in view.Elements("Items").Elements("PropertyEditor"))
 			{
 				string name = (string)editor.Attribute("PropertyName") ?? (string)editor.Attribute("Id");
-				IMemberInfo info = type.FindMember(name);
-				IModelMember member = detail.ModelClass.OwnMembers[name];
-				if(member == null)
-				{
-					member = ModelApplicationBase.AddNode<IModelMember>(detail.ModelClass.OwnMembers, name);
-					((ModelNode)member).Values["Name"] = name;
-					((ModelNode)member).Values["Type"] = info.MemberType;
-					((ModelNode)member).Values["MemberInfo"] = info;
-				}
-				var item = ModelApplicationBase.AddNode<IModelMemberViewItem>(detail.Items, (string)editor.Attribute("Id"));
-				item.PropertyName = name;
-				item.ModelMember = member;
+				IModelMemberViewItem item = AddPropertyEditor(detail, type.FindMember(name), name, (string)editor.Attribute("Id"));
 				string editorType = (string)editor.Attribute("PropertyEditorType");
 				item.PropertyEditorType = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(editorType)).First(t => t != null);
 			}
+		}
+
+		/// <summary>Adds to the detail view's model a property editor item for the member (and the member's node to its class, if missing).</summary>
+		internal static IModelMemberViewItem AddPropertyEditor(IModelDetailView detail, IMemberInfo info, string name, string id)
+		{
+			IModelMember member = detail.ModelClass.OwnMembers[name];
+			if(member == null)
+			{
+				member = ModelApplicationBase.AddNode<IModelMember>(detail.ModelClass.OwnMembers, name);
+				((ModelNode)member).Values["Name"] = name;
+				((ModelNode)member).Values["Type"] = info.MemberType;
+				((ModelNode)member).Values["MemberInfo"] = info;
+			}
+			var item = ModelApplicationBase.AddNode<IModelMemberViewItem>(detail.Items, id);
+			item.PropertyName = name;
+			item.ModelMember = member;
+			return item;
 		}
 	}
 }

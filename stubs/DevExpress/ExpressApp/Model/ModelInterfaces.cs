@@ -23,7 +23,15 @@ namespace DevExpress.ExpressApp.Model
 		IModelOptions Options { get; }
 		IModelBOModel BOModel { get; }
 		IModelViews Views { get; }
+		IModelActionDesign ActionDesign { get; }
 	}
+	public interface IModelActionDesign : IModelNode
+	{
+		IModelActions Actions { get; }
+	}
+	public interface IModelActions : IModelList<IModelAction> { }
+	/// <summary>An action's model node, by the action's Id.</summary>
+	public interface IModelAction : IModelNode { }
 	public interface IModelOptions : IModelNode { }
 	public interface IModelBOModel : IModelList<IModelClass>
 	{

@@ -153,6 +153,12 @@ namespace DevExpress.ExpressApp.Win.SystemModule
 	public sealed class SystemWindowsFormsModule : ModuleBase
 	{
 		public SystemWindowsFormsModule() { RequiredModuleTypes.Add(typeof(DevExpress.ExpressApp.SystemModule.SystemModule)); }
+		/// <summary>A reference to a persistent object is edited in the lookup editor.</summary>
+		public override void RegisterEditorDescriptors(DevExpress.ExpressApp.Editors.EditorDescriptorsFactory editorDescriptorsFactory)
+		{
+			base.RegisterEditorDescriptors(editorDescriptorsFactory);
+			editorDescriptorsFactory.RegisterPropertyEditor(typeof(DevExpress.Xpo.PersistentBase), typeof(DevExpress.ExpressApp.Win.Editors.LookupPropertyEditor), true);
+		}
 	}
 
 	public class WinNewObjectViewController : NewObjectViewController
