@@ -29,10 +29,10 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
             await srv.GetTerminals();
         }
         private async void ObjectSpace_Committing(object sender, System.ComponentModel.CancelEventArgs e) {
-            e.Cancel = true;
             if (View is DetailView) {
                 object obj = View.CurrentObject;
                 if (obj is P2PEDevice) {
+                    e.Cancel = true;
                     var device = (P2PEDevice)obj;
                     try {
                         DevExpress.XtraSplashScreen.SplashScreenManager.ShowForm(((System.Windows.Forms.Control)View.Control).FindForm(), typeof(ZalnoRo.Common.Win.Forms.ZalnoRoWaitForm), false, true, DevExpress.XtraSplashScreen.ParentFormState.Locked);

@@ -143,18 +143,29 @@ namespace DevExpress.XtraScheduler
         public event AppointmentFlyoutShowingEventHandler AppointmentFlyoutShowing;
         public event AppointmentEventHandler InitNewAppointment;
         public event EventHandler ActiveViewChanged;
-        /// <summary>The text shown for an appointment, as the handlers change it.</summary>
+        /// <summary>The text shown for an appointment, as the handlers change it, with the description they give on the lines below.</summary>
         public string GetAppointmentDisplayText(Appointment appointment)
         {
             var e = new AppointmentDisplayTextEventArgs(appointment, appointment.Subject);
             InitAppointmentDisplayText?.Invoke(this, e);
-            return e.Text;
+            return string.IsNullOrEmpty(e.Description) ? e.Text : e.Text + Environment.NewLine + e.Description;
+        }
+        /// <summary>The icons shown on an appointment, as the handlers add them.</summary>
+        public AppointmentImageInfoCollection GetAppointmentImages(Appointment appointment)
+        {
+            var e = new AppointmentImagesEventArgs(appointment);
+            InitAppointmentImages?.Invoke(this, e);
+            return e.ImageInfoList;
         }
         /// <summary>The popup menu of the given kind as the handlers change it.</summary>
         public SchedulerPopupMenu ShowPopupMenu(SchedulerMenuItemId id)
         {
             var menu = new SchedulerPopupMenu(id);
             if(id == SchedulerMenuItemId.AppointmentMenu) menu.Items.Add(new SchedulerMenuItem("Delete") { Id = SchedulerMenuItemId.DeleteAppointment });
+            // The empty area's menu opens with the entries that make a new appointment at the selection.
+            if(id == SchedulerMenuItemId.DefaultMenu)
+                foreach(string caption in new[] { "New Appointment", "New All Day Event", "New Recurring Appointment" })
+                    menu.Items.Add(new SchedulerMenuItem(caption, (s, e) => CreateNewAppointment()) { Id = SchedulerMenuItemId.NewAppointment });
             PopupMenuShowing?.Invoke(this, new PopupMenuShowingEventArgs(menu));
             return menu;
         }
@@ -166,7 +177,7 @@ namespace DevExpress.XtraScheduler
         }
         public void InitNew(Appointment appointment) { InitNewAppointment?.Invoke(this, new AppointmentEventArgs(appointment)); }
         protected void OnActiveViewChanged() { ActiveViewChanged?.Invoke(this, EventArgs.Empty); }
-        internal void Unused() { CustomDrawAppointmentBackground?.Invoke(this, null); CustomDrawTimeCell?.Invoke(this, null); InitAppointmentImages?.Invoke(this, null); AppointmentDrag?.Invoke(this, null); AppointmentDrop?.Invoke(this, null); AppointmentFlyoutShowing?.Invoke(this, null); CreatingNewAppointment?.Invoke(this, null); }
+        internal void Unused() { CustomDrawAppointmentBackground?.Invoke(this, null); CustomDrawTimeCell?.Invoke(this, null); AppointmentDrag?.Invoke(this, null); AppointmentDrop?.Invoke(this, null); AppointmentFlyoutShowing?.Invoke(this, null); CreatingNewAppointment?.Invoke(this, null); }
     }
 
     public class AppointmentEventArgs : EventArgs

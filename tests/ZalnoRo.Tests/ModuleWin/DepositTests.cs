@@ -7,6 +7,8 @@ using Xunit;
 using RENSATIX.CardConnect;
 using Stubs.CardConnect;
 using ZalnoRo.Common.Win.Forms;
+using ZalnoRo.Common.Win.Forms.Appointments;
+using ZalnoRo.ExpressApp.Module.HelperEntities;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Security;
 using ZalnoRo.Tests.CommonWin;
@@ -73,6 +75,108 @@ namespace ZalnoRo.Tests.ModuleWin
 			appointment.Employees.Add(artist);
 			os.CommitChanges();
 			return appointment;
+		}
+
+		/// <summary>A new appointment of the customer's with the first appointment's artist, unsaved in its detail view.</summary>
+		(IObjectSpace, Appointment) NewUnsavedAppointment(Appointment first, Customer customer)
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			var appointment = os.CreateObject<Appointment>();
+			appointment.Customer = os.GetObject(customer);
+			appointment.Subject = "Touch-up";
+			appointment.StartOn = DateTime.Today.AddDays(2).AddHours(11);
+			appointment.EndOn = appointment.StartOn.AddHours(1);
+			foreach(Employee employee in appointment.Employees.ToList()) appointment.Employees.Remove(employee);
+			appointment.Employees.Add(os.GetObject(first.Employees.Single()));
+			app.Show(app.CreateDetailView(os, appointment, true));
+			return (os, appointment);
+		}
+
+		/// <summary>Saves the new appointment, answering the deposit suggestion if it comes; whether it came.</summary>
+		static bool SaveSuggested(IObjectSpace os, string answer)
+		{
+			using(var dialogs = new Dialogs((typeof(DepositSuggestionForm), f => Ui.Click(f, answer))))
+			{
+				os.CommitChanges();
+				return dialogs.Texts.Any(t => t.StartsWith("Deposit:"));
+			}
+		}
+
+		[Fact]
+		public void Saving_a_new_appointment_suggests_a_deposit_and_taking_it_saves_both_together()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			Appointment first = NewAppointment(os);
+			(IObjectSpace space, Appointment next) = NewUnsavedAppointment(first, first.Customer);
+			using(var dialogs = new Dialogs(
+				(typeof(DepositSuggestionForm), f => Ui.Click(f, "Take deposit")),
+				(typeof(NewPaymentForm), f => Choose(f, "Cash"))))
+			{
+				space.CommitChanges();
+				Assert.True(dialogs.WaitFor(() => next.DepositsCredits.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
+			}
+			// The cash deposit is taken at once, so the save goes on and stores both.
+			Appointment saved = app.CreateObjectSpace(typeof(Appointment)).GetObject(next);
+			DepositCredit deposit = saved.DepositsCredits.Single();
+			Assert.Equal(100m, deposit.AvailableBalance);
+			Assert.Equal("Lovelace", deposit.Customer.LastName);
+			Assert.Equal(PaymentTypeBehaviorType.Cash, deposit.Payment.PaymentType.BehaviorType);
+		}
+
+		[Fact]
+		public void No_deposit_is_suggested_while_the_customer_holds_one_or_once_told_never_unless_always()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			Appointment first = NewAppointment(os);
+			TakeDeposit(os, first, "Cash");
+			var grace = os.CreateObject<Customer>();
+			grace.FirstName = "Grace";
+			grace.LastName = "Hopper";
+			grace.Birthday = new DateTime(1980, 12, 9);
+			os.CommitChanges();
+
+			// Ada holds a deposit with the artist.
+			Assert.False(SaveSuggested(NewUnsavedAppointment(first, first.Customer).Item1, "Take deposit"));
+			// Grace holds none; she asks never to be asked again.
+			Assert.True(SaveSuggested(NewUnsavedAppointment(first, grace).Item1, "Never"));
+			Assert.Equal(CustomerDepositSuggestionType.Never, app.CreateObjectSpace(typeof(Customer)).GetObject(grace).LocationContext.DepositSuggestionType);
+			Assert.False(SaveSuggested(NewUnsavedAppointment(first, grace).Item1, "Take deposit"));
+			// Set to always, Ada is asked though she holds a deposit.
+			first.Customer.LocationContext.DepositSuggestionType = CustomerDepositSuggestionType.Always;
+			os.CommitChanges();
+			Assert.True(SaveSuggested(NewUnsavedAppointment(first, first.Customer).Item1, "Not now"));
+			Assert.Equal(5, app.CreateObjectSpace(typeof(Appointment)).GetObjects<Appointment>().Count);
+		}
+
+		[Fact]
+		public void Cancelling_an_appointment_offers_to_forfeit_its_deposit_up_to_its_balance()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
+			IObjectSpace space = app.CreateObjectSpace(typeof(Appointment));
+			Appointment appointment = space.GetObject(deposit.Appointment);
+			app.Show(app.CreateDetailView(space, appointment, true));
+
+			// A no-show that forfeits nothing: the offer is declined.
+			using(var dialogs = new Dialogs((typeof(Form), f => Ui.Click(f, "No"))))
+			{
+				appointment.AppointmentServiceStatus = AppointmentServiceStatus.NoShow;
+				Assert.Contains(dialogs.Texts, t => t.StartsWith("Cancel Deposits"));
+			}
+			Assert.Empty(app.ShowViewStrategy.Windows);
+
+			using(new Dialogs((typeof(Form), f => Ui.Click(f, "Yes"))))
+				appointment.AppointmentServiceStatus = AppointmentServiceStatus.Canceled;
+			Window cancel = app.ShowViewStrategy.Windows.Single();
+			DepositCancelerItem item = ((DepositCanceler)cancel.View.CurrentObject).Deposits.Single();
+			// The appointment's own deposit is forfeited by default, and no more than it holds.
+			Assert.Equal(DepositCancelerAction.Forfeit, item.Action);
+			item.ForfeitAmount = 150m;
+			cancel.GetController<DevExpress.ExpressApp.SystemModule.DialogController>().AcceptAction.DoExecute();
+			space.CommitChanges();
+			DepositCredit saved = app.CreateObjectSpace(typeof(DepositCredit)).GetObject(deposit);
+			Assert.Equal(0m, saved.AvailableBalance);
+			Assert.Equal(AppointmentServiceStatus.Canceled, saved.Appointment.AppointmentServiceStatus);
 		}
 
 		[Fact]

@@ -440,6 +440,68 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Equal(new[] { 25m, 5m }, new[] { paid.Amount ?? 0m, saved.GetObject(card).AvailableBalance });
 		}
 
+		/// <summary>A new payment of the amount in its detail view; the P2PE button of its payment type lookup.</summary>
+		(Payment, Action) PaymentWithTerminalButton(IObjectSpace os, decimal amount)
+		{
+			var payment = os.CreateObject<Payment>();
+			payment.Amount = amount;
+			Window window = app.Show(app.CreateDetailView(os, payment, true));
+			var lookup = window.View.GetItems<DevExpress.ExpressApp.Win.Editors.LookupPropertyEditor>().Single(e => e.PropertyName == nameof(Payment.PaymentType));
+			return (payment, () => lookup.Control.PerformClick(lookup.Control.Properties.Buttons[1]));
+		}
+
+		[Fact]
+		public void P2PE_on_the_payment_type_lookup_charges_the_card_on_the_terminal_and_saves_the_payment()
+		{
+			server.Terminals[Hsn].CardNumber = "5555555555554444";
+			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
+			var device = os.CreateObject<P2PEDevice>();
+			device.Name = "Front desk";
+			device.MerchantID = Merchant;
+			device.HSN = Hsn;
+			os.CommitChanges();
+			(Payment payment, Action p2pe) = PaymentWithTerminalButton(os, 40m);
+
+			using(var dialogs = new Dialogs((typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe"))))
+			{
+				p2pe();
+				Assert.True(dialogs.WaitFor(() => !os.IsNewObject(payment)), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
+			}
+
+			var transaction = server.Transactions.Values.Single();
+			Payment paid = app.CreateObjectSpace(typeof(Payment)).GetObject(payment);
+			// No tip is asked for here; the type follows the card read.
+			Assert.Equal(new object[] { 40m, 0m, "MasterCard", transaction.RetRef, Hsn }, new object[] { paid.Amount ?? 0m, paid.Tip, paid.PaymentType.Name, paid.CardConnectPaymentDetail.RetRef, paid.CardConnectPaymentDetail.HSN });
+			Assert.Equal(40m, transaction.Amount);
+		}
+
+		[Fact]
+		public void P2PE_refuses_a_zero_amount_and_without_a_terminal_at_the_studio_imports_the_merchants_first()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
+			(Payment payment, Action p2pe) = PaymentWithTerminalButton(os, 0m);
+			using(var dialogs = new Dialogs())
+				Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => { p2pe(); dialogs.WaitFor(() => false, 500); });
+
+			payment.Amount = 40m;
+			// Declining the merchant form leaves a hint; giving the merchant imports its terminal,
+			// and the payment waits for the terminal to be picked.
+			(Type, Action<Form>) merchant = (typeof(CardConnectListTerminalsForm), f => { Ui.Field<TextEdit>(f, "textEditMerchantId").Text = Merchant; Ui.Click(f, "OK"); });
+			foreach(var answer in new[] { (typeof(CardConnectListTerminalsForm), (Action<Form>)(f => Ui.Click(f, "Cancel"))), merchant })
+				using(var dialogs = new Dialogs(answer))
+				{
+					int messages = app.ShowViewStrategy.Messages.Count;
+					p2pe();
+					Assert.True(dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Count > messages && dialogs.Texts.Count == (answer == merchant ? 2 : 1)), string.Join("; ", dialogs.Texts));
+				}
+
+			Assert.Equal(new[] { "Payments without Fiserv", "CardConnect" }, app.ShowViewStrategy.Messages.Select(m => m.Win.Caption));
+			Assert.Equal("You are now ready to use 1 P2PE device(s).", app.ShowViewStrategy.Messages.Last().Message);
+			Assert.Equal(Hsn, app.CreateObjectSpace(typeof(P2PEDevice)).GetObjects<P2PEDevice>().Single().HSN);
+			Assert.True(os.IsNewObject(payment));
+			Assert.Empty(server.Transactions);
+		}
+
 		[Fact]
 		public void Payout_without_an_employee_is_refused_by_the_payout_rules_and_its_popup_stays_open()
 		{

@@ -110,6 +110,64 @@ namespace ZalnoRo.Tests.ModuleWin
 			}
 		}
 
+		/// <summary>Runs Configure CardPointe on the terminals list, answering the merchant form, until a message shows or the terminals saved change; the messages.</summary>
+		string[] Configure(string merchant, string displayText = null)
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(P2PEDevice));
+			Window list = app.Show(app.CreateListView(os, typeof(P2PEDevice), true));
+			int messages = app.ShowViewStrategy.Messages.Count;
+			Func<string> saved = () => string.Join(";", app.CreateObjectSpace(typeof(P2PEDevice)).GetObjects<P2PEDevice>().Select(d => d.HSN + d.DisplayText));
+			string before = saved();
+			(Type, Action<Form>) answer = (typeof(CardConnectListTerminalsForm), f =>
+			{
+				if(merchant == null) { Ui.Click(f, "Cancel"); return; }
+				Ui.Field<DevExpress.XtraEditors.TextEdit>(f, "textEditMerchantId").Text = merchant;
+				Ui.Field<DevExpress.XtraEditors.TextEdit>(f, "textEditDisplayText").Text = displayText;
+				Ui.Click(f, "OK");
+			});
+			using(var dialogs = new Dialogs(answer))
+			{
+				WinTestApplication.Action<SimpleAction>(list, "ConfigureCloverConnect").DoExecute();
+				dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Count > messages || saved() != before, 5000);
+			}
+			return app.ShowViewStrategy.Messages.Skip(messages).Select(m => m.Win.Caption + ": " + m.Message).ToArray();
+		}
+
+		[Fact]
+		public void Configure_CardPointe_imports_the_merchants_terminals_and_shows_the_display_text_on_them()
+		{
+			server.Terminals["17101PP00000002"] = new Terminal { Hsn = "17101PP00000002" };
+			IObjectSpace os = app.CreateObjectSpace(typeof(P2PEDevice));
+			var known = os.CreateObject<P2PEDevice>();
+			known.Name = "Front desk";
+			known.MerchantID = "800000000009";
+			known.HSN = Hsn;
+			os.CommitChanges();
+
+			Assert.Empty(Configure(Merchant, "Welcome"));
+
+			var devices = app.CreateObjectSpace(typeof(P2PEDevice)).GetObjects<P2PEDevice>().OrderBy(d => d.HSN).ToList();
+			// The known terminal is updated, keeping its merchant; the other is added.
+			Assert.Equal(new[] { Hsn, "17101PP00000002" }, devices.Select(d => d.Name));
+			Assert.Equal(new[] { "800000000009", Merchant }, devices.Select(d => d.MerchantID));
+			Assert.All(devices, d => Assert.Equal("Welcome", d.DisplayText));
+			Assert.All(server.Terminals.Values, t => Assert.Equal("Welcome", t.Display));
+		}
+
+		[Fact]
+		public void Configure_CardPointe_needs_a_merchant_imports_none_for_an_unknown_one_and_reports_a_failed_listing()
+		{
+			// OK without a merchant keeps the form open; closing it leaves the hint.
+			Assert.Equal(new[] { "Payments without Fiserv: To process credit cards without integrated credit card processing, click the 'Other' tile when selecting the payment type." }, Configure(" "));
+			Assert.Empty(Configure("800000000009"));
+			Assert.Empty(app.CreateObjectSpace(typeof(P2PEDevice)).GetObjects<P2PEDevice>());
+
+			// A listing the gateway answers with an error.
+			CardConnectManager.BoltBaseAddress = server.BaseAddress + "/offline";
+			Assert.Equal(new[] { "Fiserv: Not found" }, Configure(Merchant));
+			Assert.Empty(app.CreateObjectSpace(typeof(P2PEDevice)).GetObjects<P2PEDevice>());
+		}
+
 		[Fact]
 		public void Saving_a_terminal_first_tests_the_connection_and_reports_an_unknown_terminal()
 		{

@@ -104,6 +104,144 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Contains(app.ShowViewStrategy.Windows, w => w.View.CurrentObject is CustomerInvoice shown && shown.Oid == invoice.Oid);
 		}
 
+		/// <summary>Selects the appointment in the scheduler, as a user's click does, and opens its context menu.</summary>
+		static DevExpress.XtraScheduler.SchedulerPopupMenu AppointmentMenu(WinWindow window, Appointment appointment)
+		{
+			var list = (ListView)window.View;
+			DevExpress.XtraScheduler.SchedulerControl scheduler = ((SchedulerListEditor)list.Editor).SchedulerControl;
+			list.Select(appointment);
+			scheduler.SelectedAppointments.Clear();
+			scheduler.SelectedAppointments.Add(new DevExpress.XtraScheduler.Appointment { RowObject = appointment });
+			return scheduler.ShowPopupMenu(DevExpress.XtraScheduler.SchedulerMenuItemId.AppointmentMenu);
+		}
+
+		static DevExpress.XtraScheduler.SchedulerMenuItem Item(DevExpress.XtraScheduler.SchedulerPopupMenu menu, string caption) => menu.Items.Single(i => i.Caption == caption);
+
+		[Fact]
+		public void The_appointment_menu_starts_a_service_queues_a_reschedule_and_sets_a_status()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			Employee artist = ServiceTests.NewArtist(os);
+			ServiceType sleeve = ServiceTests.NewServiceType(os, "Sleeve", artist, 200m);
+			Appointment ada = NewAppointment(os, ServiceTests.NewCustomer(os, "Ada", "Lovelace", 30), artist, DateTime.Today.AddHours(10), 60);
+			ada.QuotedAmount = 150m;
+			Appointment grace = NewAppointment(os, ServiceTests.NewCustomer(os, "Grace", "Hopper", 40), artist, DateTime.Today.AddHours(12), 60);
+			os.CommitChanges();
+			WinWindow window = ShowScheduler(os);
+
+			var menu = AppointmentMenu(window, ada);
+			Assert.Equal(new[] { "Delete", "Start Service", "Start Service Group", "Reschedule", "Set Status" }, menu.Items.Select(i => i.Caption));
+			Assert.True(Item(menu, "Start Service").Enabled);
+			Item(menu, "Start Service").PerformClick();
+			Window serviceWindow = app.ShowViewStrategy.Windows.Last();
+			var service = (Service)serviceWindow.View.CurrentObject;
+			Assert.Equal("Ada", service.Customer.FirstName);
+			Assert.Equal(150m, service.Amount);
+			service.ServiceType = serviceWindow.View.ObjectSpace.GetObject(sleeve);
+			using(new Dialogs())
+				serviceWindow.View.ObjectSpace.CommitChanges();
+			IObjectSpace saved = app.CreateObjectSpace(typeof(Appointment));
+			Assert.Equal(AppointmentServiceStatus.Started, saved.GetObject(ada).AppointmentServiceStatus);
+			Assert.Equal("ink", saved.GetObject(ada).Services.Single().Employee.UserName);
+
+			// Ada's appointment has its service now: a service group is no longer offered.
+			menu = AppointmentMenu(window, ada);
+			Assert.False(Item(menu, "Start Service Group").Enabled);
+			var setStatus = (DevExpress.XtraScheduler.SchedulerPopupMenu)Item(menu, "Set Status");
+			Assert.Equal(AppointmentServiceStatus.Started, setStatus.Items.Cast<DevExpress.XtraScheduler.SchedulerMenuItem>().Single(i => i.Checked).Tag);
+			setStatus.Items.Single(i => (AppointmentServiceStatus)i.Tag == AppointmentServiceStatus.Late).PerformClick();
+			Assert.Equal(AppointmentServiceStatus.Late, app.CreateObjectSpace(typeof(Appointment)).GetObject(ada).AppointmentServiceStatus);
+
+			menu = AppointmentMenu(window, grace);
+			Item(menu, "Reschedule").PerformClick();
+			Assert.Contains("added to the reschedule queue", app.ShowViewStrategy.Messages.Last().Message);
+			saved = app.CreateObjectSpace(typeof(Appointment));
+			Assert.Equal(AppointmentServiceStatus.Rescheduled, saved.GetObject(grace).AppointmentServiceStatus);
+			Assert.Equal("Hopper", saved.GetObjects<RescheduledAppointment>().Single().Appointment.Customer.LastName);
+			// Queued once only.
+			var again = Assert.ThrowsAny<Exception>(() => Item(AppointmentMenu(window, grace), "Reschedule").PerformClick());
+			Assert.Equal("This appointment is already queued for reschedule.", again.Message);
+			Assert.Single(app.CreateObjectSpace(typeof(Appointment)).GetObjects<RescheduledAppointment>());
+		}
+
+		[Fact]
+		public void The_appointment_menu_starts_a_service_group_in_a_popup()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			Employee artist = ServiceTests.NewArtist(os);
+			ServiceTests.NewServiceType(os, "Touch-up", artist, 50m);
+			Appointment appointment = NewAppointment(os, ServiceTests.NewCustomer(os, "Ada", "Lovelace", 30), artist, DateTime.Today.AddHours(10), 60);
+			os.CommitChanges();
+			WinWindow window = ShowScheduler(os);
+
+			var menu = AppointmentMenu(window, appointment);
+			Assert.True(Item(menu, "Start Service Group").Enabled);
+			Item(menu, "Start Service Group").PerformClick();
+			Window popup = app.ShowViewStrategy.Windows.Single();
+			var group = (ServiceGroup)popup.View.CurrentObject;
+			group.SignConsentForms = false;
+			group.AddToInvoice = false;
+			group.Services.Single().Quantity = 2;
+			WinTestApplication.Action<PopupWindowShowAction>(window, "AppointmentServiceGroup").DoExecute(popup);
+			Assert.Empty(app.ShowViewStrategy.Windows);
+			Appointment started = app.CreateObjectSpace(typeof(Appointment)).GetObject(appointment);
+			Assert.Equal(AppointmentServiceStatus.Started, started.AppointmentServiceStatus);
+			Assert.Equal(new[] { 2 }, started.Services.Select(s => (int)s.Quantity));
+		}
+
+		[Fact]
+		public void The_scheduler_shows_an_appointment_with_its_customer_phone_quote_and_icons()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			Employee artist = ServiceTests.NewArtist(os);
+			Customer customer = ServiceTests.NewCustomer(os, "Ada", "Lovelace", 30);
+			customer.MobilePhoneNumber = "555-0100";
+			Appointment ada = NewAppointment(os, customer, artist, DateTime.Today.AddHours(10), 60);
+			ada.QuotedAmount = 150m;
+			ada.Description = "Koi";
+			Appointment plain = NewAppointment(os, ServiceTests.NewCustomer(os, "Grace", "Hopper", 40), artist, DateTime.Today.AddHours(12), 60);
+			os.CommitChanges();
+			DevExpress.XtraScheduler.SchedulerControl scheduler = ((SchedulerListEditor)((ListView)ShowScheduler(os).View).Editor).SchedulerControl;
+			var shown = new DevExpress.XtraScheduler.Appointment { Subject = ada.Subject, RowObject = ada };
+
+			Assert.Equal(string.Join(Environment.NewLine, "Ada Lovelace Sleeve Ada", "Mobile: 555-0100", "Quoted Amount: " + 150m.ToString("c"), "Koi"), scheduler.GetAppointmentDisplayText(shown));
+			// A scheduled appointment with nothing attached shows no icons.
+			Assert.Empty(scheduler.GetAppointmentImages(new DevExpress.XtraScheduler.Appointment { RowObject = plain }));
+			ada.AppointmentServiceStatus = AppointmentServiceStatus.Late;
+			os.CreateObject<AppointmentNote>().Appointment = ada;
+			ada.SendSmsReminder = true;
+			Func<string, System.Drawing.Image> image = name => (System.Drawing.Image)DevExpress.ExpressApp.Utils.ImageLoader.Instance.GetImageInfo(name).Image;
+			Assert.Equal(new[] { image("State_AppointmentServiceStatus_Late"), image("BO_Note"), image("BO_Phone") }, scheduler.GetAppointmentImages(shown).Select(i => i.Image));
+		}
+
+		[Fact]
+		public void A_new_rescheduled_appointment_from_the_scheduler_menu_takes_the_selected_time_but_not_in_the_agenda()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			Employee artist = ServiceTests.NewArtist(os);
+			Appointment cancelled = NewAppointment(os, ServiceTests.NewCustomer(os, "Alan", "Turing", 40), artist, DateTime.Today.AddDays(-1).AddHours(15), 90);
+			os.CreateObject<RescheduledAppointment>().Appointment = cancelled;
+			os.CommitChanges();
+			WinWindow window = ShowScheduler(os);
+			var editor = (SchedulerListEditor)((ListView)window.View).Editor;
+			DateTime slot = DateTime.Today.AddDays(2).AddHours(11);
+			editor.SelectedInterval = new DevExpress.XtraScheduler.TimeInterval(slot, TimeSpan.FromMinutes(90));
+
+			var menu = editor.SchedulerControl.ShowPopupMenu(DevExpress.XtraScheduler.SchedulerMenuItemId.DefaultMenu);
+			using(var dialogs = new Dialogs((typeof(RescheduleAppointmentForm), f => Ui.Click(f, "Reschedule"))))
+			{
+				Item(menu, "New Rescheduled Appointment").PerformClick();
+				Assert.True(app.ShowViewStrategy.Windows.Count == 1, Messages(dialogs));
+			}
+			var moved = (Appointment)app.ShowViewStrategy.Windows.Single().View.CurrentObject;
+			Assert.Equal(slot, moved.StartOn);
+			Assert.Equal(slot.AddMinutes(90), moved.EndOn);
+			Assert.Equal("Turing", moved.Customer.LastName);
+
+			editor.SchedulerControl.ActiveViewType = DevExpress.XtraScheduler.SchedulerViewType.Agenda;
+			Assert.DoesNotContain(editor.SchedulerControl.ShowPopupMenu(DevExpress.XtraScheduler.SchedulerMenuItemId.DefaultMenu).Items, i => i.Caption == "New Rescheduled Appointment");
+		}
+
 		/// <summary>Runs Find Opening from the given time and reschedules the first waiting appointment there; the opening found.</summary>
 		string FindOpeningAndReschedule(WinWindow window, DateTime after, string confirm)
 		{

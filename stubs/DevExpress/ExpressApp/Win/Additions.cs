@@ -290,7 +290,16 @@ namespace DevExpress.ExpressApp.Win
 	{
 		readonly PopupWindowShowAction action;
 		public PopupWindowShowActionHelper(PopupWindowShowAction action) { this.action = action; }
-		public Window ShowPopupWindow() { return action.ShowPopupWindow(); }
+		/// <summary>Opens the popup as a window of its own, listed with the shown windows until it closes; accepting it runs the action.</summary>
+		public Window ShowPopupWindow()
+		{
+			Window popup = action.ShowPopupWindow();
+			if(popup == null) return null;
+			List<Window> windows = action.Application.ShowViewStrategy.Windows;
+			windows.Add(popup);
+			popup.Closed += (s, e) => windows.Remove(popup);
+			return popup;
+		}
 	}
 }
 
