@@ -1,9 +1,13 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.ExpressApp;
 using RENSATIX.CardConnect;
 using Stubs.CardConnect;
+using ZalnoRo.ExpressApp.Module.Entities;
+using ZalnoRo.ExpressApp.Module.Security;
 using ZalnoRo.Tests.CommonWin;
+using ZalnoRo.Tests.Module;
 
 namespace ZalnoRo.Tests.ModuleWin
 {
@@ -32,6 +36,33 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			app.Dispose();
 			server.Dispose();
+		}
+
+		/// <summary>An invoice for two items, with the studio's terminal set up; with tip, tips are always asked for.</summary>
+		protected CustomerInvoice NewInvoice(IObjectSpace os, decimal price, bool tip = false)
+		{
+			var location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
+			location.CreditCardTipPromptMode = tip ? CreditCardTipPromptMode.Always : CreditCardTipPromptMode.Never;
+			location.CreditCardTipPreset1 = 18m;
+			var device = os.CreateObject<P2PEDevice>();
+			device.Name = "Front desk";
+			device.MerchantID = Merchant;
+			device.HSN = Hsn;
+			device.Location = location;
+			var invoice = os.CreateObject<CustomerInvoice>();
+			invoice.Customer = os.CreateObject<Customer>();
+			invoice.Customer.FirstName = "Ada";
+			invoice.Customer.LastName = "Lovelace";
+			invoice.Customer.Birthday = new DateTime(1990, 5, 17);
+			foreach(decimal each in new[] { price - 10m, 10m })
+			{
+				var line = os.CreateObject<CustomerInvoiceItem>();
+				invoice.Items.Add(line);
+				line.InventoryItem = ModuleJobTests.SavedItem(os, each);
+				line.Quantity = 1;
+			}
+			os.CommitChanges();
+			return invoice;
 		}
 
 		/// <summary>Picks the payment method in the new payment form and confirms it.</summary>

@@ -231,18 +231,10 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.StartsWith("CloudApp Export", app.ShowViewStrategy.Messages.Single().Win.Caption);
 		}
 
-		/// <summary>A stored label report (the stand-in has no layout engine, so its layout is this class): a slot marker, then the name.</summary>
-		public class MailingLabelReport : DevExpress.XtraReports.UI.XtraReport
+		/// <summary>Mailing labels: a slot marker, then the customer's name.</summary>
+		public class MailingLabelReport : InventoryTests.SlotLabelReport
 		{
-			public MailingLabelReport()
-			{
-				var detail = new DevExpress.XtraReports.UI.DetailBand();
-				var name = new DevExpress.XtraReports.UI.XRLabel();
-				name.ExpressionBindings.Add(new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", "[Customer.FullName]"));
-				detail.Controls.Add(new DevExpress.XtraReports.UI.XRLabel { Text = "Label" });
-				detail.Controls.Add(name);
-				Bands.Add(detail);
-			}
+			public MailingLabelReport() : base("[Customer.FullName]") { }
 		}
 
 		[Fact]

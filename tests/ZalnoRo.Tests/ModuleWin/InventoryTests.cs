@@ -59,18 +59,24 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Contains("On hand: 3", shown);
 		}
 
-		/// <summary>A stored barcode label report (the stand-in has no layout engine, so its layout is this class): a slot marker, then the item's barcode.</summary>
-		public class BarcodeLabelReport : DevExpress.XtraReports.UI.XtraReport
+		/// <summary>A stored label report (the stand-in has no layout engine, so its layout is a class): a slot marker, then the field.</summary>
+		public abstract class SlotLabelReport : DevExpress.XtraReports.UI.XtraReport
 		{
-			public BarcodeLabelReport()
+			protected SlotLabelReport(string field)
 			{
 				var detail = new DevExpress.XtraReports.UI.DetailBand();
-				var code = new DevExpress.XtraReports.UI.XRLabel();
-				code.ExpressionBindings.Add(new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", "[Barcode]"));
+				var value = new DevExpress.XtraReports.UI.XRLabel();
+				value.ExpressionBindings.Add(new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", field));
 				detail.Controls.Add(new DevExpress.XtraReports.UI.XRLabel { Text = "Label" });
-				detail.Controls.Add(code);
+				detail.Controls.Add(value);
 				Bands.Add(detail);
 			}
+		}
+
+		/// <summary>Barcode labels: a slot marker, then the item's barcode.</summary>
+		public class BarcodeLabelReport : SlotLabelReport
+		{
+			public BarcodeLabelReport() : base("[Barcode]") { }
 		}
 
 		[Fact]

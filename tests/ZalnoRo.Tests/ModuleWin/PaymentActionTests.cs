@@ -26,33 +26,6 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class PaymentActionTests : CardTerminalTests
 	{
-		/// <summary>An invoice for two items, with the studio's terminal set up.</summary>
-		CustomerInvoice NewInvoice(IObjectSpace os, decimal price, bool tip = false)
-		{
-			var location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
-			location.CreditCardTipPromptMode = tip ? CreditCardTipPromptMode.Always : CreditCardTipPromptMode.Never;
-			location.CreditCardTipPreset1 = 18m;
-			var device = os.CreateObject<P2PEDevice>();
-			device.Name = "Front desk";
-			device.MerchantID = Merchant;
-			device.HSN = Hsn;
-			device.Location = location;
-			var invoice = os.CreateObject<CustomerInvoice>();
-			invoice.Customer = os.CreateObject<Customer>();
-			invoice.Customer.FirstName = "Ada";
-			invoice.Customer.LastName = "Lovelace";
-			invoice.Customer.Birthday = new DateTime(1990, 5, 17);
-			foreach(decimal each in new[] { price - 10m, 10m })
-			{
-				var line = os.CreateObject<CustomerInvoiceItem>();
-				invoice.Items.Add(line);
-				line.InventoryItem = ModuleJobTests.SavedItem(os, each);
-				line.Quantity = 1;
-			}
-			os.CommitChanges();
-			return invoice;
-		}
-
 		/// <summary>Runs Take Payment on the invoice's window, paying by the method, until the invoice has a payment or a message shows.</summary>
 		Dialogs Pay(Window window, CustomerInvoice invoice, string method, params (Type, Action<Form>)[] more)
 		{

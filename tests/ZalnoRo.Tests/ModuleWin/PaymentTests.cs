@@ -21,36 +21,11 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class PaymentTests : CardTerminalTests
 	{
-		/// <summary>An invoice for one item, with the studio's terminal set up and tips always asked for.</summary>
-		CustomerInvoice NewInvoice(IObjectSpace os, decimal price)
-		{
-			var location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
-			location.CreditCardTipPromptMode = CreditCardTipPromptMode.Always;
-			location.CreditCardShowTipGuidelines = true;
-			location.CreditCardTipPreset1 = 18m;
-			var device = os.CreateObject<P2PEDevice>();
-			device.Name = "Front desk";
-			device.MerchantID = Merchant;
-			device.HSN = Hsn;
-			device.Location = location;
-			var invoice = os.CreateObject<CustomerInvoice>();
-			invoice.Customer = os.CreateObject<Customer>();
-			invoice.Customer.FirstName = "Ada";
-			invoice.Customer.LastName = "Lovelace";
-			invoice.Customer.Birthday = new DateTime(1990, 5, 17);
-			var line = os.CreateObject<CustomerInvoiceItem>();
-			invoice.Items.Add(line);
-			line.InventoryItem = ModuleJobTests.SavedItem(os, price);
-			line.Quantity = 1;
-			os.CommitChanges();
-			return invoice;
-		}
-
 		[Fact]
 		public void Card_payment_on_the_terminal_pays_the_invoice_with_the_chosen_tip()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
-			CustomerInvoice invoice = NewInvoice(os, 50m);
+			CustomerInvoice invoice = NewInvoice(os, 50m, tip: true);
 			// The action targets the invoice detail view where it is nested (in the dashboard).
 			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 
@@ -85,7 +60,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			try
 			{
 				IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
-				CustomerInvoice invoice = NewInvoice(os, 50m);
+				CustomerInvoice invoice = NewInvoice(os, 50m, tip: true);
 				Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 				using(var dialogs = new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Cash"))))
 				{
