@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
@@ -183,40 +182,23 @@ namespace ZalnoRo.Common.Win.Managers
             if (template == null)
                 return;
 
-            string[] lines;
             using (var generated = MergeTemplate(template, service))
             {
-                lines = generated.Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
-            }
-
-            using (var document = new PrintDocument { DocumentName = template.Name })
-            using (var font = new Font(FontFamily.GenericSansSerif, 10))
-            {
+                var settings = new PrinterSettings();
                 if (!string.IsNullOrEmpty(printerName))
                 {
-                    document.PrinterSettings.PrinterName = printerName;
+                    settings.PrinterName = printerName;
                 }
                 else
                 {
-                    using (var dialog = new PrintDialog { Document = document })
+                    using (var dialog = new PrintDialog { PrinterSettings = settings })
                     {
                         if (dialog.ShowDialog() != DialogResult.OK)
                             return;
                     }
                 }
 
-                int next = 0;
-                document.PrintPage += (s, e) =>
-                {
-                    float y = e.MarginBounds.Top;
-                    while (next < lines.Length && y + font.Height <= e.MarginBounds.Bottom)
-                    {
-                        e.Graphics.DrawString(lines[next++], font, Brushes.Black, e.MarginBounds.Left, y);
-                        y += font.Height;
-                    }
-                    e.HasMorePages = next < lines.Length;
-                };
-                document.Print();
+                generated.Print(settings, template.Name);
             }
         }
     }

@@ -1,7 +1,8 @@
 // Stand-in for DevExpress Snap (not served by any registry): a Snap document is the rich edit
 // stand-in's plain text whose "{ SNTEXT Member.Path }" fields show a member of the current row of
 // the named data sources; mail merge writes the text once per row of the merge data source with
-// the fields replaced. SnxBytes are the document's UTF-8 text; PDF and HTML export write that text.
+// the fields replaced. SnxBytes are the document's UTF-8 text; PDF and HTML export write that text,
+// and printing prints it as plain lines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -151,6 +152,8 @@ namespace DevExpress.Snap
 			target.Text = string.Join(Environment.NewLine, rows.Cast<object>().Select(r => Document.Merge(r)));
 		}
 		public void ExportToPdf(Stream stream) { Document.Save(stream); }
+		/// <summary>Prints the document's text with the printer settings.</summary>
+		public void Print(System.Drawing.Printing.PrinterSettings printerSettings, string printDocumentName) { DevExpress.XtraReports.UI.TextPrinter.Print(Document.Text ?? "", printerSettings, printDocumentName); }
 		public void Dispose() { }
 	}
 }

@@ -58,6 +58,31 @@ namespace DevExpress.XtraReports.UI
         }
     }
 
+    /// <summary>Prints plain text, one line under the other and page by page, on a System.Drawing printer.</summary>
+    internal static class TextPrinter
+    {
+        public static void Print(string text, PrinterSettings settings, string documentName)
+        {
+            var lines = text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+            using (var document = new PrintDocument { PrinterSettings = settings, DocumentName = documentName })
+            using (var font = new Font(FontFamily.GenericMonospace, 9))
+            {
+                int next = 0;
+                document.PrintPage += (s, e) =>
+                {
+                    float y = e.MarginBounds.Top;
+                    while (next < lines.Length && y + font.Height <= e.MarginBounds.Bottom)
+                    {
+                        e.Graphics.DrawString(lines[next++], font, Brushes.Black, e.MarginBounds.Left, y);
+                        y += font.Height;
+                    }
+                    e.HasMorePages = next < lines.Length;
+                };
+                document.Print();
+            }
+        }
+    }
+
     public class ReportPrintTool : IDisposable
     {
         public ReportPrintTool(XtraReport report)
@@ -107,23 +132,7 @@ namespace DevExpress.XtraReports.UI
 
         void PrintOn(PrinterSettings settings)
         {
-            var lines = Report.PrintText().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
-            using (var document = new PrintDocument { PrinterSettings = settings, DocumentName = Report.DisplayName ?? "Report" })
-            using (var font = new Font(FontFamily.GenericMonospace, 9))
-            {
-                int next = 0;
-                document.PrintPage += (s, e) =>
-                {
-                    float y = e.MarginBounds.Top;
-                    while (next < lines.Length && y + font.Height <= e.MarginBounds.Bottom)
-                    {
-                        e.Graphics.DrawString(lines[next++], font, Brushes.Black, e.MarginBounds.Left, y);
-                        y += font.Height;
-                    }
-                    e.HasMorePages = next < lines.Length;
-                };
-                document.Print();
-            }
+            TextPrinter.Print(Report.PrintText(), settings, Report.DisplayName ?? "Report");
         }
 
         public void Dispose() { }
