@@ -149,9 +149,16 @@ namespace DevExpress.ExpressApp
 		{
 			var item = Model?.Items.OfType<IModelMemberViewItem>().FirstOrDefault(i => i.PropertyName == member.Name && i.PropertyEditorType != null);
 			if(item == null) return null;
-			var editor = (PropertyEditor)Activator.CreateInstance(item.PropertyEditorType, ObjectType, item);
-			editor.View = this;
+			PropertyEditor editor = NewEditor(item.PropertyEditorType, item);
 			editor.CreateControl();
+			return editor;
+		}
+		/// <summary>An editor of the type for the model item, in this view, set up with its object space and application.</summary>
+		PropertyEditor NewEditor(Type editorType, IModelMemberViewItem item)
+		{
+			var editor = (PropertyEditor)Activator.CreateInstance(editorType, ObjectType, item);
+			editor.View = this;
+			(editor as IComplexViewItem)?.Setup(ObjectSpace, Application);
 			return editor;
 		}
 		readonly List<PropertyEditor> defaultEditors = new List<PropertyEditor>();
@@ -161,9 +168,7 @@ namespace DevExpress.ExpressApp
 			Type editorType = Application?.EditorDescriptors?.FindDefaultPropertyEditorType(member.MemberType);
 			if(editorType == null || Model?.ModelClass == null) return null;
 			var item = Model.Items[member.Name] as IModelMemberViewItem ?? DevExpress.ExpressApp.Model.Core.ModelDesignedDiffs.AddPropertyEditor(Model, member, member.Name, member.Name);
-			var editor = (PropertyEditor)Activator.CreateInstance(editorType, ObjectType, item);
-			editor.View = this;
-			(editor as IComplexViewItem)?.Setup(ObjectSpace, Application);
+			PropertyEditor editor = NewEditor(editorType, item);
 			defaultEditors.Add(editor);
 			return editor;
 		}
