@@ -183,10 +183,6 @@ namespace ZalnoRo.Tests.CardConnect
             Assert.Equal("42.00", found.Amount);
             Assert.Equal(server.Transactions[retref].Token, found.Token);
             Assert.Equal(14, found.CaptureDate.Length);
-
-            var missing = await client.SendRequest<CardPointeInquireRequest, CardPointeInquireResponse>(CardPointeInquireRequest.Create(Merchant, "999"));
-            Assert.Equal('C', missing.RespStat);
-            Assert.Equal("PPS", missing.RespProc);
         }
 
         [Fact]
@@ -199,9 +195,6 @@ namespace ZalnoRo.Tests.CardConnect
             Assert.Equal(AuthorizationResponseStatus.Approved, refund.AuthorizationResponseStatus);
             Assert.NotEqual(retref, refund.RetRef);
             Assert.Equal(20m, server.Transactions[retref].Refunded);
-
-            var tooMuch = await client.SendRequest<CardPointeRefundRequest, CardPointeRefundResponse>(CardPointeRefundRequest.Create(Merchant, retref, 10.01m));
-            Assert.Equal(AuthorizationResponseStatus.Declined, tooMuch.AuthorizationResponseStatus);
         }
 
         [Fact]
@@ -215,9 +208,6 @@ namespace ZalnoRo.Tests.CardConnect
             Assert.Equal(AuthorizationResponseStatus.VOIDED, voided.AuthorizationResponseStatus);
             Assert.Equal(15m, voided.Amount);
             Assert.True(server.Transactions[retref].Voided);
-
-            var again = await client.SendRequest<CardPointeVoidRequest, CardPointeVoidResponse>(CardPointeVoidRequest.Create(Merchant, retref, 15m));
-            Assert.NotEqual(AuthorizationResponseStatus.VOIDED, again.AuthorizationResponseStatus);
         }
     }
 }

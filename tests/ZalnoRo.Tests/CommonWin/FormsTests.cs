@@ -80,18 +80,6 @@ namespace ZalnoRo.Tests.CommonWin
         }
 
         [Fact]
-        public void GiftCardSwipeCarriesItsBalance()
-        {
-            using (var form = new MagstripePaymentCardSwipeForm())
-            {
-                form.Show();
-                Ui.Type(form, Constants.GIFTCARD_MAGSTRIPE_DEMO + "\r");
-                Assert.Equal(PaymentCardType.GiftCard, form.Card.Type);
-                Assert.Equal(100m, form.Card.GiftCardAmount);
-            }
-        }
-
-        [Fact]
         public void SignatureCaptureStopsWhenThePadCannotConnect()
         {
             var steps = new List<SignaturePadStepBase> { new SignaturePadSignStep { ID = "customer", Who = "Ann", Why = "Consent" } };

@@ -9,26 +9,19 @@ using DevExpress.Persistent.BaseImpl;
 using Xunit;
 using ZalnoRo.Common.Win.Managers;
 using ZalnoRo.ExpressApp.Module.Entities;
-using ZalnoRo.Tests.Module;
-using ZalnoRo.Tests.Xaf;
+using ZalnoRo.Tests.Win;
 
 namespace ZalnoRo.Tests.CommonWin
 {
     [Collection("XafApplication")]
-    public class ManagersTests : IDisposable
+    public class ManagersTests
     {
-        /// <summary>Logs off after each test, so the next one starts with nobody logged on.</summary>
-        public void Dispose()
-        {
-            (SecuritySystem.Instance as SecurityStrategyBase)?.Logoff();
-            SecuritySystem.SetInstance(null);
-        }
-
         [Fact]
         public void ReceiptsWithoutAReceiptPrinterGoThroughThePrintDialog()
         {
-            using (var app = new ModuleTestApplication(false))
+            using (var program = new TheProgram())
             {
+                XafApplication app = program.App;
                 IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
                 var location = os.CreateObject<Location>();
                 location.CustomerInvoiceReceipt = os.CreateObject<ReportData>();
@@ -58,10 +51,9 @@ namespace ZalnoRo.Tests.CommonWin
         public void ConsentFormIsFilledInStoredAndExportedUnderTheCustomersName()
         {
             var exportPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            using (var app = new ModuleTestApplication(true))
+            using (var program = new TheProgram())
             {
-                // A service takes the logged-on studio as its location.
-                ModuleJobTests.LogOn(app);
+                XafApplication app = program.App;
                 IObjectSpace os = app.CreateObjectSpace(typeof(Service));
                 var location = os.CreateObject<Location>();
                 location.EnableConsentFormAutoExport = true;

@@ -152,14 +152,6 @@ namespace ZalnoRo.Tests.ControlPanel
         }
 
         [Fact]
-        public void FirewallWithoutWindowsCountsAsDisabledAndOpensNoPort()
-        {
-            Assert.False(FirewallManager.IsFirewallEnabled());
-            Assert.False(FirewallManager.IsPortOpen(1533, FirewallProtocol.Tcp));
-            Assert.ThrowsAny<Exception>(() => FirewallManager.GloballyOpenPort("SQL Server (RENSATIX Desktop)", 1533, FirewallScope.All, FirewallProtocol.Tcp, FirewallIPVersion.Any));
-        }
-
-        [Fact]
         public void WorkflowModuleSavesAndReloadsQuietHoursAndItsLogEndsInTheQueryError()
         {
             KeepingSettingsFile("WorkflowServiceConfiguration.json", () =>

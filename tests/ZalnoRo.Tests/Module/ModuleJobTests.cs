@@ -7,6 +7,7 @@ using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Xpo;
+using DevExpress.Persistent.Validation;
 using RENSATIX.CardConnect.Activities;
 using Xunit;
 using ZalnoRo.ExpressApp.Module;
@@ -15,56 +16,16 @@ using ZalnoRo.ExpressApp.Module.Helpers;
 using ZalnoRo.ExpressApp.Module.Security;
 using ZalnoRo.ExpressApp.Module.Services;
 using ZalnoRo.ExpressApp.Module.ViewControllers;
-using ZalnoRo.Tests.Xaf;
+using ZalnoRo.ExpressApp.Module.Win.Services;
+using ZalnoRo.Tests.Win;
 
 namespace ZalnoRo.Tests.Module
 {
-	// The jobs of the module over a new in-memory database, through its own updater, logon and
-	// entities. The security system and the current location are process-wide, as in the program.
+	// The jobs of the module in the program (TheProgram), through its updater, logon and entities.
+	// The security system and the current location are process-wide, as in the program.
 	[Collection("XafApplication")]
-	public class ModuleJobTests : IDisposable
+	public class ModuleJobTests
 	{
-		/// <summary>Logs off after each test, so the next one starts with nobody logged on.</summary>
-		public void Dispose()
-		{
-			(SecuritySystem.Instance as SecurityStrategyBase)?.Logoff();
-			SecuritySystem.SetInstance(null);
-		}
-
-		/// <summary>Logs the employee (the built-in Administrator unless named) on at the named studio, with the program's request processors.</summary>
-		internal static void LogOn(XafApplication app, string password = "", string locationName = "My Studio", string userName = "Administrator")
-		{
-			var security = new SecurityStrategyComplex(typeof(Employee), typeof(ZalnoRoRole), new ZalnoRoAuthentication());
-			// As the program does: the role flags give the permissions that the module's processors check.
-			security.CustomizeRequestProcessors += (s, e) =>
-			{
-				var permissions = new List<IOperationPermission>();
-				foreach(ZalnoRoRole role in ((Employee)security.User).Roles)
-				{
-					if(role.CanExport) permissions.Add(new ExportPermission());
-					if(role.CanBackdate) permissions.Add(new BackdatePermission());
-					if(role.CanPrint) permissions.Add(new PrintPermission());
-					if(role.CanSeeAllUserObjects) permissions.Add(new EntityVisibilityPermission());
-					if(role.CanSeeAllUserCalendars) permissions.Add(new SchedulerResourceVisibilityPermission());
-				}
-				var coverage = new PermissionDictionary(permissions);
-				e.Processors.Add(typeof(BackdatePermissionRequest), new BackdatePermissionRequestProcessor(coverage));
-				e.Processors.Add(typeof(ExportPermissionRequest), new ExportPermissionRequestProcessor(coverage));
-				e.Processors.Add(typeof(PrintPermissionRequest), new PrintPermissionRequestProcessor(coverage));
-				e.Processors.Add(typeof(SchedulerResourceVisibilityPermissionRequest), new SchedulerResourceVisibilityPermissionRequestProcessor(coverage));
-				e.Processors.Add(typeof(EntityVisibilityPermissionRequest), new EntityVisibilityPermissionRequestProcessor(coverage));
-				e.Processors.Add(typeof(IsAdministratorPermissionRequest), new IsAdministratorPermissionRequestProcessor(coverage));
-			};
-			app.Security = security;
-			IObjectSpace os = app.CreateObjectSpace(typeof(Location));
-			var parameters = (ZalnoRoLogonParameters)security.Authentication.LogonParameters;
-			parameters.ObjectSpace = os;
-			parameters.Location = os.FindObject<Location>(new BinaryOperator(nameof(Location.Name), locationName));
-			parameters.Employee = os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), userName));
-			parameters.Password = password;
-			app.Logon(parameters);
-		}
-
 		/// <summary>A stocked item on sale at the current studio, saved so that invoice lines find its price.</summary>
 		internal static InventoryItem SavedItem(IObjectSpace os, decimal price, Tax tax = null)
 		{
@@ -79,8 +40,8 @@ namespace ZalnoRo.Tests.Module
 		[Fact]
 		public void Update_of_a_new_database_seeds_the_studio_roles_built_in_users_and_defaults()
 		{
-			using(var app = new ModuleTestApplication(true))
-			using(IObjectSpace os = app.CreateObjectSpace(typeof(Location)))
+			using(var program = new TheProgram())
+			using(IObjectSpace os = program.App.CreateObjectSpace(typeof(Location)))
 			{
 				var studio = os.GetObjects<Location>().Single();
 				Assert.Equal("My Studio", studio.Name);
@@ -107,14 +68,38 @@ namespace ZalnoRo.Tests.Module
 		}
 
 		[Fact]
+		public void Save_rules_from_attributes_and_from_the_database_are_checked()
+		{
+			using(var program = new TheProgram())
+			{
+				XafApplication app = program.App;
+				IObjectSpace os = app.CreateObjectSpace(typeof(Customer));
+				var customer = os.CreateObject<Customer>();
+				customer.FirstName = "Ada";
+				// A root view refreshes the rules stored in the database.
+				app.CreateDetailView(os, customer, true);
+				var error = Assert.Throws<ValidationException>(() => Validator.RuleSet.Validate(os, customer, ContextIdentifier.Save));
+				Assert.Contains(error.Result.Results, r => !r.IsValid && r.Rule.Id == "BuiltIn_Customer.LastName");
+				customer.LastName = "Lovelace";
+				Validator.RuleSet.Validate(os, customer, ContextIdentifier.Save);
+
+				var employee = os.CreateObject<Employee>();
+				employee.UserName = "needle";
+				employee.PasswordExpirationDays = 0;
+				Assert.Throws<ValidationException>(() => Validator.RuleSet.Validate(os, employee, ContextIdentifier.Save));
+			}
+		}
+
+		[Fact]
 		public void Administrator_logs_on_at_the_studio_which_becomes_the_current_location()
 		{
-			using(var app = new ModuleTestApplication(true))
+			using(var program = new TheProgram(false))
 			{
-				Assert.Throws<AuthenticationException>(() => LogOn(app, "wrong"));
+				XafApplication app = program.App;
+				Assert.Throws<AuthenticationException>(() => program.LogOn("wrong"));
 				Assert.False(SecuritySystem.IsAuthenticated);
 
-				LogOn(app);
+				program.LogOn();
 				IObjectSpace os = app.CreateObjectSpace(typeof(Location));
 				var studio = os.FindObject<Location>(new BinaryOperator(nameof(Location.Name), "My Studio"));
 				Assert.Equal("Administrator", SecuritySystem.CurrentUserName);
@@ -131,9 +116,9 @@ namespace ZalnoRo.Tests.Module
 		[Fact]
 		public void Invoice_line_discount_tax_with_its_rounding_mode_and_payments_give_balance_and_status()
 		{
-			using(var app = new ModuleTestApplication(true))
+			using(var program = new TheProgram())
 			{
-				LogOn(app);
+				XafApplication app = program.App;
 				IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
 				var tax = os.CreateObject<Tax>();
 				tax.Name = "Sales";
@@ -199,9 +184,9 @@ namespace ZalnoRo.Tests.Module
 		[Fact]
 		public void Refund_of_an_invoice_line_by_quantity_and_by_amount_takes_its_share_of_discount_and_tax()
 		{
-			using(var app = new ModuleTestApplication(true))
+			using(var program = new TheProgram())
 			{
-				LogOn(app);
+				XafApplication app = program.App;
 				IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
 				var invoice = os.CreateObject<CustomerInvoice>();
 				var line = os.CreateObject<CustomerInvoiceItem>();
@@ -226,20 +211,12 @@ namespace ZalnoRo.Tests.Module
 			}
 		}
 
-		sealed class CreditOnlyPaymentService : PaymentServiceBase
-		{
-			public CreditOnlyPaymentService(XafApplication application, IObjectSpace objectSpace) : base(application, objectSpace) { }
-			public override Task<ProcessPaymentResult> ProcessPayment<T>(ProcessPaymentRequest request) { throw new NotSupportedException(); }
-			public override Task<BoltTerminal> GetBoltTerminal() { throw new NotSupportedException(); }
-			public override Task<RefundPaymentResult> Refund(Payment originalPayment, decimal requestedRefundAmount, Customer customer, bool createRefundDepositCredit) { throw new NotSupportedException(); }
-		}
-
 		[Fact]
 		public void Deposit_credits_are_applied_oldest_first_until_the_invoice_is_paid()
 		{
-			using(var app = new ModuleTestApplication(true))
+			using(var program = new TheProgram())
 			{
-				LogOn(app);
+				XafApplication app = program.App;
 				IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
 				var customer = os.CreateObject<Customer>();
 				customer.FirstName = "Ada";
@@ -258,7 +235,7 @@ namespace ZalnoRo.Tests.Module
 				line.Quantity = 1;
 				os.CommitChanges();
 
-				var result = new CreditOnlyPaymentService(app, os).ApplyDepositCredits(new[] { first, second }, invoice.Balance);
+				var result = new PaymentServiceWin(app, os, null, null).ApplyDepositCredits(new[] { first, second }, invoice.Balance);
 				Assert.Equal(100m, result.Amount);
 				Assert.Equal(new[] { 60m, 40m }, result.SelectedDeposits.Select(d => d.Amount));
 				foreach(var applied in result.SelectedDeposits)
@@ -277,9 +254,9 @@ namespace ZalnoRo.Tests.Module
 		[Fact]
 		public void A_paid_invoice_earns_points_and_whole_rewards_are_redeemed_into_a_credit()
 		{
-			using(var app = new ModuleTestApplication(true))
+			using(var program = new TheProgram())
 			{
-				LogOn(app);
+				XafApplication app = program.App;
 				IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
 				// With points on, the studio's defaults give a point per unit of subtotal and 5% back
 				// in steps of 5.00.
@@ -313,8 +290,8 @@ namespace ZalnoRo.Tests.Module
 		[Fact]
 		public void Studio_hours_that_close_after_midnight_end_on_the_next_day()
 		{
-			using(var app = new ModuleTestApplication(true))
-			using(IObjectSpace os = app.CreateObjectSpace(typeof(Location)))
+			using(var program = new TheProgram())
+			using(IObjectSpace os = program.App.CreateObjectSpace(typeof(Location)))
 			{
 				var studio = os.GetObjects<Location>().Single();
 				var friday = new DateTime(2026, 12, 18, 12, 0, 0);
@@ -334,9 +311,9 @@ namespace ZalnoRo.Tests.Module
 		[Fact]
 		public void Invoice_numbers_count_separately_at_each_studio()
 		{
-			using(var app = new ModuleTestApplication(true))
+			using(var program = new TheProgram())
 			{
-				LogOn(app);
+				XafApplication app = program.App;
 				using(IObjectSpace os = app.CreateObjectSpace(typeof(Location)))
 				{
 					os.CreateObject<Location>().Name = "Second Studio";
@@ -350,7 +327,7 @@ namespace ZalnoRo.Tests.Module
 				Assert.Equal(new[] { "1", "2" }, new[] { NewInvoiceNumber(), NewInvoiceNumber() });
 				app.Logoff();
 
-				LogOn(app, locationName: "Second Studio");
+				program.LogOn(locationName: "Second Studio");
 				Assert.Equal("1", NewInvoiceNumber());
 				using(IObjectSpace os = app.CreateObjectSpace(typeof(Location)))
 				{
@@ -361,28 +338,21 @@ namespace ZalnoRo.Tests.Module
 			}
 		}
 
-		sealed class StudioNewObjectController : MyNewObjectViewController
-		{
-			public override object OnDepositCreditCreating(IObjectSpace objectSpace) { return null; }
-		}
-
 		[Fact]
-		public void Without_a_licence_no_further_studio_can_be_added()
+		public void A_one_studio_licence_allows_no_further_studio()
 		{
-			using(var app = new ModuleTestApplication(true))
+			using(var program = new TheProgram())
 			{
-				LogOn(app);
+				XafApplication app = program.App;
 				IObjectSpace os = app.CreateObjectSpace(typeof(Location));
 				var studio = os.GetObjects<Location>().Single();
-				Assert.Equal(0, REV23LicenseContext.Instance.LocationCount);
 				// The multi-studio fields are hidden by this criteria.
 				Assert.True(os.IsObjectFitForCriteria(studio, CriteriaOperator.Parse("LicensedLocationCount() <= 1")));
 
-				Window window = app.CreateWindow(TemplateContext.View, new Controller[] { new StudioNewObjectController() }, false);
-				window.SetView(app.CreateListView(os, typeof(Location), true));
+				Window window = program.ShowList<Location>(os);
 				var newAction = window.GetController<NewObjectViewController>().NewObjectAction;
 				var error = Assert.Throws<REV23DesktopInvalidOperationException>(() => newAction.DoExecute(newAction.Items.First(i => (Type)i.Data == typeof(Location))));
-				Assert.Contains("0 studio location", error.Message);
+				Assert.Contains("1 studio location", error.Message);
 				Assert.Single(app.CreateObjectSpace(typeof(Location)).GetObjects<Location>());
 			}
 		}

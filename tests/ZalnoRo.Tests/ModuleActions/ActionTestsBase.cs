@@ -5,48 +5,30 @@ using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using Xunit;
 using ZalnoRo.ExpressApp.Module.Entities;
-using ZalnoRo.Tests.Module;
-using ZalnoRo.Tests.Xaf;
+using ZalnoRo.ExpressApp.Win;
+using ZalnoRo.Tests.Win;
 
 namespace ZalnoRo.Tests.ModuleActions
 {
 	/// <summary>
-	/// The module's actions as the program runs them: an application over a new database updated by
-	/// the module, the Administrator logged on at the studio, views shown in windows that hold every
-	/// controller the application found.
+	/// The module's actions as the program runs them: the program's application (TheProgram), the
+	/// Administrator logged on at the studio, views shown in windows that hold every controller.
 	/// </summary>
 	[Collection("XafApplication")]
 	public abstract class ActionTestsBase : IDisposable
 	{
-		private protected readonly ModuleTestApplication App = new ModuleTestApplication(true);
+		private protected readonly TheProgram Program = new TheProgram();
+		private protected ExpressAppWindowsFormsApplication App { get { return Program.App; } }
 
-		protected ActionTestsBase() { ModuleJobTests.LogOn(App); }
+		public void Dispose() { Program.Dispose(); }
 
-		public void Dispose() { App.Dispose(); }
+		protected Window Show(View view) { return Program.Show(view); }
 
-		/// <summary>Shows the view in a window with all the application's controllers.</summary>
-		protected Window Show(View view)
-		{
-			Window window = App.CreateWindow(TemplateContext.View, null, false);
-			window.SetView(view);
-			return window;
-		}
+		protected Window ShowList<T>(IObjectSpace os, params object[] selected) { return Program.ShowList<T>(os, selected); }
 
-		/// <summary>Shows a root list view of T with the given objects selected.</summary>
-		protected Window ShowList<T>(IObjectSpace os, params object[] selected)
-		{
-			ListView view = App.CreateListView(os, typeof(T), true);
-			Window window = Show(view);
-			view.Select(selected);
-			return window;
-		}
+		protected Window ShowDetail(IObjectSpace os, object obj) { return Program.ShowDetail(os, obj); }
 
-		protected Window ShowDetail(IObjectSpace os, object obj) { return Show(App.CreateDetailView(os, obj, true)); }
-
-		protected static T Action<T>(Frame frame, string id) where T : ActionBase
-		{
-			return (T)frame.Controllers.SelectMany(c => c.Actions).Single(a => a.Id == id);
-		}
+		protected static T Action<T>(Frame frame, string id) where T : ActionBase { return TheProgram.Action<T>(frame, id); }
 
 		/// <summary>An adult customer.</summary>
 		protected static Customer NewCustomer(IObjectSpace os, string first, string last)
@@ -89,10 +71,8 @@ namespace ZalnoRo.Tests.ModuleActions
 			return service;
 		}
 
-		/// <summary>The view that the last executed action opened in a new window.</summary>
-		protected View Shown { get { return App.ShowViewStrategy.Windows.Last().View; } }
+		protected View Shown { get { return Program.Shown; } }
 
-		/// <summary>Clicks OK in the dialog that the last executed action opened.</summary>
-		protected void Accept() { Action<SimpleAction>(App.ShowViewStrategy.Windows.Last(), "DialogOK").DoExecute(); }
+		protected void Accept() { Program.Accept(); }
 	}
 }

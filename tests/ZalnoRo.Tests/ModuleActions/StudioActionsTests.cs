@@ -89,7 +89,7 @@ namespace ZalnoRo.Tests.ModuleActions
 			Assert.Equal(3, Listed());
 
 			App.Logoff();
-			ModuleJobTests.LogOn(App, userName: "ink");
+			Program.LogOn(userName: "ink");
 			Assert.Equal(2, Listed());
 			// Lists of other kinds are not filtered.
 			Assert.Single(((ListView)ShowList<Customer>(App.CreateObjectSpace(typeof(Customer))).View).CollectionSource.List);

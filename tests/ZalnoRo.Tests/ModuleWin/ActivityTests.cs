@@ -18,6 +18,8 @@ using DevExpress.XtraReports.UI;
 using Twilio;
 using Twilio.Clients;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Security;
 using ZalnoRo.ExpressApp.Module.Win;
@@ -30,9 +32,10 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class ActivityTests : IDisposable
 	{
-		readonly WinTestApplication app = new WinTestApplication();
+		readonly TheProgram program = new TheProgram();
+		ExpressAppWindowsFormsApplication app { get { return program.App; } }
 
-		public void Dispose() { app.Dispose(); }
+		public void Dispose() { program.Dispose(); }
 
 		[Fact]
 		public void Template_found_by_key_name_is_merged_with_the_customer_and_a_missing_argument_is_refused()
@@ -231,7 +234,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			{
 				Run(new SendSms(), ("Location", location), ("To", "+15005550006"), ("Body", "See you tomorrow at 10"));
 				Run(new SendSms(), ("Location", location), ("To", "+447700900123"), ("Body", "See you on Friday"));
-				Assert.ThrowsAny<Exception>(() => Run(new SendSms(), ("Location", location), ("To", "555-0006"), ("Body", "x")));
+				Assert.Throws<Twilio.Exceptions.ApiException>(() => Run(new SendSms(), ("Location", location), ("To", "555-0006"), ("Body", "x")));
 
 				Assert.Equal(new[] { "+15005550006|+15005550001|See you tomorrow at 10", "+447700900123|+15005550001|See you on Friday" },
 					gateway.Messages.Select(m => m["To"] + "|" + m["From"] + "|" + m["Body"]));
@@ -293,8 +296,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			os.CommitChanges();
 
 			ListView news = app.CreateListView(os, typeof(NewsFeed), true);
-			Window window = app.Show(news);
-			var open = WinTestApplication.Action<SimpleAction>(window, "ListViewShowObject");
+			Window window = program.Show(news);
+			var open = TheProgram.Action<SimpleAction>(window, "ListViewShowObject");
 			// No browser on this machine: the link reaches the shell and goes no further.
 			foreach(NewsFeed item in new[] { winter, old })
 			{
@@ -304,8 +307,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.All(app.CreateObjectSpace(typeof(NewsFeed)).GetObjects<NewsFeed>(), n => Assert.True(n.IsRead));
 
 			ListView tasks = app.CreateListView(os, typeof(ZalnoRoTask), true);
-			window = app.Show(tasks);
-			var help = WinTestApplication.Action<SimpleAction>(window, "TaskHelp");
+			window = program.Show(tasks);
+			var help = TheProgram.Action<SimpleAction>(window, "TaskHelp");
 			tasks.Select(plain);
 			Assert.False(help.Enabled);
 			tasks.Select(linked);

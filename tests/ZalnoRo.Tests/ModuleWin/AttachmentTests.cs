@@ -4,6 +4,8 @@ using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Editors;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.ExpressApp.Module;
 using ZalnoRo.ExpressApp.Module.Entities;
 using Settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings;
@@ -17,9 +19,10 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class AttachmentTests : IDisposable
 	{
-		readonly WinTestApplication app = new WinTestApplication();
+		readonly TheProgram program = new TheProgram();
+		ExpressAppWindowsFormsApplication app { get { return program.App; } }
 
-		public void Dispose() { app.Dispose(); }
+		public void Dispose() { program.Dispose(); }
 
 		[Fact]
 		public void Scanning_an_attachment_stops_at_the_missing_scanner_and_forgets_its_name()
@@ -31,11 +34,11 @@ namespace ZalnoRo.Tests.ModuleWin
 			os.CommitChanges();
 			// The customer's attachments, as listed inside its studio record.
 			DetailView record = app.CreateDetailView(os, customer.LocationContext, true);
-			app.Show(record);
-			NestedFrame attachments = app.ShowNested((ListPropertyEditor)record.FindItem("Attachments"));
+			program.Show(record);
+			NestedFrame attachments = program.ShowNested((ListPropertyEditor)record.FindItem("Attachments"));
 			Settings.Default.DefaultScannerName = "Desk Scanner";
 
-			var refused = Assert.Throws<REV23DesktopException>(() => WinTestApplication.Action<SimpleAction>(attachments, "AddZalnoRoFileAttachment").DoExecute());
+			var refused = Assert.Throws<REV23DesktopException>(() => TheProgram.Action<SimpleAction>(attachments, "AddZalnoRoFileAttachment").DoExecute());
 
 			Assert.Equal("The scanner 'Desk Scanner' was not found.", refused.Message);
 			Assert.True(string.IsNullOrEmpty(Settings.Default.DefaultScannerName));
@@ -52,14 +55,14 @@ namespace ZalnoRo.Tests.ModuleWin
 			employee.LastName = "Artist";
 			employee.UserName = "ink";
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(os, employee, true));
+			Window window = program.Show(app.CreateDetailView(os, employee, true));
 			// The pad stand-in refuses: the capture form's load fails (under Mono that reaches the
 			// thread's exception handler) and the form closes.
 			Exception refusal = null;
 			System.Threading.ThreadExceptionEventHandler handler = (s, e) => refusal = e.Exception;
 			Application.ThreadException += handler;
 			using(new Dialogs())
-				WinTestApplication.Action<SimpleAction>(window, "AddUserSignature").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "AddUserSignature").DoExecute();
 			Application.ThreadException -= handler;
 
 			Assert.IsType<ZalnoRo.Common.Win.Signature.SignaturePadConnectionException>(refusal);

@@ -6,8 +6,10 @@ using RENSATIX.CardConnect;
 using Stubs.CardConnect;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Security;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
 using ZalnoRo.Tests.CommonWin;
 using ZalnoRo.Tests.Module;
+using ZalnoRo.Tests.Win;
 
 namespace ZalnoRo.Tests.ModuleWin
 {
@@ -20,7 +22,8 @@ namespace ZalnoRo.Tests.ModuleWin
 		protected const string Merchant = "800000000001";
 		protected const string Hsn = "17101PP00000001";
 		internal readonly CardConnectServer server = new CardConnectServer(Merchant, Hsn);
-		internal readonly WinTestApplication app = new WinTestApplication();
+		internal readonly TheProgram program = new TheProgram();
+		internal ExpressAppWindowsFormsApplication app { get { return program.App; } }
 
 		protected CardTerminalTests()
 		{
@@ -34,7 +37,7 @@ namespace ZalnoRo.Tests.ModuleWin
 
 		public void Dispose()
 		{
-			app.Dispose();
+			program.Dispose();
 			server.Dispose();
 		}
 

@@ -4,6 +4,8 @@ using System.Linq;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.ExpressApp.Module;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.HelperEntities;
@@ -18,9 +20,10 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class CustomerTests : IDisposable
 	{
-		readonly WinTestApplication app = new WinTestApplication();
+		readonly TheProgram program = new TheProgram();
+		ExpressAppWindowsFormsApplication app { get { return program.App; } }
 
-		public void Dispose() { app.Dispose(); }
+		public void Dispose() { program.Dispose(); }
 
 		static string Letters(string scrambled)
 		{
@@ -33,8 +36,8 @@ namespace ZalnoRo.Tests.ModuleWin
 		public void Swiped_licence_fills_a_new_customer_and_an_unreadable_swipe_creates_none()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Customer));
-			Window window = app.Show(app.CreateListView(os, typeof(Customer), true));
-			var scan = WinTestApplication.Action<SimpleAction>(window, "ScanIdentification");
+			Window window = program.Show(app.CreateListView(os, typeof(Customer), true));
+			var scan = TheProgram.Action<SimpleAction>(window, "ScanIdentification");
 			int views = app.ShowViewStrategy.Windows.Count;
 
 			using(var dialogs = new Dialogs((typeof(DriversLicenseSwipeForm), f => ((DriversLicenseSwipeForm)f).ReadData("%NOT A LICENCE?"))))
@@ -63,9 +66,9 @@ namespace ZalnoRo.Tests.ModuleWin
 			customer.LastName = "Lovelace";
 			os.CommitChanges();
 			ListView list = app.CreateListView(os, typeof(Customer), true);
-			Window window = app.Show(list);
+			Window window = program.Show(list);
 			list.Select(customer);
-			var delete = WinTestApplication.Action<SimpleAction>(window, "Delete");
+			var delete = TheProgram.Action<SimpleAction>(window, "Delete");
 
 			bool okEnabled = true;
 			using(new Dialogs((typeof(DeleteObjectConfirmationForm), f =>
@@ -117,7 +120,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			// An existing customer is also matched from the list on licence number and state, but the
 			// unlicensed decoder scrambles both at random on every read, so that match is never made.
 			var swipe = (typeof(DriversLicenseSwipeForm), (Action<System.Windows.Forms.Form>)(f => ((DriversLicenseSwipeForm)f).ReadData(Constants.IDENTIFICATION_MAGSTRIPE_DEMO)));
-			var scan = WinTestApplication.Action<SimpleAction>(app.Show(app.CreateDetailView(os, customer, true)), "ScanIdentification");
+			var scan = TheProgram.Action<SimpleAction>(program.Show(app.CreateDetailView(os, customer, true)), "ScanIdentification");
 
 			using(new Dialogs(swipe, Answer("No")))
 				scan.DoExecute();
@@ -132,7 +135,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Equal(IdentificationType.DriversLicense, customer.IdentificationType);
 			Assert.True(os.IsModified);
 
-			var overwrite = WinTestApplication.Action<SimpleAction>(app.Show(app.CreateDetailView(os, walkIn, true)), "ScanIdentification");
+			var overwrite = TheProgram.Action<SimpleAction>(program.Show(app.CreateDetailView(os, walkIn, true)), "ScanIdentification");
 			using(new Dialogs(swipe, Answer("Yes")))
 				Assert.Throws<REV23DesktopInvalidOperationException>(() => overwrite.DoExecute());
 			Assert.Equal("Walk", walkIn.FirstName);
@@ -154,11 +157,11 @@ namespace ZalnoRo.Tests.ModuleWin
 			idCopy.LocationCustomer = moved.LocationContext;
 			os.CommitChanges();
 			ListView list = app.CreateListView(os, typeof(Customer), true);
-			Window window = app.Show(list);
+			Window window = program.Show(list);
 			list.Select(newest, oldest, moved);
 
 			using(new Dialogs())
-				WinTestApplication.Action<SimpleAction>(window, "MergeCustomers").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "MergeCustomers").DoExecute();
 
 			var left = app.CreateObjectSpace(typeof(Customer)).GetObjects<Customer>().Single();
 			Assert.Equal(oldest.Oid, left.Oid);
@@ -178,8 +181,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			twin.Birthday = new DateTime(1981, 5, 1);
 			os.CommitChanges();
 			ListView list = app.CreateListView(os, typeof(Customer), true);
-			Window window = app.Show(list);
-			var merge = WinTestApplication.Action<SimpleAction>(window, "MergeCustomers");
+			Window window = program.Show(list);
+			var merge = TheProgram.Action<SimpleAction>(window, "MergeCustomers");
 
 			list.Select(ann, bob);
 			Assert.Contains("last names", Assert.Throws<REV23DesktopInvalidOperationException>(() => merge.DoExecute()).Message);
@@ -195,9 +198,9 @@ namespace ZalnoRo.Tests.ModuleWin
 		string Export(string actionId)
 		{
 			string file = Path.Combine(Path.GetTempPath(), "zalnoro-" + Guid.NewGuid().ToString("N") + ".csv");
-			Window window = app.Show(app.CreateListView(app.CreateObjectSpace(typeof(Customer)), typeof(Customer), true));
+			Window window = program.Show(app.CreateListView(app.CreateObjectSpace(typeof(Customer)), typeof(Customer), true));
 			using(new Dialogs(TemplateTests.PickFiles(file)))
-				WinTestApplication.Action<SimpleAction>(window, actionId).DoExecute();
+				TheProgram.Action<SimpleAction>(window, actionId).DoExecute();
 			string text = File.ReadAllText(file);
 			File.Delete(file);
 			return text;
@@ -250,9 +253,9 @@ namespace ZalnoRo.Tests.ModuleWin
 			report.PredefinedReportType = typeof(MailingLabelReport);
 			os.CommitChanges();
 			ListView list = app.CreateListView(os, typeof(Customer), true);
-			Window window = app.Show(list);
+			Window window = program.Show(list);
 			list.Select(ann, bob);
-			var print = WinTestApplication.Action<PopupWindowShowAction>(window, "PrintCustomerLabels");
+			var print = TheProgram.Action<PopupWindowShowAction>(window, "PrintCustomerLabels");
 
 			Window popup = print.ShowPopupWindow();
 			var printer = (CustomerLabelPrinter)popup.View.CurrentObject;
@@ -268,10 +271,10 @@ namespace ZalnoRo.Tests.ModuleWin
 		[Fact]
 		public void A_clerk_without_print_export_or_edit_rights_is_offered_no_labels_mailing_list_merge_or_ID_scan()
 		{
-			RibbonTests.LogOnClerk(app);
+			RibbonTests.LogOnClerk(program);
 
-			Window window = app.Show(app.CreateListView(app.CreateObjectSpace(typeof(Customer)), typeof(Customer), true));
-			string Refused(string id) { var active = WinTestApplication.Action<ActionBase>(window, id).Active; return string.Join(",", active.GetKeys().Where(k => !active[k])); }
+			Window window = program.Show(app.CreateListView(app.CreateObjectSpace(typeof(Customer)), typeof(Customer), true));
+			string Refused(string id) { var active = TheProgram.Action<ActionBase>(window, id).Active; return string.Join(",", active.GetKeys().Where(k => !active[k])); }
 			Assert.Equal(("Print", "Export", "Security", "Security"),
 				(Refused("PrintCustomerLabels"), Refused("ExportMailingListToCSV"), Refused("MergeCustomers"), Refused("ScanIdentification")));
 		}

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using RENSATIX.CardConnect;
 using Stubs.CardConnect;
 using ZalnoRo.Common.Win.Forms;
@@ -26,12 +28,12 @@ namespace ZalnoRo.Tests.ModuleWin
 		/// <summary>Runs Take Deposit on the appointment, paying by the method; the deposit made.</summary>
 		DepositCredit TakeDeposit(IObjectSpace os, Appointment appointment, string method)
 		{
-			Window window = app.Show(app.CreateDetailView(os, appointment, true));
+			Window window = program.Show(app.CreateDetailView(os, appointment, true));
 			using(var dialogs = new Dialogs(
 				(typeof(NewPaymentForm), f => Choose(f, method)),
 				(typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe"))))
 			{
-				WinTestApplication.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
 				Assert.True(dialogs.WaitFor(() => appointment.DepositsCredits.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 			}
 			return appointment.DepositsCredits.Single();
@@ -88,7 +90,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			appointment.EndOn = appointment.StartOn.AddHours(1);
 			foreach(Employee employee in appointment.Employees.ToList()) appointment.Employees.Remove(employee);
 			appointment.Employees.Add(os.GetObject(first.Employees.Single()));
-			app.Show(app.CreateDetailView(os, appointment, true));
+			program.Show(app.CreateDetailView(os, appointment, true));
 			return (os, appointment);
 		}
 
@@ -155,7 +157,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
 			IObjectSpace space = app.CreateObjectSpace(typeof(Appointment));
 			Appointment appointment = space.GetObject(deposit.Appointment);
-			app.Show(app.CreateDetailView(space, appointment, true));
+			program.Show(app.CreateDetailView(space, appointment, true));
 
 			// A no-show that forfeits nothing: the offer is declined.
 			using(var dialogs = new Dialogs((typeof(Form), f => Ui.Click(f, "No"))))
@@ -206,8 +208,8 @@ namespace ZalnoRo.Tests.ModuleWin
 
 			IObjectSpace depositSpace = app.CreateObjectSpace(typeof(DepositCredit));
 			deposit = depositSpace.GetObject(deposit);
-			Window window = app.Show(app.CreateDetailView(depositSpace, deposit, true));
-			var refund = WinTestApplication.Action<PopupWindowShowAction>(window, "RefundDeposit");
+			Window window = program.Show(app.CreateDetailView(depositSpace, deposit, true));
+			var refund = TheProgram.Action<PopupWindowShowAction>(window, "RefundDeposit");
 			Window popup = refund.ShowPopupWindow();
 			var item = (DepositCreditReturnRefundHistoryItem)popup.View.CurrentObject;
 			Assert.Equal(100m, item.RefundSubtotal);
@@ -241,10 +243,10 @@ namespace ZalnoRo.Tests.ModuleWin
 			Appointment appointment = NewAppointment(os);
 			os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId).RequireDepositCustomerSignature = true;
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(os, appointment, true));
+			Window window = program.Show(app.CreateDetailView(os, appointment, true));
 			using(var dialogs = new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Cash"))))
 			{
-				WinTestApplication.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
 				Assert.True(dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Count > 0), string.Join("; ", dialogs.Texts));
 				AfterPadRefusal();
 			}
@@ -258,8 +260,8 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
 			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
-			Window window = app.Show(app.CreateDetailView(os, deposit, true));
-			var print = WinTestApplication.Action<SimpleAction>(window, "PrintDepositCredit");
+			Window window = program.Show(app.CreateDetailView(os, deposit, true));
+			var print = TheProgram.Action<SimpleAction>(window, "PrintDepositCredit");
 			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
 			string printer = settings.DefaultDepositCreditPrinterName;
 			settings.DefaultDepositCreditPrinterName = "Receipt";
@@ -295,9 +297,9 @@ namespace ZalnoRo.Tests.ModuleWin
 			PaymentType cash = deposit.Payment.PaymentType;
 			cash.PaymentTypeRefundType = PaymentTypeRefundType.Credit;
 			depositSpace.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(depositSpace, deposit, true));
-			var refund = WinTestApplication.Action<PopupWindowShowAction>(window, "RefundDeposit");
-			var refused = Assert.ThrowsAny<Exception>(() => refund.ShowPopupWindow());
+			Window window = program.Show(app.CreateDetailView(depositSpace, deposit, true));
+			var refund = TheProgram.Action<PopupWindowShowAction>(window, "RefundDeposit");
+			var refused = Assert.Throws<REV23DesktopInvalidOperationException>(() => refund.ShowPopupWindow());
 			Assert.StartsWith("This deposit cannot be refunded because the refund would result in an in-store credit.", refused.Message);
 
 			cash.PaymentTypeRefundType = PaymentTypeRefundType.Default;
@@ -339,10 +341,10 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
 			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
-			Window window = app.Show(app.CreateDetailView(os, "DepositCredit_DetailView_NewDeposit", true, deposit));
+			Window window = program.Show(app.CreateDetailView(os, "DepositCredit_DetailView_NewDeposit", true, deposit));
 			using(var dialogs = new Dialogs())
 			{
-				WinTestApplication.Action<SimpleAction>(window, "SignatureCaptureDeposit").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "SignatureCaptureDeposit").DoExecute();
 				AfterPadRefusal();
 				Assert.Empty(dialogs.Texts);
 			}

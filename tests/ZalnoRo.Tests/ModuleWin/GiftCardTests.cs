@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.Common.Win;
 using ZalnoRo.Common.Win.Forms.Invoices;
 using ZalnoRo.ExpressApp.Module.Entities;
@@ -24,9 +26,10 @@ namespace ZalnoRo.Tests.ModuleWin
 		const string DemoNumber = "6023456789012345";
 		// A gift card track whose number is on no card.
 		const string Unknown = "%B6099999999999999^DEVELOPMENT/RENSATIX^9912023$100$?;6099999999999999=9912023100?";
-		readonly WinTestApplication app = new WinTestApplication();
+		readonly TheProgram program = new TheProgram();
+		ExpressAppWindowsFormsApplication app { get { return program.App; } }
 
-		public void Dispose() { app.Dispose(); }
+		public void Dispose() { program.Dispose(); }
 
 		static (Type, Action<Form>) Swipe(string track) =>
 			(typeof(MagstripePaymentCardSwipeForm), f => Ui.Type(f, track + "\r"));
@@ -48,8 +51,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			IObjectSpace os = app.CreateObjectSpace(typeof(GiftCard));
 			NewCard(os, DemoNumber, 75m);
 			NewCard(os, "6000000000000001", 20m);
-			Window window = app.Show(app.CreateListView(os, typeof(GiftCard), true));
-			var check = WinTestApplication.Action<SimpleAction>(window, "GiftCardBalanceCheck");
+			Window window = program.Show(app.CreateListView(os, typeof(GiftCard), true));
+			var check = TheProgram.Action<SimpleAction>(window, "GiftCardBalanceCheck");
 
 			using(new Dialogs(Swipe(Constants.GIFTCARD_MAGSTRIPE_DEMO)))
 				check.DoExecute();
@@ -68,8 +71,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			NewCard(os, DemoNumber, 30m).EraseGiftCard();
 			os.CommitChanges();
 			GiftCard live = NewCard(os, DemoNumber, 40m);
-			Window window = app.Show(app.CreateListView(os, typeof(GiftCard), true));
-			var find = WinTestApplication.Action<SimpleAction>(window, "FindGiftCard");
+			Window window = program.Show(app.CreateListView(os, typeof(GiftCard), true));
+			var find = TheProgram.Action<SimpleAction>(window, "FindGiftCard");
 
 			// The reader is closed without a swipe.
 			using(new Dialogs())
@@ -92,8 +95,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			var refused = Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => Order(DemoNumber));
 			Assert.Contains("The gift card number must be unique", refused.Message);
 
-			Window window = app.Show(app.CreateDetailView(os, card, true));
-			WinTestApplication.Action<SimpleAction>(window, "EraseGiftCard").DoExecute();
+			Window window = program.Show(app.CreateDetailView(os, card, true));
+			TheProgram.Action<SimpleAction>(window, "EraseGiftCard").DoExecute();
 			Assert.True(window.View == null || window.View.IsDisposed);
 			var erased = app.CreateObjectSpace(typeof(GiftCard)).GetObject(card);
 			Assert.True(erased.IsErased);
@@ -112,15 +115,15 @@ namespace ZalnoRo.Tests.ModuleWin
 			invoice.Customer.LastName = "Lovelace";
 			invoice.Customer.Birthday = new DateTime(1990, 5, 17);
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
-			var add = WinTestApplication.Action<PopupWindowShowAction>(window, "AddGiftCard");
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			var add = TheProgram.Action<PopupWindowShowAction>(window, "AddGiftCard");
 			Window Read(string track)
 			{
 				using(new Dialogs((typeof(ZalnoRo.Common.Win.Forms.GiftCardReadCardMethodForm), f => Ui.Click(f, "Swipe")), Swipe(track)))
 					return add.ShowPopupWindow();
 			}
 
-			var refused = Assert.ThrowsAny<Exception>(() => Read(Constants.CREDITCARD_MAGSTRIPE_DEMO));
+			var refused = Assert.Throws<REV23DesktopException>(() => Read(Constants.CREDITCARD_MAGSTRIPE_DEMO));
 			Assert.Equal("The swiped card is not a valid RENSATIX Desktop Gift Card.", refused.Message);
 
 			Window sale = Read(Constants.GIFTCARD_MAGSTRIPE_DEMO);
@@ -149,14 +152,14 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(GiftCard));
 			var card = os.CreateObject<GiftCard>();
-			Window window = app.Show(app.CreateDetailView(os, card, true));
+			Window window = program.Show(app.CreateDetailView(os, card, true));
 			var number = ((DetailView)window.View).GetItems<ButtonPropertyEditor>().Single(e => e.Id == "GiftCardNumber");
 			var edit = (DevExpress.XtraEditors.ButtonEdit)number.Control;
 			var swipe = edit.Properties.Buttons[0];
 			Assert.Equal("Swipe Card", swipe.ToolTip);
 
 			using(new Dialogs(Swipe(Constants.CREDITCARD_MAGSTRIPE_DEMO)))
-				Assert.Equal("The swiped card is not a valid RENSATIX Desktop Gift Card.", Assert.ThrowsAny<Exception>(() => edit.PerformClick(swipe)).Message);
+				Assert.Equal("The swiped card is not a valid RENSATIX Desktop Gift Card.", Assert.Throws<REV23DesktopException>(() => edit.PerformClick(swipe)).Message);
 			Assert.Null(card.GiftCardNumber);
 
 			using(new Dialogs(Swipe(Constants.GIFTCARD_MAGSTRIPE_DEMO)))
@@ -171,7 +174,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			var card = os.CreateObject<GiftCard>();
 			card.GiftCardNumber = number;
 			card.StartingBalance = 25m;
-			app.Show(app.CreateDetailView(os, card, true));
+			program.Show(app.CreateDetailView(os, card, true));
 			os.CommitChanges();
 			return card;
 		}

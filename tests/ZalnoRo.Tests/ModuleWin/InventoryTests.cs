@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.ExpressApp.Module;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.HelperEntities;
@@ -16,9 +18,10 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class InventoryTests : IDisposable
 	{
-		readonly WinTestApplication app = new WinTestApplication();
+		readonly TheProgram program = new TheProgram();
+		ExpressAppWindowsFormsApplication app { get { return program.App; } }
 
-		public void Dispose() { app.Dispose(); }
+		public void Dispose() { program.Dispose(); }
 
 		[Fact]
 		public void Received_items_are_counted_by_scan_into_stock()
@@ -27,7 +30,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			InventoryItem ring = ModuleJobTests.SavedItem(os, 25m);
 			ring.LocationContext.Barcode = "RING-25";
 			os.CommitChanges();
-			Window window = app.Show(app.CreateListView(os, typeof(InventoryItem), true));
+			Window window = program.Show(app.CreateListView(os, typeof(InventoryItem), true));
 
 			using(new Dialogs((typeof(ReceiveOrderItemsForm), f =>
 			{
@@ -36,7 +39,7 @@ namespace ZalnoRo.Tests.ModuleWin
 				form.Receive(ring.Name);
 				Ui.Click(form, "OK");
 			})))
-				WinTestApplication.Action<SimpleAction>(window, "ReceiveOrderItems").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "ReceiveOrderItems").DoExecute();
 
 			Assert.Equal(2d, app.CreateObjectSpace(typeof(InventoryItem)).GetObject(ring).LocationContext.OnHand);
 		}
@@ -49,11 +52,11 @@ namespace ZalnoRo.Tests.ModuleWin
 			ring.LocationContext.OnHand = 3;
 			os.CommitChanges();
 			// The global price check sits on the invoice list where it is nested (in the dashboard).
-			Window window = app.Show(app.CreateListView("CustomerInvoice_ListView", new CollectionSource(os, typeof(CustomerInvoice)), false));
+			Window window = program.Show(app.CreateListView("CustomerInvoice_ListView", new CollectionSource(os, typeof(CustomerInvoice)), false));
 
 			string shown = null;
 			using(new Dialogs((typeof(PriceCheckForm), f => shown = ((PriceCheckForm)f).CheckPrice(ring.Name))))
-				WinTestApplication.Action<SimpleAction>(window, "PriceCheckGlobal").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "PriceCheckGlobal").DoExecute();
 
 			Assert.Contains("25.00", shown);
 			Assert.Contains("On hand: 3", shown);
@@ -91,7 +94,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			report.DataType = typeof(LocationInventoryItem);
 			report.PredefinedReportType = typeof(BarcodeLabelReport);
 			os.CommitChanges();
-			var print = WinTestApplication.Action<PopupWindowShowAction>(app.Show(app.CreateListView(os, typeof(InventoryItem), true)), "PrintBarcodes");
+			var print = TheProgram.Action<PopupWindowShowAction>(program.Show(app.CreateListView(os, typeof(InventoryItem), true)), "PrintBarcodes");
 
 			Window popup = print.ShowPopupWindow();
 			var printer = (BarcodePrinter)popup.View.CurrentObject;
@@ -121,7 +124,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			var invoice = os.CreateObject<CustomerInvoice>();
 			os.CommitChanges();
 			// The action sits on the invoice's detail view where it is nested (in the dashboard).
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 
 			string notFound = null;
 			using(new Dialogs((typeof(CustomerInvoiceScanBarcodeForm), f =>
@@ -135,7 +138,7 @@ namespace ZalnoRo.Tests.ModuleWin
 				}
 				Ui.Click(f, "OK");
 			})))
-				WinTestApplication.Action<SimpleAction>(window, "ScanItems").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "ScanItems").DoExecute();
 
 			Assert.Contains("Could not find item with UPC or Barcode of NO-SUCH-CODE", notFound);
 			Assert.Equal(new[] { (ring.Name, 2d), (stud.Name, 1d) }, invoice.Items.Cast<CustomerInvoiceItem>().Select(i => (i.InventoryItem.Name, (double)i.Quantity)).OrderByDescending(i => i.Item2));

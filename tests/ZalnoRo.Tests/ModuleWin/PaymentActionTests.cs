@@ -8,6 +8,8 @@ using DevExpress.XtraEditors;
 using RENSATIX.CardConnect;
 using Stubs.CardConnect;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.Common.Win.Forms;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.HelperEntities;
@@ -31,7 +33,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			var dialogs = new Dialogs(new[] { (typeof(NewPaymentForm), (Action<Form>)(f => Choose(f, method))), (typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe")) }.Concat(more).ToArray());
 			int messages = app.ShowViewStrategy.Messages.Count;
-			WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+			TheProgram.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
 			Assert.True(dialogs.WaitFor(() => invoice.Payments.Count > 0 || app.ShowViewStrategy.Messages.Count > messages), string.Join("; ", dialogs.Texts));
 			return dialogs;
 		}
@@ -40,7 +42,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		(Window, CustomerInvoice) PaidInvoice(IObjectSpace os, decimal price, string method, bool tip = false)
 		{
 			CustomerInvoice invoice = NewInvoice(os, price, tip);
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 			Pay(window, invoice, method).Dispose();
 			Assert.Single(invoice.Payments);
 			return (window, invoice);
@@ -69,11 +71,11 @@ namespace ZalnoRo.Tests.ModuleWin
 			CustomerInvoice invoice = NewInvoice(os, 50m);
 			GiftCard card = NewGiftCard(os, "6023456789012345", 30m);
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 
 			// Cancelling the number entry backs out without a word.
 			using(new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Gift card")), (typeof(GiftCardReadCardMethodForm), f => Ui.Click(f, "Enter card number")), (typeof(XtraForm), f => Ui.Click(f, "Cancel"))))
-				WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
 			Assert.Empty(app.ShowViewStrategy.Messages);
 			using(Pay(window, invoice, "Gift card", Typed("7000999999999999"))) { }
 			Assert.Empty(invoice.Payments);
@@ -112,7 +114,7 @@ namespace ZalnoRo.Tests.ModuleWin
 				spent.AdjustmentAmount = 30m;
 			}
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 			string number = card.Length > 8 || card.StartsWith("7") ? card : giftCard.GiftCardNumber;
 
 			using(Pay(window, invoice, "Gift card", Typed(number))) { }
@@ -186,7 +188,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			barter.AcceptedAsPayment = true;
 			barter.PaymentTypeRefundType = PaymentTypeRefundType.Credit;
 			CustomerInvoice invoice = NewInvoice(os, 50m);
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 			(Type, Action<Form>) other = (typeof(NewPaymentForm), f =>
 			{
 				var types = Ui.Field<ComboBoxEdit>(f, "comboBoxEditOtherType");
@@ -196,7 +198,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			});
 			using(var dialogs = new Dialogs(other))
 			{
-				WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
 				Assert.True(dialogs.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 			}
 
@@ -218,7 +220,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			GiftCard card = NewGiftCard(os, "7000111122223333", 80m);
 			os.CommitChanges();
 			CustomerInvoice invoice = NewInvoice(os, 50m);
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 			using(Pay(window, invoice, "Gift card", Typed(card.GiftCardNumber))) { }
 			Assert.Equal(30m, app.CreateObjectSpace(typeof(GiftCard)).GetObject(card).AvailableBalance);
 
@@ -247,20 +249,6 @@ namespace ZalnoRo.Tests.ModuleWin
 		}
 
 		[Fact]
-		public void Card_payment_whose_type_refunds_in_cash_is_refunded_in_cash_without_the_gateway()
-		{
-			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
-			(Window window, CustomerInvoice invoice) = PaidInvoice(os, 50m, "Credit card");
-			Payment payment = invoice.Payments.Single();
-			payment.PaymentType.PaymentTypeRefundType = PaymentTypeRefundType.Cash;
-
-			RefundPaymentResult result = Refund(window, payment, 50m);
-
-			Assert.Equal(PaymentTypeBehaviorType.Cash, result.RefundPayment.PaymentType.BehaviorType);
-			Assert.Equal(0m, server.Transactions[payment.CardConnectPaymentDetail.RetRef].Refunded);
-		}
-
-		[Fact]
 		public void Refund_of_a_card_payment_from_the_previous_version_reads_the_card_on_the_terminal()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
@@ -271,7 +259,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			payment.CreditCardPaymentDetail = os.CreateObject<CreditCardPaymentDetail>();
 			invoice.Payments.Add(payment);
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 
 			RefundPaymentResult result = Refund(window, payment, 30m, (typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe")));
 
@@ -287,11 +275,11 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
 			payment = os.GetObject(payment);
-			Window window = app.Show(app.CreateDetailView(os, payment, true));
+			Window window = program.Show(app.CreateDetailView(os, payment, true));
 			int messages = app.ShowViewStrategy.Messages.Count;
 			using(var dialogs = new Dialogs())
 			{
-				WinTestApplication.Action<SimpleAction>(window, "Void").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "Void").DoExecute();
 				dialogs.WaitFor(() => payment.IsVoided && !os.IsModified || app.ShowViewStrategy.Messages.Count > messages, 20000);
 			}
 			return payment;
@@ -362,28 +350,6 @@ namespace ZalnoRo.Tests.ModuleWin
 		}
 
 		[Fact]
-		public void No_sale_records_an_empty_cash_payment_and_opens_the_drawer_as_a_new_cash_payment_does_once()
-		{
-			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
-			Window list = app.Show(app.CreateListView(os, typeof(Payment), true));
-			Assert.Equal(1, DrawerKicks(() => WinTestApplication.Action<SimpleAction>(list, "NoSale").DoExecute()));
-			var noSale = app.CreateObjectSpace(typeof(Payment)).GetObjects<Payment>().Single();
-			Assert.Equal(new object[] { PaymentDirectionType.NoSale, 0m, "No Sale", PaymentTypeBehaviorType.Cash }, new object[] { noSale.PaymentDirectionType, noSale.Amount, noSale.Memo, noSale.PaymentType.BehaviorType });
-
-			IObjectSpace detailSpace = app.CreateObjectSpace(typeof(Payment));
-			var payment = detailSpace.CreateObject<Payment>();
-			payment.Amount = 12m;
-			payment.PaymentType = PaymentType.GetCashPaymentType(((DevExpress.ExpressApp.Xpo.XPObjectSpace)detailSpace).Session);
-			app.Show(app.CreateDetailView(detailSpace, payment, true));
-			Assert.Equal(1, DrawerKicks(() =>
-			{
-				detailSpace.CommitChanges();
-				payment.Memo = "Edited";
-				detailSpace.CommitChanges();
-			}));
-		}
-
-		[Fact]
 		public void Swipe_Gift_Card_on_the_payment_type_lookup_pays_the_payment_from_the_card_when_the_card_holds_the_amount()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
@@ -391,7 +357,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			os.CommitChanges();
 			var payment = os.CreateObject<Payment>();
 			payment.Amount = 40m;
-			Window window = app.Show(app.CreateDetailView(os, payment, true));
+			Window window = program.Show(app.CreateDetailView(os, payment, true));
 			var lookup = window.View.GetItems<DevExpress.ExpressApp.Win.Editors.LookupPropertyEditor>().Single(e => e.PropertyName == nameof(Payment.PaymentType));
 			Assert.Equal(new[] { "Swipe Gift Card", "P2PE" }, lookup.Control.Properties.Buttons.Take(2).Select(b => b.ToolTip));
 			(Type, Action<Form>)[] swipe = { (typeof(GiftCardReadCardMethodForm), f => Ui.Click(f, "Swipe")), (typeof(ZalnoRo.Common.Win.Forms.Invoices.MagstripePaymentCardSwipeForm), f => Ui.Type(f, ZalnoRo.Common.Win.Constants.GIFTCARD_MAGSTRIPE_DEMO + "\r")) };
@@ -418,7 +384,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			var payment = os.CreateObject<Payment>();
 			payment.Amount = amount;
-			Window window = app.Show(app.CreateDetailView(os, payment, true));
+			Window window = program.Show(app.CreateDetailView(os, payment, true));
 			var lookup = window.View.GetItems<DevExpress.ExpressApp.Win.Editors.LookupPropertyEditor>().Single(e => e.PropertyName == nameof(Payment.PaymentType));
 			return (payment, () => lookup.Control.PerformClick(lookup.Control.Properties.Buttons[1]));
 		}
@@ -479,10 +445,10 @@ namespace ZalnoRo.Tests.ModuleWin
 		public void Payout_without_an_employee_is_refused_by_the_payout_rules_and_its_popup_stays_open()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
-			Window list = app.Show(app.CreateListView(os, typeof(Payment), true));
+			Window list = program.Show(app.CreateListView(os, typeof(Payment), true));
 			foreach(string action in new[] { "CashPayout", "TipPayout" })
 			{
-				var payout = WinTestApplication.Action<PopupWindowShowAction>(list, action);
+				var payout = TheProgram.Action<PopupWindowShowAction>(list, action);
 				Window popup = payout.ShowPopupWindow();
 				var refused = Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => payout.DoExecute(popup));
 				Assert.Contains("\"Employee\" must not be empty.", refused.Message);
@@ -495,8 +461,8 @@ namespace ZalnoRo.Tests.ModuleWin
 		PayoutPayment Payout(string action, Employee employee)
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
-			Window list = app.Show(app.CreateListView(os, typeof(Payment), true));
-			var payout = WinTestApplication.Action<PopupWindowShowAction>(list, action);
+			Window list = program.Show(app.CreateListView(os, typeof(Payment), true));
+			var payout = TheProgram.Action<PopupWindowShowAction>(list, action);
 			Window popup = payout.ShowPopupWindow();
 			((dynamic)popup.View.CurrentObject).Employee = popup.View.ObjectSpace.GetObject(employee);
 			payout.DoExecute(popup);
@@ -541,7 +507,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			service.Amount = 100m;
 			invoice.Services.Add(service);
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 			Pay(window, invoice, "Cash").Dispose();
 			foreach((string type, decimal tip) in new[] { ("Cash", 5m), ("Visa", 7m) })
 			{

@@ -6,6 +6,8 @@ using DevExpress.ExpressApp.Actions;
 using RENSATIX.CardConnect;
 using Stubs.CardConnect;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.Common.Win.Forms;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Security;
@@ -27,13 +29,13 @@ namespace ZalnoRo.Tests.ModuleWin
 			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
 			CustomerInvoice invoice = NewInvoice(os, 50m, tip: true);
 			// The action targets the invoice detail view where it is nested (in the dashboard).
-			Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 
 			using(var dialogs = new Dialogs(
 				(typeof(NewPaymentForm), f => Choose(f, "Credit card")),
 				(typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe"))))
 			{
-				WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
 				Assert.True(dialogs.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 			}
 
@@ -61,10 +63,10 @@ namespace ZalnoRo.Tests.ModuleWin
 			{
 				IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
 				CustomerInvoice invoice = NewInvoice(os, 50m, tip: true);
-				Window window = app.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+				Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 				using(var dialogs = new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Cash"))))
 				{
-					WinTestApplication.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+					TheProgram.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
 					Assert.True(dialogs.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 				}
 				var saved = app.CreateObjectSpace(typeof(CustomerInvoice)).GetObject(invoice);
@@ -89,7 +91,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		string[] Configure(string merchant, string displayText = null)
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(P2PEDevice));
-			Window list = app.Show(app.CreateListView(os, typeof(P2PEDevice), true));
+			Window list = program.Show(app.CreateListView(os, typeof(P2PEDevice), true));
 			int messages = app.ShowViewStrategy.Messages.Count;
 			Func<string> saved = () => string.Join(";", app.CreateObjectSpace(typeof(P2PEDevice)).GetObjects<P2PEDevice>().Select(d => d.HSN + d.DisplayText));
 			string before = saved();
@@ -102,7 +104,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			});
 			using(var dialogs = new Dialogs(answer))
 			{
-				WinTestApplication.Action<SimpleAction>(list, "ConfigureCloverConnect").DoExecute();
+				TheProgram.Action<SimpleAction>(list, "ConfigureCloverConnect").DoExecute();
 				dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Count > messages || saved() != before, 5000);
 			}
 			return app.ShowViewStrategy.Messages.Skip(messages).Select(m => m.Win.Caption + ": " + m.Message).ToArray();
@@ -153,7 +155,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			device.HSN = Hsn;
 			device.DisplayText = "Hello from the studio";
 			device.Location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
-			app.Show(app.CreateDetailView(os, device, true));
+			program.Show(app.CreateDetailView(os, device, true));
 			using(var dialogs = new Dialogs())
 			{
 				os.CommitChanges();

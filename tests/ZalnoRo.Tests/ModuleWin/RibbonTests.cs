@@ -12,6 +12,8 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraNavBar;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.HelperEntities;
 using ZalnoRo.ExpressApp.Module.Security;
@@ -29,13 +31,15 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class RibbonTests : IDisposable
 	{
-		readonly WinTestApplication app = new WinTestApplication();
+		readonly TheProgram program = new TheProgram();
+		ExpressAppWindowsFormsApplication app { get { return program.App; } }
 
-		public void Dispose() { app.Dispose(); }
+		public void Dispose() { program.Dispose(); }
 
 		/// <summary>Logs on, in place of the Administrator, a new employee who has only the studio's Default role.</summary>
-		internal static void LogOnClerk(XafApplication app)
+		internal static void LogOnClerk(TheProgram program)
 		{
+			XafApplication app = program.App;
 			IObjectSpace os = app.CreateObjectSpace(typeof(Employee));
 			var clerk = os.CreateObject<Employee>();
 			clerk.UserName = "clerk";
@@ -47,7 +51,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			link.Roles.Add(os.FindObject<ZalnoRoRole>(new BinaryOperator(nameof(ZalnoRoRole.Name), "Default")));
 			os.CommitChanges();
 			app.Logoff();
-			ModuleJobTests.LogOn(app, "", "My Studio", "clerk");
+			program.LogOn("", "My Studio", "clerk");
 		}
 
 		[Fact]
@@ -64,7 +68,7 @@ namespace ZalnoRo.Tests.ModuleWin
 						((Settings)Ui.Field<PropertyGrid>(f, "propertyGridSettings").SelectedObject).DefaultInvoicePrinterName = printer;
 						Ui.Click(f, button);
 					})))
-						WinTestApplication.Action<SimpleAction>(main, "GlobalOptions").DoExecute();
+						TheProgram.Action<SimpleAction>(main, "GlobalOptions").DoExecute();
 
 				Assert.Equal("Front Desk Printer", settings.DefaultInvoicePrinterName);
 				settings.Reload();
@@ -81,7 +85,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		public void Erasing_the_change_history_needs_SQL_Server_and_is_offered_to_administrators_only()
 		{
 			Window main = app.ShowMainWindow();
-			var erase = WinTestApplication.Action<PopupWindowShowAction>(main, "EraseAuditTrail");
+			var erase = TheProgram.Action<PopupWindowShowAction>(main, "EraseAuditTrail");
 			Window popup = erase.ShowPopupWindow();
 			var eraser = (AuditTrailEraser)popup.View.CurrentObject;
 			Assert.Equal(DateTime.Today.AddYears(-1), eraser.DateTime);
@@ -90,8 +94,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			var refused = Assert.Throws<NotSupportedException>(() => erase.DoExecute(popup));
 			Assert.Contains("needs Microsoft SQL Server: update [AuditDataItemPersistent] set GCRecord = 1 where ModifiedOn < '2020-03-10'", refused.Message);
 
-			LogOnClerk(app);
-			Assert.False(WinTestApplication.Action<PopupWindowShowAction>(app.ShowMainWindow(), "EraseAuditTrail").Active);
+			LogOnClerk(program);
+			Assert.False(TheProgram.Action<PopupWindowShowAction>(app.ShowMainWindow(), "EraseAuditTrail").Active);
 		}
 
 		[Fact]
@@ -140,7 +144,7 @@ namespace ZalnoRo.Tests.ModuleWin
 				IObjectSpace os = app.CreateObjectSpace(typeof(Location));
 				var studio = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
 				studio.UseDepositSuggestions = true;
-				Window window = app.Show(app.CreateDetailView(os, studio, true));
+				Window window = program.Show(app.CreateDetailView(os, studio, true));
 				var editor = window.View.GetItems<ZalnoRo.ExpressApp.Module.Win.Editors.ZalnoRoBooleanPropertyEditor>().Single(e => e.PropertyName == nameof(Location.UseDepositSuggestions));
 				Assert.Equal(touch, editor.IsCaptionVisible);
 				if(touch)

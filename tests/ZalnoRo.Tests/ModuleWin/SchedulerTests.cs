@@ -8,6 +8,8 @@ using DevExpress.ExpressApp.Scheduler.Win;
 using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.Win;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.Common.Win.Forms;
 using ZalnoRo.Common.Win.Forms.Appointments;
 using ZalnoRo.ExpressApp.Module.Entities;
@@ -25,13 +27,14 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class SchedulerTests : IDisposable
 	{
-		readonly WinTestApplication app = new WinTestApplication();
+		readonly TheProgram program = new TheProgram();
+		ExpressAppWindowsFormsApplication app { get { return program.App; } }
 		readonly Form form = new Form();
 		readonly string holidays = Path.Combine(Path.GetTempPath(), "holidays-" + Guid.NewGuid().ToString("N") + ".hol");
 
 		public void Dispose()
 		{
-			app.Dispose();
+			program.Dispose();
 			form.Dispose();
 			File.Delete(holidays);
 		}
@@ -73,8 +76,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			Customer parent = ServiceTests.NewCustomer(os, "Pat", "Young", 45);
 			Appointment appointment = NewAppointment(os, teen, artist, DateTime.Today.AddHours(14), 120);
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(os, appointment, true));
-			var start = WinTestApplication.Action<PopupWindowShowAction>(window, "AppointmentServiceGroup");
+			Window window = program.Show(app.CreateDetailView(os, appointment, true));
+			var start = TheProgram.Action<PopupWindowShowAction>(window, "AppointmentServiceGroup");
 			Window popup = start.ShowPopupWindow();
 			var group = (ServiceGroup)popup.View.CurrentObject;
 			Assert.Equal("Tim", group.Customer.FirstName);
@@ -159,7 +162,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Equal(AppointmentServiceStatus.Rescheduled, saved.GetObject(grace).AppointmentServiceStatus);
 			Assert.Equal("Hopper", saved.GetObjects<RescheduledAppointment>().Single().Appointment.Customer.LastName);
 			// Queued once only.
-			var again = Assert.ThrowsAny<Exception>(() => Item(AppointmentMenu(window, grace), "Reschedule").PerformClick());
+			var again = Assert.Throws<REV23DesktopInvalidOperationException>(() => Item(AppointmentMenu(window, grace), "Reschedule").PerformClick());
 			Assert.Equal("This appointment is already queued for reschedule.", again.Message);
 			Assert.Single(app.CreateObjectSpace(typeof(Appointment)).GetObjects<RescheduledAppointment>());
 		}
@@ -182,7 +185,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			group.SignConsentForms = false;
 			group.AddToInvoice = false;
 			group.Services.Single().Quantity = 2;
-			WinTestApplication.Action<PopupWindowShowAction>(window, "AppointmentServiceGroup").DoExecute(popup);
+			TheProgram.Action<PopupWindowShowAction>(window, "AppointmentServiceGroup").DoExecute(popup);
 			Assert.Empty(app.ShowViewStrategy.Windows);
 			Appointment started = app.CreateObjectSpace(typeof(Appointment)).GetObject(appointment);
 			Assert.Equal(AppointmentServiceStatus.Started, started.AppointmentServiceStatus);
@@ -258,7 +261,7 @@ namespace ZalnoRo.Tests.ModuleWin
 				(typeof(RescheduleAppointmentForm), f => Ui.Click(f, "Reschedule")),
 				(typeof(Form), f => Ui.Click(f, confirm))))
 			{
-				WinTestApplication.Action<SimpleAction>(window, "FreeTimeCalculator").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "FreeTimeCalculator").DoExecute();
 				Assert.True(found != null, Messages(dialogs));
 			}
 			return found;
@@ -331,16 +334,16 @@ namespace ZalnoRo.Tests.ModuleWin
 			var role = roles.FindObject<ZalnoRoRole>(new DevExpress.Data.Filtering.BinaryOperator(nameof(ZalnoRoRole.Name), "Default"));
 			role.CanSeeAllUserCalendars = true;
 			roles.CommitChanges();
-			RibbonTests.LogOnClerk(app);
-			var addHolidays = WinTestApplication.Action<SimpleAction>(ShowScheduler(app.CreateObjectSpace(typeof(Appointment))), "AddHolidaysToCalendar");
+			RibbonTests.LogOnClerk(program);
+			var addHolidays = TheProgram.Action<SimpleAction>(ShowScheduler(app.CreateObjectSpace(typeof(Appointment))), "AddHolidaysToCalendar");
 			Assert.False(addHolidays.Active);
 
 			app.Logoff();
 			roles = app.CreateObjectSpace(typeof(ZalnoRoRole));
 			roles.GetObject(role).AddTypePermission<Appointment>(DevExpress.ExpressApp.Security.SecurityOperations.Create, DevExpress.ExpressApp.Security.SecurityPermissionState.Allow);
 			roles.CommitChanges();
-			ZalnoRo.Tests.Module.ModuleJobTests.LogOn(app, "", "My Studio", "clerk");
-			addHolidays = WinTestApplication.Action<SimpleAction>(ShowScheduler(app.CreateObjectSpace(typeof(Appointment))), "AddHolidaysToCalendar");
+			program.LogOn("", "My Studio", "clerk");
+			addHolidays = TheProgram.Action<SimpleAction>(ShowScheduler(app.CreateObjectSpace(typeof(Appointment))), "AddHolidaysToCalendar");
 			Assert.True(addHolidays.Active, string.Join(",", addHolidays.Active.GetKeys().Where(k => !addHolidays.Active[k])));
 		}
 
@@ -372,7 +375,7 @@ namespace ZalnoRo.Tests.ModuleWin
 					Ui.Click(f, "Open");
 				})))
 			{
-				WinTestApplication.Action<SimpleAction>(window, "AddHolidaysToCalendar").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "AddHolidaysToCalendar").DoExecute();
 				Assert.True(dialogs.Texts.Any(t => t.StartsWith("Add Holidays")), Messages(dialogs));
 			}
 			var added = app.CreateObjectSpace(typeof(Appointment)).GetObjects<Appointment>().OrderBy(a => a.StartOn).ToList();

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ListView = DevExpress.ExpressApp.ListView;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.HelperEntities;
@@ -24,12 +26,13 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class ServiceTests : IDisposable
 	{
-		readonly WinTestApplication app = new WinTestApplication();
+		readonly TheProgram program = new TheProgram();
+		ExpressAppWindowsFormsApplication app { get { return program.App; } }
 		readonly string exportPath = Path.Combine(Path.GetTempPath(), "consent-" + Guid.NewGuid().ToString("N"));
 
 		public void Dispose()
 		{
-			app.Dispose();
+			program.Dispose();
 			if(Directory.Exists(exportPath)) Directory.Delete(exportPath, true);
 		}
 
@@ -105,7 +108,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			service.Location.SynchronizeServiceStartOnWithSignatureCaptureDateTime = true;
 			os.CommitChanges();
 			DateTime signedAfter = DateTime.Now.AddSeconds(-1);
-			Window window = app.Show(app.CreateDetailView(os, service, true));
+			Window window = program.Show(app.CreateDetailView(os, service, true));
 			// The pad stand-in refuses: the capture form's load fails (under Mono that reaches the
 			// thread's exception handler and the form is closed by the user); the unsigned form is
 			// still made, then printed.
@@ -114,7 +117,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			Application.ThreadException += handler;
 			using(var dialogs = new Dialogs())
 			{
-				WinTestApplication.Action<SimpleAction>(window, "SignatureCaptureConsentForm").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "SignatureCaptureConsentForm").DoExecute();
 				Assert.True(dialogs.Texts.Any(t => t.StartsWith("Print")), Messages(dialogs));
 			}
 			Application.ThreadException -= handler;
@@ -137,16 +140,16 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Service));
 			Service service = NewService(os);
-			Window window = app.Show(app.CreateDetailView(os, service, true));
+			Window window = program.Show(app.CreateDetailView(os, service, true));
 			using(var dialogs = new Dialogs())
 			{
 				// No printer is set in the options: each form goes to the print dialog (closed here).
-				WinTestApplication.Action<SimpleAction>(window, "PrintConsentForm").DoExecute();
-				WinTestApplication.Action<SimpleAction>(window, "PrintAftercareForm").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "PrintConsentForm").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "PrintAftercareForm").DoExecute();
 				Assert.Equal(2, dialogs.Texts.Count(t => t.StartsWith("Print")));
 				// A service that fails its save rules is not printed.
 				service.Amount = -1m;
-				Assert.ThrowsAny<DevExpress.Persistent.Validation.ValidationException>(() => WinTestApplication.Action<SimpleAction>(window, "PrintConsentForm").DoExecute());
+				Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => TheProgram.Action<SimpleAction>(window, "PrintConsentForm").DoExecute());
 				Assert.Equal(2, dialogs.Texts.Count(t => t.StartsWith("Print")));
 			}
 		}
@@ -162,7 +165,7 @@ namespace ZalnoRo.Tests.ModuleWin
 
 			IObjectSpace listSpace = app.CreateObjectSpace(typeof(ServiceFileAttachment));
 			ListView list = app.CreateListView("ServiceFileAttachment_ListView_ConsentForms", new CollectionSource(listSpace, typeof(ServiceFileAttachment)), true);
-			Window window = app.Show(list);
+			Window window = program.Show(list);
 			var forms = listSpace.GetObjects<ServiceFileAttachment>().OrderBy(f => f.Service.Customer.LastName).ToList();
 			list.Select(forms[0], forms[1]);
 			Export(window, "SaveSelectedConsentForms", ConsentFormFileNameGenerationMode.LastNameFirstServiceType, 2);
@@ -192,7 +195,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			gloves.OnHand = 100;
 			os.CommitChanges();
 			DateTime endOn = DateTime.Now;
-			Window window = app.Show(app.CreateDetailView(os, service, true));
+			Window window = program.Show(app.CreateDetailView(os, service, true));
 
 			service.Location.DisplayWarningWhenCompletingUnpaidService = true;
 			string answer = "No";
@@ -241,7 +244,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			service.Invoice.Customer = service.Customer;
 			service.Status = ServiceStatus.WaitingForPayment;
 			os.CommitChanges();
-			app.Show(app.CreateDetailView(os, service, true));
+			program.Show(app.CreateDetailView(os, service, true));
 			using(var dialogs = new Dialogs())
 			{
 				service.Status = ServiceStatus.Completed;
@@ -264,8 +267,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			item.Employee = artist;
 			item.ServiceTypes.Add(touchUp);
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDetailView(os, item, true));
-			var start = WinTestApplication.Action<PopupWindowShowAction>(window, "ServiceQueueStartServices");
+			Window window = program.Show(app.CreateDetailView(os, item, true));
+			var start = TheProgram.Action<PopupWindowShowAction>(window, "ServiceQueueStartServices");
 
 			// With consent forms to sign and no pad, nothing is started and the popup stays open.
 			Window popup = start.ShowPopupWindow();
@@ -303,8 +306,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			NewServiceType(os, "Touch-up", artist, 50m);
 			Customer customer = NewCustomer(os, "Ada", "Lovelace", 30);
 			os.CommitChanges();
-			Window window = app.Show(app.CreateDashboardView(app.CreateObjectSpace(), "Today_DashboardView", true));
-			var group = WinTestApplication.Action<PopupWindowShowAction>(window, "TodayServiceGroup");
+			Window window = program.Show(app.CreateDashboardView(app.CreateObjectSpace(), "Today_DashboardView", true));
+			var group = TheProgram.Action<PopupWindowShowAction>(window, "TodayServiceGroup");
 			Window popup = group.ShowPopupWindow();
 			var serviceGroup = (ServiceGroup)popup.View.CurrentObject;
 			IObjectSpace popupSpace = popup.View.ObjectSpace;
@@ -339,7 +342,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			var service = os.CreateObject<Service>();
 			service.Customer = NewCustomer(os, "Ada", "Lovelace", 30);
 			service.ServiceType = sleeve;
-			Window window = app.Show(app.CreateDetailView(os, service, true));
+			Window window = program.Show(app.CreateDetailView(os, service, true));
 
 			string Warning() { var m = app.ShowViewStrategy.Messages.LastOrDefault(); return m == null ? null : m.Win.Caption + ": " + m.Message; }
 			service.Employee = artist;
@@ -372,7 +375,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			}
 			os.CommitChanges();
 
-			app.Show(app.CreateDetailView(os, service, true));
+			program.Show(app.CreateDetailView(os, service, true));
 			var warning = app.ShowViewStrategy.Messages.Single();
 			Assert.Equal("Medical Conditions Present", warning.Win.Caption);
 			Assert.Equal("WARNING: Ada Lovelace has the following medical conditions:\r\n\r\nAllergy: Iodine\r\nAllergy: Latex\r\nDisease: Hepatitis\r\n", warning.Message);
@@ -385,7 +388,7 @@ namespace ZalnoRo.Tests.ModuleWin
 
 		void Export(Window window, string actionId, ConsentFormFileNameGenerationMode mode, int count)
 		{
-			var save = WinTestApplication.Action<PopupWindowShowAction>(window, actionId);
+			var save = TheProgram.Action<PopupWindowShowAction>(window, actionId);
 			Window popup = save.ShowPopupWindow();
 			var exporter = (ConsentFormExporter)popup.View.CurrentObject;
 			exporter.ExportPath = exportPath;

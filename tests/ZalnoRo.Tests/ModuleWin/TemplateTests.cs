@@ -9,6 +9,8 @@ using DevExpress.ExpressApp.Actions;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.XtraRichEdit.Commands;
 using Xunit;
+using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
+using ZalnoRo.Tests.Win;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Win.Forms;
 using ZalnoRo.Tests.CommonWin;
@@ -22,14 +24,15 @@ namespace ZalnoRo.Tests.ModuleWin
 	[Collection("XafApplication")]
 	public class TemplateTests : IDisposable
 	{
-		readonly WinTestApplication app = new WinTestApplication();
+		readonly TheProgram program = new TheProgram();
+		ExpressAppWindowsFormsApplication app { get { return program.App; } }
 		readonly string folder = Path.Combine(Path.GetTempPath(), "zalnoro-templates-" + Guid.NewGuid().ToString("N"));
 
 		public TemplateTests() { Directory.CreateDirectory(folder); }
 
 		public void Dispose()
 		{
-			app.Dispose();
+			program.Dispose();
 			Directory.Delete(folder, true);
 		}
 
@@ -82,7 +85,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			os.CommitChanges();
 
 			// The designer opens on the template's layout; its Save command hands the layout back.
-			Window window = app.Show(app.CreateDetailView(os, card, true));
+			Window window = program.Show(app.CreateDetailView(os, card, true));
 			string opened = null;
 			using(var dialogs = new Dialogs((typeof(TemplateDesignerForm), f =>
 			{
@@ -91,16 +94,16 @@ namespace ZalnoRo.Tests.ModuleWin
 				snap.Text += " welcome to the studio.";
 				snap.ExecuteCommand(RichEditCommandId.FileSave);
 			})))
-				WinTestApplication.Action<SimpleAction>(window, "EditTemplate").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "EditTemplate").DoExecute();
 			Assert.Equal("Template Designer - Welcome card: Dear { SNTEXT FirstName },", opened);
 			Assert.Equal("Dear { SNTEXT FirstName }, welcome to the studio.", Text(app.CreateObjectSpace(typeof(Template)).GetObject(card).SnxBytes));
 
 			// A built-in template warns first; answered No, the designer does not open.
 			IObjectSpace builtInSpace = app.CreateObjectSpace(typeof(Template));
-			window = app.Show(app.CreateDetailView(builtInSpace, builtInSpace.GetObject(builtIn), true));
+			window = program.Show(app.CreateDetailView(builtInSpace, builtInSpace.GetObject(builtIn), true));
 			var messages = new System.Collections.Generic.List<string>();
 			using(var dialogs = new Dialogs((typeof(TemplateDesignerForm), f => messages.Add(f.Text)), (typeof(Form), f => { PickFiles(messages).Item2(f); Ui.Click(f, "No"); })))
-				WinTestApplication.Action<SimpleAction>(window, "EditTemplate").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "EditTemplate").DoExecute();
 			Assert.Equal("Warning: Built-in templates are overwritten", messages.Single().Substring(0, 43));
 			Assert.Equal("Hello { SNTEXT LastName }", Text(app.CreateObjectSpace(typeof(Template)).GetObject(builtIn).SnxBytes));
 		}
@@ -122,17 +125,17 @@ namespace ZalnoRo.Tests.ModuleWin
 			string[] files = { Path.Combine(folder, "card.xml"), Path.Combine(folder, "receipt.xml") };
 			foreach(var (template, file) in new[] { (card, files[0]), (receipt, files[1]) })
 			{
-				Window window = app.Show(app.CreateDetailView(os, template, true));
+				Window window = program.Show(app.CreateDetailView(os, template, true));
 				using(new Dialogs(PickFiles(file)))
-					WinTestApplication.Action<SimpleAction>(window, "ExportTemplateToXml").DoExecute();
+					TheProgram.Action<SimpleAction>(window, "ExportTemplateToXml").DoExecute();
 			}
 			os.Delete(card);
 			os.Delete(receipt);
 			os.CommitChanges();
 
-			Window list = app.Show(app.CreateListView(os, typeof(Template), true));
+			Window list = program.Show(app.CreateListView(os, typeof(Template), true));
 			using(new Dialogs(PickFiles(files)))
-				WinTestApplication.Action<SimpleAction>(list, "ImportXmlTemplates").DoExecute();
+				TheProgram.Action<SimpleAction>(list, "ImportXmlTemplates").DoExecute();
 
 			IObjectSpace saved = app.CreateObjectSpace(typeof(Template));
 			Template imported = saved.FindObject<Template>(new BinaryOperator(nameof(Template.Name), "Welcome card"));
@@ -153,14 +156,14 @@ namespace ZalnoRo.Tests.ModuleWin
 			Template card = NewTemplate(os, "Welcome card", "Dear { SNTEXT FirstName },");
 			os.CommitChanges();
 			using(new Dialogs(PickFiles(good)))
-				WinTestApplication.Action<SimpleAction>(app.Show(app.CreateDetailView(os, card, true)), "ExportTemplateToXml").DoExecute();
+				TheProgram.Action<SimpleAction>(program.Show(app.CreateDetailView(os, card, true)), "ExportTemplateToXml").DoExecute();
 			os.Delete(card);
 			os.CommitChanges();
 			string broken = File("broken.xml", "<XmlTemplate><Name>Broken");
 
 			var messages = new System.Collections.Generic.List<string>();
 			using(new Dialogs(PickFiles(messages, good, broken)))
-				WinTestApplication.Action<SimpleAction>(app.Show(app.CreateListView(os, typeof(Template), true)), "ImportXmlTemplates").DoExecute();
+				TheProgram.Action<SimpleAction>(program.Show(app.CreateListView(os, typeof(Template), true)), "ImportXmlTemplates").DoExecute();
 			Assert.StartsWith("ZalnoRo.Tests: There is an error in XML document", messages.Single());
 			Assert.Null(app.CreateObjectSpace(typeof(Template)).FindObject<Template>(new BinaryOperator(nameof(Template.Name), "Welcome card")));
 
@@ -168,7 +171,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			string brokenReport = File("broken.repx", "<XtraReportsLayoutSerializer DisplayName=");
 			IObjectSpace reports = app.CreateObjectSpace(typeof(ReportDataV2));
 			using(new Dialogs(PickFiles(report, brokenReport)))
-				WinTestApplication.Action<SimpleAction>(app.Show(app.CreateListView(reports, typeof(ReportDataV2), true)), "ImportReports").DoExecute();
+				TheProgram.Action<SimpleAction>(program.Show(app.CreateListView(reports, typeof(ReportDataV2), true)), "ImportReports").DoExecute();
 			Assert.Contains(app.ShowViewStrategy.Messages, m => m.Win.Caption == "Importing Report(s) Failed");
 			Assert.Empty(app.CreateObjectSpace(typeof(ReportDataV2)).GetObjects<ReportDataV2>().Where(r => r.DisplayName == "Sales"));
 		}
@@ -183,7 +186,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			};
 			IObjectSpace os = app.CreateObjectSpace(typeof(ReportDataV2));
 			using(new Dialogs(PickFiles(files)))
-				WinTestApplication.Action<SimpleAction>(app.Show(app.CreateListView(os, typeof(ReportDataV2), true)), "ImportReports").DoExecute();
+				TheProgram.Action<SimpleAction>(program.Show(app.CreateListView(os, typeof(ReportDataV2), true)), "ImportReports").DoExecute();
 
 			var saved = app.CreateObjectSpace(typeof(ReportDataV2)).GetObjects<ReportDataV2>();
 			Assert.Equal(System.IO.File.ReadAllText(files[0]), Text(saved.Single(r => r.DisplayName == "Monthly Sales").Content));
@@ -196,12 +199,12 @@ namespace ZalnoRo.Tests.ModuleWin
 			string sales = File("Sales.xml", "<Dashboard><Title Text=\"Sales\" /></Dashboard>");
 			string staff = File("Staff.xml", "<Dashboard><Title Text=\"Staff\" /></Dashboard>");
 			IObjectSpace os = app.CreateObjectSpace(typeof(DashboardData));
-			Window list = app.Show(app.CreateListView(os, typeof(DashboardData), true));
+			Window list = program.Show(app.CreateListView(os, typeof(DashboardData), true));
 			using(new Dialogs(PickFiles(sales, staff)))
-				WinTestApplication.Action<SimpleAction>(list, "ImportDashboard").DoExecute();
+				TheProgram.Action<SimpleAction>(list, "ImportDashboard").DoExecute();
 			System.IO.File.WriteAllText(sales, "<Dashboard><Title Text=\"Sales by artist\" /></Dashboard>");
 			using(new Dialogs(PickFiles(sales)))
-				WinTestApplication.Action<SimpleAction>(list, "ImportDashboard").DoExecute();
+				TheProgram.Action<SimpleAction>(list, "ImportDashboard").DoExecute();
 
 			var saved = app.CreateObjectSpace(typeof(DashboardData)).GetObjects<DashboardData>().Where(d => d.Title == "Sales" || d.Title == "Staff").OrderBy(d => d.Title).ToList();
 			Assert.Equal(new[] { "Sales", "Staff" }, saved.Select(d => d.Title));

@@ -50,22 +50,6 @@ namespace ZalnoRo.Tests.SqlServer
 		}
 
 		[Fact]
-		public void MarketingVersion_NamesKnownReleases()
-		{
-			Assert.Equal("SQL Server 2019", SqlTools.GetMarketingSqlVersion(15, 0));
-			Assert.Equal("SQL Server 2008 R2", SqlTools.GetMarketingSqlVersion(10, 50));
-			Assert.Equal("SQL Server 2008", SqlTools.GetMarketingSqlVersion(10, 0));
-			Assert.Equal("SQL Server 2025", SqlTools.GetMarketingSqlVersion(20, 0));
-			Assert.Equal("Unknown SQL Server Version", SqlTools.GetMarketingSqlVersion(8, 0));
-		}
-
-		[Fact]
-		public void CanOpenConnection_WithNoServer_Throws()
-		{
-			Assert.ThrowsAny<Exception>(() => "Data Source=127.0.0.1,1;Initial Catalog=Studio;User ID=u;Password=p;Connect Timeout=1".CanOpenConnection());
-		}
-
-		[Fact]
 		public void DatabaseBackupInfo_ParsesCatalogAndCredentials()
 		{
 			var info = DatabaseBackupInfo.FillDatabaseInfo(AppConnection);

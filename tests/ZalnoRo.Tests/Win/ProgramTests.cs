@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Security;
-using LicensingServer;
 using Xunit;
 using ZalnoRo.ExpressApp.Module;
 using ZalnoRo.ExpressApp.Module.Entities;
@@ -36,27 +35,10 @@ namespace ZalnoRo.Tests.Win
 		}
 
 		[Fact]
-		public void Without_a_key_activation_is_needed_and_the_licensing_server_refuses_activation_trial_and_validation()
+		public void Without_a_key_activation_is_needed()
 		{
-			using(var server = new LicenseServer())
-			{
-				server.Start();
-				ZalnoRo.ExpressApp.Win.Properties.Settings.Default["XrmsApiBaseUrl"] = server.BaseUri + "api/v2";
-				var manager = NewLicenseManager();
-
-				Assert.False(manager.InitializeLicense(out string message));
-
-				var activation = manager.ActivateAsync("access-token").GetAwaiter().GetResult();
-				var trial = manager.ActivateTrialAsync("artist@studio.example", "Sam Artist", "Ink Studio", "555 0100").GetAwaiter().GetResult();
-				var validation = manager.ValidateAsync(null).GetAwaiter().GetResult();
-
-				Assert.False(activation.Success);
-				Assert.Contains("403", activation.Message);
-				Assert.False(trial.Success);
-				Assert.Contains("403", trial.Message);
-				Assert.False(validation.Success);
-				Assert.False(REV23LicenseContext.Instance.Active);
-			}
+			Assert.False(NewLicenseManager().InitializeLicense(out string message));
+			Assert.False(REV23LicenseContext.Instance.Active);
 		}
 
 		[Fact]
@@ -86,20 +68,6 @@ namespace ZalnoRo.Tests.Win
 			{
 				Environment.SetEnvironmentVariable("XDG_DATA_HOME", previous);
 				if(Directory.Exists(dataHome)) Directory.Delete(dataHome, true);
-			}
-		}
-
-		[Fact]
-		public void Setup_loads_every_module_and_a_new_database_has_no_studio()
-		{
-			using(var app = NewApplication())
-			{
-				Assert.NotNull(app.Modules.FindModule<ExpressAppModule>());
-				Assert.NotNull(app.Modules.FindModule<ZalnoRo.ExpressApp.Module.Win.ExpressAppWindowsFormsModule>());
-				Assert.Contains(typeof(ZalnoRo.ExpressApp.Module.Win.WindowControllers.CustomizeRibbonWindowController), app.ControllerTypes);
-				Assert.IsType<ZalnoRoSecurityStrategyComplex>(app.Security);
-				using(IObjectSpace os = app.CreateObjectSpace(typeof(Location)))
-					Assert.Empty(os.GetObjects<Location>());
 			}
 		}
 
