@@ -51,8 +51,10 @@ namespace DevExpress.ExpressApp
 		}
 		protected virtual void OnFrameAssigned() { FrameAssigned?.Invoke(this, EventArgs.Empty); }
 
+		/// <summary>Mirrors Active into the actions (an inactive controller's actions are inactive), then activates or deactivates the controller.</summary>
 		internal void UpdateActivation()
 		{
+			foreach(ActionBase a in Actions) a.Active.SetItemValue("Controller active", Active.ResultValue);
 			bool shouldBe = Frame != null && Active.ResultValue;
 			if(shouldBe == activated) return;
 			activated = shouldBe;
@@ -136,17 +138,23 @@ namespace DevExpress.ExpressApp
 		{
 			return targetObjectType == null || (view is ObjectView ov && ov.ObjectTypeInfo != null && targetObjectType.IsAssignableFrom(ov.ObjectTypeInfo.Type));
 		}
+		/// <summary>The actions are enabled anew when the view's selection or current object changes, and when its object space reports a changed object or a commit.</summary>
 		protected override void OnActivated()
 		{
 			base.OnActivated();
-			if(view != null) { view.SelectionChanged += View_SelectionChanged; view.CurrentObjectChanged += View_SelectionChanged; }
+			if(view != null) { view.SelectionChanged += UpdateActions; view.CurrentObjectChanged += UpdateActions; }
+			objectSpace = view?.ObjectSpace;
+			if(objectSpace != null) { objectSpace.ObjectChanged += UpdateActions; objectSpace.Committed += UpdateActions; }
 		}
 		protected override void OnDeactivated()
 		{
-			if(view != null) { view.SelectionChanged -= View_SelectionChanged; view.CurrentObjectChanged -= View_SelectionChanged; }
+			if(view != null) { view.SelectionChanged -= UpdateActions; view.CurrentObjectChanged -= UpdateActions; }
+			if(objectSpace != null) { objectSpace.ObjectChanged -= UpdateActions; objectSpace.Committed -= UpdateActions; }
+			objectSpace = null;
 			base.OnDeactivated();
 		}
-		void View_SelectionChanged(object sender, EventArgs e) { foreach(ActionBase a in Actions) a.UpdateEnabled(view); }
+		IObjectSpace objectSpace;
+		void UpdateActions(object sender, EventArgs e) { foreach(ActionBase a in Actions) a.UpdateEnabled(view); }
 	}
 
 	public class ViewController<ViewType> : ViewController where ViewType : View
