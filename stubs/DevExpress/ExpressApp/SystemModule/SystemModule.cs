@@ -81,9 +81,12 @@ namespace DevExpress.ExpressApp.SystemModule
 		public event EventHandler<ObjectCreatingEventArgs> ObjectCreating;
 		public event EventHandler<ObjectCreatedEventArgs> ObjectCreated;
 		public event EventHandler<CollectTypesEventArgs> CollectDescendantTypes;
+		/// <summary>The New action shows only where the security grants creating objects of the view's type.</summary>
 		protected override void OnActivated()
 		{
 			base.OnActivated();
+			Type type = View.ObjectTypeInfo?.Type;
+			NewObjectAction.Active.SetItemValue("SecurityAllowNewByPermissions", type == null || SecuritySystem.IsGranted(new Security.PermissionRequest(ObjectSpace, type, SecurityOperations.Create)));
 			UpdateItems();
 		}
 		public void UpdateItems()

@@ -102,6 +102,13 @@ namespace DevExpress.ExpressApp.SystemModule
 			DeleteAction.Execute += (s, e) => Delete(e);
 		}
 		public SimpleAction DeleteAction { get; }
+		/// <summary>The Delete action shows only where the security grants deleting objects of the view's type.</summary>
+		protected override void OnActivated()
+		{
+			base.OnActivated();
+			Type type = View.ObjectTypeInfo?.Type;
+			DeleteAction.Active.SetItemValue("Security", type == null || SecuritySystem.IsGranted(new PermissionRequest(ObjectSpace, type, DevExpress.Persistent.Base.SecurityOperations.Delete)));
+		}
 		protected virtual void Delete(SimpleActionExecuteEventArgs args)
 		{
 			var objects = args.SelectedObjects.Cast<object>().ToList();
