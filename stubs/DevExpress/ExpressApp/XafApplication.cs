@@ -1,8 +1,9 @@
 // Stand-in for DevExpress XAF (DevExpress.ExpressApp), not served by any registry: the
 // application. Setup loads the modules with the ones they require, collects the exported types,
 // builds the application model (with the modules' extenders and logics), makes the object space
-// providers and finds the controllers by reflection; CheckCompatibility runs the database
-// updaters; Logon goes through the security strategy. No windows are drawn here.
+// providers and finds the controllers by reflection; CheckCompatibility (run when the first object
+// space is created) runs the database updaters; Logon goes through the security strategy. No
+// windows are drawn here.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -219,6 +220,7 @@ namespace DevExpress.ExpressApp
 		public IObjectSpace CreateObjectSpace<T>() { return CreateObjectSpace(typeof(T)); }
 		public IObjectSpace CreateObjectSpace(Type objectType)
 		{
+			CheckCompatibilityOnce();
 			IObjectSpace os = CreateObjectSpaceCore(objectType);
 			OnObjectSpaceCreated(os);
 			return os;
@@ -370,9 +372,25 @@ namespace DevExpress.ExpressApp
 		{
 			return new DatabaseUpdater(ObjectSpaceProvider, Modules, ApplicationName);
 		}
+		bool compatibilityChecked;
+		/// <summary>
+		/// The database is checked once, when the first object space is created (see CheckCompatibility).
+		/// A new store, in which no module has a version yet, is not checked: it is created on first
+		/// access, as XPO does, and the application's own setup fills it.
+		/// </summary>
+		void CheckCompatibilityOnce()
+		{
+			if(compatibilityChecked || ObjectSpaceProvider == null) return;
+			compatibilityChecked = true;
+			DatabaseUpdater updater = CreateDatabaseUpdater();
+			using(IObjectSpace os = ObjectSpaceProvider.CreateUpdatingObjectSpace(false))
+				if(updater.GetStoredVersions(os).Count == 0) return;
+			CheckCompatibility();
+		}
 		/// <summary>Compares the modules' versions with those stored; on a mismatch raises DatabaseVersionMismatch or, with UpdateDatabaseAlways, updates.</summary>
 		public void CheckCompatibility()
 		{
+			compatibilityChecked = true;
 			DatabaseUpdater updater = CreateDatabaseUpdater();
 			CompatibilityError error = updater.CheckCompatibility();
 			if(error == null) return;

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress XAF for Windows Forms (DevExpress.ExpressApp.Win), not served by any
-// registry: the Windows application. Start checks the database, shows the logon window (a plain
+// registry: the Windows application. Start shows the logon window (a plain
 // WinForms form with one editor per logon parameter) until the security strategy logs a user on,
 // then the main window: a plain form that lists the navigation items and the main window's
 // actions as buttons. Each view opens in a plain form: a grid for a list view, one editor per
@@ -358,11 +358,10 @@ namespace DevExpress.ExpressApp.Win
 		}
 		protected virtual Form CreateModelEditorForm() { return new Form { Text = "Model Editor" }; }
 
-		/// <summary>Checks the database, then shows the logon window until a user logs on, then the main window until it closes.</summary>
+		/// <summary>Shows the logon window until a user logs on, then the main window until it closes (the database is checked when the first object space is made).</summary>
 		public void Start()
 		{
 			Setup();
-			CheckCompatibility();
 			StartSplash();
 			while(true)
 			{
