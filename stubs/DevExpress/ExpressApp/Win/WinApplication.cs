@@ -207,7 +207,7 @@ namespace DevExpress.ExpressApp.Win
 				grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = DevExpress.ExpressApp.Utils.CaptionHelper.ConvertCompoundName(m.Name), Name = m.Name });
 			IList objects = view.CollectionSource.List;
 			foreach(object o in objects)
-				grid.Rows[grid.Rows.Add(info.Members.Where(m => m.IsVisible && !m.IsList).Select(m => (object)Convert.ToString(Safe(m, o))).ToArray())].Tag = o;
+				grid.Rows[grid.Rows.Add(info.Members.Where(m => m.IsVisible && !m.IsList).Select(m => (object)DisplayText(Safe(m, o))).ToArray())].Tag = o;
 			grid.SelectionChanged += (s, e) => { view.Select(grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Tag).Where(t => t != null).ToArray()); refresh(); };
 			grid.CellDoubleClick += (s, e) =>
 			{
@@ -226,6 +226,23 @@ namespace DevExpress.ExpressApp.Win
 		static object Safe(IMemberInfo m, object o)
 		{
 			try { return m.GetValue(o); } catch(Exception) { return null; }
+		}
+
+		/// <summary>
+		/// The text of a cell or lookup item. A persistent object shows its default member, as XAF
+		/// finds it: the class's [DefaultProperty], else the first property whose name is or contains
+		/// Name, Title, Subject, Caption or Description, else its key.
+		/// </summary>
+		static string DisplayText(object value)
+		{
+			ITypeInfo info = value == null ? null : XafTypesInfo.Instance.FindTypeInfo(value.GetType());
+			if(info == null || !info.IsPersistent) return Convert.ToString(value);
+			string declared = info.FindAttribute<DefaultPropertyAttribute>()?.Name;
+			IMemberInfo member = declared == null ? null : info.FindMember(declared);
+			foreach(string name in new[] { "Name", "Title", "Subject", "Caption", "Description" })
+				member = member ?? info.FindMember(name) ?? info.Members.FirstOrDefault(m => m.IsVisible && m.Name.Contains(name));
+			member = member ?? info.KeyMember;
+			return member == null ? Convert.ToString(value) : DisplayText(Safe(member, value));
 		}
 
 		/// <summary>One labelled editor per visible, non-list property of the current object, one row each.</summary>
@@ -265,7 +282,8 @@ namespace DevExpress.ExpressApp.Win
 			{
 				IEnumerable source = DataSource(view, m, obj, type);
 				if(source == null) return null;
-				var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Enabled = !readOnly };
+				var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Enabled = !readOnly, FormattingEnabled = true };
+				combo.Format += (s, e) => e.Value = DisplayText(e.ListItem);
 				object current = Safe(m, obj);
 				foreach(object item in source) { combo.Items.Add(item); if(item == current) combo.SelectedItem = item; }
 				combo.DropDown += (s, e) =>
