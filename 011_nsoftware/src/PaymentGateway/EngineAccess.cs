@@ -22,6 +22,14 @@ namespace PaymentGateway {
 		}
 
 		/// <summary>
+		/// Whether each component must check its own runtime key, that is, the library is not
+		/// licensed as a whole.
+		/// </summary>
+		public static bool RequiresRuntimeKey() {
+			return !IsLicenseVerified();
+		}
+
+		/// <summary>
 		/// The charset an engine uses until one is configured: the system's default.
 		/// </summary>
 		public static string DefaultCharset() {

@@ -160,7 +160,7 @@ namespace PaymentGateway
 
         public string GetMerchantNumber()
         {
-            return GetMerchantNumber();
+            return base.GetMerchantNumber();
         }
 
         public string GetMerchantId()

@@ -87,7 +87,7 @@ namespace nsoftware.InPayDirect {
                 obj.SetUrl("https://staging1.datawire.net/sd/");
                 ((EbtTransaction4)obj).WriteMerchantNumber("");
             } catch (EngineException ex) {}
-            if (!IEngineAccess.IsLicenseVerified())
+            if (!IEngineAccess.RequiresRuntimeKey())
             {
                 rtk_pass = true;
             } else {
