@@ -29,6 +29,15 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void FdmsOmahaRetailWithoutRuntimeKeyTakesTheLicenceErrorPath()
+		{
+			using (nsoftware.InPayDirect.Fdmsomaharetail retail = new nsoftware.InPayDirect.Fdmsomaharetail())
+			{
+				Assert.Throws<LicenseException>(() => retail.AuthOnly());
+			}
+		}
+
+		[Fact]
 		public void GlobalPaymentsTransactionSearchIsPostedAndItsRowsRead()
 		{
 			string rows = "<Reporting><Table><PNRef>901</PNRef><ApprovalCode>OK1</ApprovalCode><CardType>VISA</CardType><Settled>1</Settled>" +
@@ -274,6 +283,40 @@ namespace ZalnoRo.Tests.InPayDirect
 				Assert.Equal("VISA", totals.GetSummaryType());
 				Assert.Equal(3, totals.GetPurchaseCount());
 				Assert.Equal("4500", totals.GetNetAmount());
+			}
+		}
+
+		[Fact]
+		public void RapidConnectAuthorizationCarriesTheMerchantNumberAndItsReplyIsRead()
+		{
+			string gmf = "<GMF xmlns=\"com/firstdata/Merchant/gmfV3.10\"><CreditResponse><RespGrp><RespCode>000</RespCode><AuthID>OK5678</AuthID></RespGrp></CreditResponse></GMF>";
+			using (HostStandIn host = new HostStandIn(true, request =>
+				"<?xml version='1.0'?><Response Version='3'><Status StatusCode='OK'></Status><TransactionResponse><ReturnCode>000</ReturnCode>" +
+				"<Payload>" + System.Security.SecurityElement.Escape(gmf) + "</Payload></TransactionResponse></Response>"))
+			{
+				CreditTransaction3 auth = new CreditTransaction3(new object(), new object());
+				auth.SetUrl(host.Url);
+				auth.SetMerchantNumber("991234567890");
+				auth.SetTerminalId("00000001");
+				auth.SetGroupId("10001");
+				((FdmsTransaction)auth).ReadTransactionField("000777");
+				CardData2 card = new CardData2();
+				card.SetEntryDataSource(1);
+				card.SetAccountNumber("4012000033330026");
+				card.SetExpirationMonth(12);
+				card.SetExpirationYear(2030);
+				auth.SetCardData(card);
+				auth.SetTransactionAmount("1234");
+				auth.SetOrderNumber("ORD42");
+				auth.SetReferenceNumber("REF000000042");
+				auth.SetStan("000042");
+
+				auth.RunAuthorization();
+
+				string request = host.Requests[0];
+				Assert.Contains("<Auth>10001991234567890|00000001</Auth>", request);
+				Assert.Contains("&lt;MerchID&gt;991234567890&lt;/MerchID&gt;", request);
+				Assert.Equal("OK5678", auth.SubmitKeyUpdate().GetApprovalCode());
 			}
 		}
 
