@@ -18,7 +18,8 @@ namespace ZalnoRo.Tests.ModuleActions
 		/// <summary>Shows the view nested, as the employee lists and panes inside other views are.</summary>
 		Frame ShowNested(View view)
 		{
-			var frame = new NestedFrame(App, TemplateContext.NestedFrame, null, App.CreateControllers(false));
+			// As a dashboard item shows it.
+			var frame = new NestedFrame(App, TemplateContext.NestedFrame, new DashboardViewItem(view.Id, view), App.CreateControllers(false));
 			frame.SetView(view);
 			return frame;
 		}

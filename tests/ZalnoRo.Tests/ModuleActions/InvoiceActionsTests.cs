@@ -113,8 +113,7 @@ namespace ZalnoRo.Tests.ModuleActions
 			DetailView invoiceView = App.CreateDetailView(os, invoice, true);
 			Show(invoiceView);
 			ListView items = invoiceView.GetItems<ListPropertyEditor>().Single(i => i.PropertyName == nameof(CustomerInvoice.Items)).ListView;
-			var nested = new NestedFrame(App, TemplateContext.NestedFrame, null, App.CreateControllers(false));
-			nested.SetView(items);
+			var nested = Program.ShowNested(invoiceView.GetItems<ListPropertyEditor>().Single(i => i.PropertyName == nameof(CustomerInvoice.Items)));
 			var ring = (CustomerInvoiceItem)invoice.Items.Single(i => i.ItemPrice == 30m);
 			items.Select(ring);
 			var refund = Action<PopupWindowShowAction>(nested, "RefundInvoiceItem");

@@ -76,8 +76,7 @@ namespace ZalnoRo.Tests.ModuleActions
 			DetailView invoiceView = App.CreateDetailView(os, invoice, true);
 			Show(invoiceView);
 			ListView services = invoiceView.GetItems<ListPropertyEditor>().Single(i => i.PropertyName == nameof(CustomerInvoice.Services)).ListView;
-			var nested = new NestedFrame(App, TemplateContext.NestedFrame, null, App.CreateControllers(false));
-			nested.SetView(services);
+			var nested = Program.ShowNested(invoiceView.GetItems<ListPropertyEditor>().Single(i => i.PropertyName == nameof(CustomerInvoice.Services)));
 			Service sleeve = invoice.Services.Single(s => s.Amount == 300m);
 			services.Select(sleeve);
 			var refund = Action<PopupWindowShowAction>(nested, "RefundService");
@@ -126,7 +125,9 @@ namespace ZalnoRo.Tests.ModuleActions
 			Window list = ShowList<Service>(os, sleeve, flash);
 
 			Action<SimpleAction>(list, "Service.SetEndOnTime").DoExecute();
-			Action<SimpleAction>(list, "Service.SetServiceCompleted").DoExecute();
+			// The program asks for each service's completion details; they are confirmed as shown.
+			using(new ModuleWin.Dialogs((typeof(ZalnoRo.ExpressApp.Module.Win.Forms.ServiceCompletionForm), f => CommonWin.Ui.Click(f, "Complete Service"))))
+				Action<SimpleAction>(list, "Service.SetServiceCompleted").DoExecute();
 			var saved = App.CreateObjectSpace(typeof(Service));
 			Assert.All(new[] { sleeve, flash }.Select(s => saved.GetObject(s)), s =>
 			{

@@ -299,7 +299,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			depositSpace.CommitChanges();
 			Window window = program.Show(app.CreateDetailView(depositSpace, deposit, true));
 			var refund = TheProgram.Action<PopupWindowShowAction>(window, "RefundDeposit");
-			var refused = Assert.Throws<REV23DesktopInvalidOperationException>(() => refund.ShowPopupWindow());
+			var refused = Assert.Throws<ZalnoRo.ExpressApp.Module.REV23DesktopInvalidOperationException>(() => refund.ShowPopupWindow());
 			Assert.StartsWith("This deposit cannot be refunded because the refund would result in an in-store credit.", refused.Message);
 
 			cash.PaymentTypeRefundType = PaymentTypeRefundType.Default;

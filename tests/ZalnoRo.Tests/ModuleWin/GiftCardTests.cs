@@ -123,7 +123,7 @@ namespace ZalnoRo.Tests.ModuleWin
 					return add.ShowPopupWindow();
 			}
 
-			var refused = Assert.Throws<REV23DesktopException>(() => Read(Constants.CREDITCARD_MAGSTRIPE_DEMO));
+			var refused = Assert.Throws<ZalnoRo.ExpressApp.Module.REV23DesktopException>(() => Read(Constants.CREDITCARD_MAGSTRIPE_DEMO));
 			Assert.Equal("The swiped card is not a valid RENSATIX Desktop Gift Card.", refused.Message);
 
 			Window sale = Read(Constants.GIFTCARD_MAGSTRIPE_DEMO);
@@ -159,7 +159,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Equal("Swipe Card", swipe.ToolTip);
 
 			using(new Dialogs(Swipe(Constants.CREDITCARD_MAGSTRIPE_DEMO)))
-				Assert.Equal("The swiped card is not a valid RENSATIX Desktop Gift Card.", Assert.Throws<REV23DesktopException>(() => edit.PerformClick(swipe)).Message);
+				Assert.Equal("The swiped card is not a valid RENSATIX Desktop Gift Card.", Assert.Throws<ZalnoRo.ExpressApp.Module.REV23DesktopException>(() => edit.PerformClick(swipe)).Message);
 			Assert.Null(card.GiftCardNumber);
 
 			using(new Dialogs(Swipe(Constants.GIFTCARD_MAGSTRIPE_DEMO)))

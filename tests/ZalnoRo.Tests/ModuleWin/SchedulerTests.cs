@@ -162,7 +162,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Equal(AppointmentServiceStatus.Rescheduled, saved.GetObject(grace).AppointmentServiceStatus);
 			Assert.Equal("Hopper", saved.GetObjects<RescheduledAppointment>().Single().Appointment.Customer.LastName);
 			// Queued once only.
-			var again = Assert.Throws<REV23DesktopInvalidOperationException>(() => Item(AppointmentMenu(window, grace), "Reschedule").PerformClick());
+			var again = Assert.Throws<ZalnoRo.ExpressApp.Module.REV23DesktopInvalidOperationException>(() => Item(AppointmentMenu(window, grace), "Reschedule").PerformClick());
 			Assert.Equal("This appointment is already queued for reschedule.", again.Message);
 			Assert.Single(app.CreateObjectSpace(typeof(Appointment)).GetObjects<RescheduledAppointment>());
 		}
@@ -339,9 +339,11 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.False(addHolidays.Active);
 
 			app.Logoff();
+			program.LogOn();
 			roles = app.CreateObjectSpace(typeof(ZalnoRoRole));
 			roles.GetObject(role).AddTypePermission<Appointment>(DevExpress.ExpressApp.Security.SecurityOperations.Create, DevExpress.ExpressApp.Security.SecurityPermissionState.Allow);
 			roles.CommitChanges();
+			app.Logoff();
 			program.LogOn("", "My Studio", "clerk");
 			addHolidays = TheProgram.Action<SimpleAction>(ShowScheduler(app.CreateObjectSpace(typeof(Appointment))), "AddHolidaysToCalendar");
 			Assert.True(addHolidays.Active, string.Join(",", addHolidays.Active.GetKeys().Where(k => !addHolidays.Active[k])));

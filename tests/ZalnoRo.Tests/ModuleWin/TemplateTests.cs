@@ -164,7 +164,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			var messages = new System.Collections.Generic.List<string>();
 			using(new Dialogs(PickFiles(messages, good, broken)))
 				TheProgram.Action<SimpleAction>(program.Show(app.CreateListView(os, typeof(Template), true)), "ImportXmlTemplates").DoExecute();
-			Assert.StartsWith("ZalnoRo.Tests: There is an error in XML document", messages.Single());
+			Assert.StartsWith("ZalnoRo.ExpressApp: There is an error in XML document", messages.Single());
 			Assert.Null(app.CreateObjectSpace(typeof(Template)).FindObject<Template>(new BinaryOperator(nameof(Template.Name), "Welcome card")));
 
 			string report = File("sales.repx", "<XtraReportsLayoutSerializer DisplayName=\"Sales\" />");

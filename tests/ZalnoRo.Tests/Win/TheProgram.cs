@@ -32,7 +32,7 @@ namespace ZalnoRo.Tests.Win
 	/// settings, the licence context of a licensed one-studio workstation (no key is made; the gate
 	/// itself is ProgramTests'), its application class over a new database set up by its updater
 	/// (as the setup wizard does), and the user logged on at the studio through the program's logon
-	/// parameters. Views are shown in windows with every controller, their control on a form.
+	/// parameters, its main window open. Views are shown in windows with every controller, their control on a form.
 	/// </summary>
 	sealed class TheProgram : IDisposable
 	{
@@ -65,7 +65,7 @@ namespace ZalnoRo.Tests.Win
 			if(logOn) LogOn();
 		}
 
-		/// <summary>Logs the employee on at the studio, as the logon window's user fills it in.</summary>
+		/// <summary>Logs the employee on at the studio, as the logon window's user fills it in; the main window opens.</summary>
 		public void LogOn(string password = "", string locationName = "My Studio", string userName = "Administrator")
 		{
 			var parameters = (ZalnoRoLogonParameters)((SecurityStrategyBase)App.Security).Authentication.LogonParameters;
@@ -75,6 +75,7 @@ namespace ZalnoRo.Tests.Win
 			parameters.Employee = os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), userName));
 			parameters.Password = password;
 			App.Logon(parameters);
+			App.ShowMainWindow();
 		}
 
 		/// <summary>Shows the view in a window with all the application's controllers; its control sits on a form.</summary>

@@ -100,10 +100,10 @@ namespace DevExpress.ExpressApp.Win
 		{
 			View view = parameters.CreatedView;
 			if(view == null) return;
-			if(parameters.TargetWindow == TargetWindow.Current && showViewSource?.SourceFrame is WinWindow current && current.Form != null)
+			if(parameters.TargetWindow == TargetWindow.Current && showViewSource?.SourceFrame != null)
 			{
-				current.SetView(view);
-				ViewForms.Fill(current);
+				showViewSource.SourceFrame.SetView(view);
+				if(showViewSource.SourceFrame is WinWindow current && current.Form != null) ViewForms.Fill(current);
 				return;
 			}
 			IEnumerable<Controller> list = parameters.CreateAllControllers ? Application.CreateControllers(false) : Enumerable.Empty<Controller>();
@@ -117,10 +117,10 @@ namespace DevExpress.ExpressApp.Win
 			Windows.Add(window);
 			ShowWindow(window);
 		}
-		/// <summary>Shows the window's form: modal when a modal window was asked for or no main form runs.</summary>
+		/// <summary>Shows the window's form: modal when a modal window was asked for or no main window is open.</summary>
 		protected virtual void ShowWindow(WinWindow window)
 		{
-			if(System.Windows.Forms.Application.OpenForms.Count > 1 || ((WinApplication)Application).MainForm != null)
+			if(System.Windows.Forms.Application.OpenForms.Count > 1 || Application.MainWindow != null)
 				window.Form.Show();
 			else
 				window.Form.ShowDialog();
