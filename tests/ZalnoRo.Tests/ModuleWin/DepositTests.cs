@@ -39,6 +39,20 @@ namespace ZalnoRo.Tests.ModuleWin
 			return appointment.DepositsCredits.Single();
 		}
 
+		[Fact]
+		public void Show_payment_on_a_deposit_opens_the_payment_that_took_it()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
+			IObjectSpace depositSpace = app.CreateObjectSpace(typeof(DepositCredit));
+			Window window = program.Show(app.CreateDetailView(depositSpace, depositSpace.GetObject(deposit), true));
+
+			TheProgram.Action<SimpleAction>(window, "ShowDepositCreditPayment").DoExecute();
+
+			var payment = Assert.IsType<DepositPayment>(program.Shown.CurrentObject);
+			Assert.Equal((deposit.Payment.Oid, 100m), (payment.Oid, payment.Amount ?? 0m));
+		}
+
 		/// <summary>
 		/// Under Mono the capture form's failed pad connection ends its ShowDialog with a disposed
 		/// form instead of the pad exception, and leaves a message that would end the next modal
