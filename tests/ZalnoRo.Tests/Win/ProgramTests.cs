@@ -125,6 +125,36 @@ namespace ZalnoRo.Tests.Win
 			}
 		}
 
+		[Fact]
+		public void The_update_check_at_start_offers_no_update_when_the_update_service_has_none()
+		{
+			using(var server = new LicensingServer.LicenseServer())
+			{
+				server.Start();
+				ZalnoRo.ExpressApp.Win.Properties.Settings.Default["XrmsApiBaseUrl"] = server.BaseUri + "api/v2";
+				var seen = new System.Collections.Generic.List<string>();
+				RENSATIX.Xrms.Common.Models.Licensing.ProductUpdateModel update;
+				using(ZalnoRo.Tests.CommonWin.Ui.AnswerDialogs(seen))
+					update = new UpdateManager().CheckForUpdatesAsync(null).GetAwaiter().GetResult();
+
+				Assert.Null(update);
+				Assert.DoesNotContain(seen, d => d.StartsWith("RENSATIX Desktop Update"));
+			}
+		}
+
+		[Fact]
+		public void The_backup_reminder_is_accepted_only_once_its_disclaimer_is_acknowledged()
+		{
+			using(var form = new BackupNagForm())
+			{
+				form.Show();
+				var ok = form.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().Single().Controls.OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Text == "OK");
+				Assert.False(ok.Enabled);
+				((DevExpress.XtraEditors.CheckEdit)form.Controls["Acknowledge"]).Checked = true;
+				Assert.True(ok.Enabled);
+			}
+		}
+
 		/// <summary>The logon window's parameters as the user fills them: the studio, Administrator, no password.</summary>
 		static ZalnoRoLogonParameters AdministratorAtTheStudio(ExpressAppWindowsFormsApplication app)
 		{
