@@ -1,21 +1,17 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Security;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Xpo;
 using DevExpress.Persistent.Validation;
-using RENSATIX.CardConnect.Activities;
 using Xunit;
 using ZalnoRo.ExpressApp.Module;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Helpers;
 using ZalnoRo.ExpressApp.Module.Security;
 using ZalnoRo.ExpressApp.Module.Services;
-using ZalnoRo.ExpressApp.Module.ViewControllers;
 using ZalnoRo.ExpressApp.Module.Win.Services;
 using ZalnoRo.Tests.Win;
 
