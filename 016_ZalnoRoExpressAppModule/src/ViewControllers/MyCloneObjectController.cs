@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace ZalnoRo.ExpressApp.Module.ViewControllers {
     /// <summary>
     /// Adjusts clones after they are shown: templates get the current user as author and a new
@@ -19,6 +21,9 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers {
             else if (showClonedObjectArgs.ClonedObject.GetType() == typeof(ZalnoRo.ExpressApp.Module.Entities.InventoryItem)) {
                 ZalnoRo.ExpressApp.Module.Entities.InventoryItem invItem = (ZalnoRo.ExpressApp.Module.Entities.InventoryItem)showClonedObjectArgs.ClonedObject;
                 bool locationAlreadyProcessed = false;
+                // The copy got a row for the current studio when it was made; the row cloned for
+                // that studio replaces it, so each studio keeps one row.
+                invItem.Locations.GroupBy(l => l.Location).SelectMany(g => g.Take(g.Count() - 1)).ToList().ForEach(l => l.Delete());
                 // Sorting by ReuseBarcodes ascending puts studios that do not reuse barcodes
                 // first, each getting its own barcode. After that, the first reusing studio
                 // generates one that every later studio shares.

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using DevExpress.ExpressApp;
 using DevExpress.Persistent.Base;
 using DevExpress.Xpo;
@@ -70,6 +71,9 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers {
 
         private void UpdateBarcodes(InventoryItem cloned) {
             bool useNonShopBarcodeFlag = false;
+            // The copy got a row for the current studio when it was made; the row cloned for that
+            // studio replaces it, so each studio keeps one row.
+            cloned.Locations.GroupBy(l => l.Location).SelectMany(g => g.Take(g.Count() - 1)).ToList().ForEach(l => l.Delete());
             // False sorts before true, so locations that do not reuse barcodes come first. For
             // locations A (no reuse), B (reuse) and C (reuse), A and B each get a new number and C
             // gets B's.
