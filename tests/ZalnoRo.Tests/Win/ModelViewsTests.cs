@@ -3,6 +3,8 @@ using System.Linq;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.SystemModule;
+using ZalnoRo.ExpressApp.Module;
 using Xunit;
 using ZalnoRo.Tests.ModuleWin;
 using ZalnoRo.ExpressApp.Module.Entities;
@@ -18,6 +20,88 @@ namespace ZalnoRo.Tests.Win
 	{
 		readonly TheProgram program = new TheProgram();
 		public void Dispose() { program.Dispose(); }
+
+		static Customer NewCustomer(IObjectSpace os, string first)
+		{
+			var customer = os.CreateObject<Customer>();
+			customer.FirstName = first;
+			customer.LastName = "Client";
+			customer.Birthday = new DateTime(1990, 5, 17);
+			return customer;
+		}
+
+		static Service NewService(IObjectSpace os, Customer customer, decimal amount)
+		{
+			var service = os.CreateObject<Service>();
+			service.Customer = customer;
+			service.ServiceType = os.GetObjects<ServiceType>().First();
+			service.Amount = amount;
+			return service;
+		}
+
+		[Fact]
+		public void Link_services_offers_only_services_not_yet_on_an_invoice()
+		{
+			IObjectSpace os = program.App.CreateObjectSpace(typeof(CustomerInvoice));
+			Customer ada = NewCustomer(os, "Ada");
+			Service open = NewService(os, ada, 120m), invoiced = NewService(os, ada, 80m);
+			var earlier = os.CreateObject<CustomerInvoice>();
+			earlier.Customer = ada;
+			earlier.Services.Add(invoiced);
+			os.CommitChanges();
+			var invoice = os.CreateObject<CustomerInvoice>();
+			invoice.Customer = ada;
+
+			Window popup = TheProgram.Action<PopupWindowShowAction>(program.ShowDetail(os, invoice), "AddServiceToInvoice").ShowPopupWindow();
+
+			var offered = ((ListView)popup.View).CollectionSource.List.Cast<Service>().Select(s => s.Oid).ToList();
+			Assert.Contains(open.Oid, offered);
+			Assert.DoesNotContain(invoiced.Oid, offered);
+		}
+
+		[Fact]
+		public void Connect_customers_offers_only_customers_not_yet_at_the_studio()
+		{
+			// A licence for two studios, as LicenseManager sets it from such a licence.
+			REV23LicenseContext.Instance.LocationCount = 2;
+			IObjectSpace os = program.App.CreateObjectSpace(typeof(Customer));
+			var other = os.CreateObject<Location>();
+			other.Name = "Other Studio";
+			Customer here = NewCustomer(os, "Here"), elsewhere = NewCustomer(os, "Elsewhere");
+			elsewhere.Locations.Single().Location = other;
+			os.CommitChanges();
+			// The customers list nested in a view (a dashboard's item), as the action is meant for.
+			ListView customers = program.App.CreateListView("Customer_ListView", new CollectionSource(os, typeof(Customer)), false);
+			NestedFrame frame = program.App.CreateNestedFrame(new DevExpress.ExpressApp.Editors.DashboardViewItem("Customers", customers), TemplateContext.NestedFrame);
+			frame.SetView(customers);
+
+			Window popup = TheProgram.Action<PopupWindowShowAction>(frame, "ImportCustomers").ShowPopupWindow();
+
+			var offered = ((ListView)popup.View).CollectionSource.List.Cast<Customer>().Select(c => c.Oid).ToList();
+			Assert.Contains(elsewhere.Oid, offered);
+			Assert.DoesNotContain(here.Oid, offered);
+		}
+
+		[Fact]
+		public void My_studio_workflow_options_and_today_are_in_the_navigation_and_open()
+		{
+			Window main = program.App.CreateWindow(TemplateContext.ApplicationWindow, null, true);
+			SingleChoiceAction navigation = main.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+			var items = navigation.Items.SelectMany(g => g.Items).ToDictionary(i => i.Id);
+
+			var opened = new System.Collections.Generic.List<View>();
+			using(new Dialogs((typeof(System.Windows.Forms.Form), f => opened.Add(program.Shown))))
+				foreach(string id in new[] { "MyStudio_DetailView", "WorkflowOptions_DetailView", "Today_Dashboard" })
+				{
+					Assert.True(items[id].Active, id);
+					navigation.DoExecute(items[id]);
+				}
+
+			Assert.Equal("My Studio", ((Location)opened[0].CurrentObject).Name);
+			Assert.IsType<WorkflowOptions>(opened[1].CurrentObject);
+			Assert.StartsWith("Today_Dashboard", opened[2].Id);
+			Assert.NotEmpty(opened[2].GetItems<DevExpress.ExpressApp.Editors.DashboardViewItem>());
+		}
 
 		[Fact]
 		public void Save_and_clone_gives_the_copy_one_row_for_the_studio_with_the_next_barcode()

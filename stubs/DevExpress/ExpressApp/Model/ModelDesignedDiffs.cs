@@ -1,6 +1,7 @@
 // Stand-in for DevExpress XAF's designed model differences (the Model.DesignedDiffs.xafml a module
-// embeds in its assembly), not served by any registry. Only the detail views' property editors
-// that name a PropertyEditorType and the actions' ValidationContexts are read; the other model
+// embeds in its assembly), not served by any registry. Read: the detail views' property editors
+// that name a PropertyEditorType, the list views (class and Criteria), the dashboard views and
+// their view items, the navigation items and the actions' ValidationContexts; the other model
 // settings keep their defaults.
 using System;
 using System.Collections.Generic;
@@ -24,6 +25,12 @@ namespace DevExpress.ExpressApp.Model.Core
 						XElement root = XDocument.Load(stream).Root;
 						foreach(XElement view in root.Elements("Views").Elements("DetailView"))
 							ApplyDetailView(model, typesInfo, view);
+						foreach(XElement view in root.Elements("Views").Elements("ListView"))
+							ApplyListView(model, view);
+						foreach(XElement view in root.Elements("Views").Elements("DashboardView"))
+							ApplyDashboardView(model, view);
+						foreach(XElement item in root.Elements("NavigationItems").Elements("Items").Elements("Item"))
+							ApplyNavigationItem(model, ((SystemModule.IModelApplicationNavigationItems)model).NavigationItems.Items, item);
 						foreach(XElement action in root.Elements("ActionDesign").Elements("Actions").Elements("Action").Where(a => a.Attribute("ValidationContexts") != null))
 						{
 							string id = (string)action.Attribute("Id");
@@ -46,6 +53,45 @@ namespace DevExpress.ExpressApp.Model.Core
 				string editorType = (string)editor.Attribute("PropertyEditorType");
 				item.PropertyEditorType = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(editorType)).First(t => t != null);
 			}
+		}
+
+		/// <summary>A list view of the class it names, its objects filtered by its Criteria.</summary>
+		static void ApplyListView(IModelApplication model, XElement view)
+		{
+			string id = (string)view.Attribute("Id");
+			var list = model.Views[id] as IModelListView ?? ModelApplicationBase.AddNode<IModelListView>(model.Views, id);
+			if(view.Attribute("ClassName") != null)
+			{
+				list.ModelClass = model.BOModel[(string)view.Attribute("ClassName")];
+				list.DetailView = list.ModelClass.DefaultDetailView;
+			}
+			if(view.Attribute("Criteria") != null) list.Criteria = (string)view.Attribute("Criteria");
+		}
+
+		/// <summary>A dashboard view and its items, each showing the view it names.</summary>
+		static void ApplyDashboardView(IModelApplication model, XElement view)
+		{
+			string id = (string)view.Attribute("Id");
+			var dashboard = model.Views[id] as IModelDashboardView ?? ModelApplicationBase.AddNode<IModelDashboardView>(model.Views, id);
+			if(view.Attribute("Caption") != null) dashboard.Caption = (string)view.Attribute("Caption");
+			foreach(XElement element in view.Elements("Items").Elements("DashboardViewItem"))
+			{
+				var item = ModelApplicationBase.AddNode<IModelDashboardViewItem>(dashboard.Items, (string)element.Attribute("Id"));
+				item.View = model.Views[(string)element.Attribute("ViewId")];
+				item.Criteria = (string)element.Attribute("Criteria");
+			}
+		}
+
+		/// <summary>A navigation item (a group, or an item showing the view it names) and the items under it.</summary>
+		static void ApplyNavigationItem(IModelApplication model, SystemModule.IModelNavigationItemList items, XElement element)
+		{
+			string id = (string)element.Attribute("Id");
+			var item = items[id] ?? ModelApplicationBase.AddNode<SystemModule.IModelNavigationItem>(items, id);
+			if(element.Attribute("Caption") != null) item.Caption = (string)element.Attribute("Caption");
+			if(element.Attribute("ViewId") != null) item.View = model.Views[(string)element.Attribute("ViewId")];
+			if(element.Attribute("ObjectKey") != null) item.ObjectKey = (string)element.Attribute("ObjectKey");
+			foreach(XElement child in element.Elements("Items").Elements("Item"))
+				ApplyNavigationItem(model, item.Items, child);
 		}
 
 		/// <summary>Adds to the detail view's model a property editor item for the member (and the member's node to its class, if missing).</summary>

@@ -146,19 +146,34 @@ namespace DevExpress.ExpressApp.SystemModule
 				string viewId = type.Name + "_ListView";
 				groupItem.Items.Add(new ChoiceActionItem(viewId, modelClass.Caption, viewId));
 			}
+			AddModelItems();
 			OnItemsInitialized();
+		}
+		/// <summary>The navigation items of the model (the modules' designed differences), each under its group.</summary>
+		void AddModelItems()
+		{
+			foreach(IModelNavigationItem group in ((IModelApplicationNavigationItems)Application.Model).NavigationItems.Items)
+			{
+				ChoiceActionItem groupItem = ShowNavigationItemAction.Items.FirstOrDefault(i => i.Id == group.Id);
+				if(groupItem == null) ShowNavigationItemAction.Items.Add(groupItem = new ChoiceActionItem(group.Id, group.Caption ?? group.Id, null));
+				foreach(IModelNavigationItem item in group.Items)
+					groupItem.Items.Add(new ChoiceActionItem(item.Id, item.Caption ?? item.Id, item));
+			}
 		}
 		protected virtual void OnItemsInitialized() { ItemsInitialized?.Invoke(this, EventArgs.Empty); }
 		protected virtual void ShowNavigationItem(SingleChoiceActionExecuteEventArgs args)
 		{
-			string viewId = args.SelectedChoiceActionItem?.Data as string ?? args.SelectedChoiceActionItem?.Id;
+			var item = args.SelectedChoiceActionItem?.Data as IModelNavigationItem;
+			string viewId = item?.View?.Id ?? args.SelectedChoiceActionItem?.Data as string ?? args.SelectedChoiceActionItem?.Id;
 			var model = Application.Model.Views[viewId] as IModelObjectView;
 			Type type = model?.ModelClass?.TypeInfoType;
 			if(type == null) return;
 			IObjectSpace os = Application.CreateObjectSpace(type);
+			// The one object key parameter the model names: the logged-on user.
+			object key = item?.ObjectKey == "@CurrentUserID" ? SecuritySystem.CurrentUserId : null;
 			args.ShowViewParameters.CreatedView = model is IModelListView
 				? (View)Application.CreateListView(viewId, new CollectionSource(os, type), true)
-				: Application.CreateDetailView(os, viewId, true);
+				: Application.CreateDetailView(os, viewId, true, key == null ? null : os.GetObjectByKey(type, key));
 			args.ShowViewParameters.TargetWindow = TargetWindow.Current;
 		}
 	}

@@ -35,6 +35,16 @@ namespace DevExpress.ExpressApp.SystemModule
 	{
 		DevExpress.ExpressApp.Templates.ActionContainers.ItemsDisplayStyle DefaultChildItemsDisplayStyle { get; set; }
 		DevExpress.ExpressApp.Templates.ActionContainers.NavigationStyle NavigationStyle { get; set; }
+		IModelNavigationItemList Items { get; }
+	}
+	public interface IModelNavigationItemList : IModelList<IModelNavigationItem> { }
+	/// <summary>A navigation item: a group of items, or an item that shows a view (of the object ObjectKey names).</summary>
+	public interface IModelNavigationItem : IModelNode
+	{
+		string Caption { get; set; }
+		IModelView View { get; set; }
+		string ObjectKey { get; set; }
+		IModelNavigationItemList Items { get; }
 	}
 	public partial interface IModelApplicationNavigationItems
 	{
