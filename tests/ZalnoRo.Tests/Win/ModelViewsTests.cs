@@ -3,7 +3,10 @@ using System.Linq;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.ReportsV2;
 using DevExpress.ExpressApp.SystemModule;
+using DevExpress.Persistent.BaseImpl;
+using DevExpress.XtraReports.UI;
 using ZalnoRo.ExpressApp.Module;
 using Xunit;
 using ZalnoRo.Tests.ModuleWin;
@@ -30,11 +33,20 @@ namespace ZalnoRo.Tests.Win
 			return customer;
 		}
 
-		static Service NewService(IObjectSpace os, Customer customer, decimal amount)
+		static Service NewService(IObjectSpace os, Customer customer, decimal amount, Employee artist = null)
 		{
 			var service = os.CreateObject<Service>();
 			service.Customer = customer;
 			service.ServiceType = os.GetObjects<ServiceType>().First();
+			if(artist != null)
+			{
+				// 40% of it to the studio and the rest to the artist.
+				service.Employee = artist;
+				service.StartOn = DateTime.Today.AddHours(12);
+				service.LocationCommissionType = CommissionType.Percent;
+				service.LocationCommissionPercent = 40m;
+				service.EmployeeCommissionType = CommissionType.Remainder;
+			}
 			service.Amount = amount;
 			return service;
 		}
@@ -101,6 +113,36 @@ namespace ZalnoRo.Tests.Win
 			Assert.IsType<WorkflowOptions>(opened[1].CurrentObject);
 			Assert.StartsWith("Today_Dashboard", opened[2].Id);
 			Assert.NotEmpty(opened[2].GetItems<DevExpress.ExpressApp.Editors.DashboardViewItem>());
+		}
+
+		[Fact]
+		public void Commissions_totals_rows_print_the_sums_of_each_artists_sections()
+		{
+			IObjectSpace os = program.App.CreateObjectSpace(typeof(Service));
+			Customer ada = NewCustomer(os, "Ada");
+			var artists = new[] { "ink", "needle" }.Select(name =>
+			{
+				var artist = os.CreateObject<Employee>();
+				artist.UserName = artist.FirstName = name;
+				artist.LastName = "Artist";
+				return artist;
+			}).ToList();
+			NewService(os, ada, 300m, artists[0]);
+			NewService(os, ada, 150m, artists[0]);
+			NewService(os, ada, 500m, artists[1]);
+			os.CommitChanges();
+			IObjectSpace reports = program.App.CreateObjectSpace(typeof(ReportDataV2));
+			XtraReport report = ReportDataProvider.ReportsStorage.LoadReport(reports.FindObject<ReportDataV2>(new BinaryOperator(nameof(ReportDataV2.DisplayName), "Commissions")));
+			report.Parameters["startDate"].Value = DateTime.Today;
+			report.Parameters["endDate"].Value = DateTime.Today.AddDays(1);
+			report.Parameters["employees"].Value = artists.Select(a => a.Oid).ToList();
+			program.App.Modules.FindModule<ReportsModuleV2>().ReportsDataSourceHelper.SetupBeforePrint(report);
+
+			string text = report.PrintText();
+
+			// 60% of each artist's services, nothing paid out yet.
+			Assert.Contains($"Payout\t{270m:c}{Environment.NewLine}Payouts\t{0m:c}{Environment.NewLine}Balance\t{270m:c}", text);
+			Assert.Contains($"Payout\t{300m:c}{Environment.NewLine}Payouts\t{0m:c}{Environment.NewLine}Balance\t{300m:c}", text);
 		}
 
 		[Fact]

@@ -1,5 +1,5 @@
-// Stand-in for DevExpress XtraReports (not served by any registry): the script permission setting
-// is held; reports run no scripts here.
+// Stand-in for DevExpress XtraReports (not served by any registry): the script permission setting;
+// reports run their scripts only when it is Unrestricted (see XtraReports/UI/ReportScripts.cs).
 namespace DevExpress.XtraReports.Security
 {
     public enum ExecutionMode { Deny, Unrestricted }

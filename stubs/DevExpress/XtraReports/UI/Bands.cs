@@ -2,7 +2,8 @@
 // object model. No rendering engine: PrintText walks the bands over the data rows (one page) and
 // prints each visible control's text, its BeforePrint "Text" and "Visible" expression bindings and
 // the FilterString evaluated through XtraReport.ExpressionEvaluator (by default the criteria
-// stand-in, see ReportExpressions.cs). Script handlers are not run.
+// stand-in, see ReportExpressions.cs), running the script handlers the report and its controls
+// name (see ReportScripts.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -143,18 +144,19 @@ namespace DevExpress.XtraReports.UI
             var lines = new List<string>();
             foreach (var band in Bands.Where(b => b is PageHeaderBand || b is ReportHeaderBand))
                 lines.AddRange(band.PrintBand(whole));
-            PrintGroups(report, rows, groups, 0, lines);
+            PrintGroups(report, rows, groups, 0, lines, rows);
             foreach (var band in Bands.Where(b => b is ReportFooterBand || b is PageFooterBand))
                 lines.AddRange(band.PrintBand(new PrintContext(report, rows.LastOrDefault(), rows)));
             return lines;
         }
 
-        void PrintGroups(XtraReport report, IList<object> rows, List<GroupHeaderBand> groups, int index, List<string> lines)
+        void PrintGroups(XtraReport report, IList<object> rows, List<GroupHeaderBand> groups, int index, List<string> lines, IList<object> levelRows)
         {
             if (index == groups.Count)
             {
                 foreach (var row in rows)
                 {
+                    report.RunScript(Scripts.OnDataSourceRowChanged, this, new DataSourceRowEventArgs(levelRows.IndexOf(row), levelRows.Count));
                     var context = new PrintContext(report, row, rows);
                     foreach (var detail in Bands.OfType<DetailBand>())
                         lines.AddRange(detail.PrintBand(context));
@@ -174,7 +176,7 @@ namespace DevExpress.XtraReports.UI
                     end++;
                 var group = rows.Skip(start).Take(end - start).ToList();
                 lines.AddRange(header.PrintBand(new PrintContext(report, group[0], group)));
-                PrintGroups(report, group, groups, index + 1, lines);
+                PrintGroups(report, group, groups, index + 1, lines, levelRows);
                 if (footer != null)
                     lines.AddRange(footer.PrintBand(new PrintContext(report, group[group.Count - 1], group)));
                 start = end;
@@ -229,6 +231,8 @@ namespace DevExpress.XtraReports.UI
         /// <summary>The report's text, one line per printed control (a table row's cells separated by tabs).</summary>
         public string PrintText()
         {
+            StartScripts();
+            RunScript(Scripts.OnBeforePrint, this, new System.Drawing.Printing.PrintEventArgs());
             return string.Join(Environment.NewLine, PrintLevel(this, null, null));
         }
     }

@@ -94,6 +94,7 @@ namespace DevExpress.XtraReports.UI
 
         public void ShowPreviewDialog()
         {
+            Report.RequestParameterValues();
             using (var form = new Form { Text = Report.DisplayName ?? "Preview", Width = 640, Height = 800 })
             {
                 form.Controls.Add(new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Text = Report.PrintText() });

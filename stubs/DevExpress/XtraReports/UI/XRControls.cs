@@ -70,7 +70,7 @@ namespace DevExpress.XtraReports.UI
         public bool UseTextAlignment { get; set; } = true;
     }
 
-    /// <summary>Names of script handlers; the script code itself is not run.</summary>
+    /// <summary>Names of script handlers (run by the report, see ReportScripts.cs).</summary>
     public class XRControlScripts
     {
         public string OnBeforePrint { get; set; }
@@ -135,11 +135,20 @@ namespace DevExpress.XtraReports.UI
         {
             if (!IsShown(context))
                 return null;
+            context.Report.RunScript(Scripts.OnBeforePrint, this, new System.Drawing.Printing.PrintEventArgs());
             var text = GetBoundExpression("Text");
             if (text == null && XtraReport.ExpressionEvaluator != null && Text != null)
                 // Parameters embedded in the text as [Parameters.name] print their values.
                 return System.Text.RegularExpressions.Regex.Replace(Text, @"\[Parameters\.\w+\]", m => Format(context.Evaluate(m.Value)));
-            return text == null || XtraReport.ExpressionEvaluator == null ? Text : Format(context.Evaluate(text));
+            if (text == null || XtraReport.ExpressionEvaluator == null)
+                return Text;
+            var value = context.Evaluate(text);
+            if (!(this is XRLabel label && label.Summary != null))
+                return Format(value);
+            // A summary's value goes through its SummaryCalculated handler, which may change the text.
+            var args = new TextFormatEventArgs(TextFormatString, value) { Text = Format(value) };
+            context.Report.RunScript(Scripts.OnSummaryCalculated, this, args);
+            return args.Text;
         }
 
         internal string Format(object value)
