@@ -84,10 +84,10 @@ namespace DevExpress.XtraReports.UI
         /// <summary>The parameters request of a preview: no parameters panel here, so the values as they stand are submitted.</summary>
         internal void RequestParameterValues()
         {
-            StartScripts();
             var args = new ParametersRequestEventArgs(Parameters.Where(p => p.Visible).Select(p => new DevExpress.XtraReports.Parameters.ParameterInfo(p)).ToArray());
             if (!RequestParameters || args.ParametersInformation.Length == 0)
                 return;
+            StartScripts();
             RunScript(Scripts.OnParametersRequestBeforeShow, this, args);
             RunScript(Scripts.OnParametersRequestSubmit, this, args);
         }
