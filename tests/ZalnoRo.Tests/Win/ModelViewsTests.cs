@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.ReportsV2;
+using DevExpress.ExpressApp.SystemModule;
+using DevExpress.Persistent.BaseImpl;
+using DevExpress.XtraReports.UI;
+using ZalnoRo.ExpressApp.Module;
+using Xunit;
+using ZalnoRo.Tests.ModuleWin;
+using ZalnoRo.ExpressApp.Module.Entities;
+
+namespace ZalnoRo.Tests.Win
+{
+	/// <summary>
+	/// The views, navigation items and report scripts that 016's model and reports name, through
+	/// the program's application behind the licence gate.
+	/// </summary>
+	[Collection("XafApplication")]
+	public class ModelViewsTests : IDisposable
+	{
+		readonly TheProgram program = new TheProgram();
+		public void Dispose() { program.Dispose(); }
+
+		static Customer NewCustomer(IObjectSpace os, string first)
+		{
+			var customer = os.CreateObject<Customer>();
+			customer.FirstName = first;
+			customer.LastName = "Client";
+			customer.Birthday = new DateTime(1990, 5, 17);
+			return customer;
+		}
+
+		static Service NewService(IObjectSpace os, Customer customer, decimal amount, Employee artist = null)
+		{
+			var service = os.CreateObject<Service>();
+			service.Customer = customer;
+			service.ServiceType = os.GetObjects<ServiceType>().First();
+			if(artist != null)
+			{
+				// 40% of it to the studio and the rest to the artist.
+				service.Employee = artist;
+				service.StartOn = DateTime.Today.AddHours(12);
+				service.LocationCommissionType = CommissionType.Percent;
+				service.LocationCommissionPercent = 40m;
+				service.EmployeeCommissionType = CommissionType.Remainder;
+			}
+			service.Amount = amount;
+			return service;
+		}
+
+		[Fact]
+		public void Link_services_offers_only_services_not_yet_on_an_invoice()
+		{
+			IObjectSpace os = program.App.CreateObjectSpace(typeof(CustomerInvoice));
+			Customer ada = NewCustomer(os, "Ada");
+			Service open = NewService(os, ada, 120m), invoiced = NewService(os, ada, 80m);
+			var earlier = os.CreateObject<CustomerInvoice>();
+			earlier.Customer = ada;
+			earlier.Services.Add(invoiced);
+			os.CommitChanges();
+			var invoice = os.CreateObject<CustomerInvoice>();
+			invoice.Customer = ada;
+
+			Window popup = TheProgram.Action<PopupWindowShowAction>(program.ShowDetail(os, invoice), "AddServiceToInvoice").ShowPopupWindow();
+
+			var offered = ((ListView)popup.View).CollectionSource.List.Cast<Service>().Select(s => s.Oid).ToList();
+			Assert.Contains(open.Oid, offered);
+			Assert.DoesNotContain(invoiced.Oid, offered);
+		}
+
+		[Fact]
+		public void Connect_customers_offers_only_customers_not_yet_at_the_studio()
+		{
+			// A licence for two studios, as LicenseManager sets it from such a licence.
+			REV23LicenseContext.Instance.LocationCount = 2;
+			IObjectSpace os = program.App.CreateObjectSpace(typeof(Customer));
+			var other = os.CreateObject<Location>();
+			other.Name = "Other Studio";
+			Customer here = NewCustomer(os, "Here"), elsewhere = NewCustomer(os, "Elsewhere");
+			elsewhere.Locations.Single().Location = other;
+			os.CommitChanges();
+			// The customers list nested in a view (a dashboard's item), as the action is meant for.
+			ListView customers = program.App.CreateListView("Customer_ListView", new CollectionSource(os, typeof(Customer)), false);
+			NestedFrame frame = program.App.CreateNestedFrame(new DevExpress.ExpressApp.Editors.DashboardViewItem("Customers", customers), TemplateContext.NestedFrame);
+			frame.SetView(customers);
+
+			Window popup = TheProgram.Action<PopupWindowShowAction>(frame, "ImportCustomers").ShowPopupWindow();
+
+			var offered = ((ListView)popup.View).CollectionSource.List.Cast<Customer>().Select(c => c.Oid).ToList();
+			Assert.Contains(elsewhere.Oid, offered);
+			Assert.DoesNotContain(here.Oid, offered);
+		}
+
+		[Fact]
+		public void My_studio_workflow_options_and_today_are_in_the_navigation_and_open()
+		{
+			Window main = program.App.CreateWindow(TemplateContext.ApplicationWindow, null, true);
+			SingleChoiceAction navigation = main.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+			var items = navigation.Items.SelectMany(g => g.Items).ToDictionary(i => i.Id);
+
+			var opened = new System.Collections.Generic.List<View>();
+			using(new Dialogs((typeof(System.Windows.Forms.Form), f => opened.Add(program.Shown))))
+				foreach(string id in new[] { "MyStudio_DetailView", "WorkflowOptions_DetailView", "Today_Dashboard" })
+				{
+					Assert.True(items[id].Active, id);
+					navigation.DoExecute(items[id]);
+				}
+
+			Assert.Equal("My Studio", ((Location)opened[0].CurrentObject).Name);
+			Assert.IsType<WorkflowOptions>(opened[1].CurrentObject);
+			Assert.StartsWith("Today_Dashboard", opened[2].Id);
+			Assert.NotEmpty(opened[2].GetItems<DevExpress.ExpressApp.Editors.DashboardViewItem>());
+		}
+
+		[Fact]
+		public void Commissions_totals_rows_print_the_sums_of_each_artists_sections()
+		{
+			IObjectSpace os = program.App.CreateObjectSpace(typeof(Service));
+			Customer ada = NewCustomer(os, "Ada");
+			var artists = new[] { "ink", "needle" }.Select(name =>
+			{
+				var artist = os.CreateObject<Employee>();
+				artist.UserName = artist.FirstName = name;
+				artist.LastName = "Artist";
+				return artist;
+			}).ToList();
+			NewService(os, ada, 300m, artists[0]);
+			NewService(os, ada, 150m, artists[0]);
+			NewService(os, ada, 500m, artists[1]);
+			os.CommitChanges();
+			IObjectSpace reports = program.App.CreateObjectSpace(typeof(ReportDataV2));
+			XtraReport report = ReportDataProvider.ReportsStorage.LoadReport(reports.FindObject<ReportDataV2>(new BinaryOperator(nameof(ReportDataV2.DisplayName), "Commissions")));
+			report.Parameters["startDate"].Value = DateTime.Today;
+			report.Parameters["endDate"].Value = DateTime.Today.AddDays(1);
+			report.Parameters["employees"].Value = artists.Select(a => a.Oid).ToList();
+			program.App.Modules.FindModule<ReportsModuleV2>().ReportsDataSourceHelper.SetupBeforePrint(report);
+
+			string text = report.PrintText();
+
+			// 60% of each artist's services, nothing paid out yet.
+			Assert.Contains($"Payout\t{270m:c}{Environment.NewLine}Payouts\t{0m:c}{Environment.NewLine}Balance\t{270m:c}", text);
+			Assert.Contains($"Payout\t{300m:c}{Environment.NewLine}Payouts\t{0m:c}{Environment.NewLine}Balance\t{300m:c}", text);
+		}
+
+		[Fact]
+		public void Save_and_clone_gives_the_copy_one_row_for_the_studio_with_the_next_barcode()
+		{
+			IObjectSpace os = program.App.CreateObjectSpace(typeof(InventoryItem));
+			var ring = os.CreateObject<InventoryItem>();
+			ring.Name = "Ring";
+			ring.LocationContext.SalePrice = 10m;
+			ring.LocationContext.Barcode = "10000001";
+			os.CommitChanges();
+			Window window = program.ShowDetail(os, ring);
+
+			// The copy opens in its own window, a modal form here (no main form runs).
+			InventoryItem copy = null;
+			using(new Dialogs((typeof(System.Windows.Forms.Form), f => copy = (InventoryItem)program.Shown.CurrentObject)))
+				TheProgram.Action<SimpleAction>(window, "SaveAndClone").DoExecute();
+
+			Assert.NotSame(ring, copy);
+			LocationInventoryItem row = Assert.Single(copy.Locations);
+			Assert.Equal(("My Studio", 10m, "10000002"), (row.Location.Name, row.SalePrice, row.Barcode));
+		}
+	}
+}
