@@ -101,13 +101,14 @@ namespace ZalnoRo.Tests.Win
 			SingleChoiceAction navigation = main.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
 			var items = navigation.Items.SelectMany(g => g.Items).ToDictionary(i => i.Id);
 
+			// Each opens in a window of its own beside the main window.
 			var opened = new System.Collections.Generic.List<View>();
-			using(new Dialogs((typeof(System.Windows.Forms.Form), f => opened.Add(program.Shown))))
-				foreach(string id in new[] { "MyStudio_DetailView", "WorkflowOptions_DetailView", "Today_Dashboard" })
-				{
-					Assert.True(items[id].Active, id);
-					navigation.DoExecute(items[id]);
-				}
+			foreach(string id in new[] { "MyStudio_DetailView", "WorkflowOptions_DetailView", "Today_Dashboard" })
+			{
+				Assert.True(items[id].Active, id);
+				navigation.DoExecute(items[id]);
+				opened.Add(program.Shown);
+			}
 
 			Assert.Equal("My Studio", ((Location)opened[0].CurrentObject).Name);
 			Assert.IsType<WorkflowOptions>(opened[1].CurrentObject);
@@ -156,10 +157,9 @@ namespace ZalnoRo.Tests.Win
 			os.CommitChanges();
 			Window window = program.ShowDetail(os, ring);
 
-			// The copy opens in its own window, a modal form here (no main form runs).
-			InventoryItem copy = null;
-			using(new Dialogs((typeof(System.Windows.Forms.Form), f => copy = (InventoryItem)program.Shown.CurrentObject)))
-				TheProgram.Action<SimpleAction>(window, "SaveAndClone").DoExecute();
+			// The copy takes the item's place in its window.
+			TheProgram.Action<SimpleAction>(window, "SaveAndClone").DoExecute();
+			var copy = (InventoryItem)window.View.CurrentObject;
 
 			Assert.NotSame(ring, copy);
 			LocationInventoryItem row = Assert.Single(copy.Locations);
