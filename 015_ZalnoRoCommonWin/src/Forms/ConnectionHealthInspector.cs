@@ -900,8 +900,9 @@ namespace ZalnoRo.Common.Win.Forms
 
 		private void ConnectionHealthInspector_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			// Closing the inspector ends the whole application unless a restart is under way.
-			if (!restarting)
+			// Closing the inspector ends the whole application unless a restart is under way (or
+			// Application.Exit is what closes it: under Mono, Exit raises FormClosing again).
+			if (!restarting && e.CloseReason != CloseReason.ApplicationExitCall)
 			{
 				Application.Exit();
 			}

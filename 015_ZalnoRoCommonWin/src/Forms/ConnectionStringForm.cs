@@ -24,7 +24,7 @@ namespace ZalnoRo.Common.Win.Forms
             ok.Click += (s, e) =>
             {
                 connectionStringControl.ClearErrors();
-                if (!ValidateChildren())
+                if (!ValidateChildren(ValidationConstraints.Selectable | ValidationConstraints.Enabled))
                     return;
                 if (connectionStringControl.TestConnection(out string error))
                     DialogResult = DialogResult.OK;

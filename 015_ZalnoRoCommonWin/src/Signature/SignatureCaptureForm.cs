@@ -102,6 +102,34 @@ namespace ZalnoRo.Common.Win.Signature
             NextStep();
         }
 
+        /// <summary>
+        /// A pad that cannot connect ends the dialog, and ShowDialog hands its exception to the
+        /// caller (under Mono an exception out of Load goes to the thread's exception handler and
+        /// ShowDialog throws ObjectDisposedException instead).
+        /// </summary>
+        SignaturePadConnectionException padConnectionException;
+
+        protected override void OnLoad(EventArgs e)
+        {
+            try
+            {
+                base.OnLoad(e);
+            }
+            catch (SignaturePadConnectionException ex)
+            {
+                padConnectionException = ex;
+                DialogResult = DialogResult.Abort;
+            }
+        }
+
+        public new DialogResult ShowDialog()
+        {
+            var result = base.ShowDialog();
+            if (padConnectionException != null)
+                throw padConnectionException;
+            return result;
+        }
+
         SignatureCaptureCommand GetButtonCommand(DevExpress.XtraBars.Docking2010.IButton button)
         {
             var winButton = button as DevExpress.XtraBars.Docking2010.WindowsUIButton;

@@ -22,7 +22,7 @@ namespace ZalnoRo.ExpressApp.Win.Properties {
         }
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5080/api/v2")]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://licensing.example/api/v2")]
         public string XrmsApiBaseUrl {
             get { return ((string)(this["XrmsApiBaseUrl"])); }
         }

@@ -189,8 +189,9 @@ namespace DevExpress.XtraEditors.Repository
 
 	public class RepositoryItemToggleSwitch : RepositoryItemCheckEdit
 	{
-		public string OnText { get; set; } = "On";
-		public string OffText { get; set; } = "Off";
+		string onText = "On", offText = "Off";
+		public string OnText { get => onText; set { onText = value; OnChanged(); } }
+		public string OffText { get => offText; set { offText = value; OnChanged(); } }
 	}
 
 	public partial class RepositoryItemSpinEdit : RepositoryItemButtonEdit

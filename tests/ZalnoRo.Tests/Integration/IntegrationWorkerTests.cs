@@ -128,6 +128,7 @@ namespace ZalnoRo.Tests.Integration
 			};
 			// The configured catalog's store file goes under this test's folder, which holds no rows.
 			start.EnvironmentVariables["XDG_DATA_HOME"] = folder;
+			start.EnvironmentVariables["ProgramData"] = folder;
 
 			using (var process = Process.Start(start))
 			{
@@ -137,7 +138,7 @@ namespace ZalnoRo.Tests.Integration
 				Assert.True(process.WaitForExit(30000), "Enter ends console mode");
 				Assert.Equal(0, process.ExitCode);
 			}
-			Assert.Contains("Started IntegrationWorker", File.ReadAllText(Path.Combine(folder, "Logs", "integration.log")));
+			Assert.Contains("Started IntegrationWorker", File.ReadAllText(Path.Combine(folder, "RENSATIX Desktop", "Logs", "Services", "Integration", "integration.log")));
 		}
 	}
 }
