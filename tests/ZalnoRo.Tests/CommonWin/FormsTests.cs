@@ -92,19 +92,37 @@ namespace ZalnoRo.Tests.CommonWin
         }
 
         [Fact]
-        public void SignatureCaptureStopsWhenThePadCannotConnect()
+        public void SignatureCaptureHandsThePadRefusalToItsCaller()
         {
             var steps = new List<SignaturePadStepBase> { new SignaturePadSignStep { ID = "customer", Who = "Ann", Why = "Consent" } };
-            Exception thrown = null;
-            System.Threading.ThreadExceptionEventHandler handler = (s, e) => thrown = e.Exception;
-            Application.ThreadException += handler;
             using (var form = new SignatureCaptureForm(steps, false))
             {
-                try { form.Show(); } catch (Exception ex) { thrown = ex; }
-                Application.ThreadException -= handler;
-                Assert.IsType<SignaturePadConnectionException>(thrown);
+                Assert.Throws<SignaturePadConnectionException>(() => form.ShowDialog());
                 Assert.Empty(form.Result);
             }
+        }
+
+        [Fact]
+        public void ConnectionFormWithWindowsAuthenticationTriesTheConnection()
+        {
+            var seen = new List<string>();
+            using (var form = new ConnectionStringForm("Data Source=127.0.0.1,1;Initial Catalog=Studio;Integrated Security=True;Connect Timeout=1"))
+            using (Ui.AnswerDialogs(seen))
+            {
+                form.Show();
+                Ui.Click(form, "OK");
+                // The user name is not asked for: the connection is tried and its error box shows.
+                Assert.Equal(new[] { form.Text + ": OK" }, seen);
+            }
+        }
+
+        [Fact]
+        public void HealthInspectorCloses()
+        {
+            var form = new ConnectionHealthInspector(new Exception("A network-related error occurred"), "Data Source=nohost.invalid;Initial Catalog=Studio;User ID=studio;Password=pw", false);
+            form.Show();
+            form.Close();
+            Assert.True(form.IsDisposed);
         }
 
         [Fact]

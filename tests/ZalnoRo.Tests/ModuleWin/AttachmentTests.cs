@@ -53,16 +53,12 @@ namespace ZalnoRo.Tests.ModuleWin
 			employee.UserName = "ink";
 			os.CommitChanges();
 			Window window = app.Show(app.CreateDetailView(os, employee, true));
-			// The pad stand-in refuses: the capture form's load fails (under Mono that reaches the
-			// thread's exception handler) and the form closes.
-			Exception refusal = null;
-			System.Threading.ThreadExceptionEventHandler handler = (s, e) => refusal = e.Exception;
-			Application.ThreadException += handler;
-			using(new Dialogs())
+			// The pad stand-in refuses: the capture form closes and the pad's error form shows.
+			var dialogs = new Dialogs();
+			using(dialogs)
 				WinTestApplication.Action<SimpleAction>(window, "AddUserSignature").DoExecute();
-			Application.ThreadException -= handler;
 
-			Assert.IsType<ZalnoRo.Common.Win.Signature.SignaturePadConnectionException>(refusal);
+			Assert.Single(dialogs.Texts, t => t.StartsWith("Signature Pad Not Connected:"));
 			Assert.Null(employee.SignatureImage);
 			Assert.False(os.IsModified);
 		}

@@ -37,16 +37,6 @@ namespace ZalnoRo.Tests.ModuleWin
 			return appointment.DepositsCredits.Single();
 		}
 
-		/// <summary>
-		/// Under Mono the capture form's failed pad connection ends its ShowDialog with a disposed
-		/// form instead of the pad exception, and leaves a message that would end the next modal
-		/// loop: the loop takes it here, as the program's message loop would.
-		/// </summary>
-		static void AfterPadRefusal()
-		{
-			for(int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
-		}
-
 		/// <summary>An appointment of Ada's with one artist, whose recommended deposit is 100.</summary>
 		Appointment NewAppointment(IObjectSpace os)
 		{
@@ -245,10 +235,9 @@ namespace ZalnoRo.Tests.ModuleWin
 			using(var dialogs = new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Cash"))))
 			{
 				WinTestApplication.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
-				Assert.True(dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Count > 0), string.Join("; ", dialogs.Texts));
-				AfterPadRefusal();
+				Assert.True(dialogs.WaitFor(() => dialogs.Texts.Any(t => t.StartsWith("Signature Pad Not Connected:"))), string.Join("; ", dialogs.Texts));
 			}
-			Assert.StartsWith("Cannot open signature capture device.", app.ShowViewStrategy.Messages.Single().Message);
+			Assert.Empty(app.ShowViewStrategy.Messages);
 			Assert.Empty(appointment.DepositsCredits);
 			Assert.Empty(app.CreateObjectSpace(typeof(Payment)).GetObjects<Payment>());
 		}
@@ -343,10 +332,9 @@ namespace ZalnoRo.Tests.ModuleWin
 			using(var dialogs = new Dialogs())
 			{
 				WinTestApplication.Action<SimpleAction>(window, "SignatureCaptureDeposit").DoExecute();
-				AfterPadRefusal();
-				Assert.Empty(dialogs.Texts);
+				Assert.Single(dialogs.Texts, t => t.StartsWith("Signature Pad Not Connected:"));
 			}
-			Assert.StartsWith("Cannot open signature capture device.", app.ShowViewStrategy.Messages.Single().Message);
+			Assert.Empty(app.ShowViewStrategy.Messages);
 			Assert.Null(deposit.CustomerSignatureImage);
 			Assert.False(os.IsModified);
 		}

@@ -106,19 +106,14 @@ namespace ZalnoRo.Tests.ModuleWin
 			os.CommitChanges();
 			DateTime signedAfter = DateTime.Now.AddSeconds(-1);
 			Window window = app.Show(app.CreateDetailView(os, service, true));
-			// The pad stand-in refuses: the capture form's load fails (under Mono that reaches the
-			// thread's exception handler and the form is closed by the user); the unsigned form is
-			// still made, then printed.
-			Exception refused = null;
-			System.Threading.ThreadExceptionEventHandler handler = (s, e) => refused = e.Exception;
-			Application.ThreadException += handler;
+			// The pad stand-in refuses: the pad's error form shows; the unsigned form is still made,
+			// then printed.
 			using(var dialogs = new Dialogs())
 			{
 				WinTestApplication.Action<SimpleAction>(window, "SignatureCaptureConsentForm").DoExecute();
 				Assert.True(dialogs.Texts.Any(t => t.StartsWith("Print")), Messages(dialogs));
+				Assert.Single(dialogs.Texts, t => t.StartsWith("Signature Pad Not Connected:"));
 			}
-			Application.ThreadException -= handler;
-			Assert.IsType<ZalnoRo.Common.Win.Signature.SignaturePadConnectionException>(refused);
 			var saved = app.CreateObjectSpace(typeof(Service)).GetObject(service);
 			var consentForm = saved.Attachments.Single();
 			Assert.Equal(ServiceFileAttachmentType.ConsentForm, consentForm.ServiceFileAttachmentType);
@@ -274,10 +269,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.All(group.Services, x => Assert.Equal(1, x.Quantity));
 			group.SignConsentForms = true;
 			group.AddToInvoice = true;
-			Application.ThreadException += IgnorePadFailure;
 			using(new Dialogs())
 				start.DoExecute(popup);
-			Application.ThreadException -= IgnorePadFailure;
 			Assert.False(popup.IsClosed);
 			Assert.Empty(app.CreateObjectSpace(typeof(Service)).GetObjects<Service>());
 
@@ -291,8 +284,6 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.NotNull(services[0].Invoice);
 			Assert.Equal(ServiceQueueItemStatus.Started, saved.GetObject(item).Status);
 		}
-
-		static void IgnorePadFailure(object sender, System.Threading.ThreadExceptionEventArgs e) { }
 
 		[Fact]
 		public void A_service_group_from_the_dashboard_needs_a_quantity()
