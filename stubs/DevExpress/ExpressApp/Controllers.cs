@@ -265,6 +265,8 @@ namespace DevExpress.ExpressApp
 			Closing?.Invoke(this, EventArgs.Empty);
 			IsClosed = true;
 			View?.Close();
+			// A closed window's controllers are deactivated, as when XAF disposes the window.
+			foreach(Controller c in Controllers) c.Active.SetItemValue("WindowClosed", false);
 			Closed?.Invoke(this, EventArgs.Empty);
 			return true;
 		}

@@ -137,17 +137,19 @@ namespace DevExpress.XtraBars.Ribbon
 		public RibbonPage this[string text] => this.FirstOrDefault(p => p.Text == text || p.Name == text);
 	}
 
-	/// <summary>Switching TouchUI (as the touch/mouse mode selector does) resizes the ribbon: touch mode is taller.</summary>
+	/// <summary>Switching TouchUI (as the touch/mouse mode selector does) resizes the ribbon: touch mode is taller. The selector shows on the ribbon when asked for.</summary>
 	public class RibbonOptionsTouch
 	{
 		internal event EventHandler TouchUIChanged;
+		internal event EventHandler SelectorChanged;
+		bool showSelector;
 		DevExpress.Utils.DefaultBoolean touchUI;
 		public DevExpress.Utils.DefaultBoolean TouchUI
 		{
 			get { return touchUI; }
 			set { if(touchUI == value) return; touchUI = value; TouchUIChanged?.Invoke(this, EventArgs.Empty); }
 		}
-		public bool ShowTouchUISelectorInQAT { get; set; }
+		public bool ShowTouchUISelectorInQAT { get { return showSelector; } set { showSelector = value; SelectorChanged?.Invoke(this, EventArgs.Empty); } }
 		public bool ShowTouchUISelectorVisibilityItemInQAT { get; set; }
 		public bool ShowTouchUISelectorVisibilityItemInQATMenu { get; set; }
 		public Image TouchMouseModeSelectorGlyph { get; set; }
@@ -155,7 +157,7 @@ namespace DevExpress.XtraBars.Ribbon
 		public Image MouseModeGlyph { get; set; }
 	}
 
-	/// <summary>A ToolStrip with one button per bar item added to it.</summary>
+	/// <summary>A ToolStrip with one button per bar item added to it, and the touch mode selector (a toggle button) when shown.</summary>
 	public class RibbonControl : ToolStrip
 	{
 		public RibbonControl()
@@ -165,6 +167,7 @@ namespace DevExpress.XtraBars.Ribbon
 			Items.CollectionChanged += (s, e) => Rebuild();
 			PageHeaderItemLinks.CollectionChanged += (s, e) => Rebuild();
 			OptionsTouch.TouchUIChanged += (s, e) => { AutoSize = false; Height = OptionsTouch.TouchUI == DefaultBoolean.True ? 48 : 25; };
+			OptionsTouch.SelectorChanged += (s, e) => Rebuild();
 		}
 		public BarManager Manager { get; }
 		public new RibbonBarItems Items { get; } = new RibbonBarItems();
@@ -190,6 +193,10 @@ namespace DevExpress.XtraBars.Ribbon
 				item.Button = button;
 				base.Items.Add(button);
 			}
+			if (!OptionsTouch.ShowTouchUISelectorInQAT) return;
+			var selector = new ToolStripButton("Touch Mode") { Name = "TouchUISelector", CheckOnClick = true, Checked = OptionsTouch.TouchUI == DefaultBoolean.True };
+			selector.CheckedChanged += (s, e) => OptionsTouch.TouchUI = selector.Checked ? DefaultBoolean.True : DefaultBoolean.False;
+			base.Items.Add(selector);
 		}
 	}
 

@@ -116,7 +116,7 @@ namespace DevExpress.ExpressApp.SystemModule
 		}
 	}
 
-	/// <summary>The navigation: one group per [NavigationItem] group, one item per class list view; executing an item shows its view.</summary>
+	/// <summary>The navigation: one group per [NavigationItem] group, one item per class list view ([NavigationItem] or [DefaultClassOptions] classes); executing an item shows its view.</summary>
 	public class ShowNavigationItemController : WindowController
 	{
 		public ShowNavigationItemController()
@@ -139,8 +139,9 @@ namespace DevExpress.ExpressApp.SystemModule
 			{
 				Type type = modelClass.TypeInfoType;
 				var attr = type?.GetCustomAttributes(typeof(NavigationItemAttribute), true).Cast<NavigationItemAttribute>().FirstOrDefault();
-				if(attr == null || !attr.IsNavigationItem) continue;
-				string group = attr.GroupName ?? "Default";
+				// [DefaultClassOptions] puts a class into the "Default" group too, unless [NavigationItem(false)].
+				if(attr == null ? type?.IsDefined(typeof(DefaultClassOptionsAttribute), true) != true : !attr.IsNavigationItem) continue;
+				string group = attr?.GroupName ?? "Default";
 				ChoiceActionItem groupItem = ShowNavigationItemAction.Items.FirstOrDefault(i => i.Id == group);
 				if(groupItem == null) ShowNavigationItemAction.Items.Add(groupItem = new ChoiceActionItem(group, group, null));
 				string viewId = type.Name + "_ListView";

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress XAF for Windows Forms templates (not served by any registry): a window's
-// template is a form that lists its action containers; the navigation container holds a nav bar.
+// template is a form that lists its action containers; the navigation container holds a nav bar;
+// the main window's is a ribbon form.
 // Plus the XAF event arguments that the Windows controllers handle.
 using System;
 using System.Collections;
@@ -97,9 +98,15 @@ namespace DevExpress.ExpressApp.Win.Templates
 
 namespace DevExpress.ExpressApp.Win.Templates.Bars
 {
+	/// <summary>The main window's ribbon form: its ribbon (with the Home page) docked at the top.</summary>
 	public class MainFormV2 : DevExpress.XtraBars.Ribbon.RibbonForm, IFrameTemplate
 	{
 		readonly List<IActionContainer> containers = new List<IActionContainer>();
+		public MainFormV2()
+		{
+			Ribbon = new DevExpress.XtraBars.Ribbon.RibbonControl { Name = "Ribbon", Dock = DockStyle.Top, Pages = { new DevExpress.XtraBars.Ribbon.RibbonPage("Home") { Name = "HomePage" } } };
+			Controls.Add(Ribbon);
+		}
 		public ICollection<IActionContainer> GetContainers() { return containers; }
 		public void SetView(View view) { Text = view?.Caption; }
 	}

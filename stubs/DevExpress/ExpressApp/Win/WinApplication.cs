@@ -1,9 +1,13 @@
 // Stand-in for DevExpress XAF for Windows Forms (DevExpress.ExpressApp.Win), not served by any
 // registry: the Windows application. Start checks the database, shows the logon window (a plain
 // WinForms form with one editor per logon parameter) until the security strategy logs a user on,
-// then the main window: a plain form that lists the navigation items and the main window's
-// actions as buttons. Each view opens in a plain form: a grid for a list view, one editor per
-// property for a detail view, and the view's actions as buttons. No DevExpress look is drawn.
+// then the main window: the ribbon template form (CustomizeTemplate raised) with the active
+// navigation items in a tree, the main window's actions as buttons and a content area that shows
+// the chosen view (at start the startup navigation item's). Other views open in plain forms: a
+// grid for a list view, one editor per property for a detail view, and the view's actions as
+// buttons; a popup action's window opens modally with OK and Cancel. Messages are recorded; while
+// the main window is open errors and warnings show in a message box, others in its status line.
+// No DevExpress look is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -103,7 +107,8 @@ namespace DevExpress.ExpressApp.Win
 			if(parameters.TargetWindow == TargetWindow.Current && showViewSource?.SourceFrame is WinWindow current && current.Form != null)
 			{
 				current.SetView(view);
-				ViewForms.Fill(current);
+				// The main window fills its content area itself when its view changes.
+				if(!current.IsMain) ViewForms.Fill(current, current.Form);
 				return;
 			}
 			IEnumerable<Controller> list = parameters.CreateAllControllers ? Application.CreateControllers(false) : Enumerable.Empty<Controller>();
@@ -111,7 +116,7 @@ namespace DevExpress.ExpressApp.Win
 			window.Form = new Form { Text = view.Caption, Size = new Size(800, 560), StartPosition = FormStartPosition.CenterScreen };
 			window.RegisterControllers(list.Concat(parameters.Controllers));
 			window.SetView(view);
-			ViewForms.Fill(window);
+			ViewForms.Fill(window, window.Form);
 			window.Closed += (s, e) => Windows.Remove(window);
 			window.Form.FormClosed += (s, e) => window.Close();
 			Windows.Add(window);
@@ -125,25 +130,36 @@ namespace DevExpress.ExpressApp.Win
 			else
 				window.Form.ShowDialog();
 		}
+		/// <summary>Records the message; while the main window is open, an error or warning shows in a message box, other messages in its status line.</summary>
+		public override void ShowMessage(MessageOptions options)
+		{
+			base.ShowMessage(options);
+			Form main = ((WinApplication)Application).MainForm;
+			if(main == null) return;
+			if(options.Type == InformationType.Error || options.Type == InformationType.Warning)
+				MessageBox.Show(main, options.Message, options.Win.Caption ?? Application.Title, MessageBoxButtons.OK, options.Type == InformationType.Error ? MessageBoxIcon.Error : MessageBoxIcon.Warning);
+			else if(main.Controls["Status"] is Label status)
+				status.Text = (options.Win.Caption != null ? options.Win.Caption + ": " : "") + options.Message;
+		}
 	}
 
-	/// <summary>Builds a window's form: editors of a detail view, a grid of a list view, and the actions as buttons.</summary>
+	/// <summary>Builds a window's form (or the main window's content area): editors of a detail view, a grid of a list view, and the actions as buttons.</summary>
 	static class ViewForms
 	{
-		public static void Fill(WinWindow window)
+		public static void Fill(Window window, Control host)
 		{
-			Form form = window.Form;
-			form.SuspendLayout();
-			form.Controls.Clear();
+			host.SuspendLayout();
+			host.Controls.Clear();
 			var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
-			foreach(ActionBase action in ActiveActions(window)) buttons.Controls.Add(ActionButton(window, action));
+			// The main window's own actions stand above its content; the content area has the view's.
+			foreach(ActionBase action in ActiveActions(window).Where(a => !window.IsMain || a.Controller is ViewController)) buttons.Controls.Add(ActionButton(window, action));
 			Action refresh = () => { foreach(Button b in buttons.Controls) b.Enabled = ((ActionBase)b.Tag).Enabled; };
 			Control body = window.View is ListView lv ? ListGrid(window, lv, refresh) : window.View is DetailView dv ? Editors(dv) : new Panel();
 			body.Dock = DockStyle.Fill;
-			form.Controls.Add(body);
-			form.Controls.Add(buttons);
-			form.Text = window.View?.Caption ?? form.Text;
-			form.ResumeLayout();
+			host.Controls.Add(body);
+			host.Controls.Add(buttons);
+			host.FindForm().Text = window.View?.Caption ?? host.FindForm().Text;
+			host.ResumeLayout();
 		}
 
 		public static IEnumerable<ActionBase> ActiveActions(Frame frame)
@@ -168,7 +184,7 @@ namespace DevExpress.ExpressApp.Win
 						}
 						menu.Show(button, new Point(0, button.Height));
 						break;
-					case PopupWindowShowAction pa: pa.DoExecute(); break;
+					case PopupWindowShowAction pa: ShowPopup(frame, pa); break;
 					case ParametrizedAction pra:
 						string value = Prompt(pra.Caption ?? pra.Id);
 						if(value != null) pra.DoExecute(value);
@@ -188,6 +204,31 @@ namespace DevExpress.ExpressApp.Win
 			}
 		}
 
+		/// <summary>Opens the popup action's window modally with OK and Cancel: OK accepts it (the action runs; the window stays open while it refuses), Cancel or closing cancels it.</summary>
+		static void ShowPopup(Frame frame, PopupWindowShowAction action)
+		{
+			Window popup = action.ShowPopupWindow();
+			if(popup == null) return;
+			using(var form = new Form { Text = popup.View?.Caption ?? action.Caption, Size = new Size(640, 480), StartPosition = FormStartPosition.CenterScreen })
+			{
+				Fill(popup, form);
+				var bar = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
+				var cancel = new Button { Text = action.CancelButtonCaption ?? "Cancel", DialogResult = DialogResult.Cancel };
+				var ok = new Button { Text = action.AcceptButtonCaption ?? "OK" };
+				ok.Click += (s, e) =>
+				{
+					form.ValidateChildren();
+					Run(frame, () => action.DoExecute(popup));
+					if(popup.IsClosed) form.DialogResult = DialogResult.OK;
+				};
+				bar.Controls.Add(cancel); bar.Controls.Add(ok);
+				form.Controls.Add(bar);
+				form.AcceptButton = ok; form.CancelButton = cancel;
+				form.ShowDialog();
+				if(!popup.IsClosed) Run(frame, () => action.DoCancel(popup));
+			}
+		}
+
 		static string Prompt(string caption)
 		{
 			using(var f = new Form { Text = caption, Size = new Size(320, 120), StartPosition = FormStartPosition.CenterScreen })
@@ -199,7 +240,7 @@ namespace DevExpress.ExpressApp.Win
 			}
 		}
 
-		static Control ListGrid(WinWindow window, ListView view, Action refresh)
+		static Control ListGrid(Window window, ListView view, Action refresh)
 		{
 			var grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoGenerateColumns = false };
 			ITypeInfo info = view.ObjectTypeInfo;
@@ -422,41 +463,49 @@ namespace DevExpress.ExpressApp.Win
 			}
 		}
 
-		/// <summary>The main window: the navigation items (double-click opens one) and the main window's actions as buttons.</summary>
+		/// <summary>The main window: the ribbon template form with the active navigation items (double-click opens one in the content area), the main window's actions as buttons, and the startup item's view.</summary>
 		void ShowMainWindowForm()
 		{
 			var window = new WinWindow(this, TemplateContext.ApplicationWindow, null, true, true);
 			MainWindow = window;
-			using(MainForm = new Form { Text = Title ?? ApplicationName, Size = new Size(900, 620), StartPosition = FormStartPosition.CenterScreen })
+			var template = new Templates.Bars.MainFormV2 { Text = Title ?? ApplicationName, Size = new Size(900, 620), StartPosition = FormStartPosition.CenterScreen };
+			using(MainForm = template)
 			{
 				window.Form = MainForm;
+				window.Template = template;
 				window.RegisterControllers(CreateControllers(true));
+				var content = new Panel { Dock = DockStyle.Fill, Name = "Content" };
+				window.ViewChanged += (s, e) => ViewForms.Fill(window, content);
 				var tree = new TreeView { Dock = DockStyle.Left, Width = 260, Name = "Navigation" };
 				var navigation = window.GetController<ShowNavigationItemController>();
 				if(navigation != null)
-					foreach(ChoiceActionItem group in navigation.ShowNavigationItemAction.Items)
+					foreach(ChoiceActionItem group in navigation.ShowNavigationItemAction.Items.Where(i => i.Active))
 					{
+						var items = group.Items.Where(i => i.Active).ToList();
+						if(group.Items.Count > 0 && items.Count == 0) continue;
 						TreeNode node = tree.Nodes.Add(group.Caption ?? group.Id);
 						node.Tag = group.Items.Count == 0 ? group : null;
-						foreach(ChoiceActionItem item in group.Items) node.Nodes.Add(new TreeNode(item.Caption ?? item.Id) { Tag = item });
+						foreach(ChoiceActionItem item in items) node.Nodes.Add(new TreeNode(item.Caption ?? item.Id) { Tag = item });
 						node.Expand();
 					}
-				tree.NodeMouseDoubleClick += (s, e) =>
+				Action<ChoiceActionItem> show = item =>
 				{
-					if(e.Node.Tag is ChoiceActionItem item)
-					{
-						try { navigation.ShowNavigationItemAction.DoExecute(item); }
-						catch(Exception ex) { if(!HandleException(ex)) MessageBox.Show(ex.Message, MainForm.Text, MessageBoxButtons.OK, MessageBoxIcon.Error); }
-					}
+					try { navigation.ShowNavigationItemAction.DoExecute(item); }
+					catch(Exception ex) { if(!HandleException(ex)) MessageBox.Show(ex.Message, MainForm.Text, MessageBoxButtons.OK, MessageBoxIcon.Error); }
 				};
+				tree.NodeMouseDoubleClick += (s, e) => { if(e.Node.Tag is ChoiceActionItem item) show(item); };
 				var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
-				foreach(ActionBase action in ViewForms.ActiveActions(window)) buttons.Controls.Add(ViewForms.ActionButton(window, action));
+				foreach(ActionBase action in ViewForms.ActiveActions(window).Where(a => a.Controller is WindowController)) buttons.Controls.Add(ViewForms.ActionButton(window, action));
 				var logoff = new Button { Text = "Log Off", Name = "LogOff", AutoSize = true };
 				logoff.Click += (s, e) => { Logoff(); MainForm.Close(); };
 				buttons.Controls.Add(logoff);
-				MainForm.Controls.Add(tree); MainForm.Controls.Add(buttons);
+				MainForm.Controls.Add(content); MainForm.Controls.Add(tree); MainForm.Controls.Add(buttons); template.Ribbon.SendToBack();
 				MainForm.Controls.Add(new Label { Dock = DockStyle.Bottom, Name = "Status", Text = SecuritySystem.CurrentUserName, AutoSize = true });
 				MainForm.FormClosed += (s, e) => window.Close();
+				OnCustomizeTemplate(template, TemplateContext.ApplicationWindow);
+				// The startup item: the first active, enabled item of the first active group (or that group when it is an item itself).
+				ChoiceActionItem first = tree.Nodes.Count > 0 ? (ChoiceActionItem)(tree.Nodes[0].Tag ?? tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Tag).OfType<ChoiceActionItem>().FirstOrDefault(i => i.Enabled)) : null;
+				if(first != null) show(first);
 				System.Windows.Forms.Application.Run(MainForm);
 				foreach(Window w in ShowViewStrategy.Windows.ToList()) w.Close();
 			}
