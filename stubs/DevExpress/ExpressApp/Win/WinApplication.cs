@@ -156,6 +156,7 @@ namespace DevExpress.ExpressApp.Win
 			Action refresh = () => { foreach(Button b in buttons.Controls) b.Enabled = ((ActionBase)b.Tag).Enabled; };
 			Control body = window.View is ListView lv ? ListGrid(window, lv, refresh) : window.View is DetailView dv ? Editors(dv) : new Panel();
 			body.Dock = DockStyle.Fill;
+			if(window.View != null) window.View.Control = body;
 			host.Controls.Add(body);
 			host.Controls.Add(buttons);
 			host.FindForm().Text = window.View?.Caption ?? host.FindForm().Text;
@@ -507,7 +508,7 @@ namespace DevExpress.ExpressApp.Win
 				ChoiceActionItem first = tree.Nodes.Count > 0 ? (ChoiceActionItem)(tree.Nodes[0].Tag ?? tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Tag).OfType<ChoiceActionItem>().FirstOrDefault(i => i.Enabled)) : null;
 				if(first != null) show(first);
 				System.Windows.Forms.Application.Run(MainForm);
-				foreach(Window w in ShowViewStrategy.Windows.ToList()) w.Close();
+				foreach(Window w in ShowViewStrategy.Windows.ToList()) { (w as WinWindow)?.Form?.Close(); w.Close(); }
 			}
 			MainForm = null;
 			MainWindow = null;
