@@ -360,9 +360,10 @@ namespace DevExpress.ExpressApp
 			window.SetView(view);
 			return window;
 		}
-		/// <summary>Opens the main window (a plain object) with every controller; the navigation controller fills its items.</summary>
+		/// <summary>Opens the main window (a plain object) with every controller, in place of one still open; the navigation controller fills its items.</summary>
 		public Window ShowMainWindow()
 		{
+			MainWindow?.Close();
 			MainWindow = CreateWindow(TemplateContext.ApplicationWindow, null, true);
 			return MainWindow;
 		}

@@ -51,7 +51,7 @@ namespace ZalnoRo.Tests.ModuleActions
 		public void Navigation_hides_what_the_licence_and_the_studio_settings_leave_out()
 		{
 			ChoiceActionItem Item(ShowNavigationItemController nav, string id) { return nav.ShowNavigationItemAction.Items.SelectMany(g => g.Items).Single(i => i.Id == id); }
-			Window main = App.MainWindow;
+			Window main = App.ShowMainWindow();
 			var nav = main.GetController<ShowNavigationItemController>();
 			Assert.IsType<MyShowNavigationItemController>(nav);
 			// One studio is all an unlicensed program may list.

@@ -57,7 +57,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		[Fact]
 		public void Device_options_are_saved_on_OK_and_discarded_on_cancel()
 		{
-			Window main = app.MainWindow;
+			Window main = app.ShowMainWindow();
 			Settings settings = Settings.Default;
 			string before = settings.DefaultInvoicePrinterName;
 			try
@@ -84,7 +84,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		[Fact]
 		public void Erasing_the_change_history_needs_SQL_Server_and_is_offered_to_administrators_only()
 		{
-			Window main = app.MainWindow;
+			Window main = app.ShowMainWindow();
 			var erase = TheProgram.Action<PopupWindowShowAction>(main, "EraseAuditTrail");
 			Window popup = erase.ShowPopupWindow();
 			var eraser = (AuditTrailEraser)popup.View.CurrentObject;
@@ -95,13 +95,13 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Contains("needs Microsoft SQL Server: update [AuditDataItemPersistent] set GCRecord = 1 where ModifiedOn < '2020-03-10'", refused.Message);
 
 			LogOnClerk(program);
-			Assert.False(TheProgram.Action<PopupWindowShowAction>(app.MainWindow, "EraseAuditTrail").Active);
+			Assert.False(TheProgram.Action<PopupWindowShowAction>(app.ShowMainWindow(), "EraseAuditTrail").Active);
 		}
 
 		[Fact]
 		public void Touch_mode_switched_on_the_ribbon_changes_the_option_the_navigation_and_the_shown_view()
 		{
-			Window main = app.MainWindow;
+			Window main = app.ShowMainWindow();
 			IObjectSpace os = app.CreateObjectSpace(typeof(Location));
 			View studio = app.CreateDetailView(os, os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId), true);
 			main.SetView(studio);

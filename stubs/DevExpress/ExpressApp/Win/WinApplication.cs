@@ -484,6 +484,8 @@ namespace DevExpress.ExpressApp.Win
 		/// <summary>The main window: the ribbon template form with the active navigation items (double-click opens one in the content area), the main window's actions as buttons, and the startup item's view.</summary>
 		void ShowMainWindowForm()
 		{
+			// One main window at a time: one still open (a plain one) closes.
+			MainWindow?.Close();
 			var window = new WinWindow(this, TemplateContext.ApplicationWindow, null, true, true);
 			MainWindow = window;
 			var template = new Templates.Bars.MainFormV2 { Text = Title ?? ApplicationName, Size = new Size(900, 620), StartPosition = FormStartPosition.CenterScreen };
