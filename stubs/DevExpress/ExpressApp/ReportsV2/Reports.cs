@@ -76,12 +76,11 @@ namespace DevExpress.ExpressApp.Reports
 
 	/// <summary>
 	/// A v1 report stored as a layout in ReportData. A report with parameters or bands saves them as
-	/// XML (parameters with their values; bands and their controls' text and expression bindings)
-	/// and loads them back; other layout text is kept as it is.
+	/// XML in the stored-report format (see XtraReport.SaveLayoutToXml) and loads them back; other
+	/// layout text is kept as it is.
 	/// </summary>
 	public class XafReport : DevExpress.XtraReports.UI.XtraReport
 	{
-		const string LayoutRoot = "XtraReportsLayoutSerializer";
 		public string ReportName { get; set; }
 		public IObjectSpace ObjectSpace { get; set; }
 		public Type DataType { get; set; }
@@ -92,39 +91,15 @@ namespace DevExpress.ExpressApp.Reports
 			if(stream == null) throw new ArgumentNullException(nameof(stream), "The report layout resource was not found.");
 			using(var reader = new StreamReader(stream)) LayoutText = reader.ReadToEnd();
 			if(!LayoutText.TrimStart().StartsWith("<" + LayoutRoot)) return;
-			XElement root = XDocument.Parse(LayoutText).Root;
-			foreach(XElement p in root.Elements("Parameters").Elements())
-			{
-				var parameter = new DevExpress.XtraReports.Parameters.Parameter { Name = (string)p.Attribute("Name"), Type = Type.GetType((string)p.Attribute("Type")) };
-				if(p.Attribute("Value") != null) parameter.ValueInfo = (string)p.Attribute("Value");
-				Parameters.Add(parameter);
-			}
-			foreach(XElement b in root.Elements("Bands").Elements()) Bands.Add((Band)ReadControl(b));
+			ReadLayout(XDocument.Parse(LayoutText).Root);
 		}
 		public void SaveLayout(Stream stream)
 		{
 			if(Bands.Count > 0 || Parameters.Count > 0)
-				LayoutText = new XElement(LayoutRoot,
-					new XElement("Parameters", Parameters.Select(p => new XElement("Item", new XAttribute("Name", p.Name), new XAttribute("Type", p.Type.FullName), p.Value == null ? null : new XAttribute("Value", p.ValueInfo)))),
-					new XElement("Bands", Bands.Select(WriteControl))).ToString();
+				LayoutText = WriteLayout().ToString();
 			var writer = new StreamWriter(stream);
 			writer.Write(LayoutText ?? "");
 			writer.Flush();
-		}
-		static XElement WriteControl(XRControl control)
-		{
-			return new XElement("Item", new XAttribute("ControlType", control.GetType().Name), new XAttribute("Text", control.Text ?? ""),
-				control.ExpressionBindings.Select(e => new XElement("ExpressionBinding", new XAttribute("EventName", e.EventName), new XAttribute("PropertyName", e.PropertyName), new XAttribute("Expression", e.Expression))),
-				new XElement("Controls", control.Controls.Select(WriteControl)));
-		}
-		static XRControl ReadControl(XElement element)
-		{
-			var control = (XRControl)Activator.CreateInstance(typeof(XRControl).Assembly.GetType("DevExpress.XtraReports.UI." + (string)element.Attribute("ControlType"), true));
-			control.Text = (string)element.Attribute("Text");
-			foreach(XElement e in element.Elements("ExpressionBinding"))
-				control.ExpressionBindings.Add(new ExpressionBinding((string)e.Attribute("EventName"), (string)e.Attribute("PropertyName"), (string)e.Attribute("Expression")));
-			control.Controls.AddRange(element.Elements("Controls").Elements().Select(ReadControl));
-			return control;
 		}
 	}
 }

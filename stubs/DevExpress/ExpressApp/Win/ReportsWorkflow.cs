@@ -1,6 +1,6 @@
 // Stand-in for DevExpress XAF reports for Windows, workflow and file attachments (not served by
 // any registry): the report storage reads and writes ReportDataV2 objects (a predefined report is
-// made from its class; a stored one from its layout text), the report service controllers show a
+// made from its class; a stored one from its layout, see XtraReport.LoadLayoutFromXml), the report service controllers show a
 // preview of the report's printed text; workflow definitions are plain persistent objects and
 // activities run over System.Activities; file data is kept through IFileData.
 using System;
@@ -86,17 +86,19 @@ namespace DevExpress.ExpressApp.ReportsV2
 		{
 			var data = (ReportDataV2)reportData;
 			XtraReport report = data.PredefinedReportType != null ? (XtraReport)Activator.CreateInstance(data.PredefinedReportType) : new XtraReport();
+			if(data.Content != null && data.Content.Length > 0 && data.PredefinedReportType == null) report.LoadLayoutFromXml(new MemoryStream(data.Content));
 			report.DisplayName = data.DisplayName;
-			if(data.Content != null && data.PredefinedReportType == null) report.Extensions["Layout"] = Encoding.UTF8.GetString(data.Content);
 			return report;
 		}
 		public virtual void SaveReport(IReportDataV2 reportData, XtraReport report)
 		{
 			var data = (ReportDataV2)reportData;
 			if(!string.IsNullOrEmpty(report.DisplayName)) data.DisplayName = report.DisplayName;
-			string layout;
-			report.Extensions.TryGetValue("Layout", out layout);
-			data.Content = Encoding.UTF8.GetBytes(layout ?? "");
+			using(var stream = new MemoryStream())
+			{
+				report.SaveLayoutToXml(stream);
+				data.Content = stream.ToArray();
+			}
 		}
 		public virtual string CreateNewReportHandle(Type reportDataType) { return NewPrefix + reportDataType.FullName; }
 		public virtual bool IsNewReportHandle(string reportHandle) { return reportHandle != null && reportHandle.StartsWith(NewPrefix); }

@@ -1,12 +1,15 @@
-// Stand-in for DevExpress XtraReports printing and preview (not served by any registry). No
-// rendering engine: a report prints the lines of XtraReport.PrintText, one per line, on a
-// System.Drawing printer; the preview is a plain form showing that text.
+// Stand-in for DevExpress XtraReports printing, preview and layout files (not served by any
+// registry). No rendering engine: a report prints the lines of XtraReport.PrintText, one per line,
+// on a System.Drawing printer; the preview is a plain form showing that text. A stored layout is
+// plain XML of the report's parameters and bands.
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using DevExpress.XtraReports.Parameters;
 
 namespace DevExpress.XtraReports.UI
 {
@@ -18,7 +21,13 @@ namespace DevExpress.XtraReports.UI
         public void CreateDocument() { }
         public void CreateDocument(bool buildPagesInBackground) { CreateDocument(); }
 
-        /// <summary>Keeps a stored layout's XML and its root's DisplayName (no layout engine: the bands are not rebuilt from it); malformed XML throws.</summary>
+        internal const string LayoutRoot = "XtraReportsLayoutSerializer";
+
+        /// <summary>
+        /// Keeps a stored layout's XML and its root's DisplayName; a layout in the stored-report
+        /// format (root XtraReportsLayoutSerializer) also brings back its parameters and bands.
+        /// Malformed XML throws.
+        /// </summary>
         public void LoadLayoutFromXml(string fileName)
         {
             using(var stream = File.OpenRead(fileName)) LoadLayoutFromXml(stream);
@@ -27,8 +36,71 @@ namespace DevExpress.XtraReports.UI
         public void LoadLayoutFromXml(Stream stream)
         {
             using(var reader = new StreamReader(stream)) Extensions["Layout"] = reader.ReadToEnd();
-            string displayName = (string)System.Xml.Linq.XDocument.Parse(Extensions["Layout"]).Root.Attribute("DisplayName");
+            XElement root = XDocument.Parse(Extensions["Layout"]).Root;
+            string displayName = (string)root.Attribute("DisplayName");
             if(displayName != null) DisplayName = displayName;
+            if(root.Name == LayoutRoot) ReadLayout(root);
+        }
+
+        /// <summary>Writes the report in the stored-report format; a report without parameters or bands writes the layout it was loaded with.</summary>
+        public void SaveLayoutToXml(Stream stream)
+        {
+            string layout;
+            if(Bands.Count > 0 || Parameters.Count > 0) layout = WriteLayout().ToString();
+            else Extensions.TryGetValue("Layout", out layout);
+            var writer = new StreamWriter(stream);
+            writer.Write(layout ?? "");
+            writer.Flush();
+        }
+
+        /// <summary>Adds the parameters (with their values) and the bands of a stored layout.</summary>
+        internal void ReadLayout(XElement root)
+        {
+            foreach(XElement p in root.Elements("Parameters").Elements())
+            {
+                var parameter = new Parameter { Name = (string)p.Attribute("Name"), Type = Type.GetType((string)p.Attribute("Type")) };
+                if(p.Attribute("Value") != null) parameter.ValueInfo = (string)p.Attribute("Value");
+                Parameters.Add(parameter);
+            }
+            Bands.AddRange(root.Elements("Bands").Elements().Select(b => (Band)ReadControl(b)));
+        }
+
+        /// <summary>The parameters with their values; the bands with their controls' text, format, summary and expression bindings, and a detail report's data member and bands.</summary>
+        internal XElement WriteLayout()
+        {
+            return new XElement(LayoutRoot, DisplayName == null ? null : new XAttribute("DisplayName", DisplayName),
+                new XElement("Parameters", Parameters.Select(p => new XElement("Item", new XAttribute("Name", p.Name), new XAttribute("Type", p.Type.FullName), p.Value == null ? null : new XAttribute("Value", p.ValueInfo)))),
+                new XElement("Bands", Bands.Select(WriteControl)));
+        }
+
+        static XElement WriteControl(XRControl control)
+        {
+            var report = control as XtraReportBase;
+            return new XElement("Item", new XAttribute("ControlType", control.GetType().Name), new XAttribute("Text", control.Text ?? ""),
+                control.TextFormatString == null ? null : new XAttribute("TextFormatString", control.TextFormatString),
+                (control as XRLabel)?.Summary == null ? null : new XAttribute("SummaryRunning", ((XRLabel)control).Summary.Running),
+                report?.DataMember == null ? null : new XAttribute("DataMember", report.DataMember),
+                control.ExpressionBindings.Select(e => new XElement("ExpressionBinding", new XAttribute("EventName", e.EventName), new XAttribute("PropertyName", e.PropertyName), new XAttribute("Expression", e.Expression))),
+                new XElement("Controls", control.Controls.Select(WriteControl)),
+                report == null ? null : new XElement("Bands", report.Bands.Select(WriteControl)));
+        }
+
+        static XRControl ReadControl(XElement element)
+        {
+            var control = (XRControl)Activator.CreateInstance(typeof(XRControl).Assembly.GetType("DevExpress.XtraReports.UI." + (string)element.Attribute("ControlType"), true));
+            control.Text = (string)element.Attribute("Text");
+            control.TextFormatString = (string)element.Attribute("TextFormatString");
+            if(element.Attribute("SummaryRunning") != null)
+                ((XRLabel)control).Summary = new XRSummary { Running = (SummaryRunning)Enum.Parse(typeof(SummaryRunning), (string)element.Attribute("SummaryRunning")) };
+            foreach(XElement e in element.Elements("ExpressionBinding"))
+                control.ExpressionBindings.Add(new ExpressionBinding((string)e.Attribute("EventName"), (string)e.Attribute("PropertyName"), (string)e.Attribute("Expression")));
+            control.Controls.AddRange(element.Elements("Controls").Elements().Select(ReadControl));
+            if(control is XtraReportBase report)
+            {
+                report.DataMember = (string)element.Attribute("DataMember");
+                report.Bands.AddRange(element.Elements("Bands").Elements().Select(b => (Band)ReadControl(b)));
+            }
+            return control;
         }
 
         /// <summary>The report's printed text as CSV: one line per printed line, table cells as fields.</summary>
