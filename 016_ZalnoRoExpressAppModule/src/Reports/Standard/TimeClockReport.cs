@@ -26,8 +26,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             detail.Controls.Add(entry);
 
             var footer = new ReportFooterBand();
-            var total = new XRLabel();
-            total.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", "Concat('Total hours: ', FormatString('{0:0.00}', Sum([TotalHours])))"));
+            var total = new XRLabel { TextFormatString = "Total hours: {0:0.00}", Summary = new XRSummary { Running = SummaryRunning.Report } };
+            total.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", "sumSum([TotalHours])"));
             footer.Controls.Add(total);
 
             Bands.AddRange(new Band[] { header, detail, footer });
