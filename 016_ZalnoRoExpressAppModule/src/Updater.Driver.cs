@@ -29,7 +29,8 @@ namespace ZalnoRo.ExpressApp.Module
         /// <summary>
         /// The order matters: data steps of older versions first, then the built-in roles and
         /// users, a first studio when there is none (the service types seed a row for each
-        /// studio), the seeds, and last the post-processing steps.
+        /// studio), the built-in reports and templates, the seeds, and last the post-processing
+        /// steps.
         /// </summary>
         public override void UpdateDatabaseAfterUpdateSchema()
         {
@@ -48,6 +49,10 @@ namespace ZalnoRo.ExpressApp.Module
             UpdateBuiltInUser("SupportUser", "Support", true);
             UpdateBuiltInUser("WorkflowService", "Workflow Service", true);
             UpdateDefaultLocation(administratorRole);
+            // The built-in reports and templates are linked to the studios, and the service types
+            // and studio options name them.
+            UpdateReports();
+            UpdateTemplates();
 
             UpdateServiceDepartments();
             UpdateServiceTypes();
@@ -68,8 +73,6 @@ namespace ZalnoRo.ExpressApp.Module
             UpdateInventoryDepartments();
             UpdateJewelryTypes();
             UpdateInventoryCategories();
-            UpdateReports();
-            UpdateTemplates();
             UpdateDashboards();
             UpdateKpi();
             UpdateDefaultReportsAndTemplates();
