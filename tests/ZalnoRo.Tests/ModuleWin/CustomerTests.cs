@@ -231,12 +231,6 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.StartsWith("CloudApp Export", app.ShowViewStrategy.Messages.Single().Win.Caption);
 		}
 
-		/// <summary>Mailing labels: a slot marker, then the customer's name.</summary>
-		public class MailingLabelReport : InventoryTests.SlotLabelReport
-		{
-			public MailingLabelReport() : base("[Customer.FullName]") { }
-		}
-
 		[Fact]
 		public void Customer_labels_print_for_the_selected_customers_after_the_skipped_slots()
 		{
@@ -247,7 +241,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			var report = os.CreateObject<DevExpress.Persistent.BaseImpl.ReportDataV2>();
 			report.DisplayName = "Mailing Labels";
 			report.DataType = typeof(LocationCustomer);
-			report.PredefinedReportType = typeof(MailingLabelReport);
+			report.PredefinedReportType = typeof(ZalnoRo.ExpressApp.Module.Reports.Standard.CustomerMailingLabelsReport);
 			os.CommitChanges();
 			ListView list = app.CreateListView(os, typeof(Customer), true);
 			Window window = app.Show(list);
@@ -262,7 +256,8 @@ namespace ZalnoRo.Tests.ModuleWin
 			using(new Dialogs((typeof(System.Windows.Forms.Form), f => preview = f.Text + ": " + f.Controls[0].Text)))
 				print.DoExecute(popup);
 
-			Assert.Equal("Mailing Labels: Label|Label|Label|Ann Smith|Label|Bob Jones", preview.Replace(Environment.NewLine, "|"));
+			// The skipped labels are blank.
+			Assert.Equal("Mailing Labels: Ann Smith|" + ann.FullAddress + "|Bob Jones|" + bob.FullAddress, preview.Replace(Environment.NewLine, "|"));
 		}
 
 		[Fact]

@@ -258,6 +258,10 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
 			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
+			// The studio starts with the shipped receipt.
+			DevExpress.Persistent.BaseImpl.ReportData receipt = deposit.Location.DepositCreditReceipt;
+			deposit.Location.DepositCreditReceipt = null;
+			os.CommitChanges();
 			Window window = app.Show(app.CreateDetailView(os, deposit, true));
 			var print = WinTestApplication.Action<SimpleAction>(window, "PrintDepositCredit");
 			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
@@ -269,7 +273,7 @@ namespace ZalnoRo.Tests.ModuleWin
 				using(new Dialogs((typeof(Form), f => shown.Add(f.Text + ": " + (f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) ?? "")))))
 				{
 					print.DoExecute();
-					deposit.Location.DepositCreditReceipt = os.CreateObject<DevExpress.Persistent.BaseImpl.ReportData>();
+					deposit.Location.DepositCreditReceipt = receipt;
 					os.CommitChanges();
 					print.DoExecute();
 				}

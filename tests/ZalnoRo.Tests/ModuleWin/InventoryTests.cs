@@ -59,26 +59,6 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Contains("On hand: 3", shown);
 		}
 
-		/// <summary>A stored label report (the stand-in has no layout engine, so its layout is a class): a slot marker, then the field.</summary>
-		public abstract class SlotLabelReport : DevExpress.XtraReports.UI.XtraReport
-		{
-			protected SlotLabelReport(string field)
-			{
-				var detail = new DevExpress.XtraReports.UI.DetailBand();
-				var value = new DevExpress.XtraReports.UI.XRLabel();
-				value.ExpressionBindings.Add(new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", field));
-				detail.Controls.Add(new DevExpress.XtraReports.UI.XRLabel { Text = "Label" });
-				detail.Controls.Add(value);
-				Bands.Add(detail);
-			}
-		}
-
-		/// <summary>Barcode labels: a slot marker, then the item's barcode.</summary>
-		public class BarcodeLabelReport : SlotLabelReport
-		{
-			public BarcodeLabelReport() : base("[Barcode]") { }
-		}
-
 		[Fact]
 		public void Barcodes_print_as_many_labels_as_asked_for_each_item_and_none_without_a_quantity()
 		{
@@ -89,7 +69,7 @@ namespace ZalnoRo.Tests.ModuleWin
 			var report = os.CreateObject<DevExpress.Persistent.BaseImpl.ReportDataV2>();
 			report.DisplayName = "Barcodes";
 			report.DataType = typeof(LocationInventoryItem);
-			report.PredefinedReportType = typeof(BarcodeLabelReport);
+			report.PredefinedReportType = typeof(ZalnoRo.ExpressApp.Module.Reports.Standard.InventoryBarcodeLabelsReport);
 			os.CommitChanges();
 			var print = WinTestApplication.Action<PopupWindowShowAction>(app.Show(app.CreateListView(os, typeof(InventoryItem), true)), "PrintBarcodes");
 
@@ -108,7 +88,9 @@ namespace ZalnoRo.Tests.ModuleWin
 			using(new Dialogs((typeof(Form), f => preview = f.Text + ": " + f.Controls[0].Text)))
 				print.DoExecute(popup);
 
-			Assert.Equal("Barcodes: Label|Label|RING-25|Label|RING-25|Label|STUD-9", preview.Replace(Environment.NewLine, "|"));
+			// The skipped label is blank.
+			string ring = "Ring 25|" + 25m.ToString("c") + "|RING-25|";
+			Assert.Equal("Barcodes: " + ring + ring + "Ring 9|" + 9m.ToString("c") + "|STUD-9", preview.Replace(Environment.NewLine, "|"));
 		}
 
 		[Fact]
