@@ -81,9 +81,12 @@ namespace DevExpress.ExpressApp.SystemModule
 		public event EventHandler<ObjectCreatingEventArgs> ObjectCreating;
 		public event EventHandler<ObjectCreatedEventArgs> ObjectCreated;
 		public event EventHandler<CollectTypesEventArgs> CollectDescendantTypes;
+		/// <summary>The New action shows only where the security grants creating objects of the view's type.</summary>
 		protected override void OnActivated()
 		{
 			base.OnActivated();
+			Type type = View.ObjectTypeInfo?.Type;
+			NewObjectAction.Active.SetItemValue("SecurityAllowNewByPermissions", type == null || SecuritySystem.IsGranted(new Security.PermissionRequest(ObjectSpace, type, SecurityOperations.Create)));
 			UpdateItems();
 		}
 		public void UpdateItems()
@@ -116,7 +119,7 @@ namespace DevExpress.ExpressApp.SystemModule
 		}
 	}
 
-	/// <summary>The navigation: one group per [NavigationItem] group, one item per class list view; executing an item shows its view.</summary>
+	/// <summary>The navigation: one group per [NavigationItem] group, one item per class list view ([NavigationItem] or [DefaultClassOptions] classes); executing an item shows its view.</summary>
 	public class ShowNavigationItemController : WindowController
 	{
 		public ShowNavigationItemController()
@@ -139,26 +142,42 @@ namespace DevExpress.ExpressApp.SystemModule
 			{
 				Type type = modelClass.TypeInfoType;
 				var attr = type?.GetCustomAttributes(typeof(NavigationItemAttribute), true).Cast<NavigationItemAttribute>().FirstOrDefault();
-				if(attr == null || !attr.IsNavigationItem) continue;
-				string group = attr.GroupName ?? "Default";
+				// [DefaultClassOptions] puts a class into the "Default" group too, unless [NavigationItem(false)].
+				if(attr == null ? type?.IsDefined(typeof(DefaultClassOptionsAttribute), true) != true : !attr.IsNavigationItem) continue;
+				string group = attr?.GroupName ?? "Default";
 				ChoiceActionItem groupItem = ShowNavigationItemAction.Items.FirstOrDefault(i => i.Id == group);
 				if(groupItem == null) ShowNavigationItemAction.Items.Add(groupItem = new ChoiceActionItem(group, group, null));
 				string viewId = type.Name + "_ListView";
 				groupItem.Items.Add(new ChoiceActionItem(viewId, modelClass.Caption, viewId));
 			}
+			AddModelItems();
 			OnItemsInitialized();
+		}
+		/// <summary>The navigation items of the model (the modules' designed differences), each under its group.</summary>
+		void AddModelItems()
+		{
+			foreach(IModelNavigationItem group in ((IModelApplicationNavigationItems)Application.Model).NavigationItems.Items)
+			{
+				ChoiceActionItem groupItem = ShowNavigationItemAction.Items.FirstOrDefault(i => i.Id == group.Id);
+				if(groupItem == null) ShowNavigationItemAction.Items.Add(groupItem = new ChoiceActionItem(group.Id, group.Caption ?? group.Id, null));
+				foreach(IModelNavigationItem item in group.Items)
+					groupItem.Items.Add(new ChoiceActionItem(item.Id, item.Caption ?? item.Id, item));
+			}
 		}
 		protected virtual void OnItemsInitialized() { ItemsInitialized?.Invoke(this, EventArgs.Empty); }
 		protected virtual void ShowNavigationItem(SingleChoiceActionExecuteEventArgs args)
 		{
-			string viewId = args.SelectedChoiceActionItem?.Data as string ?? args.SelectedChoiceActionItem?.Id;
+			var item = args.SelectedChoiceActionItem?.Data as IModelNavigationItem;
+			string viewId = item?.View?.Id ?? args.SelectedChoiceActionItem?.Data as string ?? args.SelectedChoiceActionItem?.Id;
 			var model = Application.Model.Views[viewId] as IModelObjectView;
 			Type type = model?.ModelClass?.TypeInfoType;
 			if(type == null) return;
 			IObjectSpace os = Application.CreateObjectSpace(type);
+			// The one object key parameter the model names: the logged-on user.
+			object key = item?.ObjectKey == "@CurrentUserID" ? SecuritySystem.CurrentUserId : null;
 			args.ShowViewParameters.CreatedView = model is IModelListView
 				? (View)Application.CreateListView(viewId, new CollectionSource(os, type), true)
-				: Application.CreateDetailView(os, viewId, true);
+				: Application.CreateDetailView(os, viewId, true, key == null ? null : os.GetObjectByKey(type, key));
 			args.ShowViewParameters.TargetWindow = TargetWindow.Current;
 		}
 	}
