@@ -8,7 +8,6 @@ using DevExpress.Persistent.BaseImpl;
 using Xunit;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.HelperEntities;
-using ZalnoRo.ExpressApp.Module.Security;
 using ZalnoRo.Tests.CommonWin;
 using ZalnoRo.Tests.ModuleWin;
 
@@ -140,7 +139,6 @@ namespace ZalnoRo.Tests.Win
 				entry.ClockInDateTime = firstDayInWeek.AddHours(9);
 				entry.ClockOutDateTime = firstDayInWeek.AddHours(11.5);
 				os.CommitChanges();
-
 			}
 
 			// The preview opens over the prompt; a second answerer takes it.
