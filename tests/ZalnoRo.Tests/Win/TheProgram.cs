@@ -66,7 +66,7 @@ namespace ZalnoRo.Tests.Win
 			if(logOn) LogOn();
 		}
 
-		/// <summary>Logs the employee on at the studio, as the logon window's user fills it in; the main window opens.</summary>
+		/// <summary>Logs the employee on at the studio, as the logon window's user fills it in; the main window opens for the user.</summary>
 		public void LogOn(string password = "", string locationName = "My Studio", string userName = "Administrator")
 		{
 			var parameters = (ZalnoRoLogonParameters)((SecurityStrategyBase)App.Security).Authentication.LogonParameters;
@@ -76,7 +76,8 @@ namespace ZalnoRo.Tests.Win
 			parameters.Employee = os.FindObject<Employee>(new BinaryOperator(nameof(Employee.UserName), userName));
 			parameters.Password = password;
 			App.Logon(parameters);
-			App.ShowMainWindow();
+			// As Start does, the main window opens only for a user still logged on after the logon handlers.
+			if(SecuritySystem.IsAuthenticated) App.ShowMainWindow();
 		}
 
 		/// <summary>Shows the view in a window with all the application's controllers; its control sits on a form.</summary>
