@@ -88,8 +88,9 @@ namespace ZalnoRo.Tests.ModuleActions
 			var copy = (InventoryItem)window.View.CurrentObject;
 			Assert.NotSame(ring, copy);
 			Assert.Equal(ring.Name, copy.Name);
-			Assert.NotEmpty(copy.Locations);
-			Assert.All(copy.Locations, l => Assert.False(string.IsNullOrEmpty(l.Barcode) || l.Barcode == "10000001"));
+			// One row for the studio, with the next barcode.
+			LocationInventoryItem row = Assert.Single(copy.Locations);
+			Assert.Equal(("My Studio", 10m, "10000002"), (row.Location.Name, row.SalePrice, row.Barcode));
 			// A customer is not cloneable.
 			Assert.False(Action<SimpleAction>(ShowDetail(os, NewCustomer(os, "Ada", "Lovelace")), "SaveAndClone").Active);
 		}

@@ -145,25 +145,5 @@ namespace ZalnoRo.Tests.Win
 			Assert.Contains($"Payout\t{270m:c}{Environment.NewLine}Payouts\t{0m:c}{Environment.NewLine}Balance\t{270m:c}", text);
 			Assert.Contains($"Payout\t{300m:c}{Environment.NewLine}Payouts\t{0m:c}{Environment.NewLine}Balance\t{300m:c}", text);
 		}
-
-		[Fact]
-		public void Save_and_clone_gives_the_copy_one_row_for_the_studio_with_the_next_barcode()
-		{
-			IObjectSpace os = program.App.CreateObjectSpace(typeof(InventoryItem));
-			var ring = os.CreateObject<InventoryItem>();
-			ring.Name = "Ring";
-			ring.LocationContext.SalePrice = 10m;
-			ring.LocationContext.Barcode = "10000001";
-			os.CommitChanges();
-			Window window = program.ShowDetail(os, ring);
-
-			// The copy takes the item's place in its window.
-			TheProgram.Action<SimpleAction>(window, "SaveAndClone").DoExecute();
-			var copy = (InventoryItem)window.View.CurrentObject;
-
-			Assert.NotSame(ring, copy);
-			LocationInventoryItem row = Assert.Single(copy.Locations);
-			Assert.Equal(("My Studio", 10m, "10000002"), (row.Location.Name, row.SalePrice, row.Barcode));
-		}
 	}
 }

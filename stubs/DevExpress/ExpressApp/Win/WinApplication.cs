@@ -149,12 +149,13 @@ namespace DevExpress.ExpressApp.Win
 		public static void Fill(Window window, Control host)
 		{
 			host.SuspendLayout();
+			// The previous view's buttons go, and with them their hold on its actions.
+			foreach(FlowLayoutPanel previous in host.Controls.OfType<FlowLayoutPanel>().ToList()) previous.Dispose();
 			host.Controls.Clear();
 			var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
 			// The main window's own actions stand above its content; the content area has the view's.
 			foreach(ActionBase action in ActiveActions(window).Where(a => !window.IsMain || a.Controller is ViewController)) buttons.Controls.Add(ActionButton(window, action));
-			Action refresh = () => { foreach(Button b in buttons.Controls) b.Enabled = ((ActionBase)b.Tag).Enabled; };
-			Control body = window.View is ListView lv ? ListGrid(window, lv, refresh) : window.View is DetailView dv ? Editors(dv) : new Panel();
+			Control body = window.View is ListView lv ? ListGrid(window, lv) : window.View is DetailView dv ? Editors(dv) : new Panel();
 			body.Dock = DockStyle.Fill;
 			if(window.View != null) window.View.Control = body;
 			host.Controls.Add(body);
@@ -171,6 +172,10 @@ namespace DevExpress.ExpressApp.Win
 		public static Control ActionButton(Frame frame, ActionBase action)
 		{
 			var button = new Button { Text = action.Caption ?? action.Id, AutoSize = true, Enabled = action.Enabled, Tag = action, Name = action.Id };
+			// The button follows its action's state (selection, object changes, commits) while it is shown.
+			EventHandler<EventArgs> follow = (s, e) => button.Enabled = action.Enabled;
+			action.Enabled.ResultValueChanged += follow;
+			button.Disposed += (s, e) => action.Enabled.ResultValueChanged -= follow;
 			button.Click += (s, e) => Run(frame, () =>
 			{
 				switch(action)
@@ -241,7 +246,7 @@ namespace DevExpress.ExpressApp.Win
 			}
 		}
 
-		static Control ListGrid(Window window, ListView view, Action refresh)
+		static Control ListGrid(Window window, ListView view)
 		{
 			var grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoGenerateColumns = false };
 			ITypeInfo info = view.ObjectTypeInfo;
@@ -250,7 +255,7 @@ namespace DevExpress.ExpressApp.Win
 			IList objects = view.CollectionSource.List;
 			foreach(object o in objects)
 				grid.Rows[grid.Rows.Add(info.Members.Where(m => m.IsVisible && !m.IsList).Select(m => (object)DisplayText(Safe(m, o))).ToArray())].Tag = o;
-			grid.SelectionChanged += (s, e) => { view.Select(grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Tag).Where(t => t != null).ToArray()); refresh(); };
+			grid.SelectionChanged += (s, e) => { view.Select(grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Tag).Where(t => t != null).ToArray()); };
 			grid.CellDoubleClick += (s, e) =>
 			{
 				if(e.RowIndex < 0 || grid.Rows[e.RowIndex].Tag == null) return;
