@@ -1,7 +1,8 @@
 // Stand-in for the DevExpress XPO session, unit of work and data layers (DevExpress.Xpo; served
 // by no registry): an identity map of persistent objects over the in-memory store of a connection
 // string (InMemoryDataStore), with new, changed and deleted objects written on commit and the
-// OnSaving/OnSaved/OnDeleting/OnDeleted hooks called as XPO calls them.
+// OnSaving/OnSaved/OnDeleting/OnDeleted hooks called as XPO calls them (an object is marked
+// deleted before its OnDeleting, so a cascade back to it does not delete it again).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -578,6 +579,7 @@ namespace DevExpress.Xpo
         public void Delete(object theObject)
         {
             if (!(theObject is PersistentBase obj) || obj.isDeleted) return;
+            obj.isDeleted = true; // before OnDeleting and the cascade, so that a cascade back to it stops here
             ObjectDeleting?.Invoke(this, new ObjectManipulationEventArgs(this, obj));
             obj.CallOnDeleting();
             var ci = obj.ClassInfo;
@@ -594,7 +596,6 @@ namespace DevExpress.Xpo
             }
             foreach (var member in ci.CollectionProperties.Where(m => m.IsManyToMany))
                 foreach (var item in LoadAssociation(obj, member)) Link(obj, member, item, false);
-            obj.isDeleted = true;
             if (!newObjects.Remove(obj)) { modified.Remove(obj); deleted.Add(obj); }
             obj.CallOnDeleted();
             ObjectDeleted?.Invoke(this, new ObjectManipulationEventArgs(this, obj));
