@@ -2,7 +2,7 @@
 // Chart, Scheduler, AuditTrail, ViewVariants, business class library), not served by any
 // registry: the module types the project requires and the members it calls. Validation runs the
 // rules for real when a view's object space commits and before an action with validation contexts
-// runs; cloning copies persistent members.
+// runs; cloning copies persistent members; the audit trail module records what each commit does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -256,6 +256,15 @@ namespace DevExpress.ExpressApp.AuditTrail
 		{
 			AdditionalExportedTypes.Add(typeof(DevExpress.Persistent.BaseImpl.AuditDataItemPersistent));
 			AdditionalExportedTypes.Add(typeof(DevExpress.Persistent.BaseImpl.AuditedObjectWeakReference));
+		}
+		/// <summary>With an audit record type set, every object space the application creates records its changes on commit.</summary>
+		public override void Setup(XafApplication application)
+		{
+			base.Setup(application);
+			application.ObjectSpaceCreated += (s, e) =>
+			{
+				if(AuditDataItemPersistentType != null && e.ObjectSpace is Xpo.XPObjectSpace os) new DevExpress.Persistent.BaseImpl.AuditTrail.SessionAuditor(os.Session);
+			};
 		}
 	}
 }
