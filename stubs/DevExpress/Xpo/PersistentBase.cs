@@ -103,6 +103,15 @@ namespace DevExpress.Xpo
             session.RaiseObjectChanged(this, propertyName, oldValue, newValue);
         }
 
+        /// <summary>A value a nested unit of work committed here: the object is modified and its change is told, as OnChanged tells it.</summary>
+        internal void RaiseChanged(string propertyName, object oldValue, object newValue)
+        {
+            session.MarkModified(this);
+            Changed?.Invoke(this, new ObjectChangeEventArgs(session, this, ObjectChangeReason.PropertyChanged, propertyName, oldValue, newValue));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            session.RaiseObjectChanged(this, propertyName, oldValue, newValue);
+        }
+
         void Assigned(string propertyName, object oldValue, object newValue)
         {
             if (!IsLoading && oldValue != newValue && (oldValue is PersistentBase || newValue is PersistentBase))

@@ -129,6 +129,8 @@ namespace DevExpress.Xpo
         /// <summary>The objects in the identity map (an object space's Refresh reloads them all).</summary>
         internal List<PersistentBase> LoadedObjects => identity.Values.ToList();
         readonly Dictionary<string, ManyToManyLinks> links = new Dictionary<string, ManyToManyLinks>();
+        /// <summary>The session a nested unit of work reads from and commits to.</summary>
+        internal Session parentSession;
         bool explicitTransaction;
         bool committing;
         bool linksChanged;
@@ -137,6 +139,7 @@ namespace DevExpress.Xpo
 
         sealed class ManyToManyLinks
         {
+            public XPMemberInfo Member;
             public readonly HashSet<string> Original = new HashSet<string>();
             public readonly List<(PersistentBase left, PersistentBase right)> Pairs = new List<(PersistentBase, PersistentBase)>();
         }
@@ -190,7 +193,8 @@ namespace DevExpress.Xpo
             ObjectChanged?.Invoke(this, new ObjectChangeEventArgs(this, obj, ObjectChangeReason.PropertyChanged, propertyName, oldValue, newValue));
         }
 
-        public bool IsNewObject(object theObject) { return theObject is PersistentBase pb && newObjects.Contains(pb); }
+        public bool IsNewObject(object theObject) { return theObject is PersistentBase pb && (newObjects.Contains(pb) || parentSession?.IsNewId(IdOf(pb)) == true); }
+        bool IsNewId(string id) { return newObjects.Any(o => IdOf(o) == id) || parentSession?.IsNewId(id) == true; }
         public bool IsObjectToSave(object theObject) { return theObject is PersistentBase pb && (newObjects.Contains(pb) || modified.Contains(pb)); }
         public bool IsObjectToDelete(object theObject) { return theObject is PersistentBase pb && deleted.Contains(pb); }
         public bool IsObjectMarkedDeleted(object theObject) { return theObject is PersistentBase pb && pb.isDeleted; }
@@ -226,13 +230,39 @@ namespace DevExpress.Xpo
         // ---- loading ----
         List<Record> StoredRecords()
         {
+            if (parentSession != null) return parentSession.CurrentRecords();
             Store.RefreshIfChanged();
             lock (Store.SyncRoot) return Store.Records.Values.ToList();
         }
 
         Record StoredRecord(string id)
         {
+            if (parentSession != null) return parentSession.CurrentRecord(id);
             lock (Store.SyncRoot) return Store.Records.TryGetValue(id, out var r) ? r : null;
+        }
+
+        /// <summary>The records as this session has them, its pending changes included: what a nested unit of work reads.</summary>
+        List<Record> CurrentRecords()
+        {
+            var result = StoredRecords().Where(r => !identity.ContainsKey(r.Id)).ToList();
+            result.AddRange(identity.Values.Concat(newObjects).Where(o => !o.isDeleted).Select(o => { AssignKey(o); return ToRecord(o); }));
+            return result;
+        }
+
+        Record CurrentRecord(string id)
+        {
+            var obj = FindById(id, false);
+            return obj == null ? StoredRecord(id) : obj.isDeleted ? null : ToRecord(obj);
+        }
+
+        /// <summary>This session's object of the id: loaded, new, or (when load is set) loaded now.</summary>
+        PersistentBase FindById(string id, bool load)
+        {
+            if (identity.TryGetValue(id, out var obj)) return obj;
+            obj = newObjects.FirstOrDefault(o => IdOf(o) == id);
+            if (obj != null || !load) return obj;
+            var r = StoredRecord(id);
+            return r == null ? null : Materialize(r);
         }
 
         PersistentBase Materialize(Record r)
@@ -311,6 +341,7 @@ namespace DevExpress.Xpo
         Session CommittedView()
         {
             if (newObjects.Count == 0 && modified.Count == 0 && deleted.Count == 0 && !linksChanged) return this;
+            if (parentSession != null) return new NestedUnitOfWork(parentSession);
             Store.RefreshIfChanged();
             if (committedView == null || committedViewVersion != Store.Version)
             {
@@ -530,12 +561,15 @@ namespace DevExpress.Xpo
         {
             string name = collectionMember.AssociationName;
             if (links.TryGetValue(name, out var set)) return set;
-            set = new ManyToManyLinks();
+            set = new ManyToManyLinks { Member = collectionMember };
             bool left = IsLeft(collectionMember);
             var leftType = left ? collectionMember.Owner.ClassType : collectionMember.CollectionElementType.ClassType;
             var rightType = left ? collectionMember.CollectionElementType.ClassType : collectionMember.Owner.ClassType;
             HashSet<string> stored;
-            lock (Store.SyncRoot) stored = Store.Links.TryGetValue(name, out var s) ? new HashSet<string>(s) : new HashSet<string>();
+            if (parentSession != null)
+                stored = new HashSet<string>(parentSession.GetLinks(collectionMember).Pairs.Where(p => !p.left.isDeleted && !p.right.isDeleted)
+                    .Select(p => parentSession.IdOf(p.left) + "\n" + parentSession.IdOf(p.right)));
+            else lock (Store.SyncRoot) stored = Store.Links.TryGetValue(name, out var s) ? new HashSet<string>(s) : new HashSet<string>();
             foreach (var pair in stored)
             {
                 var parts = pair.Split('\n');
@@ -588,18 +622,69 @@ namespace DevExpress.Xpo
                 if (member.IsAssociationList) foreach (var item in ((IEnumerable)member.GetValue(obj)).Cast<object>().ToList()) Delete(item);
                 else if (member.IsReference) Delete(member.GetValue(obj));
             }
-            foreach (var member in ci.PersistentProperties.Where(m => m.IsAssociation))
+            foreach (var member in ci.CollectionProperties.Where(m => m.IsManyToMany))
+                foreach (var item in LoadAssociation(obj, member)) Link(obj, member, item, false);
+            MarkDeleted(obj);
+            obj.CallOnDeleted();
+            ObjectDeleted?.Invoke(this, new ObjectManipulationEventArgs(this, obj));
+            if (!InTransaction) CommitChangesCore();
+        }
+
+        void MarkDeleted(PersistentBase obj)
+        {
+            obj.isDeleted = true;
+            foreach (var member in obj.ClassInfo.PersistentProperties.Where(m => m.IsAssociation))
             {
                 var collectionMember = member.GetAssociatedMember();
                 if (collectionMember != null && member.GetValue(obj) is PersistentBase owner && owner.collections.TryGetValue(collectionMember.Name, out var c))
                     c.RemoveFromAssociation(obj);
             }
-            foreach (var member in ci.CollectionProperties.Where(m => m.IsManyToMany))
-                foreach (var item in LoadAssociation(obj, member)) Link(obj, member, item, false);
             if (!newObjects.Remove(obj)) { modified.Remove(obj); deleted.Add(obj); }
-            obj.CallOnDeleted();
-            ObjectDeleted?.Invoke(this, new ObjectManipulationEventArgs(this, obj));
-            if (!InTransaction) CommitChangesCore();
+        }
+
+        /// <summary>
+        /// A nested unit of work's commit: its new objects made here, its values set on this
+        /// session's objects (their change events raised), its deletions and links taken over.
+        /// Its OnSaving and OnDeleting hooks have run; here they run when this session commits.
+        /// </summary>
+        void TakeFromNested(Session nested, List<Record> records, List<string> deletedIds, List<(string name, string pair, bool add)> linkChanges)
+        {
+            var targets = new List<(PersistentBase, Record)>();
+            foreach (var r in records)
+            {
+                var obj = FindById(r.Id, true);
+                if (obj == null)
+                {
+                    PersistentBase.typeBeingLoaded = Dictionary.ResolveType(r.Type);
+                    try { obj = (PersistentBase)Activator.CreateInstance(PersistentBase.typeBeingLoaded, this); }
+                    finally { PersistentBase.typeBeingLoaded = null; }
+                    var key = obj.ClassInfo.KeyProperty;
+                    key.SetValue(obj, FromStored(key, r.Values[key.Name]));
+                    obj.loadingCount = 0;
+                    RegisterNewObject(obj);
+                }
+                targets.Add((obj, r));
+            }
+            foreach (var (obj, r) in targets)
+                foreach (var member in obj.ClassInfo.PersistentProperties.Where(m => !m.IsKey && !m.IsReadOnly && r.Values.ContainsKey(m.Name)))
+                {
+                    object oldValue = member.GetValue(obj), value = FromStored(member, r.Values[member.Name]);
+                    if (Equals(oldValue, value)) continue;
+                    obj.loadingCount++;
+                    try { member.SetValue(obj, value); }
+                    finally { obj.loadingCount--; }
+                    if (oldValue is PersistentBase || value is PersistentBase) AssociationReferenceChanged(obj, member.Name, oldValue as PersistentBase, value as PersistentBase);
+                    obj.RaiseChanged(member.Name, oldValue, value);
+                }
+            foreach (var obj in deletedIds.Select(id => FindById(id, true)).Where(o => o != null && !o.isDeleted)) MarkDeleted(obj);
+            foreach (var (name, pair, add) in linkChanges)
+            {
+                var member = nested.links[name].Member;
+                var ids = pair.Split('\n');
+                PersistentBase left = FindById(ids[0], true), right = FindById(ids[1], true);
+                if (left != null && right != null)
+                    if (IsLeft(member)) Link(left, member, right, add); else Link(right, member, left, add);
+            }
         }
 
         public void Delete(ICollection objects)
@@ -653,7 +738,8 @@ namespace DevExpress.Xpo
                     l.Value.Original.Clear();
                     l.Value.Original.UnionWith(now);
                 }
-                Store.Commit(records, deleted.Select(IdOf).ToList(), linkChanges);
+                if (parentSession != null) parentSession.TakeFromNested(this, records, deleted.Select(IdOf).ToList(), linkChanges);
+                else Store.Commit(records, deleted.Select(IdOf).ToList(), linkChanges);
                 foreach (var o in processed) identity[IdOf(o)] = o;
                 foreach (var o in deleted) identity.Remove(IdOf(o));
                 newObjects.Clear(); modified.Clear(); deleted.Clear();
@@ -714,6 +800,13 @@ namespace DevExpress.Xpo
         public void CommitChanges() { CommitChangesCore(); }
         public new void CommitTransaction() { CommitChangesCore(); }
         public new void RollbackTransaction() { RollbackCore(); }
+    }
+
+    /// <summary>A unit of work over its parent session's objects: it reads them as the parent has them and commits into the parent.</summary>
+    public class NestedUnitOfWork : UnitOfWork
+    {
+        public NestedUnitOfWork(Session parent) : base(parent.DataLayer) { parentSession = parent; }
+        public Session Parent => parentSession;
     }
 
     /// <summary>Text form of stored values: invariant, round-trip, enums by name, bytes as base64.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -7,7 +8,10 @@ using DevExpress.ExpressApp.Actions;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.Persistent.Validation;
 using Xunit;
+using ZalnoRo.Common.Win.Forms;
 using ZalnoRo.ExpressApp.Module.Entities;
+using ZalnoRo.ExpressApp.Module.Security;
+using ZalnoRo.Tests.CommonWin;
 using ZalnoRo.Tests.ModuleWin;
 using ListView = DevExpress.ExpressApp.ListView;
 
@@ -66,6 +70,52 @@ namespace ZalnoRo.Tests.Win
 				commission.Tiers.Add(tier);
 				program.ShowDetail(space, commission);
 				Assert.Contains("Commission Percent", Assert.Throws<ValidationException>(() => space.CommitChanges()).Message);
+			}
+		}
+
+		[Fact]
+		public void After_a_refused_deposit_signature_the_appointment_still_saves()
+		{
+			using(var program = new TheProgram())
+			{
+				IObjectSpace os = program.App.CreateObjectSpace(typeof(Appointment));
+				var location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
+				location.DepositCreditCardTipPromptMode = DepositCreditCardTipPromptMode.Never;
+				location.DepositCreditPrinterPromptMode = PrinterPromptMode.Skip;
+				location.RequireDepositCustomerSignature = true;
+				var artist = os.CreateObject<Employee>();
+				artist.UserName = "ink";
+				artist.FirstName = "Ink";
+				artist.LastName = "Artist";
+				artist.LocationContext.RecommendedDepositAmount = 100m;
+				var appointment = os.CreateObject<Appointment>();
+				appointment.Customer = os.CreateObject<Customer>();
+				appointment.Customer.FirstName = "Ada";
+				appointment.Customer.LastName = "Lovelace";
+				appointment.Subject = "Sleeve";
+				appointment.StartOn = DateTime.Today.AddDays(1).AddHours(14);
+				appointment.EndOn = appointment.StartOn.AddHours(2);
+				appointment.Employees.Add(artist);
+				os.CommitChanges();
+				Window window = program.ShowDetail(os, appointment);
+				using(var dialogs = new Dialogs((typeof(NewPaymentForm), f =>
+				{
+					f.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<RadioButton>()).First(r => r.Text.StartsWith("Cash")).Checked = true;
+					Ui.Click(f, "OK");
+				})))
+				{
+					TheProgram.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
+					Assert.True(dialogs.WaitFor(() => program.App.ShowViewStrategy.Messages.Count > 0), string.Join("; ", dialogs.Texts));
+					// The pad's refusal ends in a message that the program's message loop takes.
+					for(int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+				}
+				Assert.StartsWith("Cannot open signature capture device.", program.App.ShowViewStrategy.Messages.Single().Message);
+
+				appointment.Subject = "Sleeve, first session";
+				os.CommitChanges();
+				IObjectSpace saved = program.App.CreateObjectSpace(typeof(Appointment));
+				Assert.Equal("Sleeve, first session", saved.GetObject(appointment).Subject);
+				Assert.Empty(saved.GetObjects<Payment>());
 			}
 		}
 

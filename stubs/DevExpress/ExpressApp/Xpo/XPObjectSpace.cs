@@ -1,7 +1,8 @@
 // Stand-in for DevExpress XAF (DevExpress.ExpressApp.Xpo), not served by any registry: the object
 // space over an XPO unit of work of the XPO stand-in, and its provider (one data layer over the
-// store the connection string names). A nested object space works in its parent's unit of work:
-// its commit hands the changes to the parent, which writes them when it commits.
+// store the connection string names). A nested object space works in a nested unit of work over
+// its parent's: its commit hands the changes to the parent, which writes them when it commits;
+// what it does not commit stays out of the parent.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +25,7 @@ namespace DevExpress.ExpressApp.Xpo
 			Session = unitOfWork;
 			Session.ObjectChanged += Session_ObjectChanged;
 		}
-		XPObjectSpace(XPObjectSpace parent) : this(parent.TypesInfo, parent.Session) { this.parent = parent; }
+		XPObjectSpace(XPObjectSpace parent) : this(parent.TypesInfo, new NestedUnitOfWork(parent.Session)) { this.parent = parent; }
 		public UnitOfWork Session { get; }
 		public IObjectSpace ParentObjectSpace { get { return parent; } }
 		void Session_ObjectChanged(object sender, ObjectChangeEventArgs e)
@@ -47,7 +48,6 @@ namespace DevExpress.ExpressApp.Xpo
 			{
 				if(pb.Session == Session) return obj;
 				object key = pb.Session.GetKeyValue(obj);
-				if(pb.Session.IsNewObject(obj)) return null;
 				return Session.GetObjectByKey(obj.GetType(), key);
 			}
 			return obj;
@@ -91,11 +91,10 @@ namespace DevExpress.ExpressApp.Xpo
 		}
 		protected override void DeleteCore(IList<object> objects) { foreach(object o in objects) Session.Delete(o); }
 		public override void SetModified(object obj) { if(obj is PersistentBase pb) Session.Save(pb); }
-		protected override void DoCommit() { if(parent == null) Session.CommitChanges(); }
-		protected override void DoRollback() { if(parent == null) Session.RollbackTransaction(); }
+		protected override void DoCommit() { Session.CommitChanges(); }
+		protected override void DoRollback() { Session.RollbackTransaction(); }
 		protected override void DoRefresh()
 		{
-			if(parent != null) return;
 			Session.RollbackTransaction();
 			foreach(PersistentBase o in Session.LoadedObjects) Session.Reload(o);
 		}
@@ -104,7 +103,7 @@ namespace DevExpress.ExpressApp.Xpo
 		protected override void DisposeCore()
 		{
 			Session.ObjectChanged -= Session_ObjectChanged;
-			if(parent == null) Session.Dispose();
+			Session.Dispose();
 		}
 	}
 
