@@ -37,16 +37,6 @@ namespace ZalnoRo.Tests.ModuleWin
 			return appointment.DepositsCredits.Single();
 		}
 
-		/// <summary>
-		/// Under Mono the capture form's failed pad connection ends its ShowDialog with a disposed
-		/// form instead of the pad exception, and leaves a message that would end the next modal
-		/// loop: the loop takes it here, as the program's message loop would.
-		/// </summary>
-		static void AfterPadRefusal()
-		{
-			for(int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
-		}
-
 		/// <summary>An appointment of Ada's with one artist, whose recommended deposit is 100.</summary>
 		Appointment NewAppointment(IObjectSpace os)
 		{
@@ -245,10 +235,9 @@ namespace ZalnoRo.Tests.ModuleWin
 			using(var dialogs = new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Cash"))))
 			{
 				WinTestApplication.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
-				Assert.True(dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Count > 0), string.Join("; ", dialogs.Texts));
-				AfterPadRefusal();
+				Assert.True(dialogs.WaitFor(() => dialogs.Texts.Any(t => t.StartsWith("Signature Pad Not Connected:"))), string.Join("; ", dialogs.Texts));
 			}
-			Assert.StartsWith("Cannot open signature capture device.", app.ShowViewStrategy.Messages.Single().Message);
+			Assert.Empty(app.ShowViewStrategy.Messages);
 			Assert.Empty(appointment.DepositsCredits);
 			Assert.Empty(app.CreateObjectSpace(typeof(Payment)).GetObjects<Payment>());
 		}
@@ -258,6 +247,10 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
 			DepositCredit deposit = TakeDeposit(os, NewAppointment(os), "Cash");
+			// The studio starts with the shipped receipt.
+			DevExpress.Persistent.BaseImpl.ReportData receipt = deposit.Location.DepositCreditReceipt;
+			deposit.Location.DepositCreditReceipt = null;
+			os.CommitChanges();
 			Window window = app.Show(app.CreateDetailView(os, deposit, true));
 			var print = WinTestApplication.Action<SimpleAction>(window, "PrintDepositCredit");
 			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
@@ -269,7 +262,7 @@ namespace ZalnoRo.Tests.ModuleWin
 				using(new Dialogs((typeof(Form), f => shown.Add(f.Text + ": " + (f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) ?? "")))))
 				{
 					print.DoExecute();
-					deposit.Location.DepositCreditReceipt = os.CreateObject<DevExpress.Persistent.BaseImpl.ReportData>();
+					deposit.Location.DepositCreditReceipt = receipt;
 					os.CommitChanges();
 					print.DoExecute();
 				}
@@ -343,10 +336,9 @@ namespace ZalnoRo.Tests.ModuleWin
 			using(var dialogs = new Dialogs())
 			{
 				WinTestApplication.Action<SimpleAction>(window, "SignatureCaptureDeposit").DoExecute();
-				AfterPadRefusal();
-				Assert.Empty(dialogs.Texts);
+				Assert.Single(dialogs.Texts, t => t.StartsWith("Signature Pad Not Connected:"));
 			}
-			Assert.StartsWith("Cannot open signature capture device.", app.ShowViewStrategy.Messages.Single().Message);
+			Assert.Empty(app.ShowViewStrategy.Messages);
 			Assert.Null(deposit.CustomerSignatureImage);
 			Assert.False(os.IsModified);
 		}
