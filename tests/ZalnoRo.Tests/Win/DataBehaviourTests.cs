@@ -105,11 +105,8 @@ namespace ZalnoRo.Tests.Win
 				})))
 				{
 					TheProgram.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
-					Assert.True(dialogs.WaitFor(() => program.App.ShowViewStrategy.Messages.Count > 0), string.Join("; ", dialogs.Texts));
-					// The pad's refusal ends in a message that the program's message loop takes.
-					for(int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+					Assert.True(dialogs.WaitFor(() => dialogs.Texts.Any(t => t.StartsWith("Signature Pad Not Connected:"))), string.Join("; ", dialogs.Texts));
 				}
-				Assert.StartsWith("Cannot open signature capture device.", program.App.ShowViewStrategy.Messages.Single().Message);
 
 				appointment.Subject = "Sleeve, first session";
 				os.CommitChanges();
