@@ -104,11 +104,11 @@ namespace DevExpress.ExpressApp.Win
 		{
 			View view = parameters.CreatedView;
 			if(view == null) return;
-			if(parameters.TargetWindow == TargetWindow.Current && showViewSource?.SourceFrame is WinWindow current && current.Form != null)
+			if(parameters.TargetWindow == TargetWindow.Current && showViewSource?.SourceFrame != null)
 			{
-				current.SetView(view);
+				showViewSource.SourceFrame.SetView(view);
 				// The main window fills its content area itself when its view changes.
-				if(!current.IsMain) ViewForms.Fill(current, current.Form);
+				if(showViewSource.SourceFrame is WinWindow current && current.Form != null && !current.IsMain) ViewForms.Fill(current, current.Form);
 				return;
 			}
 			IEnumerable<Controller> list = parameters.CreateAllControllers ? Application.CreateControllers(false) : Enumerable.Empty<Controller>();
@@ -122,10 +122,10 @@ namespace DevExpress.ExpressApp.Win
 			Windows.Add(window);
 			ShowWindow(window);
 		}
-		/// <summary>Shows the window's form: modal when a modal window was asked for or no main form runs.</summary>
+		/// <summary>Shows the window's form: modal when a modal window was asked for or no main window is open.</summary>
 		protected virtual void ShowWindow(WinWindow window)
 		{
-			if(System.Windows.Forms.Application.OpenForms.Count > 1 || ((WinApplication)Application).MainForm != null)
+			if(System.Windows.Forms.Application.OpenForms.Count > 1 || Application.MainWindow != null)
 				window.Form.Show();
 			else
 				window.Form.ShowDialog();
@@ -484,6 +484,8 @@ namespace DevExpress.ExpressApp.Win
 		/// <summary>The main window: the ribbon template form with the active navigation items (double-click opens one in the content area), the main window's actions as buttons, and the startup item's view.</summary>
 		void ShowMainWindowForm()
 		{
+			// One main window at a time: one still open (a plain one) closes.
+			MainWindow?.Close();
 			var window = new WinWindow(this, TemplateContext.ApplicationWindow, null, true, true);
 			MainWindow = window;
 			var template = new Templates.Bars.MainFormV2 { Text = Title ?? ApplicationName, Size = new Size(900, 620), StartPosition = FormStartPosition.CenterScreen };
