@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Data.Filtering;
@@ -35,9 +34,8 @@ namespace ZalnoRo.Tests.Win
 				customer.LastName = "Lovelace";
 				os.CommitChanges();
 
-				var history = new List<AuditDataItemPersistent>();
-				using(new Dialogs((typeof(Form), f => history.AddRange(((ListView)program.Shown).CollectionSource.List.Cast<AuditDataItemPersistent>().OrderBy(a => a.ModifiedOn)))))
-					TheProgram.Action<SimpleAction>(window, "ShowAuditTrail").DoExecute();
+				TheProgram.Action<SimpleAction>(window, "ShowAuditTrail").DoExecute();
+				var history = ((ListView)program.Shown).CollectionSource.List.Cast<AuditDataItemPersistent>().OrderBy(a => a.ModifiedOn).ToList();
 				Assert.Equal(new[] { "ObjectCreated", "ObjectChanged" }, history.Select(a => a.OperationType));
 				Assert.Equal(("LastName", "Byron", "Lovelace", "Administrator"), (history[1].PropertyName, history[1].OldValue, history[1].NewValue, history[1].UserName));
 			}

@@ -291,7 +291,7 @@ namespace DevExpress.ExpressApp.Actions
 			return popup;
 		}
 
-		/// <summary>Accepts the popup window: raises Execute with it, then shows any view the handler asked for; the window closes unless the handler keeps it open.</summary>
+		/// <summary>Accepts the popup window: raises Execute with it, then shows any view the handler asked for; unless the handler keeps it open, a detail view's changes are saved and the window closes.</summary>
 		public void DoExecute(Window popupWindow)
 		{
 			bool canClose = true;
@@ -306,7 +306,11 @@ namespace DevExpress.ExpressApp.Actions
 				});
 			}
 			finally { ExecutingPopupWindow = null; }
-			if(canClose) popupWindow?.Close();
+			if(!canClose) return;
+			// As the popup's OK does: a detail view's changes are saved (a nested space's go to its parent) before the window closes.
+			if(popupWindow?.View is DetailView view && view.ObjectSpace.IsModified && popupWindow.GetController<DevExpress.ExpressApp.SystemModule.DialogController>()?.SaveOnAccept != false)
+				view.ObjectSpace.CommitChanges();
+			popupWindow?.Close();
 		}
 		/// <summary>The popup window being accepted, while Executing and Execute run.</summary>
 		internal Window ExecutingPopupWindow { get; private set; }
