@@ -256,6 +256,10 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.Empty(app.ShowViewStrategy.Messages);
 			Assert.Empty(appointment.DepositsCredits);
 			Assert.Empty(app.CreateObjectSpace(typeof(Payment)).GetObjects<Payment>());
+			// What the abandoned deposit did stays out of the appointment's object space: it still saves.
+			appointment.Subject = "Sleeve, first session";
+			os.CommitChanges();
+			Assert.Equal("Sleeve, first session", app.CreateObjectSpace(typeof(Appointment)).GetObject(appointment).Subject);
 		}
 
 		[Fact]

@@ -16,6 +16,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
 		readonly UiThreadContext context = new UiThreadContext();
 		readonly List<Form> seen = new List<Form>();
+		readonly List<Form> answered = new List<Form>();
 		public readonly List<string> Texts = new List<string>();
 
 		public Dialogs(params (Type type, Action<Form> answer)[] answers)
@@ -27,6 +28,14 @@ namespace ZalnoRo.Tests.ModuleWin
 			timer.Tick += (s, e) =>
 			{
 				context.Drain();
+				// A dialog its answer left open is cancelled a tick later, once the work the answer
+				// posted has run, and only while no dialog of its own is open above it.
+				foreach(Form form in answered.Where(f => Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Modal) == f).ToList())
+				{
+					answered.Remove(form);
+					if(form.Visible && form.DialogResult == DialogResult.None) form.DialogResult = DialogResult.Cancel;
+				}
+				answered.RemoveAll(f => f.IsDisposed || !f.Visible);
 				foreach(Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !seen.Contains(f)).ToList())
 				{
 					seen.Add(form);
@@ -34,7 +43,7 @@ namespace ZalnoRo.Tests.ModuleWin
 					var answer = answers.FirstOrDefault(a => a.type.IsInstanceOfType(form)).answer;
 					try { answer?.Invoke(form); }
 					catch(Exception ex) { Texts.Add(ex.ToString()); }
-					if(form.Visible && form.DialogResult == DialogResult.None) form.DialogResult = DialogResult.Cancel;
+					answered.Add(form);
 				}
 			};
 			timer.Start();

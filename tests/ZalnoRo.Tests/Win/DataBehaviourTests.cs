@@ -72,49 +72,6 @@ namespace ZalnoRo.Tests.Win
 		}
 
 		[Fact]
-		public void After_a_refused_deposit_signature_the_appointment_still_saves()
-		{
-			using(var program = new TheProgram())
-			{
-				IObjectSpace os = program.App.CreateObjectSpace(typeof(Appointment));
-				var location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
-				location.DepositCreditCardTipPromptMode = DepositCreditCardTipPromptMode.Never;
-				location.DepositCreditPrinterPromptMode = PrinterPromptMode.Skip;
-				location.RequireDepositCustomerSignature = true;
-				var artist = os.CreateObject<Employee>();
-				artist.UserName = "ink";
-				artist.FirstName = "Ink";
-				artist.LastName = "Artist";
-				artist.LocationContext.RecommendedDepositAmount = 100m;
-				var appointment = os.CreateObject<Appointment>();
-				appointment.Customer = os.CreateObject<Customer>();
-				appointment.Customer.FirstName = "Ada";
-				appointment.Customer.LastName = "Lovelace";
-				appointment.Subject = "Sleeve";
-				appointment.StartOn = DateTime.Today.AddDays(1).AddHours(14);
-				appointment.EndOn = appointment.StartOn.AddHours(2);
-				appointment.Employees.Add(artist);
-				os.CommitChanges();
-				Window window = program.ShowDetail(os, appointment);
-				using(var dialogs = new Dialogs((typeof(NewPaymentForm), f =>
-				{
-					f.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<RadioButton>()).First(r => r.Text.StartsWith("Cash")).Checked = true;
-					Ui.Click(f, "OK");
-				})))
-				{
-					TheProgram.Action<SimpleAction>(window, "TakeDeposit").DoExecute();
-					Assert.True(dialogs.WaitFor(() => dialogs.Texts.Any(t => t.StartsWith("Signature Pad Not Connected:"))), string.Join("; ", dialogs.Texts));
-				}
-
-				appointment.Subject = "Sleeve, first session";
-				os.CommitChanges();
-				IObjectSpace saved = program.App.CreateObjectSpace(typeof(Appointment));
-				Assert.Equal("Sleeve, first session", saved.GetObject(appointment).Subject);
-				Assert.Empty(saved.GetObjects<Payment>());
-			}
-		}
-
-		[Fact]
 		public void Deleting_the_payment_of_an_invoice_that_earned_a_points_reward_revokes_the_points()
 		{
 			using(var program = new TheProgram())

@@ -532,10 +532,23 @@ namespace DevExpress.ExpressApp.Win
 				ChoiceActionItem first = tree.Nodes.Count > 0 ? (ChoiceActionItem)(tree.Nodes[0].Tag ?? tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Tag).OfType<ChoiceActionItem>().FirstOrDefault(i => i.Enabled)) : null;
 				if(first != null) show(first);
 				System.Windows.Forms.Application.Run(MainForm);
-				foreach(Window w in ShowViewStrategy.Windows.ToList()) { (w as WinWindow)?.Form?.Close(); w.Close(); }
+				CloseWindows();
 			}
 			MainForm = null;
 			MainWindow = null;
+		}
+
+		/// <summary>Closes the windows shown beside the main window, with their forms.</summary>
+		void CloseWindows()
+		{
+			foreach(Window w in ShowViewStrategy.Windows.ToList()) { (w as WinWindow)?.Form?.Close(); w.Close(); }
+		}
+
+		/// <summary>Closing the application closes the windows it still shows.</summary>
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing) CloseWindows();
+			base.Dispose(disposing);
 		}
 
 		/// <summary>Logs the user off; an open main window closes and the logon window comes back.</summary>
