@@ -202,10 +202,11 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers
                         LocationInventoryItem currLocation = os.FindObject<LocationInventoryItem>(CriteriaOperator.Parse("Location = ? And InventoryItem = ?", loc, iItem));
                         if (currLocation != null)
                         {
-                            // The new link's Location is never set. Only the fields below are
+                            // The new link is for the current studio; the fields below are
                             // copied from the source link.
                             LocationInventoryItem newLocation = os.CreateObject<LocationInventoryItem>();
                             newLocation.InventoryItem = currLocation.InventoryItem;
+                            newLocation.Location = os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId);
                             newLocation.ReorderPoint = currLocation.ReorderPoint;
                             newLocation.ReorderQuantity = currLocation.ReorderQuantity;
                             newLocation.SalePrice = currLocation.SalePrice;

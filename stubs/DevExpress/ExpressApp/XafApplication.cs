@@ -307,7 +307,8 @@ namespace DevExpress.ExpressApp
 					Type type = lv.ModelClass.TypeInfoType;
 					var cs = new CollectionSource(CreateObjectSpace(type), type);
 					if(!string.IsNullOrEmpty(item.Criteria)) cs.Criteria["DashboardViewItem"] = Data.Filtering.CriteriaOperator.Parse(item.Criteria);
-					inner = CreateListView(lv.Id, cs, false);
+					// A dashboard item's view owns its object space: a root view in a nested frame.
+					inner = CreateListView(lv.Id, cs, true);
 				}
 				var viewItem = new Editors.DashboardViewItem(item.Id, inner);
 				viewItem.Frame = new NestedFrame(this, TemplateContext.NestedFrame, viewItem, CreateControllers(false));

@@ -77,6 +77,16 @@ namespace ZalnoRo.Tests.ModuleActions
 			Assert.Throws<ValidationException>(() => Action<SimpleAction>(ShowDetail(os, nameless), "CustomerCreateSale").DoExecute());
 			Assert.Single(App.CreateObjectSpace(typeof(Customer)).GetObjects<Customer>(), c => c.FirstName == "Ada");
 		}
+
+		[Fact]
+		public void New_walk_in_from_a_customer_stays_switched_off_as_its_controller_leaves_it()
+		{
+			IObjectSpace os = App.CreateObjectSpace(typeof(Customer));
+			Window window = ShowDetail(os, NewCustomer(os, "Ada", "Lovelace"));
+			// Until a freeze after a new appointment's new customer is mended; New Sale beside it is offered.
+			Assert.True(Action<SimpleAction>(window, "CustomerCreateSale").Active);
+			Assert.False(Action<SimpleAction>(window, "CustomerStartService").Active);
+		}
 	}
 
 	public class ServiceQueueActionsTests : ActionTestsBase

@@ -2,13 +2,14 @@ using System;
 using System.Linq;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Kpi;
 using Xunit;
 using ZalnoRo.ExpressApp.Module.Entities;
 
 namespace ZalnoRo.Tests.ModuleActions
 {
-	/// <summary>The main window's and the Today dashboard's quick actions, notes and special-order items.</summary>
+	/// <summary>The main window's and the Today dashboard's quick actions and pop-outs, notes and special-order items.</summary>
 	public class QuickActionsTests : ActionTestsBase
 	{
 		[Fact]
@@ -74,6 +75,100 @@ namespace ZalnoRo.Tests.ModuleActions
 			var sale = (CustomerInvoice)Shown.CurrentObject;
 			Assert.True(Shown.ObjectSpace.IsNewObject(sale));
 			Assert.NotSame(os, Shown.ObjectSpace);
+		}
+
+		/// <summary>Opens Today from the main window's navigation, as the user does; the dashboard's window.</summary>
+		Window Today()
+		{
+			SingleChoiceAction navigation = App.MainWindow.GetController<DevExpress.ExpressApp.SystemModule.ShowNavigationItemController>().ShowNavigationItemAction;
+			navigation.DoExecute(navigation.Items.SelectMany(g => g.Items).Single(i => i.Id == "Today_Dashboard"));
+			return App.ShowViewStrategy.Windows.Last();
+		}
+
+		static DashboardViewItem Item(Window today, string id) { return ((DashboardView)today.View).GetItems<DashboardViewItem>().Single(i => i.Id == id); }
+
+		static Appointment NewAppointment(IObjectSpace os, Customer customer, DateTime start)
+		{
+			var appointment = os.CreateObject<Appointment>();
+			appointment.Customer = customer;
+			appointment.Subject = "Sleeve";
+			appointment.StartOn = start;
+			appointment.EndOn = start.AddHours(2);
+			return appointment;
+		}
+
+		[Fact]
+		public void Today_new_walk_in_saves_the_service_and_todays_services_list_it()
+		{
+			IObjectSpace os = App.CreateObjectSpace(typeof(Customer));
+			Customer ada = NewCustomer(os, "Ada", "Lovelace");
+			Employee ink = NewArtist(os, "ink");
+			os.CommitChanges();
+			Window today = Today();
+
+			Action<SimpleAction>(today, "TodayQuickService").DoExecute();
+			var service = (Service)Shown.CurrentObject;
+			service.Customer = Shown.ObjectSpace.GetObject(ada);
+			service.Employee = Shown.ObjectSpace.GetObject(ink);
+			service.ServiceType = Shown.ObjectSpace.GetObjects<ServiceType>().First();
+			service.Amount = 120m;
+			Accept();
+
+			var listed = ((ListView)Item(today, "Services").InnerView).CollectionSource.List.Cast<Service>();
+			Assert.Equal(("Ada", 120m), listed.Select(s => (s.Customer.FirstName, s.Amount)).Single());
+		}
+
+		[Fact]
+		public void Today_queued_walk_in_joins_the_walk_in_queue_of_a_studio_that_keeps_one()
+		{
+			IObjectSpace os = App.CreateObjectSpace(typeof(Customer));
+			Customer ada = NewCustomer(os, "Ada", "Lovelace");
+			os.GetObjectByKey<Location>(ZalnoRo.ExpressApp.Module.Security.ZalnoRoSecuritySystem.CurrentLocationId).EnableServiceQueue = true;
+			os.CommitChanges();
+			Window today = Today();
+
+			Action<SimpleAction>(today, "TodayQuickWalkInQueue").DoExecute();
+			var item = (ServiceQueueItem)Shown.CurrentObject;
+			item.Customer = Shown.ObjectSpace.GetObject(ada);
+			item.ServiceType = Shown.ObjectSpace.GetObjects<ServiceType>().First();
+			Accept();
+
+			var queued = ((ListView)Item(today, "ServiceQueue").InnerView).CollectionSource.List.Cast<ServiceQueueItem>().Single();
+			Assert.Equal(("Ada", ServiceQueueItemStatus.Queued), (queued.Customer.FirstName, queued.Status));
+		}
+
+		[Fact]
+		public void Today_appointments_pop_out_in_their_own_window_and_what_is_saved_there_shows_on_the_agenda()
+		{
+			Window today = Today();
+			ListView agenda = (ListView)Item(today, "Agenda").InnerView;
+
+			Action<SimpleAction>(today, "TodayPopoutScheduler").DoExecute();
+			var scheduler = (ListView)Shown;
+			Assert.Equal(typeof(Appointment), scheduler.ObjectType);
+			Assert.NotSame(agenda.ObjectSpace, scheduler.ObjectSpace);
+			IObjectSpace os = scheduler.ObjectSpace;
+			NewAppointment(os, NewCustomer(os, "Ada", "Lovelace"), DateTime.Today.AddHours(13));
+			os.CommitChanges();
+
+			Assert.Equal("Ada", agenda.CollectionSource.List.Cast<Appointment>().Single().Customer.FirstName);
+		}
+
+		[Fact]
+		public void Popout_scheduler_on_todays_agenda_opens_every_appointment_in_a_window_of_its_own()
+		{
+			IObjectSpace os = App.CreateObjectSpace(typeof(Appointment));
+			Customer ada = NewCustomer(os, "Ada", "Lovelace");
+			NewAppointment(os, ada, DateTime.Today.AddHours(13));
+			NewAppointment(os, ada, DateTime.Today.AddDays(1).AddHours(13));
+			os.CommitChanges();
+			DashboardViewItem agenda = Item(Today(), "Agenda");
+			Assert.Single(((ListView)agenda.InnerView).CollectionSource.List);
+
+			Action<SimpleAction>(agenda.Frame, "PopoutScheduler").DoExecute();
+
+			Assert.Equal("Appointment_ListView", Shown.Id);
+			Assert.Equal(2, ((ListView)Shown).CollectionSource.List.Count);
 		}
 
 		[Fact]

@@ -350,6 +350,40 @@ namespace ZalnoRo.Tests.ModuleWin
 		}
 
 		[Fact]
+		public void No_sale_records_an_empty_cash_payment_and_opens_the_drawer()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
+			Window list = program.Show(app.CreateListView(os, typeof(Payment), true));
+
+			Assert.Equal(1, DrawerKicks(() => TheProgram.Action<SimpleAction>(list, "NoSale").DoExecute()));
+
+			Payment noSale = app.CreateObjectSpace(typeof(Payment)).GetObjects<Payment>().Single();
+			Assert.Equal((PaymentDirectionType.NoSale, 0m, PaymentTypeBehaviorType.Cash, "No Sale"), (noSale.PaymentDirectionType, noSale.Amount ?? 0m, noSale.PaymentType.BehaviorType, noSale.Memo));
+		}
+
+		[Fact]
+		public void Print_credit_card_receipt_is_offered_only_on_a_card_payment_of_the_previous_version()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));
+			Payment[] payments = new[] { "previous", "current" }.Select(version =>
+			{
+				var payment = os.CreateObject<Payment>();
+				payment.Amount = 50m;
+				payment.PaymentType = os.FindObject<PaymentType>(new BinaryOperator(nameof(PaymentType.Name), "Visa"));
+				if(version == "previous") payment.CreditCardPaymentDetail = os.CreateObject<CreditCardPaymentDetail>();
+				else payment.CardConnectPaymentDetail = os.CreateObject<CardConnectPaymentDetail>();
+				return payment;
+			}).ToArray();
+			os.CommitChanges();
+
+			var print = payments.Select(p => TheProgram.Action<SimpleAction>(program.Show(app.CreateDetailView(os, p, true)), "PrintCreditCardReceipt")).ToArray();
+			Assert.Equal(new[] { true, false }, print.Select(a => (bool)a.Enabled));
+			// It finds the payment and prints nothing yet.
+			print[0].DoExecute();
+			Assert.False(os.IsModified);
+		}
+
+		[Fact]
 		public void Swipe_Gift_Card_on_the_payment_type_lookup_pays_the_payment_from_the_card_when_the_card_holds_the_amount()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Payment));

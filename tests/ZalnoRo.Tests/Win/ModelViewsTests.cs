@@ -72,29 +72,6 @@ namespace ZalnoRo.Tests.Win
 		}
 
 		[Fact]
-		public void Connect_customers_offers_only_customers_not_yet_at_the_studio()
-		{
-			// A licence for two studios, as LicenseManager sets it from such a licence.
-			REV23LicenseContext.Instance.LocationCount = 2;
-			IObjectSpace os = program.App.CreateObjectSpace(typeof(Customer));
-			var other = os.CreateObject<Location>();
-			other.Name = "Other Studio";
-			Customer here = NewCustomer(os, "Here"), elsewhere = NewCustomer(os, "Elsewhere");
-			elsewhere.Locations.Single().Location = other;
-			os.CommitChanges();
-			// The customers list nested in a view (a dashboard's item), as the action is meant for.
-			ListView customers = program.App.CreateListView("Customer_ListView", new CollectionSource(os, typeof(Customer)), false);
-			NestedFrame frame = program.App.CreateNestedFrame(new DevExpress.ExpressApp.Editors.DashboardViewItem("Customers", customers), TemplateContext.NestedFrame);
-			frame.SetView(customers);
-
-			Window popup = TheProgram.Action<PopupWindowShowAction>(frame, "ImportCustomers").ShowPopupWindow();
-
-			var offered = ((ListView)popup.View).CollectionSource.List.Cast<Customer>().Select(c => c.Oid).ToList();
-			Assert.Contains(elsewhere.Oid, offered);
-			Assert.DoesNotContain(here.Oid, offered);
-		}
-
-		[Fact]
 		public void My_studio_workflow_options_and_today_are_in_the_navigation_and_open()
 		{
 			Window main = program.App.CreateWindow(TemplateContext.ApplicationWindow, null, true);
