@@ -299,6 +299,7 @@ namespace DevExpress.ExpressApp
 		{
 			var view = new DashboardView(dashboardViewId, objectSpace, isRoot) { Application = this };
 			view.Model = (IModelDashboardView)EnsureModel<IModelDashboardView>(dashboardViewId);
+			view.Caption = view.Model?.Caption ?? dashboardViewId;
 			foreach(IModelDashboardViewItem item in view.Model?.Items.OfType<IModelDashboardViewItem>() ?? Enumerable.Empty<IModelDashboardViewItem>())
 			{
 				View inner = null;

@@ -146,22 +146,37 @@ namespace DevExpress.ExpressApp.Win
 	/// <summary>Builds a window's form (or the main window's content area): editors of a detail view, a grid of a list view, and the actions as buttons.</summary>
 	static class ViewForms
 	{
-		public static void Fill(Window window, Control host)
+		public static void Fill(Frame window, Control host)
 		{
 			host.SuspendLayout();
-			// The previous view's buttons go, and with them their hold on its actions.
-			foreach(FlowLayoutPanel previous in host.Controls.OfType<FlowLayoutPanel>().ToList()) previous.Dispose();
+			// The previous view's controls go, and with them its buttons' hold on its actions (a dashboard's too).
+			foreach(Control previous in host.Controls.Cast<Control>().ToList()) previous.Dispose();
 			host.Controls.Clear();
 			var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(4) };
-			// The main window's own actions stand above its content; the content area has the view's.
-			foreach(ActionBase action in ActiveActions(window).Where(a => !window.IsMain || a.Controller is ViewController)) buttons.Controls.Add(ActionButton(window, action));
-			Control body = window.View is ListView lv ? ListGrid(window, lv) : window.View is DetailView dv ? Editors(dv) : new Panel();
+			// The main window's own actions stand above its content; the content area (and a dashboard item) has the view's.
+			foreach(ActionBase action in ActiveActions(window).Where(a => window is Window w && !w.IsMain || a.Controller is ViewController)) buttons.Controls.Add(ActionButton(window, action));
+			Control body = window.View is ListView lv ? ListGrid(window, lv) : window.View is DetailView dv ? Editors(dv) : window.View is DashboardView db ? Dashboard(db) : new Panel();
 			body.Dock = DockStyle.Fill;
 			if(window.View != null) window.View.Control = body;
 			host.Controls.Add(body);
 			host.Controls.Add(buttons);
-			host.FindForm().Text = window.View?.Caption ?? host.FindForm().Text;
+			if(window is Window) host.FindForm().Text = window.View?.Caption ?? host.FindForm().Text;
 			host.ResumeLayout();
+		}
+
+		/// <summary>A dashboard's items one under another, each its nested frame's view with that frame's actions.</summary>
+		static Control Dashboard(DashboardView view)
+		{
+			var items = view.Items.OfType<DashboardViewItem>().Where(i => i.Frame?.View != null).ToList();
+			var table = new TableLayoutPanel { ColumnCount = 1, RowCount = items.Count };
+			foreach(DashboardViewItem item in items)
+			{
+				var box = new GroupBox { Text = item.Frame.View.Caption, Dock = DockStyle.Fill, Name = item.Id };
+				Fill(item.Frame, box);
+				table.RowStyles.Add(new RowStyle(SizeType.Percent, 100f / items.Count));
+				table.Controls.Add(box);
+			}
+			return table;
 		}
 
 		public static IEnumerable<ActionBase> ActiveActions(Frame frame)
@@ -246,7 +261,7 @@ namespace DevExpress.ExpressApp.Win
 			}
 		}
 
-		static Control ListGrid(Window window, ListView view)
+		static Control ListGrid(Frame window, ListView view)
 		{
 			var grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoGenerateColumns = false };
 			ITypeInfo info = view.ObjectTypeInfo;
@@ -332,13 +347,12 @@ namespace DevExpress.ExpressApp.Win
 				var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Enabled = !readOnly, FormattingEnabled = true };
 				combo.Format += (s, e) => e.Value = DisplayText(e.ListItem);
 				object current = Safe(m, obj);
-				foreach(object item in source) { combo.Items.Add(item); if(item == current) combo.SelectedItem = item; }
+				foreach(object item in source) { combo.Items.Add(item); if(SameObject(view, item, current)) combo.SelectedItem = item; }
 				combo.DropDown += (s, e) =>
 				{
 					object selected = combo.SelectedItem;
 					combo.Items.Clear();
-					foreach(object item in DataSource(view, m, obj, type)) combo.Items.Add(item);
-					if(selected != null && combo.Items.Contains(selected)) combo.SelectedItem = selected;
+					foreach(object item in DataSource(view, m, obj, type)) { combo.Items.Add(item); if(SameObject(view, item, selected)) combo.SelectedItem = item; }
 				};
 				combo.SelectionChangeCommitted += (s, e) => m.SetValue(obj, combo.SelectedItem);
 				return combo;
@@ -352,6 +366,13 @@ namespace DevExpress.ExpressApp.Win
 				catch(Exception) { text.Text = Convert.ToString(Safe(m, obj)); }
 			};
 			return text;
+		}
+
+		/// <summary>The same object, though each may come from another object space: the same type and key.</summary>
+		static bool SameObject(DetailView view, object item, object current)
+		{
+			if(item == null || current == null || item == current) return item == current;
+			return item.GetType() == current.GetType() && view.ObjectSpace != null && Equals(view.ObjectSpace.GetKeyValue(item), view.ObjectSpace.GetKeyValue(current));
 		}
 
 		/// <summary>The objects a reference property may take: its DataSourceProperty list, or every object of its type.</summary>
