@@ -1,7 +1,9 @@
 // Stand-in for the licensing and update web API (a remote service that cannot be had here): a
 // local HTTP server on 127.0.0.1 that grants nothing.
-//   GET  (any path)   200 with the JSON body null: no licence is found for a machine, no update
-//                     is offered
+//   GET  .../updates/productvariants/{id}?currentVersion=V
+//                     when the server was given an update version newer than V: 200 with that
+//                     update ({"version": ...}); else 200 with null, no update is offered
+//   GET  (any other path)  200 with the JSON body null: no licence is found for a machine
 //   any other method  403 with a JSON string: every activation, trial and validation is refused
 // Each request is written to the console.
 using System;
@@ -19,13 +21,18 @@ namespace LicensingServer
         readonly HttpListener listener = new HttpListener();
         Thread thread;
 
-        public LicenseServer(int port = 0)
+        /// <param name="updateVersion">The version of the update offered to callers of an older one; none when null.</param>
+        public LicenseServer(int port = 0, string updateVersion = null)
         {
             Port = port != 0 ? port : FreePort();
+            UpdateVersion = updateVersion == null ? null : Version.Parse(updateVersion);
             listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", Port));
         }
 
         public int Port { get; }
+
+        /// <summary>The update offered to a caller whose current version is older.</summary>
+        public Version UpdateVersion { get; }
 
         /// <summary>The address the program's API base address settings must start with.</summary>
         public Uri BaseUri { get { return new Uri(string.Format("http://127.0.0.1:{0}/", Port)); } }
@@ -64,12 +71,24 @@ namespace LicensingServer
             }
         }
 
-        static void Answer(HttpListenerContext context)
+        /// <summary>The update for a caller of the update lookup whose current version is older than the one offered, as JSON; else null.</summary>
+        string Update(HttpListenerRequest request)
+        {
+            if (UpdateVersion == null || request.Url.AbsolutePath.IndexOf("/updates/productvariants/", StringComparison.OrdinalIgnoreCase) < 0)
+                return "null";
+            // A product version may carry a suffix after its numbers (1.2.3+build).
+            string current = (request.QueryString["currentVersion"] ?? "").Split('+', '-', ' ')[0];
+            if (!Version.TryParse(current, out Version version) || version >= UpdateVersion)
+                return "null";
+            return "{\"version\":\"" + UpdateVersion + "\"}";
+        }
+
+        void Answer(HttpListenerContext context)
         {
             var request = context.Request;
             bool lookup = request.HttpMethod == "GET";
             int status = lookup ? 200 : 403;
-            string body = lookup ? "null" : "\"" + RefusalMessage + "\"";
+            string body = lookup ? Update(request) : "\"" + RefusalMessage + "\"";
             Console.WriteLine("{0} {1} -> {2} {3}", request.HttpMethod, request.Url.PathAndQuery, status, body);
             var bytes = Encoding.UTF8.GetBytes(body);
             context.Response.StatusCode = status;

@@ -126,19 +126,29 @@ namespace ZalnoRo.Tests.Win
 		}
 
 		[Fact]
-		public void The_update_check_at_start_offers_no_update_when_the_update_service_has_none()
+		public void The_update_check_at_start_offers_the_newer_version_the_update_service_has()
 		{
-			using(var server = new LicensingServer.LicenseServer())
+			object previous = ZalnoRo.ExpressApp.Win.Properties.Settings.Default["XrmsApiBaseUrl"];
+			using(var server = new LicensingServer.LicenseServer(updateVersion: "999.0"))
 			{
 				server.Start();
 				ZalnoRo.ExpressApp.Win.Properties.Settings.Default["XrmsApiBaseUrl"] = server.BaseUri + "api/v2";
-				var seen = new System.Collections.Generic.List<string>();
-				RENSATIX.Xrms.Common.Models.Licensing.ProductUpdateModel update;
-				using(ZalnoRo.Tests.CommonWin.Ui.AnswerDialogs(seen))
-					update = new UpdateManager().CheckForUpdatesAsync(null).GetAwaiter().GetResult();
+				try
+				{
+					// The call Program.Main makes; its awaits resume on this thread, where the update form opens (and is cancelled).
+					using(var dialogs = new ZalnoRo.Tests.ModuleWin.Dialogs())
+					{
+						var check = new UpdateManager().CheckForUpdatesAsync(REV23AppContext.Instance.RefreshToken);
+						Assert.True(dialogs.WaitFor(() => check.IsCompleted));
 
-				Assert.Null(update);
-				Assert.DoesNotContain(seen, d => d.StartsWith("RENSATIX Desktop Update"));
+						Assert.Equal("999.0", check.Result?.Version);
+						Assert.Contains(dialogs.Texts, d => d.StartsWith("RENSATIX Desktop Update: Version 999.0 is available."));
+					}
+				}
+				finally
+				{
+					ZalnoRo.ExpressApp.Win.Properties.Settings.Default["XrmsApiBaseUrl"] = previous;
+				}
 			}
 		}
 
