@@ -192,7 +192,7 @@ namespace PaymentGateway
             FieldWriter.p(buffer, "STAN", base.GetStan());
             FieldWriter.p(buffer, "TPPID", this.GetTppId());
             FieldWriter.p(buffer, "TermID", ((IMerchantSettings) this).GetTerminalId());
-            FieldWriter.p(buffer, "MerchID", this.GetMerchantId());
+            FieldWriter.p(buffer, "MerchID", this.GetMerchantNumber());
             FieldWriter.p(buffer, "GroupID", ((IMerchantSettings) this).GetGroupId());
             buffer.f("</CommonGrp>");
         }

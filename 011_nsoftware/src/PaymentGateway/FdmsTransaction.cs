@@ -79,7 +79,7 @@ namespace PaymentGateway
 		{
 			base.ResetState();
 			SetDeviceId("");
-			W("");
+			SetMerchantNumber("");
 			this.SetTerminalId("");
 			ReadTransactionField("");
 			this.SetPlatform(0);

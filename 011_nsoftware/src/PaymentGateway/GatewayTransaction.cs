@@ -290,7 +290,7 @@ namespace PaymentGateway
 
         public void SetTerminalCardCapabilityText(string value)
         {
-            W(value);
+            SetMerchantNumber(value);
         }
 
         public int AppendMerchantId(string value)

@@ -515,7 +515,7 @@ namespace nsoftware.InPayDirect {
     public string MerchantId {
       get {
         try {
-          return obj.GetMerchantId();
+          return obj.GetMerchantNumber();
         }
         catch (PaymentGateway.EngineException e) {
           throw new InPayDirectEmvkeymgrException(e);

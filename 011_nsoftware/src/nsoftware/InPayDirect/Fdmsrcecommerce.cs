@@ -420,7 +420,7 @@ namespace nsoftware.InPayDirect {
     [Description("A unique Id used to identify the merchant within the FDMS and Datawire systems.")]
     public string MerchantId {
       get {
-        try { return obj.GetMerchantId();
+        try { return obj.GetMerchantNumber();
         } catch(PaymentGateway.EngineException ex) { throw new InPayDirectFdmsrcecommerceException(ex); }
       }
       set {

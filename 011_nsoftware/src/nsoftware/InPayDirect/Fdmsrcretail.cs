@@ -996,7 +996,7 @@ namespace nsoftware.InPayDirect {
 		public string MerchantId {
 			get {
 				try {
-					return obj.GetMerchantId();
+					return obj.GetMerchantNumber();
 				}
 				catch (EngineException ex) { throw new InPayDirectFdmsrcretailException(ex); }
 			}
