@@ -130,7 +130,7 @@ namespace PaymentGateway
 			    return temp;
 		    }
 
-		    public int WriteTrailerFields(RecordWriter2 node) {
+		    public override int WriteTrailerFields(RecordWriter2 node) {
 			    RequireCard();	
 			    if (this.Card.IsCardPresent()) {
 				    int cc = ((IEngineAccess)this).D(this.Card.CardholderName());

@@ -77,7 +77,7 @@ namespace PaymentGateway {
         public int GetDebitBatchCount() {
             return debitBatchCount;
         }
-        public ObjectList SendAck() {
+        public new ObjectList SendAck() {
             return detailRecords;
         }
         public BatchTotals GetTotals() {

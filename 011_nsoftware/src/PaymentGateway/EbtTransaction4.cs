@@ -48,7 +48,7 @@ namespace PaymentGateway
 		{
 		}
 
-		public int ReadResponse()
+		public new int ReadResponse()
 		{
 			return this.Transaction.GetBatchNumber();
 		}

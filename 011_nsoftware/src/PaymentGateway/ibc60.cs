@@ -83,7 +83,7 @@ namespace PaymentGateway
 			return Transaction.GetTipAmount();
 		}
 		
-		public int SendAck()
+		public new int SendAck()
 		{
 			return Transaction.GetTransactionType();
 		}
@@ -142,7 +142,7 @@ namespace PaymentGateway
 			return Transaction.SetTipAmount(value);
 		}
 		
-		public int SetTimeout(int value)
+		public new int SetTimeout(int value)
 		{
 			return Transaction.SetTransactionType(value);
 		}
@@ -419,7 +419,7 @@ namespace PaymentGateway
 
 		#region Public Methods
 
-		public int SetTimeout(int value)
+		public new int SetTimeout(int value)
 		{
 			return Transaction.SetTransactionType(value);
 		}

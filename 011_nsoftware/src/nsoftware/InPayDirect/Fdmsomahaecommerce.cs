@@ -502,7 +502,7 @@ namespace nsoftware.InPayDirect
 				obj.SetRemotePort(0);
 				obj.SetAccountId("");
 				((PaymentGateway.EbtTransaction4) obj).SetDateCode("");
-				obj.SetTimeout(30);
+				((PaymentGateway.ITimeoutSettings) obj).SetTimeout(30);
 				obj.SetTrackData2("YOUR_TPPID");
 				obj.SetCashierId("");
 				obj.SetTransactionNumber(0);
@@ -1562,7 +1562,7 @@ namespace nsoftware.InPayDirect
 			{
 				try
 				{
-					obj.SetTimeout(value);
+					((PaymentGateway.ITimeoutSettings) obj).SetTimeout(value);
 				}
 				catch (PaymentGateway.EngineException wex)
 				{
