@@ -321,6 +321,53 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void RapidConnectSaleSetUpOnTheComponentCarriesItsMerchantId()
+		{
+			string gmf = "<GMF xmlns=\"com/firstdata/Merchant/gmfV3.10\"><CreditResponse><RespGrp><RespCode>000</RespCode><AuthID>OK9012</AuthID></RespGrp></CreditResponse></GMF>";
+			using (HostStandIn host = new HostStandIn(true, request =>
+				"<?xml version='1.0'?><Response Version='3'><Status StatusCode='OK'></Status><TransactionResponse><ReturnCode>000</ReturnCode>" +
+				"<Payload>" + System.Security.SecurityElement.Escape(gmf) + "</Payload></TransactionResponse></Response>"))
+			using (nsoftware.InPayDirect.Fdmsrcecommerce component = new nsoftware.InPayDirect.Fdmsrcecommerce())
+			{
+				component.URL = host.Url;
+				component.MerchantId = "991234567890";
+				component.MerchantTerminalNumber = "00000001";
+				component.GroupId = "10001";
+				component.TransactionNumber = "000778";
+				component.Card = new nsoftware.InPayDirect.CCCard("4012000033330026", 12, 2030);
+				component.TransactionAmount = "1234";
+				component.OrderNumber = "ORD43";
+				component.MerchantURL = "shop.example";
+				component.ReferenceNumber = "REF000000043";
+				component.STAN = "000043";
+				Assert.Equal("991234567890", component.MerchantId);
+				// Sale() stops at the licence check, so the sale runs on the component's own engine.
+				CreditTransaction3 engine = (CreditTransaction3)typeof(nsoftware.InPayDirect.Fdmsrcecommerce)
+					.GetField("obj", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(component);
+
+				engine.RunSale();
+
+				Assert.Contains("<Auth>10001991234567890|00000001</Auth>", host.Requests[0]);
+				Assert.Contains("&lt;MerchID&gt;991234567890&lt;/MerchID&gt;", host.Requests[0]);
+				engine.ResetState();
+				Assert.Equal("", component.MerchantId);
+			}
+		}
+
+		[Fact]
+		public void FdmsOmahaECommerceTimeoutIsTheTimeoutNotTheDirectMarketingType()
+		{
+			using (nsoftware.InPayDirect.Fdmsomahaecommerce component = new nsoftware.InPayDirect.Fdmsomahaecommerce())
+			{
+				Assert.Equal(30, component.Timeout);
+				nsoftware.InPayDirect.FdmsomahaecommerceDirectMarketingTypes type = component.DirectMarketingType;
+				component.Timeout = 3;
+				Assert.Equal(3, component.Timeout);
+				Assert.Equal(type, component.DirectMarketingType);
+			}
+		}
+
+		[Fact]
 		public void DatawireStatusOtherThanOkFailsTheTransaction()
 		{
 			using (HostStandIn host = new HostStandIn(true, request =>
