@@ -244,6 +244,8 @@ namespace DevExpress.ExpressApp
 		{
 			ObjectSpace = objectSpace;
 			Criteria.Changed += (s, e) => Reload();
+			// A refreshed object space's collections are read again.
+			if(objectSpace != null) objectSpace.Reloaded += (s, e) => Reload();
 		}
 		public IObjectSpace ObjectSpace { get; }
 		public abstract ITypeInfo ObjectTypeInfo { get; }
