@@ -76,8 +76,8 @@ namespace DevExpress.ExpressApp.Reports
 
 	/// <summary>
 	/// A v1 report stored as a layout in ReportData. A report with parameters or bands saves them as
-	/// XML in the stored-report format (see XtraReport.SaveLayoutToXml) and loads them back; other
-	/// layout text is kept as it is.
+	/// XML in the stored-report format (see XtraReport.SaveLayoutToXml), with the root's DataType
+	/// attribute naming its data type, and loads them back; other layout text is kept as it is.
 	/// </summary>
 	public class XafReport : DevExpress.XtraReports.UI.XtraReport
 	{
@@ -91,12 +91,19 @@ namespace DevExpress.ExpressApp.Reports
 			if(stream == null) throw new ArgumentNullException(nameof(stream), "The report layout resource was not found.");
 			using(var reader = new StreamReader(stream)) LayoutText = reader.ReadToEnd();
 			if(!LayoutText.TrimStart().StartsWith("<" + LayoutRoot)) return;
-			ReadLayout(XDocument.Parse(LayoutText).Root);
+			XElement root = XDocument.Parse(LayoutText).Root;
+			string dataType = (string)root.Attribute("DataType");
+			if(dataType != null) DataType = DevExpress.ExpressApp.DC.XafTypesInfo.Instance.FindTypeInfo(dataType)?.Type;
+			ReadLayout(root);
 		}
 		public void SaveLayout(Stream stream)
 		{
 			if(Bands.Count > 0 || Parameters.Count > 0)
-				LayoutText = WriteLayout().ToString();
+			{
+				XElement root = WriteLayout();
+				if(DataType != null) root.SetAttributeValue("DataType", DataType.FullName);
+				LayoutText = root.ToString();
+			}
 			var writer = new StreamWriter(stream);
 			writer.Write(LayoutText ?? "");
 			writer.Flush();
