@@ -187,7 +187,16 @@ namespace ZalnoRo.Common.Win.Managers
                 var settings = new PrinterSettings();
                 if (!string.IsNullOrEmpty(printerName))
                 {
-                    settings.PrinterName = printerName;
+                    try
+                    {
+                        settings.PrinterName = printerName;
+                    }
+                    catch (NullReferenceException)
+                    {
+                        // Mono fails on naming a printer it lacks, though it keeps the name: the
+                        // printer is refused by name, as .NET refuses it when printing.
+                        throw new InvalidPrinterException(settings);
+                    }
                 }
                 else
                 {

@@ -30,6 +30,8 @@ namespace ZalnoRo.Tests.ModuleActions
 			Window popup = payout.ShowPopupWindow();
 			var check = (CheckPayout)popup.View.CurrentObject;
 			Assert.Equal(0m, check.PayoutAmount);
+			// No artist chosen: the popup's rules refuse it.
+			Assert.Throws<ValidationException>(() => payout.DoExecute(popup));
 			check.Employee = check.ObjectSpace.GetObject(ink);
 			check.PaymentType = Cash(check.ObjectSpace);
 			check.Reference = "1001";

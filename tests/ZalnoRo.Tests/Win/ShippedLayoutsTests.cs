@@ -109,6 +109,18 @@ namespace ZalnoRo.Tests.Win
 		}
 
 		[Fact]
+		public void The_studio_options_receipt_lookups_offer_the_shipped_receipts()
+		{
+			program.LogOn();
+			IObjectSpace os = program.App.CreateObjectSpace(typeof(Location));
+			foreach(var (member, receipt) in new[] { (nameof(Location.CustomerInvoiceReceipt), "Invoice Receipt"), (nameof(Location.DepositCreditReceipt), "Deposit Credit Receipt") })
+			{
+				string criteria = os.TypesInfo.FindTypeInfo(typeof(Location)).FindMember(member).FindAttribute<DevExpress.Persistent.Base.DataSourceCriteriaAttribute>().DataSourceCriteria;
+				Assert.Equal(new[] { receipt }, os.GetObjects<ReportData>(CriteriaOperator.Parse(criteria)).Select(r => r.Name));
+			}
+		}
+
+		[Fact]
 		public void The_deposit_receipt_previews_the_customers_balance()
 		{
 			program.LogOn();
@@ -162,6 +174,8 @@ namespace ZalnoRo.Tests.Win
 
 			var labels = TheProgram.Action<PopupWindowShowAction>(program.ShowList<Customer>(os, ann, bob), "PrintCustomerLabels");
 			Window popup = labels.ShowPopupWindow();
+			// Without a layout the popup's rules refuse it.
+			Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => labels.DoExecute(popup));
 			var labelPrinter = (CustomerLabelPrinter)popup.View.CurrentObject;
 			labelPrinter.ReportData = popup.View.ObjectSpace.GetObject(os.FindObject<ReportDataV2>(new BinaryOperator(nameof(ReportDataV2.DisplayName), "Customer Mailing Labels")));
 			Assert.Equal("Customer Mailing Labels: Ann Smith|1 Main St Springfield USA|Bob Jones|2 Oak Ave Springfield USA",
@@ -169,6 +183,7 @@ namespace ZalnoRo.Tests.Win
 
 			var barcodes = TheProgram.Action<PopupWindowShowAction>(program.ShowList<InventoryItem>(os), "PrintBarcodes");
 			popup = barcodes.ShowPopupWindow();
+			Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => barcodes.DoExecute(popup));
 			var barcodePrinter = (BarcodePrinter)popup.View.CurrentObject;
 			barcodePrinter.ReportData = popup.View.ObjectSpace.GetObject(os.FindObject<ReportDataV2>(new BinaryOperator(nameof(ReportDataV2.DisplayName), "Inventory Barcode Labels")));
 			barcodePrinter.QuantityOfEach = 1;
@@ -198,6 +213,18 @@ namespace ZalnoRo.Tests.Win
 					print.DoExecute();
 				}
 				Assert.Equal(2, dialogs.Texts.Count(t => t.StartsWith("Print")));
+			}
+			// A printer named in the options that is not installed is refused by name.
+			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
+			string printer = settings.DefaultConsentFormAftercarePrinterName;
+			settings.DefaultConsentFormAftercarePrinterName = "Front Desk";
+			try
+			{
+				Assert.Contains("'Front Desk'", Assert.Throws<System.Drawing.Printing.InvalidPrinterException>(() => TheProgram.Action<SimpleAction>(window, "PrintAftercareForm").DoExecute()).Message);
+			}
+			finally
+			{
+				settings.DefaultConsentFormAftercarePrinterName = printer;
 			}
 		}
 	}
