@@ -375,13 +375,14 @@ namespace DevExpress.ExpressApp.Win
 			return item.GetType() == current.GetType() && view.ObjectSpace != null && Equals(view.ObjectSpace.GetKeyValue(item), view.ObjectSpace.GetKeyValue(current));
 		}
 
-		/// <summary>The objects a reference property may take: its DataSourceProperty list, or every object of its type.</summary>
+		/// <summary>The objects a reference property may take: its DataSourceProperty list, or the objects of its type that fit its DataSourceCriteria.</summary>
 		static IEnumerable DataSource(DetailView view, IMemberInfo m, object obj, Type type)
 		{
 			var dsp = m.FindAttribute<DataSourcePropertyAttribute>();
 			if(dsp != null) return obj.GetType().GetProperty(dsp.DataSourceProperty)?.GetValue(obj, null) as IEnumerable ?? new object[0];
 			if(view.ObjectSpace == null || view.ObjectSpace.TypesInfo.FindTypeInfo(type)?.IsPersistent != true) return null;
-			return view.ObjectSpace.GetObjects(type);
+			var dsc = m.FindAttribute<DataSourceCriteriaAttribute>();
+			return view.ObjectSpace.GetObjects(type, dsc == null ? null : DevExpress.Data.Filtering.CriteriaOperator.Parse(dsc.DataSourceCriteria));
 		}
 	}
 
