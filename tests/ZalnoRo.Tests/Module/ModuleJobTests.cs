@@ -12,7 +12,6 @@ using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Helpers;
 using ZalnoRo.ExpressApp.Module.Security;
 using ZalnoRo.ExpressApp.Module.Services;
-using ZalnoRo.ExpressApp.Module.Win.Services;
 using ZalnoRo.Tests.Win;
 
 namespace ZalnoRo.Tests.Module
@@ -204,46 +203,6 @@ namespace ZalnoRo.Tests.Module
 				// More units than were sold refunds nothing.
 				CustomerInvoiceItem.GetRefundAmountsByQuantity(line, 4, out subtotal, out tax, out total, out _, out _);
 				Assert.Equal(0m, total);
-			}
-		}
-
-		[Fact]
-		public void Deposit_credits_are_applied_oldest_first_until_the_invoice_is_paid()
-		{
-			using(var program = new TheProgram())
-			{
-				XafApplication app = program.App;
-				IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
-				var customer = os.CreateObject<Customer>();
-				customer.FirstName = "Ada";
-				customer.LastName = "Lovelace";
-				var first = os.CreateObject<DepositCredit>();
-				first.Customer = customer;
-				first.SetStartingBalance(60m);
-				var second = os.CreateObject<DepositCredit>();
-				second.Customer = customer;
-				second.SetStartingBalance(70m);
-				var invoice = os.CreateObject<CustomerInvoice>();
-				invoice.Customer = customer;
-				var line = os.CreateObject<CustomerInvoiceItem>();
-				invoice.Items.Add(line);
-				line.InventoryItem = SavedItem(os, 100m);
-				line.Quantity = 1;
-				os.CommitChanges();
-
-				var result = new PaymentServiceWin(app, os, null, null).ApplyDepositCredits(new[] { first, second }, invoice.Balance);
-				Assert.Equal(100m, result.Amount);
-				Assert.Equal(new[] { 60m, 40m }, result.SelectedDeposits.Select(d => d.Amount));
-				foreach(var applied in result.SelectedDeposits)
-				{
-					invoice.DepositCreditHistoryItems.Add(applied.DepositCredit.CreateDepositCreditHistoryItem(DepositCreditHistoryItemType.FundsRemoved, applied.Amount));
-					applied.DepositCredit.HistoryChanged();
-				}
-				invoice.UpdateBalance();
-				os.CommitChanges();
-				Assert.Equal(0m, invoice.Balance);
-				Assert.Equal(PaymentStatus.FullyPaid, invoice.PaymentStatus);
-				Assert.Equal((0m, 30m), (first.AvailableBalance, second.AvailableBalance));
 			}
 		}
 

@@ -68,10 +68,11 @@ namespace ZalnoRo.Tests.ModuleWin
 			return invoice;
 		}
 
-		/// <summary>Picks the payment method in the new payment form and confirms it.</summary>
-		protected static void Choose(Form form, string method)
+		/// <summary>Picks the payment method in the new payment form, fills in what it asks for, and confirms it.</summary>
+		protected static void Choose(Form form, string method, Action fill = null)
 		{
 			form.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<RadioButton>()).First(r => r.Text.StartsWith(method)).Checked = true;
+			fill?.Invoke();
 			Ui.Click(form, "OK");
 		}
 	}

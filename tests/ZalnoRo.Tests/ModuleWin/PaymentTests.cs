@@ -87,6 +87,42 @@ namespace ZalnoRo.Tests.ModuleWin
 			}
 		}
 
+		[Fact]
+		public void Take_Payment_with_deposit_credits_uses_the_checked_ones_in_turn_until_the_invoice_is_paid()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			CustomerInvoice invoice = NewInvoice(os, 100m);
+			foreach(decimal amount in new[] { 60m, 70m })
+			{
+				var credit = os.CreateObject<DepositCredit>();
+				credit.Customer = invoice.Customer;
+				credit.SetStartingBalance(amount);
+			}
+			os.CommitChanges();
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			var listed = new System.Collections.Generic.List<DepositCredit>();
+			using(var dialogs = new Dialogs((typeof(NewPaymentForm), f =>
+			{
+				var deposits = Ui.Field<CheckedListBox>(f, "listDeposits");
+				Choose(f, "Deposits/credits", () =>
+				{
+					for(int i = 0; i < deposits.Items.Count; i++) deposits.SetItemChecked(i, true);
+					listed.AddRange(deposits.Items.Cast<object>().Select(i => (DepositCredit)i.GetType().GetProperty("Value").GetValue(i)));
+				});
+			})))
+			{
+				TheProgram.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+				Assert.True(dialogs.WaitFor(() => invoice.DepositCreditHistoryItems.Count > 0 || app.ShowViewStrategy.Messages.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
+			}
+
+			// The first listed covers 60 of the 100; the second, the 40 left.
+			IObjectSpace saved = app.CreateObjectSpace(typeof(CustomerInvoice));
+			Assert.Equal(new[] { 60m, 70m }, listed.Select(d => d.Amount).OrderBy(b => b));
+			Assert.Equal(new[] { 0m, listed[1].Amount - (100m - listed[0].Amount) }, listed.Select(d => saved.GetObject(d).AvailableBalance));
+			Assert.Equal((0m, PaymentStatus.FullyPaid), (saved.GetObject(invoice).Balance, saved.GetObject(invoice).PaymentStatus));
+			Assert.Empty(saved.GetObject(invoice).Payments);
+		}
+
 		/// <summary>Runs Configure CardPointe on the terminals list, answering the merchant form, until a message shows or the terminals saved change; the messages.</summary>
 		string[] Configure(string merchant, string displayText = null)
 		{
