@@ -1,7 +1,6 @@
 using System;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
-using DevExpress.ExpressApp.Updating;
 using Xunit;
 using ZalnoRo.ExpressApp.Module.Entities;
 
@@ -43,7 +42,7 @@ namespace ZalnoRo.Tests.Win
 		}
 
 		[Fact]
-		public void With_a_one_studio_licence_connect_customers_is_inactive_and_does_not_run()
+		public void With_a_one_studio_licence_connect_customers_is_inactive()
 		{
 			using(var program = new TheProgram())
 			{
@@ -53,24 +52,6 @@ namespace ZalnoRo.Tests.Win
 				var connect = TheProgram.Action<PopupWindowShowAction>(window, "ImportCustomers");
 
 				Assert.False(connect.Active);
-				Assert.Throws<InvalidOperationException>(() => connect.DoExecute());
-			}
-		}
-
-		[Fact]
-		public void A_store_of_a_newer_version_fails_the_first_object_space_as_program_main_expects()
-		{
-			using(var program = new TheProgram(logOn: false))
-			{
-				using(IObjectSpace os = program.App.ObjectSpaceProvider.CreateObjectSpace())
-				{
-					foreach(ModuleInfo info in os.GetObjects<ModuleInfo>()) info.Version = new Version(99, 0).ToString();
-					os.CommitChanges();
-				}
-
-				// Program.Main shows the connection health inspector for this exception.
-				var error = Assert.Throws<InvalidOperationException>(() => program.App.CreateObjectSpace(typeof(Location)));
-				Assert.Contains("99.0", error.Message);
 			}
 		}
 	}

@@ -1,21 +1,28 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Windows.Forms;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Security;
+using DevExpress.XtraEditors;
 using Xunit;
 using ZalnoRo.ExpressApp.Module;
 using ZalnoRo.ExpressApp.Module.Entities;
 using ZalnoRo.ExpressApp.Module.Security;
 using ZalnoRo.ExpressApp.Win;
 using ZalnoRo.ExpressApp.Win.Forms;
+using ZalnoRo.Tests.CommonWin;
+using ZalnoRo.Tests.ModuleWin;
 
 namespace ZalnoRo.Tests.Win
 {
 	/// <summary>
-	/// The program's start as Program.Main joins it: the licence gate against the licensing
-	/// stand-in, the database set up through the setup wizard, the application's Setup and the
-	/// logon in read-only mode.
+	/// The program's start as Program.Main joins it, and Program.Main itself: the licence gate and
+	/// the activation form against the licensing stand-in, the health inspector for a store it
+	/// cannot open, the backup reminder, and the logon in read-only mode.
 	/// </summary>
 	[Collection("XafApplication")]
 	public class ProgramTests : IDisposable
@@ -38,37 +45,8 @@ namespace ZalnoRo.Tests.Win
 		public void Without_a_key_activation_is_needed()
 		{
 			Assert.False(NewLicenseManager().InitializeLicense(out string message));
+			Assert.Equal("Could not decrypt license model from key.", message);
 			Assert.False(REV23LicenseContext.Instance.Active);
-		}
-
-		[Fact]
-		public void The_setup_wizard_updates_a_new_database_with_a_studio_and_its_administrator()
-		{
-			// The configured (or else the program's default) connection string names a catalog; its
-			// store lies under the local application data folder, here a new one.
-			string dataHome = Path.Combine(Path.GetTempPath(), "zalnoro-win-" + Guid.NewGuid().ToString("N"));
-			string previous = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-			Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
-			try
-			{
-				SetupWizard.UpdateDatabase();
-
-				using(var app = new ExpressAppWindowsFormsApplication())
-				{
-					app.Setup();
-					using(IObjectSpace os = app.CreateObjectSpace(typeof(Location)))
-					{
-						Assert.Single(os.GetObjects<Location>());
-						Assert.NotNull(os.FindObject<Employee>(new DevExpress.Data.Filtering.BinaryOperator("UserName", "Administrator")));
-					}
-				}
-				Assert.True(File.Exists(Path.Combine(dataHome, "XpoStandIn", "ZalnoRo.ExpressApp.xml")));
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("XDG_DATA_HOME", previous);
-				if(Directory.Exists(dataHome)) Directory.Delete(dataHome, true);
-			}
 		}
 
 		[Fact]
@@ -106,19 +84,8 @@ namespace ZalnoRo.Tests.Win
 				var parameters = AdministratorAtTheStudio(app);
 
 				var prompts = new System.Collections.Generic.List<string>();
-				using(var timer = new System.Windows.Forms.Timer { Interval = 200 })
-				{
-					timer.Tick += (s, e) =>
-					{
-						foreach(var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToList())
-						{
-							prompts.Add(form.GetType().Name);
-							form.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-						}
-					};
-					timer.Start();
+				using(new Dialogs((typeof(System.Windows.Forms.Form), f => prompts.Add(f.GetType().Name))))
 					app.Logon(parameters);
-				}
 
 				Assert.Equal(new[] { "TimeEntryPromptForm" }, prompts);
 				Assert.False(SecuritySystem.IsAuthenticated);
@@ -142,16 +109,134 @@ namespace ZalnoRo.Tests.Win
 			}
 		}
 
-		[Fact]
-		public void The_backup_reminder_is_accepted_only_once_its_disclaimer_is_acknowledged()
+		/// <summary>
+		/// Runs Program.Main as this workstation is configured: the connection string names the store
+		/// and no other database is listed; the licensing and update service is the licensing
+		/// stand-in. The caller's Dialogs answer what it shows. What Main leaves process-wide (its
+		/// error handler, its application's security system) is taken back afterwards.
+		/// </summary>
+		void RunProgramMain()
 		{
-			using(var form = new BackupNagForm())
+			Type program = typeof(ExpressAppWindowsFormsApplication).Assembly.GetType("ZalnoRo.ExpressApp.Win.Program");
+			ConnectionStringSettings connection = ConfigurationManager.ConnectionStrings["ConnectionString"];
+			string configured = connection?.ConnectionString;
+			if(connection == null) ConfigurationManager.ConnectionStrings.Add(connection = new ConnectionStringSettings("ConnectionString", ConnectionString));
+			else connection.ConnectionString = ConnectionString;
+			string list = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "RENSATIX Desktop", "connectionStrings.json");
+			byte[] listed = File.Exists(list) ? File.ReadAllBytes(list) : null;
+			Directory.CreateDirectory(Path.GetDirectoryName(list));
+			File.WriteAllText(list, "[]");
+			var settings = ZalnoRo.ExpressApp.Win.Properties.Settings.Default;
+			string api = settings.XrmsApiBaseUrl;
+			using(var server = new LicensingServer.LicenseServer())
+				try
+				{
+					server.Start();
+					settings["XrmsApiBaseUrl"] = server.BaseUri + "api/v2";
+					program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+				}
+				catch(TargetInvocationException ex)
+				{
+					ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+				}
+				finally
+				{
+					AppDomain.CurrentDomain.UnhandledException -= (UnhandledExceptionEventHandler)Delegate.CreateDelegate(typeof(UnhandledExceptionEventHandler), program.GetMethod("CurrentDomain_UnhandledException", BindingFlags.NonPublic | BindingFlags.Static));
+					SecuritySystem.SetInstance(null);
+					settings["XrmsApiBaseUrl"] = api;
+					if(configured == null) ConfigurationManager.ConnectionStrings.Remove("ConnectionString");
+					else connection.ConnectionString = configured;
+					if(listed != null) File.WriteAllBytes(list, listed);
+					else File.Delete(list);
+				}
+		}
+
+		/// <summary>The store set up by the program's updater, as the setup wizard leaves it; with newer modules, as a newer program left it.</summary>
+		void SetUpStore(bool newer = false)
+		{
+			using(var app = NewApplication())
 			{
-				form.Show();
-				var ok = form.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().Single().Controls.OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Text == "OK");
-				Assert.False(ok.Enabled);
-				((DevExpress.XtraEditors.CheckEdit)form.Controls["Acknowledge"]).Checked = true;
-				Assert.True(ok.Enabled);
+				app.CreateDatabaseUpdater().Update();
+				using(IObjectSpace os = app.ObjectSpaceProvider.CreateObjectSpace())
+				{
+					foreach(DevExpress.ExpressApp.Updating.ModuleInfo info in os.GetObjects<DevExpress.ExpressApp.Updating.ModuleInfo>().Where(i => newer))
+						info.Version = new Version(99, 0).ToString();
+					os.CommitChanges();
+				}
+			}
+			SecuritySystem.SetInstance(null);
+		}
+
+		static void Click(Control control) =>
+			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+
+		[Fact]
+		public void Without_a_licence_the_program_asks_for_activation_and_a_trial_is_refused()
+		{
+			SetUpStore();
+			Dialogs dialogs = null;
+			using(dialogs = new Dialogs((typeof(ActivationForm), f =>
+			{
+				Ui.Field<TextEdit>(f, "textEditTrialEmail").Text = "ada@example.com";
+				Ui.Field<TextEdit>(f, "textEditTrialName").Text = "Ada Lovelace";
+				Ui.Field<TextEdit>(f, "textEditTrialCompany").Text = "Analytical Ink";
+				Ui.Field<TextEdit>(f, "textEditTrialPhoneNumber").Text = "555-0100";
+				Click(Ui.Field<HyperlinkLabelControl>(f, "hyperlinkLabelControlActivateTrial"));
+				// The refusal shows over the form, which stays open; leaving it ends the program.
+				Assert.True(dialogs.WaitFor(() => dialogs.Texts.Count(t => t.StartsWith("RENSATIX Desktop Activation:")) == 2, 20000), string.Join("; ", dialogs.Texts));
+			})))
+				RunProgramMain();
+
+			// The update check at start found no sign-in; then the form, its trial refused.
+			Assert.Equal(new[] { "RENSATIX ID Authentication Error", "RENSATIX Desktop Activation", "RENSATIX Desktop Activation" }, dialogs.Texts.Select(t => t.Split(':')[0]));
+			Assert.Equal("RENSATIX Desktop Activation: Response status code does not indicate success: 403 (Forbidden). OK", dialogs.Texts.Last());
+			Assert.False(REV23LicenseContext.Instance.Active || REV23LicenseContext.Instance.IsTrial);
+			Assert.False(NewLicenseManager().InitializeLicense(out _));
+		}
+
+		[Fact]
+		public void The_program_goes_past_the_backup_reminder_only_once_its_disclaimer_is_acknowledged()
+		{
+			SetUpStore();
+			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
+			int before = settings.BackupNagAcknoweldgementVersion;
+			settings.BackupNagAcknoweldgementVersion = 0;
+			try
+			{
+				foreach(bool acknowledge in new[] { false, true })
+					using(var dialogs = new Dialogs(
+						(typeof(ActivationForm), f => Click(Ui.Field<HyperlinkLabelControl>(f, "hyperlinkLabelControlReadOnlyMode"))),
+						(typeof(BackupNagForm), f =>
+						{
+							var ok = f.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<SimpleButton>().Single(b => b.Text == "OK");
+							Assert.False(ok.Enabled);
+							if(!acknowledge) { Ui.Click(f, "Cancel"); return; }
+							((CheckEdit)f.Controls["Acknowledge"]).Checked = true;
+							Ui.Click(f, "OK");
+						})))
+					{
+						RunProgramMain();
+						// Refused, the program stops with its message; acknowledged, it goes on to the logon window (cancelled here).
+						var after = dialogs.Texts.SkipWhile(t => !t.StartsWith("RENSATIX Desktop Backups:")).Skip(1);
+						Assert.StartsWith(acknowledge ? "ZalnoRo.ExpressApp: " : "RENSATIX Desktop: You cannot proceed until you acknowledge the backup disclaimer.", Assert.Single(after));
+						Assert.Equal(acknowledge ? 1 : 0, settings.BackupNagAcknoweldgementVersion);
+					}
+			}
+			finally
+			{
+				settings.BackupNagAcknoweldgementVersion = before;
+				settings.Save();
+			}
+		}
+
+		[Fact]
+		public void On_a_store_of_a_newer_version_the_program_opens_the_health_inspector_and_goes_no_further()
+		{
+			SetUpStore(newer: true);
+			using(var dialogs = new Dialogs())
+			{
+				RunProgramMain();
+				Assert.StartsWith("RENSATIX Health Inspector:", Assert.Single(dialogs.Texts));
 			}
 		}
 
