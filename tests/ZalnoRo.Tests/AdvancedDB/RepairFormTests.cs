@@ -1,7 +1,7 @@
-using System.Collections.Generic;
 using System.Windows.Forms;
 using Xunit;
 using ZalnoRo.Tests.CommonWin;
+using ZalnoRo.Tests.ModuleWin;
 
 namespace ZalnoRo.Tests.AdvancedDB
 {
@@ -15,11 +15,12 @@ namespace ZalnoRo.Tests.AdvancedDB
 				form.Show();
 				Ui.Field<TextBox>(form, "textBoxServerName").Text = "127.0.0.1,1";
 				Ui.Field<TextBox>(form, "textBoxDBName").Text = "ZalnoRo";
-				var seen = new List<string>();
-				using (Ui.AnswerDialogs(seen))
+				using (var dialogs = new Dialogs())
+				{
 					Ui.Click(form, "Shrink DB");
-				// The SMO failure is shown with its type as the caption.
-				Assert.StartsWith("Microsoft.SqlServer.Management.Smo.FailedOperationException: ", Assert.Single(seen));
+					// The SMO failure is shown with its type as the caption.
+					Assert.StartsWith("Microsoft.SqlServer.Management.Smo.FailedOperationException: ", Assert.Single(dialogs.Texts));
+				}
 				Assert.Equal(Cursors.Default, form.Cursor);
 			}
 		}

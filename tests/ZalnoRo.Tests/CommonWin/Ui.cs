@@ -28,24 +28,18 @@ namespace ZalnoRo.Tests.CommonWin
         }
 
         /// <summary>
-        /// While in use, closes each modal dialog that opens (message boxes with their first
-        /// button, others with Cancel) and records its text.
+        /// Answers dialogs as Dialogs does, their texts added to seen at the end, while the caller
+        /// blocks on async work (whose continuations must not wait for this thread). Only the
+        /// update-check test still calls it.
         /// </summary>
         public static IDisposable AnswerDialogs(List<string> seen)
         {
-            var open = Application.OpenForms.Cast<Form>().ToList();
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !open.Contains(f)).ToList())
-                {
-                    seen.Add(form.Text + ": " + string.Join(" ", All(form).Select(c => c.Text)));
-                    form.DialogResult = DialogResult.Cancel;
-                    open.Add(form);
-                }
-            };
-            timer.Start();
-            return timer;
+            var context = SynchronizationContext.Current;
+            var dialogs = new ModuleWin.Dialogs();
+            SynchronizationContext.SetSynchronizationContext(context);
+            var end = new System.ComponentModel.Component();
+            end.Disposed += (s, e) => { dialogs.Dispose(); seen.AddRange(dialogs.Texts); };
+            return end;
         }
 
         public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)

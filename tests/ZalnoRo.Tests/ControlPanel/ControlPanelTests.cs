@@ -17,6 +17,7 @@ using ZalnoRo.ControlPanel.Firewall;
 using ZalnoRo.ControlPanel.Forms;
 using ZalnoRo.ControlPanel.Modules;
 using ZalnoRo.Tests.CommonWin;
+using ZalnoRo.Tests.ModuleWin;
 
 namespace ZalnoRo.Tests.ControlPanel
 {
@@ -34,31 +35,6 @@ namespace ZalnoRo.Tests.ControlPanel
             if (ConfigurationManager.ConnectionStrings["ConnectionString"] == null)
                 ConfigurationManager.ConnectionStrings.Add(new ConnectionStringSettings("ConnectionString", ConnectionString));
         }
-
-        /// <summary>
-        /// While in use, closes each modal dialog that opens and records its caption, the message
-        /// of a message box (Mono draws it, so it is read from the box) and its controls' text.
-        /// </summary>
-        static IDisposable AnswerDialogs(List<string> seen)
-        {
-            var open = Application.OpenForms.Cast<Form>().ToList();
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !open.Contains(f)).ToList())
-                {
-                    var message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
-                    seen.Add(form.Text + ": " + message + " " + string.Join(" ", All(form).Select(c => c.Text)));
-                    form.DialogResult = DialogResult.Cancel;
-                    open.Add(form);
-                }
-            };
-            timer.Start();
-            return timer;
-        }
-
-        static IEnumerable<Control> All(Control parent) =>
-            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         static void Click(Control control) =>
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
@@ -99,8 +75,7 @@ namespace ZalnoRo.Tests.ControlPanel
                 var backupTile = Ui.Field<TileItem>(form, "tileItemBackupService");
                 Assert.True(Ui.WaitFor(() => backupTile.Appearance.BackColor == Color.FromArgb(185, 19, 26)));
 
-                var seen = new List<string>();
-                using (AnswerDialogs(seen))
+                using (var dialogs = new Dialogs())
                 {
                     var modules = new[]
                     {
@@ -123,8 +98,8 @@ namespace ZalnoRo.Tests.ControlPanel
                     var menu = Ui.Field<MenuPanel>(form, "menuPanel1");
                     Click(menu.Controls.Cast<Control>().First(c => c.Text == "RECEPTIONIST"));
                     Assert.IsType<WorkflowServiceModule>(container.Controls[0]);
+                    Assert.Empty(dialogs.Texts);
                 }
-                Assert.Empty(seen);
             }
         }
 
@@ -140,14 +115,14 @@ namespace ZalnoRo.Tests.ControlPanel
                 var clicks = new List<string>();
                 control.StartServiceClick += (s, e) => clicks.Add("start");
                 control.RestartServiceClick += (s, e) => clicks.Add("restart");
-                var seen = new List<string>();
-                using (AnswerDialogs(seen))
+                using (var dialogs = new Dialogs())
                 {
                     foreach (var handler in new[] { "buttonStartService_Click", "buttonRestartService_Click" })
                         typeof(ServiceControlUserControl).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
+                    Assert.Equal(new[] { "start", "restart" }, clicks);
+                    // Each button's service call fails here (Mono has no service control) and shows its error.
+                    Assert.Equal(new[] { ": The method or operation is not implemented. OK", ": The method or operation is not implemented. OK" }, dialogs.Texts);
                 }
-                Assert.Equal(new[] { "start", "restart" }, clicks);
-                Assert.Equal(2, seen.Count);
             }
         }
 
@@ -158,10 +133,12 @@ namespace ZalnoRo.Tests.ControlPanel
             {
                 using (var module = Module<WorkflowServiceModule>())
                 {
-                    var seen = new List<string>();
-                    using (AnswerDialogs(seen))
+                    using (var dialogs = new Dialogs())
+                    {
                         typeof(WorkflowServiceModule).GetMethod("windowsUiButtonPanel1_ButtonClick_1", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(module, new object[] { null, null });
-                    Assert.Single(seen);
+                        // The event log's WMI query fails here (Mono has no WMI) and its error is shown.
+                        Assert.Equal(": The method or operation is not implemented. OK", Assert.Single(dialogs.Texts));
+                    }
 
                     Ui.Field<CheckEdit>(module, "checkEditQuietHours").Checked = true;
                     Ui.Field<TimeEdit>(module, "timeEditQuietHoursStart").EditValue = DateTime.Today.AddHours(21.5);
@@ -208,15 +185,14 @@ namespace ZalnoRo.Tests.ControlPanel
             {
                 Assert.EndsWith(".bak", Ui.Field<ButtonEdit>(module, "buttonEditBackupFile").Text);
                 Ui.Field<ButtonEdit>(module, "buttonEditBackupFile").Text = Path.Combine(Path.GetTempPath(), "controlpanel-test.bak");
-                var seen = new List<string>();
-                using (AnswerDialogs(seen))
+                using (var dialogs = new Dialogs())
                 {
                     Click(Ui.Field<SimpleButton>(module, "buttonBackup"));
                     Click(Ui.Field<SimpleButton>(module, "buttonRestore"));
+                    Assert.Equal(2, dialogs.Texts.Count);
+                    Assert.Contains("could not be backed up", dialogs.Texts[0]);
+                    Assert.Contains("could not be restored", dialogs.Texts[1]);
                 }
-                Assert.Equal(2, seen.Count);
-                Assert.Contains("could not be backed up", seen[0]);
-                Assert.Contains("could not be restored", seen[1]);
             }
         }
 
@@ -227,11 +203,10 @@ namespace ZalnoRo.Tests.ControlPanel
             string saved = settings.ConnectionString;
             using (var module = Module<DatabaseServiceModule>())
             {
-                var seen = new List<string>();
-                using (AnswerDialogs(seen))
+                using (var dialogs = new Dialogs())
                 {
                     Ui.Field<ToggleSwitch>(module, "toggleSwitchSqlConnections").IsOn = true;
-                    Assert.Single(seen);
+                    Assert.Single(dialogs.Texts);
                     Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(typeof(DatabaseServiceModule).Assembly.Location), "connectionStrings.config")));
 
                     settings.ConnectionString = @"Data Source=(local)\RENSATIX;Initial Catalog=ZalnoRo.ExpressApp;User ID=zalnoro;Password=Secret123;";
@@ -243,10 +218,10 @@ namespace ZalnoRo.Tests.ControlPanel
                     {
                         settings.ConnectionString = saved;
                     }
+                    Assert.Equal(2, dialogs.Texts.Count);
+                    Assert.Contains(Environment.MachineName + @"\RENSATIX", dialogs.Texts[1]);
+                    Assert.Contains("zalnoro", dialogs.Texts[1]);
                 }
-                Assert.Equal(2, seen.Count);
-                Assert.Contains(Environment.MachineName + @"\RENSATIX", seen[1]);
-                Assert.Contains("zalnoro", seen[1]);
             }
         }
 
@@ -255,13 +230,12 @@ namespace ZalnoRo.Tests.ControlPanel
         {
             using (var module = Module<ResetAdministratorPasswordModule>())
             {
-                var seen = new List<string>();
-                using (AnswerDialogs(seen))
+                using (var dialogs = new Dialogs())
                 {
                     Click(Ui.Field<SimpleButton>(module, "buttonResetPassword"));
-                    Assert.True(Ui.WaitFor(() => seen.Count > 0));
+                    Assert.True(dialogs.WaitFor(() => dialogs.Texts.Count > 0, 10000));
+                    Assert.Contains(Auth0.OidcClient.Auth0Client.NoSignInMessage, dialogs.Texts.Single());
                 }
-                Assert.Contains(Auth0.OidcClient.Auth0Client.NoSignInMessage, seen.Single());
             }
         }
     }
