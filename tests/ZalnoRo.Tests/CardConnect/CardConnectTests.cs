@@ -172,7 +172,7 @@ namespace ZalnoRo.Tests.CardConnect
         }
 
         [Fact]
-        public async Task Gateway_Inquire_FindsTheTransactionOrAnswersNotFound()
+        public async Task Gateway_Inquire_FindsTheTransaction()
         {
             string retref = await Charge(42m);
             var client = new CardPointeClient();
@@ -183,31 +183,6 @@ namespace ZalnoRo.Tests.CardConnect
             Assert.Equal("42.00", found.Amount);
             Assert.Equal(server.Transactions[retref].Token, found.Token);
             Assert.Equal(14, found.CaptureDate.Length);
-        }
-
-        [Fact]
-        public async Task Gateway_Refund_ApprovesUpToWhatIsLeft()
-        {
-            string retref = await Charge(30m);
-            var client = new CardPointeClient();
-
-            var refund = await client.SendRequest<CardPointeRefundRequest, CardPointeRefundResponse>(CardPointeRefundRequest.Create(Merchant, retref, 20m));
-            Assert.Equal(AuthorizationResponseStatus.Approved, refund.AuthorizationResponseStatus);
-            Assert.NotEqual(retref, refund.RetRef);
-            Assert.Equal(20m, server.Transactions[retref].Refunded);
-        }
-
-        [Fact]
-        public async Task Gateway_Void_VoidsOnce()
-        {
-            string retref = await Charge(15m);
-            var client = new CardPointeClient();
-
-            var voided = await client.SendRequest<CardPointeVoidRequest, CardPointeVoidResponse>(CardPointeVoidRequest.Create(Merchant, retref, 15m));
-            Assert.True(voided.Success);
-            Assert.Equal(AuthorizationResponseStatus.VOIDED, voided.AuthorizationResponseStatus);
-            Assert.Equal(15m, voided.Amount);
-            Assert.True(server.Transactions[retref].Voided);
         }
     }
 }

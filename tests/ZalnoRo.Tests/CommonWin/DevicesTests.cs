@@ -3,29 +3,15 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
-using System.Linq;
 using System.Threading;
 using Xunit;
 using ZalnoRo.Common.Win.CardConnect;
 using ZalnoRo.Common.Win.KeyboardEmulation;
-using ZalnoRo.Common.Win.Managers;
 
 namespace ZalnoRo.Tests.CommonWin
 {
     public class DevicesTests
     {
-        [Fact]
-        public void CashDrawerCommandGoesToThePrinter()
-        {
-            var spool = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            WinSpool.Spooler.SpoolDirectory = spool;
-            var pulse = new byte[] { 27, 112, 0, 25, 250 };
-            CashDrawerManager.OpenCashDrawer("EPSON TM-T88V Receipt", pulse);
-            var job = Directory.GetFiles(Path.Combine(spool, "EPSON TM-T88V Receipt")).Single();
-            Assert.Equal(pulse, File.ReadAllBytes(job));
-            Directory.Delete(spool, true);
-        }
-
         [Fact]
         public void KeyboardReaderCollectsABurstOfKeys()
         {

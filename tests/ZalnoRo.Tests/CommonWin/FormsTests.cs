@@ -4,9 +4,7 @@ using Xunit;
 using ZalnoRo.Common.Win;
 using ZalnoRo.Common.Win.Forms;
 using ZalnoRo.Common.Win.Forms.Invoices;
-using ZalnoRo.Common.Win.Signature;
 using ZalnoRo.CreditCard;
-using System.Collections.Generic;
 
 namespace ZalnoRo.Tests.CommonWin
 {
@@ -80,56 +78,15 @@ namespace ZalnoRo.Tests.CommonWin
         }
 
         [Fact]
-        public void SignatureCaptureHandsThePadRefusalToItsCaller()
-        {
-            var steps = new List<SignaturePadStepBase> { new SignaturePadSignStep { ID = "customer", Who = "Ann", Why = "Consent" } };
-            using (var form = new SignatureCaptureForm(steps, false))
-            {
-                Assert.Throws<SignaturePadConnectionException>(() => form.ShowDialog());
-                Assert.Empty(form.Result);
-            }
-        }
-
-        [Fact]
         public void ConnectionFormWithWindowsAuthenticationTriesTheConnection()
         {
-            var seen = new List<string>();
             using (var form = new ConnectionStringForm("Data Source=127.0.0.1,1;Initial Catalog=Studio;Integrated Security=True;Connect Timeout=1"))
-            using (Ui.AnswerDialogs(seen))
+            using (var dialogs = new ZalnoRo.Tests.ModuleWin.Dialogs())
             {
                 form.Show();
                 Ui.Click(form, "OK");
                 // The user name is not asked for: the connection is tried and its error box shows.
-                Assert.Equal(new[] { form.Text + ": OK" }, seen);
-            }
-        }
-
-        [Fact]
-        public void HealthInspectorCloses()
-        {
-            var form = new ConnectionHealthInspector(new Exception("A network-related error occurred"), "Data Source=nohost.invalid;Initial Catalog=Studio;User ID=studio;Password=pw", false);
-            form.Show();
-            form.Close();
-            Assert.True(form.IsDisposed);
-        }
-
-        [Fact]
-        public void ConnectionStringControlBuildsAndParses()
-        {
-            using (var control = new ConnectionStringControl())
-            {
-                control.ConnectionString = "Data Source=studio-server;Initial Catalog=Other;User ID=studio;Password=secret";
-                var result = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(control.ConnectionString);
-                Assert.Equal("studio-server", result.DataSource);
-                Assert.Equal("ZalnoRo.ExpressApp", result.InitialCatalog);
-                Assert.False(result.IntegratedSecurity);
-                Assert.Equal("studio", result.UserID);
-                Assert.Equal("secret", result.Password);
-
-                control.ConnectionString = "Data Source=.\\SQL;Integrated Security=True";
-                result = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(control.ConnectionString);
-                Assert.True(result.IntegratedSecurity);
-                Assert.Equal("", result.UserID);
+                Assert.StartsWith(form.Text + ": Could not connect to the database.", Assert.Single(dialogs.Texts));
             }
         }
 

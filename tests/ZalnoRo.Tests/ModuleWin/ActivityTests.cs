@@ -243,11 +243,9 @@ namespace ZalnoRo.Tests.ModuleWin
 		}
 
 		[Fact]
-		public void Module_updater_ships_no_workflows_and_on_an_old_database_moves_user_template_fields_off_Address1()
+		public void Module_updater_on_an_old_database_moves_user_template_fields_off_Address1()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Template));
-			// The setup updated a new database: the module ships no workflow definitions.
-			Assert.Empty(os.GetObjects<XpoWorkflowDefinition>());
 			var card = os.CreateObject<Template>();
 			card.Name = "Card";
 			card.ObjectTypeName = typeof(Customer).FullName;

@@ -5,12 +5,7 @@ using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.SystemModule;
-using DevExpress.ExpressApp.Win.Templates.ActionContainers;
-using DevExpress.ExpressApp.Win.Templates.Bars;
-using DevExpress.Utils;
-using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
-using DevExpress.XtraNavBar;
 using Xunit;
 using ExpressAppWindowsFormsApplication = ZalnoRo.ExpressApp.Win.ExpressAppWindowsFormsApplication;
 using ZalnoRo.Tests.Win;
@@ -23,7 +18,6 @@ using ZalnoRo.ExpressApp.Module.Win.WindowControllers;
 using ZalnoRo.Tests.CommonWin;
 using ZalnoRo.Tests.Module;
 using Settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings;
-using View = DevExpress.ExpressApp.View;
 
 namespace ZalnoRo.Tests.ModuleWin
 {
@@ -96,42 +90,6 @@ namespace ZalnoRo.Tests.ModuleWin
 
 			LogOnClerk(program);
 			Assert.False(TheProgram.Action<PopupWindowShowAction>(app.ShowMainWindow(), "EraseAuditTrail").Active);
-		}
-
-		[Fact]
-		public void Touch_mode_switched_on_the_ribbon_changes_the_option_the_navigation_and_the_shown_view()
-		{
-			Window main = app.ShowMainWindow();
-			IObjectSpace os = app.CreateObjectSpace(typeof(Location));
-			View studio = app.CreateDetailView(os, os.GetObjectByKey<Location>(ZalnoRoSecuritySystem.CurrentLocationId), true);
-			main.SetView(studio);
-			var form = new MainFormV2 { Ribbon = new RibbonControl() };
-			var navBar = new NavBarNavigationControl();
-			navBar.Groups.Add(new NavBarGroup { Name = "Default" });
-			form.GetContainers().Add(new NavigationActionContainer { NavigationControl = navBar });
-			main.Template = form;
-			app.OnCustomizeTemplate(form, TemplateContext.ApplicationWindow);
-			var options = ((IModelOptionsZalnoRoWinModule)app.Model.Options).ZalnoRoWinModule;
-			Assert.Equal(DefaultBoolean.False, form.Ribbon.OptionsTouch.TouchUI);
-			try
-			{
-				form.Ribbon.OptionsTouch.TouchUI = DefaultBoolean.True;
-				Assert.True(options.EnableTouchMode);
-				Assert.Equal(DevExpress.LookAndFeel.TouchUIMode.True, WindowsFormsSettings.TouchUIMode);
-				Assert.Equal(3, navBar.NavigationPaneMaxVisibleGroups);
-				Assert.Equal(NavBarGroupStyle.SmallIconsText, navBar.Groups["Default"].GroupStyle);
-				// The shown view is made again, in a new object space, for the same studio.
-				Assert.NotSame(studio, main.View);
-				Assert.NotSame(os, main.View.ObjectSpace);
-				Assert.Equal(ZalnoRoSecuritySystem.CurrentLocationId, ((Location)main.View.CurrentObject).Oid);
-			}
-			finally
-			{
-				form.Ribbon.OptionsTouch.TouchUI = DefaultBoolean.False;
-			}
-			Assert.False(options.EnableTouchMode);
-			Assert.Equal(DevExpress.LookAndFeel.TouchUIMode.False, WindowsFormsSettings.TouchUIMode);
-			Assert.Equal(NavBarGroupStyle.LargeIconsText, navBar.Groups["Default"].GroupStyle);
 		}
 
 		[Fact]

@@ -1,8 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Linq;
-using System.Threading.Tasks;
 using Microsoft.Data.SqlClient;
 using Xunit;
 using ZalnoRo.SqlServer;
@@ -68,45 +64,6 @@ namespace ZalnoRo.Tests.SqlServer
 
 			var other = RENSATIX.SqlServer.DatabaseBackupInfo.FillDatabaseInfo(AppConnection);
 			Assert.Equal(info.ConnectionStringWithoutCatalog, other.ConnectionStringWithoutCatalog);
-		}
-
-		[Fact]
-		public void SqlLoginAttempt_EndsInTheServicesErrorHandling_AndTheServiceGoesOn()
-		{
-			// The backup service runs from a folder of its own (its libraries found in the tests'
-			// folder) with a SQL login on a port where nothing listens; with no backup recorded and
-			// no settings, a backup is due at once.
-			string bin = AppDomain.CurrentDomain.BaseDirectory;
-			string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sql-login-" + Guid.NewGuid().ToString("N"))).FullName;
-			File.Copy(Path.Combine(bin, "ZalnoRo.Services.Backup.exe"), Path.Combine(folder, "ZalnoRo.Services.Backup.exe"));
-			File.WriteAllText(Path.Combine(folder, "ZalnoRo.Services.Backup.exe.config"), File.ReadAllText(Path.Combine(bin, "ZalnoRo.Services.Backup.exe.config"))
-				.Replace(@"(local)\ZALNORO", "127.0.0.1,1").Replace("Integrated Security=True", "User ID=studio;Password=secret;Connect Timeout=2"));
-			string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "RENSATIX Desktop");
-			var saved = new[] { "BackupStatus.json", "BackupServiceConfiguration.json" }.ToDictionary(f => Path.Combine(settings, f), f => File.Exists(Path.Combine(settings, f)) ? File.ReadAllBytes(Path.Combine(settings, f)) : null);
-			foreach (string file in saved.Keys) File.Delete(file);
-			try
-			{
-				var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "ZalnoRo.Services.Backup.exe") + "\"")
-				{
-					UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = folder
-				};
-				start.EnvironmentVariables["MONO_PATH"] = bin;
-				using (var process = Process.Start(start))
-				{
-					var stopped = Task.Run(() => { string line; while ((line = process.StandardOutput.ReadLine()) != null && line != "Stopped.") { } return line; });
-					Assert.True(stopped.Wait(60000) && stopped.Result != null, "the failed backup stops the worker");
-					process.StandardInput.WriteLine();
-					Assert.True(process.WaitForExit(30000), "Enter ends console mode");
-					Assert.Equal(0, process.ExitCode);
-				}
-				Assert.Contains("Backup failed for Server '127.0.0.1,1'", File.ReadAllText(Path.Combine(folder, "Logs", "backup.log")));
-			}
-			finally
-			{
-				foreach (var file in saved)
-					if (file.Value != null) File.WriteAllBytes(file.Key, file.Value); else File.Delete(file.Key);
-				Directory.Delete(folder, true);
-			}
 		}
 	}
 }

@@ -6,7 +6,7 @@ using ZalnoRo.ExpressApp.Module.Entities;
 
 namespace ZalnoRo.Tests.Win
 {
-	/// <summary>How the program's application treats its actions and its database, as XAF does.</summary>
+	/// <summary>How the program's application treats its actions, as XAF does.</summary>
 	[Collection("XafApplication")]
 	public class ApplicationBehaviourTests
 	{

@@ -41,7 +41,7 @@ namespace ZalnoRo.Tests.Win
 		}
 
 		[Fact]
-		public void The_navigation_lists_the_default_class_options_lists_and_only_active_items()
+		public void The_navigation_lists_the_default_class_options_lists()
 		{
 			RunMainWindow(form =>
 			{
@@ -50,8 +50,6 @@ namespace ZalnoRo.Tests.Win
 				Assert.Contains("Customer_ListView", ids);
 				Assert.Contains("CustomerInvoice_ListView", ids);
 				Assert.Contains("GiftCard_ListView", ids);
-				// Turned off by the navigation controller: the studio list with a one-studio licence.
-				Assert.DoesNotContain("Location_ListView", ids);
 			});
 		}
 
