@@ -113,7 +113,8 @@ namespace ZalnoRo.Tests.Integration
 
 			StartWorker(60000);
 
-			Assert.True(WaitForLog(m => m.Length > 0));
+			// What the worker logs is the refused connection.
+			Assert.True(WaitForLog(m => m.Contains("Connection refused")), string.Join(" | ", log));
 			lock (log) Assert.DoesNotContain(log, m => m.StartsWith("Posted "));
 			Assert.Equal(default(DateTime), LastUpload(due));
 		}
