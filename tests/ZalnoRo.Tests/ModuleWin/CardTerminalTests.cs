@@ -68,6 +68,38 @@ namespace ZalnoRo.Tests.ModuleWin
 			return invoice;
 		}
 
+		/// <summary>
+		/// Runs the work with the cash drawer on, its printer spooling to a folder of its own; the
+		/// drawer kicks sent. The workstation's settings are put back and saved (the payment dialog
+		/// saves them).
+		/// </summary>
+		protected static int DrawerKicks(Action work)
+		{
+			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
+			string spool = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N")), spoolBefore = WinSpool.Spooler.SpoolDirectory;
+			string printer = settings.DefaultCashDrawerPrinterName;
+			bool used = settings.UseCashDrawer;
+			WinSpool.Spooler.SpoolDirectory = spool;
+			settings.UseCashDrawer = true;
+			settings.DefaultCashDrawerPrinterName = "Receipt";
+			try
+			{
+				work();
+				string folder = System.IO.Path.Combine(spool, "Receipt");
+				var jobs = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0];
+				Xunit.Assert.All(jobs, job => Xunit.Assert.Equal(ZalnoRo.ExpressApp.Module.Win.CashDrawerSettings.CashDrawerCode, System.IO.File.ReadAllBytes(job)));
+				return jobs.Length;
+			}
+			finally
+			{
+				settings.UseCashDrawer = used;
+				settings.DefaultCashDrawerPrinterName = printer;
+				settings.Save();
+				WinSpool.Spooler.SpoolDirectory = spoolBefore;
+				if(System.IO.Directory.Exists(spool)) System.IO.Directory.Delete(spool, true);
+			}
+		}
+
 		/// <summary>Picks the payment method in the new payment form, fills in what it asks for, and confirms it.</summary>
 		protected static void Choose(Form form, string method, Action fill = null)
 		{

@@ -319,28 +319,15 @@ namespace ZalnoRo.Tests.ModuleWin
 			var item = (DepositCreditReturnRefundHistoryItem)popup.View.CurrentObject;
 			item.ReturnRefundReason = popup.View.ObjectSpace.CreateObject<ReturnRefundReason>();
 			item.ReturnRefundReason.Name = "Changed mind";
-			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
-			string spool = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N")), spoolBefore = WinSpool.Spooler.SpoolDirectory, printer = settings.DefaultCashDrawerPrinterName;
-			WinSpool.Spooler.SpoolDirectory = spool;
-			settings.UseCashDrawer = true;
-			settings.DefaultCashDrawerPrinterName = "Drawer";
-			try
+			Assert.Equal(1, DrawerKicks(() =>
 			{
 				using(var dialogs = new Dialogs())
 				{
 					refund.DoExecute(popup);
 					Assert.True(dialogs.WaitFor(() => app.ShowViewStrategy.Messages.Any(m => m.Win.Caption == "Refund")), string.Join("; ", dialogs.Texts));
 				}
-				Assert.Equal("Refunded " + 100m.ToString("c") + " cash.", app.ShowViewStrategy.Messages.Last().Message);
-				Assert.Equal(ZalnoRo.ExpressApp.Module.Win.CashDrawerSettings.CashDrawerCode, System.IO.File.ReadAllBytes(System.IO.Directory.GetFiles(System.IO.Path.Combine(spool, "Drawer")).Single()));
-			}
-			finally
-			{
-				settings.UseCashDrawer = false;
-				settings.DefaultCashDrawerPrinterName = printer;
-				WinSpool.Spooler.SpoolDirectory = spoolBefore;
-				if(System.IO.Directory.Exists(spool)) System.IO.Directory.Delete(spool, true);
-			}
+			}));
+			Assert.Equal("Refunded " + 100m.ToString("c") + " cash.", app.ShowViewStrategy.Messages.Last().Message);
 			IObjectSpace savedSpace = app.CreateObjectSpace(typeof(DepositCredit));
 			Assert.Equal(0m, savedSpace.GetObject(deposit).AvailableBalance);
 			var refundPayment = savedSpace.GetObjects<Payment>().Single(p => p.Oid != deposit.Payment.Oid);

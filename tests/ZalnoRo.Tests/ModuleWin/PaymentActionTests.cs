@@ -323,32 +323,6 @@ namespace ZalnoRo.Tests.ModuleWin
 			Assert.False(app.CreateObjectSpace(typeof(Payment)).GetObject(unknown).IsVoided);
 		}
 
-		/// <summary>Runs the work with the cash drawer on, at a spooler folder of its own; the drawer kicks sent.</summary>
-		static int DrawerKicks(Action work)
-		{
-			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
-			string spool = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N")), spoolBefore = WinSpool.Spooler.SpoolDirectory;
-			string printer = settings.DefaultCashDrawerPrinterName;
-			WinSpool.Spooler.SpoolDirectory = spool;
-			settings.UseCashDrawer = true;
-			settings.DefaultCashDrawerPrinterName = "Receipt";
-			try
-			{
-				work();
-				string folder = System.IO.Path.Combine(spool, "Receipt");
-				var jobs = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0];
-				Assert.All(jobs, job => Assert.Equal(ZalnoRo.ExpressApp.Module.Win.CashDrawerSettings.CashDrawerCode, System.IO.File.ReadAllBytes(job)));
-				return jobs.Length;
-			}
-			finally
-			{
-				settings.UseCashDrawer = false;
-				settings.DefaultCashDrawerPrinterName = printer;
-				WinSpool.Spooler.SpoolDirectory = spoolBefore;
-				if(System.IO.Directory.Exists(spool)) System.IO.Directory.Delete(spool, true);
-			}
-		}
-
 		[Fact]
 		public void Swipe_Gift_Card_on_the_payment_type_lookup_pays_the_payment_from_the_card_when_the_card_holds_the_amount()
 		{

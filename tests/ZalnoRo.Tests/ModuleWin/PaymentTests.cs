@@ -53,38 +53,21 @@ namespace ZalnoRo.Tests.ModuleWin
 		[Fact]
 		public void Cash_payment_pays_the_invoice_and_opens_the_drawer()
 		{
-			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
-			string spool = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N")), spoolBefore = WinSpool.Spooler.SpoolDirectory;
-			WinSpool.Spooler.SpoolDirectory = spool;
-			string printer = settings.DefaultCashDrawerPrinterName;
-			settings.UseCashDrawer = true;
-			settings.DefaultCashDrawerPrinterName = "Receipt";
-			try
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			CustomerInvoice invoice = NewInvoice(os, 50m, tip: true);
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Assert.Equal(1, DrawerKicks(() =>
 			{
-				IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
-				CustomerInvoice invoice = NewInvoice(os, 50m, tip: true);
-				Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 				using(var dialogs = new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Cash"))))
 				{
 					TheProgram.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
 					Assert.True(dialogs.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 				}
-				var saved = app.CreateObjectSpace(typeof(CustomerInvoice)).GetObject(invoice);
-				Assert.Equal(PaymentTypeBehaviorType.Cash, saved.Payments.Single().PaymentType.BehaviorType);
-				Assert.Equal(new[] { 50m, 0m }, new[] { saved.Payments.Single().Amount ?? 0m, saved.Balance });
-				Assert.Empty(server.Transactions);
-				string job = System.IO.Directory.GetFiles(System.IO.Path.Combine(spool, "Receipt")).Single();
-				Assert.Equal(ZalnoRo.ExpressApp.Module.Win.CashDrawerSettings.CashDrawerCode, System.IO.File.ReadAllBytes(job));
-			}
-			finally
-			{
-				// The payment dialog saves the settings: put the workstation's back.
-				settings.UseCashDrawer = false;
-				settings.DefaultCashDrawerPrinterName = printer;
-				settings.Save();
-				WinSpool.Spooler.SpoolDirectory = spoolBefore;
-				if(System.IO.Directory.Exists(spool)) System.IO.Directory.Delete(spool, true);
-			}
+			}));
+			var saved = app.CreateObjectSpace(typeof(CustomerInvoice)).GetObject(invoice);
+			Assert.Equal(PaymentTypeBehaviorType.Cash, saved.Payments.Single().PaymentType.BehaviorType);
+			Assert.Equal(new[] { 50m, 0m }, new[] { saved.Payments.Single().Amount ?? 0m, saved.Balance });
+			Assert.Empty(server.Transactions);
 		}
 
 		[Fact]
