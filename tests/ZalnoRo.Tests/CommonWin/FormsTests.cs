@@ -10,34 +10,23 @@ namespace ZalnoRo.Tests.CommonWin
 {
     public class FormsTests
     {
-        /// <summary>Keeps posted work until the test thread runs it.</summary>
-        private sealed class PostedWork : System.Threading.SynchronizationContext
-        {
-            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> queue = new System.Collections.Concurrent.ConcurrentQueue<Action>();
-            public override void Post(System.Threading.SendOrPostCallback d, object state) { queue.Enqueue(() => d(state)); }
-            public override System.Threading.SynchronizationContext CreateCopy() { return this; }
-            public void Drain() { while (queue.TryDequeue(out var work)) work(); }
-        }
-
         [Fact]
         public void HealthInspectorListsTheIssueOfAnUnreachableServer()
         {
             // The inspector's background worker reports back through the context current at its
-            // start; this thread runs what it posts, as the program's message loop does (Mono's own
-            // Windows Forms context sends posts to the thread that first used it).
-            var context = new PostedWork();
-            WindowsFormsSynchronizationContext.AutoInstall = false;
-            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
-            var form = new ConnectionHealthInspector(new Exception("A network-related error occurred"), "Data Source=nohost.invalid;Initial Catalog=Studio;User ID=studio;Password=pw", false);
-            form.Show();
-            var fix = Ui.Field<Button>(form, "buttonFix");
-            WindowsFormsSynchronizationContext.AutoInstall = true;
-            Assert.True(Ui.WaitFor(() => { context.Drain(); return fix.Text == "Try again"; }));
-            var summary = Ui.Field<Label>(form, "labelControlSummary").Text;
-            Assert.Contains("SERVER NOT FOUND", summary);
-            Assert.Contains("'nohost.invalid' could not be found", summary);
-            Assert.Contains("Check the server name", summary);
-            form.Dispose();
+            // start; this thread runs what it posts, as the program's message loop does.
+            using (var dialogs = new ZalnoRo.Tests.ModuleWin.Dialogs())
+            {
+                var form = new ConnectionHealthInspector(new Exception("A network-related error occurred"), "Data Source=nohost.invalid;Initial Catalog=Studio;User ID=studio;Password=pw", false);
+                form.Show();
+                var fix = Ui.Field<Button>(form, "buttonFix");
+                Assert.True(dialogs.WaitFor(() => fix.Text == "Try again", 10000));
+                var summary = Ui.Field<Label>(form, "labelControlSummary").Text;
+                Assert.Contains("SERVER NOT FOUND", summary);
+                Assert.Contains("'nohost.invalid' could not be found", summary);
+                Assert.Contains("Check the server name", summary);
+                form.Dispose();
+            }
         }
 
         [Fact]
