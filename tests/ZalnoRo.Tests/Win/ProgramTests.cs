@@ -113,7 +113,8 @@ namespace ZalnoRo.Tests.Win
 		/// Runs Program.Main as this workstation is configured: the connection string names the store
 		/// and no other database is listed; the licensing and update service is the licensing
 		/// stand-in. The caller's Dialogs answer what it shows. What Main leaves process-wide (its
-		/// error handler, its application's security system) is taken back afterwards.
+		/// error handler, its application's security system, the options it reads from the
+		/// configuration) is taken back afterwards.
 		/// </summary>
 		void RunProgramMain()
 		{
@@ -128,6 +129,7 @@ namespace ZalnoRo.Tests.Win
 			File.WriteAllText(list, "[]");
 			var settings = ZalnoRo.ExpressApp.Win.Properties.Settings.Default;
 			string api = settings.XrmsApiBaseUrl;
+			bool legacyFloridaNumber = RENSATIX.Identification.Options.UseLegacyFLMagstripeDLNumber, cardTestHosts = RENSATIX.CardConnect.CardConnectManager.UseTest;
 			using(var server = new LicensingServer.LicenseServer())
 				try
 				{
@@ -144,6 +146,8 @@ namespace ZalnoRo.Tests.Win
 					AppDomain.CurrentDomain.UnhandledException -= (UnhandledExceptionEventHandler)Delegate.CreateDelegate(typeof(UnhandledExceptionEventHandler), program.GetMethod("CurrentDomain_UnhandledException", BindingFlags.NonPublic | BindingFlags.Static));
 					SecuritySystem.SetInstance(null);
 					settings["XrmsApiBaseUrl"] = api;
+					RENSATIX.Identification.Options.UseLegacyFLMagstripeDLNumber = legacyFloridaNumber;
+					RENSATIX.CardConnect.CardConnectManager.UseTest = cardTestHosts;
 					if(configured == null) ConfigurationManager.ConnectionStrings.Remove("ConnectionString");
 					else connection.ConnectionString = configured;
 					if(listed != null) File.WriteAllBytes(list, listed);
