@@ -94,7 +94,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			Form[] forms;
 			try { forms = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray(); }
-			catch(InvalidOperationException) { return; }
+			catch(Exception) { return; } // the list changed meanwhile: next time
 			foreach(Form form in forms)
 			{
 				lock(gate)
