@@ -53,38 +53,57 @@ namespace ZalnoRo.Tests.ModuleWin
 		[Fact]
 		public void Cash_payment_pays_the_invoice_and_opens_the_drawer()
 		{
-			var settings = ZalnoRo.ExpressApp.Module.Win.Properties.Settings.Default;
-			string spool = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N")), spoolBefore = WinSpool.Spooler.SpoolDirectory;
-			WinSpool.Spooler.SpoolDirectory = spool;
-			string printer = settings.DefaultCashDrawerPrinterName;
-			settings.UseCashDrawer = true;
-			settings.DefaultCashDrawerPrinterName = "Receipt";
-			try
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			CustomerInvoice invoice = NewInvoice(os, 50m, tip: true);
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			Assert.Equal(1, DrawerKicks(() =>
 			{
-				IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
-				CustomerInvoice invoice = NewInvoice(os, 50m, tip: true);
-				Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
 				using(var dialogs = new Dialogs((typeof(NewPaymentForm), f => Choose(f, "Cash"))))
 				{
 					TheProgram.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
 					Assert.True(dialogs.WaitFor(() => invoice.Payments.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 				}
-				var saved = app.CreateObjectSpace(typeof(CustomerInvoice)).GetObject(invoice);
-				Assert.Equal(PaymentTypeBehaviorType.Cash, saved.Payments.Single().PaymentType.BehaviorType);
-				Assert.Equal(new[] { 50m, 0m }, new[] { saved.Payments.Single().Amount ?? 0m, saved.Balance });
-				Assert.Empty(server.Transactions);
-				string job = System.IO.Directory.GetFiles(System.IO.Path.Combine(spool, "Receipt")).Single();
-				Assert.Equal(ZalnoRo.ExpressApp.Module.Win.CashDrawerSettings.CashDrawerCode, System.IO.File.ReadAllBytes(job));
-			}
-			finally
+			}));
+			var saved = app.CreateObjectSpace(typeof(CustomerInvoice)).GetObject(invoice);
+			Assert.Equal(PaymentTypeBehaviorType.Cash, saved.Payments.Single().PaymentType.BehaviorType);
+			Assert.Equal(new[] { 50m, 0m }, new[] { saved.Payments.Single().Amount ?? 0m, saved.Balance });
+			Assert.Empty(server.Transactions);
+		}
+
+		[Fact]
+		public void Take_Payment_with_deposit_credits_uses_the_checked_ones_in_turn_until_the_invoice_is_paid()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			CustomerInvoice invoice = NewInvoice(os, 100m);
+			foreach(decimal amount in new[] { 60m, 70m })
 			{
-				// The payment dialog saves the settings: put the workstation's back.
-				settings.UseCashDrawer = false;
-				settings.DefaultCashDrawerPrinterName = printer;
-				settings.Save();
-				WinSpool.Spooler.SpoolDirectory = spoolBefore;
-				if(System.IO.Directory.Exists(spool)) System.IO.Directory.Delete(spool, true);
+				var credit = os.CreateObject<DepositCredit>();
+				credit.Customer = invoice.Customer;
+				credit.SetStartingBalance(amount);
 			}
+			os.CommitChanges();
+			Window window = program.Show(app.CreateDetailView(os, "CustomerInvoice_DetailView", false, invoice));
+			var listed = new System.Collections.Generic.List<DepositCredit>();
+			using(var dialogs = new Dialogs((typeof(NewPaymentForm), f =>
+			{
+				var deposits = Ui.Field<CheckedListBox>(f, "listDeposits");
+				Choose(f, "Deposits/credits", () =>
+				{
+					for(int i = 0; i < deposits.Items.Count; i++) deposits.SetItemChecked(i, true);
+					listed.AddRange(deposits.Items.Cast<object>().Select(i => (DepositCredit)i.GetType().GetProperty("Value").GetValue(i)));
+				});
+			})))
+			{
+				TheProgram.Action<SimpleAction>(window, "P2PEReadCard").DoExecute();
+				Assert.True(dialogs.WaitFor(() => invoice.DepositCreditHistoryItems.Count > 0 || app.ShowViewStrategy.Messages.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
+			}
+
+			// The first listed covers 60 of the 100; the second, the 40 left.
+			IObjectSpace saved = app.CreateObjectSpace(typeof(CustomerInvoice));
+			Assert.Equal(new[] { 60m, 70m }, listed.Select(d => d.Amount).OrderBy(b => b));
+			Assert.Equal(new[] { 0m, listed[1].Amount - (100m - listed[0].Amount) }, listed.Select(d => saved.GetObject(d).AvailableBalance));
+			Assert.Equal((0m, PaymentStatus.FullyPaid), (saved.GetObject(invoice).Balance, saved.GetObject(invoice).PaymentStatus));
+			Assert.Empty(saved.GetObject(invoice).Payments);
 		}
 
 		/// <summary>Runs Configure CardPointe on the terminals list, answering the merchant form, until a message shows or the terminals saved change; the messages.</summary>
