@@ -27,21 +27,6 @@ namespace ZalnoRo.Tests.CommonWin
                 onKeyPress.Invoke(control, new object[] { new KeyPressEventArgs(key) });
         }
 
-        /// <summary>
-        /// Answers dialogs as Dialogs does, their texts added to seen at the end, while the caller
-        /// blocks on async work (whose continuations must not wait for this thread). Only the
-        /// update-check test still calls it.
-        /// </summary>
-        public static IDisposable AnswerDialogs(List<string> seen)
-        {
-            var context = SynchronizationContext.Current;
-            var dialogs = new ModuleWin.Dialogs();
-            SynchronizationContext.SetSynchronizationContext(context);
-            var end = new System.ComponentModel.Component();
-            end.Disposed += (s, e) => { dialogs.Dispose(); seen.AddRange(dialogs.Texts); };
-            return end;
-        }
-
         public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
         {
             var watch = Stopwatch.StartNew();
