@@ -286,13 +286,19 @@ namespace ZalnoRo.Tests.InPayDirect
 			}
 		}
 
+		/// <summary>A Datawire host that approves each Rapid Connect credit request with this authorisation ID.</summary>
+		static HostStandIn RapidConnectHost(string authId)
+		{
+			string gmf = "<GMF xmlns=\"com/firstdata/Merchant/gmfV3.10\"><CreditResponse><RespGrp><RespCode>000</RespCode><AuthID>" + authId + "</AuthID></RespGrp></CreditResponse></GMF>";
+			return new HostStandIn(true, request =>
+				"<?xml version='1.0'?><Response Version='3'><Status StatusCode='OK'></Status><TransactionResponse><ReturnCode>000</ReturnCode>" +
+				"<Payload>" + System.Security.SecurityElement.Escape(gmf) + "</Payload></TransactionResponse></Response>");
+		}
+
 		[Fact]
 		public void RapidConnectAuthorizationCarriesTheMerchantNumberAndItsReplyIsRead()
 		{
-			string gmf = "<GMF xmlns=\"com/firstdata/Merchant/gmfV3.10\"><CreditResponse><RespGrp><RespCode>000</RespCode><AuthID>OK5678</AuthID></RespGrp></CreditResponse></GMF>";
-			using (HostStandIn host = new HostStandIn(true, request =>
-				"<?xml version='1.0'?><Response Version='3'><Status StatusCode='OK'></Status><TransactionResponse><ReturnCode>000</ReturnCode>" +
-				"<Payload>" + System.Security.SecurityElement.Escape(gmf) + "</Payload></TransactionResponse></Response>"))
+			using (HostStandIn host = RapidConnectHost("OK5678"))
 			{
 				CreditTransaction3 auth = new CreditTransaction3(new object(), new object());
 				auth.SetUrl(host.Url);
@@ -323,10 +329,7 @@ namespace ZalnoRo.Tests.InPayDirect
 		[Fact]
 		public void RapidConnectSaleSetUpOnTheComponentCarriesItsMerchantId()
 		{
-			string gmf = "<GMF xmlns=\"com/firstdata/Merchant/gmfV3.10\"><CreditResponse><RespGrp><RespCode>000</RespCode><AuthID>OK9012</AuthID></RespGrp></CreditResponse></GMF>";
-			using (HostStandIn host = new HostStandIn(true, request =>
-				"<?xml version='1.0'?><Response Version='3'><Status StatusCode='OK'></Status><TransactionResponse><ReturnCode>000</ReturnCode>" +
-				"<Payload>" + System.Security.SecurityElement.Escape(gmf) + "</Payload></TransactionResponse></Response>"))
+			using (HostStandIn host = RapidConnectHost("OK9012"))
 			using (nsoftware.InPayDirect.Fdmsrcecommerce component = new nsoftware.InPayDirect.Fdmsrcecommerce())
 			{
 				component.URL = host.Url;
