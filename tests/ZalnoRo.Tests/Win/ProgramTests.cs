@@ -95,28 +95,36 @@ namespace ZalnoRo.Tests.Win
 		[Fact]
 		public void The_update_check_at_start_offers_the_newer_version_the_update_service_has()
 		{
-			object previous = ZalnoRo.ExpressApp.Win.Properties.Settings.Default["XrmsApiBaseUrl"];
-			using(var server = new LicensingServer.LicenseServer(updateVersion: "999.0"))
+			AtTheLicensingStandIn(() =>
 			{
-				server.Start();
-				ZalnoRo.ExpressApp.Win.Properties.Settings.Default["XrmsApiBaseUrl"] = server.BaseUri + "api/v2";
+				// The call Program.Main makes; its awaits resume on this thread, where the update form opens (and is cancelled).
+				using(var dialogs = new ZalnoRo.Tests.ModuleWin.Dialogs())
+				{
+					var check = new UpdateManager().CheckForUpdatesAsync(REV23AppContext.Instance.RefreshToken);
+					Assert.True(dialogs.WaitFor(() => check.IsCompleted));
+
+					Assert.Equal("999.0", check.Result?.Version);
+					Assert.Contains(dialogs.Texts, d => d.StartsWith("RENSATIX Desktop Update: Version 999.0 is available."));
+				}
+			}, updateVersion: "999.0");
+		}
+
+		/// <summary>Runs the work with the program's licensing and update service at the licensing stand-in (offering this update, if any); the setting is put back afterwards.</summary>
+		static void AtTheLicensingStandIn(Action work, string updateVersion = null)
+		{
+			var settings = ZalnoRo.ExpressApp.Win.Properties.Settings.Default;
+			string api = settings.XrmsApiBaseUrl;
+			using(var server = new LicensingServer.LicenseServer(updateVersion: updateVersion))
 				try
 				{
-					// The call Program.Main makes; its awaits resume on this thread, where the update form opens (and is cancelled).
-					using(var dialogs = new ZalnoRo.Tests.ModuleWin.Dialogs())
-					{
-						var check = new UpdateManager().CheckForUpdatesAsync(REV23AppContext.Instance.RefreshToken);
-						Assert.True(dialogs.WaitFor(() => check.IsCompleted));
-
-						Assert.Equal("999.0", check.Result?.Version);
-						Assert.Contains(dialogs.Texts, d => d.StartsWith("RENSATIX Desktop Update: Version 999.0 is available."));
-					}
+					server.Start();
+					settings["XrmsApiBaseUrl"] = server.BaseUri + "api/v2";
+					work();
 				}
 				finally
 				{
-					ZalnoRo.ExpressApp.Win.Properties.Settings.Default["XrmsApiBaseUrl"] = previous;
+					settings["XrmsApiBaseUrl"] = api;
 				}
-			}
 		}
 
 		/// <summary>
@@ -137,14 +145,11 @@ namespace ZalnoRo.Tests.Win
 			byte[] listed = File.Exists(list) ? File.ReadAllBytes(list) : null;
 			Directory.CreateDirectory(Path.GetDirectoryName(list));
 			File.WriteAllText(list, "[]");
-			var settings = ZalnoRo.ExpressApp.Win.Properties.Settings.Default;
-			string api = settings.XrmsApiBaseUrl;
 			bool legacyFloridaNumber = RENSATIX.Identification.Options.UseLegacyFLMagstripeDLNumber, cardTestHosts = RENSATIX.CardConnect.CardConnectManager.UseTest;
-			using(var server = new LicensingServer.LicenseServer())
+			AtTheLicensingStandIn(() =>
+			{
 				try
 				{
-					server.Start();
-					settings["XrmsApiBaseUrl"] = server.BaseUri + "api/v2";
 					program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
 				}
 				catch(TargetInvocationException ex)
@@ -155,7 +160,6 @@ namespace ZalnoRo.Tests.Win
 				{
 					AppDomain.CurrentDomain.UnhandledException -= (UnhandledExceptionEventHandler)Delegate.CreateDelegate(typeof(UnhandledExceptionEventHandler), program.GetMethod("CurrentDomain_UnhandledException", BindingFlags.NonPublic | BindingFlags.Static));
 					SecuritySystem.SetInstance(null);
-					settings["XrmsApiBaseUrl"] = api;
 					RENSATIX.Identification.Options.UseLegacyFLMagstripeDLNumber = legacyFloridaNumber;
 					RENSATIX.CardConnect.CardConnectManager.UseTest = cardTestHosts;
 					if(configured == null) ConfigurationManager.ConnectionStrings.Remove("ConnectionString");
@@ -163,6 +167,7 @@ namespace ZalnoRo.Tests.Win
 					if(listed != null) File.WriteAllBytes(list, listed);
 					else File.Delete(list);
 				}
+			});
 		}
 
 		/// <summary>The store set up by the program's updater, as the setup wizard leaves it; with newer modules, as a newer program left it.</summary>
