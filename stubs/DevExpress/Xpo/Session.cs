@@ -378,6 +378,8 @@ namespace DevExpress.Xpo
             var result = new List<PersistentBase>();
             Type type = classInfo.ClassType;
             var typeCache = new Dictionary<string, bool>();
+            // As XPO reads by default: with no unsaved changes here, a loaded object that changed in the store is read again.
+            bool reread = newObjects.Count == 0 && modified.Count == 0 && deleted.Count == 0 && !linksChanged;
             foreach (var r in StoredRecords())
             {
                 if (!typeCache.TryGetValue(r.Type, out bool fits))
@@ -386,6 +388,9 @@ namespace DevExpress.Xpo
                     typeCache[r.Type] = fits = t != null && type.IsAssignableFrom(t);
                 }
                 if (!fits) continue;
+                if (reread && identity.TryGetValue(r.Id, out var loaded) && !loaded.isDeleted && ToRecord(loaded).Values
+                    .Any(v => r.Values.TryGetValue(v.Key, out var sv) && (sv.Text != v.Value.Text || sv.RefType != v.Value.RefType)))
+                    LoadValues(loaded, r);
                 var obj = Materialize(r);
                 if (obj != null && (selectDeleted || !obj.isDeleted)) result.Add(obj);
             }

@@ -114,7 +114,8 @@ namespace ZalnoRo.Tests.ModuleActions
 			var service = (Service)Shown.CurrentObject;
 			Assert.Equal(("Ada", ada.ServiceType.Oid, ServiceStatus.InProgress), (service.Customer.FirstName, service.ServiceType.Oid, service.Status));
 			Accept();
-			Assert.Equal(ServiceQueueItemStatus.Started, App.CreateObjectSpace(typeof(ServiceQueueItem)).GetObject(ada).Status);
+			// The queue list, read again once the service is saved, shows the entry as Started.
+			Assert.Equal(ServiceQueueItemStatus.Started, ((ListView)window.View).CollectionSource.List.Cast<ServiceQueueItem>().Single(i => i.Oid == ada.Oid).Status);
 
 			((ListView)window.View).Select(alan);
 			Action<SimpleAction>(window, "PageServiceQueueDefer").DoExecute();
