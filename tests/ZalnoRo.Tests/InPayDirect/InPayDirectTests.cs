@@ -296,37 +296,6 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
-		public void RapidConnectAuthorizationCarriesTheMerchantNumberAndItsReplyIsRead()
-		{
-			using (HostStandIn host = RapidConnectHost("OK5678"))
-			{
-				CreditTransaction3 auth = new CreditTransaction3(new object(), new object());
-				auth.SetUrl(host.Url);
-				auth.SetMerchantNumber("991234567890");
-				auth.SetTerminalId("00000001");
-				auth.SetGroupId("10001");
-				((FdmsTransaction)auth).ReadTransactionField("000777");
-				CardData2 card = new CardData2();
-				card.SetEntryDataSource(1);
-				card.SetAccountNumber("4012000033330026");
-				card.SetExpirationMonth(12);
-				card.SetExpirationYear(2030);
-				auth.SetCardData(card);
-				auth.SetTransactionAmount("1234");
-				auth.SetOrderNumber("ORD42");
-				auth.SetReferenceNumber("REF000000042");
-				auth.SetStan("000042");
-
-				auth.RunAuthorization();
-
-				string request = host.Requests[0];
-				Assert.Contains("<Auth>10001991234567890|00000001</Auth>", request);
-				Assert.Contains("&lt;MerchID&gt;991234567890&lt;/MerchID&gt;", request);
-				Assert.Equal("OK5678", auth.SubmitKeyUpdate().GetApprovalCode());
-			}
-		}
-
-		[Fact]
 		public void RapidConnectSaleSetUpOnTheComponentCarriesItsMerchantId()
 		{
 			using (HostStandIn host = RapidConnectHost("OK9012"))
@@ -352,6 +321,7 @@ namespace ZalnoRo.Tests.InPayDirect
 
 				Assert.Contains("<Auth>10001991234567890|00000001</Auth>", host.Requests[0]);
 				Assert.Contains("&lt;MerchID&gt;991234567890&lt;/MerchID&gt;", host.Requests[0]);
+				Assert.Equal("OK9012", engine.SubmitKeyUpdate().GetApprovalCode());
 				engine.ResetState();
 				Assert.Equal("", component.MerchantId);
 			}

@@ -94,7 +94,7 @@ namespace ZalnoRo.Tests.ModuleWin
 		{
 			Form[] forms;
 			try { forms = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray(); }
-			catch(Exception) { return; } // the list changed meanwhile: next time
+			catch(InvalidOperationException) { return; } // the list changed meanwhile: next time
 			foreach(Form form in forms)
 			{
 				lock(gate)
@@ -111,7 +111,7 @@ namespace ZalnoRo.Tests.ModuleWin
 							form.BeginInvoke(new Action(() => { if(form.Visible && form.DialogResult == DialogResult.None) form.DialogResult = DialogResult.Cancel; }));
 					}));
 				}
-				catch(Exception) { } // closed meanwhile
+				catch(Exception ex) when(ex is ObjectDisposedException || ex is InvalidOperationException) { } // closed meanwhile (its handle gone)
 			}
 		}
 

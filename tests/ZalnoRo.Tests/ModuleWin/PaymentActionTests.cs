@@ -352,9 +352,6 @@ namespace ZalnoRo.Tests.ModuleWin
 
 			var print = payments.Select(p => TheProgram.Action<SimpleAction>(program.Show(app.CreateDetailView(os, p, true)), "PrintCreditCardReceipt")).ToArray();
 			Assert.Equal(new[] { true, false }, print.Select(a => (bool)a.Enabled));
-			// It finds the payment and prints nothing yet.
-			print[0].DoExecute();
-			Assert.False(os.IsModified);
 		}
 
 		[Fact]

@@ -98,10 +98,10 @@ namespace ZalnoRo.Tests.ModuleWin
 				Assert.True(dialogs.WaitFor(() => invoice.DepositCreditHistoryItems.Count > 0 || app.ShowViewStrategy.Messages.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
 			}
 
-			// The first listed covers 60 of the 100; the second, the 40 left.
+			// The 60, listed first, covers 60 of the 100; the 70, the 40 left, so 30 stays on it.
 			IObjectSpace saved = app.CreateObjectSpace(typeof(CustomerInvoice));
-			Assert.Equal(new[] { 60m, 70m }, listed.Select(d => d.Amount).OrderBy(b => b));
-			Assert.Equal(new[] { 0m, listed[1].Amount - (100m - listed[0].Amount) }, listed.Select(d => saved.GetObject(d).AvailableBalance));
+			Assert.Equal(new[] { 60m, 70m }, listed.Select(d => d.Amount));
+			Assert.Equal(new[] { 0m, 30m }, listed.Select(d => saved.GetObject(d).AvailableBalance));
 			Assert.Equal((0m, PaymentStatus.FullyPaid), (saved.GetObject(invoice).Balance, saved.GetObject(invoice).PaymentStatus));
 			Assert.Empty(saved.GetObject(invoice).Payments);
 		}

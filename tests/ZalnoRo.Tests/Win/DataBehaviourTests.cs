@@ -21,7 +21,7 @@ namespace ZalnoRo.Tests.Win
 	public class DataBehaviourTests
 	{
 		[Fact]
-		public void Change_history_of_a_customer_lists_its_creation_and_the_changed_last_name()
+		public void Change_history_of_a_customer_lists_its_creation_and_the_changed_last_name_and_no_other_customers_changes()
 		{
 			using(var program = new TheProgram())
 			{
@@ -32,6 +32,12 @@ namespace ZalnoRo.Tests.Win
 				Window window = program.ShowDetail(os, customer);
 				os.CommitChanges();
 				customer.LastName = "Lovelace";
+				// Another customer's changes are not in this customer's history.
+				var other = os.CreateObject<Customer>();
+				other.FirstName = "Alan";
+				other.LastName = "Turing";
+				os.CommitChanges();
+				other.LastName = "Mathison";
 				os.CommitChanges();
 
 				TheProgram.Action<SimpleAction>(window, "ShowAuditTrail").DoExecute();

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.SystemModule;
+using DevExpress.ExpressApp.Win;
 using DevExpress.Persistent.BaseImpl;
 using Xunit;
 using ZalnoRo.ExpressApp.Module.Entities;
@@ -109,14 +111,16 @@ namespace ZalnoRo.Tests.Win
 		}
 
 		[Fact]
-		public void The_studio_options_receipt_lookups_offer_the_shipped_receipts()
+		public void My_Studio_s_receipt_lookups_offer_the_shipped_receipt_of_their_kind()
 		{
 			program.LogOn();
-			IObjectSpace os = program.App.CreateObjectSpace(typeof(Location));
+			var navigation = program.App.MainWindow.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+			navigation.DoExecute(navigation.Items.SelectMany(g => g.Items).Single(i => i.Id == "MyStudio_DetailView"));
+			Form studio = ((WinWindow)program.App.ShowViewStrategy.Windows.Last()).Form;
 			foreach(var (member, receipt) in new[] { (nameof(Location.CustomerInvoiceReceipt), "Invoice Receipt"), (nameof(Location.DepositCreditReceipt), "Deposit Credit Receipt") })
 			{
-				string criteria = os.TypesInfo.FindTypeInfo(typeof(Location)).FindMember(member).FindAttribute<DevExpress.Persistent.Base.DataSourceCriteriaAttribute>().DataSourceCriteria;
-				Assert.Equal(new[] { receipt }, os.GetObjects<ReportData>(CriteriaOperator.Parse(criteria)).Select(r => r.Name));
+				var lookup = studio.Controls.Find(member, true).OfType<ComboBox>().Single();
+				Assert.Equal(new[] { receipt }, lookup.Items.Cast<object>().Select(lookup.GetItemText));
 			}
 		}
 
