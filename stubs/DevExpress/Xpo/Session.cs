@@ -334,13 +334,16 @@ namespace DevExpress.Xpo
             return r;
         }
 
+        /// <summary>Whether this session holds changes not yet committed.</summary>
+        bool HoldsChanges => newObjects.Count > 0 || modified.Count > 0 || deleted.Count > 0 || linksChanged;
+
         /// <summary>
         /// What the store holds without this session's pending changes: queries that run "before
         /// the transaction", as XPO's run against the database, are evaluated there.
         /// </summary>
         Session CommittedView()
         {
-            if (newObjects.Count == 0 && modified.Count == 0 && deleted.Count == 0 && !linksChanged) return this;
+            if (!HoldsChanges) return this;
             if (parentSession != null) return new NestedUnitOfWork(parentSession);
             Store.RefreshIfChanged();
             if (committedView == null || committedViewVersion != Store.Version)
@@ -379,7 +382,7 @@ namespace DevExpress.Xpo
             Type type = classInfo.ClassType;
             var typeCache = new Dictionary<string, bool>();
             // As XPO reads by default: with no unsaved changes here, a loaded object that changed in the store is read again.
-            bool reread = newObjects.Count == 0 && modified.Count == 0 && deleted.Count == 0 && !linksChanged;
+            bool reread = !HoldsChanges;
             foreach (var r in StoredRecords())
             {
                 if (!typeCache.TryGetValue(r.Type, out bool fits))
