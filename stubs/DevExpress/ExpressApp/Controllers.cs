@@ -262,6 +262,8 @@ namespace DevExpress.ExpressApp
 		{
 			IsMain = isMain;
 			if(controllers != null) RegisterControllers(controllers);
+			// A window other than the main window closes when its view closes.
+			if(!isMain) ViewChanged += (s, e) => { View view = View; if(view != null) view.Closed += (v, a) => { if(View == view) Close(); }; };
 		}
 		public bool IsMain { get; }
 		public bool IsClosed { get; private set; }

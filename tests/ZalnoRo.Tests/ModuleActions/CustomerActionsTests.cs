@@ -113,7 +113,9 @@ namespace ZalnoRo.Tests.ModuleActions
 			Action<SimpleAction>(window, "StartServiceQueueItem").DoExecute();
 			var service = (Service)Shown.CurrentObject;
 			Assert.Equal(("Ada", ada.ServiceType.Oid, ServiceStatus.InProgress), (service.Customer.FirstName, service.ServiceType.Oid, service.Status));
+			var dialog = (DevExpress.ExpressApp.Win.WinWindow)App.ShowViewStrategy.Windows.Last();
 			Accept();
+			Assert.True(dialog.Form.IsDisposed);
 			// The queue list, read again once the service is saved, shows the entry as Started.
 			Assert.Equal(ServiceQueueItemStatus.Started, ((ListView)window.View).CollectionSource.List.Cast<ServiceQueueItem>().Single(i => i.Oid == ada.Oid).Status);
 

@@ -97,7 +97,7 @@ namespace ZalnoRo.Tests.ModuleWin
 
 			Window window = program.Show(app.CreateDetailView(os, card, true));
 			TheProgram.Action<SimpleAction>(window, "EraseGiftCard").DoExecute();
-			Assert.True(window.View == null || window.View.IsDisposed);
+			Assert.True(window.IsClosed);
 			var erased = app.CreateObjectSpace(typeof(GiftCard)).GetObject(card);
 			Assert.True(erased.IsErased);
 			Assert.Equal(50m, erased.AvailableBalance);

@@ -117,8 +117,10 @@ namespace DevExpress.ExpressApp.Win
 			window.RegisterControllers(list.Concat(parameters.Controllers));
 			window.SetView(view);
 			ViewForms.Fill(window, window.Form);
-			window.Closed += (s, e) => Windows.Remove(window);
-			window.Form.FormClosed += (s, e) => window.Close();
+			// Closing the form closes the window, and closing the window closes its form.
+			bool formClosed = false;
+			window.Closed += (s, e) => { Windows.Remove(window); if(!formClosed) window.Form.Close(); };
+			window.Form.FormClosed += (s, e) => { formClosed = true; window.Close(); };
 			Windows.Add(window);
 			ShowWindow(window);
 		}
