@@ -259,9 +259,11 @@ namespace DevExpress.ExpressApp
 			foreach(object o in added) if(!result.Contains(o)) result.Add(o);
 			return result;
 		}
-		public void Reload() { list = null; }
-		public void Add(object obj) { added.Add(obj); if(list != null && !list.Contains(obj)) list.Add(obj); }
-		public void Remove(object obj) { added.Remove(obj); list?.Remove(obj); }
+		/// <summary>Raised when the list is reloaded, or an object is added to it or removed from it.</summary>
+		public event EventHandler CollectionChanged;
+		public void Reload() { list = null; CollectionChanged?.Invoke(this, EventArgs.Empty); }
+		public void Add(object obj) { added.Add(obj); if(list != null && !list.Contains(obj)) list.Add(obj); CollectionChanged?.Invoke(this, EventArgs.Empty); }
+		public void Remove(object obj) { added.Remove(obj); list?.Remove(obj); CollectionChanged?.Invoke(this, EventArgs.Empty); }
 	}
 
 	public class CollectionSource : CollectionSourceBase

@@ -112,10 +112,13 @@ namespace ZalnoRo.Tests.ModuleActions
 			service.Employee = Shown.ObjectSpace.GetObject(ink);
 			service.ServiceType = Shown.ObjectSpace.GetObjects<ServiceType>().First();
 			service.Amount = 120m;
+			Assert.Equal("120", ((System.Windows.Forms.Control)Shown.Control).Controls.Find("Amount", true).Single().Text);
 			Accept();
 
-			var listed = ((ListView)Item(today, "Services").InnerView).CollectionSource.List.Cast<Service>();
-			Assert.Equal(("Ada", 120m), listed.Select(s => (s.Customer.FirstName, s.Amount)).Single());
+			ListView services = (ListView)Item(today, "Services").InnerView;
+			Assert.Equal(("Ada", 120m), services.CollectionSource.List.Cast<Service>().Select(s => (s.Customer.FirstName, s.Amount)).Single());
+			var grid = (System.Windows.Forms.DataGridView)services.Control;
+			Assert.Equal("Ada Lovelace", grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Single().Cells["Customer"].Value);
 		}
 
 		[Fact]

@@ -266,13 +266,28 @@ namespace DevExpress.ExpressApp.Win
 		static Control ListGrid(Frame window, ListView view)
 		{
 			var grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoGenerateColumns = false };
-			ITypeInfo info = view.ObjectTypeInfo;
-			foreach(IMemberInfo m in info?.Members.Where(m => m.IsVisible && !m.IsList) ?? Enumerable.Empty<IMemberInfo>())
+			var members = view.ObjectTypeInfo?.Members.Where(m => m.IsVisible && !m.IsList).ToList() ?? new List<IMemberInfo>();
+			foreach(IMemberInfo m in members)
 				grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = DevExpress.ExpressApp.Utils.CaptionHelper.ConvertCompoundName(m.Name), Name = m.Name });
-			IList objects = view.CollectionSource.List;
-			foreach(object o in objects)
-				grid.Rows[grid.Rows.Add(info.Members.Where(m => m.IsVisible && !m.IsList).Select(m => (object)DisplayText(Safe(m, o))).ToArray())].Tag = o;
-			grid.SelectionChanged += (s, e) => { view.Select(grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Tag).Where(t => t != null).ToArray()); };
+			bool filling = false;
+			// The rows are the collection source's objects with their current values, drawn again whenever it changes (the sender); the selected objects still listed stay selected, and a redraw drops the others from the view's selection.
+			EventHandler fill = (s, e) =>
+			{
+				filling = true;
+				var selected = view.SelectedObjects.Cast<object>().ToList();
+				grid.Rows.Clear();
+				foreach(object o in view.CollectionSource.List)
+					grid.Rows[grid.Rows.Add(members.Select(m => (object)DisplayText(Safe(m, o))).ToArray())].Tag = o;
+				grid.ClearSelection();
+				foreach(DataGridViewRow row in grid.Rows) row.Selected = selected.Contains(row.Tag);
+				filling = false;
+				var kept = selected.Where(o => grid.Rows.Cast<DataGridViewRow>().Any(r => r.Tag == o)).ToArray();
+				if(s != null && kept.Length != selected.Count) view.Select(kept);
+			};
+			fill(null, EventArgs.Empty);
+			view.CollectionSource.CollectionChanged += fill;
+			grid.Disposed += (s, e) => view.CollectionSource.CollectionChanged -= fill;
+			grid.SelectionChanged += (s, e) => { if(!filling) view.Select(grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Tag).Where(t => t != null).ToArray()); };
 			grid.CellDoubleClick += (s, e) =>
 			{
 				if(e.RowIndex < 0 || grid.Rows[e.RowIndex].Tag == null) return;
@@ -340,7 +355,7 @@ namespace DevExpress.ExpressApp.Win
 			{
 				var check = new CheckBox { Checked = (bool)(Safe(m, obj) ?? false), Enabled = !readOnly };
 				check.CheckedChanged += (s, e) => m.SetValue(obj, check.Checked);
-				return check;
+				return Follow(obj, m, check, () => check.Checked = (bool)(Safe(m, obj) ?? false));
 			}
 			if(type.IsClass && type != typeof(string) && !type.IsArray)
 			{
@@ -348,16 +363,16 @@ namespace DevExpress.ExpressApp.Win
 				if(source == null) return null;
 				var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Enabled = !readOnly, FormattingEnabled = true };
 				combo.Format += (s, e) => e.Value = DisplayText(e.ListItem);
-				object current = Safe(m, obj);
-				foreach(object item in source) { combo.Items.Add(item); if(SameObject(view, item, current)) combo.SelectedItem = item; }
-				combo.DropDown += (s, e) =>
+				Action<IEnumerable> load = items =>
 				{
-					object selected = combo.SelectedItem;
+					object current = Safe(m, obj);
 					combo.Items.Clear();
-					foreach(object item in DataSource(view, m, obj, type)) { combo.Items.Add(item); if(SameObject(view, item, selected)) combo.SelectedItem = item; }
+					foreach(object item in items) { combo.Items.Add(item); if(SameObject(view, item, current)) combo.SelectedItem = item; }
 				};
+				load(source);
+				combo.DropDown += (s, e) => load(DataSource(view, m, obj, type));
 				combo.SelectionChangeCommitted += (s, e) => m.SetValue(obj, combo.SelectedItem);
-				return combo;
+				return Follow(obj, m, combo, () => { if(!SameObject(view, combo.SelectedItem, Safe(m, obj))) load(DataSource(view, m, obj, type)); });
 			}
 			if(type.IsArray) return null;
 			var text = new TextBox { Text = Convert.ToString(Safe(m, obj)), ReadOnly = readOnly };
@@ -367,7 +382,17 @@ namespace DevExpress.ExpressApp.Win
 				try { m.SetValue(obj, type == typeof(string) ? text.Text : TypeDescriptor.GetConverter(type).ConvertFromString(text.Text)); }
 				catch(Exception) { text.Text = Convert.ToString(Safe(m, obj)); }
 			};
-			return text;
+			return Follow(obj, m, text, () => text.Text = Convert.ToString(Safe(m, obj)));
+		}
+
+		/// <summary>The control shows its member's value again each time the object tells that it changed, as a bound control does.</summary>
+		static Control Follow(object obj, IMemberInfo m, Control control, Action show)
+		{
+			if(!(obj is INotifyPropertyChanged observed)) return control;
+			PropertyChangedEventHandler changed = (s, e) => { if(e.PropertyName == m.Name) show(); };
+			observed.PropertyChanged += changed;
+			control.Disposed += (s, e) => observed.PropertyChanged -= changed;
+			return control;
 		}
 
 		/// <summary>The same object, though each may come from another object space: the same type and key.</summary>
