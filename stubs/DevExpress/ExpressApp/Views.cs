@@ -125,7 +125,7 @@ namespace DevExpress.ExpressApp
 		}
 		void ObjectPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			foreach(PropertyEditor editor in (items ?? new List<ViewItem>()).OfType<PropertyEditor>().Where(i => i.PropertyName == e.PropertyName && i.Control != null))
+			foreach(PropertyEditor editor in (items ?? new List<ViewItem>()).OfType<PropertyEditor>().Where(i => i.PropertyName == e.PropertyName))
 				editor.ReadValue();
 		}
 		public new IModelDetailView Model { get { return base.Model as IModelDetailView; } set { base.Model = value; } }

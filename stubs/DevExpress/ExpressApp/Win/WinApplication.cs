@@ -281,7 +281,7 @@ namespace DevExpress.ExpressApp.Win
 				grid.ClearSelection();
 				foreach(DataGridViewRow row in grid.Rows) row.Selected = selected.Contains(row.Tag);
 				filling = false;
-				var kept = selected.Where(o => grid.Rows.Cast<DataGridViewRow>().Any(r => r.Tag == o)).ToArray();
+				var kept = selected.Where(view.CollectionSource.List.Contains).ToArray();
 				if(s != null && kept.Length != selected.Count) view.Select(kept);
 			};
 			fill(null, EventArgs.Empty);
@@ -355,7 +355,7 @@ namespace DevExpress.ExpressApp.Win
 			{
 				var check = new CheckBox { Checked = (bool)(Safe(m, obj) ?? false), Enabled = !readOnly };
 				check.CheckedChanged += (s, e) => m.SetValue(obj, check.Checked);
-				return Follow(obj, m, check, () => check.Checked = (bool)(Safe(m, obj) ?? false));
+				return Follow(editor, check, () => check.Checked = (bool)(Safe(m, obj) ?? false));
 			}
 			if(type.IsClass && type != typeof(string) && !type.IsArray)
 			{
@@ -372,7 +372,7 @@ namespace DevExpress.ExpressApp.Win
 				load(source);
 				combo.DropDown += (s, e) => load(DataSource(view, m, obj, type));
 				combo.SelectionChangeCommitted += (s, e) => m.SetValue(obj, combo.SelectedItem);
-				return Follow(obj, m, combo, () => { if(!SameObject(view, combo.SelectedItem, Safe(m, obj))) load(DataSource(view, m, obj, type)); });
+				return Follow(editor, combo, () => { if(!SameObject(view, combo.SelectedItem, Safe(m, obj))) load(DataSource(view, m, obj, type)); });
 			}
 			if(type.IsArray) return null;
 			var text = new TextBox { Text = Convert.ToString(Safe(m, obj)), ReadOnly = readOnly };
@@ -382,16 +382,15 @@ namespace DevExpress.ExpressApp.Win
 				try { m.SetValue(obj, type == typeof(string) ? text.Text : TypeDescriptor.GetConverter(type).ConvertFromString(text.Text)); }
 				catch(Exception) { text.Text = Convert.ToString(Safe(m, obj)); }
 			};
-			return Follow(obj, m, text, () => text.Text = Convert.ToString(Safe(m, obj)));
+			return Follow(editor, text, () => text.Text = Convert.ToString(Safe(m, obj)));
 		}
 
-		/// <summary>The control shows its member's value again each time the object tells that it changed, as a bound control does.</summary>
-		static Control Follow(object obj, IMemberInfo m, Control control, Action show)
+		/// <summary>The control shows its member's value again each time the view has its editor read the value the object changed, as a bound control does.</summary>
+		static Control Follow(PropertyEditor editor, Control control, Action show)
 		{
-			if(!(obj is INotifyPropertyChanged observed)) return control;
-			PropertyChangedEventHandler changed = (s, e) => { if(e.PropertyName == m.Name) show(); };
-			observed.PropertyChanged += changed;
-			control.Disposed += (s, e) => observed.PropertyChanged -= changed;
+			EventHandler read = (s, e) => show();
+			editor.ValueRead += read;
+			control.Disposed += (s, e) => editor.ValueRead -= read;
 			return control;
 		}
 
