@@ -216,6 +216,8 @@ namespace DevExpress.ExpressApp
 		public new IModelDashboardView Model { get { return base.Model as IModelDashboardView; } set { base.Model = value; } }
 		public override IEnumerable<ViewItem> Items { get { return items; } }
 		public void AddItem(ViewItem item) { items.Add(item); }
+		/// <summary>Refreshes the view of each item.</summary>
+		public override void Refresh() { foreach(var item in items.OfType<DashboardViewItem>()) item.InnerView?.Refresh(); }
 	}
 
 	/// <summary>Named criteria of a collection source; each change reloads the list.</summary>
