@@ -30,9 +30,9 @@ namespace RENSATIX.SqlServer
                 "Initial Catalog=(?<InitialCatalog>.*?);", RegexOptions.Singleline).Groups["InitialCatalog"].Value;
             string password = string.Empty;
             string userName = string.Empty;
-            // Matches only when User ID comes directly before Password; the password takes
-            // everything after "Password=", including any later entries.
-            Match regexMatch = Regex.Match(connectionString, "User ID=(?<UserID>.*?);Password=(?<Password>.*)");
+            // Matches only when User ID comes directly before Password; the password ends
+            // at the next semicolon or at the end of the string.
+            Match regexMatch = Regex.Match(connectionString, "User ID=(?<UserID>.*?);Password=(?<Password>[^;]*)");
             if (regexMatch != null && !string.IsNullOrEmpty(regexMatch.Value))
             {
                 userName = regexMatch.Groups["UserID"].Value;
