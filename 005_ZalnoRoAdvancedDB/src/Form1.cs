@@ -74,7 +74,7 @@ namespace ZalnoRo.AdvancedDB {
 				filesCollection.Add(dbFileName);
 				filesCollection.Add(logFileName);
 				try {
-					dbServer.AttachDatabase("ZalnoRo.ExpressApp", filesCollection);
+					dbServer.AttachDatabase(this.textBoxDBName.Text, filesCollection);
 					MessageBox.Show("Attached DB", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				catch (Exception x) {
@@ -99,10 +99,14 @@ namespace ZalnoRo.AdvancedDB {
 				// After this, the connection opened here is the only one allowed into the database
 				// until MULTI_USER runs.
 				db.ExecuteNonQuery(string.Format("ALTER DATABASE [{0}] SET SINGLE_USER WITH ROLLBACK IMMEDIATE", EscapeIdentifier(this.textBoxDBName.Text)));
-				// A target percent of 0 shrinks the files as far as possible and leaves no free
-				// space reserved.
-				db.ExecuteNonQuery(string.Format("DBCC SHRINKDATABASE ('{0}', 0)", EscapeLiteral(this.textBoxDBName.Text)));
-				db.ExecuteNonQuery(string.Format("ALTER DATABASE [{0}] SET MULTI_USER", EscapeIdentifier(this.textBoxDBName.Text)));
+				try {
+					// A target percent of 0 shrinks the files as far as possible and leaves no free
+					// space reserved.
+					db.ExecuteNonQuery(string.Format("DBCC SHRINKDATABASE ('{0}', 0)", EscapeLiteral(this.textBoxDBName.Text)));
+				}
+				finally {
+					db.ExecuteNonQuery(string.Format("ALTER DATABASE [{0}] SET MULTI_USER", EscapeIdentifier(this.textBoxDBName.Text)));
+				}
 				MessageBox.Show("Shrink DB Success", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			catch (Exception x) {
