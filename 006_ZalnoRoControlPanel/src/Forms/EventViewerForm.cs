@@ -46,7 +46,7 @@ namespace ZalnoRo.ControlPanel.Forms
            
             // The cutoff is 90 days before now. Run at noon, the window starts at noon 90 days
             // earlier.
-            dateYesterday = myDate.ToString();
+            dateYesterday = ManagementDateTimeConverter.ToDmtfDateTime(myDate);
 
             // Only Application log errors (EventType 1) are kept, either from the workflow source
             // or with a message naming its namespace.
