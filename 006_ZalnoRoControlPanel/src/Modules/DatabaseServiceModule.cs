@@ -28,6 +28,7 @@ namespace ZalnoRo.ControlPanel.Modules
     public class DatabaseServiceModule : ControlPanel.BaseModules.BaseModule
     {
         private bool suspendToggleEvents;
+        private bool sqlAuthenticationSwitched;
         private const string CONNECTION_STRINGS_CONFIG_NAME = "connectionStrings.config";
         private const string CONNECTION_STRING_PATTERN = @"(?<=(?:name=""ConnectionString"" connectionString=""))(.*?)(?=""\s/>)";
 
@@ -193,6 +194,7 @@ namespace ZalnoRo.ControlPanel.Modules
 
                     if (UpdateConfigurationFileForConnectionString(newConnString))
                     {
+                        sqlAuthenticationSwitched = true;
                         SqlConnectionStringBuilder newConnStringBuilder = new SqlConnectionStringBuilder(newConnString);
                         newConnStringBuilder.TrustServerCertificate = true;
 
@@ -577,7 +579,7 @@ namespace ZalnoRo.ControlPanel.Modules
             if (suspendToggleEvents || !toggleSwitchSqlConnections.IsOn) return;
 
             SwitchToSqlAuthentication();
-            CheckSqlAuthentication(true);
+            CheckSqlAuthentication(sqlAuthenticationSwitched);
         }
 
         protected override void Dispose(bool disposing)
