@@ -27,8 +27,8 @@ namespace ZalnoRo.ControlPanel
 
 				DevExpress.Skins.SkinManager.EnableFormSkins();
 
-				Settings.Default.AllowCodeDomLayoutDeserialization = true;
-				ScriptPermissionManager.GlobalInstance = new ScriptPermissionManager(ExecutionMode.Unrestricted);
+				Settings.Default.AllowCodeDomLayoutDeserialization = false;
+				ScriptPermissionManager.GlobalInstance = new ScriptPermissionManager(ExecutionMode.Deny);
 
 				DXErrorProvider.GetErrorIcon += new GetErrorIconEventHandler(DXErrorProvider_GetErrorIcon);
 
