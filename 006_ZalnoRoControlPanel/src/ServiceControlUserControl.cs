@@ -275,6 +275,8 @@ namespace ZalnoRo.ControlPanel
 				{
 					components.Dispose();
 				}
+				timerServiceStatus.Dispose();
+				serviceController.Dispose();
 			}
 			base.Dispose( disposing );
 		}
