@@ -15,19 +15,19 @@ namespace ZalnoRo.SqlServer
 
         public static DatabaseBackupInfo FillDatabaseInfo(string connectionString)
         {
-            // Only removes a catalog followed by ';'; a trailing one stays.
-            string connStrWihtoutCatalog = Regex.Replace(connectionString, "Initial Catalog=.*?;", "");
+            // Removes the catalog, with its ';' if present.
+            string connStrWihtoutCatalog = Regex.Replace(connectionString, "Initial Catalog=[^;]*;?", "");
 
-            // The lazy group stops at the first semicolon, so a catalog must end with ';'. With no
+            // The group stops at the first semicolon or the end of the string. With no
             // match, Value is the empty string, and DatabaseName becomes empty.
-            string databaseName = Regex.Match(connectionString, "Initial Catalog=(?<InitialCatalog>.*?);", RegexOptions.Singleline).Groups["InitialCatalog"].Value;
+            string databaseName = Regex.Match(connectionString, "Initial Catalog=(?<InitialCatalog>[^;]*)", RegexOptions.Singleline).Groups["InitialCatalog"].Value;
 
             string password = string.Empty;
             string userName = string.Empty;
-            // User ID must come directly before Password. Password takes everything after it,
-            // trailing keys included, e.g. "User ID=sa;Password=x;Pooling=true" gives password
-            // "x;Pooling=true".
-            Match match = Regex.Match(connectionString, "User ID=(?<UserID>.*?);Password=(?<Password>.*)");
+            // User ID must come directly before Password. Password takes everything up to the
+            // next semicolon or the end of the string, e.g. "User ID=sa;Password=x;Pooling=true"
+            // gives password "x".
+            Match match = Regex.Match(connectionString, "User ID=(?<UserID>.*?);Password=(?<Password>[^;]*)");
             if (match != null && !string.IsNullOrEmpty(match.Value))
             {
                 userName = match.Groups["UserID"].Value;
