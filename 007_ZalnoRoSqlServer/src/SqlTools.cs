@@ -266,6 +266,7 @@ namespace ZalnoRo.SqlServer
                 restore.Complete += complete;
                 restore.PercentComplete += percentComplete;
                 restore.SqlRestore(server);
+                server.Databases.Refresh();
                 var database = server.Databases[info.DatabaseName];
 
                 // Multi-user access is restored once the database is present again after the
@@ -282,12 +283,18 @@ namespace ZalnoRo.SqlServer
             catch (Exception exc)
             {
                 // On failure, multi-user mode is requested again so a database left in single-user
-                // by the earlier step does not stay locked. This statement is outside the try, so
-                // its own failure escapes to the caller.
+                // by the earlier step does not stay locked. A failure of this statement, such as
+                // when the database does not exist, is ignored.
                 if (serverConnection != null)
                 {
-                    serverConnection.ExecuteNonQuery(
-                        string.Format("ALTER DATABASE [{0}] SET MULTI_USER WITH ROLLBACK IMMEDIATE", info.DatabaseName?.Replace("]", "]]")));
+                    try
+                    {
+                        serverConnection.ExecuteNonQuery(
+                            string.Format("ALTER DATABASE [{0}] SET MULTI_USER WITH ROLLBACK IMMEDIATE", info.DatabaseName?.Replace("]", "]]")));
+                    }
+                    catch
+                    {
+                    }
                 }
                 restoreStatusMessage = exc.Message + Environment.NewLine + exc.InnerException;
                 return;
@@ -492,7 +499,7 @@ namespace ZalnoRo.SqlServer
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(connectionString);
             var instanceName = builder.DataSource.Contains("\\") ? builder.DataSource.Substring(builder.DataSource.IndexOf('\\') + 1) : "MSSQLSERVER";
-            var serviceName = String.Format("MSSQL${0}", instanceName);
+            var serviceName = instanceName == "MSSQLSERVER" ? instanceName : String.Format("MSSQL${0}", instanceName);
             return serviceName;
         }
 
@@ -568,9 +575,9 @@ namespace ZalnoRo.SqlServer
         public static bool IsTcpIpProtocolEnabled(string connectionString)
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(connectionString);
-            // The instance name is empty when DataSource has no backslash. The WMI query always
-            // targets the local computer.
-            var instanceName = builder.DataSource.Contains("\\") ? builder.DataSource.Substring(builder.DataSource.IndexOf('\\') + 1) : string.Empty;
+            // The instance name is the default instance when DataSource has no backslash. The WMI
+            // query always targets the local computer.
+            var instanceName = builder.DataSource.Contains("\\") ? builder.DataSource.Substring(builder.DataSource.IndexOf('\\') + 1) : "MSSQLSERVER";
 
             ManagedComputer managedComputer = new ManagedComputer { ConnectionSettings = { ProviderArchitecture = Environment.Is64BitOperatingSystem ? ProviderArchitecture.Use64bit : ProviderArchitecture.Default } };
             var result = managedComputer.ServerInstances[instanceName].ServerProtocols["Tcp"].IsEnabled;
