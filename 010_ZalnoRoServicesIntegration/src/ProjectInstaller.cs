@@ -17,7 +17,7 @@ namespace ZalnoRo.Services.Integration {
                 RegistryKey localKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
                 localKey = localKey.OpenSubKey(@"Software\RENSATIX Desktop");
                 if (localKey != null) {
-                    startMode = System.Convert.ToString(localKey.GetValue(this.serviceInstaller1.ServiceName + "StartMode"));
+                    startMode = System.Convert.ToString(localKey.GetValue(this.serviceInstaller1.ServiceName + "StartMode", startMode));
                 }
             } catch {
             }
