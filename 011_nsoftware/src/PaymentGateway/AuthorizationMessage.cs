@@ -215,6 +215,7 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
 
       // A pending retry picks batch value 3 instead of 1 and clears the flag. The flag is cleared
       // again before validation so a failed validation cannot leave it set.
+      bool retry = Retry;
       if (Retry)
       {
         SetBatchNumber(3);
@@ -228,10 +229,10 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
         if (!(aciCode.c("I") || (this.GetIndustryType() != 5 && this.GetIndustryType() != 6)))
           SetSharingGroup("P");
 
-        // Card-not-present requests use batch 0, or 2 on retry, and mode "N". This is unreachable
-        // for the retry branch because the flag was already cleared above.
+        // Card-not-present requests use batch 0, or 2 on retry, and mode "N". The retry state is
+        // read before the flag was cleared above.
         if (!GetCardData()) {
-          if (Retry)
+          if (retry)
             SetBatchNumber(2);
           else 
             SetBatchNumber(0);
