@@ -706,7 +706,7 @@ namespace PaymentGateway
       }
       }
 
-      int index = parts.l() - 1;
+      int index = parts.l();
 
       if (part == mainPart) 
       {
