@@ -323,9 +323,9 @@ namespace PaymentGateway {
                 BuildRecordIndexes();
             }
             FieldList revisions = new FieldList();
-            // The loop stops only at 10 entries or when the number is past the table's end; the
+            // The loop stops at 10 entries or when the index reaches the table's end; the
             // table lookup is what advances with the index.
-            for (int index = number; revisions.r() < 10 && number <= revisionCounts.r(); index++) {
+            for (int index = number; revisions.r() < 10 && index < revisionCounts.r(); index++) {
                 revisions.l(revisionCounts.k(index));
             }
             BuildRevisionMessage(number, revisions);
