@@ -232,7 +232,7 @@ namespace PaymentGateway
 					m_sTrackData.t();
 					if (! (!HasTrack1Data()))
 					{
-						int iInvalidPos = trackBuffer.Z('^');
+						int iInvalidPos = m_sTrackData.Z('^');
 						if (! (iInvalidPos == - 1))
 						{
 							TextBuffer sTempSrc = new TextBuffer();
