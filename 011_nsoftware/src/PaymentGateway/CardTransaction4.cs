@@ -1100,10 +1100,10 @@ namespace PaymentGateway {
             subSeparators[1] = 27;
             responseA0ds.g(tag.S());
             // Strips the four-character tag name and then three more characters before the
-            // subfields are split, though the split itself runs on the copy saved in responseA0ds.
+            // subfields are split from what remains.
             tag.tU(4);
             tag.tU(3);
-            subfields.b(responseA0ds.S(), subSeparators);
+            subfields.b(tag.S(), subSeparators);
             while (subfields.u()) {
               tag.g(subfields.O());
               if (tag.e("04")) {
