@@ -804,9 +804,11 @@ namespace PaymentGateway {
                 if (entry != null) {
                     switch (entry.I()) {
                     case 0:
+                        UserStoreComboBox.SelectedItem = KeyEncoding.kH(entry.E());
                         SelectCertificate(UserCertificatesList, entry);
                         break;
                     case 1:
+                        SystemStoreComboBox.SelectedItem = KeyEncoding.kH(entry.E());
                         SelectCertificate(SystemCertificatesList, entry);
                         break;
                     case 2:
