@@ -219,6 +219,7 @@ c(0
     }
     ResetAndPost("GlobalPay/transact.asmx/ProcessCreditCard");
     ParseBatchTotals();
+    CheckResult();
 
     return ae;
   }
