@@ -1360,9 +1360,7 @@ namespace PaymentGateway
 
 		/// <summary>
 		/// The base is reset first, and the defaults below are then applied over it.
-		/// CheckIndustryType is called with 1 and later with 0, and 0 throws 502, which the
-		/// constructor catches. Because of that, the calls that follow the first one run only when
-		/// Reset is not stopped earlier.
+		/// CheckIndustryType is called with 1, both before and after the other defaults are set.
 		/// </summary>
 		public override void Reset()
 		{
@@ -1380,7 +1378,7 @@ namespace PaymentGateway
 			this.SetCustomerZip("");
 			this.SetGenKey("0");
 			this.SetTransactionNumber(0);
-			this.CheckIndustryType(0);
+			this.CheckIndustryType(1);
 		}
 
 		public override int SubmitTransaction()
