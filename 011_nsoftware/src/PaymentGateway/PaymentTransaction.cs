@@ -2084,6 +2084,7 @@ namespace PaymentGateway
 					// For hotel and restaurant the Level2 data is dropped with event 599. The
 					// closing separator is still written so the field count stays the same.
 					ReportError(599, "Warning: There is no interchange benefit to sending Level2 data for Hotel or Restaurant transactions. Level2 data ignored.");
+					er.Z(28);
 					return 0;
 				}
 				Level2Info.WriteFixedWidthRecord(er);
@@ -2363,6 +2364,10 @@ namespace PaymentGateway
 			this.responseBalanceCurrency2.q();
 			this.ResponseIsCreditPrepaid = false;
 			EmvDownloadIndicator = false;
+			emvCardAuthCode.q();
+			responseCavvCode.q();
+			this.responsePartialAuthCode.q();
+			retrievalNumber.q();
 			return 0;
 		}
 
