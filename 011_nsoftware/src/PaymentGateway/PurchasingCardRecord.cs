@@ -496,9 +496,14 @@ namespace PaymentGateway {
 			SetFreightAmount(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/FreightAmount"));
 			SetDutyAmount(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/DutyAmount"));
 			SetShipFromZip(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/ShipFromZip"));
-			// DestinationCountry is read into ShipToCountry, but WriteAggregate writes it back as
-			// ShipToCountry, so a written aggregate does not reload this field.
-			SetShipToCountry(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/DestinationCountry"));
+			// ShipToCountry is read as WriteAggregate writes it; DestinationCountry is still
+			// accepted when ShipToCountry is empty.
+			string shipToCountryValue = l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/ShipToCountry");
+			if(string.IsNullOrEmpty(shipToCountryValue))
+			{
+				shipToCountryValue = l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/DestinationCountry");
+			}
+			SetShipToCountry(shipToCountryValue);
 			SetMerchantType(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/MerchantType"));
 			SetMerchantTaxId(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/MerchantTaxId"));
 			SetDestinationState(l2_ElementReader.B(ffps_l2, "/FDMSModuleAggregate/Level2Addendum/DestinationState"));
