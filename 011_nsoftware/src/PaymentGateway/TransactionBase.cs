@@ -804,9 +804,10 @@ namespace PaymentGateway
 			}
 			else
 			{
-				TextBuffer buffer = new TextBuffer();
+				RecordWriter2 buffer = new RecordWriter2();
 				OutBuffer.KZ(InBuffer);
-				buffer.o(6);
+				base.Formatter.E(buffer, 6);
+				SendBuffer(buffer);
 				result = FinishExchange();
 			}
 			return result;
