@@ -210,6 +210,7 @@ namespace PaymentGateway
 			cashBack.q();
 			benefitType = 0;
 			voucherAuthCode.q();
+			voucherNumber.q();
 			balances.ClearBalances();
 			return base.ResetState();
 		}
@@ -655,10 +656,10 @@ namespace PaymentGateway
 						recTtype.v(field.tV(istart + 2), 2);
 						int amtType = recTtype.h();
 						recAmtType.v(field.tV(istart + 4), 4);
-						// A 'D' sign byte makes the amount negative. The minus is written both
-						// into recAmt and, through amtTypeCode, into the balance setters.
+						// A 'D' sign byte makes the amount negative. The minus reaches the
+						// balance setters through amtTypeCode.
 						int amtTypeCode = ((field.tm(istart + 8) == 'D') ? -1 : 1);
-						recAmt.g(amtTypeCode == -1 ? "-" : "");
+						recAmt.g("");
 						recTtype.v(field.tV((istart + 9)),12);
 					    recTtype.t();
                         recAmt.f(recTtype.S());
@@ -839,8 +840,8 @@ namespace PaymentGateway
 		}
 
 		/// <summary>
-		/// The sign is written first and the amount appended after it. The amount may itself
-		/// already start with "-", as ParseResponse passes it.
+		/// The sign is written first and the amount appended after it. ParseResponse passes the
+		/// amount without a sign.
 		/// </summary>
 		public int SetPrimaryBalance(int sign, string amount)
 		{
