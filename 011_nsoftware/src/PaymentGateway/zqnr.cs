@@ -530,14 +530,18 @@ namespace PaymentGateway
 		}
 
 		/// <summary>
-		/// Tip, tax, PO number and customer ID buffers are not cleared here and carry over into
-		/// later transactions.
+		/// Tip, tax, PO number and customer ID buffers are cleared here as well, so they do not
+		/// carry over into later transactions.
 		/// </summary>
 		public override void Reset()
 		{
 			nameOnCard.q();
 			zip.q();
 			serverId.q();
+			tipAmount.q();
+			customerId.q();
+			taxAmount.q();
+			poNumber.q();
 			requestData.KL();
 
 			cardPresent = CardPresentUnused;
