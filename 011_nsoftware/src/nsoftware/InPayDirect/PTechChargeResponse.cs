@@ -494,7 +494,7 @@ namespace nsoftware.InPayDirect {
     public object Clone() {
       ObjectList coll = new ObjectList();
       for (int i = 0; i < this.Count; i++) {
-        coll.Add((PTechChargeResponse)this[i].Clone());
+        coll.Add(UnwrapHelper(this[i].Clone()));
       }
       return new PTechChargeResponseList(coll, readOnly);
     }
