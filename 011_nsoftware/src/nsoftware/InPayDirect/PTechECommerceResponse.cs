@@ -344,7 +344,7 @@ namespace nsoftware.InPayDirect {
 			// Builds a deep copy by cloning each record; the copy keeps this list's read-only
 			// flag.
 			for (int i = 0; i < this.Count; i++) {
-				coll.Add(this[i].Clone());
+				coll.Add(UnwrapHelper(this[i].Clone()));
 			}
 			return new PTechECommerceResponseList(coll, readOnly);
 		}
