@@ -443,7 +443,7 @@ namespace nsoftware.InPayDirect {
     public object Clone() {
       ObjectList coll = new ObjectList();
       for (int i = 0; i < this.Count; i++) {
-        coll.Add((PTechHotelInfo)this[i].Clone());
+        coll.Add(UnwrapHelper(this[i].Clone()));
       }
       return new PTechHotelInfoList(coll, readOnly);
     }
