@@ -225,7 +225,7 @@ namespace nsoftware.InPayDirect {
     public object Clone() {
       ObjectList coll = new ObjectList();
       for (int i = 0; i < this.Count; i++) {
-        coll.Add((PTechLevel2)this[i].Clone());
+        coll.Add(UnwrapHelper((PTechLevel2)this[i].Clone()));
       }
       return new PTechLevel2List(coll, readOnly);
     }
