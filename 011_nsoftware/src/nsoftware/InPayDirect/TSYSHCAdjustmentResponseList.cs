@@ -49,7 +49,7 @@ public sealed class TSYSHCAdjustmentResponseList : ICloneable, IList<TSYSHCAdjus
       public bool Remove(TSYSHCAdjustmentResponse value) 
       {
          if (readOnly) throw new NotSupportedException("Operation prohibited: list is read-only.");
-         bool res = m_List.Contains(value);
+         bool res = m_List.Contains(UnwrapHelper(value));
          m_List.Remove(UnwrapHelper(value));
          return res;
       }
