@@ -47,7 +47,7 @@ public sealed class TSYSHCBatchDetailResultList : ICloneable, IList<TSYSHCBatchD
       public bool Remove(TSYSHCBatchDetailResult value) 
       {
          if (readOnly) throw new NotSupportedException("Operation prohibited: list is read-only.");
-         bool res = m_List.Contains(value);
+         bool res = m_List.Contains(UnwrapHelper(value));
          m_List.Remove(UnwrapHelper(value));
          return res;
       }
