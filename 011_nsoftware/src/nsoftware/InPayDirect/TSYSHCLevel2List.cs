@@ -51,7 +51,7 @@ public sealed class TSYSHCLevel2List : ICloneable, IList<TSYSHCLevel2>, IList
       public bool Remove(TSYSHCLevel2 value) 
       {
          if (readOnly) throw new NotSupportedException("Operation prohibited: list is read-only.");
-         bool res = m_List.Contains(value);
+         bool res = m_List.Contains(UnwrapHelper(value));
          m_List.Remove(UnwrapHelper(value));
          return res;
       }
