@@ -175,7 +175,7 @@ public sealed class TSYSResponseList : System.ICloneable, System.Collections.Gen
   /// </summary>
   public object Clone() {
     PaymentGateway.ObjectList coll = new PaymentGateway.ObjectList();
-    for(int i=0; i<Count; i++) { coll.Add(this[i].Clone()); }
+    for(int i=0; i<Count; i++) { coll.Add(UnwrapHelper(this[i].Clone())); }
     return new TSYSResponseList(coll, readOnly);
   }
 }
