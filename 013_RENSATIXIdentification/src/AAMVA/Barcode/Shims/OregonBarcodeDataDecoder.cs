@@ -18,7 +18,7 @@ namespace RENSATIX.Identification.AAMVA.Barcode.Shims
                     ',',
                     ' '
                 }, StringSplitOptions.RemoveEmptyEntries);
-                // A value with a single part still throws when array[1] is read.
+                // A value with a single part sets only the last name.
                 if (array.Length != 0)
                 {
                     lastName = array[0];
@@ -26,7 +26,7 @@ namespace RENSATIX.Identification.AAMVA.Barcode.Shims
                     {
                         middleName = array[2];
                     }
-                    firstName = array[1];
+                    firstName = array.Length > 1 ? array[1] : firstName;
                 }
             }
         }
