@@ -34,10 +34,10 @@ namespace RENSATIX.Identification.AAMVA.Barcode.Shims
                     {
                         middleName = array[1];
                     }
-                    // With an empty third part, the second part is taken as the last name.
-                    if (array.Length > 2 && String.IsNullOrEmpty(array[2].Trim()))
+                    // With a missing or empty third part, the second part is taken as the last name.
+                    if (array.Length < 3 || String.IsNullOrEmpty(array[2].Trim()))
                     {
-                        lastName = array[1];
+                        lastName = array.Length > 1 ? array[1] : lastName;
                         return;
                     }
                     lastName = array[2];
