@@ -36,7 +36,14 @@ namespace RENSATIX.Identification.AAMVA.Barcode.Shims
                         lastName = array[1];
                         return;
                     }
-                    lastName = array[2];
+                    if (array.Length > 2)
+                    {
+                        lastName = array[2];
+                    }
+                    else if (array.Length == 2)
+                    {
+                        lastName = array[1];
+                    }
                 }
             }
         }
