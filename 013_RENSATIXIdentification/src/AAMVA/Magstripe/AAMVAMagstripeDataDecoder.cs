@@ -370,7 +370,12 @@ namespace RENSATIX.Identification.AAMVA.Magstripe
 			// Create expiration date from complete birthdate, and just the expiration year.
 			// Many states on the magstripe put 99 in place of the birth month. This is done
 			// to calculate that based on the expiration date and adding it into the birthdate.
-			expirationDate = new DateTime(expirationDate.Year, birthDate.Month, birthDate.Day);
+			if (birthDate == DateTime.MinValue || expirationDate == DateTime.MinValue)
+			{
+				return;
+			}
+			int day = Math.Min(birthDate.Day, DateTime.DaysInMonth(expirationDate.Year, birthDate.Month));
+			expirationDate = new DateTime(expirationDate.Year, birthDate.Month, day);
 		}
 
 		/// <summary>
