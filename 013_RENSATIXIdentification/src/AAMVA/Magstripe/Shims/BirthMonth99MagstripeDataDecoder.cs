@@ -37,8 +37,8 @@ namespace RENSATIX.Identification.AAMVA.Magstripe.Shims
 		{
 			// Birth month comes from the expiration month, and the expiration is then rebuilt with
 			// that corrected month and the birth day, so the order of these two lines matters.
-			birthDate = new DateTime(birthDate.Year, expirationDate.Month, birthDate.Day);
-			expirationDate = new DateTime(expirationDate.Year, birthDate.Month, birthDate.Day);
+			birthDate = new DateTime(birthDate.Year, expirationDate.Month, Math.Min(birthDate.Day, DateTime.DaysInMonth(birthDate.Year, expirationDate.Month)));
+			expirationDate = new DateTime(expirationDate.Year, birthDate.Month, Math.Min(birthDate.Day, DateTime.DaysInMonth(expirationDate.Year, birthDate.Month)));
 		}
 	}
 }
