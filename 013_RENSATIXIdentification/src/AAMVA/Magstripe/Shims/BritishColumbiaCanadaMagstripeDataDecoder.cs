@@ -31,7 +31,7 @@ namespace RENSATIX.Identification.AAMVA.Magstripe.Shims
 		{
 			// Everything after the first '$' is split on spaces; with no '$', IndexOf returns -1
 			// and the whole text is split.
-			var nameParts = text.Substring(text.IndexOf("$") + 1).Split(' '); // 5 character man$first mid name
+			var nameParts = text.Substring(text.IndexOf("$") + 1).TrimEnd('$').Split(' '); // 5 character man$first mid name
 			return nameParts;
 		}
 
