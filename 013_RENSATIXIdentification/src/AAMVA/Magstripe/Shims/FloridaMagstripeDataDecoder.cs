@@ -35,8 +35,8 @@ namespace RENSATIX.Identification.AAMVA.Magstripe.Shims
 		/// <param name="expirationDate"></param>
 		internal override void CompleteBirthAndExpirationDates(ref DateTime birthDate, ref DateTime expirationDate)
 		{
-			birthDate = new DateTime(birthDate.Year, expirationDate.Month, birthDate.Day);
-			expirationDate = new DateTime(expirationDate.Year, birthDate.Month, birthDate.Day);
+			birthDate = new DateTime(birthDate.Year, expirationDate.Month, Math.Min(birthDate.Day, DateTime.DaysInMonth(birthDate.Year, expirationDate.Month)));
+			expirationDate = new DateTime(expirationDate.Year, birthDate.Month, Math.Min(birthDate.Day, DateTime.DaysInMonth(expirationDate.Year, birthDate.Month)));
 		}
 
 		internal override string GetDriversLicenseNumber(string text)
