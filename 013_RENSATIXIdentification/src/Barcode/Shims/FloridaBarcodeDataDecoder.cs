@@ -15,18 +15,18 @@ namespace RENSATIX.Identification.Barcode.Shims
         {
             if (string.IsNullOrEmpty(firstName) && string.IsNullOrEmpty(lastName))
             {
-                // Both commas and spaces split the name, so "DOE, JOHN" produces an empty entry
-                // and the first name becomes empty.
-                var names = data.Split(',', ' ');
+                // Only commas split the name, and each part is trimmed, so "DOE, JOHN" gives
+                // last "DOE" and first "JOHN".
+                var names = data.Split(',');
 
                 if (names.Length != 0)
                 {
-                    lastName = names[0];
+                    lastName = names[0].Trim();
                     if (names.Length > 1)
-                        firstName = names[1];
+                        firstName = names[1].Trim();
 
                     if (names.Length > 2 && !string.IsNullOrEmpty(names[2].Trim()))
-                        middleName = names[2];
+                        middleName = names[2].Trim();
                 }
             }
         }
