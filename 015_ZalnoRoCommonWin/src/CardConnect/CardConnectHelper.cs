@@ -13,8 +13,9 @@ namespace ZalnoRo.Common.Win.CardConnect
         public static Image SignatureToImage(string base64Signature)
         {
             using (var compressedStream = new System.IO.MemoryStream(Convert.FromBase64String(base64Signature)))
-            using (var outputStream = new System.IO.MemoryStream())
             {
+                // Left open: Image.FromStream needs the stream for the lifetime of the image.
+                var outputStream = new System.IO.MemoryStream();
                 using (var zip = new System.IO.Compression.GZipStream(compressedStream, System.IO.Compression.CompressionMode.Decompress))
                 {
                     zip.CopyTo(outputStream);
