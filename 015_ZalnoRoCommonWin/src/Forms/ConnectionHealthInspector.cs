@@ -48,6 +48,7 @@ namespace ZalnoRo.Common.Win.Forms
 		private EventHandler currentFixClickEvent;
 		private Exception testException;
 		private bool restarting;
+		private ConnectionIssueType? lastAutoFixIssueType;
 
 		protected ConnectionHealthInspector()
 		{
@@ -478,7 +479,7 @@ namespace ZalnoRo.Common.Win.Forms
 				{
 					// Disabled services are skipped, yet the method still returns true.
 					// WaitForStatus has no timeout and blocks until the service reports Running.
-					if(sc.StartType != ServiceStartMode.Disabled)
+					if(sc.StartType != ServiceStartMode.Disabled && sc.Status != ServiceControllerStatus.Running)
                     {
 						sc.Start();
 						sc.WaitForStatus(ServiceControllerStatus.Running);
@@ -519,6 +520,12 @@ namespace ZalnoRo.Common.Win.Forms
 			var result = (ConnectionIssue)e.Result;
 			if (result != null)
 			{
+				// An issue that an earlier automatic fix left in place is handed back to the user.
+				if (autoFix && result.CanFix && result.IssueType == lastAutoFixIssueType)
+				{
+					autoFix = false;
+				}
+
 				// only hide the loading panel if we are not auto fixing or if we can't auto fix
 				if (!autoFix || (autoFix && !result.CanFix))
 				{
@@ -583,6 +590,7 @@ namespace ZalnoRo.Common.Win.Forms
 						// here decides what happens next.
 						if (autoFix)
 						{
+							lastAutoFixIssueType = result.IssueType;
 							buttonFix.PerformClick();
 						}
 					}
