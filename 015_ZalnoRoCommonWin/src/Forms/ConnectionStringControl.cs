@@ -48,6 +48,7 @@ namespace ZalnoRo.Common.Win.Forms {
 				sqlConnectionStringBuilder.Clear();
 				sqlConnectionStringBuilder.ConnectionString = connectionString;
 				textEditSqlServerName.Text = sqlConnectionStringBuilder.DataSource;
+				textEditSqlDatabaseName.Text = sqlConnectionStringBuilder.InitialCatalog;
 				// Index 0 is "Windows Authentication" and 1 is "SQL Server Authentication",
 				// following the designer's item order. Reordering those items breaks this mapping.
 				comboBoxEditSqlAuthentication.SelectedIndex = sqlConnectionStringBuilder.IntegratedSecurity ? 0 : 1;
