@@ -18,6 +18,7 @@ namespace ZalnoRo.Common.Win.KeyboardEmulation
             buffer = null;
             lastBuffer = null;
             fullRead = null;
+            timer?.Dispose();
             timer = null;
         }
 
