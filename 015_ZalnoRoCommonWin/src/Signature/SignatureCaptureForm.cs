@@ -346,11 +346,12 @@ namespace ZalnoRo.Common.Win.Signature
         void SignatureCaptured(byte[] image, string caption)
         {
             using (MemoryStream stream = new MemoryStream(image))
+            using (Image source = Image.FromStream(stream))
             {
                 GalleryItem newItem = new GalleryItem
                 {
                     Caption = caption,
-                    Image = Image.FromStream(stream)
+                    Image = new Bitmap(source)
                 };
 
                 galleryControl1.Gallery.Groups[0].Items.Add(newItem);
@@ -553,8 +554,8 @@ namespace ZalnoRo.Common.Win.Signature
         }
 
         /// <summary>
-        /// throwOnError is false after a cancel from the pad and true for Sign Again. Result is
-        /// left as is, while the gallery and step index start over.
+        /// throwOnError is false after a cancel from the pad and true for Sign Again. Result, the
+        /// gallery and the step index start over.
         /// </summary>
         void Reset(bool throwOnError)
         {
@@ -564,6 +565,7 @@ namespace ZalnoRo.Common.Win.Signature
             scriptIsRunning = true;
 
             galleryControl1.Gallery.Groups[0].Items.Clear();
+            Result.Clear();
             timerAutoClose.Enabled = false;
             allowAutoClose = false;
 
