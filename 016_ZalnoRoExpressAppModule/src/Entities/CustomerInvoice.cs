@@ -176,8 +176,9 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 						// NewIndex points into the collection as it is currently sorted. The bulk
 						// discount pass below re-sorts Services, so the index has to be read
 						// before that happens.
-						CalculateBulkDiscountCodesForService(Services[e.NewIndex]);
-						AddInvoicableInventoryItems(Services[e.NewIndex]);
+						var addedService = Services[e.NewIndex];
+						CalculateBulkDiscountCodesForService(addedService);
+						AddInvoicableInventoryItems(addedService);
 					}
 
 					UpdateAmountsAndBalance();
@@ -208,7 +209,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 							// Re-fetching by Oid brings the service's employee into this invoice's
 							// session. The item's employee is filled in only when it is empty, so
 							// a chosen employee is never overwritten.
-							savedItem.Employee = Session.GetObjectByKey<Employee>(service.Employee.Oid);
+							savedItem.Employee = service.Employee != null ? Session.GetObjectByKey<Employee>(service.Employee.Oid) : null;
 						}
 
 						savedItem.EmployeeCommissionType = serviceTypeItem.EmployeeCommissionType;
@@ -296,7 +297,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 
 			if (bulkDiscountCode != null) {
 				for (Int32 i = 0; i < services.Count; i++) {
-					var itr = Services[i];
+					var itr = services[i];
 					// With FirstIsFullPrice, one unit of the first service in sort order is not
 					// discounted. For example, quantity 3 at a 5.00 dollar tier gives 2 × 5.00 =
 					// 10.00.
@@ -310,10 +311,10 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 					if (bulkDiscountCode.DiscountType == DiscountType.Dollar) {
 						tmpTotalDiscountAmount = bulkDiscountCode.DiscountAmount * (Decimal) tmpQuantity;
 					} else if (bulkDiscountCode.DiscountType == DiscountType.Percent) {
-						tmpTotalDiscountAmount = service.Amount * (bulkDiscountCode.DiscountPercent / 100) * (Decimal) tmpQuantity;
+						tmpTotalDiscountAmount = itr.Amount * (bulkDiscountCode.DiscountPercent / 100) * (Decimal) tmpQuantity;
 					}
 
-					var customerManualDiscountAmount = service.GetManualCustomerDiscountAmount();
+					var customerManualDiscountAmount = itr.GetManualCustomerDiscountAmount();
 					// The tier is returned at the first service where it beats the manual
 					// discount, or where it is positive if the code does not compare against
 					// manual discounts.
@@ -447,7 +448,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 
 			if (bulkDiscountCode != null) {
 				for (Int32 i = 0; i < services.Count; i++) {
-					var itr = Services[i];
+					var itr = services[i];
 
 					Double tmpQuantity;
 					if (bulkDiscountCode.FirstIsFullPrice && i == 0) {
@@ -1053,7 +1054,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 
 					// Points are calculated each time the status becomes FullyPaid or
 					// PartiallyRefunded. Each calculation creates a new earned history item.
-					if (Location.EnablePoints) {
+					if (Location != null && Location.EnablePoints) {
 						CalculatePointsForInvoice();
 					}
 
@@ -1061,7 +1062,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 				}
 
 				case PaymentStatus.PartiallyRefunded: {
-						if (Location.EnablePoints) {
+						if (Location != null && Location.EnablePoints) {
 							CalculatePointsForInvoice();
 						}
 						break;
@@ -1092,6 +1093,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 				var existingSisterCredit = Session.FindObject<PointsHistoryItem>(new GroupOperator(
 					CriteriaOperator.Parse("IssuedCredit is not null"),
 					new BinaryOperator("HistoryItemType", PointsHistoryItemType.Redeemed),
+					new BinaryOperator("Customer", existingPointsHistoryItem.Customer),
 					CriteriaOperator.Parse("[DateTime] Between (?, AddSeconds(?, 30))", existingPointsHistoryItem.DateTime, existingPointsHistoryItem.DateTime)
 				));
 
@@ -1435,7 +1437,9 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 			while (GiftCardHistoryItems.Count > 0) {
 				// Gift cards sold on this invoice are deactivated before their sale entry is
 				// removed.
-				GiftCardHistoryItems[0].GiftCard.IsActive = false;
+				if (GiftCardHistoryItems[0].HistoryItemType == GiftCardHistoryItemType.StartingBalance) {
+					GiftCardHistoryItems[0].GiftCard.IsActive = false;
+				}
 				GiftCardHistoryItems[0].Delete();
 			}
 
@@ -1541,7 +1545,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
 					Contribution = e.Sum(ex => ex.Contribution),
 					ContributionPercentage = (Double) (e.Sum(ex => ex.Contribution) / tmpTotalAmount)
 				})
-				.Where(e => !e.Employee.IsBuiltInAccount)
+				.Where(e => e.Employee != null && !e.Employee.IsBuiltInAccount)
 				.OrderByDescending(e => e.Contribution)
 				.ToList();
 		}
