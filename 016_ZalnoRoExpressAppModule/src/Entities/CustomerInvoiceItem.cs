@@ -909,7 +909,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
                     refundTaxAmount = GetTaxAmount(refundSubtotal, invoiceItem.ItemTaxRate);
 
                     // get commissions with refund discount amount
-                    GetPayoutAmounts(refundSubtotal, invoiceItem?.LocationInventoryItem?.Markup, refundQuantity, invoiceItem.EmployeeCommissionType, invoiceItem.EmployeeCommissionPercent / 100, invoiceItem.EmployeeCommissionDollar, 0, invoiceItem.CustomerDiscountPayoutAdjustmentType, out decimal amountNonBulk);
+                    GetPayoutAmounts(invoiceItem.ItemPrice, invoiceItem?.LocationInventoryItem?.Markup, refundQuantity, invoiceItem.EmployeeCommissionType, invoiceItem.EmployeeCommissionPercent / 100, invoiceItem.EmployeeCommissionDollar, 0, invoiceItem.CustomerDiscountPayoutAdjustmentType, out decimal amountNonBulk);
 
                     employeePayback = amountNonBulk;
                 }
