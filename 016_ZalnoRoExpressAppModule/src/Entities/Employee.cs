@@ -454,7 +454,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
 
         public Type GetZalnoRoNoteType()
         {
-            return typeof(LocationEmployee);
+            return typeof(LocationEmployeeNote);
         }
 
         public XPCollection<ZalnoRoNote> GetNotesToShowOnLoad(Session session)
