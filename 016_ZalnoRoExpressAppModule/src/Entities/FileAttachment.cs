@@ -55,10 +55,19 @@ namespace ZalnoRo.ExpressApp.Module.Entities
         public void LoadFromStream(string fileName, Stream stream)
         {
             FileName = fileName;
-            // The buffer is sized from stream.Length, so the stream must support Length, and one
-            // Read call is trusted to fill it.
+            // The buffer is sized from stream.Length, so the stream must support Length, and Read
+            // is called until it is filled or the stream ends.
             byte[] buffer = new byte[stream.Length];
-            stream.Read(buffer, 0, buffer.Length);
+            int read = 0;
+            while (read < buffer.Length)
+            {
+                int count = stream.Read(buffer, read, buffer.Length - read);
+                if (count <= 0)
+                {
+                    break;
+                }
+                read += count;
+            }
             Content = buffer;
         }
 
