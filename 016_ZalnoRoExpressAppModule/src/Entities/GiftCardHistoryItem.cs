@@ -200,7 +200,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
             oldGiftCard = this.fGiftCard;
             oldInvoice = this.fCustomerInvoice;
             // Deleting a FundsAdded entry also deletes the gift card it belongs to.
-            if(HistoryItemType == GiftCardHistoryItemType.FundsAdded) {
+            if(HistoryItemType == GiftCardHistoryItemType.FundsAdded && GiftCard != null) {
                 GiftCard.Delete();
             }
         }
