@@ -1021,7 +1021,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
             {
                 // Save is blocked if the format contains characters not allowed in file names. The
                 // format text itself ends up in the file name.
-                return ConsentFormFileNameDateTimeFormat.IndexOfAny(Path.GetInvalidFileNameChars()) < 0;
+                return ConsentFormFileNameDateTimeFormat == null || ConsentFormFileNameDateTimeFormat.IndexOfAny(Path.GetInvalidFileNameChars()) < 0;
             }
         }
 
