@@ -95,7 +95,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
             // is saved as 0.125 and read back as 12.5. The 0 to 100 range rule applies to this
             // scaled value.
             get => fMerchandiseDiscountPercentCore * 100;
-            set => fMerchandiseDiscountPercentCore = value / 100;
+            set => SetPropertyValue(nameof(MerchandiseDiscountPercent), ref fMerchandiseDiscountPercentCore, value / 100);
         }
 
         [Persistent("MerchandiseDiscountPercent")]
@@ -111,7 +111,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
             // Same scaling as the retail discount: the column holds value / 100, so a stored 0.2
             // displays as 20.
             get => fServiceDiscountPercentCore * 100;
-            set => fServiceDiscountPercentCore = value / 100;
+            set => SetPropertyValue(nameof(ServiceDiscountPercent), ref fServiceDiscountPercentCore, value / 100);
         }
 
         [Persistent("ServiceDiscountPercent")]
@@ -371,7 +371,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
                     {
                         Location = fLocation,
                         Memo = "Referral Credit for New Customer",
-                        Customer = Session.GetObjectByKey<Customer>(fCustomer.LocationContext.ReferredBy.Oid)
+                        Customer = Session.GetObjectByKey<Customer>(fReferredBy.Oid)
                     };
                     // The starting balance is copied from the location at the time of the save, so
                     // later changes to the location amount do not affect credits already issued.
