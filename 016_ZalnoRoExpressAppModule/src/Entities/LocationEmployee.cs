@@ -269,7 +269,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
             // stores 0.125, and reading it back gives 12.5. The 0 to 100 range rule applies to the
             // displayed value, so stored values fall between 0 and 1.
             get { return fMerchandiseCommissionPercentCore * 100; }
-            set { fMerchandiseCommissionPercentCore = value / 100; }
+            set { fMerchandiseCommissionPercentCore = value / 100; OnChanged("MerchandiseCommissionPercent"); }
         }
         private decimal fMerchandiseCommissionDollar;
         [ModelDefault("DisplayFormat", "{0:c}")]
@@ -318,7 +318,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
         {
             // Same fraction scaling as the other commission percentages: 25 shown is 0.25 stored.
             get { return fForfeitDepositCommissionPercentCore * 100; }
-            set { fForfeitDepositCommissionPercentCore = value / 100; }
+            set { fForfeitDepositCommissionPercentCore = value / 100; OnChanged("ForfeitDepositCommissionPercent"); }
         }
 
         private bool fAllowMerchandiseCommissionForOverriddenItems;
