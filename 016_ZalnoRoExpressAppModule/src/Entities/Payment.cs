@@ -35,7 +35,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
     [LocationContextCriteria("[Location].Oid= CurrentLocationId()")]
     [DateRangeCriteria("[DateTime] Between(?, ?)")]
     [Appearance("Payment_DateTimeDisabled", TargetItems ="DateTime", Enabled =false, Criteria ="!CanBackdate", Priority =1)]
-    [Appearance("Payment_DisabledAfterSaved", TargetItems = "*;DateTime;Memo;Reference;Notes;RefundHistoryItems;Tip;Tips", Enabled = false, Criteria = "!IsNewObject(@This) Or !CanEdit", Priority = 2)]
+    [Appearance("Payment_DisabledAfterSaved", TargetItems = "*;DateTime;Memo;Reference;Notes;RefundHistoryItems;Tip;Tips", Enabled = false, Criteria = "!IsNewObject(@This) And !CanEdit", Priority = 2)]
     [Appearance("PaymentGiftDetailsHiddenWhenNotGiftCard", Visibility = ViewItemVisibility.Hide, TargetItems = "GiftCardNumber", Criteria = "PaymentType Is Null Or PaymentType.BehaviorType <> 'GiftCard'", Context = "DetailView")]
     [Appearance("PaymentVoided", TargetItems = "*", FontStyle = DXFontStyle.Italic | DXFontStyle.Strikeout, Criteria = "IsVoided")]
     public class Payment : BaseObject, ISupportZalnoRoNotes, ISupportPaymentAuthorization, ISupportLocation, IPayment {
@@ -78,11 +78,11 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
             set {
                 SetPropertyValue(nameof(PaymentDirectionType), ref fPaymentDirectionType, value);
                 // Choosing NoSale clears Amount; the field is set directly so the Amount setter
-                // does not run, which leaves TotalAmount holding the previous sum until Tip or
-                // Surcharge changes.
+                // does not run, so TotalAmount is recalculated here.
                 if (!IsSaving && !IsLoading && value == PaymentDirectionType.NoSale) {
                     fAmount = 0;
                     OnChanged(nameof(Amount));
+                    UpdateTotalAmount();
                 }
             }
         }
