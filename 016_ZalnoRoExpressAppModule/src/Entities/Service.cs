@@ -1998,7 +1998,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities {
             // Referral credit is given once, when the service is first saved, and only while
             // ReferralCredit is still null. Both Customer and Location must be set, because they
             // are read here without a null check.
-            if (Session.IsNewObject(this) && fLocation.ReferralCreditMode == ReferralCreditModeType.PerService && fReferralCredit is null && fCustomer.LocationContext.ReferredBy is not null && fLocation.ReferralCreditAmount > 0 && fCustomer.LocationContext.ReferredBy.LocationContext is not null && !fCustomer.LocationContext.ReferredBy.LocationContext.IneligibleForPoints) {
+            if (Session.IsNewObject(this) && fLocation.ReferralCreditMode == ReferralCreditModeType.PerService && fReferralCredit is null && fCustomer.LocationContext?.ReferredBy is not null && fLocation.ReferralCreditAmount > 0 && fCustomer.LocationContext.ReferredBy.LocationContext is not null && !fCustomer.LocationContext.ReferredBy.LocationContext.IneligibleForPoints) {
                 fReferralCredit = new DepositCredit(Session) {
                     Location = fLocation,
                     Memo = "Referral Credit for Service",
