@@ -110,7 +110,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
                 {
                     // Tip-only zeroes quantity and amount and writes the type field directly, so
                     // the type hook does not reseed an amount. Unchecking restores the full
-                    // refundable quantity and clears the tip.
+                    // refundable quantity or amount for the current type and clears the tip.
                     if (value)
                     {
                         fRefundQuantity = 0;
@@ -129,8 +129,16 @@ namespace ZalnoRo.ExpressApp.Module.Entities
                     {
                         if (fService != null)
                         {
-                            fRefundQuantity = fService.RefundableQuantity;
-                            OnChanged("RefundQuantity");
+                            if (ReturnRefundHistoryItemType == ReturnRefundHistoryItemType.Quantity)
+                            {
+                                fRefundQuantity = fService.RefundableQuantity;
+                                OnChanged("RefundQuantity");
+                            }
+                            else
+                            {
+                                fRefundAmount = fService.RefundableAmount;
+                                OnChanged("RefundAmount");
+                            }
                         }
                         fRefundTipAmount = 0;
                         OnChanged("RefundTipAmount");
