@@ -147,13 +147,15 @@ namespace ZalnoRo.ExpressApp.Module.Entities
 
         /// <summary>
         /// Summary such as "$10.00 off 3-5 after first full price" or "$10.00 off 6 or more". It
-        /// always shows DiscountAmount as currency, even for a percentage tier.
+        /// shows DiscountPercent for a percentage tier and DiscountAmount as currency otherwise.
         /// </summary>
         public override string ToString()
         {
             try
             {
-                string returnValue = string.Format("{0:c} off {1}", DiscountAmount, StartQuantity);
+                string returnValue = DiscountType == DiscountType.Percent
+                    ? string.Format("{0:N}% off {1}", DiscountPercent, StartQuantity)
+                    : string.Format("{0:c} off {1}", DiscountAmount, StartQuantity);
 
                 if (EndQuantityInfinite)
                 {
