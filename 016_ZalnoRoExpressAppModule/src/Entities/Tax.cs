@@ -50,7 +50,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
 		public decimal Rate
 		{
 			get => rateCore * 100;
-			set => rateCore = value / 100;
+			set => SetPropertyValue(nameof(Rate), ref rateCore, value / 100);
 		}
 
 		[XafDisplayName("Discount Calculation")]
