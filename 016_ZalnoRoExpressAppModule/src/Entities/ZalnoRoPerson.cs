@@ -426,7 +426,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
             }
         }
 
-        [PersistentAlias("Concat(MobilePhoneNumber, SmsGateway.Gateway)")]
+        [PersistentAlias("Concat(Replace(Replace(Replace(Replace(Replace(Replace(MobilePhoneNumber, '(', ''), ')', ''), '-', ''), ' ', ''), '.', ''), '+', ''), '@', SmsGateway.Gateway)")]
         [VisibleInListView(false)]
         [VisibleInDetailView(false)]
         [VisibleInLookupListView(false)]
