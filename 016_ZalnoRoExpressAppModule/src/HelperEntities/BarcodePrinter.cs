@@ -133,9 +133,9 @@ namespace ZalnoRo.ExpressApp.Module.HelperEntities
             IList<BarcodePrinterInventoryItem> printItems = new List<BarcodePrinterInventoryItem>();
             foreach (InventoryItem item in items)
             {
-                // Every rebuild starts all quantities at 0, even when QuantityOfEach holds another
-                // value, so a criteria change discards entered quantities.
-                printItems.Add(new BarcodePrinterInventoryItem() { LocationInventoryItem = item.LocationContext, Quantity = 0 });
+                // Every rebuild starts all quantities at QuantityOfEach, so a criteria change
+                // discards per-item quantities entered since.
+                printItems.Add(new BarcodePrinterInventoryItem() { LocationInventoryItem = item.LocationContext, Quantity = quantityOfEach });
             }
 
             InventoryItems = printItems;
