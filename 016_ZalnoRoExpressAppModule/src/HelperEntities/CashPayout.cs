@@ -125,6 +125,8 @@ namespace ZalnoRo.ExpressApp.Module.HelperEntities
             // An unset date (MinValue) leaves that side of the range open. A set start date moves
             // to the location's opening time on that day and the end date to its closing time, so
             // whole business days are covered.
+            fAdjustedStartDate = DateTime.MinValue;
+            fAdjustedEndDate = DateTime.MinValue;
             if (fStartDate > DateTime.MinValue)
             {
                 fAdjustedStartDate = Location.GetLocationOpenTimeForDate(fStartDate);
