@@ -131,7 +131,7 @@ namespace ZalnoRo.ExpressApp.Module.HelperEntities
                 return false;
             }
 
-            var underAgeServices = serviceGroup.Services.Where(x => (x.ServiceType.LocationContext.RequiredAge > serviceGroup.Customer.Age)).ToList();
+            var underAgeServices = serviceGroup.Services.Where(x => x.Quantity > 0 && (x.ServiceType.LocationContext.RequiredAge > serviceGroup.Customer.Age)).ToList();
             // A chosen guardian satisfies every under-age service. Without one, the message says
             // whether a service lacks its guardian consent form.
             if (underAgeServices.Count > 0 && serviceGroup.Guardian == null)
