@@ -123,9 +123,17 @@ namespace ZalnoRo.ExpressApp.Module.HelperEntities
             {
                 fAdjustedStartDate = Location.GetLocationOpenTimeForDate(fStartDate);
             }
+            else
+            {
+                fAdjustedStartDate = DateTime.MinValue;
+            }
             if (fEndDate > DateTime.MinValue)
             {
                 fAdjustedEndDate = Location.GetLocationCloseTimeForDate(fEndDate);
+            }
+            else
+            {
+                fAdjustedEndDate = DateTime.MinValue;
             }
 
             Tips.Criteria = TipsCriteria;
