@@ -80,7 +80,9 @@ namespace ZalnoRo.ExpressApp.Module.Helpers
             }
 
             // get the difference of weeks to know the cycle number
-            var cycleNumber = differenceInWeeksToFirstDayOfWeek % scheduleGroup.WeekDefinitions.Count;
+            var cycleNumber = scheduleGroup.WeekDefinitions.Count > 0
+                ? differenceInWeeksToFirstDayOfWeek % scheduleGroup.WeekDefinitions.Count
+                : 0;
 
             // +1 since the cycle number starts at 0 and the enum names start at Week1
             return (ScheduleGroupWeekDefinitionWeekNumberType)Enum.Parse(
