@@ -9,7 +9,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
     /// </summary>
     public partial class CommissionsReport : DevExpress.XtraReports.UI.XtraReport {
         /// <summary>
-        /// Summaries run per page; header totals print only when showDetail is off.
+        /// Header summaries run per page, footer summaries over their whole section; header
+        /// totals print only when showDetail is off.
         /// </summary>
         private void InitializeComponentPart5() {
             DevExpress.XtraReports.UI.XRSummary jl = new DevExpress.XtraReports.UI.XRSummary();
@@ -656,7 +657,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", "sumCount([Oid])")});
             this.tableCell41.Name = "tableCell41";
             this.tableCell41.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
-            jt.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            jt.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell41.Summary = jt;
             this.tableCell41.TextFormatString = "Count: {0}";
             this.tableCell41.Weight = 0.27271064758300784D;
@@ -676,7 +677,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell210.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell210.StylePriority.UsePadding = false;
             this.tableCell210.StylePriority.UseTextAlignment = false;
-            ju.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            ju.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell210.Summary = ju;
             this.tableCell210.Text = "tableCell157";
             this.tableCell210.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -691,7 +692,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell211.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell211.StylePriority.UsePadding = false;
             this.tableCell211.StylePriority.UseTextAlignment = false;
-            jv.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            jv.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell211.Summary = jv;
             this.tableCell211.Text = "tableCell208";
             this.tableCell211.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -708,7 +709,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell212.Scripts.OnSummaryCalculated = "tableCellAccumulatedPayback_SummaryCalculated";
             this.tableCell212.StylePriority.UsePadding = false;
             this.tableCell212.StylePriority.UseTextAlignment = false;
-            jw.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            jw.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell212.Summary = jw;
             this.tableCell212.Text = "tableCell209";
             this.tableCell212.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -724,7 +725,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell213.Scripts.OnSummaryCalculated = "tableCellAccumulatedPaidback_SummaryCalculated";
             this.tableCell213.StylePriority.UsePadding = false;
             this.tableCell213.StylePriority.UseTextAlignment = false;
-            jx.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            jx.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell213.Summary = jx;
             this.tableCell213.Text = "tableCell128";
             this.tableCell213.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -739,7 +740,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell214.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell214.Scripts.OnSummaryCalculated = "tableCellAccumulatedPaybackBalance_SummaryCalculated";
             this.tableCell214.StylePriority.UseTextAlignment = false;
-            jy.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            jy.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell214.Summary = jy;
             this.tableCell214.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell214.TextFormatString = "-{0:c}";
