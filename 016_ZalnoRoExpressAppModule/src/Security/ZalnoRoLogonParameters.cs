@@ -156,7 +156,7 @@ public class ZalnoRoLogonParameters : INotifyPropertyChanged, ICustomObjectSeria
         // role or use time entry.
         this.availableEmployees.Criteria = CriteriaOperator.Parse(
             "IsServiceAccount = False And Locations[Location.Oid = ? And IsGuest = False And (Roles[IsDefaultRole = False].Count() > 0 Or UseTimeEntry = True)]",
-            this.location.Oid);
+            this.location?.Oid);
 
         // Reset Employee if it is not among available employees
         if (this.Employee != null &&
