@@ -299,7 +299,7 @@ namespace ZalnoRo.ExpressApp.Module
             KpiDefinition kpiDefinitionMonthLocationPayout = UpdateKpiDefinitionByName("This month to date location payout", typeof(Service), true, true, "[StartOn] Between('@RangeStart', '@RangeEnd')", Direction.Rise, expression: "Sum(LocationPayout)", range: DateRangeRepository.FindRange("ThisMonthToDate"), rangeToCompare: DateRangeRepository.FindRange("LastMonthToDate"), measurementFrequency: TimeIntervalType.Month);
             kpiScorecard.Indicators.Add(kpiDefinitionMonthLocationPayout.KpiInstance);
 
-            KpiDefinition kpiDefinitionYearLocationPayout = UpdateKpiDefinitionByName("This year to date location payout", typeof(Service), true, true, "[StartOn] Between('@RangeStart', '@RangeEnd')", Direction.Rise, expression: "Sum(LocationPayout)", range: DateRangeRepository.FindRange("ThisYearToDate"), rangeToCompare: DateRangeRepository.FindRange("ThisYearToDate"), measurementFrequency: TimeIntervalType.Year);
+            KpiDefinition kpiDefinitionYearLocationPayout = UpdateKpiDefinitionByName("This year to date location payout", typeof(Service), true, true, "[StartOn] Between('@RangeStart', '@RangeEnd')", Direction.Rise, expression: "Sum(LocationPayout)", range: DateRangeRepository.FindRange("ThisYearToDate"), rangeToCompare: DateRangeRepository.FindRange("LastYearToDate"), measurementFrequency: TimeIntervalType.Year);
             kpiScorecard.Indicators.Add(kpiDefinitionYearLocationPayout.KpiInstance);
         }
 
