@@ -150,7 +150,7 @@ namespace ZalnoRo.ExpressApp.Module
                 // The rows are read into memory before any objects are created, and the payout
                 // columns are dropped only at the end. Creating the new payout records needs the
                 // old payment links and amounts, and those are gone once the columns are removed.
-                query.AppendLine("where EmployeePayoutPayment is not null or EmployeeTipPayoutPayment is not null and service.GCRecord is null and EmployeePayout > 0");
+                query.AppendLine("where (EmployeePayoutPayment is not null or EmployeeTipPayoutPayment is not null) and service.GCRecord is null and EmployeePayout > 0");
 
                 List<object[]> payoutData = new List<object[]>();
 
