@@ -187,7 +187,7 @@ namespace ZalnoRo.ExpressApp.Module {
                 ExecuteNonQueryCommand(sql, true);
 
                 //Create forfeiture history entries for existing forfeited DCs (that have remaining balances/haven't been refunded already)
-                string createForfeitHistoryEntries = "insert into DepositCreditHistoryItem (Oid, DepositCredit, Location, Employee, [DateTime], HistoryItemType, AdjustmentAmount, CommissionPercent, EmployeePayout) select newid(), dc.oid, dc.Location, dc.Employee, dc.DeactivatedOn, 3, sum(Iif(HistoryItemType = 2, Abs(AdjustmentAmount) * -1, Abs(AdjustmentAmount) * 1)), dc.ForfeitDepositCommissionPercent, AdjustmentAmount* dc.ForfeitDepositCommissionPercent from DepositCredit dc left join DepositCreditHistoryItem h on h.DepositCredit = dc.oid where dc.DepositCreditStatus = 1 and dc.DeactivatedOn is not null group by dc.oid, dc.Location, dc.DeactivatedOn, dc.Employee, AdjustmentAmount, dc.ForfeitDepositCommissionPercent having sum(Iif(HistoryItemType = 2, Abs(AdjustmentAmount) * -1, Abs(AdjustmentAmount) * 1)) > 0";
+                string createForfeitHistoryEntries = "insert into DepositCreditHistoryItem (Oid, DepositCredit, Location, Employee, [DateTime], HistoryItemType, AdjustmentAmount, CommissionPercent, EmployeePayout) select newid(), dc.oid, dc.Location, dc.Employee, dc.DeactivatedOn, 3, sum(Iif(HistoryItemType = 2, Abs(AdjustmentAmount) * -1, Abs(AdjustmentAmount) * 1)), dc.ForfeitDepositCommissionPercent, sum(Iif(HistoryItemType = 2, Abs(AdjustmentAmount) * -1, Abs(AdjustmentAmount) * 1)) * dc.ForfeitDepositCommissionPercent from DepositCredit dc left join DepositCreditHistoryItem h on h.DepositCredit = dc.oid where dc.DepositCreditStatus = 1 and dc.DeactivatedOn is not null group by dc.oid, dc.Location, dc.DeactivatedOn, dc.Employee, dc.ForfeitDepositCommissionPercent having sum(Iif(HistoryItemType = 2, Abs(AdjustmentAmount) * -1, Abs(AdjustmentAmount) * 1)) > 0";
 
                 // Adds a forfeiture entry (type 3) for each forfeited credit that has a
                 // DeactivatedOn date. Type 2 adjustments count as negative and all others as
@@ -203,10 +203,11 @@ namespace ZalnoRo.ExpressApp.Module {
                 // payouts are in place.
                 ExecuteNonQueryCommand(alterTbl, true);
 
-                // Gives every deposit-credit payout with a positive amount a fresh Guid and the
+                // Gives every deposit-credit payout with a positive amount, whose forfeiture entry
+                // is not in DepositCreditHistoryItemPayback, a fresh Guid and the
                 // Oid of its credit's forfeiture entry (type 3). The later steps find these rows
                 // by NewPayoutId being not null.
-                string linkForfeitedPayouts = "update dp set dp.NewPayoutId = newid(), ForfeitItem = fi.Oid from depositcreditpayout dp inner join payout p on dp.oid = p.oid inner join DepositCredit dc on dp.DepositCredit = dc.Oid inner join DepositCreditHistoryItem fi on fi.DepositCredit = dc.Oid and fi.HistoryItemType = 3 and p.Amount > 0";
+                string linkForfeitedPayouts = "update dp set dp.NewPayoutId = newid(), ForfeitItem = fi.Oid from depositcreditpayout dp inner join payout p on dp.oid = p.oid inner join DepositCredit dc on dp.DepositCredit = dc.Oid inner join DepositCreditHistoryItem fi on fi.DepositCredit = dc.Oid and fi.HistoryItemType = 3 and p.Amount > 0 where fi.Oid not in (select DepositCreditHistoryItem from DepositCreditHistoryItemPayback)";
 
                 ExecuteNonQueryCommand(linkForfeitedPayouts, true);
 
