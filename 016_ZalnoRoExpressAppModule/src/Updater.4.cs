@@ -59,7 +59,7 @@ namespace ZalnoRo.ExpressApp.Module
 
         void Preprocessv1025()
         {
-            if (!IsNewDatabase && CurrentDBVersion.Revision < 1021)
+            if (!IsNewDatabase && CurrentDBVersion.Revision < 1025)
             {
                 UpdateStatus("DBUpdate", MethodBase.GetCurrentMethod().Name, "Pre-processing v1025...");
 
