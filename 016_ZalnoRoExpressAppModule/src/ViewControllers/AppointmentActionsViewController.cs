@@ -115,6 +115,7 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers
 
         private void simpleActionRescheduleAppointment_Execute(object sender, SimpleActionExecuteEventArgs e)
         {
+            View.ObjectSpace.CommitChanges();
             IObjectSpace objectSpace = Application.CreateObjectSpace(typeof(Appointment));
             objectSpace.Committed += ObjectSpace_Committed;
 
