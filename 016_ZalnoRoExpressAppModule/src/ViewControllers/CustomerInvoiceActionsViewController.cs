@@ -93,7 +93,7 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers
                                 // This sets a percent discount with a fixed amount of 0. For
                                 // example, 10 percent applies to every eligible item regardless of
                                 // its price.
-                                customerItem.SetDiscount(DiscountType.Percent, discountBatch.CustomerDiscountPercent, 0, discountBatch.CustomerDiscountPayoutAdjustmentType);
+                                customerItem.SetDiscount(DiscountType.Percent, discountBatch.CustomerDiscountPercent, 0, View.ObjectSpace.GetObject(discountBatch.CustomerDiscountPayoutAdjustmentType));
                             }
                         }
                     }
@@ -105,7 +105,7 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers
                         // Apply service discount
                         if (discountBatch.OverwriteExistingDiscounts || service.CustomerDiscountType == DiscountType.None)
                         {
-                            service.SetDiscount(DiscountType.Percent, discountBatch.CustomerDiscountPercent, 0, discountBatch.CustomerDiscountPayoutAdjustmentType, true);
+                            service.SetDiscount(DiscountType.Percent, discountBatch.CustomerDiscountPercent, 0, View.ObjectSpace.GetObject(discountBatch.CustomerDiscountPayoutAdjustmentType), true);
                         }
                     }
                 }
