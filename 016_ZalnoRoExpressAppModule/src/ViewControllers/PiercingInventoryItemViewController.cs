@@ -13,12 +13,11 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers {
         }
         protected override void OnActivated() {
             base.OnActivated();
-            ObjectSpace.Committed += ObjectSpace_Committed;
+            ObjectSpace.Committing += ObjectSpace_Committed;
         }
 
         /// <summary>
-        /// Runs after the save, so the name assigned here is a new pending change that is stored
-        /// only by the next commit.
+        /// Runs before the save, so the name assigned here is stored by the same commit.
         /// </summary>
         private void ObjectSpace_Committed(object sender, EventArgs e) {
             if (View.CurrentObject is PiercingInventoryItem piercingInventoryItem) {
@@ -35,7 +34,7 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers {
         protected override void OnDeactivated() {
             // Unsubscribe here, so a deactivated controller no longer renames items on later
             // commits.
-            ObjectSpace.Committed -= ObjectSpace_Committed;
+            ObjectSpace.Committing -= ObjectSpace_Committed;
             base.OnDeactivated();
         }
     }
