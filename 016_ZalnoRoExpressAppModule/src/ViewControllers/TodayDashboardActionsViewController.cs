@@ -166,7 +166,10 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers
         {
             var newObjectSpace = Application.CreateObjectSpace(typeof(NewsFeed));
             newObjectSpace.Committed += (s, e2) => {
-                UpdateNewsFeedImage();
+                if (ObjectSpace != null)
+                {
+                    UpdateNewsFeedImage();
+                }
             };
             var collectionCriteria = new CollectionSource(newObjectSpace, typeof(NewsFeed), CollectionSourceDataAccessMode.Server, CollectionSourceMode.Normal);
             // The criterion is stored under a named key, so it can be replaced or removed without
