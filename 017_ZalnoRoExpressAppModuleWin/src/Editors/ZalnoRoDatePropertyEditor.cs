@@ -10,7 +10,7 @@ using ZalnoRo.ExpressApp.Module.Win.Model;
 using DevExpress.ExpressApp.Editors;
 namespace ZalnoRo.ExpressApp.Module.Win.Editors {
     /// <summary>
-    /// Default DateTime editor; a nullable DateTime member throws, because only DateTime itself is
+    /// Default DateTime editor; both DateTime and nullable DateTime members are
     /// listed.
     /// </summary>
     [PropertyEditor(typeof(DateTime), true)]
@@ -18,7 +18,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Editors {
         readonly bool EnableTouchMode;
         public ZalnoRoDatePropertyEditor(Type objectType, IModelMemberViewItem model) : base(objectType, model) {
             Type type = model.ModelMember.Type;
-            if(!new List<Type>() { typeof(DateTime) }.Contains(type)) {
+            if(!new List<Type>() { typeof(DateTime), typeof(DateTime?) }.Contains(type)) {
                 throw new Exception("Can't use ZalnoRoDatePropertyEditor with property type " + type.FullName);
             }
             if(((IModelOptionsZalnoRoWinModule)model.Application.Options).ZalnoRoWinModule.EnableTouchMode) {
