@@ -74,7 +74,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Forms {
                 // "Other items" rows only counts once it has been changed.
                 if (!string.IsNullOrEmpty(s) && double.TryParse(s, out quantity)) {
                     if(quantity > 0  && !string.IsNullOrEmpty(node.Tag.ToString())) {
-                        Counts.Add(new TreeListInventoryItem() { Id = node.Tag.ToString(), Quantity = quantity, CreateReorderTask = false});
+                        Counts.Add(new TreeListInventoryItem() { Id = node.Tag.ToString(), Quantity = quantity, CreateReorderTask = node[reorderColumn] is bool && (bool)node[reorderColumn]});
                     }
                 }
             }
