@@ -76,7 +76,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                         // Answering No returns before anything is copied, and the nested space is
                         // simply dropped.
                         if (XtraMessageBox.Show($"The appointment was scheduled for " +
-                                                $"{rescheduledAppointmentObject.DefaultEmployee.DisplayName} but you are trying " +
+                                                $"{rescheduledAppointmentObject.DefaultEmployee?.DisplayName} but you are trying " +
                                                 $"to reschedule for {employeeResource.DisplayName}. Are you sure you want to reschedule?",
                                 "Reschedule Employee", MessageBoxButtons.YesNo,
                                 MessageBoxIcon.Warning) ==
