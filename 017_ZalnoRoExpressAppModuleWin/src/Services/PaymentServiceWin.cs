@@ -854,8 +854,8 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                         {
                             paymentDetail = ObjectSpace.CreateObject<CardConnectPaymentDetail>();
                             paymentDetail.RetRef = response.Retref;
-                            // The amount is parsed with the current culture.
-                            paymentDetail.Amount = decimal.Parse(response.Amount);
+                            // The amount is parsed with the invariant culture.
+                            paymentDetail.Amount = decimal.Parse(response.Amount, CultureInfo.InvariantCulture);
                             paymentDetail.BatchID = response.BatchId;
                             paymentDetail.CreditCardName = response.Name;
                             paymentDetail.MerchID = response.MerchId;
@@ -894,7 +894,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                             }
                             else
                             {
-                                payment.DateTime = TimeZoneInfo.ConvertTime(DateTime.ParseExact(response.CaptureDate, "yyyyMMddHHmmss", CultureInfo.CurrentUICulture), estTZ, TimeZoneInfo.Local);
+                                payment.DateTime = DateTime.Now;
                             }
 
                             return new ProcessPaymentResult(true)
@@ -1178,6 +1178,14 @@ namespace ZalnoRo.ExpressApp.Module.Win.Services
                                     SuccessReason = $"{response.AuthorizationResponseStatus.ToString()}: {response.ResponseText}{Environment.NewLine}Retref: {originalPayment.CardConnectPaymentDetail.RetRef}"
                                 };
                             }
+                        }
+                        else
+                        {
+                            return new RefundPaymentResult()
+                            {
+                                Success = false,
+                                SuccessReason = response.ResponseText
+                            };
                         }
                     }
                     else
