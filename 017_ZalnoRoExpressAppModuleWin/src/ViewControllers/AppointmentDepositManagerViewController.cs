@@ -80,8 +80,14 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 							if (string.IsNullOrEmpty(appointment.Subject)) {
 								appointment.Subject = "Untitled Appointment";
 							}
-							var success = await TakeDeposit(appointment, false);
-							e.Cancel = !success;
+							var taking = TakeDeposit(appointment, false);
+							// A deposit taken at once lets this save go on; one still waiting on the card is
+							// saved once taken, as this save has already returned cancelled.
+							if (taking.IsCompleted) {
+								e.Cancel = !await taking;
+							} else if (await taking) {
+								View.ObjectSpace.CommitChanges();
+							}
 						} else if (result == DepositSuggestionForm.DepositSuggestionFormResultType.IngoreAlways) {
 							ignored = true;
 							customer.LocationContext.DepositSuggestionType = CustomerDepositSuggestionType.Never;
