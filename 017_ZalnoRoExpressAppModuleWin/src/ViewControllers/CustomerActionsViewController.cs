@@ -165,6 +165,8 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 				}
 			}
 
+			try
+			{
 			// Street, city, state, zip and country are copied together so the surviving address is
 			// never mixed from two records.
 			if (newestCustomer != null && oldestCustomer != newestCustomer)
@@ -228,9 +230,9 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 					}
 
 					SplashScreenManager.Default.SetWaitFormDescription("Calculating points...");
-					// Points are recalculated on the customer about to be deleted, after its
-					// history items have been moved away.
-					customer.PointsHistoryChanged();
+					// Points are recalculated on the surviving customer, after the history items
+					// have been moved to it.
+					oldestCustomer.PointsHistoryChanged();
 
 					SplashScreenManager.Default.SetWaitFormDescription("Merging appointments...");
 					foreach (Appointment ap in new ZalnoRo.Common.Win.IterIsolate(customer.Appointments))
@@ -282,7 +284,11 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
 			// point leaves nothing saved.
 			View.ObjectSpace.CommitChanges();
 			View.ObjectSpace.Refresh();
-			SplashScreenManager.CloseForm(false);
+			}
+			finally
+			{
+				SplashScreenManager.CloseForm(false);
+			}
 		}
 
 		void FillMissingData(Customer oldestCustomer, Customer customer, string propertyName)
