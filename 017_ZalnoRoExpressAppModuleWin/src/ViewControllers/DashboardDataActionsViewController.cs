@@ -42,19 +42,25 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
                 {
                     // The wait form is owned by the form hosting the list view.
                     SplashScreenManager.ShowForm(((System.Windows.Forms.Control)View.Control).FindForm(), typeof(ZalnoRoWaitForm), true, true);
-                    SplashScreenManager.Default.SetWaitFormCaption(String.Format("Analyzing {0} dashoard(s).", fd.FileNames.Length));
-                    SplashScreenManager.Default.SetWaitFormDescription("Please wait...");
-                    foreach (string file in fd.FileNames)
+                    try
                     {
-                        // Dashboards are added to the controller's ObjectSpace, while the commit
-                        // and refresh below use View.ObjectSpace.
-                        DashboardManager.AddDashboardDataFromFile<DashboardData>(ObjectSpace, Path.GetFileNameWithoutExtension(file), file);
+                        SplashScreenManager.Default.SetWaitFormCaption(String.Format("Analyzing {0} dashoard(s).", fd.FileNames.Length));
+                        SplashScreenManager.Default.SetWaitFormDescription("Please wait...");
+                        foreach (string file in fd.FileNames)
+                        {
+                            // Dashboards are added to the controller's ObjectSpace, while the commit
+                            // and refresh below use View.ObjectSpace.
+                            DashboardManager.AddDashboardDataFromFile<DashboardData>(ObjectSpace, Path.GetFileNameWithoutExtension(file), file);
+                        }
+                        // All selected files are committed in one call after the loop; an exception
+                        // while adding leaves nothing committed, and the wait form is closed below.
+                        View.ObjectSpace.CommitChanges();
+                        View.ObjectSpace.Refresh();
                     }
-                    // All selected files are committed in one call after the loop; an exception
-                    // while adding leaves nothing committed and the wait form open.
-                    View.ObjectSpace.CommitChanges();
-                    View.ObjectSpace.Refresh();
-                    SplashScreenManager.CloseForm(false);
+                    finally
+                    {
+                        SplashScreenManager.CloseForm(false);
+                    }
                 }
 
             }
