@@ -138,6 +138,8 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
             // Execute returns at the first await, so the window is held open here and closed
             // explicitly after a successful refund.
             e.CanCloseWindow = false;
+            try
+            {
             DepositCreditReturnRefundHistoryItem depositRefund = (DepositCreditReturnRefundHistoryItem)e.PopupWindowView.CurrentObject;
             Payment paymentToRefund = depositRefund.DepositCredit.Payment;
             PaymentServiceWin paymentService = new PaymentServiceWin(Application, e.PopupWindowView.ObjectSpace, e.PopupWindowView, (Control)e.PopupWindowView.Control);
@@ -169,6 +171,11 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers
             else
             {
                 Application.ShowMessage("Refund", "Refund result returned null.", DevExpress.ExpressApp.InformationType.Error);
+            }
+            }
+            catch (Exception ex)
+            {
+                Application.ShowMessage("Refund", ex.Message, DevExpress.ExpressApp.InformationType.Error);
             }
         }
 
