@@ -150,6 +150,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 			int len = consentForms.Count;
 
 			var os = Application.CreateObjectSpace(typeof(ServiceFileAttachment));
+			Exception error = null;
 
 			foreach (var item in consentForms) {
 				i += 1;
@@ -162,7 +163,9 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 							Common.Win.Managers.ServiceFormsManager.ExportConsentForm(consentForm, exporter.ConsentFormFileNameGenerationMode, exporter.FileNameDateTimeFormat, exporter.ExportPath, exporter.CreateServiceTypeFolder, exporter.CreateDateTimeFolder, exporter.FolderDateTimeFormat);
 							((System.ComponentModel.BackgroundWorker)sender).ReportProgress((int)((double)i / (double)len * 100));
 						}
-						catch (Exception) {
+						catch (Exception ex) {
+							// The other forms are still exported; the first error is reported once all are done.
+							error = error ?? ex;
 						}
 						finally {
 							consentForm.Dispose();
@@ -171,6 +174,9 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 				}
 			}
 
+			if (error != null) {
+				throw error;
+			}
 			e.Result = true;
 		}
 
