@@ -90,6 +90,8 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
                         bool res = signatureService.SignConsentForm(png, isNestedObject);
                         if (!res) {
                             nestedObjectSpace.Rollback();
+                            Application.ShowMessage("Consent form not signed", "No services were saved.", InformationType.Warning, timer: 2000);
+                            e.CanCloseWindow = false;
                             // Returning here skips the outer CommitChanges, so services committed
                             // to the parent space in earlier iterations are not saved either.
                             return;
