@@ -271,11 +271,13 @@ namespace ZalnoRo.ExpressApp.Module.Win.WindowControllers {
                 // to remove by that mark.
                 sb.AppendLine($"update [AuditDataItemPersistent] set GCRecord = 1 where ModifiedOn < '{data.DateTime:yyyy-MM-dd}'");
                 sb.AppendLine();
-                // Weak references used as new, old or audited object by any marked record are
+                // Weak references used as new or old object by any marked record, and audited
+                // object references used by marked records but by no retained record, are
                 // marked too, before the records themselves are deleted and the links lost.
                 sb.AppendLine("update [XPWeakReference] set GCRecord = 1");
                 sb.AppendLine("where oid in (select NewObject from AuditDataItemPersistent where GCRecord is not null) or");
                 sb.AppendLine("oid in (select OldObject from AuditDataItemPersistent where GCRecord is not null) or");
+                sb.AppendLine("oid not in (select AuditedObject from AuditDataItemPersistent where GCRecord is null and AuditedObject is not null) and");
                 sb.AppendLine("oid in (select AuditedObject from AuditDataItemPersistent where GCRecord is not null)");            
                 sb.AppendLine();
                 sb.AppendLine("delete from AuditDataItemPersistent where GCRecord is not null");
