@@ -148,9 +148,12 @@ public partial class ExpressAppWindowsFormsApplication : WinApplication
         // For instance, this applies to Model.BOModel.Xxx.Yyy where Yyy has no attributes
         ModelCacheManager.SkipEmptyNodes = true;
 
-        var sqlConnectionStringBuilder = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(connectionString);
-        sqlConnectionStringBuilder.TrustServerCertificate = true;
-        connectionString = sqlConnectionStringBuilder.ConnectionString;
+        if (!connectionString.StartsWith("http://"))
+        {
+            var sqlConnectionStringBuilder = new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(connectionString);
+            sqlConnectionStringBuilder.TrustServerCertificate = true;
+            connectionString = sqlConnectionStringBuilder.ConnectionString;
+        }
 
         ConnectionString = connectionString;
         FullConnectionString = connectionString;
