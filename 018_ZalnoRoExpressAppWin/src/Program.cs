@@ -329,6 +329,7 @@ namespace ZalnoRo.ExpressApp.Win {
 			if(!File.Exists(filepath)) {
 				if(!UAC.IsAdministrator && Environment.OSVersion.Version.Major >= 6) {
 					RestartElevated(args);
+					Environment.Exit(1);
 				}
 				// Build the connection string file from app.config connection strings
 				var connectionInfoList = ConfigurationManager.ConnectionStrings
