@@ -1,8 +1,6 @@
 using System;
 
-// Engine types that callers name and no file holds. So far only declared (with the
-// constructors the callers use) so that the build reaches the method bodies; their members are
-// still to be written from their callers (issue 11).
+// Engine types that callers name and no file holds, written from their callers.
 namespace PaymentGateway {
 	/// <summary>
 	/// The First Data TransArmor settings of a transaction: the mode (0 off, 1 encryption and
