@@ -147,7 +147,7 @@ namespace nsoftware.InPayDirect {
 		public bool Remove(PTechBenefitResponse value) {
 			if (readOnly) throw new NotSupportedException("Operation prohibited: list is read-only.");
 
-			bool found = m_List.Contains(value);
+			bool found = m_List.Contains(UnwrapHelper(value));
 			m_List.Remove(UnwrapHelper(value));
 			return found;
 		}
