@@ -413,7 +413,7 @@ namespace nsoftware.InPayDirect{
 		public object Clone() {
 			PaymentGateway.ObjectList newlist = new PaymentGateway.ObjectList();
 			for (int i = 0; i < Count; i++)
-				newlist.Add(this[i].Clone());
+				newlist.Add(UnwrapHelper(this[i].Clone()));
 
 			return new CCCardList(newlist, this.readOnly);
 		}

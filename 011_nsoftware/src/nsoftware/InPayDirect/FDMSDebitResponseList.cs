@@ -198,7 +198,7 @@ namespace nsoftware.InPayDirect {
         public Object Clone() {
             PaymentGateway.ObjectList nl = new PaymentGateway.ObjectList();
             for (Int32 i = 0; i < Count; i++) {
-                nl.Add(this[i].Clone());
+                nl.Add(UnwrapHelper(this[i].Clone()));
             }
             return new FDMSDebitResponseList(nl, readOnly);
         }

@@ -173,7 +173,7 @@ namespace nsoftware.InPayDirect {
       public object Clone() {
         ObjectList newList = new ObjectList();
         // Deep copy of every response into a new list that keeps the same read-only setting.
-        for (int i = 0; i < this.Count; ++i) { newList.Add(this[i].Clone()); } 
+        for (int i = 0; i < this.Count; ++i) { newList.Add(UnwrapHelper(this[i].Clone())); } 
         return new FDMSGiftResponseList(newList, readOnly);
       }
     } // class FDMSGiftResponseList

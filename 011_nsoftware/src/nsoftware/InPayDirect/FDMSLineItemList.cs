@@ -175,7 +175,7 @@ namespace nsoftware.InPayDirect {
       public object Clone() {
         ObjectList newList = new ObjectList();
         // A deep copy: each item is cloned, and the new list keeps this list's read-only flag.
-        for (int i = 0; i < this.Count; ++i) { newList.Add(this[i].Clone()); } 
+        for (int i = 0; i < this.Count; ++i) { newList.Add(UnwrapHelper(this[i].Clone())); } 
         return new FDMSLineItemList(newList, readOnly);
       }
     } // class FDMSLineItemList

@@ -176,7 +176,7 @@ namespace nsoftware.InPayDirect {
         ObjectList newList = new ObjectList();
         // Clones every record into a new ObjectList so the copy shares no engine state, and
         // carries over the read-only flag.
-        for (int i = 0; i < this.Count; ++i) { newList.Add(this[i].Clone()); } 
+        for (int i = 0; i < this.Count; ++i) { newList.Add(UnwrapHelper(this[i].Clone())); } 
         return new FDMSOmahaRecordTypeList(newList, readOnly);
       }
     } // class FDMSOmahaRecordTypeList

@@ -158,7 +158,7 @@ namespace nsoftware.InPayDirect{
     public object Clone() {
       PaymentGateway.ObjectList newList = new PaymentGateway.ObjectList();
       for (int i = 0; i < this.Count; i ++) {
-        newList.Add(this[i].Clone());
+        newList.Add(UnwrapHelper(this[i].Clone()));
       }
       return new FDMSRcLevel2List(newList, readOnly);
     }

@@ -139,7 +139,7 @@ namespace nsoftware.InPayDirect {
 		public object Clone() {
 			PaymentGateway.ObjectList l = new PaymentGateway.ObjectList();
 			for(int i=0;i<this.Count;i++) {
-				l.Add(((GlobalSearchResult)this[i]).Clone ());  
+				l.Add(UnwrapHelper(((GlobalSearchResult)this[i]).Clone ()));  
 			}
 			return new GlobalSearchResultList(l, readOnly);
 		}

@@ -762,7 +762,7 @@ namespace nsoftware.InPayDirect {
             // flag carries over, so a read-only list clones to another read-only list.
             PaymentGateway.ObjectList list = new PaymentGateway.ObjectList();
             for(int i = 0; i < this.Count; i++) {
-                list.Add(this[i].Clone());
+                list.Add(UnwrapHelper(this[i].Clone()));
             }
             return new GlobalTransSearchCriteriaList(list, this.readOnly);
         }

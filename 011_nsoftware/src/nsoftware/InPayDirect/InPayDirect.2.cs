@@ -477,7 +477,7 @@ namespace nsoftware.InPayDirect{
 		public object Clone() {
 			ObjectList newColl = new ObjectList();
 			for (int i = 0; i < Count; i++){
-				newColl.Add(this[i].Clone());
+				newColl.Add(UnwrapHelper(this[i].Clone()));
 			}
 			return new GlobalSummaryResultList(newColl,readOnly);
 		}
@@ -945,7 +945,7 @@ namespace nsoftware.InPayDirect{
 		public object Clone() {
 			ObjectList newColl = new ObjectList();
 			for (int i = 0; i < Count; i++){
-				newColl.Add(this[i].Clone());
+				newColl.Add(UnwrapHelper(this[i].Clone()));
 			}
 			return new GlobalBenefitResponseList(newColl,readOnly);
 		}
@@ -1302,7 +1302,7 @@ namespace nsoftware.InPayDirect{
 		public object Clone() {
 			ObjectList newColl = new ObjectList();
 			for (int i = 0; i < Count; i++){
-				newColl.Add(this[i].Clone());
+				newColl.Add(UnwrapHelper(this[i].Clone()));
 			}
 			return new GlobalNetworkResponseList(newColl,readOnly);
 		}

@@ -420,7 +420,7 @@ namespace nsoftware.InPayDirect {
       // cores.
       ObjectList list = new ObjectList();
       for (int i=0; i<Count; i++) {
-        list.Add(this[i].Clone());
+        list.Add(UnwrapHelper(this[i].Clone()));
       }
       return new KeyDetailsList(list, readOnly);
     }
@@ -855,7 +855,7 @@ namespace nsoftware.InPayDirect {
       // read-only flag is kept.
       ObjectList list = new ObjectList();
       for (int i=0; i<Count; i++) {
-        list.Add(this[i].Clone());
+        list.Add(UnwrapHelper(this[i].Clone()));
       }
       return new ProxyList(list, readOnly);
     }

@@ -202,7 +202,7 @@ namespace nsoftware.InPayDirect {
       public object Clone() {
         PaymentGateway.ObjectList arr = new PaymentGateway.ObjectList();
         for (int i = 0; i < this.Count; i++) {
-            arr.Add(this[i].Clone());
+            arr.Add(UnwrapHelper(this[i].Clone()));
         }
         return new PTechBatchTotalsList(arr, this.readOnly);    
       }

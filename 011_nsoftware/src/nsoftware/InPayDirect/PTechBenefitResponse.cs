@@ -238,7 +238,7 @@ namespace nsoftware.InPayDirect {
 		public object Clone() {
 			PaymentGateway.ObjectList l = new PaymentGateway.ObjectList();
 			for(int i=0;i<this.Count;i++) {
-				l.Add(((PTechBenefitResponse)this[i]).Clone ());  
+				l.Add(UnwrapHelper(((PTechBenefitResponse)this[i]).Clone ()));  
 			}
 			return new PTechBenefitResponseList(l, readOnly);
 		}

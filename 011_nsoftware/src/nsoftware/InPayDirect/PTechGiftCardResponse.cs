@@ -312,7 +312,7 @@ namespace nsoftware.InPayDirect {
 			PaymentGateway.ObjectList coll = new PaymentGateway.ObjectList();
 			// Deep copy by cloning each element; the copy keeps this list's read-only flag.
 			for (int i = 0; i < this.Count; i++) {
-				coll.Add(this[i].Clone());
+				coll.Add(UnwrapHelper(this[i].Clone()));
 			}
 			return new PTechGiftCardResponseList(coll, readOnly);
 		}

@@ -332,7 +332,7 @@ namespace nsoftware.InPayDirect {
 			PaymentGateway.ObjectList coll = new PaymentGateway.ObjectList();
 			// Deep copy that keeps the read-only flag of this list.
 			for (int i = 0; i < this.Count; i++) {
-				coll.Add(this[i].Clone());
+				coll.Add(UnwrapHelper(this[i].Clone()));
 			}
 			return new PTechHealthCareResponseList(coll, readOnly);
 		}

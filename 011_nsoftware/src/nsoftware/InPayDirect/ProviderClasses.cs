@@ -386,7 +386,7 @@ namespace nsoftware.InPayDirect {
 			// carries over to the copy.
 			PaymentGateway.ObjectList clonedList = new PaymentGateway.ObjectList();
 			for (int i = 0; i < Count; i++) 
-				clonedList.Add(this[i].Clone());
+				clonedList.Add(UnwrapHelper(this[i].Clone()));
 			return new GlobalBatchResponseList(clonedList, readOnly);
 		}
 
@@ -761,7 +761,7 @@ namespace nsoftware.InPayDirect {
 		{
 			PaymentGateway.ObjectList clonedList = new PaymentGateway.ObjectList();
 			for (int i = 0; i < Count; i++) 
-				clonedList.Add(this[i].Clone());
+				clonedList.Add(UnwrapHelper(this[i].Clone()));
 			return new GlobalBatchTotalsList(clonedList, readOnly);
 		}
 
@@ -1095,7 +1095,7 @@ namespace nsoftware.InPayDirect {
 		{
 			PaymentGateway.ObjectList clonedList = new PaymentGateway.ObjectList();
 			for (int i = 0; i < Count; i++) 
-				clonedList.Add(this[i].Clone());
+				clonedList.Add(UnwrapHelper(this[i].Clone()));
 			return new GlobalSetupFieldList(clonedList, readOnly);
 		}
 

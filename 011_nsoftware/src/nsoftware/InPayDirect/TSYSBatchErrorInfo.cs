@@ -364,7 +364,7 @@ namespace nsoftware.InPayDirect {
 		public object Clone() {
 			ObjectList list = new PaymentGateway.ObjectList();
 			for(int i = 0; i < Count; i++){
-				list.Add(this[i].Clone());
+				list.Add(UnwrapHelper(this[i].Clone()));
 			}
 			return new TSYSBatchErrorInfoList(list, readOnly);
 		}

@@ -185,7 +185,7 @@ public sealed class TSYSDebitResponseList : System.ICloneable, System.Collection
   /// </summary>
   public object Clone() {
     PaymentGateway.ObjectList coll = new PaymentGateway.ObjectList();
-    for(int i=0; i<Count; i++) { coll.Add(this[i].Clone()); }
+    for(int i=0; i<Count; i++) { coll.Add(UnwrapHelper(this[i].Clone())); }
     return new TSYSDebitResponseList(coll, readOnly);
   }
 }

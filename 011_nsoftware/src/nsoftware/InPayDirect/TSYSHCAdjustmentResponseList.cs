@@ -218,7 +218,7 @@ public sealed class TSYSHCAdjustmentResponseList : ICloneable, IList<TSYSHCAdjus
       {
          PaymentGateway.ObjectList obj = new PaymentGateway.ObjectList();
          for (int i = 0; i < Count; i++) {
-            obj.Add(this[i].Clone());
+            obj.Add(UnwrapHelper(this[i].Clone()));
          }
 
          return new TSYSHCAdjustmentResponseList(obj, readOnly);

@@ -214,7 +214,7 @@ public sealed class TSYSHCBatchDetailResultList : ICloneable, IList<TSYSHCBatchD
       {
          PaymentGateway.ObjectList obj = new PaymentGateway.ObjectList();
          for (int i = 0; i < Count; i++) {
-            obj.Add(this[i].Clone());
+            obj.Add(UnwrapHelper(this[i].Clone()));
          }
 
          return new TSYSHCBatchDetailResultList(obj, readOnly);

@@ -194,7 +194,7 @@ namespace nsoftware.InPayDirect {
 			PaymentGateway.ObjectList temparray = new PaymentGateway.ObjectList();
 			int pos = 0;
 			while(pos < Count) {
-				temparray.Add(this[pos].Clone());
+				temparray.Add(UnwrapHelper(this[pos].Clone()));
 				++pos;
 			}
 			return new TSYSHCDebitResponseList(temparray, readOnly);

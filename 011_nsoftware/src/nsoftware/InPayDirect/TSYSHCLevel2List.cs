@@ -228,7 +228,7 @@ public sealed class TSYSHCLevel2List : ICloneable, IList<TSYSHCLevel2>, IList
       {
          PaymentGateway.ObjectList obj = new PaymentGateway.ObjectList();
          for (int i = 0; i < Count; i++) {
-            obj.Add(this[i].Clone());
+            obj.Add(UnwrapHelper(this[i].Clone()));
          }
 
          return new TSYSHCLevel2List(obj, readOnly);

@@ -252,7 +252,7 @@ public sealed class TSYSHCResponseList : System.Collections.Generic.IList<TSYSHC
     System.Collections.IList list = new PaymentGateway.ObjectList();
     for (int i = 0; i < this.Count; i++)
     {
-      list.Add(this[i].Clone());
+      list.Add(UnwrapHelper(this[i].Clone()));
     }
     return new TSYSHCResponseList(list, readOnly);
   }

@@ -244,7 +244,7 @@ public sealed class TSYSHCTerminalResponseList : System.Collections.Generic.ILis
     System.Collections.IList list = new PaymentGateway.ObjectList();
     for (int i = 0; i < this.Count; i++)
     {
-      list.Add(this[i].Clone());
+      list.Add(UnwrapHelper(this[i].Clone()));
     }
     return new TSYSHCTerminalResponseList(list, readOnly);
   }

@@ -515,7 +515,7 @@ namespace nsoftware.InPayDirect {
 		public object Clone() { 
 			ObjectList list = new ObjectList();
 			for (int i = 0; i < Count; i++) {
-				list.Add(this[i].Clone());
+				list.Add(UnwrapHelper(this[i].Clone()));
 			}
 			return new TSYSHealthCareResponseList(list, readOnly); 
 		}

@@ -244,7 +244,7 @@ public sealed class TSYSLineItemList : System.Collections.Generic.IList<TSYSLine
     System.Collections.IList list = new PaymentGateway.ObjectList();
     for (int i = 0; i < this.Count; i++)
     {
-      list.Add(this[i].Clone());
+      list.Add(UnwrapHelper(this[i].Clone()));
     }
     return new TSYSLineItemList(list, readOnly);
   }

@@ -250,7 +250,7 @@ namespace nsoftware.InPayDirect
             {
                 // A null element throws NullReferenceException here, because Clone is called on
                 // the indexer result.
-                nlist.Add(this[i].Clone());
+                nlist.Add(UnwrapHelper(this[i].Clone()));
             }
             return new FDMSOmahaBatchResponseList(nlist, readOnly);
         }

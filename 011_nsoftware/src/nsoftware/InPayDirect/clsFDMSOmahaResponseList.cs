@@ -241,7 +241,7 @@ namespace nsoftware.InPayDirect
             {
                 // A null element throws NullReferenceException here, because Clone is called on
                 // it.
-                nlist.Add(this[i].Clone());
+                nlist.Add(UnwrapHelper(this[i].Clone()));
             }
             return new FDMSOmahaResponseList(nlist, readOnly);
         }

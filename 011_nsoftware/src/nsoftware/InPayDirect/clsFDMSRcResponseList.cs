@@ -234,7 +234,7 @@ namespace nsoftware.InPayDirect
             PaymentGateway.ObjectList nlist = new PaymentGateway.ObjectList();
             for (int i = 0; i < Count; i++)
             {
-                nlist.Add(this[i].Clone());
+                nlist.Add(UnwrapHelper(this[i].Clone()));
             }
             return new FDMSRcResponseList(nlist, readOnly);
         }

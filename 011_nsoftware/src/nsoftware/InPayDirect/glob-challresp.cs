@@ -522,7 +522,7 @@ using PaymentGateway;
 		public object Clone() {
 			ObjectList ret = new ObjectList();
 			for (int i=0; i<this.Count; i++) {
-				ret.Add(this[i].Clone());
+				ret.Add(UnwrapHelper(this[i].Clone()));
 			}
 			return new GlobalChargeResponseList(ret, this.readOnly);
 		}

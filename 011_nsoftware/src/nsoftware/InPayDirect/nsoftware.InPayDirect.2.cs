@@ -361,7 +361,7 @@ public sealed class PTechPaymentTypeList : System.ICloneable, System.Collections
 	public object Clone() {
 		PaymentGateway.ObjectList list = new PaymentGateway.ObjectList();
 		for (int i = 0; i < this.Count; i++) {
-			list.Add(this[i].Clone());
+			list.Add(UnwrapHelper(this[i].Clone()));
 		}
 		return new PTechPaymentTypeList(list, readOnly);
 	}
@@ -748,7 +748,7 @@ public sealed class PTechSettleResponseList : System.ICloneable, System.Collecti
 	public object Clone() {
 		PaymentGateway.ObjectList list = new PaymentGateway.ObjectList();
 		for (int i = 0; i < this.Count; i++) {
-			list.Add(this[i].Clone());
+			list.Add(UnwrapHelper(this[i].Clone()));
 		}
 		return new PTechSettleResponseList(list, readOnly);
 	}
@@ -1088,7 +1088,7 @@ public sealed class PTechBatchDetailsList : System.ICloneable, System.Collection
 	public object Clone() {
 		PaymentGateway.ObjectList list = new PaymentGateway.ObjectList();
 		for (int i = 0; i < this.Count; i++) {
-			list.Add(this[i].Clone());
+			list.Add(UnwrapHelper(this[i].Clone()));
 		}
 		return new PTechBatchDetailsList(list, readOnly);
 	}
