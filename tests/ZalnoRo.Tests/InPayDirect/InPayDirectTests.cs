@@ -364,5 +364,22 @@ namespace ZalnoRo.Tests.InPayDirect
 				Assert.Contains("AuthenticationError", error.GetDescription());
 			}
 		}
+
+		// Typed result lists
+
+		[Fact]
+		public void ResultListAndItsCloneFindAndRemoveTheirItems()
+		{
+			nsoftware.InPayDirect.GlobalSearchResultList list = new nsoftware.InPayDirect.GlobalSearchResultList(new ObjectList(), false);
+			list.Add(new nsoftware.InPayDirect.GlobalSearchResult());
+			list.Add(new nsoftware.InPayDirect.GlobalSearchResult());
+			nsoftware.InPayDirect.GlobalSearchResultList copy = (nsoftware.InPayDirect.GlobalSearchResultList)list.Clone();
+
+			Assert.True(list.Remove(list[0]));
+			Assert.Equal(1, list.Count);
+			Assert.Equal(1, copy.IndexOf(copy[1]));
+			Assert.True(copy.Remove(copy[0]));
+			Assert.Equal(1, copy.Count);
+		}
 	}
 }
