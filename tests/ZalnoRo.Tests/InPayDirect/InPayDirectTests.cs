@@ -109,6 +109,10 @@ namespace ZalnoRo.Tests.InPayDirect
 				"<HostCode>12</HostCode><GetAVSResult>Y</GetAVSResult><ExtData>CardType=VISA,InvNum=55&lt;BatchNum&gt;9&lt;/BatchNum&gt;</ExtData></Response>"))
 			{
 				CardTransaction3 charge = new CardTransaction3(new object(), new object());
+				// Tip and tax of an earlier sale are gone after Reset.
+				charge.IndexOfServerUrl("3.25");
+				charge.AppendTax("2.75");
+				charge.Reset();
 				((GlobalPaymentsBase)charge).IndexOfServerUrl(host.Url);
 				charge.IndexOfResult("merchant");
 				((GlobalPaymentsBase)charge).SetMessage("secret");
@@ -126,6 +130,8 @@ namespace ZalnoRo.Tests.InPayDirect
 				Assert.Contains("CardNum=4111111111111111", request);
 				Assert.Contains("Amount=1.50", request);
 				Assert.Contains("GlobalUserName=merchant", request);
+				Assert.DoesNotContain("3.25", request);
+				Assert.DoesNotContain("2.75", request);
 				RequestData reply = charge.GetRequestData();
 				Assert.Equal("0", reply.GetCode());
 				Assert.Equal("A1B2C3", reply.GetApprovalCode());
@@ -182,6 +188,29 @@ namespace ZalnoRo.Tests.InPayDirect
 				Assert.True(reply.GetCaptureFlag());
 				Assert.Equal("AP4321", reply.GetApprovalCode());
 				Assert.Equal("000000012345", reply.GetEighthBalance());
+			}
+		}
+
+		[Fact]
+		public void FdmsEbtDebitBalanceHasOneMinus()
+		{
+			const char FS = (char)28;
+			EbtTransaction2 ebt = new EbtTransaction2(new object(), new object());
+			ebt.OnTransactionResult("1" + FS + "AP4321" + FS + "0315" + FS + "A0621" + "98" + "01" + "0840" + "D" + "000000012345");
+			Assert.Equal("-000000012345", ebt.GetAllowPartialAuths().GetEighthBalance());
+		}
+
+		[Fact]
+		public void GlobalPaymentsCaptureAllThatFailsThrows()
+		{
+			using (HostStandIn host = new HostStandIn(true, request => "<Response><Result>12</Result><RespMSG>Batch not closed</RespMSG></Response>"))
+			{
+				GlobalBatchComponent batch = new GlobalBatchComponent(new object(), new object());
+				batch.IndexOfServerUrl(host.Url);
+				batch.IndexOfResult("merchant");
+				batch.SetMessage("secret");
+				EngineException error = Assert.Throws<EngineException>(() => batch.CaptureAllTransactions());
+				Assert.Contains("Batch not closed", error.Message);
 			}
 		}
 
