@@ -223,8 +223,8 @@ public AuthorizationMessage(object context, object key) : base(context, key) {
       } else
         SetBatchNumber(1);
 
-      // The SharingGroup becomes "P" only for an incremental ACI in IndustryType 5 or 6; otherwise
-      // it keeps "Y" or its earlier value.
+      // The SharingGroup (the ACI field) becomes "P" for a non-incremental ACI in IndustryType 5
+      // or 6; an incremental "I" and other industry types keep their value.
       if (cardData.IsCardPresent()) {
         if (!(aciCode.c("I") || (this.GetIndustryType() != 5 && this.GetIndustryType() != 6)))
           SetSharingGroup("P");
