@@ -157,7 +157,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell51.Multiline = true;
             this.tableCell51.Name = "tableCell51";
             this.tableCell51.StylePriority.UseBackColor = false;
-            jm.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            jm.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell51.Summary = jm;
             this.tableCell51.TextFormatString = "Count: {0}";
             this.tableCell51.Weight = 0.26495277167688014D;
@@ -178,7 +178,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell52.StylePriority.UseBackColor = false;
             this.tableCell52.StylePriority.UseForeColor = false;
             this.tableCell52.StylePriority.UseTextAlignment = false;
-            jn.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            jn.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell52.Summary = jn;
             this.tableCell52.Text = "tableCell135";
             this.tableCell52.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -195,7 +195,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell53.StylePriority.UseBackColor = false;
             this.tableCell53.StylePriority.UseForeColor = false;
             this.tableCell53.StylePriority.UseTextAlignment = false;
-            jo.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            jo.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell53.Summary = jo;
             this.tableCell53.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell53.TextFormatString = "-{0:c}";
@@ -211,7 +211,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell118.StylePriority.UseBackColor = false;
             this.tableCell118.StylePriority.UseForeColor = false;
             this.tableCell118.StylePriority.UseTextAlignment = false;
-            jp.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            jp.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell118.Summary = jp;
             this.tableCell118.Text = "tableCell10";
             this.tableCell118.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
