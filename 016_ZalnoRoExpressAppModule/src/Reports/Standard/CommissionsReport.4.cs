@@ -187,7 +187,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard
             new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", "sumCount([Oid])")});
             this.tableCell108.Name = "tableCell108";
             this.tableCell108.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
-            xrSummary4.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary4.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell108.Summary = xrSummary4;
             this.tableCell108.TextFormatString = "Count: {0}";
             this.tableCell108.Weight = 0.210997825783335D;
@@ -208,7 +208,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard
             this.tableCell110.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell110.StylePriority.UsePadding = false;
             this.tableCell110.StylePriority.UseTextAlignment = false;
-            xrSummary5.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary5.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell110.Summary = xrSummary5;
             this.tableCell110.Text = "tableCell20";
             this.tableCell110.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -223,7 +223,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard
             this.tableCell188.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell188.StylePriority.UsePadding = false;
             this.tableCell188.StylePriority.UseTextAlignment = false;
-            xrSummary6.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary6.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell188.Summary = xrSummary6;
             this.tableCell188.Text = "tableCell132";
             this.tableCell188.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -239,7 +239,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard
             this.tableCell189.Scripts.OnSummaryCalculated = "tableCellAccumulatedTotal_SummaryCalculated";
             this.tableCell189.StylePriority.UsePadding = false;
             this.tableCell189.StylePriority.UseTextAlignment = false;
-            xrSummary7.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary7.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell189.Summary = xrSummary7;
             this.tableCell189.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell189.TextFormatString = "{0:c}";
@@ -255,7 +255,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard
             this.tableCell190.Scripts.OnSummaryCalculated = "tableCellAccumulatedPayouts_SummaryCalculated";
             this.tableCell190.StylePriority.UsePadding = false;
             this.tableCell190.StylePriority.UseTextAlignment = false;
-            xrSummary8.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary8.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell190.Summary = xrSummary8;
             this.tableCell190.Text = "tableCell133";
             this.tableCell190.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -270,7 +270,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard
             this.tableCell191.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell191.Scripts.OnSummaryCalculated = "tableCellAccumulatedBalance_SummaryCalculated";
             this.tableCell191.StylePriority.UseTextAlignment = false;
-            xrSummary9.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary9.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell191.Summary = xrSummary9;
             this.tableCell191.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell191.TextFormatString = "{0:c}";
@@ -461,7 +461,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard
             new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", "sumCount([Oid])")});
             this.tableCell27.Name = "tableCell27";
             this.tableCell27.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
-            xrSummary11.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary11.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell27.Summary = xrSummary11;
             this.tableCell27.TextFormatString = "Count: {0}";
             this.tableCell27.Weight = 0.3272527923583983D;
@@ -479,7 +479,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard
             this.tableCell29.Name = "tableCell29";
             this.tableCell29.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell29.StylePriority.UseTextAlignment = false;
-            xrSummary12.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary12.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
             this.tableCell29.Summary = xrSummary12;
             this.tableCell29.Text = "tableCell20";
             this.tableCell29.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
