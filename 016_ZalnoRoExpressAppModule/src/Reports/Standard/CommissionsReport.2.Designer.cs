@@ -252,7 +252,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
                 new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", "sumCount([Oid])")});
             tableCell173.Multiline  = true;
             tableCell173.Name       = "tableCell173";
-            xrSummary4.Running      = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary4.Running      = DevExpress.XtraReports.UI.SummaryRunning.Report;
             tableCell173.Summary    = xrSummary4;
             tableCell173.TextFormatString = "Count: {0}";
             tableCell173.Weight     = 0.3242526092529298D;
@@ -272,7 +272,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             tableCell175.Multiline                   = true;
             tableCell175.Name                        = "tableCell175";
             tableCell175.StylePriority.UseTextAlignment = false;
-            xrSummary5.Running                       = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary5.Running                       = DevExpress.XtraReports.UI.SummaryRunning.Report;
             tableCell175.Summary                     = xrSummary5;
             tableCell175.Text                        = "tableCell138";
             tableCell175.TextAlignment               = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -286,7 +286,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             tableCell176.Scripts.OnSummaryCalculated = "tableCellAccumulatedTotal_SummaryCalculated";
             tableCell176.StylePriority.UseForeColor       = false;
             tableCell176.StylePriority.UseTextAlignment   = false;
-            xrSummary6.Running                       = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary6.Running                       = DevExpress.XtraReports.UI.SummaryRunning.Report;
             tableCell176.Summary                     = xrSummary6;
             tableCell176.Text                        = "tableCell135";
             tableCell176.TextAlignment               = DevExpress.XtraPrinting.TextAlignment.TopRight;
@@ -300,7 +300,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             tableCell177.Scripts.OnSummaryCalculated = "tableCellAccumulatedPayouts_SummaryCalculated";
             tableCell177.StylePriority.UseForeColor      = false;
             tableCell177.StylePriority.UseTextAlignment  = false;
-            xrSummary7.Running                       = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary7.Running                       = DevExpress.XtraReports.UI.SummaryRunning.Report;
             tableCell177.Summary                     = xrSummary7;
             tableCell177.TextAlignment               = DevExpress.XtraPrinting.TextAlignment.TopRight;
             tableCell177.TextFormatString            = "-{0:c}";
@@ -313,7 +313,7 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             tableCell178.Scripts.OnSummaryCalculated = "tableCellAccumulatedBalance_SummaryCalculated";
             tableCell178.StylePriority.UseForeColor      = false;
             tableCell178.StylePriority.UseTextAlignment  = false;
-            xrSummary8.Running                       = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            xrSummary8.Running                       = DevExpress.XtraReports.UI.SummaryRunning.Report;
             tableCell178.Summary                     = xrSummary8;
             tableCell178.Text                        = "tableCell10";
             tableCell178.TextAlignment               = DevExpress.XtraPrinting.TextAlignment.TopRight;
