@@ -68,8 +68,11 @@ namespace ZalnoRo.Tests.ModuleActions
 
 			((ListView)window.View).Select(second);
 			var reschedule = Action<SimpleAction>(window, "AppointmentReschedule");
+			// An edit not saved yet in the list is kept.
+			first.QuotedAmount = 150m;
 			reschedule.DoExecute();
 			Assert.Equal(AppointmentServiceStatus.Rescheduled, second.AppointmentServiceStatus);
+			Assert.Equal(150m, App.CreateObjectSpace(typeof(Appointment)).GetObject(first).QuotedAmount);
 			Assert.Contains("reschedule queue", App.ShowViewStrategy.Messages.Single().Message);
 			var error = Assert.Throws<REV23DesktopInvalidOperationException>(() => reschedule.DoExecute());
 			Assert.Contains("already queued", error.Message);

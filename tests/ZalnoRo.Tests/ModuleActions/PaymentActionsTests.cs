@@ -53,6 +53,31 @@ namespace ZalnoRo.Tests.ModuleActions
 		}
 
 		[Fact]
+		public void Tip_payout_counts_the_tips_again_once_its_start_date_is_cleared()
+		{
+			IObjectSpace os = App.CreateObjectSpace(typeof(Payment));
+			Employee ink = NewArtist(os, "ink");
+			var payment = os.CreateObject<Payment>();
+			payment.PaymentType = Cash(os);
+			payment.Amount = 40m;
+			payment.Tip = 5m;
+			var tip = os.CreateObject<PaymentTip>();
+			tip.Employee = ink;
+			tip.Amount = 5m;
+			payment.Tips.Add(tip);
+			os.CommitChanges();
+			Window popup = Action<PopupWindowShowAction>(ShowList<Payment>(os), "TipPayout").ShowPopupWindow();
+			var payout = (TipPayout)popup.View.CurrentObject;
+
+			payout.Employee = payout.ObjectSpace.GetObject(ink);
+			Assert.Equal(5m, payout.PayoutAmount);
+			payout.StartDate = DateTime.Today.AddDays(1);
+			Assert.Equal(0m, payout.PayoutAmount);
+			payout.StartDate = DateTime.MinValue;
+			Assert.Equal(5m, payout.PayoutAmount);
+		}
+
+		[Fact]
 		public void Open_payment_origin_opens_the_invoice_of_an_invoice_payment_and_a_payout_itself()
 		{
 			IObjectSpace os = App.CreateObjectSpace(typeof(Payment));

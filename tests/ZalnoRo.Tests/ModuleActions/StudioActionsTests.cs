@@ -77,6 +77,27 @@ namespace ZalnoRo.Tests.ModuleActions
 		}
 
 		[Fact]
+		public void Logon_lists_no_users_while_no_studio_is_chosen()
+		{
+			var logon = new ZalnoRoLogonParameters { ObjectSpace = App.CreateObjectSpace(typeof(Location)) };
+			logon.Location = logon.AvailableLocations.Single();
+			logon.Employee = logon.AvailableEmployees.Cast<Employee>().Single(e => e.UserName == "Administrator");
+			logon.Location = null;
+			Assert.Empty(logon.AvailableEmployees);
+			Assert.Null(logon.Employee);
+		}
+
+		[Fact]
+		public void An_artist_in_a_rotation_without_weeks_yet_has_every_day_as_a_work_day()
+		{
+			IObjectSpace os = App.CreateObjectSpace(typeof(Employee));
+			Employee ink = NewArtist(os, "ink");
+			os.CommitChanges();
+			ink.LocationContext.ScheduleGroup = os.CreateObject<ScheduleGroup>();
+			Assert.True(ZalnoRo.ExpressApp.Module.Helpers.SchedulerHelper.IsDateTimeLocationEmployeeWorkDay(ink.LocationContext, DateTime.Today));
+		}
+
+		[Fact]
 		public void Employees_without_the_see_all_right_list_only_their_own_services()
 		{
 			IObjectSpace os = App.CreateObjectSpace(typeof(Service));
