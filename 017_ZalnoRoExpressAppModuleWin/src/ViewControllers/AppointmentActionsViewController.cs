@@ -165,6 +165,7 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
                             // already committed to the outer space are not saved to the database
                             // and the appointment status stays unchanged.
                             nestedObjectSpace.Rollback(true);
+                            e.CanCloseWindow = false;
                             return;
                         }
                         e.CanCloseWindow = accepted;
