@@ -55,9 +55,13 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
                         SplashScreenManager.ShowForm(((Control)View.Control).FindForm(), typeof(ZalnoRoWaitForm), true, true);
                         SplashScreenManager.Default.SetWaitFormCaption("Adding Holidays");
                         SplashScreenManager.Default.SetWaitFormDescription("This may take several minutes. Please wait...");
-                        View.ObjectSpace.CommitChanges();
-                        Frame.GetController<RefreshController>().RefreshAction.DoExecute();
-                        SplashScreenManager.CloseForm(false);
+                        try {
+                            View.ObjectSpace.CommitChanges();
+                            Frame.GetController<RefreshController>().RefreshAction.DoExecute();
+                        }
+                        finally {
+                            SplashScreenManager.CloseForm(false);
+                        }
                     }
                 }
             }
