@@ -36,9 +36,8 @@ namespace ZalnoRo.Services.Backup
                 rootRegKey = rootRegKey.OpenSubKey(@"Software\RENSATIX Desktop");
                 if (rootRegKey != null)
                 {
-                    // A missing value comes back as an empty string, which matches none of the
-                    // branches below.
-                    startMode = Convert.ToString(rootRegKey.GetValue(this.serviceInstaller1.ServiceName + "StartMode"));
+                    // A missing value keeps the default start mode.
+                    startMode = Convert.ToString(rootRegKey.GetValue(this.serviceInstaller1.ServiceName + "StartMode", startMode));
                 }
             }
             catch { }
