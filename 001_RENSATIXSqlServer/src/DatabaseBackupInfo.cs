@@ -22,12 +22,12 @@ namespace RENSATIX.SqlServer
 
         public static DatabaseBackupInfo FillDatabaseInfo(string connectionString)
         {
-            // Only a case-sensitive "Initial Catalog=" entry ending in a semicolon is removed, and
-            // every occurrence goes.
-            var connectionStringWithoutCatalog = Regex.Replace(connectionString, "Initial Catalog=.*?;", "");
-            // Yields an empty name when no such entry with a trailing semicolon exists.
+            // Only a case-sensitive "Initial Catalog=" entry is removed, with its semicolon if
+            // present, and every occurrence goes.
+            var connectionStringWithoutCatalog = Regex.Replace(connectionString, "Initial Catalog=[^;]*;?", "");
+            // Yields an empty name when no such entry exists.
             var databaseName = Regex.Match(connectionString,
-                "Initial Catalog=(?<InitialCatalog>.*?);", RegexOptions.Singleline).Groups["InitialCatalog"].Value;
+                "Initial Catalog=(?<InitialCatalog>[^;]*)", RegexOptions.Singleline).Groups["InitialCatalog"].Value;
             string password = string.Empty;
             string userName = string.Empty;
             // Matches only when User ID comes directly before Password; the password ends
