@@ -15,7 +15,7 @@ namespace ZalnoRo.Tests.SqlServer
 			Assert.Equal("Studio", AppConnection.GetConnectionStringDatabaseName());
 			Assert.Equal("PC1", AppConnection.GetDataSourceName());
 			Assert.Equal("MSSQL$SQLEXPRESS", @"Data Source=PC1\SQLEXPRESS;Initial Catalog=Studio".GetSqlServerInstanceNameFromConnectionString());
-			Assert.Equal("MSSQL$MSSQLSERVER", "Data Source=PC1;Initial Catalog=Studio".GetSqlServerInstanceNameFromConnectionString());
+			Assert.Equal("MSSQLSERVER", "Data Source=PC1;Initial Catalog=Studio".GetSqlServerInstanceNameFromConnectionString());
 			Assert.False(AppConnection.IsConnectionStringIntegratedSecurity());
 			Assert.True("Data Source=.;Integrated Security=True".IsConnectionStringIntegratedSecurity());
 			Assert.Equal(5, new SqlConnectionStringBuilder(AppConnection.EnsureConnectionStringTimeout(5)).ConnectTimeout);
@@ -56,7 +56,7 @@ namespace ZalnoRo.Tests.SqlServer
 			Assert.Equal("Studio", info.DatabaseName);
 			Assert.Equal(@"Data Source=PC1\SQLEXPRESS,1433;User ID=zalnoro;Password=p;Connect Timeout=30", info.ConnectionStringWithoutCatalog);
 			Assert.Equal("zalnoro", info.UserName);
-			Assert.Equal("p;Connect Timeout=30", info.Password);
+			Assert.Equal("p", info.Password);
 
 			var integrated = DatabaseBackupInfo.FillDatabaseInfo(@"Data Source=.;Integrated Security=True");
 			Assert.Equal(string.Empty, integrated.DatabaseName);
