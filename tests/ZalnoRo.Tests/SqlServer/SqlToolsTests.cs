@@ -64,6 +64,14 @@ namespace ZalnoRo.Tests.SqlServer
 
 			var other = RENSATIX.SqlServer.DatabaseBackupInfo.FillDatabaseInfo(AppConnection);
 			Assert.Equal(info.ConnectionStringWithoutCatalog, other.ConnectionStringWithoutCatalog);
+
+			// A catalog given last, with no closing semicolon.
+			var last = DatabaseBackupInfo.FillDatabaseInfo("Data Source=.;User ID=zalnoro;Password=p;Initial Catalog=Studio");
+			Assert.Equal("Studio", last.DatabaseName);
+			Assert.Equal("Data Source=.;User ID=zalnoro;Password=p;", last.ConnectionStringWithoutCatalog);
+			var otherLast = RENSATIX.SqlServer.DatabaseBackupInfo.FillDatabaseInfo(last.ConnectionString);
+			Assert.Equal(last.DatabaseName, otherLast.DatabaseName);
+			Assert.Equal(last.ConnectionStringWithoutCatalog, otherLast.ConnectionStringWithoutCatalog);
 		}
 	}
 }
