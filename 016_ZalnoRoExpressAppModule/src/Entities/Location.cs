@@ -1033,7 +1033,7 @@ namespace ZalnoRo.ExpressApp.Module.Entities
             {
                 // Save is blocked if the format contains characters not allowed in paths. The
                 // format text is used to name the export subfolder.
-                return ConsentFormAutoExportPathDateTimeFormat.IndexOfAny(Path.GetInvalidPathChars()) < 0;
+                return ConsentFormAutoExportPathDateTimeFormat == null || ConsentFormAutoExportPathDateTimeFormat.IndexOfAny(Path.GetInvalidPathChars()) < 0;
             }
         }
 
