@@ -148,6 +148,32 @@ namespace ZalnoRo.Tests.ModuleWin
 		}
 
 		[Fact]
+		public void Deleting_an_invoice_paid_by_gift_card_leaves_the_card_active()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			GiftCard card = NewCard(os, DemoNumber, 50m);
+			card.IsActive = true;
+			var invoice = os.CreateObject<CustomerInvoice>();
+			invoice.Customer = os.CreateObject<Customer>();
+			invoice.Customer.FirstName = "Ada";
+			invoice.Customer.LastName = "Lovelace";
+			invoice.Customer.Birthday = new DateTime(1990, 5, 17);
+			// What paying 20 of the invoice with the card records on it.
+			var spent = os.CreateObject<GiftCardHistoryItem>();
+			spent.GiftCard = card;
+			spent.HistoryItemType = GiftCardHistoryItemType.FundsRemoved;
+			spent.CustomerInvoice = invoice;
+			spent.AdjustmentAmount = 20m;
+			os.CommitChanges();
+
+			os.Delete(invoice);
+			os.CommitChanges();
+			var saved = app.CreateObjectSpace(typeof(GiftCard)).GetObjectByKey<GiftCard>(card.Oid);
+			Assert.True(saved.IsActive);
+			Assert.Equal(50m, saved.AvailableBalance);
+		}
+
+		[Fact]
 		public void Swipe_button_fills_a_new_cards_number_and_balance_and_refuses_a_credit_card()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(GiftCard));
