@@ -115,5 +115,42 @@ namespace ZalnoRo.Tests.Win
 				Assert.Empty(saved.GetObjects<PointsHistoryItem>());
 			}
 		}
+
+		[Fact]
+		public void Revoking_an_invoices_points_leaves_another_customers_reward_of_the_same_moment()
+		{
+			using(var program = new TheProgram())
+			{
+				IObjectSpace os = program.App.CreateObjectSpace(typeof(CustomerInvoice));
+				var invoice = os.CreateObject<CustomerInvoice>();
+				invoice.Customer = os.CreateObject<Customer>();
+				invoice.Customer.FirstName = "Ada";
+				invoice.Customer.LastName = "Lovelace";
+				var earned = os.CreateObject<PointsHistoryItem>();
+				earned.Customer = invoice.Customer;
+				earned.CustomerInvoice = invoice;
+				earned.HistoryItemType = PointsHistoryItemType.Earned;
+				earned.Points = 250;
+				var other = os.CreateObject<Customer>();
+				other.FirstName = "Alan";
+				other.LastName = "Turing";
+				var reward = os.CreateObject<DepositCredit>();
+				reward.Customer = other;
+				reward.SetStartingBalance(10m);
+				reward.SetDepositCreditType(DepositCreditType.Reward);
+				var redeemed = os.CreateObject<PointsHistoryItem>();
+				redeemed.Customer = other;
+				redeemed.HistoryItemType = PointsHistoryItemType.Redeemed;
+				redeemed.IssuedCredit = reward;
+				redeemed.Points = 200;
+				os.CommitChanges();
+
+				invoice.RevokePoints();
+				os.CommitChanges();
+				IObjectSpace saved = program.App.CreateObjectSpace(typeof(CustomerInvoice));
+				Assert.Equal(other.Oid, saved.GetObjects<DepositCredit>().Single().Customer.Oid);
+				Assert.Equal(PointsHistoryItemType.Redeemed, saved.GetObjects<PointsHistoryItem>().Single().HistoryItemType);
+			}
+		}
 	}
 }
