@@ -599,11 +599,11 @@ namespace RENSATIX.Identification.AAMVA.Barcode
                     ',',
                     ' '
                 });
-                // Expects "LAST,FIRST,MIDDLE"; a value with no ',' or ' ' gives a single part and
-                // array[1] throws.
+                // Expects "LAST,FIRST,MIDDLE"; a value with no ',' or ' ' gives a single part,
+                // which sets only the last name.
                 if (array.Length != 0)
                 {
-                    firstName = array[1];
+                    firstName = array.Length > 1 ? array[1] : firstName;
                     if (array.Length > 2 && !String.IsNullOrEmpty(array[2].Trim()))
                     {
                         middleName = array[2];
