@@ -37,7 +37,7 @@ namespace RENSATIX.Identification.AAMVA.Magstripe.Shims
 			{
 				if (isNewVersion)
 				{
-					return nameParts[1];
+					return nameParts.Length > 1 ? nameParts[1] : null;
 				}
 				return nameParts[0];
 			}
