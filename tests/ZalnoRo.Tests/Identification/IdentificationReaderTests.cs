@@ -84,6 +84,23 @@ namespace ZalnoRo.Tests.Identification
 		}
 
 		[Fact]
+		public void ReadData_NewYorkBarcode_ReadsNameWithoutMiddleName()
+		{
+			var data = new IdentificationReader().ReadData("@\n\u001e\rANSI 636001070002DL00410200ZN02410044DLDAQ123456789\nDAAJANE,DOE\nDBB19900115\nDBA20300115\nDAJNY\n");
+
+			AssertDecoded("JANE", data.FirstName);
+			AssertDecoded("DOE", data.LastName);
+		}
+
+		[Fact]
+		public void ReadData_Magstripe_ReadsLeapDayBirthOnCardExpiringInCommonYear()
+		{
+			// Born 29 February 1992, expiring February 2027; California puts 99 in the birth month.
+			Assert.NotNull(new IdentificationReader().ReadData(Track1 + Track2.Replace("=290419900115", "=270219920229") + Track3));
+			Assert.NotNull(new IdentificationReader().ReadData(Track1 + Track2.Replace("636020", "636014").Replace("=290419900115", "=270219929929") + Track3));
+		}
+
+		[Fact]
 		public void ReadData_UnreadableData_ThrowsReadException()
 		{
 			var reader = new IdentificationReader();
