@@ -13,20 +13,20 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
         /// totals print only when showDetail is off.
         /// </summary>
         private void InitializeComponentPart5() {
-            DevExpress.XtraReports.UI.XRSummary jl = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jm = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jn = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jo = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jp = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jq = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jr = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary js = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jt = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary ju = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jv = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jw = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jx = new DevExpress.XtraReports.UI.XRSummary();
-            DevExpress.XtraReports.UI.XRSummary jy = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary1 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary2 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary3 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary4 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary5 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary6 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary7 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary8 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary9 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary10 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary11 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary12 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary13 = new DevExpress.XtraReports.UI.XRSummary();
+            DevExpress.XtraReports.UI.XRSummary xrSummary14 = new DevExpress.XtraReports.UI.XRSummary();
             this.tableCellTipsHeaderBalance.ExpressionBindings.AddRange(new DevExpress.XtraReports.UI.ExpressionBinding[] {
             new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Visible", "Not [Parameters].[showDetail]"),
             new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", "sumSum([EmployeePayoutBalance])")});
@@ -36,8 +36,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCellTipsHeaderBalance.Scripts.OnSummaryCalculated = "tableCellAccumulatedBalance_SummaryCalculated";
             this.tableCellTipsHeaderBalance.StylePriority.UsePadding = false;
             this.tableCellTipsHeaderBalance.StylePriority.UseTextAlignment = false;
-            jl.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
-            this.tableCellTipsHeaderBalance.Summary = jl;
+            xrSummary1.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            this.tableCellTipsHeaderBalance.Summary = xrSummary1;
             this.tableCellTipsHeaderBalance.Text = "tableCell196";
             this.tableCellTipsHeaderBalance.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCellTipsHeaderBalance.TextFormatString = "{0:c}";
@@ -157,8 +157,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell51.Multiline = true;
             this.tableCell51.Name = "tableCell51";
             this.tableCell51.StylePriority.UseBackColor = false;
-            jm.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell51.Summary = jm;
+            xrSummary2.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell51.Summary = xrSummary2;
             this.tableCell51.TextFormatString = "Count: {0}";
             this.tableCell51.Weight = 0.26495277167688014D;
             // 
@@ -178,8 +178,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell52.StylePriority.UseBackColor = false;
             this.tableCell52.StylePriority.UseForeColor = false;
             this.tableCell52.StylePriority.UseTextAlignment = false;
-            jn.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell52.Summary = jn;
+            xrSummary3.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell52.Summary = xrSummary3;
             this.tableCell52.Text = "tableCell135";
             this.tableCell52.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell52.TextFormatString = "{0:c}";
@@ -195,8 +195,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell53.StylePriority.UseBackColor = false;
             this.tableCell53.StylePriority.UseForeColor = false;
             this.tableCell53.StylePriority.UseTextAlignment = false;
-            jo.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell53.Summary = jo;
+            xrSummary4.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell53.Summary = xrSummary4;
             this.tableCell53.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell53.TextFormatString = "-{0:c}";
             this.tableCell53.Weight = 0.2491960584615592D;
@@ -211,8 +211,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell118.StylePriority.UseBackColor = false;
             this.tableCell118.StylePriority.UseForeColor = false;
             this.tableCell118.StylePriority.UseTextAlignment = false;
-            jp.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell118.Summary = jp;
+            xrSummary5.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell118.Summary = xrSummary5;
             this.tableCell118.Text = "tableCell10";
             this.tableCell118.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell118.TextFormatString = "{0:c}";
@@ -580,8 +580,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCellRefundsHeaderPayback.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCellRefundsHeaderPayback.Scripts.OnSummaryCalculated = "tableCellAccumulatedPayback_SummaryCalculated";
             this.tableCellRefundsHeaderPayback.StylePriority.UseTextAlignment = false;
-            jq.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
-            this.tableCellRefundsHeaderPayback.Summary = jq;
+            xrSummary6.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            this.tableCellRefundsHeaderPayback.Summary = xrSummary6;
             this.tableCellRefundsHeaderPayback.Text = "tableCell20";
             this.tableCellRefundsHeaderPayback.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCellRefundsHeaderPayback.TextFormatString = "-{0:c}";
@@ -598,8 +598,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCellRefundsHeaderPaybacks.Scripts.OnSummaryCalculated = "tableCellAccumulatedPaidback_SummaryCalculated";
             this.tableCellRefundsHeaderPaybacks.StylePriority.UsePadding = false;
             this.tableCellRefundsHeaderPaybacks.StylePriority.UseTextAlignment = false;
-            jr.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
-            this.tableCellRefundsHeaderPaybacks.Summary = jr;
+            xrSummary7.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            this.tableCellRefundsHeaderPaybacks.Summary = xrSummary7;
             this.tableCellRefundsHeaderPaybacks.Text = "tableCellRefundsHeaderPaybacks";
             this.tableCellRefundsHeaderPaybacks.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCellRefundsHeaderPaybacks.TextFormatString = "+{0:c}";
@@ -616,8 +616,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCellRefundsHeaderBalance.Scripts.OnSummaryCalculated = "tableCellAccumulatedPaybackBalance_SummaryCalculated";
             this.tableCellRefundsHeaderBalance.StylePriority.UsePadding = false;
             this.tableCellRefundsHeaderBalance.StylePriority.UseTextAlignment = false;
-            js.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
-            this.tableCellRefundsHeaderBalance.Summary = js;
+            xrSummary8.Running = DevExpress.XtraReports.UI.SummaryRunning.Page;
+            this.tableCellRefundsHeaderBalance.Summary = xrSummary8;
             this.tableCellRefundsHeaderBalance.Text = "tableCell196";
             this.tableCellRefundsHeaderBalance.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCellRefundsHeaderBalance.TextFormatString = "-{0:c}";
@@ -657,8 +657,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             new DevExpress.XtraReports.UI.ExpressionBinding("BeforePrint", "Text", "sumCount([Oid])")});
             this.tableCell41.Name = "tableCell41";
             this.tableCell41.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
-            jt.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell41.Summary = jt;
+            xrSummary9.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell41.Summary = xrSummary9;
             this.tableCell41.TextFormatString = "Count: {0}";
             this.tableCell41.Weight = 0.27271064758300784D;
             // 
@@ -677,8 +677,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell210.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell210.StylePriority.UsePadding = false;
             this.tableCell210.StylePriority.UseTextAlignment = false;
-            ju.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell210.Summary = ju;
+            xrSummary10.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell210.Summary = xrSummary10;
             this.tableCell210.Text = "tableCell157";
             this.tableCell210.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell210.Weight = 0.2764570713043213D;
@@ -692,8 +692,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell211.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell211.StylePriority.UsePadding = false;
             this.tableCell211.StylePriority.UseTextAlignment = false;
-            jv.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell211.Summary = jv;
+            xrSummary11.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell211.Summary = xrSummary11;
             this.tableCell211.Text = "tableCell208";
             this.tableCell211.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell211.TextFormatString = "{0:c}";
@@ -709,8 +709,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell212.Scripts.OnSummaryCalculated = "tableCellAccumulatedPayback_SummaryCalculated";
             this.tableCell212.StylePriority.UsePadding = false;
             this.tableCell212.StylePriority.UseTextAlignment = false;
-            jw.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell212.Summary = jw;
+            xrSummary12.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell212.Summary = xrSummary12;
             this.tableCell212.Text = "tableCell209";
             this.tableCell212.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell212.TextFormatString = "-{0:c}";
@@ -725,8 +725,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell213.Scripts.OnSummaryCalculated = "tableCellAccumulatedPaidback_SummaryCalculated";
             this.tableCell213.StylePriority.UsePadding = false;
             this.tableCell213.StylePriority.UseTextAlignment = false;
-            jx.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell213.Summary = jx;
+            xrSummary13.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell213.Summary = xrSummary13;
             this.tableCell213.Text = "tableCell128";
             this.tableCell213.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell213.TextFormatString = "{0:c}";
@@ -740,8 +740,8 @@ namespace ZalnoRo.ExpressApp.Module.Reports.Standard {
             this.tableCell214.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
             this.tableCell214.Scripts.OnSummaryCalculated = "tableCellAccumulatedPaybackBalance_SummaryCalculated";
             this.tableCell214.StylePriority.UseTextAlignment = false;
-            jy.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
-            this.tableCell214.Summary = jy;
+            xrSummary14.Running = DevExpress.XtraReports.UI.SummaryRunning.Report;
+            this.tableCell214.Summary = xrSummary14;
             this.tableCell214.TextAlignment = DevExpress.XtraPrinting.TextAlignment.TopRight;
             this.tableCell214.TextFormatString = "-{0:c}";
             this.tableCell214.Weight = 0.24739578247070315D;
