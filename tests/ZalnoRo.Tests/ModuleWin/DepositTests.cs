@@ -130,6 +130,29 @@ namespace ZalnoRo.Tests.ModuleWin
 		}
 
 		[Fact]
+		public void Taking_the_suggested_deposit_by_card_saves_the_appointment_and_the_deposit_once_the_card_is_paid()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));
+			Appointment first = NewAppointment(os);
+			(IObjectSpace space, Appointment next) = NewUnsavedAppointment(first, first.Customer);
+			using(var dialogs = new Dialogs(
+				(typeof(DepositSuggestionForm), f => Ui.Click(f, "Take deposit")),
+				(typeof(NewPaymentForm), f => Choose(f, "Credit card")),
+				(typeof(P2PEDeviceReadCardMethodForm), f => Ui.Click(f, "Swipe"))))
+			{
+				space.CommitChanges();
+				// The card is paid after this save has returned.
+				Assert.True(dialogs.WaitFor(() => next.DepositsCredits.Count > 0), string.Join("; ", app.ShowViewStrategy.Messages.Select(m => m.Message).Concat(dialogs.Texts)));
+				dialogs.WaitFor(() => !space.IsNewObject(next), 5000);
+			}
+			Assert.False(space.IsModified);
+			Appointment saved = app.CreateObjectSpace(typeof(Appointment)).GetObject(next);
+			DepositCredit deposit = saved.DepositsCredits.Single();
+			Assert.Equal(100m, deposit.AvailableBalance);
+			Assert.Equal(server.Transactions.Values.Single().RetRef, deposit.Payment.CardConnectPaymentDetail.RetRef);
+		}
+
+		[Fact]
 		public void No_deposit_is_suggested_while_the_customer_holds_one_or_once_told_never_unless_always()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(Appointment));

@@ -160,6 +160,24 @@ namespace ZalnoRo.Tests.ModuleWin
 		}
 
 		[Fact]
+		public void A_card_refund_the_gateway_fails_reports_the_failure_and_records_no_refund()
+		{
+			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
+			(Window window, CustomerInvoice invoice) = PaidInvoice(os, 50m, "Credit card");
+			Payment payment = invoice.Payments.Single();
+			// The gateway answers the refund with an error status.
+			CardConnectManager.CardPointeBaseAddress = server.BaseAddress + "/offline";
+
+			RefundPaymentResult result = Refund(window, payment, 20m);
+
+			Assert.False(result.Success);
+			Assert.Null(result.HistoryItem);
+			IObjectSpace saved = app.CreateObjectSpace(typeof(CustomerInvoice));
+			Assert.Single(saved.GetObject(invoice).Payments);
+			Assert.Equal(new[] { 0m, 50m }, new[] { saved.GetObject(payment).RefundedAmount, saved.GetObject(payment).RefundableAmount });
+		}
+
+		[Fact]
 		public void Refunding_more_than_a_cash_payment_holds_refunds_what_is_left_in_cash()
 		{
 			IObjectSpace os = app.CreateObjectSpace(typeof(CustomerInvoice));
