@@ -5,7 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 // The parts, headers, byte and text helpers and the streams that the MIME reader and writer
-// (MimeMessage, BE.cs) works with.
+// (MimeMessage.cs) works with.
 namespace PaymentGateway {
 	/// <summary>Byte sequences the MIME reader and writer use.</summary>
 	internal static class FieldLengthChecker {
