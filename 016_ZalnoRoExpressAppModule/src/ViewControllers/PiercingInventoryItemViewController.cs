@@ -13,13 +13,13 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers {
         }
         protected override void OnActivated() {
             base.OnActivated();
-            ObjectSpace.Committing += ObjectSpace_Committed;
+            ObjectSpace.Committing += ObjectSpace_Committing;
         }
 
         /// <summary>
         /// Runs before the save, so the name assigned here is stored by the same commit.
         /// </summary>
-        private void ObjectSpace_Committed(object sender, EventArgs e) {
+        private void ObjectSpace_Committing(object sender, EventArgs e) {
             if (View.CurrentObject is PiercingInventoryItem piercingInventoryItem) {
                 // Only an empty name is filled, so a name the user typed is never overwritten.
                 if (piercingInventoryItem.InventoryItem != null && string.IsNullOrEmpty(piercingInventoryItem.InventoryItem.Name)) {
@@ -34,7 +34,7 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers {
         protected override void OnDeactivated() {
             // Unsubscribe here, so a deactivated controller no longer renames items on later
             // commits.
-            ObjectSpace.Committing -= ObjectSpace_Committed;
+            ObjectSpace.Committing -= ObjectSpace_Committing;
             base.OnDeactivated();
         }
     }
