@@ -7,7 +7,7 @@ namespace ZalnoRo.AdvancedDB {
 		static void Main() {
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			Application.Run(new Form1());
+			Application.Run(new RepairForm());
 		}
 	}
 }

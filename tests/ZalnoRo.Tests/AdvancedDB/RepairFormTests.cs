@@ -10,7 +10,7 @@ namespace ZalnoRo.Tests.AdvancedDB
 		[Fact]
 		public void Shrink_without_a_reachable_server_ends_in_its_error_message()
 		{
-			using (var form = new ZalnoRo.AdvancedDB.Form1())
+			using (var form = new ZalnoRo.AdvancedDB.RepairForm())
 			{
 				form.Show();
 				Ui.Field<TextBox>(form, "textBoxServerName").Text = "127.0.0.1,1";

@@ -7,9 +7,9 @@ using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
 
 namespace ZalnoRo.AdvancedDB {
-	public partial class Form1 : Form {
+	public partial class RepairForm : Form {
 
-		public Form1() {
+		public RepairForm() {
 			InitializeComponent();
 		}
 
@@ -353,7 +353,7 @@ namespace ZalnoRo.AdvancedDB {
 			}
 		}
 
-		private void Form1_Load(object sender, EventArgs e) {
+		private void RepairForm_Load(object sender, EventArgs e) {
 
 		}
 

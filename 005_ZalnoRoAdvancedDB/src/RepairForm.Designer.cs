@@ -1,5 +1,5 @@
 namespace ZalnoRo.AdvancedDB {
-	partial class Form1 {
+	partial class RepairForm {
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -328,7 +328,7 @@ namespace ZalnoRo.AdvancedDB {
 			this.groupBox5.TabIndex = 26;
 			this.groupBox5.TabStop = false;
 			// 
-			// Form1
+			// RepairForm
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
@@ -349,9 +349,9 @@ namespace ZalnoRo.AdvancedDB {
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
-			this.Name = "Form1";
+			this.Name = "RepairForm";
 			this.Text = "RENSATIX Desktop Advanced DB Operations";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.RepairForm_Load);
 			this.groupBox1.ResumeLayout(false);
 			this.groupBox2.ResumeLayout(false);
 			this.groupBox3.ResumeLayout(false);
