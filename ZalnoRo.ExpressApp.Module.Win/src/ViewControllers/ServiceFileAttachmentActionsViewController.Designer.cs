@@ -84,11 +84,8 @@ namespace ZalnoRo.ExpressApp.Module.Win.ViewControllers {
 		}
 
 		private void saveWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e) {
-			DevExpress.XtraSplashScreen.SplashScreenManager.CloseForm(false);
-
-			if (e.Error != null) {
-				DevExpress.XtraEditors.XtraMessageBox.Show(e.Error.Message + Environment.NewLine + e.Error.StackTrace, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-			}
+			// Ends like the export worker: the wait form closes and an error is shown.
+			worker_RunWorkerCompleted(sender, e);
 		}
 
 		private void saveWorker_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e) {

@@ -119,21 +119,15 @@ namespace ZalnoRo.ExpressApp.Module.HelperEntities
         /// </summary>
         private void RefreshData()
         {
+            fAdjustedStartDate = DateTime.MinValue;
+            fAdjustedEndDate = DateTime.MinValue;
             if (fStartDate > DateTime.MinValue)
             {
                 fAdjustedStartDate = Location.GetLocationOpenTimeForDate(fStartDate);
             }
-            else
-            {
-                fAdjustedStartDate = DateTime.MinValue;
-            }
             if (fEndDate > DateTime.MinValue)
             {
                 fAdjustedEndDate = Location.GetLocationCloseTimeForDate(fEndDate);
-            }
-            else
-            {
-                fAdjustedEndDate = DateTime.MinValue;
             }
 
             Tips.Criteria = TipsCriteria;
