@@ -54,7 +54,7 @@ namespace ZalnoRo.ExpressApp.Win {
 			var autoFix = false;
 			FrameworkSettings.DefaultSettingsCompatibilityMode = FrameworkSettingsCompatibilityMode.v21_1;
 			PasswordCryptographer.SupportLegacySha512 = true;
-			DevExpress.XtraReports.Configuration.Settings.Default.AllowCodeDomLayoutDeserialization = true;
+			DevExpress.XtraReports.Configuration.Settings.Default.AllowCodeDomLayoutDeserialization = false;
 			ScriptPermissionManager.GlobalInstance = new ScriptPermissionManager(ExecutionMode.Unrestricted);
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);

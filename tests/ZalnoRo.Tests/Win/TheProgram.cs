@@ -45,7 +45,7 @@ namespace ZalnoRo.Tests.Win
 			// As Program.Main sets them before the application is made.
 			FrameworkSettings.DefaultSettingsCompatibilityMode = FrameworkSettingsCompatibilityMode.v21_1;
 			PasswordCryptographer.SupportLegacySha512 = true;
-			DevExpress.XtraReports.Configuration.Settings.Default.AllowCodeDomLayoutDeserialization = true;
+			DevExpress.XtraReports.Configuration.Settings.Default.AllowCodeDomLayoutDeserialization = false;
 			DevExpress.XtraReports.Security.ScriptPermissionManager.GlobalInstance = new DevExpress.XtraReports.Security.ScriptPermissionManager(DevExpress.XtraReports.Security.ExecutionMode.Unrestricted);
 			SecurityAdapterHelper.Enable(DevExpress.ExpressApp.Security.Adapters.ReloadPermissionStrategy.Always, null);
 			XpoDefault.TrackPropertiesModifications = true;
