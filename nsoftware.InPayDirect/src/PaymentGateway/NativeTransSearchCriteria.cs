@@ -269,6 +269,7 @@ namespace PaymentGateway
             settleDate.q();
             transactionType.q();
             cardType.q();
+            responseCode.q();
             return 0;
         }
         public object Clone()

@@ -102,6 +102,15 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void GlobalPaymentsSearchCriteriaResetClearsTheResponseCode()
+		{
+			NativeTransSearchCriteria criteria = new NativeTransSearchCriteria();
+			criteria.SetResponseCode("05");
+			criteria.Reset();
+			Assert.Equal("", criteria.GetResponseCode());
+		}
+
+		[Fact]
 		public void GlobalPaymentsSaleIsPostedAndItsReplyParsed()
 		{
 			using (HostStandIn host = new HostStandIn(true, request =>
