@@ -814,7 +814,8 @@ namespace PaymentGateway {
         /// <summary>
         /// Empty input leaves the target empty. A 9-character value starting with D or C is stored
         /// as given. A shorter numeric value gets "D" and leading zeros to reach 9 characters, so
-        /// "1250" becomes "D00001250". Longer values and non-numeric short values throw 502.
+        /// "1250" becomes "D00001250". Longer values, 9-character values starting with neither D nor C
+        /// and non-numeric short values throw 502.
         /// </summary>
         private int FormatSurchargeAmount(TextBuffer target, string value) {
             int result = 0;
@@ -828,7 +829,7 @@ namespace PaymentGateway {
                         skip = base.D(value) == 9;
                         if (!skip) throw new EngineException(502, "SurchargeAmount must be 9 characters in length. See help for format information.");
                         target.g(value);
-                    }
+                    } else throw new EngineException(502, "Invalid SurchargeAmount format. See help for format information.");
                 } else {
                     skip = base.D(value) >= 9;
                     if (!skip) {

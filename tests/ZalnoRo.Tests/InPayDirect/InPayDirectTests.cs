@@ -111,6 +111,17 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void TsysSurchargeAmountOfNineCharactersWithoutDOrCIsRejected()
+		{
+			EcommerceRequest sale = new EcommerceRequest(new object(), new object());
+			sale.SetSurchargeAmount("1250");
+			Assert.Equal("D00001250", sale.GetSurchargeAmount());
+			sale.SetSurchargeAmount("C00000300");
+			Assert.Equal("C00000300", sale.GetSurchargeAmount());
+			Assert.Equal(502, Assert.Throws<EngineException>(() => sale.SetSurchargeAmount("000001250")).GetCode());
+		}
+
+		[Fact]
 		public void GlobalPaymentsSaleIsPostedAndItsReplyParsed()
 		{
 			using (HostStandIn host = new HostStandIn(true, request =>
