@@ -165,9 +165,10 @@ namespace PaymentGateway {
 				this.cardType.g(this.card.g());
 				this.mod10Valid = this.card.Z();
 				this.expDateValid = this.card.nb();
-				// A local check always reports the length as invalid, and the commercial card flag
-				// stays false.
-				this.lengthValid = false;
+				// A local check tests the number's length against its card type (American Express 15,
+				// MasterCard 16, Visa 13, 16 or 19, any other 12 to 19); the commercial card flag stays false.
+				int ag = this.card.O().Length;
+				this.lengthValid = this.cardTypeCode == 3 ? ag == 15 : this.cardTypeCode == 2 ? ag == 16 : this.cardTypeCode == 1 ? (ag == 13 || ag == 16 || ag == 19) : (ag >= 12 && ag <= 19);
 				this.dataFormat = this.card.nn();
 				return ae;
 			}

@@ -345,6 +345,24 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void CardValidatorChecksTheNumberLengthOffline()
+		{
+			ValidatorEngine validator = new ValidatorEngine(new object(), new object());
+			validator.Config("ValidationMode=LOCAL");
+			validator.SetExpMonth(12);
+			validator.SetExpYear(2099);
+			foreach (string number in new[] { "4111 1111 1111 1111", "378282246310005", "5500000000000004" })
+			{
+				validator.SetMessage(number);
+				validator.ValidateCard();
+				Assert.True(validator.IsLengthValid(), number);
+			}
+			validator.SetMessage("41111111111111");
+			validator.ValidateCard();
+			Assert.False(validator.IsLengthValid());
+		}
+
+		[Fact]
 		public void RapidConnectSaleSetUpOnTheComponentCarriesItsMerchantId()
 		{
 			using (HostStandIn host = RapidConnectHost("OK9012"))
