@@ -8,10 +8,21 @@ namespace PaymentGateway {
         private bool closed;
         private int responseCode;
         /// <summary>
-        /// MemberwiseClone is shallow, so a clone shares its text buffers with the original.
+        /// Each text buffer is copied into a new one, so a clone keeps its totals when the original is reset by the next close.
         /// </summary>
         public object CloneTotals() {
-            return MemberwiseClone();
+            BatchTotals copy = (BatchTotals)MemberwiseClone();
+            copy.depositDetails = new TextBuffer();
+            copy.depositDetails.tH(depositDetails);
+            copy.closeDetails = new TextBuffer();
+            copy.closeDetails.tH(closeDetails);
+            copy.debitDetails = new TextBuffer();
+            copy.debitDetails.tH(debitDetails);
+            copy.debitText = new TextBuffer();
+            copy.debitText.tH(debitText);
+            copy.closeText = new TextBuffer();
+            copy.closeText.tH(closeText);
+            return copy;
         }
         private TextBuffer depositDetails = new TextBuffer();
         private TextBuffer closeDetails = new TextBuffer();

@@ -772,7 +772,27 @@ namespace PaymentGateway
 		}
 		public object Copy() 
 		{
-			return this.MemberwiseClone();
+			// Each buffer is copied into a new one, so the copy keeps its text when the original is reset or set again.
+			TransactionData2 copy = (TransactionData2)this.MemberwiseClone();
+			copy.transactionCode = CopyBuffer(this.transactionCode);
+			copy.accountData = CopyBuffer(this.accountData);
+			copy.terminalData = CopyBuffer(this.terminalData);
+			copy.merchantData = CopyBuffer(this.merchantData);
+			copy.orderData = CopyBuffer(this.orderData);
+			copy.customerData = CopyBuffer(this.customerData);
+			copy.cardData = CopyBuffer(this.cardData);
+			copy.authData = CopyBuffer(this.authData);
+			copy.billingData = CopyBuffer(this.billingData);
+			copy.shippingData = CopyBuffer(this.shippingData);
+			copy.payeeData = CopyBuffer(this.payeeData);
+			copy.extraData = CopyBuffer(this.extraData);
+			return copy;
+		}
+		private static TextBuffer CopyBuffer(TextBuffer value)
+		{
+			TextBuffer copy = new TextBuffer();
+			copy.tH(value);
+			return copy;
 		}
 		#endregion
     }

@@ -363,6 +363,24 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void OmahaResponseCopiesKeepTheirTextWhenTheOriginalIsResetOrSet()
+		{
+			TransactionData2 data = new TransactionData2();
+			data.SetTransactionCode("A1B2C3");
+			TransactionData2 copy = (TransactionData2)data.Copy();
+			data.Reset();
+			copy.SetAccountData("12.00");
+			Assert.Equal("A1B2C3", copy.GetTransactionCode());
+			Assert.Equal("", data.GetAccountData());
+
+			BatchTotals totals = new BatchTotals();
+			totals.AddCloseText("CLOSE 12.34");
+			BatchTotals kept = (BatchTotals)totals.CloneTotals();
+			totals.ResetTotals();
+			Assert.Equal("CLOSE 12.34", kept.GetCloseText());
+		}
+
+		[Fact]
 		public void RapidConnectSaleSetUpOnTheComponentCarriesItsMerchantId()
 		{
 			using (HostStandIn host = RapidConnectHost("OK9012"))
