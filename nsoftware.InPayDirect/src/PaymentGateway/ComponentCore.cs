@@ -317,7 +317,7 @@ namespace PaymentGateway
         /// <summary>
         /// When download is false, only one "R" request is sent, and updateAvailable records
         /// whether the host answered "U". When download is true, the loop requests blocks until the
-        /// host returns RespCode "000" or function code "L".
+        /// host returns function code "L" or "N". A RespCode other than "000" throws.
         /// </summary>
         private void RunKeyDownload(bool download)
         {
@@ -360,9 +360,8 @@ namespace PaymentGateway
                     this.fileOffset = 0;
                     this.blockSequence = 1;
                 }
-                // A responseCode of "000" left over from an earlier call means the loop body never
-                // runs.
-                while (!this.responseCode.l("000"))
+                // Each approved block carries RespCode "000"; only "N", "L" or an error ends the loop.
+                while (true)
                 {
                     // When the host says "U", the download starts again from offset 0, but
                     // blockSequence keeps counting.
@@ -396,6 +395,10 @@ namespace PaymentGateway
                     }
                     writer.y();
                     this.ExecuteTransaction();
+                    if (!this.responseCode.l("000"))
+                    {
+                        throw new EngineException(0x321, "Error while downloading the key. " + this.errorData.S());
+                    }
                     if (!download)
                     {
                         this.updateAvailable = this.functionCode.l("U");

@@ -37,6 +37,51 @@ namespace ZalnoRo.Tests.InPayDirect
 			}
 		}
 
+		/// <summary>A Datawire reply carrying an admin response with this RespCode and, unless null, this FileDLGrp content.</summary>
+		static string KeyDownloadReply(string respCode, string fileGroup)
+		{
+			string gmf = "<GMF xmlns=\"com/firstdata/Merchant/gmfV3.10\"><AdminResponse><RespGrp><RespCode>" + respCode + "</RespCode><ErrorData>Bad TPPID</ErrorData></RespGrp>" +
+				(fileGroup == null ? "" : "<FileDLGrp>" + fileGroup + "</FileDLGrp>") + "</AdminResponse></GMF>";
+			return "<?xml version='1.0'?><Response Version='3'><Status StatusCode='OK'></Status><TransactionResponse><ReturnCode>000</ReturnCode>" +
+				"<Payload>" + System.Security.SecurityElement.Escape(gmf) + "</Payload></TransactionResponse></Response>";
+		}
+
+		static ComponentCore KeyDownloader(HostStandIn host)
+		{
+			ComponentCore keys = new ComponentCore(new object(), new object());
+			keys.SetUrl(host.Url);
+			keys.SetMerchantNumber("991234567890");
+			keys.SetTerminalId("00000001");
+			keys.SetServiceId("160");
+			keys.SetGroupId("10001");
+			keys.SetStan("000001");
+			((FdmsTransaction)keys).ReadTransactionField("000044");
+			return keys;
+		}
+
+		[Fact]
+		public void EmvKeyDownloadFetchesEveryApprovedBlockAndFailsOnAnError()
+		{
+			int calls = 0;
+			using (HostStandIn host = new HostStandIn(true, request => ++calls == 1
+				? KeyDownloadReply("000", "<FunCode>C</FunCode><NextFileDLOffset>60</NextFileDLOffset><FBData>CA_KEYS,2\nA000000003,x,y,01,03,AB,CD,1231\n</FBData>")
+				: KeyDownloadReply("000", "<FunCode>L</FunCode><NextFileDLOffset>0</NextFileDLOffset><FBData>A000000004,x,y,02,03,EF,01,1231\n</FBData>")))
+			{
+				ComponentCore keys = KeyDownloader(host);
+				keys.DownloadKeys();
+				Assert.Equal(2, host.Requests.Count);
+				Assert.Equal(2, keys.GetCaKeys().Count);
+			}
+			// An error reply without a download group ends the download (the stand-in says "N" after three tries).
+			calls = 0;
+			using (HostStandIn host = new HostStandIn(true, request => ++calls <= 3 ? KeyDownloadReply("109", null) : KeyDownloadReply("000", "<FunCode>N</FunCode>")))
+			{
+				ComponentCore keys = KeyDownloader(host);
+				Assert.Contains("Bad TPPID", Assert.Throws<EngineException>(() => keys.DownloadKeys()).Message);
+				Assert.Single(host.Requests);
+			}
+		}
+
 		[Fact]
 		public void GlobalPaymentsTransactionSearchIsPostedAndItsRowsRead()
 		{
