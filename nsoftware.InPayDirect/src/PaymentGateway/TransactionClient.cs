@@ -1433,8 +1433,7 @@ namespace PaymentGateway
 			{
 				throw new EngineException(143, "Busy performing current action.");
 			}
-			this.Interrupted = true;
-			// These checks throw after Interrupted is set, which leaves the client marked busy.
+			// These checks throw before Interrupted is set, so a refused request leaves the client free.
 			if (base.D(this.GetGenKey()) == 0)
 			{
 				throw new EngineException(593, "A GenKey value must be set to retrieve a token.");
@@ -1443,6 +1442,7 @@ namespace PaymentGateway
 			{
 				throw new EngineException(593, "The specified card must be manually entered to perform a RetrieveToken request.");
 			}
+			this.Interrupted = true;
 			this.ClearTransactionState();
 			try
 			{

@@ -83,6 +83,14 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void RefusedTokenRequestDoesNotLeaveTheClientBusy()
+		{
+			EventForwarder client = new EventForwarder(new object(), new object());
+			Assert.Equal(593, Assert.Throws<EngineException>(() => client.RetrieveToken()).GetCode());
+			Assert.Equal(593, Assert.Throws<EngineException>(() => client.RetrieveToken()).GetCode());
+		}
+
+		[Fact]
 		public void GlobalPaymentsTransactionSearchIsPostedAndItsRowsRead()
 		{
 			string rows = "<Reporting><Table><PNRef>901</PNRef><ApprovalCode>OK1</ApprovalCode><CardType>VISA</CardType><Settled>1</Settled>" +
