@@ -2114,7 +2114,7 @@ namespace PaymentGateway
 							{
 								// For non-zero charge types, zero-filled check-out, day and rate
 								// fields keep the record width fixed.
-								Formatter.Y(record, "000000", 4);
+								Formatter.Y(record, "000000", 6);
 								Formatter.a(record, "00", 2);
 								Formatter.a(record, "0", 12);
 							}

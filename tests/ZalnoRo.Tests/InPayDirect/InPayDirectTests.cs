@@ -288,6 +288,32 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void HotelDetailForBrandThreeKeepsItsWidthWhateverTheChargeType()
+		{
+			// A non-zero charge type zero-fills check-out, days and rate; the record must stay as wide
+			// as with charge type 0, which writes a six-character check-out.
+			int[] lengths = new int[2];
+			for (int chargeType = 0; chargeType < 2; chargeType++)
+			{
+				DetailAggregate detail = new DetailAggregate();
+				detail.SetCardNumber("371449635398431");
+				detail.SetTransactionNumber(1);
+				detail.SetTransactionType(1);
+				detail.SetTransactionDate("011526");
+				detail.SetTransactionTime("101112");
+				detail.SetIndustryType(5);
+				detail.SetRentalCheckIn("011226");
+				detail.SetHotelChargeType(chargeType);
+				detail.SetRentalNoShow(chargeType == 0 ? " " : "1");
+				detail.SetProcessingCode("1");
+				FieldList records = new FieldList();
+				detail.WriteDetailRecord(records);
+				lengths[chargeType] = records.k(0).Length;
+			}
+			Assert.Equal(lengths[0], lengths[1]);
+		}
+
+		[Fact]
 		public void PaymentechSaleIsPostedAndItsReplyParsed()
 		{
 			const char FS = (char)28;
