@@ -1601,7 +1601,7 @@ namespace PaymentGateway
 			{
 				bitmap1 |= 16;
 			}
-			if (cashBack.v() > 0)
+			if (cashBack.v() > 0 && cashBack.h() > 0)
 			{
 				bitmap5 |= 2;
 			}

@@ -314,6 +314,21 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void FdmsEnhancedRecordFlagsCashBackOnlyWhenItWritesIt()
+		{
+			// A zero cash back is left out of the record, so the bitmap must not announce it.
+			FdmsDetailRequest detail = new FdmsDetailRequest();
+			detail.SetTransactionType(5);
+			detail.SetCardNumber("4012000033330026");
+			detail.SetTransactionDate("011526");
+			detail.SetTransactionTime("101112");
+			detail.SetCashBack("0");
+			RecordWriter2 writer = new RecordWriter2();
+			detail.WriteAuthorizationRecord(writer, 1);
+			Assert.Equal(0, writer.c()[9] & 2);
+		}
+
+		[Fact]
 		public void PaymentechSaleIsPostedAndItsReplyParsed()
 		{
 			const char FS = (char)28;
