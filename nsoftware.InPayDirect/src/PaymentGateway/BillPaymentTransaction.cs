@@ -593,7 +593,7 @@ namespace PaymentGateway
 			if (this.SendRequest() == 0) // Internet
 			{
 				TextBuffer rec = new TextBuffer();
-				rec.f("");
+				rec.f("<SecrTxnGrp>");
 				if ((this.TransactionCode == 1)||(this.TransactionCode == 2)||(this.TransactionCode == 3)||(this.TransactionCode == 4)||(this.TransactionCode == 6)||(this.IsPartialReversal() == true))
 				{
 					if (this.TransactionCode != 2)
@@ -641,7 +641,7 @@ namespace PaymentGateway
 						FieldWriter.p(rec, "Safekey", this.GetTransactionNumber().SafeKey());
 					}
 				}
-				rec.f("");
+				rec.f("</SecrTxnGrp>");
 				this.AppendGroup(buffer, rec, "<SecrTxnGrp>");
 			}
 		}

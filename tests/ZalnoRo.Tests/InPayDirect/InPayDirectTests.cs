@@ -329,6 +329,19 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void RapidConnectSecureTransactionFieldsAreEnclosedInTheirGroup()
+		{
+			// An Internet credit sale with a Visa card sends its XID inside <SecrTxnGrp>.
+			CreditTransaction3 credit = new CreditTransaction3(new object(), new object());
+			credit.TransactionCode = 1;
+			credit.CardData.SetAccountNumber("4012000033330026");
+			credit.Config("XID=XID0123456789");
+			TextBuffer request = new TextBuffer();
+			credit.AddSecureTxnGroup(request);
+			Assert.Equal("<SecrTxnGrp><VisaXID>XID0123456789</VisaXID></SecrTxnGrp>", request.S());
+		}
+
+		[Fact]
 		public void PaymentechSaleIsPostedAndItsReplyParsed()
 		{
 			const char FS = (char)28;
