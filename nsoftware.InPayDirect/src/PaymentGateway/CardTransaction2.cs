@@ -92,6 +92,7 @@ namespace PaymentGateway
             eci.q();
             pinCapability.g("2");
             arrivalDate.q();
+            cardholderName.q();
             departureDate.q();
             extraCharges.q();
             invoiceNumber.q();

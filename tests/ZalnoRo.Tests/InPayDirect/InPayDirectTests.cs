@@ -342,6 +342,17 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void FdmsReversalResetClearsTheHotelCardholderName()
+		{
+			CardTransaction2 reversal = new CardTransaction2(new object(), new object());
+			reversal.Config("HotelDataAggregate=<FDMSHotelDataAggregate><CardholderName>JANE GUEST</CardholderName><RoomNumber>12</RoomNumber></FDMSHotelDataAggregate>");
+			Assert.Equal("JANE GUEST", reversal.cardholderName.S());
+			reversal.ResetState();
+			Assert.Equal("", reversal.roomNumber.S());
+			Assert.Equal("", reversal.cardholderName.S());
+		}
+
+		[Fact]
 		public void PaymentechSaleIsPostedAndItsReplyParsed()
 		{
 			const char FS = (char)28;
