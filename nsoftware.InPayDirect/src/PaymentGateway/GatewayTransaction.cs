@@ -1525,7 +1525,7 @@ namespace PaymentGateway
                 }
 
                 TextBuffer group = new TextBuffer();
-                group.f("");
+                group.f("<PurchCardlvl2Grp>");
                 if (2 == purchaseCard.GetTaxIndicator() || 3 == cardTypeCode)
                 {
                     FieldWriter.p(group, "TaxAmt", purchaseCard.GetTaxAmount());
@@ -1552,7 +1552,7 @@ namespace PaymentGateway
                     FieldWriter.p(group, "ProdDesc", purchaseCard.GetProductDescription());
                 }
 
-                group.f("");
+                group.f("</PurchCardlvl2Grp>");
                 AppendGroup(request, group, "<PurchCardlvl2Grp>");
             }
         }

@@ -339,6 +339,13 @@ namespace ZalnoRo.Tests.InPayDirect
 			TextBuffer request = new TextBuffer();
 			credit.AddSecureTxnGroup(request);
 			Assert.Equal("<SecrTxnGrp><VisaXID>XID0123456789</VisaXID></SecrTxnGrp>", request.S());
+			// A Visa capture with level-2 data sends it inside <PurchCardlvl2Grp>.
+			credit.TransactionCode = 3;
+			credit.GetPurchaseCard().SetTaxIndicator(1);
+			credit.GetPurchaseCard().SetPurchaseIdentifier("PO77");
+			request = new TextBuffer();
+			credit.AddPurchaseCardGroup(request);
+			Assert.Equal("<PurchCardlvl2Grp><TaxInd>0</TaxInd><PurchIdfr>PO77</PurchIdfr></PurchCardlvl2Grp>", request.S());
 		}
 
 		[Fact]
