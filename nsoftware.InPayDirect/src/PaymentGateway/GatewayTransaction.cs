@@ -1356,7 +1356,7 @@ namespace PaymentGateway
         {
             if (transArmor.W() == 1 || transArmor.W() == 2)
             {
-                request.f("");
+                request.f("<TAGrp>");
                 FieldWriter.p(request, "SctyLvl", GetSecurityLevel());
                 if (transArmor.W() == 1 && TransactionCode != 2 &&
                     !(TransactionCode == 7 && reversalReason != 1))
@@ -1372,7 +1372,7 @@ namespace PaymentGateway
 
                 FieldWriter.p(request, "TknType", transArmorTokenType.S());
                 FieldWriter.p(request, "Tkn", transArmorToken.S());
-                request.f("");
+                request.f("</TAGrp>");
             }
         }
 
@@ -1693,10 +1693,10 @@ namespace PaymentGateway
             }
             else
             {
-                body.f("");
+                body.f("<TAGrp>");
                 FieldWriter.p(body, "SctyLvl", GetSecurityLevel());
                 FieldWriter.p(body, "EncrptType", "RSA");
-                body.f("");
+                body.f("</TAGrp>");
             }
 
             WriteGmfEnvelope(body, writer);

@@ -346,6 +346,14 @@ namespace ZalnoRo.Tests.InPayDirect
 			request = new TextBuffer();
 			credit.AddPurchaseCardGroup(request);
 			Assert.Equal("<PurchCardlvl2Grp><TaxInd>0</TaxInd><PurchIdfr>PO77</PurchIdfr></PurchCardlvl2Grp>", request.S());
+			// A tokenised sale sends its token inside <TAGrp>, the group its reply is read from.
+			credit.transArmor.O(2);
+			credit.Config("TransArmorTokenType=1234");
+			credit.Config("TransArmorToken=9876543210");
+			request = new TextBuffer();
+			credit.AddSecurityGroup(request);
+			Assert.StartsWith("<TAGrp><SctyLvl>", request.S());
+			Assert.EndsWith("<TknType>1234</TknType><Tkn>9876543210</Tkn></TAGrp>", request.S());
 		}
 
 		[Fact]
