@@ -11,6 +11,18 @@ namespace PaymentGateway
             this.Reset();
         }
 
+        public override object Clone()
+        {
+            AccountSummary copy = (AccountSummary)base.Clone();
+            copy.reference = new TextBuffer();
+            copy.reference.tH(reference);
+            copy.secondary = new TextBuffer();
+            copy.secondary.tH(secondary);
+            copy.total = new TextBuffer();
+            copy.total.tH(total);
+            return copy;
+        }
+
         public string ReferenceField()
         {
             return this.reference.S();

@@ -809,6 +809,39 @@ namespace PaymentGateway
 			ClearBalances();
 		}
 
+		public override object Clone()
+		{
+			// The thirteen balance buffers are copied as well, so the copy keeps them when ClearBalances runs on the original.
+			BalanceAmounts copy = (BalanceAmounts)base.Clone();
+			copy.primaryBalance = new TextBuffer();
+			copy.primaryBalance.tH(primaryBalance);
+			copy.secondaryBalance = new TextBuffer();
+			copy.secondaryBalance.tH(secondaryBalance);
+			copy.tertiaryBalance = new TextBuffer();
+			copy.tertiaryBalance.tH(tertiaryBalance);
+			copy.quaternaryBalance = new TextBuffer();
+			copy.quaternaryBalance.tH(quaternaryBalance);
+			copy.fifthBalance = new TextBuffer();
+			copy.fifthBalance.tH(fifthBalance);
+			copy.sixthBalance = new TextBuffer();
+			copy.sixthBalance.tH(sixthBalance);
+			copy.seventhBalance = new TextBuffer();
+			copy.seventhBalance.tH(seventhBalance);
+			copy.eighthBalance = new TextBuffer();
+			copy.eighthBalance.tH(eighthBalance);
+			copy.ninthBalance = new TextBuffer();
+			copy.ninthBalance.tH(ninthBalance);
+			copy.tenthBalance = new TextBuffer();
+			copy.tenthBalance.tH(tenthBalance);
+			copy.eleventhBalance = new TextBuffer();
+			copy.eleventhBalance.tH(eleventhBalance);
+			copy.twelfthBalance = new TextBuffer();
+			copy.twelfthBalance.tH(twelfthBalance);
+			copy.thirteenthBalance = new TextBuffer();
+			copy.thirteenthBalance.tH(thirteenthBalance);
+			return copy;
+		}
+
 		public string GetSecondaryBalance()
 		{
 			return this.secondaryBalance.S();

@@ -20,12 +20,39 @@ namespace PaymentGateway
     internal class EmvTagSet : ResponseData3
     {
         /// <summary>
-        /// MemberwiseClone is shallow, so the copy shares the same TextBuffer instances. Writing
-        /// through a Measure method on either object changes both.
+        /// The copy gets its own TextBuffer instances (the base fields through Clone), so writing
+        /// through a Measure method or a reset on either object leaves the other unchanged.
         /// </summary>
         public object Duplicate()
         {
-            return MemberwiseClone();
+            EmvTagSet copy = (EmvTagSet)Clone();
+            copy._credit = new TextBuffer();
+            copy._credit.tH(_credit);
+            copy._checking = new TextBuffer();
+            copy._checking.tH(_checking);
+            copy._savings = new TextBuffer();
+            copy._savings.tH(_savings);
+            copy._ebtfoodstamp = new TextBuffer();
+            copy._ebtfoodstamp.tH(_ebtfoodstamp);
+            copy._ebtcash = new TextBuffer();
+            copy._ebtcash.tH(_ebtcash);
+            copy._transactionaccount = new TextBuffer();
+            copy._transactionaccount.tH(_transactionaccount);
+            copy._fsafood = new TextBuffer();
+            copy._fsafood.tH(_fsafood);
+            copy._utility = new TextBuffer();
+            copy._utility.tH(_utility);
+            copy._telecommunication = new TextBuffer();
+            copy._telecommunication.tH(_telecommunication);
+            copy._retail = new TextBuffer();
+            copy._retail.tH(_retail);
+            copy._giftcardpurchase = new TextBuffer();
+            copy._giftcardpurchase.tH(_giftcardpurchase);
+            copy._giftcardredemption = new TextBuffer();
+            copy._giftcardredemption.tH(_giftcardredemption);
+            copy._market = new TextBuffer();
+            copy._market.tH(_market);
+            return copy;
         }
         private TextBuffer _credit = new TextBuffer();
 

@@ -7,6 +7,13 @@ namespace PaymentGateway {
 
         public ExtendedDataBlock() {}
 
+        public override object Clone() {
+            ExtendedDataBlock copy = (ExtendedDataBlock)base.Clone();
+            copy.cardholderName = new TextBuffer();
+            copy.cardholderName.tH(cardholderName);
+            return copy;
+        }
+
         /// <summary>The cardholder name of the reply (A96).</summary>
         public string GetCardholderName() {
             return cardholderName.S();

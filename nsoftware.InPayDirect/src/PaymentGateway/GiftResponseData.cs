@@ -4,10 +4,42 @@ namespace PaymentGateway{
 	
 	internal class GiftResponseData: ICloneable{
 		/// <summary>
-		/// MemberwiseClone makes a shallow copy: each field is copied as it stands, and neither the
-		/// constructor nor ResetAll runs for the copy.
+		/// Each field is copied as it stands, and neither the constructor nor ResetAll runs for the
+		/// copy; each text buffer is copied into a new one, so the copy keeps its text when the
+		/// original is reset by the next transaction.
 		/// </summary>
-		public object Clone() { return MemberwiseClone(); } 
+		public object Clone() {
+			GiftResponseData copy = (GiftResponseData)MemberwiseClone();
+			copy.approvalCode = new TextBuffer();
+			copy.approvalCode.tH(approvalCode);
+			copy.cardClass = new TextBuffer();
+			copy.cardClass.tH(cardClass);
+			copy.cardExpDate = new TextBuffer();
+			copy.cardExpDate.tH(cardExpDate);
+			copy.cashBack = new TextBuffer();
+			copy.cashBack.tH(cashBack);
+			copy.code = new TextBuffer();
+			copy.code.tH(code);
+			copy.datawireReturnCode = new TextBuffer();
+			copy.datawireReturnCode.tH(datawireReturnCode);
+			copy.hostData = new TextBuffer();
+			copy.hostData.tH(hostData);
+			copy.datawireStatus = new TextBuffer();
+			copy.datawireStatus.tH(datawireStatus);
+			copy.lockAmount = new TextBuffer();
+			copy.lockAmount.tH(lockAmount);
+			copy.newBalance = new TextBuffer();
+			copy.newBalance.tH(newBalance);
+			copy.previousBalance = new TextBuffer();
+			copy.previousBalance.tH(previousBalance);
+			copy.referenceNumber = new TextBuffer();
+			copy.referenceNumber.tH(referenceNumber);
+			copy.systemTrace = new TextBuffer();
+			copy.systemTrace.tH(systemTrace);
+			copy.text = new TextBuffer();
+			copy.text.tH(text);
+			return copy;
+		}
 		
 		// Constructor
 		public GiftResponseData() { ResetAll(); }

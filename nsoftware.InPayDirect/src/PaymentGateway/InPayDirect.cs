@@ -766,6 +766,14 @@ namespace PaymentGateway
 			this.Reset();
 		}
 
+		public override object Clone()
+		{
+			DeviceFields copy = (DeviceFields)base.Clone();
+			copy.content = new TextBuffer();
+			copy.content.tH(content);
+			return copy;
+		}
+
 		public string Content()
 		{
 			return this.content.S();

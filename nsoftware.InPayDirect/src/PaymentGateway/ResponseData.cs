@@ -5,12 +5,41 @@ namespace PaymentGateway
 	internal class ResponseData : ICloneable
 	{
 		/// <summary>
-		/// MemberwiseClone copies the int fields and the TextBuffer references, so the clone and
-		/// the original hold the same TextBuffer objects rather than separate ones.
+		/// MemberwiseClone copies the int fields; each TextBuffer is then copied into a new one, so
+		/// the clone keeps its text when the original is reset by the next transaction.
 		/// </summary>
-		public object Clone()
+		public virtual object Clone()
 		{
-			return this.MemberwiseClone();
+			ResponseData copy = (ResponseData)this.MemberwiseClone();
+			copy.authorizedAmount = new TextBuffer();
+			copy.authorizedAmount.tH(authorizedAmount);
+			copy.cardType = new TextBuffer();
+			copy.cardType.tH(cardType);
+			copy.code = new TextBuffer();
+			copy.code.tH(code);
+			copy.approvalCode = new TextBuffer();
+			copy.approvalCode.tH(approvalCode);
+			copy.avsResult = new TextBuffer();
+			copy.avsResult.tH(avsResult);
+			copy.cvvResult = new TextBuffer();
+			copy.cvvResult.tH(cvvResult);
+			copy.retrievalNumber = new TextBuffer();
+			copy.retrievalNumber.tH(retrievalNumber);
+			copy.returnedAci = new TextBuffer();
+			copy.returnedAci.tH(returnedAci);
+			copy.text = new TextBuffer();
+			copy.text.tH(text);
+			copy.transactionDate = new TextBuffer();
+			copy.transactionDate.tH(transactionDate);
+			copy.transactionTime = new TextBuffer();
+			copy.transactionTime.tH(transactionTime);
+			copy.transactionNumber = new TextBuffer();
+			copy.transactionNumber.tH(transactionNumber);
+			copy.validationCode = new TextBuffer();
+			copy.validationCode.tH(validationCode);
+			copy.transactionId = new TextBuffer();
+			copy.transactionId.tH(transactionId);
+			return copy;
 		}
 		private TextBuffer authorizedAmount = new TextBuffer();
 		private int batchNumber;
@@ -107,7 +136,7 @@ namespace PaymentGateway
 	internal class BatchDetailResultCore : ICloneable
 	{
 		/// <summary>
-		/// As in ResponseData, the clone shares its TextBuffer objects with the original.
+		/// Unlike ResponseData, the clone shares its TextBuffer objects with the original.
 		/// </summary>
 		public object Clone()
 		{

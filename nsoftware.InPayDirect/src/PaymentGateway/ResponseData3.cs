@@ -5,11 +5,37 @@ namespace PaymentGateway {
     /// The constructor resets it before any caller can use it.
     /// </summary>
     internal class ResponseData3 : System.ICloneable {
-        public object Clone() {
-            // MemberwiseClone copies field by field. The copy gets its own commercialCard and captureFlag,
-            // but it shares the same thirteen TextBuffer objects, so a value written through
-            // either record shows in both.
-            return this.MemberwiseClone();
+        public virtual object Clone() {
+            // Each of the thirteen buffers is copied into a new one, so the copy keeps its text
+            // when the original is reset or set by the next transaction.
+            ResponseData3 copy = (ResponseData3)this.MemberwiseClone();
+            copy.approvalCode = new TextBuffer();
+            copy.approvalCode.tH(approvalCode);
+            copy.authorizedAmount = new TextBuffer();
+            copy.authorizedAmount.tH(authorizedAmount);
+            copy.avsResult = new TextBuffer();
+            copy.avsResult.tH(avsResult);
+            copy.cvvResult = new TextBuffer();
+            copy.cvvResult.tH(cvvResult);
+            copy.datawireReturnCode = new TextBuffer();
+            copy.datawireReturnCode.tH(datawireReturnCode);
+            copy.datawireStatus = new TextBuffer();
+            copy.datawireStatus.tH(datawireStatus);
+            copy.returnedAci = new TextBuffer();
+            copy.returnedAci.tH(returnedAci);
+            copy.transactionDate = new TextBuffer();
+            copy.transactionDate.tH(transactionDate);
+            copy.transactionId = new TextBuffer();
+            copy.transactionId.tH(transactionId);
+            copy.validationCode = new TextBuffer();
+            copy.validationCode.tH(validationCode);
+            copy.balance = new TextBuffer();
+            copy.balance.tH(balance);
+            copy.balanceCurrency = new TextBuffer();
+            copy.balanceCurrency.tH(balanceCurrency);
+            copy.cardLevelResult = new TextBuffer();
+            copy.cardLevelResult.tH(cardLevelResult);
+            return copy;
         }
         private int commercialCard;
         private bool captureFlag;

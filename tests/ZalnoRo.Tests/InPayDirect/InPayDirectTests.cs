@@ -514,6 +514,57 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void ResponseCopiesKeepTheirTextWhenTheOriginalIsResetForTheNextTransaction()
+		{
+			ResponseData3 fdms = new ResponseData3();
+			fdms.SetApprovalCode("123456");
+			ResponseData3 fdmsCopy = (ResponseData3)fdms.Clone();
+			fdms.ResetAll();
+			Assert.Equal("123456", fdmsCopy.GetApprovalCode());
+
+			BalanceAmounts ebt = new BalanceAmounts();
+			ebt.SetSecondaryBalance(1, "10.00");
+			BalanceAmounts ebtCopy = (BalanceAmounts)ebt.Clone();
+			ebt.ClearBalances();
+			Assert.Equal("10.00", ebtCopy.GetSecondaryBalance());
+
+			EmvTagSet rc = new EmvTagSet();
+			rc.SetApprovalCode("OK1234");
+			rc.MeasureAid("25.00");
+			EmvTagSet rcCopy = (EmvTagSet)rc.Duplicate();
+			rc.ResetAll();
+			Assert.Equal("OK1234", rcCopy.GetApprovalCode());
+			Assert.Equal("25.00", rcCopy.ReadAid());
+
+			GiftResponseData gift = new GiftResponseData();
+			gift.SetApprovalCode("G1");
+			GiftResponseData giftCopy = (GiftResponseData)gift.Clone();
+			gift.ResetAll();
+			Assert.Equal("G1", giftCopy.GetApprovalCode());
+
+			ExtendedDataBlock block = new ExtendedDataBlock();
+			block.SetCode("00");
+			block.SetCardholderName("ANA POP");
+			ExtendedDataBlock blockCopy = (ExtendedDataBlock)block.Clone();
+			block.Reset();
+			block.SetCardholderName("ION ION");
+			Assert.Equal("00", blockCopy.GetCode());
+			Assert.Equal("ANA POP", blockCopy.GetCardholderName());
+
+			AccountSummary summary = new AccountSummary();
+			summary.SetTotalField("99.00");
+			AccountSummary summaryCopy = (AccountSummary)summary.Clone();
+			summary.Reset();
+			Assert.Equal("99.00", summaryCopy.TotalField());
+
+			DeviceFields device = new DeviceFields();
+			device.AddField("READY");
+			DeviceFields deviceCopy = (DeviceFields)device.Clone();
+			device.Reset();
+			Assert.Equal("READY", deviceCopy.Content());
+		}
+
+		[Fact]
 		public void RapidConnectSaleSetUpOnTheComponentCarriesItsMerchantId()
 		{
 			using (HostStandIn host = RapidConnectHost("OK9012"))
