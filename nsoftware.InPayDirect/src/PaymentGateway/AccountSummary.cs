@@ -14,12 +14,9 @@ namespace PaymentGateway
         public override object Clone()
         {
             AccountSummary copy = (AccountSummary)base.Clone();
-            copy.reference = new TextBuffer();
-            copy.reference.tH(reference);
-            copy.secondary = new TextBuffer();
-            copy.secondary.tH(secondary);
-            copy.total = new TextBuffer();
-            copy.total.tH(total);
+            copy.reference = TextBuffer.Copy(reference);
+            copy.secondary = TextBuffer.Copy(secondary);
+            copy.total = TextBuffer.Copy(total);
             return copy;
         }
 

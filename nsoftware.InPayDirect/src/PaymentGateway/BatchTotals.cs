@@ -12,16 +12,11 @@ namespace PaymentGateway {
         /// </summary>
         public object CloneTotals() {
             BatchTotals copy = (BatchTotals)MemberwiseClone();
-            copy.depositDetails = new TextBuffer();
-            copy.depositDetails.tH(depositDetails);
-            copy.closeDetails = new TextBuffer();
-            copy.closeDetails.tH(closeDetails);
-            copy.debitDetails = new TextBuffer();
-            copy.debitDetails.tH(debitDetails);
-            copy.debitText = new TextBuffer();
-            copy.debitText.tH(debitText);
-            copy.closeText = new TextBuffer();
-            copy.closeText.tH(closeText);
+            copy.depositDetails = TextBuffer.Copy(depositDetails);
+            copy.closeDetails = TextBuffer.Copy(closeDetails);
+            copy.debitDetails = TextBuffer.Copy(debitDetails);
+            copy.debitText = TextBuffer.Copy(debitText);
+            copy.closeText = TextBuffer.Copy(closeText);
             return copy;
         }
         private TextBuffer depositDetails = new TextBuffer();

@@ -813,32 +813,19 @@ namespace PaymentGateway
 		{
 			// The thirteen balance buffers are copied as well, so the copy keeps them when ClearBalances runs on the original.
 			BalanceAmounts copy = (BalanceAmounts)base.Clone();
-			copy.primaryBalance = new TextBuffer();
-			copy.primaryBalance.tH(primaryBalance);
-			copy.secondaryBalance = new TextBuffer();
-			copy.secondaryBalance.tH(secondaryBalance);
-			copy.tertiaryBalance = new TextBuffer();
-			copy.tertiaryBalance.tH(tertiaryBalance);
-			copy.quaternaryBalance = new TextBuffer();
-			copy.quaternaryBalance.tH(quaternaryBalance);
-			copy.fifthBalance = new TextBuffer();
-			copy.fifthBalance.tH(fifthBalance);
-			copy.sixthBalance = new TextBuffer();
-			copy.sixthBalance.tH(sixthBalance);
-			copy.seventhBalance = new TextBuffer();
-			copy.seventhBalance.tH(seventhBalance);
-			copy.eighthBalance = new TextBuffer();
-			copy.eighthBalance.tH(eighthBalance);
-			copy.ninthBalance = new TextBuffer();
-			copy.ninthBalance.tH(ninthBalance);
-			copy.tenthBalance = new TextBuffer();
-			copy.tenthBalance.tH(tenthBalance);
-			copy.eleventhBalance = new TextBuffer();
-			copy.eleventhBalance.tH(eleventhBalance);
-			copy.twelfthBalance = new TextBuffer();
-			copy.twelfthBalance.tH(twelfthBalance);
-			copy.thirteenthBalance = new TextBuffer();
-			copy.thirteenthBalance.tH(thirteenthBalance);
+			copy.primaryBalance = TextBuffer.Copy(primaryBalance);
+			copy.secondaryBalance = TextBuffer.Copy(secondaryBalance);
+			copy.tertiaryBalance = TextBuffer.Copy(tertiaryBalance);
+			copy.quaternaryBalance = TextBuffer.Copy(quaternaryBalance);
+			copy.fifthBalance = TextBuffer.Copy(fifthBalance);
+			copy.sixthBalance = TextBuffer.Copy(sixthBalance);
+			copy.seventhBalance = TextBuffer.Copy(seventhBalance);
+			copy.eighthBalance = TextBuffer.Copy(eighthBalance);
+			copy.ninthBalance = TextBuffer.Copy(ninthBalance);
+			copy.tenthBalance = TextBuffer.Copy(tenthBalance);
+			copy.eleventhBalance = TextBuffer.Copy(eleventhBalance);
+			copy.twelfthBalance = TextBuffer.Copy(twelfthBalance);
+			copy.thirteenthBalance = TextBuffer.Copy(thirteenthBalance);
 			return copy;
 		}
 

@@ -26,32 +26,19 @@ namespace PaymentGateway
         public object Duplicate()
         {
             EmvTagSet copy = (EmvTagSet)Clone();
-            copy._credit = new TextBuffer();
-            copy._credit.tH(_credit);
-            copy._checking = new TextBuffer();
-            copy._checking.tH(_checking);
-            copy._savings = new TextBuffer();
-            copy._savings.tH(_savings);
-            copy._ebtfoodstamp = new TextBuffer();
-            copy._ebtfoodstamp.tH(_ebtfoodstamp);
-            copy._ebtcash = new TextBuffer();
-            copy._ebtcash.tH(_ebtcash);
-            copy._transactionaccount = new TextBuffer();
-            copy._transactionaccount.tH(_transactionaccount);
-            copy._fsafood = new TextBuffer();
-            copy._fsafood.tH(_fsafood);
-            copy._utility = new TextBuffer();
-            copy._utility.tH(_utility);
-            copy._telecommunication = new TextBuffer();
-            copy._telecommunication.tH(_telecommunication);
-            copy._retail = new TextBuffer();
-            copy._retail.tH(_retail);
-            copy._giftcardpurchase = new TextBuffer();
-            copy._giftcardpurchase.tH(_giftcardpurchase);
-            copy._giftcardredemption = new TextBuffer();
-            copy._giftcardredemption.tH(_giftcardredemption);
-            copy._market = new TextBuffer();
-            copy._market.tH(_market);
+            copy._credit = TextBuffer.Copy(_credit);
+            copy._checking = TextBuffer.Copy(_checking);
+            copy._savings = TextBuffer.Copy(_savings);
+            copy._ebtfoodstamp = TextBuffer.Copy(_ebtfoodstamp);
+            copy._ebtcash = TextBuffer.Copy(_ebtcash);
+            copy._transactionaccount = TextBuffer.Copy(_transactionaccount);
+            copy._fsafood = TextBuffer.Copy(_fsafood);
+            copy._utility = TextBuffer.Copy(_utility);
+            copy._telecommunication = TextBuffer.Copy(_telecommunication);
+            copy._retail = TextBuffer.Copy(_retail);
+            copy._giftcardpurchase = TextBuffer.Copy(_giftcardpurchase);
+            copy._giftcardredemption = TextBuffer.Copy(_giftcardredemption);
+            copy._market = TextBuffer.Copy(_market);
             return copy;
         }
         private TextBuffer _credit = new TextBuffer();

@@ -9,8 +9,7 @@ namespace PaymentGateway {
 
         public override object Clone() {
             ExtendedDataBlock copy = (ExtendedDataBlock)base.Clone();
-            copy.cardholderName = new TextBuffer();
-            copy.cardholderName.tH(cardholderName);
+            copy.cardholderName = TextBuffer.Copy(cardholderName);
             return copy;
         }
 

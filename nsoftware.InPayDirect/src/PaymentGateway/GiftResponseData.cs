@@ -10,34 +10,20 @@ namespace PaymentGateway{
 		/// </summary>
 		public object Clone() {
 			GiftResponseData copy = (GiftResponseData)MemberwiseClone();
-			copy.approvalCode = new TextBuffer();
-			copy.approvalCode.tH(approvalCode);
-			copy.cardClass = new TextBuffer();
-			copy.cardClass.tH(cardClass);
-			copy.cardExpDate = new TextBuffer();
-			copy.cardExpDate.tH(cardExpDate);
-			copy.cashBack = new TextBuffer();
-			copy.cashBack.tH(cashBack);
-			copy.code = new TextBuffer();
-			copy.code.tH(code);
-			copy.datawireReturnCode = new TextBuffer();
-			copy.datawireReturnCode.tH(datawireReturnCode);
-			copy.hostData = new TextBuffer();
-			copy.hostData.tH(hostData);
-			copy.datawireStatus = new TextBuffer();
-			copy.datawireStatus.tH(datawireStatus);
-			copy.lockAmount = new TextBuffer();
-			copy.lockAmount.tH(lockAmount);
-			copy.newBalance = new TextBuffer();
-			copy.newBalance.tH(newBalance);
-			copy.previousBalance = new TextBuffer();
-			copy.previousBalance.tH(previousBalance);
-			copy.referenceNumber = new TextBuffer();
-			copy.referenceNumber.tH(referenceNumber);
-			copy.systemTrace = new TextBuffer();
-			copy.systemTrace.tH(systemTrace);
-			copy.text = new TextBuffer();
-			copy.text.tH(text);
+			copy.approvalCode = TextBuffer.Copy(approvalCode);
+			copy.cardClass = TextBuffer.Copy(cardClass);
+			copy.cardExpDate = TextBuffer.Copy(cardExpDate);
+			copy.cashBack = TextBuffer.Copy(cashBack);
+			copy.code = TextBuffer.Copy(code);
+			copy.datawireReturnCode = TextBuffer.Copy(datawireReturnCode);
+			copy.hostData = TextBuffer.Copy(hostData);
+			copy.datawireStatus = TextBuffer.Copy(datawireStatus);
+			copy.lockAmount = TextBuffer.Copy(lockAmount);
+			copy.newBalance = TextBuffer.Copy(newBalance);
+			copy.previousBalance = TextBuffer.Copy(previousBalance);
+			copy.referenceNumber = TextBuffer.Copy(referenceNumber);
+			copy.systemTrace = TextBuffer.Copy(systemTrace);
+			copy.text = TextBuffer.Copy(text);
 			return copy;
 		}
 		

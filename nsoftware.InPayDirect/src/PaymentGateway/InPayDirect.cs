@@ -769,8 +769,7 @@ namespace PaymentGateway
 		public override object Clone()
 		{
 			DeviceFields copy = (DeviceFields)base.Clone();
-			copy.content = new TextBuffer();
-			copy.content.tH(content);
+			copy.content = TextBuffer.Copy(content);
 			return copy;
 		}
 

@@ -11,34 +11,20 @@ namespace PaymentGateway
 		public virtual object Clone()
 		{
 			ResponseData copy = (ResponseData)this.MemberwiseClone();
-			copy.authorizedAmount = new TextBuffer();
-			copy.authorizedAmount.tH(authorizedAmount);
-			copy.cardType = new TextBuffer();
-			copy.cardType.tH(cardType);
-			copy.code = new TextBuffer();
-			copy.code.tH(code);
-			copy.approvalCode = new TextBuffer();
-			copy.approvalCode.tH(approvalCode);
-			copy.avsResult = new TextBuffer();
-			copy.avsResult.tH(avsResult);
-			copy.cvvResult = new TextBuffer();
-			copy.cvvResult.tH(cvvResult);
-			copy.retrievalNumber = new TextBuffer();
-			copy.retrievalNumber.tH(retrievalNumber);
-			copy.returnedAci = new TextBuffer();
-			copy.returnedAci.tH(returnedAci);
-			copy.text = new TextBuffer();
-			copy.text.tH(text);
-			copy.transactionDate = new TextBuffer();
-			copy.transactionDate.tH(transactionDate);
-			copy.transactionTime = new TextBuffer();
-			copy.transactionTime.tH(transactionTime);
-			copy.transactionNumber = new TextBuffer();
-			copy.transactionNumber.tH(transactionNumber);
-			copy.validationCode = new TextBuffer();
-			copy.validationCode.tH(validationCode);
-			copy.transactionId = new TextBuffer();
-			copy.transactionId.tH(transactionId);
+			copy.authorizedAmount = TextBuffer.Copy(authorizedAmount);
+			copy.cardType = TextBuffer.Copy(cardType);
+			copy.code = TextBuffer.Copy(code);
+			copy.approvalCode = TextBuffer.Copy(approvalCode);
+			copy.avsResult = TextBuffer.Copy(avsResult);
+			copy.cvvResult = TextBuffer.Copy(cvvResult);
+			copy.retrievalNumber = TextBuffer.Copy(retrievalNumber);
+			copy.returnedAci = TextBuffer.Copy(returnedAci);
+			copy.text = TextBuffer.Copy(text);
+			copy.transactionDate = TextBuffer.Copy(transactionDate);
+			copy.transactionTime = TextBuffer.Copy(transactionTime);
+			copy.transactionNumber = TextBuffer.Copy(transactionNumber);
+			copy.validationCode = TextBuffer.Copy(validationCode);
+			copy.transactionId = TextBuffer.Copy(transactionId);
 			return copy;
 		}
 		private TextBuffer authorizedAmount = new TextBuffer();

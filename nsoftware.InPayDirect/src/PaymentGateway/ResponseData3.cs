@@ -9,32 +9,19 @@ namespace PaymentGateway {
             // Each of the thirteen buffers is copied into a new one, so the copy keeps its text
             // when the original is reset or set by the next transaction.
             ResponseData3 copy = (ResponseData3)this.MemberwiseClone();
-            copy.approvalCode = new TextBuffer();
-            copy.approvalCode.tH(approvalCode);
-            copy.authorizedAmount = new TextBuffer();
-            copy.authorizedAmount.tH(authorizedAmount);
-            copy.avsResult = new TextBuffer();
-            copy.avsResult.tH(avsResult);
-            copy.cvvResult = new TextBuffer();
-            copy.cvvResult.tH(cvvResult);
-            copy.datawireReturnCode = new TextBuffer();
-            copy.datawireReturnCode.tH(datawireReturnCode);
-            copy.datawireStatus = new TextBuffer();
-            copy.datawireStatus.tH(datawireStatus);
-            copy.returnedAci = new TextBuffer();
-            copy.returnedAci.tH(returnedAci);
-            copy.transactionDate = new TextBuffer();
-            copy.transactionDate.tH(transactionDate);
-            copy.transactionId = new TextBuffer();
-            copy.transactionId.tH(transactionId);
-            copy.validationCode = new TextBuffer();
-            copy.validationCode.tH(validationCode);
-            copy.balance = new TextBuffer();
-            copy.balance.tH(balance);
-            copy.balanceCurrency = new TextBuffer();
-            copy.balanceCurrency.tH(balanceCurrency);
-            copy.cardLevelResult = new TextBuffer();
-            copy.cardLevelResult.tH(cardLevelResult);
+            copy.approvalCode = TextBuffer.Copy(approvalCode);
+            copy.authorizedAmount = TextBuffer.Copy(authorizedAmount);
+            copy.avsResult = TextBuffer.Copy(avsResult);
+            copy.cvvResult = TextBuffer.Copy(cvvResult);
+            copy.datawireReturnCode = TextBuffer.Copy(datawireReturnCode);
+            copy.datawireStatus = TextBuffer.Copy(datawireStatus);
+            copy.returnedAci = TextBuffer.Copy(returnedAci);
+            copy.transactionDate = TextBuffer.Copy(transactionDate);
+            copy.transactionId = TextBuffer.Copy(transactionId);
+            copy.validationCode = TextBuffer.Copy(validationCode);
+            copy.balance = TextBuffer.Copy(balance);
+            copy.balanceCurrency = TextBuffer.Copy(balanceCurrency);
+            copy.cardLevelResult = TextBuffer.Copy(cardLevelResult);
             return copy;
         }
         private int commercialCard;

@@ -39,6 +39,13 @@ namespace PaymentGateway {
 			return g(other == null ? null : other.S());
 		}
 
+		/// <summary>A new buffer holding a copy of the text of <paramref name="other"/>.</summary>
+		public static TextBuffer Copy(TextBuffer other) {
+			TextBuffer copy = new TextBuffer();
+			copy.tH(other);
+			return copy;
+		}
+
 		/// <summary>Empties the buffer.</summary>
 		public int q() {
 			text.Length = 0;

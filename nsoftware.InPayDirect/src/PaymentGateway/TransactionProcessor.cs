@@ -774,24 +774,18 @@ namespace PaymentGateway
 		{
 			// Each buffer is copied into a new one, so the copy keeps its text when the original is reset or set again.
 			TransactionData2 copy = (TransactionData2)this.MemberwiseClone();
-			copy.transactionCode = CopyBuffer(this.transactionCode);
-			copy.accountData = CopyBuffer(this.accountData);
-			copy.terminalData = CopyBuffer(this.terminalData);
-			copy.merchantData = CopyBuffer(this.merchantData);
-			copy.orderData = CopyBuffer(this.orderData);
-			copy.customerData = CopyBuffer(this.customerData);
-			copy.cardData = CopyBuffer(this.cardData);
-			copy.authData = CopyBuffer(this.authData);
-			copy.billingData = CopyBuffer(this.billingData);
-			copy.shippingData = CopyBuffer(this.shippingData);
-			copy.payeeData = CopyBuffer(this.payeeData);
-			copy.extraData = CopyBuffer(this.extraData);
-			return copy;
-		}
-		private static TextBuffer CopyBuffer(TextBuffer value)
-		{
-			TextBuffer copy = new TextBuffer();
-			copy.tH(value);
+			copy.transactionCode = TextBuffer.Copy(this.transactionCode);
+			copy.accountData = TextBuffer.Copy(this.accountData);
+			copy.terminalData = TextBuffer.Copy(this.terminalData);
+			copy.merchantData = TextBuffer.Copy(this.merchantData);
+			copy.orderData = TextBuffer.Copy(this.orderData);
+			copy.customerData = TextBuffer.Copy(this.customerData);
+			copy.cardData = TextBuffer.Copy(this.cardData);
+			copy.authData = TextBuffer.Copy(this.authData);
+			copy.billingData = TextBuffer.Copy(this.billingData);
+			copy.shippingData = TextBuffer.Copy(this.shippingData);
+			copy.payeeData = TextBuffer.Copy(this.payeeData);
+			copy.extraData = TextBuffer.Copy(this.extraData);
 			return copy;
 		}
 		#endregion
