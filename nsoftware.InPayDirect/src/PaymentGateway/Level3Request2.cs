@@ -1077,13 +1077,10 @@ namespace PaymentGateway
 				work.o(start, found);
 				output.f(work.S());
 				output.f(replacement);
-				start = found;
+				start = found + search.Length;
 				work.g(target.S());
-				found = work.w(search, start + 1);
+				found = work.w(search, start);
 			}
-			bool condition = start <= 0;
-			if (!condition)
-				start++;
 			work.tU(start);
 			output.f(work.S());
 			target.g(output.S());

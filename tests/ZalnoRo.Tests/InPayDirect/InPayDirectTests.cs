@@ -650,5 +650,23 @@ namespace ZalnoRo.Tests.InPayDirect
 			Assert.True(copy.Remove(copy[0]));
 			Assert.Equal(1, copy.Count);
 		}
+
+		[Fact]
+		public void ReplaceAllReplacesEveryMatchAndNothingElse()
+		{
+			// Reply amounts have their commas removed this way.
+			PaymentTransaction2 reply = new PaymentTransaction2(new object(), new object());
+			TextBuffer amount = new TextBuffer();
+			amount.g("1,234,567.89");
+			reply.ReplaceAll(amount, ",", "");
+			Assert.Equal("1234567.89", amount.S());
+			amount.g("1,234.50");
+			reply.ReplaceAll(amount, ",", "");
+			Assert.Equal("1234.50", amount.S());
+			TextBuffer text = new TextBuffer();
+			text.g("a--b--c");
+			reply.ReplaceAll(text, "--", "+");
+			Assert.Equal("a+b+c", text.S());
+		}
 	}
 }
