@@ -142,13 +142,11 @@ namespace ZalnoRo.ExpressApp.Module.ViewControllers
                     target.TargetObjectType = def.TargetObjectType;
                     target.Active = def.Active;
                     target.Compare = def.Compare;
-                    // The criteria is built by appending a location filter to the source criteria
-                    // text. The result is then run through string.Format with loc.Oid as {0}. Any
-                    // brace already in def.Criteria is read as a format item, so it can throw or
-                    // change the text. The appended filter is joined with "And" and has no
-                    // parentheses, so an "Or" in the source criteria binds differently than it
-                    // does alone.
-                    target.Criteria = string.Format(def.Criteria + @" And [Location] = '@ObjectType:ZalnoRo.ExpressApp.Module.Entities.Location@ObjectID:{0}'", loc.Oid);
+                    // The criteria is the source criteria text in parentheses joined with "And" to
+                    // a location filter, so an "Or" in the source criteria still applies only
+                    // within the studio. The source text is passed to string.Format as an
+                    // argument, so braces in it (a {guid} literal) are kept as they are.
+                    target.Criteria = string.Format(@"({0}) And [Location] = '@ObjectType:ZalnoRo.ExpressApp.Module.Entities.Location@ObjectID:{1}'", def.Criteria, loc.Oid);
                     target.Direction = def.Direction;
                     target.Expression = def.Expression;
                     target.GreenZone = def.GreenZone;

@@ -194,5 +194,30 @@ namespace ZalnoRo.Tests.ModuleActions
 			Assert.Equal(totals.Expression, copy.Expression);
 			Assert.EndsWith("And [Location] = '@ObjectType:ZalnoRo.ExpressApp.Module.Entities.Location@ObjectID:" + ZalnoRo.ExpressApp.Module.Security.ZalnoRoSecuritySystem.CurrentLocationId + "'", copy.Criteria);
 		}
+
+		[Fact]
+		public void Generate_kpi_definitions_for_studios_restricts_a_definition_with_an_or_clause_and_a_guid_to_the_chosen_studio()
+		{
+			ZalnoRo.ExpressApp.Module.REV23LicenseContext.Instance.LocationCount = 2;
+			IObjectSpace os = App.CreateObjectSpace(typeof(KpiDefinition));
+			var source = os.CreateObject<KpiDefinition>();
+			source.Name = "Big tickets or ink's services";
+			source.TargetObjectType = typeof(Service);
+			source.Expression = "Count()";
+			source.Criteria = "[Subtotal] > 500 Or [Artist.Oid] = {" + Artist(os, "ink").Oid + "}";
+			os.CommitChanges();
+			ListView definitions = App.CreateListView("KpiDefinition_ListView", new CollectionSource(os, typeof(KpiDefinition)), false);
+			Window window = Show(definitions);
+			definitions.Select(source);
+			var generate = Action<PopupWindowShowAction>(window, "GenerateStudioKPI");
+
+			Window popup = generate.ShowPopupWindow();
+			((ListView)popup.View).Select(((ListView)popup.View).CollectionSource.List.Cast<Location>().Single());
+			generate.DoExecute(popup);
+
+			var copy = App.CreateObjectSpace(typeof(KpiDefinition)).FindObject<KpiDefinition>(new DevExpress.Data.Filtering.BinaryOperator(nameof(KpiDefinition.Name), "Big tickets or ink's services (My Studio)"));
+			var atStudio = DevExpress.Data.Filtering.CriteriaOperator.Parse("[Location] = '@ObjectType:ZalnoRo.ExpressApp.Module.Entities.Location@ObjectID:" + ZalnoRo.ExpressApp.Module.Security.ZalnoRoSecuritySystem.CurrentLocationId + "'");
+			Assert.Equal(DevExpress.Data.Filtering.CriteriaOperator.And(DevExpress.Data.Filtering.CriteriaOperator.Parse(source.Criteria), atStudio), DevExpress.Data.Filtering.CriteriaOperator.Parse(copy.Criteria));
+		}
 	}
 }
