@@ -478,11 +478,13 @@ namespace ZalnoRo.Common.Win.Forms
 				try
 				{
 					// Disabled services are skipped, yet the method still returns true.
-					// WaitForStatus has no timeout and blocks until the service reports Running.
+					// WaitForStatus gives up after 20 seconds with a TimeoutException, as a service
+					// that stops or fails while starting never reports Running; the callers take it
+					// as any other failure to start (the test run ends, the fix reruns the tests).
 					if(sc.StartType != ServiceStartMode.Disabled && sc.Status != ServiceControllerStatus.Running)
                     {
 						sc.Start();
-						sc.WaitForStatus(ServiceControllerStatus.Running);
+						sc.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 20));
 					}
 					return true;
 				}
