@@ -367,9 +367,9 @@ if (CompareText("0",batchResponse.GetCode())==0) return 0;
 );
     XmlReader.bN("/ExtData");
     int ag;ag=XmlReader.kk();
-    // Starts at 1 and uses <, so the last ExtData child is never added here. Only leaf children
-    // (no sub-elements) are collected.
-    for (int ah=1;ah<ag;ah++) {
+    // Children are numbered from 1 to the count. Only leaf children (no sub-elements) are
+    // collected.
+    for (int ah=1;ah<=ag;ah++) {
       XmlReader.bN("/ExtData/["+ah+"]");
       if (XmlReader.kk()==0) {
         setupValues.Add(XmlReader.kN(),XmlReader.kw()

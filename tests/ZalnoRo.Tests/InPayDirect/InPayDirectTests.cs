@@ -668,5 +668,26 @@ namespace ZalnoRo.Tests.InPayDirect
 			reply.ReplaceAll(text, "--", "+");
 			Assert.Equal("a+b+c", text.S());
 		}
+
+		[Fact]
+		public void GlobalPaymentsInitializeKeepsEveryExtDataValue()
+		{
+			using (HostStandIn host = new HostStandIn(true, request => "<Response><Result>0</Result><RespMSG>Approved</RespMSG>" +
+				"<ExtData>&lt;BatchNum&gt;9&lt;/BatchNum&gt;&lt;TermType&gt;ABC&lt;/TermType&gt;&lt;TraceNum&gt;77&lt;/TraceNum&gt;</ExtData></Response>"))
+			{
+				GlobalBatchComponent batch = new GlobalBatchComponent(new object(), new object());
+				batch.IndexOfServerUrl(host.Url);
+				batch.IndexOfResult("merchant");
+				batch.SetMessage("secret");
+
+				batch.InitializeBatch();
+
+				ObjectList values = batch.GetTermType();
+				Assert.Equal(3, values.l());
+				Assert.Equal("BatchNum", ((NameValuePair2)values.Get(0)).Name());
+				Assert.Equal("TraceNum", ((NameValuePair2)values.Get(2)).Name());
+				Assert.Equal("77", ((NameValuePair2)values.Get(2)).Value());
+			}
+		}
 	}
 }
