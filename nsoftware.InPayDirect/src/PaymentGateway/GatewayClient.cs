@@ -383,6 +383,7 @@ namespace PaymentGateway {
 			System.Threading.Monitor.Enter((ah = pk));
 			try {
 				base.f(this.GetHostName(), GetPort());
+				FU(true);
 				this.WaitForResponse(5);
 				SendAndAwait(ae, (byte)3);
 				AcknowledgeResponse();
@@ -541,11 +542,13 @@ namespace PaymentGateway {
 		public int EncodeWithParity(RecordWriter2 ae) {
 			byte[] ag = ae.h();
 			this.ApplyParity(ag, ag.Length);
+			ae.y();
 			return ae.p(ag, ag.Length);
 		}
 		public int DecodeWithParity(RecordWriter2 ae) {
 			byte[] ag = ae.h();
 			this.RemoveParity(ag, ag.Length);
+			ae.y();
 			return ae.p(ag, ag.Length);
 		}
 		public virtual int OnTransactionComplete() {
@@ -563,7 +566,7 @@ namespace PaymentGateway {
 			return true;
 		}
 		public bool IsValidCharacter(char ae) {
-			return Formatter.nL(ae);
+			return Formatter.nb(ae) || ae >= 'A' && ae <= 'Z' || ae >= 'a' && ae <= 'z';
 		}
 		public bool IsDigitCharacter(char ae) {
 			return Formatter.nb(ae);

@@ -320,6 +320,7 @@ private int TransmitRecords(PaymentGateway.FieldList records) {
 	OutBuffer.y();
 	Fi(1000);
 	f(GetHostName(), GetPort());
+	FU(true);
 	WaitForResponse(5);
 	int index;
 	for (index = 0; index < records.r() - 1; index++) {

@@ -3122,6 +3122,7 @@ namespace PaymentGateway
 				{
 					this.awaitingHostReply = true;
 					((ClientBase)this).f(this.GetHostName(), this.GetPort());
+					this.FU(true);
 					this.WaitForResponse(5);
 					this.InBuffer.y();
 					this.awaitingHostReply = false;

@@ -90,6 +90,121 @@ namespace ZalnoRo.Tests.InPayDirect
 			Assert.Equal(593, Assert.Throws<EngineException>(() => client.RetrieveToken()).GetCode());
 		}
 
+		/// <summary>A TSYS reply frame as the host sends it: STX, the text, ETX and the LRC, each byte with even parity.</summary>
+		static byte[] TsysFrame(string text)
+		{
+			byte[] frame = System.Text.Encoding.GetEncoding(28591).GetBytes("\u0002" + text + "\u0003\0");
+			for (int i = 1; i < frame.Length - 1; i++) frame[frame.Length - 1] ^= frame[i];
+			for (int i = 0; i < frame.Length; i++)
+			{
+				int bits = 0;
+				for (int bit = 0; bit < 8; bit++) bits += frame[i] >> bit & 1;
+				if (bits % 2 == 1) frame[i] |= 128;
+			}
+			return frame;
+		}
+
+		/// <summary>An approved TSYS authorization reply (code 00, approval TAS123) ending with these optional groups.</summary>
+		static byte[] TsysApproval(string groups)
+		{
+			return TsysFrame("E4.A00010001500010" + "0TAS123" + "010126120000" + "APPROVAL        " + "Y" + "123456789012" + " " +
+				"123456789012345\u001cABCD\u001c" + groups);
+		}
+
+		/// <summary>Reads one request from the terminal, up to ETX and the LRC after it, and returns its bytes.</summary>
+		static byte[] ReadTsysRequest(System.Net.Sockets.NetworkStream stream)
+		{
+			System.IO.MemoryStream request = new System.IO.MemoryStream();
+			int value;
+			while ((value = stream.ReadByte()) >= 0)
+			{
+				request.WriteByte((byte)value);
+				if ((value & 127) == 3)
+				{
+					request.WriteByte((byte)stream.ReadByte());
+					break;
+				}
+			}
+			return request.ToArray();
+		}
+
+		/// <summary>
+		/// A TSYS dial host on 127.0.0.1: each connection gets ENQ, one request read, the next reply,
+		/// then EOT after the terminal's ACK. What it was sent goes into <paramref name="requests"/>.
+		/// </summary>
+		static System.Net.Sockets.TcpListener TsysDialHost(System.Collections.Generic.List<byte[]> requests, params byte[][] replies)
+		{
+			System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			listener.Start();
+			new System.Threading.Thread(() =>
+			{
+				try
+				{
+					foreach (byte[] reply in replies)
+					{
+						using (System.Net.Sockets.TcpClient client = listener.AcceptTcpClient())
+						{
+							System.Net.Sockets.NetworkStream stream = client.GetStream();
+							stream.ReadTimeout = 5000;
+							stream.WriteByte(5);
+							byte[] request = ReadTsysRequest(stream);
+							lock (requests) requests.Add(request);
+							stream.Write(reply, 0, reply.Length);
+							stream.ReadByte();
+							stream.WriteByte(132);
+							System.Threading.Thread.Sleep(200);
+						}
+					}
+				}
+				catch (Exception)
+				{
+					// The listener was stopped.
+				}
+			}) { IsBackground = true }.Start();
+			return listener;
+		}
+
+		/// <summary>A TSYS sale of a keyed card to the host listening on <paramref name="listener"/>, with no TLS.</summary>
+		static EventForwarder TsysSale(System.Net.Sockets.TcpListener listener)
+		{
+			EventForwarder sale = new EventForwarder(new object(), new object());
+			sale.SetHostName("127.0.0.1");
+			sale.SetPort(((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
+			sale.Vq(3);
+			sale.SetTimeout(5);
+			CardData2 card = new CardData2();
+			card.SetEntryDataSource(2);
+			card.SetAccountNumber("4012000033330026");
+			card.SetExpirationMonth(12);
+			card.SetExpirationYear(2030);
+			sale.SetCardData(card);
+			return sale;
+		}
+
+		[Fact]
+		public void TsysDialSaleIsSentWithParityAndItsApprovalRead()
+		{
+			System.Collections.Generic.List<byte[]> requests = new System.Collections.Generic.List<byte[]>();
+			System.Net.Sockets.TcpListener listener = TsysDialHost(requests, TsysApproval(""));
+			try
+			{
+				EventForwarder sale = TsysSale(listener);
+
+				sale.SubmitTransaction();
+
+				// The request goes out once, with even parity on every byte: STX is sent as 0x82.
+				Assert.Equal(0x82, requests[0][0]);
+				Assert.All(requests[0], b => Assert.Equal(0, Convert.ToString(b, 2).Replace("0", "").Length % 2));
+				Assert.Equal("00", sale.GetResponseCode());
+				Assert.Equal("TAS123", sale.GetResponseApprovalCode());
+				Assert.Equal("Y", sale.GetResponseAvs());
+			}
+			finally
+			{
+				listener.Stop();
+			}
+		}
+
 		[Fact]
 		public void GlobalPaymentsTransactionSearchIsPostedAndItsRowsRead()
 		{
