@@ -1481,6 +1481,8 @@ namespace PaymentGateway
 			this.responseCardLevelResults.q();
 			this.primaryAccountData.q();
 			this.responseCashOverAmount.q();
+			this.responseEmvData.q();
+			this.responseTokenStatus.q();
 			this.transactionLevelData.q();
 			this.cvv2ResponseCode.q();
 			return 0;

@@ -206,6 +206,30 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void TsysReplyWithoutEmvOrTokenGroupsReportsNoneFromTheLastOne()
+		{
+			System.Collections.Generic.List<byte[]> requests = new System.Collections.Generic.List<byte[]>();
+			System.Net.Sockets.TcpListener listener = TsysDialHost(requests, TsysApproval("0559F2701\u001d053A1\u001cTOKEN123\u001d"), TsysApproval(""));
+			try
+			{
+				EventForwarder sale = TsysSale(listener);
+
+				sale.SubmitTransaction();
+				Assert.Equal("9F2701", sale.GetResponseEmvData());
+				Assert.Equal("A1", sale.GetResponseTokenStatus());
+
+				sale.SubmitTransaction();
+				Assert.Equal("00", sale.GetResponseCode());
+				Assert.Equal("", sale.GetResponseEmvData());
+				Assert.Equal("", sale.GetResponseTokenStatus());
+			}
+			finally
+			{
+				listener.Stop();
+			}
+		}
+
+		[Fact]
 		public void GlobalPaymentsTransactionSearchIsPostedAndItsRowsRead()
 		{
 			string rows = "<Reporting><Table><PNRef>901</PNRef><ApprovalCode>OK1</ApprovalCode><CardType>VISA</CardType><Settled>1</Settled>" +
