@@ -3123,11 +3123,17 @@ namespace PaymentGateway
 				lock (this.pk)
 				{
 					this.awaitingHostReply = true;
-					((ClientBase)this).f(this.GetHostName(), this.GetPort());
-					this.FU(true);
-					this.WaitForResponse(5);
-					this.InBuffer.y();
-					this.awaitingHostReply = false;
+					try
+					{
+						((ClientBase)this).f(this.GetHostName(), this.GetPort());
+						this.FU(true);
+						this.WaitForResponse(5);
+						this.InBuffer.y();
+					}
+					finally
+					{
+						this.awaitingHostReply = false;
+					}
 				}
 			}
 			this.BuildTransactionType();

@@ -230,6 +230,59 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void TsysInterleavedQueueInterruptedWhileConnectingStillReadsLaterReplies()
+		{
+			System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			listener.Start();
+			System.Threading.ManualResetEvent connected = new System.Threading.ManualResetEvent(false);
+			new System.Threading.Thread(() =>
+			{
+				try
+				{
+					// No ENQ on connecting: the terminal is still waiting for it when it is interrupted.
+					using (System.Net.Sockets.TcpClient client = listener.AcceptTcpClient())
+					{
+						System.Net.Sockets.NetworkStream stream = client.GetStream();
+						stream.ReadTimeout = 10000;
+						connected.Set();
+						ReadTsysRequest(stream);
+						byte[] reply = TsysApproval("");
+						stream.Write(reply, 0, reply.Length);
+						stream.ReadByte();
+					}
+				}
+				catch (Exception)
+				{
+					// The listener was stopped.
+				}
+			}) { IsBackground = true }.Start();
+			try
+			{
+				EventForwarder sale = TsysSale(listener);
+				sale.Config("InterleavedMode=True");
+				sale.Config("InterleavedTimeout=1");
+				new System.Threading.Thread(() =>
+				{
+					connected.WaitOne(5000);
+					System.Threading.Thread.Sleep(100);
+					sale.ClearInterrupt();
+				}) { IsBackground = true }.Start();
+				Assert.Equal(301, Assert.Throws<EngineException>(() => sale.SubmitTransaction()).GetCode());
+
+				sale.SubmitTransaction();
+				DateTime end = DateTime.Now.AddSeconds(5);
+				while (sale.GetResponseCode() == "" && DateTime.Now < end) sale.DoEvents();
+
+				Assert.Equal("00", sale.GetResponseCode());
+				Assert.Equal("TAS123", sale.GetResponseApprovalCode());
+			}
+			finally
+			{
+				listener.Stop();
+			}
+		}
+
+		[Fact]
 		public void GlobalPaymentsTransactionSearchIsPostedAndItsRowsRead()
 		{
 			string rows = "<Reporting><Table><PNRef>901</PNRef><ApprovalCode>OK1</ApprovalCode><CardType>VISA</CardType><Settled>1</Settled>" +
