@@ -2035,8 +2035,8 @@ namespace PaymentGateway
 				writer.Z(28);
 			}
 			base.Formatter.O(writer, sequence, 3);
-			// When DCC applies, the year-first date stamp and time follow the sequence number,
-			// with the currency code added when one is set.
+			// When DCC applies, the year-first date stamp and time follow the sequence number;
+			// the currency code, announced in the bitmap whenever one is set, comes last.
 			if (includeDcc)
 			{
 				TextBuffer yearPart = new TextBuffer();
@@ -2049,11 +2049,11 @@ namespace PaymentGateway
 				writer.Z(28);
 				writer.r(dateStamp.S());
 				writer.r(GetTransactionTime());
-				if (currencyCode.v() > 0)
-				{
-					writer.Z(28);
-					base.Formatter.Y(writer, GetCurrencyCode(), 3);
-				}
+			}
+			if (currencyCode.v() > 0)
+			{
+				writer.Z(28);
+				base.Formatter.Y(writer, GetCurrencyCode(), 3);
 			}
 			return 0;
 		}

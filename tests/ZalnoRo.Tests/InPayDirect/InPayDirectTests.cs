@@ -560,6 +560,23 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void FdmsAuthorizationRecordWritesTheCurrencyItAnnouncesWithoutDcc()
+		{
+			// A Visa sale with a currency code and no DCC flags the currency in the seventh bitmap
+			// byte, so the record must end with it.
+			FdmsDetailRequest detail = new FdmsDetailRequest();
+			detail.SetTransactionType(0);
+			detail.SetCardNumber("4012000033330026");
+			detail.SetTransactionDate("011526");
+			detail.SetTransactionTime("101112");
+			detail.SetCurrencyCode("978");
+			RecordWriter2 writer = new RecordWriter2();
+			detail.WriteAuthorizationRecord(writer, 1);
+			Assert.Equal(32, writer.c()[11] & 32);
+			Assert.EndsWith((char)28 + "978", writer.c());
+		}
+
+		[Fact]
 		public void PaymentechSaleIsPostedAndItsReplyParsed()
 		{
 			const char FS = (char)28;
