@@ -78,7 +78,7 @@ namespace PaymentGateway {
 				af.ParseAggregate(GetDetailRecord(ah));
 				ap.g(af.GetSettlementAmount());
 				int ai = ap.h() * 100;
-				ap.ta(ap.b('.') + 1);
+				ap.tU(ap.b('.') < 0 ? ap.v() : ap.b('.') + 1);
 				ai += ap.h();
 				if (af.GetTransactionType() == 6) ag -= ai; else ag += ai;
 				ah++;

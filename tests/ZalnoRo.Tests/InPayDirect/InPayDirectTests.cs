@@ -577,6 +577,17 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void PaymentechBatchTotalAddsEachSettlementAmountOnce()
+		{
+			// Dollars and cents are summed as cents, whether or not an amount has a decimal point.
+			const string Card = "<CardNumber>4012000033330026</CardNumber><CardExpMonth>12</CardExpMonth><CardExpYear>30</CardExpYear><TransactionType>1</TransactionType>";
+			BatchSettlement batch = new BatchSettlement(new object(), new object());
+			batch.GetBatchRecords().Add(new DetailRecord("<PaymentechAggregate>" + Card + "<SettlementAmount>15.25</SettlementAmount></PaymentechAggregate>"));
+			batch.GetBatchRecords().Add(new DetailRecord("<PaymentechAggregate>" + Card + "<SettlementAmount>10</SettlementAmount></PaymentechAggregate>"));
+			Assert.Equal("25.25", batch.DebitPin());
+		}
+
+		[Fact]
 		public void PaymentechSaleIsPostedAndItsReplyParsed()
 		{
 			const char FS = (char)28;
