@@ -588,6 +588,25 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void FdmsHotelReversalOfAnAmexCardCarriesItsProgramIndicator()
+		{
+			// The program indicator of the hotel data is an American Express field, so an Amex hotel
+			// reversal sends it in the R020 block after the invoice, room and reference numbers.
+			CardTransaction2 reversal = new CardTransaction2(new object(), new object());
+			reversal.SetIndustryType(5);
+			reversal.card.SetEntryDataSource(2);
+			reversal.card.SetAccountNumber("371449635398431");
+			reversal.card.SetExpirationMonth(12);
+			reversal.card.SetExpirationYear(2030);
+			reversal.SetAuthorizedAmount("25.00");
+			reversal.IsValidAccountNumber("OK1234");
+			reversal.Config("HotelDataAggregate=<FDMSHotelDataAggregate><ProgramIndicator>2</ProgramIndicator><RoomNumber>12</RoomNumber></FDMSHotelDataAggregate>");
+			RecordWriter2 writer = new RecordWriter2();
+			reversal.WriteRequestBody(writer);
+			Assert.Contains("R020" + "".PadRight(12) + "12".PadRight(6) + "".PadRight(9) + "2", writer.c());
+		}
+
+		[Fact]
 		public void PaymentechSaleIsPostedAndItsReplyParsed()
 		{
 			const char FS = (char)28;
