@@ -3198,9 +3198,10 @@ namespace PaymentGateway
 			}
 			else
 			{
-				// The name is searched on its own, without "=". The value is the text after the
-				// next "=" up to the next ";" or the end of the buffer. An empty value returns "".
-				int start = mDetailExtension.b(name);
+				// The name is searched with its "=", so a longer name that starts with it (OAI for
+				// OA) is not taken for it. The value is the text after the "=" up to the next ";" or
+				// the end of the buffer. An empty value returns "".
+				int start = mDetailExtension.b(name + "=");
 				flag = (start<0);
 				if(flag)
 				{

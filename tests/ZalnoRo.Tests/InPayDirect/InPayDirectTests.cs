@@ -607,6 +607,15 @@ namespace ZalnoRo.Tests.InPayDirect
 		}
 
 		[Fact]
+		public void DetailExtensionValueIsReadForItsOwnNameNotALongerOne()
+		{
+			DetailAggregate detail = new DetailAggregate();
+			detail.SetDetailExtension("OAI=1;OA=5");
+			Assert.Equal("5", detail.GetExtensionValue("OA"));
+			Assert.Equal("1", detail.GetExtensionValue("OAI"));
+		}
+
+		[Fact]
 		public void PaymentechSaleIsPostedAndItsReplyParsed()
 		{
 			const char FS = (char)28;
